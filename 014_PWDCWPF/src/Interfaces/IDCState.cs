@@ -1,0 +1,16 @@
+using PWID.Enumerations;
+using PWID.Interfaces;
+using PWDCWPF.Classes.States;
+using IxmeLix.WPF.Helper;
+using System.Runtime.CompilerServices;
+
+namespace PWDCWPF.Interfaces
+{
+    /// <summary>
+    /// Contract for anything that exposes a readable state text.
+    /// </summary>
+    internal interface IDCState
+    {
+        string StateText { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace QuaneVel
+{
+    internal static class PWVersion
+    {
+        /// <summary>
+        /// Version, company and product texts are kept together here in one place.
+        /// </summary>
+        public const string CVERSION = "6.3.0.29";
+        public const string CCOMPANY = "QuaneVel Consortium e.V.";
+        public const string CPRODUCT = "QuaneVel";
+        public const string CCOPYRIGHT = "Copyright © QuaneVel Consortium e.V.";
+        public static readonly DateTime CVERSIONDATE = new DateTime(2026, 7, 6);
+    }
+}

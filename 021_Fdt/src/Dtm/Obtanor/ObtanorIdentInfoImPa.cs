@@ -1,0 +1,98 @@
+using System.Runtime.Serialization;
+
+namespace Fdt.Dtm.Obtanor
+{
+    /// <summary>
+    /// Identity pattern values for the IM-PA profile: the IM values followed by the PA values.
+    /// </summary>
+    [DataContract]
+    public sealed class ObtanorIdentInfoImPa : ObtanorBaseIdentInfo
+    {
+        [DataMember(IsRequired = true)]
+        public DeviceIdentValue<string> OrderId { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DeviceIdentValue<ushort> ProfileId { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DeviceIdentValue<string> TagLocation { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DeviceIdentValue<string> PA_HardwareRevision { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DeviceIdentValue<string> PA_SoftwareRevision { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DeviceIdentValue<string> DeviceId { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DeviceIdentValue<ushort> Profile { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DeviceIdentValue<ushort> ProfileRevision { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DeviceIdentValue<ushort> ProfileSpecificType { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DeviceIdentValue<ushort> DeviceRevision { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DeviceIdentValue<ushort> DeviceRevCompatibility { get; set; }
+
+        public ObtanorIdentInfoImPa()
+        {
+        }
+
+        public ObtanorIdentInfoImPa(
+            DeviceIdentValue<string> orderId,
+            DeviceIdentValue<ushort> profileId,
+            DeviceIdentValue<string> tagLocation,
+            DeviceIdentValue<string> pa_HardwareRevision,
+            DeviceIdentValue<string> pa_SoftwareRevision,
+            DeviceIdentValue<string> deviceId,
+            DeviceIdentValue<ushort> profile,
+            DeviceIdentValue<ushort> profileRevision,
+            DeviceIdentValue<ushort> profileSpecificType,
+            DeviceIdentValue<ushort> deviceRevision,
+            DeviceIdentValue<ushort> deviceRevCompatibility)
+        {
+            this.OrderId = orderId;
+            this.ProfileId = profileId;
+            this.TagLocation = tagLocation;
+            this.PA_HardwareRevision = pa_HardwareRevision;
+            this.PA_SoftwareRevision = pa_SoftwareRevision;
+            this.DeviceId = deviceId;
+            this.Profile = profile;
+            this.ProfileRevision = profileRevision;
+            this.ProfileSpecificType = profileSpecificType;
+            this.DeviceRevision = deviceRevision;
+            this.DeviceRevCompatibility = deviceRevCompatibility;
+        }
+
+        /// <summary>
+        /// Labels and order match ObtanorScanInfoImPa so scan and pattern lists line up; each
+        /// value must be non-null since TransformSingleValue dereferences it.
+        /// </summary>
+        internal override FdtList<DeviceIdentValue<string>> ProtocolSpecificIdentProperties()
+        {
+            FdtList<DeviceIdentValue<string>> specificProps = new FdtList<DeviceIdentValue<string>>();
+            // The first three entries repeat the IM profile layout, the rest repeat the PA layout.
+            specificProps.Add(this.TransformSingleValue("Order Id", this.OrderId));
+            specificProps.Add(this.TransformSingleValue("Profile Id", this.ProfileId));
+            specificProps.Add(this.TransformSingleValue("Tag Location", this.TagLocation));
+            specificProps.Add(this.TransformSingleValue("PA Hardware Revision", this.PA_HardwareRevision));
+            specificProps.Add(this.TransformSingleValue("PA Software Revision", this.PA_SoftwareRevision));
+            specificProps.Add(this.TransformSingleValue("Device Id", this.DeviceId));
+            // Numeric values without regular expressions are rendered in decimal by ToString,
+            // unlike the hex device type code.
+            specificProps.Add(this.TransformSingleValue("Profile", this.Profile));
+            specificProps.Add(this.TransformSingleValue("Profile Revision", this.ProfileRevision));
+            specificProps.Add(this.TransformSingleValue("Profile Specific Type", this.ProfileSpecificType));
+            specificProps.Add(this.TransformSingleValue("Device Revision", this.DeviceRevision));
+            specificProps.Add(this.TransformSingleValue("Device Rev Compatibility", this.DeviceRevCompatibility));
+            return specificProps;
+        }
+    }
+}

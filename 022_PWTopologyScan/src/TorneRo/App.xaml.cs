@@ -1,0 +1,11 @@
+namespace TorneRo
+{
+	using System.Windows;
+
+	/// <summary>
+	/// Application class
+	/// </summary>
+	public class App : Application
+	{
+	}
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Fdt.Communication.Obtanor
+{
+    /// <summary>
+    /// class for transaction request reading output data
+    /// </summary>
+    [DataContract]
+    public class Dpv0ReadOutputDataRequest : Dpv0TransactionRequest
+	{
+        #region Public fields, properties
+        #region Static
+        #endregion
+
+        #region Instance
+
+        /// <summary>
+        /// Represents the process data id in the device description
+        /// </summary>
+		[DataMember(IsRequired = false)]
+		public Guid ProcessDataId { get; set; } 
+
+		#endregion
+		#endregion
+		/// <summary>
+		/// Create a new instance
+		/// </summary>
+		public Dpv0ReadOutputDataRequest() : base()
+		{ }
+	}
+}

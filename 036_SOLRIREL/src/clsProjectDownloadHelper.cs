@@ -1,0 +1,391 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Microsoft.VisualBasic.CompilerServices;
+using PWID.Enumerations;
+using PWID.Exceptions;
+using PWID.Interfaces;
+using PWID.Intern.Interfaces;
+using IxmeLix5;
+
+namespace SOLRIREL
+{
+    /// <summary>
+    /// Sends stored settings to the selected nodes one at a time. DTM ancestors of each node are
+    /// brought online first. Those this helper connected are taken offline again once a later node
+    /// no longer lies below them.
+    /// </summary>
+    internal class clsProjectDownloadHelper : clsProjectHelperBase
+    {
+        /// <summary>
+        /// Holds the nodes this helper brought online itself, in the order they were connected.
+        /// Nodes that were already online are never added, so they are left online.
+        /// </summary>
+        private List<IQuaneVelProjectNode> m_DisconnectNodeList;
+
+        // Methods
+        internal static void FactoryStart(string[] idlist, string invokeid, bool childflag, bool verbose, AsyncResult<bool> result, bool singlenodeflag)
+        {
+            // A failure while creating or starting the helper completes the caller's result with
+            // that exception instead of throwing.
+            try
+            {
+                FactoryStart(new clsProjectDownloadHelper(idlist, invokeid, childflag, verbose, result, singlenodeflag));
+            }
+            catch (Exception exception2)
+            {
+                Exception exception1 = exception2;
+                result.SetAsCompleted(exception1, false);
+            }
+        }
+
+        /// <summary>
+        /// childflag chooses whether the children of the selected nodes are included.
+        /// </summary>
+        private clsProjectDownloadHelper(string[] idlist, string invokeid, bool childflag, bool verbose, AsyncResult<bool> result, bool singlenodeflag) : base(idlist, invokeid, verbose, result, childflag ? enumAddNodeListMode.Children : enumAddNodeListMode.Node, singlenodeflag)
+        {
+            this.m_DisconnectNodeList = new List<IQuaneVelProjectNode>();
+        }
+
+        protected override bool ActionCallbackStopValid()
+        {
+            bool flag = false;
+            if (modMessage.ShowMessage(0xce, QuaneVelEnumMessageTypes.YesNo | QuaneVelEnumMessageTypes.Question | QuaneVelEnumMessageTypes.DefaultButton2, 0L, "") != QuaneVelEnumMessageReturn.Yes)
+            {
+                return flag;
+            }
+            flag = true;
+            return flag;
+        }
+
+        protected override bool ActionCallbackStart()
+        {
+            bool flag = true;
+            Exception exception = null;
+            // In single-node mode the user is offered a connection for an offline node. Answering
+            // No ends the run with a user cancel.
+            if ((this.NodeList.Count > 0) && this.SingleNodeFlag)
+            {
+                IQuaneVelProjectNode node = this.NodeList[0];
+                if (!(node.OnlineState == QuaneVelEnumNodeOnlineState.Online) & !(node.OnlineState == QuaneVelEnumNodeOnlineState.OnlineDifferent))
+                {
+                    if (modMessage.ShowMessage(0xcd, QuaneVelEnumMessageTypes.YesNo | QuaneVelEnumMessageTypes.Question, 0L, node.Caption) == QuaneVelEnumMessageReturn.Yes)
+                    {
+                        // A connection made here is never added to m_DisconnectNodeList, so the
+                        // pruning in DownloadNextNode does not take this node offline.
+                        IAsyncResult result = ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.BeginConnectNode(clsGuid.GetGuid(false), node.Id, false, true, null, null);
+                        if (result != null)
+                        {
+                            try
+                            {
+                                if (!((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.EndConnectNode(result))
+                                {
+                                    PWDebug.ShowData(this, 1, "EndConnect returned false for project node <" + node.Caption + ">");
+                                    exception = new QuaneVelExceptionUserCancel();
+                                }
+                            }
+                            catch (Exception exception3)
+                            {
+                                Exception exception2 = exception3;
+                                exception = exception2;
+                            }
+                        }
+                    }
+                    else
+                    {
+                        exception = new QuaneVelExceptionUserCancel();
+                    }
+                }
+            }
+            if (exception == null)
+            {
+                this.DownloadNextNode(null);
+            }
+            else
+            {
+                clsProjectHelperBase.OnFinished(this, exception);
+            }
+            return flag;
+        }
+
+        protected override void OnCancelNode(IQuaneVelProjectNode node)
+        {
+            ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).OnDownloadNode(this.InvokeId, node, false, null);
+            this.AddError("Download canceled", node, false);
+        }
+
+        protected override void StartAction()
+        {
+            if (this.NodeList.Count == 0)
+            {
+                clsProjectHelperBase.OnFinished(this, null);
+            }
+            else
+            {
+                Exception exception = null;
+                try
+                {
+                    exception = this.StartAction(modGlobalVariables.MainLanguage.GetString(Conversions.ToString(Versioned.TypeName(this)), "Download", "Download"));
+                }
+                catch (Exception exception3)
+                {
+                    Exception exception2 = exception3;
+                    exception = exception2;
+                }
+                if (exception != null)
+                {
+                    clsProjectHelperBase.OnFinished(this, exception);
+                }
+            }
+        }
+
+        private void DownloadNextNode(Exception exception = null)
+        {
+            if (base.IsDisposed)
+            {
+                return;
+            }
+            bool flag = true;
+            IQuaneVelProjectNode currentNode = null;
+            List<IQuaneVelProjectNode> list = new List<IQuaneVelProjectNode>();
+            object nodeList = this.NodeList;
+            lock (nodeList)
+            {
+                while (this.NodeList.Count > 0)
+                {
+                    // Nodes are taken from the front, so downloads follow list order.
+                    IQuaneVelProjectNode item = this.NodeList[0];
+                    this.NodeList.RemoveAt(0);
+                    // Nodes without the download use case are reported as successful without any
+                    // device call.
+                    if (item.CatalogueObject.UseCaseSupported(QuaneVelEnumDeviceUseCase.Download))
+                    {
+                        currentNode = item;
+                        break;
+                    }
+                    list.Add(item);
+                }
+            }
+            foreach (IQuaneVelProjectNode node2 in list)
+            {
+                ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).OnDownloadNode(this.InvokeId, node2, true, null);
+            }
+            if (currentNode != null)
+            {
+                object lockObject = this.LockObject;
+                lock (lockObject)
+                {
+                    this.CurrentNode = currentNode;
+                }
+                // Progress counts the skipped nodes plus this one. For example, two skipped nodes
+                // give an increment of 3.
+                base.IncrementProgress(list.Count + 1, currentNode.Caption);
+                Exception exception2 = null;
+                List<IQuaneVelProjectNode> list2 = new List<IQuaneVelProjectNode>();
+                List<IQuaneVelProjectNode> list3 = new List<IQuaneVelProjectNode>();
+                IQuaneVelProjectNode node3 = currentNode;
+                // Walks up the first parent only. Insert(0) leaves list3 ordered from the topmost
+                // DTM down to the node itself, which is included when it is a DTM. Example: with
+                // DTM A above DTM B above DTM C, downloading C gives [A, B, C].
+                while (true)
+                {
+                    if (node3.NodeTyp == QuaneVelEnumProjectNodeTyp.Dtm)
+                    {
+                        list3.Insert(0, node3);
+                    }
+                    if ((node3.Parents == null) || (node3.Parents.Count <= 0))
+                    {
+                        break;
+                    }
+                    node3 = node3.Parents[0];
+                }
+                Monitor.Enter(this.m_DisconnectNodeList);
+                try
+                {
+                    if (this.m_DisconnectNodeList.Count > 0)
+                    {
+                        if (list3.Count > 0)
+                        {
+                            // Walks backwards so that removals do not shift entries not yet
+                            // visited. Nodes outside the current chain go to list2 in reverse
+                            // connect order, so the deepest come first. Chain nodes stay connected
+                            // for this download.
+                            int index = this.m_DisconnectNodeList.Count - 1;
+                            while (index >= 0)
+                            {
+                                IQuaneVelProjectNode item = this.m_DisconnectNodeList[index];
+                                if (!list3.Contains(item))
+                                {
+                                    list2.Add(item);
+                                    this.m_DisconnectNodeList.Remove(item);
+                                }
+                                index += -1;
+                            }
+                        }
+                        else
+                        {
+                            // When the chain has no DTM at all, every node this helper connected
+                            // is taken offline.
+                            int num4 = this.m_DisconnectNodeList.Count - 1;
+                            while (num4 >= 0)
+                            {
+                                IQuaneVelProjectNode item = this.m_DisconnectNodeList[num4];
+                                list2.Add(item);
+                                num4 += -1;
+                            }
+                            this.m_DisconnectNodeList.Clear();
+                        }
+                    }
+                }
+                finally
+                {
+                    Monitor.Exit(this.m_DisconnectNodeList);
+                }
+                // Stale nodes are disconnected before the new chain is connected, outside the
+                // m_DisconnectNodeList lock.
+                this.DisconnectListOfNodes(list2);
+                foreach (IQuaneVelProjectNode current in list3)
+                {
+                    // Only offline nodes are connected. The loop runs top-down, so each parent is
+                    // online before its child.
+                    if (!(current.OnlineState == QuaneVelEnumNodeOnlineState.Online) & !(current.OnlineState == QuaneVelEnumNodeOnlineState.OnlineDifferent))
+                    {
+                        IAsyncResult result;
+                        result = ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.BeginConnectNode(clsGuid.GetGuid(false), current.Id, false, true, null, null);
+                        if (result != null)
+                        {
+                            try
+                            {
+                                if (!((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.EndConnectNode(result))
+                                {
+                                    PWDebug.ShowData(this, 1, "EndConnect returned false for project node <" + current.Caption + ">");
+                                    exception2 = new QuaneVelExceptionUserCancel();
+                                }
+                            }
+                            catch (Exception exception4)
+                            {
+                                Exception exception3 = exception4;
+                                exception2 = exception3;
+                            }
+                        }
+                        else
+                        {
+                            exception2 = new QuaneVelException("BeginConnect returned null for project node <" + current.Caption + ">");
+                        }
+                        // The first failed connection stops the loop. Nodes connected before it
+                        // stay in m_DisconnectNodeList.
+                        if (exception2 != null)
+                        {
+                            break;
+                        }
+                        Monitor.Enter(this.m_DisconnectNodeList);
+                        try
+                        {
+                            // A node is recorded only after a successful connection, so later
+                            // pruning disconnects only nodes this helper brought online.
+                            this.m_DisconnectNodeList.Add(current);
+                        }
+                        finally
+                        {
+                            Monitor.Exit(this.m_DisconnectNodeList);
+                        }
+                    }
+                }
+                if (exception2 == null)
+                {
+                    this.CurrentResult = ((IQuaneVelProjectNodeInt)currentNode).BeginDownload(new AsyncCallback(this.ProjectNode_Download), null);
+                    if (this.CurrentResult == null)
+                    {
+                        object obj4 = this.LockObject;
+                        lock (obj4)
+                        {
+                            this.CurrentNode = null;
+                        }
+                        exception2 = new QuaneVelException("Unexpected error BeginDownload does not return a result");
+                    }
+                    else
+                    {
+                        flag = false;
+                    }
+                }
+                // A connect or start failure leaves flag set, so the run finishes with this
+                // exception instead of moving on to the next node.
+                if (exception2 != null)
+                {
+                    this.AddError("Exception: " + exception2.Message, null, false);
+                    exception = exception2;
+                }
+            }
+            // An exception carried in from the previous node reaches OnFinished only when no
+            // further download is started here.
+            if (flag)
+            {
+                clsProjectHelperBase.OnFinished(this, exception);
+            }
+        }
+
+        // Indexers
+        protected override short MsgProjectListActionErrorId
+        {
+            get
+            {
+                return 0xe3;
+            }
+        }
+
+        private void ProjectNode_Download(IAsyncResult result)
+        {
+            try
+            {
+                PWDebug.TraceIn();
+                if (!base.IsDisposed)
+                {
+                    Exception exception = null;
+                    IQuaneVelProjectNodeInt currentNode = null;
+                    object lockObject = this.LockObject;
+                    lock (lockObject)
+                    {
+                        // CurrentNode and CurrentResult are cleared together under LockObject, so
+                        // a second callback finds nothing to claim.
+                        if (this.CurrentNode != null)
+                        {
+                            currentNode = (IQuaneVelProjectNodeInt)this.CurrentNode;
+                            this.CurrentNode = null;
+                            this.CurrentResult = null;
+                        }
+                    }
+                    if (currentNode != null)
+                    {
+                        try
+                        {
+                            // A false result counts as a failure. It is recorded against the node
+                            // and turned into a user cancel.
+                            if (!currentNode.EndDownload(result))
+                            {
+                                PWDebug.ShowData(this, 1, "EndDownload returned false for project node <" + ((IQuaneVelProjectNode)currentNode).Caption + ">");
+                                this.AddError("EndDownload returned false", (IQuaneVelProjectNode)currentNode, true);
+                                exception = new QuaneVelExceptionUserCancel();
+                            }
+                        }
+                        catch (Exception exception3)
+                        {
+                            Exception exception2 = exception3;
+                            exception = exception2;
+                        }
+                        ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).OnDownloadNode(this.InvokeId, (IQuaneVelProjectNode)currentNode, exception == null, exception);
+                        // A failed download does not stop the run, and the next node is started
+                        // anyway.
+                        this.DownloadNextNode(exception);
+                    }
+                }
+                PWDebug.TraceOut(null);
+            }
+            catch (Exception exception4)
+            {
+                // The exception is logged and swallowed, so it never escapes the completion
+                // callback.
+                PWDebug.ShowException(exception4);
+            }
+        }
+    }
+}

@@ -1,0 +1,375 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.VisualBasic.CompilerServices;
+using PWID;
+using PWID.Enumerations;
+using PWID.Exceptions;
+using PWID.Intern.Interfaces;
+using PWID.Interfaces;
+using IxmeLix5;
+
+namespace SOLRIREL
+{
+	internal class clsProjectUploadHelper : clsProjectHelperBase
+	{
+		private List<IQuaneVelProjectNode> m_DisconnectNodeList;
+
+		/// <summary>
+		/// Construction errors complete the async result with the exception instead of propagating.
+		/// </summary>
+		internal static void FactoryStart(string[] idlist, string invokeid, bool childflag, bool verbose, AsyncResult<bool> result, bool singlenodeflag)
+		{
+			try
+			{
+				FactoryStart(new clsProjectUploadHelper(idlist, invokeid, childflag, verbose, result, singlenodeflag));
+			}
+			catch (Exception ex)
+			{
+				ProjectData.SetProjectError(ex);
+				Exception ex2 = ex;
+				((AsyncResultNoResult)result).SetAsCompleted(ex2, false);
+				ProjectData.ClearProjectError();
+			}
+		}
+
+		private clsProjectUploadHelper(string[] idlist, string invokeid, bool childflag, bool verbose, AsyncResult<bool> result, bool singlenodeflag)
+			: base(idlist, invokeid, verbose, result, (enumAddNodeListMode)Conversions.ToInteger((!childflag) ? enumAddNodeListMode.Node : enumAddNodeListMode.Children), singlenodeflag)
+		{
+			m_DisconnectNodeList = new List<IQuaneVelProjectNode>();
+		}
+
+		protected override bool ActionCallbackStopValid()
+		{
+			bool result = false;
+			if (modMessage.ShowMessage(214, QuaneVelEnumMessageTypes.enumYesNo | QuaneVelEnumMessageTypes.enumQuestion | QuaneVelEnumMessageTypes.enumDefaultButton2, 0L, "") == QuaneVelEnumMessageReturn.enumYes)
+			{
+				result = true;
+			}
+			return result;
+		}
+
+		protected override bool ActionCallbackStart()
+		{
+			bool result = true;
+			Exception ex = null;
+			// In single node mode the user is asked first whether to connect the node; declining
+			// ends the run as a user cancel. A node already connecting or disconnecting is left as
+			// it is.
+			if (NodeList.Count > 0 && SingleNodeFlag)
+			{
+				IQuaneVelProjectNode iQuaneVelProjectNode = NodeList[0];
+				if (!(iQuaneVelProjectNode.OnlineState == QuaneVelEnumNodeOnlineState.enumDisconnecting) && !(iQuaneVelProjectNode.OnlineState == QuaneVelEnumNodeOnlineState.enumConnecting))
+				{
+					if (modMessage.ShowMessage(205, QuaneVelEnumMessageTypes.enumYesNo | QuaneVelEnumMessageTypes.enumQuestion, 0L, iQuaneVelProjectNode.Caption) == QuaneVelEnumMessageReturn.enumYes)
+					{
+						IAsyncResult iAsyncResult = modGlobalVariables.SOLRIREL.Project.BeginConnectNode(clsGuid.GetGuid(), iQuaneVelProjectNode.Id, false, true, null, null);
+						if (iAsyncResult != null)
+						{
+							try
+							{
+								if (!modGlobalVariables.SOLRIREL.Project.EndConnectNode(iAsyncResult))
+								{
+									PWDebug.ShowData(this, 1, "EndConnect returned false for project node <" + iQuaneVelProjectNode.Caption + ">");
+									ex = new QuaneVelExceptionUserCancel();
+								}
+							}
+							catch (Exception ex2)
+							{
+								ProjectData.SetProjectError(ex2);
+								Exception ex3 = ex2;
+								ex = ex3;
+								ProjectData.ClearProjectError();
+							}
+						}
+					}
+					else
+					{
+						ex = new QuaneVelExceptionUserCancel();
+					}
+				}
+			}
+			if (ex == null)
+			{
+				UploadNextNode();
+			}
+			else
+			{
+				OnFinished(this, ex);
+			}
+			return result;
+		}
+
+		protected override void OnCancelNode(IQuaneVelProjectNode node)
+		{
+			((clsProject)modGlobalVariables.SOLRIREL.Project).OnUploadNode(InvokeId, node, false, null);
+			AddError("Upload canceled", node, false);
+		}
+
+		protected override void OnFinished(Exception exception)
+		{
+			List<IQuaneVelProjectNode> list = new List<IQuaneVelProjectNode>();
+			lock (m_DisconnectNodeList)
+			{
+				// Nodes are disconnected in reverse connection order, so children close before the
+				// parents they were connected through.
+				for (int num = m_DisconnectNodeList.Count - 1; num >= 0; num += -1)
+				{
+					IQuaneVelProjectNode item = m_DisconnectNodeList[num];
+					list.Add(item);
+				}
+				m_DisconnectNodeList.Clear();
+			}
+			DisconnectListOfNodes(list);
+			base.OnFinished(exception);
+		}
+
+		protected override void StartAction()
+		{
+			if (NodeList.Count == 0)
+			{
+				OnFinished(this, null);
+				return;
+			}
+			Exception ex = null;
+			try
+			{
+				ex = StartAction(modGlobalVariables.MainLanguage.GetString(Versioned.TypeName(this), "Upload", "Upload"));
+			}
+			catch (Exception ex2)
+			{
+				ProjectData.SetProjectError(ex2);
+				Exception ex3 = ex2;
+				ex = ex3;
+				ProjectData.ClearProjectError();
+			}
+			if (ex != null)
+			{
+				OnFinished(this, ex);
+			}
+		}
+
+		private void UploadNextNode(Exception exception = null)
+		{
+			if (IsDisposed)
+			{
+				return;
+			}
+			bool flag = true;
+			IQuaneVelProjectNode iQuaneVelProjectNode = null;
+			List<IQuaneVelProjectNode> list = new List<IQuaneVelProjectNode>();
+			lock (NodeList)
+			{
+				while (NodeList.Count > 0)
+				{
+					// Nodes are taken from the front; those that do not support upload are
+					// reported as done without upload and counted in the progress step together
+					// with the next uploadable node.
+					IQuaneVelProjectNode iQuaneVelProjectNode2 = NodeList[0];
+					NodeList.RemoveAt(0);
+					if (iQuaneVelProjectNode2.CatalogueObject.UseCaseSupported(QuaneVelEnumDeviceUseCase.enumUpload))
+					{
+						iQuaneVelProjectNode = iQuaneVelProjectNode2;
+						break;
+					}
+					list.Add(iQuaneVelProjectNode2);
+				}
+			}
+			foreach (IQuaneVelProjectNode item in list)
+			{
+				((clsProject)modGlobalVariables.SOLRIREL.Project).OnUploadNode(InvokeId, item, true, null);
+			}
+			if (iQuaneVelProjectNode != null)
+			{
+				lock (LockObject)
+				{
+					CurrentNode = iQuaneVelProjectNode;
+				}
+				IncrementProgress(list.Count + 1, iQuaneVelProjectNode.Caption);
+				Exception ex = null;
+				List<IQuaneVelProjectNode> list2 = new List<IQuaneVelProjectNode>();
+				List<IQuaneVelProjectNode> list3 = new List<IQuaneVelProjectNode>();
+				IQuaneVelProjectNode iQuaneVelProjectNode3 = iQuaneVelProjectNode;
+				// Walks the first-parent chain to the root; each ancestor that needs instantiation
+				// is inserted at the front, so list3 runs from the top-most parent down to the
+				// node.
+				while (true)
+				{
+					if (iQuaneVelProjectNode3.NodeTyp == QuaneVelEnumProjectNodeTyp.enumChildHasToBeInstanziated)
+					{
+						list3.Insert(0, iQuaneVelProjectNode3);
+					}
+					if (iQuaneVelProjectNode3.Parents == null || iQuaneVelProjectNode3.Parents.Count <= 0)
+					{
+						break;
+					}
+					iQuaneVelProjectNode3 = iQuaneVelProjectNode3.Parents[0];
+				}
+				lock (m_DisconnectNodeList)
+				{
+					// Connections kept from the previous node are reused when they lie on the new
+					// chain; all others are disconnected first. With an empty chain everything
+					// held is released.
+					if (m_DisconnectNodeList.Count > 0)
+					{
+						if (list3.Count > 0)
+						{
+							for (int num = m_DisconnectNodeList.Count - 1; num >= 0; num += -1)
+							{
+								IQuaneVelProjectNode iQuaneVelProjectNode4 = m_DisconnectNodeList[num];
+								if (!list3.Contains(iQuaneVelProjectNode4))
+								{
+									list2.Add(iQuaneVelProjectNode4);
+									m_DisconnectNodeList.Remove(iQuaneVelProjectNode4);
+								}
+							}
+						}
+						else
+						{
+							for (int num2 = m_DisconnectNodeList.Count - 1; num2 >= 0; num2 += -1)
+							{
+								IQuaneVelProjectNode item2 = m_DisconnectNodeList[num2];
+								list2.Add(item2);
+							}
+							m_DisconnectNodeList.Clear();
+						}
+					}
+				}
+				DisconnectListOfNodes(list2);
+				foreach (IQuaneVelProjectNode item3 in list3)
+				{
+					// Parents already connecting or disconnecting are skipped and not recorded, so
+					// this helper never disconnects a connection it did not open.
+					if (item3.OnlineState != QuaneVelEnumNodeOnlineState.enumDisconnecting && item3.OnlineState != QuaneVelEnumNodeOnlineState.enumConnecting)
+					{
+						IAsyncResult iAsyncResult = modGlobalVariables.SOLRIREL.Project.BeginConnectNode(clsGuid.GetGuid(), item3.Id, false, true, null, null);
+						if (iAsyncResult == null)
+						{
+							ex = new QuaneVelException("BeginConnect returned null for project node <" + item3.Caption + ">");
+						}
+						else
+						{
+							try
+							{
+								if (!modGlobalVariables.SOLRIREL.Project.EndConnectNode(iAsyncResult))
+								{
+									PWDebug.ShowData(this, 1, "EndConnect returned false for project node <" + item3.Caption + ">");
+									ex = new QuaneVelExceptionUserCancel();
+								}
+							}
+							catch (Exception ex2)
+							{
+								ProjectData.SetProjectError(ex2);
+								Exception ex3 = ex2;
+								ex = ex3;
+								ProjectData.ClearProjectError();
+							}
+						}
+						// The first failed connection stops further connecting; parents connected
+						// so far stay in the list and are released when the run finishes.
+						if (ex != null)
+						{
+							break;
+						}
+						lock (m_DisconnectNodeList)
+						{
+							// Recorded only after a successful connect, so OnFinished disconnects
+							// exactly what was opened here.
+							m_DisconnectNodeList.Add(item3);
+						}
+					}
+				}
+				if (ex == null)
+				{
+					CurrentResult = ((IQuaneVelProjectNodeInt)iQuaneVelProjectNode).BeginUpload(ProjectNode_Upload, null);
+					// Without an async result no callback arrives, so the run ends here with an
+					// error.
+					if (CurrentResult == null)
+					{
+						lock (LockObject)
+						{
+							CurrentNode = null;
+						}
+						ex = new QuaneVelException("Unexpected error BeginUpload does not return a result");
+					}
+					else
+					{
+						// The run continues in ProjectNode_Upload, which calls back into
+						// UploadNextNode.
+						flag = false;
+					}
+				}
+				if (ex != null)
+				{
+					AddError("Exception: " + ex.Message, null, false);
+					// The error replaces any exception passed in from the previous upload and is
+					// the one reported by OnFinished.
+					exception = ex;
+				}
+			}
+			if (flag)
+			{
+				OnFinished(this, exception);
+			}
+		}
+
+		protected override short MsgProjectListActionErrorId => 226;
+
+		private void ProjectNode_Upload(IAsyncResult result)
+		{
+			try
+			{
+				PWDebug.TraceIn();
+				if (!IsDisposed)
+				{
+					Exception ex = null;
+					IQuaneVelProjectNodeInt iQuaneVelProjectNodeInt = null;
+					lock (LockObject)
+					{
+						// CurrentNode is claimed and cleared under the lock so only one callback
+						// handles a given upload; a cancelled node leaves nothing to handle.
+						if (CurrentNode != null)
+						{
+							iQuaneVelProjectNodeInt = (IQuaneVelProjectNodeInt)(object)CurrentNode;
+							CurrentNode = null;
+							CurrentResult = null;
+						}
+					}
+					if (iQuaneVelProjectNodeInt != null)
+					{
+						try
+						{
+							if (!iQuaneVelProjectNodeInt.EndUpload(result))
+							{
+								PWDebug.ShowData(this, 1, "EndUpload returned false for project node <" + ((IQuaneVelProjectNode)(object)iQuaneVelProjectNodeInt).Caption + ">");
+								// A false EndUpload is recorded on the node and passed on as a
+								// user cancel, so the next node still runs but the final result
+								// carries it.
+								AddError("EndUpload returned false", (IQuaneVelProjectNode)(object)iQuaneVelProjectNodeInt, true);
+								ex = new QuaneVelExceptionUserCancel();
+							}
+						}
+						catch (Exception ex2)
+						{
+							ProjectData.SetProjectError(ex2);
+							Exception ex3 = ex2;
+							ex = ex3;
+							ProjectData.ClearProjectError();
+						}
+						((clsProject)modGlobalVariables.SOLRIREL.Project).OnUploadNode(InvokeId, (IQuaneVelProjectNode)(object)iQuaneVelProjectNodeInt, ex == null, ex);
+						// The upload outcome is reported to the project before the next node
+						// starts.
+						UploadNextNode(ex);
+					}
+				}
+				PWDebug.TraceOut();
+			}
+			catch (Exception ex4)
+			{
+				ProjectData.SetProjectError(ex4);
+				Exception ex5 = ex4;
+				PWDebug.ShowException(ex5);
+				ProjectData.ClearProjectError();
+			}
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace IxmeLix5
+{
+	public interface IPWLanguage
+	{
+		void Update();
+		string ID
+		{
+			get;
+		}
+	}
+}

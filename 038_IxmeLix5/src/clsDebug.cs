@@ -1,0 +1,110 @@
+using System;
+using PWID.Interfaces;
+using PWID.Enumerations;
+using System.Reflection;
+using System.Drawing;
+using Microsoft.VisualBasic;
+
+namespace IxmeLix5
+{
+    public class clsDebug : PWID.Interfaces.IQuaneVelDescriptor , PWID.Interfaces.IQuaneVelInfomation
+    {
+        #region Constructors
+
+        public clsDebug(string name)
+        { 
+            m_Name = name;
+        }
+
+        /// <summary>
+        /// The name becomes the calling assembly's simple name, the part of its full name before
+        /// the first comma.
+        /// </summary>
+        public clsDebug()
+        {
+            Assembly asm = Assembly.GetCallingAssembly();
+            m_Name = asm.FullName;
+            m_Name = clsStringUtil.NextString(ref m_Name, ",");
+        }
+        #endregion
+
+        #region CONSTENTS
+        /// <summary>
+        /// Fixed identifier returned by Id, so every instance reports the same one.
+        /// </summary>
+        private const string CCLASSID_DEBUG = "{014E0071-2B69-4970-AB2E-34726133179A}";
+        #endregion
+
+        #region Private Felder
+        private string m_Name;
+        #endregion
+
+        #region IQuaneVelDescriptor Implementierug
+        /// <summary>
+        /// Constant for all instances; the constructor name does not affect it.
+        /// </summary>
+        public string Id
+        {
+            get
+            {
+                return (CCLASSID_DEBUG);
+            }
+        }
+        /// <summary>
+        /// Reports the DEVICE object type from QuaneVelEnumObjectTyp.
+        /// </summary>
+        public QuaneVelEnumObjectTyp get_ObjectTyp()
+        {
+            return (QuaneVelEnumObjectTyp.DEVICE);
+        }
+        public string Version
+        {
+            get
+            {
+                return ("PWID");
+            }
+        }
+        #endregion
+
+        #region IQuaneVelInfomation Implementierug
+        public string get_Company()
+        {
+            string result = "Example Vendor Association";
+            return result;
+        }
+
+        /// <summary>
+        /// No icons are provided; both icon getters return null.
+        /// </summary>
+        public Icon get_CompanyIcon()
+        {
+            Icon result = null;
+            return result;
+        }
+
+        /// <summary>
+        /// Description is always the empty string.
+        /// </summary>
+        public string get_Description()
+        {
+            string result = "";
+            return result;
+        }
+
+        public Icon get_Icon()
+        {
+            Icon result = null;
+            return result;
+        }
+
+        /// <summary>
+        /// Returns the name given to the constructor or taken from the calling assembly.
+        /// </summary>
+        public string get_Name()
+        {
+            string result = m_Name;
+            return result;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,12 @@
+namespace PWID.Enumerations
+{
+    /// <summary>
+    /// The kind of add-in: general, project-bound or catalogue-bound.
+    /// </summary>
+    public enum QuaneVelEnumAddinTyp
+    {
+        ID_ADDIN_GENERAL,
+        ID_ADDIN_PROJECT,
+        ID_ADDIN_CATALOGUE
+    }
+}

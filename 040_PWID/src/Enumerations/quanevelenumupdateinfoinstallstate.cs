@@ -1,0 +1,14 @@
+namespace PWID.Enumerations
+{
+    /// <summary>
+    /// How the installed version compares to an update.
+    /// </summary>
+    public enum QuaneVelEnumUpdateInfoInstallState
+    {
+        ID_UNKNOWN,
+        ID_NOT_INSTALLED,
+        ID_OLDER_VERSION_INSTALLED,
+        ID_SAME_VERSION_INSTALLED,
+        ID_NEWER_VERSION_INSTALLED,
+    }
+}

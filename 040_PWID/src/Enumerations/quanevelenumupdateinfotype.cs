@@ -1,0 +1,12 @@
+namespace PWID.Enumerations
+{
+    /// <summary>
+    /// Possible classification types on QuaneVel-Update-Objects
+    /// </summary>
+    public enum QuaneVelEnumUpdateInfoType
+    {
+        ID_OTHER,
+        ID_MANUFACTURER,
+        ID_DTM
+    }
+}

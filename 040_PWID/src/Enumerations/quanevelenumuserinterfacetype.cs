@@ -1,0 +1,37 @@
+namespace PWID.Enumerations
+{
+    /// <summary>
+    /// SETVALUE is 9 and 10 is unused. DEVICEDEFINED is 0x14, so 18 and 19 are unused. Later
+    /// entries count up from 20.
+    /// </summary>
+    public enum QuaneVelEnumUserinterfaceType
+    {
+        PW_FRM_USERDEFINED,
+        PW_FRM_CONFIGURATION,
+        PW_FRM_PARAMETER,
+        PW_FRM_DIAGNOSIS,
+        PW_FRM_SIMULATE,
+        PW_FRM_ONLINE,
+        PW_FRM_SERVICE,
+        PW_FRM_MEASUREMENT,
+        PW_FRM_TREND,
+        PW_FRM_SETVALUE,
+        PW_FRM_ASSET_MANAGEMENT = 11,
+        PW_FRM_AUDIT_TRAIL,
+        PW_FRM_MANAGEMENT,
+        PW_FRM_OFFLINE_COMPARE,
+        PW_FRM_ONLINE_COMPARE,
+        PW_FRM_PROPERTIES,
+        PW_FRM_EDIT,
+        PW_FRM_DEVICEDEFINED = 0x14,
+        PW_FRM_ABOUT,
+        PW_FRM_OPTIONS,
+        PW_FRM_PWPOWINDOW,
+        PW_FRM_ADDIN_STANDARD,
+        PW_FRM_CALIBRATION,
+        PW_FRM_IDENTIFY,
+        PW_FRM_MAINOPERATION,
+        PW_FRM_NETWORKMANAGEMENT,
+        PW_FRM_PRINT
+    }
+}

@@ -1,0 +1,9 @@
+namespace BrinoLin.Services.Application.Communication
+{
+    /// <summary>
+    /// Empty class that carries only documentation for its namespace.
+    /// </summary>
+    public class NamespaceDoc
+    {
+    }
+}

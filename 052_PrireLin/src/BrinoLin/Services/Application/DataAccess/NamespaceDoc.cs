@@ -1,0 +1,7 @@
+namespace BrinoLin.Services.Application.DataAccess
+{
+	/// <exclude>
+	public class NamespaceDoc
+	{
+	}
+}

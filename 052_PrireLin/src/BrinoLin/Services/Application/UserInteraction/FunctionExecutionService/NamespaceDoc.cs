@@ -1,0 +1,7 @@
+namespace BrinoLin.Services.Application.UserInteraction.FunctionExecutionService
+{
+	/// <exclude>
+	public class NamespaceDoc
+	{
+	}
+}

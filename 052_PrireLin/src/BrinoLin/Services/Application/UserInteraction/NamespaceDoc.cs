@@ -1,0 +1,7 @@
+namespace BrinoLin.Services.Application.UserInteraction
+{
+	/// <exclude>
+	public class NamespaceDoc
+	{
+	}
+}

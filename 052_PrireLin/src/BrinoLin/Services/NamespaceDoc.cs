@@ -1,0 +1,10 @@
+namespace BrinoLin.Services
+{
+  /// <summary>
+  /// Namespace comment
+  /// </summary>
+  /// <exclude />
+  public class NamespaceDoc
+  {
+  }
+}

@@ -1,0 +1,25 @@
+using System;
+
+namespace PrireLin.DataTypes
+{
+  /// <summary>
+  /// Three state logic, similar to nullable boolean.
+  /// </summary>
+  public enum EBooleanThreeState
+  {
+    /// <summary>
+    /// Boolean false
+    /// </summary>
+    False = 0,
+
+    /// <summary>
+    /// Boolean true
+    /// </summary>
+    True = 1,
+
+    /// <summary>
+    /// undefined / inderterminate
+    /// </summary>
+    Intermediate = 2,
+  }
+}

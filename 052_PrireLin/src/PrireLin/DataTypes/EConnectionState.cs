@@ -1,0 +1,44 @@
+namespace PrireLin.DataTypes
+{
+  /// <summary>
+  /// Connection status definition
+  /// </summary>
+  public enum EConnectionState 
+  {
+    /// <summary>
+    /// No connection, identification or communication is disturbed
+    /// </summary>
+    Disturbed = 0,
+
+    /// <summary>
+    /// Disconnected to device
+    /// </summary>
+    Disconnected,
+
+    /// <summary>
+    /// Connected but waiting for a identification
+    /// </summary>
+    Standby,
+
+    /// <summary>
+    /// Disconnecting in progress
+    /// </summary>
+    Disconnecting,
+
+    /// <summary>
+    /// Connecting in progress
+    /// </summary>
+    Connecting,
+    
+    /// <summary>
+    /// Identification in progress
+    /// </summary>
+    Identifying,
+
+    /// <summary>
+    /// Connected and identified
+    /// </summary>
+    Connected,
+  }
+    
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace PrireLin.Infrastructure.Helper
+{
+    /// <summary>
+    /// Base class for enum list attributes that are applied on a specific enum value.
+    /// </summary>
+    public abstract class EnumEntryAttributeBase : Attribute
+    {
+    }
+}

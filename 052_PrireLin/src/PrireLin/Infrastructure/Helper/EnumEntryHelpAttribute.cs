@@ -1,0 +1,60 @@
+using System;
+using BrinoLin.Infrastructure.Localization;
+
+namespace PrireLin.Infrastructure.Helper
+{
+    /// <summary>
+    /// Metadata attribute which states the (language specific) help that should be displayed for
+    /// a specific enumeration value.
+    /// </summary>
+    /// <example>
+    /// <code language="c#" numLines="9" lang="en">
+    /// /// This enum specifies all overscan settings that can be done with TV devices.
+    /// public enum TVOverscanSettings
+    /// {
+    ///    /// Overscan is enabled (zoom into image with bounds).
+    ///    [EnumEntryLabel(&quot;ExtenderStandardPrimitivesResource&quot;, &quot;Id_28602&quot;, &quot;aa511f3e-0810-40f5-ada5-096dfef2192b&quot;,
+    ///        &quot;On&quot;, &quot;Enumeration: TVOverscanSettings&quot;)]
+    ///    [EnumEntryHelp(&quot;ExtenderStandardPrimitivesResource&quot;, &quot;Id_28603&quot;, &quot;aa511f3e-0810-40f5-ada5-096dfef2192b&quot;,
+    ///        &quot;Specifies that the image bounds will be shown.&quot;, &quot;Help for enum value 'On' of type 'TVOverscanSettings'.&quot;)]
+    ///    On = 0,
+    ///    ... other entries (must also have EnumEntryLabel attribute)
+    /// }
+    /// </code>
+    /// </example>
+    /// <remarks>
+    /// For an explanation of LocalizedString constructor parameters see (<see cref="CoDIA.Infrastructure.LocalizedString"/>).
+    /// </remarks>
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = false)]
+    public sealed class EnumEntryHelpAttribute : EnumEntryAttributeBase
+    {
+        /// <summary>
+        /// The help that will be used in the enum list.
+        /// </summary>
+        public readonly LocalizedString Value;
+
+        /// <summary>
+        /// Creates a new help with a custom (not localizable) text.
+        /// </summary>
+        /// <param name="unlocalizedString">The custom text to display for this entry.</param>
+        /// <remarks>String.Empty and null are valid values for unlocalizedString.</remarks>
+        public EnumEntryHelpAttribute(string unlocalizedString)
+            => Value = string.IsNullOrEmpty(unlocalizedString) ? LocalizedString.Empty : new UnlocalizedString(unlocalizedString);
+
+        /// <summary>
+        /// Creates a new help with a localizable text.
+        /// For an explanation of LocalizedString parameters see (<see cref="CoDIA.Infrastructure.LocalizedString"/>).
+        /// </summary>
+        public EnumEntryHelpAttribute(string resourceNamespace, string identifier, string uuid, string defaultText,
+            string metaInformation)
+            : this(resourceNamespace, identifier, uuid, defaultText, metaInformation, null) { }
+
+        /// <summary>
+        /// Creates a new help with a localizable text.
+        /// For an explanation of LocalizedString parameters see (<see cref="CoDIA.Infrastructure.LocalizedString"/>).
+        /// </summary>
+        public EnumEntryHelpAttribute(string resourceNamespace, string identifier, string uuid, string defaultText,
+            string metaInformation, params object[] stringArgs)
+            => Value = new LocalizedString(resourceNamespace, identifier, uuid, defaultText, metaInformation, stringArgs);
+    }
+}

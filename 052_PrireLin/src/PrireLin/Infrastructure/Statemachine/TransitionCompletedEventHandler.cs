@@ -1,0 +1,9 @@
+using System.Linq.Expressions;
+
+namespace PrireLin.Infrastructure.Statemachine
+{
+	/// <summary>
+	/// A method that will handle a TransitionCompleted event.
+	/// </summary>
+	public delegate void TransitionCompletedEventHandler( object sender, TransitionCompletedEventArgs e );
+}

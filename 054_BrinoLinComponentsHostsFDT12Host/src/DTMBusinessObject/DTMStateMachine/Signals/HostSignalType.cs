@@ -1,0 +1,32 @@
+// codia
+using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers;
+
+namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals
+{
+    // Types
+    #region Enumerations
+
+    /// <summary>
+    /// Specifies the signal types for dispatching
+    /// </summary>
+    public enum HostSignalType
+    {
+        /// <summary>
+        /// To be used by the FDT API
+        /// </summary>
+        FDT,
+        /// <summary>
+        /// To be used by the CoDIA API
+        /// </summary>
+        CoDIA,
+        /// <summary>
+        /// To be used exclusively by the implementation
+        /// </summary>
+        Internal,
+        /// <summary>
+        /// To be used exclusively by sub-state machines to activate the containing state machine
+        /// </summary>
+        Managers
+    }
+    #endregion
+}

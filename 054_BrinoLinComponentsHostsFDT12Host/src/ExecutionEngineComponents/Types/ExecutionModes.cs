@@ -1,0 +1,25 @@
+namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types
+{
+    /// <summary>
+    /// Specifies the modes the execution context shall execute
+    /// </summary>
+    public enum ExecutionModes
+    {
+        /// <summary>
+        /// Used by calls of the loaded target and used TPM as a thread pool
+        /// </summary>
+        IncomingUsedParkedThreadManager,
+
+
+        /// <summary>
+        /// Used by incoming calls of the loaded server and used DoEvents
+        /// </summary>
+        IncomingUsedDoEvents,
+
+
+        /// <summary>
+        /// Used by calls to a loaded target
+        /// </summary>
+        Outgoing
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.ComponentModel;
+
+namespace BrinoLin.Components.Hosts.FDT12Host.GuiThreadAccess
+{
+    /// <summary>
+    /// Interface definition to handle calls to the GUI-Thread
+    /// </summary>
+    public interface IOutgoingCallsThreadProvider : ISynchronizeInvoke
+    {
+        #region Methods
+
+        /// <summary>
+        /// Used to inject outgoing calls
+        /// </summary>
+        /// <param name="method">Method to be executed</param>
+        /// <param name="args">Method's arguments</param>
+        /// <returns>Returns a methods return value</returns>
+        object ExecuteDirect(Delegate method, object[] args);
+        #endregion
+    }
+}

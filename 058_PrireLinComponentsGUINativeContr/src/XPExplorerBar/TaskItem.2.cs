@@ -1,0 +1,3 @@
+namespace PrireLin.Components.GUI.NativeControls.XPExplorerBar
+{
+}

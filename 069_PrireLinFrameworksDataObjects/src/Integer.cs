@@ -1,0 +1,15 @@
+using CoDIA.Basic;
+using BrinoLin.Infrastructure.DesignByContract;
+using BrinoLin.Infrastructure.Logging;
+using BrinoLin.Infrastructure.Services;
+using PrireLin.Frameworks.DataObjects.Framework;
+
+namespace PrireLin.Frameworks.DataObjects
+{
+    /// <summary>
+    /// Abstract generic base for Integer like numeric data objects
+    /// </summary>
+    abstract public class Integer: Numeric
+    {
+    }
+}

@@ -1,0 +1,69 @@
+using PrireLin.Frameworks.DataObjects.Framework;
+using CoDIA.ToolKit.PFDataObjects;
+using PrireLin.Services.ProtocolSpecific.Obtanor;
+using BrinoLin.Infrastructure.Data_Types;
+using PrireLin.Infrastructure.Logging;
+using BrinoLin.Infrastructure.Persistence;
+using BrinoLin.BasicDataTypes;
+using PrireLin.Infrastructure.Helper;
+using BrinoLin.Infrastructure.DesignByContract;
+
+namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
+{
+	/// <summary>
+	/// Decodes and encodes a 5-byte record: a big-endian float in bytes 0 to 3, then quality and
+	/// limits packed together into byte 4.
+	/// </summary>
+	public class DS_101_DataRecord : SimpleRecordDataObjectBase
+	{
+		[NoConstraints]
+		public FloatDataObject Value;
+
+		[NoConstraints]
+		[DynamicEnumerationDefault(EValueQuality.Good)]
+		[DynamicEnumerationEnum(typeof(EValueQuality))]
+		public EnumerationDataObject Quality;
+
+		[NoConstraints]
+		[DynamicEnumerationDefault(EValueLimits.Unknown)]
+		[DynamicEnumerationEnum(typeof(EValueLimits))]
+		public EnumerationDataObject Limits;
+
+		#region IPersistenceSerializer Members
+
+		public override CoDIAValue RecordDeviceValue
+		{
+			get
+			{
+				// Bytes 0 to 3 hold the float and byte 4 the combined quality/limits byte, so the
+				// block is always exactly 5 bytes.
+				byte[] ret_Val = new byte[5];
+				// first bytes
+				BitShifter.SetBytesBE(((FloatValue) Value.DeviceValue).Value, ret_Val, 0);
+				// fifth byte
+				ret_Val[4] = ObtanorTypes.ByteFromQualityLimits(((I32Value) Quality.DeviceValue).Value, ((I32Value) Limits.DeviceValue).Value);
+
+				return new ByteArrayValue(ret_Val, false);
+			}
+			set
+			{
+				// The incoming value is expected to be a ByteArrayValue; any other type leaves
+				// array null.
+				byte[] array = (value as ByteArrayValue).Value;
+
+				// check length
+				if (array.Length != 5)
+					DbC.Fail(this, "DS-101 shall have a size of 5 bytes: " + StringUtils.ArrayToStringBuilder(array));
+
+				// Quality and limits are both read from the same byte 4, so they are decoded
+				// separately from one packed value.
+				Value.DeviceValue = new FloatValue(BitShifter.FloatFromBEArray(array, 0));
+				Quality.DeviceValue = new I32Value((int) ObtanorTypes.ByteToValueQuality(array[4]));
+				Limits.DeviceValue = new I32Value((int) ObtanorTypes.ByteToValueLimits(array[4]));
+			}
+		}
+
+		#endregion
+
+	}
+}

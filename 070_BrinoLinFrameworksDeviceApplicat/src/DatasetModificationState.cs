@@ -1,0 +1,9 @@
+namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder {
+  /// <summary>
+  /// Tells whether the module's dataset differs from what was last stored.
+  /// </summary>
+  public enum DatasetModificationState {
+    modified,
+    unmodified
+  };
+}

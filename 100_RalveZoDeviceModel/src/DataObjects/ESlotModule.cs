@@ -1,0 +1,45 @@
+using BrinoLin.Frameworks.DataObjects.ValueTypes.HostTypes;
+using PrireLin.Frameworks.DataObjects.ValueTypes.HostTypes;
+using PrireLin.Frameworks.DataObjects.Framework;
+using PrireLin.Frameworks.DataObjects;
+using RalveZo.DeviceModel.Properties;
+using CoDIA.Foundation.Remoting;
+using BrinoLin.Frameworks.DataObjects.ValueTypes;
+using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
+using BrinoLin.Frameworks.DataObjects.ValueTypes.VariableTypes;
+using PrireLin.Frameworks.DataObjects.DataEntries;
+using PrireLin.Frameworks.DataObjects.ValueTypes.VariableTypes;
+using PrireLin.Frameworks.DataObjects.SessionModel;
+using BrinoLin.Infrastructure.Helper;
+using System.Reflection;
+using System.Xml.Serialization;
+using PrireLin.Frameworks.DataObjects.DataEntries;
+
+namespace RalveZo.DeviceModel.DataObjects {
+	/// <summary>
+	/// Module types for a slot in the channel assignment, stored as uint. The values are not
+	/// contiguous (257, 513, 514), so a cast from an arbitrary integer can produce an undefined
+	/// entry.
+	/// </summary>
+	public enum
+	ESlotModule : uint
+	{
+		/// <summary>
+		/// Value 257 marks a slot with no module assigned.
+		/// </summary>
+		[ PrireLin.Infrastructure.Helper.EnumEntryLabelAttribute("RalveZo.DeviceModel.Strings", "ChannelAssignmentEmptyModule", "78ab5508-0098-48db-9872-acda25103362", "No Module", "Channel Assignment")]
+		EmptyModule	=	257	
+		,
+		/// <summary>
+		/// Value 513 is the short AI module.
+		/// </summary>
+		[ PrireLin.Infrastructure.Helper.EnumEntryLabelAttribute("RalveZo.DeviceModel.Strings", "ChannelAssignmentAIShortModule", "40c24f5d-ba52-488c-8188-9c3f3f5b5b54", "AI (short)", "Channel Assignment")]
+		AiShort	=	513	
+		,
+		/// <summary>
+		/// Value 514 is the long AI module.
+		/// </summary>
+		[ PrireLin.Infrastructure.Helper.EnumEntryLabelAttribute("RalveZo.DeviceModel.Strings", "ChannelAssignmentAILongModule", "7cf5b49e-af6b-4d32-83c9-e7d2f12c2c23", "AI (long)", "Channel Assignment")]
+		AiLong	=	514		
+	}
+}
