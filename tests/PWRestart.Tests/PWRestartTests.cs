@@ -1,0 +1,58 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace PWRestart.Tests
+{
+    // PWRestart reads Environment.CommandLine, so it is started as its own process, as the frame starts it.
+    public class PWRestartTests
+    {
+        private static (int exitCode, string output) Run(string arguments)
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PWRestart.exe");
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            var psi = new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + arguments)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            using (Process p = Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return (p.ExitCode, output);
+            }
+        }
+
+        [Fact]
+        public void EndsTheNamedProcessAndStartsTheApplication()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string marker = Path.Combine(dir, "started");
+            string app = Path.Combine(dir, "app.sh");
+            File.WriteAllText(app, "#!/bin/sh\ntouch '" + marker + "'\n");
+            Process.Start("chmod", "+x \"" + app + "\"").WaitForExit();
+            Process old = Process.Start(new ProcessStartInfo("sleep", "300") { UseShellExecute = false });
+
+            var (exitCode, output) = Run("-PROCESSID=" + old.Id + " -APP=" + app);
+
+            Assert.Equal(0, exitCode);
+            Assert.True(old.WaitForExit(1000), output);
+            for (int i = 0; i < 50 && !File.Exists(marker); i++) System.Threading.Thread.Sleep(100);
+            Assert.True(File.Exists(marker), output);
+        }
+
+        [Fact]
+        public void RejectsANonNumericProcessId()
+        {
+            string app = typeof(PWRestartTests).Assembly.Location;
+
+            var (exitCode, output) = Run("-APP=\"" + app + "\" -PROCESSID=abc");
+
+            Assert.Equal(255, exitCode & 0xFF);
+            Assert.Contains("Invalid ProcessId", output);
+        }
+    }
+}
