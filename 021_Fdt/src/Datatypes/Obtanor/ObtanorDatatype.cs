@@ -77,6 +77,32 @@ namespace Fdt.Datatypes.Obtanor
         /// Time difference (offset from UTC).
         /// </summary>
         [EnumMember]
-        TimeDifference
+        TimeDifference,
+
+        /// <summary>
+        /// Bit string (named so by the DP/V1 IO signal mapping).
+        /// </summary>
+        [EnumMember]
+        BitString,
+
+        /// <summary>
+        /// Octet string inflated to words (named so by the DP/V1 IO signal mapping).
+        /// </summary>
+        [EnumMember]
+        InflateOctetStr,
+
+        /// <summary>
+        /// UTC time without the date (named so by the DP/V0 IO signal mapping, which maps it to
+        /// time of day).
+        /// </summary>
+        [EnumMember]
+        UTCTimeWithoutDate,
+
+        // Other names of the members above, as the DP/V0 and DP/V1 IO signal mappings use them.
+        SignedInt = Integer,
+        UnsignedInt = Unsigned,
+        VisibleStr = VisibleString,
+        OctetStr = OctetString,
+        UTCTimeWithDate = DateAndTime
     }
 }

@@ -5,10 +5,10 @@ namespace Fdt.Dtm.Obtanor
 {
     /// <summary>
     /// Abstract base for the two scan result kinds. The contract name and namespace are fixed so
-    /// serialized data stays readable across builds; IsReference keeps shared instances as one
-    /// object on the wire.
+    /// serialized data stays readable across builds. IsReference is not set: the serializer refuses
+    /// it together with required members.
     /// </summary>
-    [DataContract(Name = "ObtanorBaseScanInfo", Namespace = "urn:FDT/ObtanorSpecificDatatypes/1-1", IsReference = true)]
+    [DataContract(Name = "ObtanorBaseScanInfo", Namespace = "urn:FDT/ObtanorSpecificDatatypes/1-1")]
     public abstract class ObtanorBaseScanInfo : ScanInfo
     {
         /// <summary>

@@ -4,10 +4,10 @@ using System.Runtime.Serialization;
 namespace Fdt.Dtm.Obtanor
 {
     /// <summary>
-    /// IsReference is set so an instance reached twice in one object graph is written once and
-    /// restored as the same object.
+    /// IsReference is not set, as in the base class: the serializer refuses it together with
+    /// required members.
     /// </summary>
-    [DataContract(Name = "ObtanorScanInfoDp", Namespace = "urn:FDT/ObtanorSpecificDatatypes/1-1", IsReference = true)]
+    [DataContract(Name = "ObtanorScanInfoDp", Namespace = "urn:FDT/ObtanorSpecificDatatypes/1-1")]
     public sealed class ObtanorScanInfoDp : ObtanorBaseScanInfo
     {
         /// <summary>

@@ -1,7 +1,4 @@
 using System.Runtime.Serialization;
-using Fdt.Dtm.Exceptions;
-using Fdt.Dtm.Utils;
-using Fdt.Datatypes.Checks;
 using Fdt.Datatypes;
 
 namespace Fdt.Dtm.Network.Obtanor
