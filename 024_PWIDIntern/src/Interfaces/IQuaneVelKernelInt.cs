@@ -27,7 +27,7 @@ namespace PWID.Intern.Interfaces
         /// </summary>
         IAsyncResult BeginSaveDeviceCatalogue(AsyncCallback callback, object state);
         bool EndSaveDeviceCatalogue(IAsyncResult asyncResult);
-        IAsyncResult BeginSetLanguage(int languageid, AsyncCallback callback, object state);
+        IAsyncResult BeginSetLanguage(int languageid, AsyncCallback callback = null, object state = null);
         bool EndSetLanguage(IAsyncResult asyncResult);
         IAsyncResult BeginTerminate(AsyncCallback callback, object state);
         void EndTerminate(IAsyncResult asyncResult);

@@ -52,7 +52,7 @@ namespace PWID.Intern.Interfaces
         /// <summary>
         /// Returns a reference id; pass it to BeginTerminateApplication to close that application.
         /// </summary>
-        IAsyncResult BeginStartApplication(QuaneVelEnumUserinterfaceType typ, string typinfo, AsyncCallback callback, object state);
+        IAsyncResult BeginStartApplication(QuaneVelEnumUserinterfaceType typ, string typinfo, AsyncCallback callback = null, object state = null);
         string EndStartApplication(IAsyncResult asyncResult);
         IAsyncResult BeginTerminateApplication(string refid, AsyncCallback callback, object state);
         bool EndTerminateApplication(IAsyncResult asyncResult);

@@ -54,7 +54,7 @@ namespace PWID.Classes
         /// Parent is held as a plain reference. The parent does not get a list of its children from
         /// here.
         /// </summary>
-        public QuaneVelMenuItem(bool hasui, string caption, bool check, bool enabled, Icon icon, QuaneVelMenuItem parent, QuaneVelEnumUserinterfaceType uityp, string uitypinfo) : this()
+        public QuaneVelMenuItem(bool hasui, string caption, bool check, bool enabled, Icon icon = null, QuaneVelMenuItem parent = null, QuaneVelEnumUserinterfaceType uityp = default, string uitypinfo = "") : this()
         {
             m_HasUi = hasui;
             m_Caption = caption;

@@ -23,6 +23,14 @@ public enum QuaneVelEnumWindowDisplayTyp
 	ID_EMBEDDED_FULLSCREEN = 5,
 	ID_APPLICATION = 6,
 	ID_STANDARD_ENTIRE_PROJECT = 7,
+
+	// The same values under the names the callers use.
+	Standard = ID_STANDARD,
+	Modal = ID_MODAL_FIXEDBORDER,
+	MODAL = ID_MODAL_FIXEDBORDER,
+	ModalWindowScalable = ID_MODAL_SIZINGBORDER,
+	Sizable = ID_MODAL_SIZINGBORDER,
+	WindowAppType_Executable = ID_APPLICATION,
 }
 
 /// <summary>
@@ -106,7 +114,7 @@ public interface IQuaneVelAction
 	/// <param name="invokeid">The execution environment ID</param>
 	/// <param name="mode">The transaction mode.</param>
 	/// <returns>Returns an interface to track the status of the action.</returns>
-	IAsyncResult BeginOpenProject(String invokeid, String name, QuaneVelEnumSaveMode mode, AsyncCallback callback, object state);
+	IAsyncResult BeginOpenProject(String invokeid, String name, QuaneVelEnumSaveMode mode, AsyncCallback callback = null, object state = null);
 
 	/// <summary>
 	/// Opens a existing project.
@@ -128,7 +136,7 @@ public interface IQuaneVelAction
 	/// <param name="invokeid">The execution environment ID</param>
 	/// <param name="mode">The transaction mode.</param>
 	/// <returns>Returns an interface to track the status of the action.</returns>
-	IAsyncResult BeginOpenTemplate(String invokeid, String name, QuaneVelEnumSaveMode mode, AsyncCallback callback, object state);
+	IAsyncResult BeginOpenTemplate(String invokeid, String name, QuaneVelEnumSaveMode mode, AsyncCallback callback = null, object state = null);
 
 	/// <summary>
 	/// Query the current status of an async operation.
@@ -290,7 +298,7 @@ public interface IQuaneVelAddinKernel : IQuaneVelDescriptor
 	/// <summary>
 	/// Fetch the menu data in an async context.
 	/// </summary>
-	IAsyncResult BeginGetMenu(PWID.Enumerations.QuaneVelEnumMenuTyp typ, IQuaneVelProjectNode node, AsyncCallback callback, object state);
+	IAsyncResult BeginGetMenu(PWID.Enumerations.QuaneVelEnumMenuTyp typ, IQuaneVelProjectNode node, AsyncCallback callback = null, object state = null);
 
 	/// <summary>
 	/// Query the menu fetch process.
@@ -858,7 +866,7 @@ public interface IQuaneVelControl : IQuaneVelDescriptor
 	/// <summary>
 	/// Instantiate the configuration window.
 	/// </summary>
-	IAsyncResult BeginInitialise(IQuaneVelWindow wnd, IQuaneVelDescriptor srcobj, PWID.Enumerations.QuaneVelEnumUserinterfaceType typ, string typinfo, AsyncCallback callback, object state);
+	IAsyncResult BeginInitialise(IQuaneVelWindow wnd, IQuaneVelDescriptor srcobj, PWID.Enumerations.QuaneVelEnumUserinterfaceType typ, string typinfo, AsyncCallback callback = null, object state = null);
 
 	/// <summary>
 	/// Query the instance process of the configuration window.
@@ -953,7 +961,7 @@ public interface IQuaneVelControlInformation
 	/// <summary>
 	/// Fetch the user interface settings, like the window style, in a async context.
 	/// </summary>
-	IAsyncResult BeginGetUserInterfaceInfo(PWID.Enumerations.QuaneVelEnumUserinterfaceType typ, string typinfo, AsyncCallback callback, object state);
+	IAsyncResult BeginGetUserInterfaceInfo(PWID.Enumerations.QuaneVelEnumUserinterfaceType typ, string typinfo, AsyncCallback callback = null, object state = null);
 
 	/// <summary>
 	/// Query the user interface settings fetch process.
@@ -1108,7 +1116,7 @@ public interface IQuaneVelDiagnosis
 	/// Instantiate the process for delivery the diagnosis collection.
 	/// </summary>
 	/// <param name="invokeid">The execution environment ID</param>
-	IAsyncResult BeginDiagnosisUpdate(String invokeid, System.Collections.ObjectModel.ReadOnlyCollection<IQuaneVelProjectNode> nodes, bool cyclicUpdate, int minCycleTime, AsyncCallback callback, object state);
+	IAsyncResult BeginDiagnosisUpdate(String invokeid, System.Collections.ObjectModel.ReadOnlyCollection<IQuaneVelProjectNode> nodes, bool cyclicUpdate, int minCycleTime, AsyncCallback callback = null, object state = null);
 
 	/// <summary>
 	/// Query the instance procass for delivery the diagnosis collection.
@@ -1593,7 +1601,7 @@ public interface IQuaneVelLog
 	/// Creates a cache clear job.
 	/// </summary>
 	/// <param name="invokeid">The execution environment ID</param>
-	IAsyncResult BeginClear(String invokeid, AsyncCallback callback, object state);
+	IAsyncResult BeginClear(String invokeid, AsyncCallback callback = null, object state = null);
 
 	/// <summary>
 	/// Query the call for a cache clear.
@@ -1736,7 +1744,7 @@ public interface IQuaneVelPlant : IQuaneVelDescriptor
 	/// Instantiate to insert a new <see cref="IQuaneVelPlantNode"/> item.
 	/// </summary>
 	/// <param name="invokeid">The execution environment ID</param>
-	IAsyncResult BeginAddPlantNode(String invokeid, IQuaneVelPlantNode parent, IQuaneVelPlantNode previous, string caption, System.Drawing.Icon icon, IQuaneVelProjectNode projnode, AsyncCallback callback, object state);
+	IAsyncResult BeginAddPlantNode(String invokeid, IQuaneVelPlantNode parent, IQuaneVelPlantNode previous, string caption, System.Drawing.Icon icon = null, IQuaneVelProjectNode projnode = null, AsyncCallback callback = null, object state = null);
 
 	/// <summary>
 	/// Query the instance of insert a new <see cref="IQuaneVelPlantNode"/> item.
@@ -1796,7 +1804,7 @@ public interface IQuaneVelPlant : IQuaneVelDescriptor
 	/// Instantiate to remove a <see cref="IQuaneVelPlantNode"/> item.
 	/// </summary>
 	/// <param name="invokeid">The execution environment ID</param>
-	IAsyncResult BeginRemovePlantNode(String invokeid, IQuaneVelPlantNode node, AsyncCallback callback, object state);
+	IAsyncResult BeginRemovePlantNode(String invokeid, IQuaneVelPlantNode node, AsyncCallback callback = null, object state = null);
 
 	/// <summary>
 	/// Query the instance of remove a <see cref="IQuaneVelPlantNode"/> item.

@@ -7,6 +7,10 @@ namespace PWID.Enumerations
     {
         ID_ADDIN_GENERAL,
         ID_ADDIN_PROJECT,
-        ID_ADDIN_CATALOGUE
+        ID_ADDIN_CATALOGUE,
+
+        // The same values under the names the callers use.
+        ADDINTYP_PLAIN = ID_ADDIN_GENERAL,
+        ADDINTYP_PROJECTNODE = ID_ADDIN_PROJECT
     }
 }

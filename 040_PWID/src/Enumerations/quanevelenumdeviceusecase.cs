@@ -13,6 +13,17 @@ namespace PWID.Enumerations
         ID_FRAMECOMMUNICTION,
         ID_EXCHANGENODE,
         ID_SCAN_UPLOAD,
-        ID_IS_GENERIC
+        ID_IS_GENERIC,
+
+        // The same values under the names the callers use.
+        Download = ID_DOWNLOAD,
+        Upload = ID_UPLOAD,
+        enumUpload = ID_UPLOAD,
+        OnlineConnection = ID_CONNECT,
+        Online = ID_CONNECT,
+        FrameCommunication = ID_FRAMECOMMUNICTION,
+        ReplaceDevice = ID_EXCHANGENODE,
+        TopologyScanIdentify = ID_SCAN_UPLOAD,
+        ShowAsGeneric = ID_IS_GENERIC
     }
 }

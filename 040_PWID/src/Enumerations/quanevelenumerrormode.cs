@@ -7,6 +7,12 @@ namespace PWID.Enumerations
     {
         ID_VERBOSE,
         ID_THROW,
-        ID_FORCE
+        ID_FORCE,
+
+        // The same values under the names the callers use.
+        Ask = ID_VERBOSE,
+        ThrowException = ID_THROW,
+        Break = ID_THROW,
+        Ignorce = ID_FORCE
     }
 }

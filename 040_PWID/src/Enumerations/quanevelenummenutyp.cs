@@ -22,5 +22,12 @@ namespace PWID.Enumerations
         ID_MENU_EPA = 24,
         ID_MENU_DIAGNOSIS = 25,
         ID_MENU_DEVICECATALOGUE_ADMIN = 26,
+
+        // The same values under the names the callers use.
+        MenuPWDevice = ID_MENU_DEVICE,
+        Project = ID_MENU_PROJECT,
+        Extras = ID_MENU_EXTRAS,
+        PWID_MENU_ADVANCED = ID_MENU_DEVICE_ADDITIONAL,
+        AdminDevicesCatalog = ID_MENU_DEVICECATALOGUE_ADMIN
     }
 }

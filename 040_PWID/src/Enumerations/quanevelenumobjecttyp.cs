@@ -21,5 +21,21 @@ namespace PWID.Enumerations
         ID_UILAYOUT,
         ID_MENUITEM,
         ID_UPDATEMANAGER_PWCATALOGUENODE,
+
+        // The same values under the names the callers use.
+        QUANEVEL_OBJECT_UNKNOWN = ID_OTHERS,
+        Database = ID_PWDB,
+        SpecialProgram = ID_PWUA,
+        SupportDevice = ID_PWDO,
+        ProjectNode = ID_PWPROJECTNODE,
+        Project = ID_PWPROJECTNODE,
+        ProjectDevice = ID_PWPROJECTNODE,
+        enProject = ID_PWPROJECTNODE,
+        catnod = ID_PWCATALOGUENODE,
+        Window = ID_PWWINDOW,
+        Plant = ID_PLANTVIEWNODE,
+        enNode = ID_PLANTVIEWNODE,
+        ObjectTyp_CatalogueNode = ID_UPDATEMANAGER_PWCATALOGUENODE,
+        Dtm = ID_UPDATEMANAGER_PWCATALOGUENODE,
     }
 }

@@ -6,6 +6,19 @@ namespace PWID.Enumerations
     public enum QuaneVelEnumProjectNodeTyp
     {
         ID_DEVICE,
-        ID_CHANNEL
+        ID_CHANNEL,
+
+        // The same values under the names the callers use.
+        DEVICE_DTM = ID_DEVICE,
+        DeviceDTM = ID_DEVICE,
+        Device = ID_DEVICE,
+        VBDevice = ID_DEVICE,
+        eDevice = ID_DEVICE,
+        Dtm = ID_DEVICE,
+        NormalNode = ID_DEVICE,
+        enumChildHasToBeInstanziated = ID_DEVICE,
+        FDT2Channelnode = ID_CHANNEL,
+        Protocol = ID_CHANNEL,
+        VIRTUAL = ID_CHANNEL
     }
 }

@@ -11,5 +11,8 @@ namespace PWID.Enumerations
         ID_SAVE_YES_NO_STATEDIALOG = 0x10,
         ID_SAVE_NO_NO_STATEDIALOG,
         ID_SAVE_ASK_NO_STATEDIALOG,
+
+        // The same values under the names the callers use.
+        AskUser = ID_SAVE_ASK
     }
 }

@@ -10,5 +10,9 @@ namespace PWID.Enumerations
         ID_OLDER_VERSION_INSTALLED,
         ID_SAME_VERSION_INSTALLED,
         ID_NEWER_VERSION_INSTALLED,
+
+        // The same values under the names the callers use.
+        ID_INSTALLED = ID_SAME_VERSION_INSTALLED,
+        ID_NEW_VERSION_AVAILABLE = ID_OLDER_VERSION_INSTALLED
     }
 }

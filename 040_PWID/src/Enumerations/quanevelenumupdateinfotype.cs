@@ -7,6 +7,10 @@ namespace PWID.Enumerations
     {
         ID_OTHER,
         ID_MANUFACTURER,
-        ID_DTM
+        ID_DTM,
+
+        // The same values under the names the callers use.
+        InfoOther = ID_OTHER,
+        QUANEVELDEVICETYPENODE = ID_DTM
     }
 }

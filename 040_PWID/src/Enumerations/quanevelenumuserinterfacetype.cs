@@ -32,6 +32,18 @@ namespace PWID.Enumerations
         PW_FRM_IDENTIFY,
         PW_FRM_MAINOPERATION,
         PW_FRM_NETWORKMANAGEMENT,
-        PW_FRM_PRINT
+        PW_FRM_PRINT,
+
+        // The same values under the names the callers use.
+        Edit = PW_FRM_EDIT,
+        VBShowPWIdEditWindow = PW_FRM_EDIT,
+        VBShowPWIdProperties = PW_FRM_PROPERTIES,
+        QuaneVel_NodeProperties = PW_FRM_PROPERTIES,
+        about = PW_FRM_ABOUT,
+        UserInterfaceType_AboutControl = PW_FRM_ABOUT,
+        Options = PW_FRM_OPTIONS,
+        GenericPrint = PW_FRM_PRINT,
+        VBReport = PW_FRM_PRINT,
+        PWUI_MdiChild_PrintSupport = PW_FRM_PRINT
     }
 }

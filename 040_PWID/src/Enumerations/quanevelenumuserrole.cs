@@ -10,6 +10,18 @@ namespace PWID.Enumerations
         ID_USER_OPERATOR,
         ID_USER_MAINTENANCE,
         ID_USER_PLANNINGENGINEER,
-        ID_USER_ADMINISTRATOR
+        ID_USER_ADMINISTRATOR,
+
+        // The same values under the names the callers use. PWUser is the role whose password
+        // sits in slot 4 (role value minus one), which is the administrator's.
+        None = ID_USER_NOTHING,
+        Observer = ID_USER_OBSERVER,
+        Operator = ID_USER_OPERATOR,
+        OPERATOR = ID_USER_OPERATOR,
+        Maintenance = ID_USER_MAINTENANCE,
+        MAINTENANCE = ID_USER_MAINTENANCE,
+        Planning = ID_USER_PLANNINGENGINEER,
+        Administrator = ID_USER_ADMINISTRATOR,
+        PWUser = ID_USER_ADMINISTRATOR
     }
 }

@@ -43,7 +43,7 @@ namespace PWID.Interfaces
 
         event EventHandler<QuaneVelEventActionBaseArgs> SetCaptionEvent;
 
-        IAsyncResult BeginSetIcon(String invokeid, Icon icon, AsyncCallback callback, object state);
+        IAsyncResult BeginSetIcon(String invokeid, Icon icon, AsyncCallback callback = null, object state = null);
 
         Boolean EndSetIcon(IAsyncResult asyncResult);
 

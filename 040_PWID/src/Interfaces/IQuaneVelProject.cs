@@ -42,7 +42,7 @@ namespace PWID.Interfaces
         /// When childrenflag is set, the connect also covers the node's children. The verbose flag
         /// is passed through to the operation.
         /// </summary>
-        IAsyncResult BeginConnectNode(String invokeid, String id, bool childrenflag, bool verbose, AsyncCallback callback, object state);
+        IAsyncResult BeginConnectNode(String invokeid, String id, bool childrenflag, bool verbose, AsyncCallback callback = null, object state = null);
 
         Boolean EndConnectNode(IAsyncResult asyncResult);
 
@@ -55,7 +55,7 @@ namespace PWID.Interfaces
         /// accepted.
         /// </summary>
         bool CancelConnect(IAsyncResult asyncResult);
-        IAsyncResult BeginDisconnectNode(String invokeid, String id, bool verbose, AsyncCallback callback, object state);
+        IAsyncResult BeginDisconnectNode(String invokeid, String id, bool verbose, AsyncCallback callback = null, object state = null);
 
         Boolean EndDisconnectNode(IAsyncResult asyncResult);
 
@@ -69,7 +69,7 @@ namespace PWID.Interfaces
         /// Download and upload take the same childrenflag and verbose flags as connect. Each has
         /// its own Cancel method that takes the pending IAsyncResult.
         /// </summary>
-        IAsyncResult BeginDownloadNode(String invokeid, String id, bool childrenflag, bool verbose, AsyncCallback callback, object state);
+        IAsyncResult BeginDownloadNode(String invokeid, String id, bool childrenflag, bool verbose, AsyncCallback callback = null, object state = null);
 
         Boolean EndDownloadNode(IAsyncResult asyncResult);
 
@@ -95,7 +95,7 @@ namespace PWID.Interfaces
 
         string Name { get; }
         event EventHandler<QuaneVelEventBaseArgs> NameChangeEvent;
-        IAsyncResult BeginRemoveProjectNode(String invokeid, string id, AsyncCallback callback, object state);
+        IAsyncResult BeginRemoveProjectNode(String invokeid, string id, AsyncCallback callback = null, object state = null);
 
         Boolean EndRemoveProjectNode(IAsyncResult asyncResult);
 
@@ -109,7 +109,7 @@ namespace PWID.Interfaces
 
         event EventHandler<PWID.EventArgs.QuaneVelEventActionBaseArgs> TriggerProjectChangeEvent;
 
-        IAsyncResult BeginUploadNode(String invokeid, String id, bool childrenflag, bool verbose, AsyncCallback callback, object state);
+        IAsyncResult BeginUploadNode(String invokeid, String id, bool childrenflag, bool verbose, AsyncCallback callback = null, object state = null);
 
         Boolean EndUploadNode(IAsyncResult asyncResult);
 
@@ -148,15 +148,15 @@ namespace PWID.Interfaces
     /// </summary>
     public interface IQuaneVelProject2 : IQuaneVelProject, IQuaneVelDescriptor
     {
-        IAsyncResult BeginConnectNodeList(String invokeid, String[] idlist, bool childrenflag, bool verbose, AsyncCallback callback, object state);
+        IAsyncResult BeginConnectNodeList(String invokeid, String[] idlist, bool childrenflag, bool verbose, AsyncCallback callback = null, object state = null);
         void EndConnectNodeList(IAsyncResult asyncResult);
-        IAsyncResult BeginDisconnectNodeList(String invokeid, String[] idlist, bool verbose, AsyncCallback callback, object state);
+        IAsyncResult BeginDisconnectNodeList(String invokeid, String[] idlist, bool verbose, AsyncCallback callback = null, object state = null);
         Boolean EndDisconnectNodeList(IAsyncResult asyncResult);
-        IAsyncResult BeginDownloadNodeList(String invokeid, String[] idlist, bool childrenflag, bool verbose, AsyncCallback callback, object state);
+        IAsyncResult BeginDownloadNodeList(String invokeid, String[] idlist, bool childrenflag, bool verbose, AsyncCallback callback = null, object state = null);
         Boolean EndDownloadNodeList(IAsyncResult asyncResult);
-        IAsyncResult BeginRemoveProjectNodeList(String invokeid, string[] idlist, bool verbose, AsyncCallback callback, object state);
+        IAsyncResult BeginRemoveProjectNodeList(String invokeid, string[] idlist, bool verbose, AsyncCallback callback = null, object state = null);
         void EndRemoveProjectNodeList(IAsyncResult asyncResult);
-        IAsyncResult BeginUploadNodeList(String invokeid, String[] idlist, bool childrenflag, bool verbose, AsyncCallback callback, object state);
+        IAsyncResult BeginUploadNodeList(String invokeid, String[] idlist, bool childrenflag, bool verbose, AsyncCallback callback = null, object state = null);
         Boolean EndUploadNodeList(IAsyncResult asyncResult);
     }
 }

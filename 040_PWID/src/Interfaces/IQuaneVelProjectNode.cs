@@ -77,7 +77,7 @@ namespace PWID.Interfaces
         /// Returns menu items for the given menu type. There is no invokeid and no event, unlike
         /// most other operations here.
         /// </summary>
-        IAsyncResult BeginGetMenu(QuaneVelEnumMenuTyp type, AsyncCallback callback, object state);
+        IAsyncResult BeginGetMenu(QuaneVelEnumMenuTyp type, AsyncCallback callback = null, object state = null);
 
         ReadOnlyCollection<QuaneVelMenuItem> EndGetMenu(IAsyncResult asyncResult);
 

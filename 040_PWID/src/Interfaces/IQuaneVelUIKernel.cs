@@ -103,7 +103,7 @@ namespace PWID.Interfaces
         /// </summary>
         event EventHandler<QuaneVelEventSetExternalProgressWindowArgs> SetExternalProgressWindow;
         
-        IAsyncResult BeginShowProgressWindow(String invokeid, IQuaneVelDescriptor src, String title, EventHandler<QuaneVelEventWindowArgs> windowloadedcallback,     AsyncCallback callback, object state);
+        IAsyncResult BeginShowProgressWindow(String invokeid, IQuaneVelDescriptor src, String title, EventHandler<QuaneVelEventWindowArgs> windowloadedcallback,     AsyncCallback callback = null, object state = null);
 
         String EndShowProgressWindow(IAsyncResult asyncResult);
 
@@ -113,7 +113,7 @@ namespace PWID.Interfaces
 
         IAsyncResult BeginShowWindow(String invokeid, IQuaneVelDescriptor src, QuaneVelEnumUserinterfaceType uityp, String typinfo, IQuaneVelControl ctrl,     AsyncCallback callback, object state);
 
-        IAsyncResult BeginShowWindow(String invokeid, IQuaneVelDescriptor src, QuaneVelEnumUserinterfaceType uityp, String typinfo, AsyncCallback callback, object state);
+        IAsyncResult BeginShowWindow(String invokeid, IQuaneVelDescriptor src, QuaneVelEnumUserinterfaceType uityp, String typinfo, AsyncCallback callback = null, object state = null);
 
         String EndShowWindow(IAsyncResult asyncResult);
 
@@ -173,7 +173,7 @@ namespace PWID.Interfaces
     public interface IQuaneVelUIKernelAction
     {
         string ClipboardAddProjectNode(string invokeid, IQuaneVelProjectNode projectnode);
-        string DoProjectNodeAction(string invokeid, IQuaneVelProjectNode projectnode, QuaneVelEnumUserinterfaceType uityp, string typinfo);
+        string DoProjectNodeAction(string invokeid, IQuaneVelProjectNode projectnode, QuaneVelEnumUserinterfaceType uityp, string typinfo = "");
         IAsyncResult BeginDoProjectNodeAction(string invokeid, IQuaneVelProjectNode projectnode,
               QuaneVelEnumUserinterfaceType uityp, string typinfo,bool verbose, AsyncCallback callback, object state);
         string EndDoProjectNodeAction(IAsyncResult asyncResult);

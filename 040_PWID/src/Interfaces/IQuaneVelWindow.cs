@@ -107,7 +107,7 @@ namespace PWID.Interfaces
         /// <param name="invokeid">The invokeid.</param>
         /// <param name="callback">The callback.</param>
         /// <param name="state">The state.</param>
-        IAsyncResult BeginUnload(string invokeid, AsyncCallback callback, Object state);
+        IAsyncResult BeginUnload(string invokeid, AsyncCallback callback = null, Object state = null);
 
         /// <summary>
         /// Ends the unload.
