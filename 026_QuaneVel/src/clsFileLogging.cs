@@ -3,7 +3,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using PWID.Constants;
 using PWID.Interfaces;
 using IxmeLix5;
 

@@ -1,4 +1,3 @@
-using PWID.Constants;
 using System;
 using System.IO;
 using System.Net;

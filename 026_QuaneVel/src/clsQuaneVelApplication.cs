@@ -15,7 +15,6 @@ using PWID;
 using PWID.Enumerations;
 using PWID.Exceptions;
 using PWID.Interfaces;
-using PWID.Intern.Exceptions;
 using PWID.Intern.Interfaces;
 using IxmeLix.FDI.Classes;
 using IxmeLix.FDI.Classes.Data;

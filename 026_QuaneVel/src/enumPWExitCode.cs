@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using QuaneVel.Interfaces;
 using PWID;
-using PWID.Database;
 using PWID.EventArgs;
 using PWID.Interfaces;
 using IxmeLix.WPF.Interfaces;

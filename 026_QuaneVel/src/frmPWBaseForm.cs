@@ -13,7 +13,6 @@ using PWID.Enumerations;
 using PWID.EventArgs;
 using PWID.Exceptions;
 using PWID.Interfaces;
-using PWID.WPF;
 using IxmeLix5;
 
 namespace QuaneVel

@@ -343,7 +343,7 @@ namespace QuaneVel
 
         public static bool UnloadControl(IQuaneVelControl ctrl)
         {
-            return ExecuteAsyncFunction(ctrl, ctrl.BeginUnload, ctrl.EndUnload);
+            return ExecuteAsyncFunction(ctrl, callback => ctrl.BeginUnload(callback, null), ctrl.EndUnload);
         }
 
 

@@ -631,7 +631,7 @@ namespace PWDB
                     // IQuaneVelKernelInt and IQuaneVelLoadAction; otherwise the cast throws and
                     // initialisation completes with that exception.
                     modGlobalVariables.SOLRIREL = (IQuaneVelKernel2)parameter.Result1;
-                    modGlobalVariables.PWPOUiKernel = modGlobalVariables.SOLRIREL.UserInterface;
+                    modGlobalVariables.PWPOUiKernel = (IQuaneVelUIKernel2)modGlobalVariables.SOLRIREL.UserInterface;
                     modGlobalVariables.QuaneVel = modGlobalVariables.PWPOUiKernel.SystemInformation;
                     //set language resource
                     modGlobalVariables.MainLanguage = new clsLanguage(modGlobalVariables.QuaneVel, LANGDESFILE, "PWHLPGER.CHM", "GER", "Deutsch", 1031);

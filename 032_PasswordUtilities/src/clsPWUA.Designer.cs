@@ -11,7 +11,6 @@ using PWID.Classes;
 using PWID.Enumerations;
 using PWID.Interfaces;
 using PWID.Intern.Interfaces;
-using PWID.MsgBox;
 
 using IxmeLix5;
 

@@ -6,11 +6,8 @@ using PWID.Interfaces;
 using PWID.Intern;
 using PWID.Intern.Interfaces;
 using PWID.Exceptions;
-using PWID.Intern.Statics;
 using PWID.Enumerations;
-using PWID.InputObjects;
 using PWID.EventArgs;
-using PWID.Attributes;
 using IxmeLix5;
 using IxmeLix5.Exceptions;
 

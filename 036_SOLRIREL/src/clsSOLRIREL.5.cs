@@ -264,7 +264,7 @@ namespace SOLRIREL
 												// No async result from the node is reported as
 												// Failure, while a failed connect is reported as
 												// Undefined.
-												diagnosisdataitem   = new QuaneVelDiagnosisDataItem(searchnode, QuaneVelEnumProjectNodeDiagnosisState.Failure, DateTime.Now);
+												diagnosisdataitem   = new QuaneVelDiagnosisDataItem(searchnode, QuaneVelEnumProjectNodeDiagnosisState.FAILURE, DateTime.Now);
 											}
 										}
 										

@@ -189,7 +189,7 @@ namespace SOLRIREL
 		        try
 		        {
 
-                    modGlobalVariables.PWPOUiKernel = ActionParameterUIKernel.Result1;
+                    modGlobalVariables.PWPOUiKernel = (PWID.Interfaces.IQuaneVelUIKernel2)ActionParameterUIKernel.Result1;
                     modGlobalVariables.PWPOGuiInvoke = (PWID.Interfaces.IQuaneVelGUIThreadInvoker)ActionParameterUIKernel.Result1;
                     IxmeLix5.SharedVariables.Initialize((PWID.Interfaces.IQuaneVelKernel)modGlobalVariables.SOLRIREL);
                     

@@ -15,10 +15,7 @@ using PWID.Enumerations;
 using PWID.EventArgs;
 using PWID.Interfaces;
 using IxmeLix5;
-using PWID.Intern.Classes;
 using PWID.Intern.Enumerations;
-using PWID.Intern.EventArgs;
-using PWID.Intern.Exceptions;
 using IxmeLix5.clsCcePckCrypt;
 using IxmeLix5.Enumerations;
 using IxmeLix5.Exceptions;
@@ -150,7 +147,7 @@ namespace SOLRIREL
                                     // m_DOCol. A false return drops that plug-in without an error.
                                     if (docint.EndInitialise((IAsyncResult)asyncmgt))
                                     {
-                                        m_DOCol.Add(docint);
+                                        m_DOCol.Add((IQuaneVelDevice)docint);
                                     }
                                 }
                                 catch (Exception ex)

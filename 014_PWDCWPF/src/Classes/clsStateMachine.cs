@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 using PWID;
-using PWID.Errors;
 using PWID.Interfaces;
 using PWID.Enumerations;
 

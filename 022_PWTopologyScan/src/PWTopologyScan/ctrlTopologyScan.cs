@@ -10,7 +10,6 @@ using Microsoft.Win32;
 using IxmeLix5;
 
 using PWID.Interfaces;
-using PWID.Attributes;
 using PWBaseAddin.BaseControls;
 using PWBaseAddin.Enumerations;
 using PWBaseAddin.TopologyScan.Classes;

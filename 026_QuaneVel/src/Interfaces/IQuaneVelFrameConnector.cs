@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using PWID;
-using PWID.Database;
 using PWID.Enumerations;
 using PWID.EventArgs;
 using PWID.Interfaces;

@@ -10,7 +10,6 @@ using OEMFDTContainer.Runtime.Exceptions;
 using WELMELOR.Classes.Helpers;
 
 using PWID;
-using PWID.Attributes;
 using PWID.Classes;
 using PWID.EventArgs;
 using PWID.Exceptions;
@@ -949,7 +948,7 @@ namespace WELMELOR.Classes
                 PWDebug.TraceIn();
 
                 OnDeleteNode(node);
-                node.Dispose();
+                ((IDisposable)node).Dispose();
 
                 if (result != null)
                 {

@@ -16,7 +16,6 @@ using PWID.Enumerations;
 using PWID.EventArgs;
 using PWID.Exceptions;
 using PWID.Interfaces;
-using PWID.Intern.Implementation;
 using PWID.Intern.Interfaces;
 using IxmeLix5;
 using IxmeLix5.Resources;

@@ -560,7 +560,7 @@ namespace WELMELOR.Classes
             }
 
             // Unlike the file line, this text always includes the source.
-            PWDebug.ShowData(this, descriptor, PWID.Enumerations.QuaneVelEnumStatusTypes.Info, "CC " + eventData.Source + " " + eventData.Type.ToString() + ": " + eventData.Message);
+            PWDebug.ShowData(this, descriptor, (int)PWID.Enumerations.QuaneVelEnumStatusTypes.Info, "CC " + eventData.Source + " " + eventData.Type.ToString() + ": " + eventData.Message);
         }
 
         /// <summary>Callback function for audit trail events sent by the implementing DTM</summary>

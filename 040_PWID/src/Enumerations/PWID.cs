@@ -31,6 +31,17 @@ public enum QuaneVelEnumWindowDisplayTyp
 	ModalWindowScalable = ID_MODAL_SIZINGBORDER,
 	Sizable = ID_MODAL_SIZINGBORDER,
 	WindowAppType_Executable = ID_APPLICATION,
+	// The display type a window gets when its source gives none.
+	OnScreen = ID_STANDARD,
+	ContentModeless = ID_STANDARD,
+
+	// Display types whose value the code does not show get values of their own.
+	ApplicationModal = 8,
+	MainApplicationModal = 9,
+	MessageBox = 10,
+	NotModalVisible = 11,
+	TabWindow = 12,
+	Window = 13,
 }
 
 /// <summary>
@@ -60,6 +71,14 @@ public enum QuaneVelEnumWindowTyp
 	ID_WINDOW_MODAL,
 	ID_WINDOW_APPLICATION,
 	ID_WINDOW_PROGRESS,
+
+	// The progress windows report these names.
+	NonModal = ID_WINDOW_PROGRESS,
+	ModalityLess = ID_WINDOW_PROGRESS,
+
+	// Container types whose value the code does not show get values of their own.
+	Undefined,
+	Dtm,
 }
 }
 

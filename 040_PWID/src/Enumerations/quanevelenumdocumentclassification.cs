@@ -8,6 +8,9 @@ namespace PWID.Enumerations
         ID_HELP,
         ID_TECHNICALDOCUMENTATION,
         ID_ORDERINGINFORMATION,
-        ID_MISCELLANEOUS
+        ID_MISCELLANEOUS,
+
+        // A document whose classification the source does not give.
+        undefined
     }
 }

@@ -13,6 +13,8 @@ namespace PWID.Enumerations
         Ask = ID_VERBOSE,
         ThrowException = ID_THROW,
         Break = ID_THROW,
-        Ignorce = ID_FORCE
+        Ignorce = ID_FORCE,
+        // The kernel's project actions called without an error mode use ThrowException.
+        Default = ID_THROW
     }
 }

@@ -28,6 +28,13 @@ namespace PWID.Enumerations
         Project = ID_MENU_PROJECT,
         Extras = ID_MENU_EXTRAS,
         PWID_MENU_ADVANCED = ID_MENU_DEVICE_ADDITIONAL,
-        AdminDevicesCatalog = ID_MENU_DEVICECATALOGUE_ADMIN
+        AdminDevicesCatalog = ID_MENU_DEVICECATALOGUE_ADMIN,
+        // The frame asks add-ins for their device catalogue entries with AdminDevicesCatalog.
+        IsInDeviceCatalogue = ID_MENU_DEVICECATALOGUE_ADMIN,
+
+        // Menus whose value the code does not show get values of their own.
+        BaseTreeView = 27,
+        StartProject = 28,
+        PWID_MENU_DEVICE_PARAMETER_CHANGE = 29
     }
 }

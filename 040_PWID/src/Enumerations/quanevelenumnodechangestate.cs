@@ -10,6 +10,9 @@ namespace PWID.Enumerations
         ID_PSTATE_PERSISTENTMODIFIED,
         ID_PSTATE_TRANSIENTMODIFIED,
         ID_PSTATE_PERSISTENTLOADED,
-        ID_PSTATE_TRANSIENTLOADED
+        ID_PSTATE_TRANSIENTLOADED,
+
+        // The node changed its own parameters; which declared state that is the code does not show.
+        changeState_changedBySelf
     }
 }

@@ -37,5 +37,18 @@ namespace PWID.Enumerations
         enNode = ID_PLANTVIEWNODE,
         ObjectTyp_CatalogueNode = ID_UPDATEMANAGER_PWCATALOGUENODE,
         Dtm = ID_UPDATEMANAGER_PWCATALOGUENODE,
+        // Each component reports its own kind: the UI kernel clsPWPO says Kernel, the kernel
+        // clsSOLRIREL says otCatalogNamespace.
+        Kernel = ID_PWPO,
+        otCatalogNamespace = ID_SOLRIREL,
+
+        // Names whose value the code does not show; they get values of their own.
+        COMPONENT_PWBASE = ID_UPDATEMANAGER_PWCATALOGUENODE + 1,
+        DEVICE,
+        ErrorUserinterface,
+        GUI,
+        Utility,
+        frmMaintenanceProperty,
+        Device = DEVICE,
     }
 }

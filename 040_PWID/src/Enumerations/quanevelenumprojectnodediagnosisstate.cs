@@ -13,5 +13,16 @@ namespace PWID.Enumerations
         CHECK_FUNCTION = 7,
         DIAGNOSIS_PASSIVE = 254,
         NOT_SUPPORTED = 255,
+
+        // States the declared ones do not cover, each with a value of its own (callers key
+        // dictionaries by value and loop over Enum.GetValues, so no name shares a value).
+        Invalid_ = 256,
+        Checking,
+        Maintenance,
+        Undefined,
+        UNKNOWN,
+        OK,
+        NOT_OK,
+        SIMULATION_ACTIVE,
     }
 }

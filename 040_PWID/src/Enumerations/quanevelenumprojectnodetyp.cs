@@ -19,6 +19,11 @@ namespace PWID.Enumerations
         enumChildHasToBeInstanziated = ID_DEVICE,
         FDT2Channelnode = ID_CHANNEL,
         Protocol = ID_CHANNEL,
-        VIRTUAL = ID_CHANNEL
+        VIRTUAL = ID_CHANNEL,
+
+        // Node kinds whose value the code does not show get values of their own.
+        DPC_HOST = ID_CHANNEL + 1,
+        KBusContainer,
+        NodeDTMGateway
     }
 }

@@ -17,6 +17,9 @@ namespace PWID.Enumerations
         Channel,
 
         [Description("Device name")]
-        DeviceName
+        DeviceName,
+
+        [Description("Topology independent")]
+        TopologyIndependent
     }
 }

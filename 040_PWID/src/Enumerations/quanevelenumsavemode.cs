@@ -13,6 +13,12 @@ namespace PWID.Enumerations
         ID_SAVE_ASK_NO_STATEDIALOG,
 
         // The same values under the names the callers use.
-        AskUser = ID_SAVE_ASK
+        AskUser = ID_SAVE_ASK,
+
+        // Modes whose value the code does not show get values of their own; UseSaveNameAsDefault
+        // is a flag that the kernel masks off the mode (mode & ~UseSaveNameAsDefault).
+        Silent = 3,
+        Memory = 4,
+        UseSaveNameAsDefault = 0x100
     }
 }

@@ -13,6 +13,11 @@ namespace PWID.Enumerations
 
         // The same values under the names the callers use.
         ID_INSTALLED = ID_SAME_VERSION_INSTALLED,
-        ID_NEW_VERSION_AVAILABLE = ID_OLDER_VERSION_INSTALLED
+        ID_NEW_VERSION_AVAILABLE = ID_OLDER_VERSION_INSTALLED,
+
+        // States whose value the code does not show get values of their own.
+        ID_ERROR = ID_NEWER_VERSION_INSTALLED + 1,
+        Never,
+        UserDependent
     }
 }

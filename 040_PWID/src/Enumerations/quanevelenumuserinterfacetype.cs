@@ -44,6 +44,36 @@ namespace PWID.Enumerations
         Options = PW_FRM_OPTIONS,
         GenericPrint = PW_FRM_PRINT,
         VBReport = PW_FRM_PRINT,
-        PWUI_MdiChild_PrintSupport = PW_FRM_PRINT
+        PWUI_MdiChild_PrintSupport = PW_FRM_PRINT,
+        // The default window of a node's parameter view is its edit window ("with no edit UI
+        // there is no standard window to load").
+        Standard = PW_FRM_EDIT,
+        WINDOW_INTERN = PW_FRM_EDIT,
+        // The topology scan opens its settings under these names and serves them as its options
+        // window.
+        TopologyScanOptionsUserinterface = PW_FRM_OPTIONS,
+        AddInSetting = PW_FRM_OPTIONS,
+        PWTopologyScan_SettingsWindow = PW_FRM_OPTIONS,
+
+        // Types whose value the code does not show get values of their own.
+        undefined = PW_FRM_PRINT + 1,
+        None,
+        Unknown,
+        Userinterface,
+        TopologyScanUserinterface,
+        MainWindow,
+        File,
+        HelpMain,
+        WinForms,
+        WinFormSplash,
+        AddinUI,
+        Symbol,
+        SubControl,
+        PackageUi,
+        NonModalProgress,
+        utShowProgresBar,
+        utWindowFormKontainer,
+        TWB_xWindow_Add,
+        NOTDEFINED = undefined
     }
 }

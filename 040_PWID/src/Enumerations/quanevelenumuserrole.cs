@@ -22,6 +22,17 @@ namespace PWID.Enumerations
         MAINTENANCE = ID_USER_MAINTENANCE,
         Planning = ID_USER_PLANNINGENGINEER,
         Administrator = ID_USER_ADMINISTRATOR,
-        PWUser = ID_USER_ADMINISTRATOR
+        PWUser = ID_USER_ADMINISTRATOR,
+        // The kernel lets Service and above save a changed project on unload, and Expert and
+        // above rescan the device catalogue: the maintenance and planning roles.
+        Service = ID_USER_MAINTENANCE,
+        Expert = ID_USER_PLANNINGENGINEER,
+
+        // Roles whose place among the declared ones the code does not show; they get values of
+        // their own after the declared roles.
+        SPECIALIST = ID_USER_ADMINISTRATOR + 1,
+        TEST,
+        INSTALLER,
+        QUANEVELKERNEL
     }
 }

@@ -196,7 +196,7 @@ namespace PWUpdateManager.Classes
 		{
 			get
 			{
-				enumDownloadState ret = this.UpdatePackage.DownloadState;
+				enumDownloadState ret = (enumDownloadState)this.UpdatePackage.DownloadState;
 				// The prepare flag takes priority over the package state, so all buttons are
 				// disabled until the caller clears StartActionActive and calls
 				// TriggerProgressUpdate again.

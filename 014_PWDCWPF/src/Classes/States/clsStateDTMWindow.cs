@@ -51,7 +51,7 @@ namespace PWDCWPF.Classes.States
             if (m_Source!=null)
             {
                // The base text is a template whose placeholder is filled with the source caption.
-               this.ShortInfoText= IxmeLix.Language.Classes.Language.FillString(this.ShortInfoText,new string[] {m_Source.Caption});
+               this.ShortInfoText= IxmeLix.Language.Classes.Language.FillString(this.ShortInfoText,new string[] {((IQuaneVelProjectNode)m_Source).Caption});
 
             }
 

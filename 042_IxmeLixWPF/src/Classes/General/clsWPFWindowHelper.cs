@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using PWID.View;
 using IxmeLix5;
 using PWID.Interfaces;
 

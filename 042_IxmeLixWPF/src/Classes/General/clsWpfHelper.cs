@@ -52,16 +52,16 @@ namespace IxmeLix.WPF.Classes.General
 
       switch (state)
       {
-        case QuaneVelEnumProjectNodeDiagnosisState.Okay:
+        case QuaneVelEnumProjectNodeDiagnosisState.DIAGNOSIS_ACTIVE:
           ImageName = @"ImageDiagnosisStateActive";
           break;
-        case QuaneVelEnumProjectNodeDiagnosisState.NotConnected:
+        case QuaneVelEnumProjectNodeDiagnosisState.DIAGNOSIS_PASSIVE:
           ImageName = @"ImageDiagnosisStatePassive";
           break;
-        case QuaneVelEnumProjectNodeDiagnosisState.Warning:
+        case QuaneVelEnumProjectNodeDiagnosisState.MAINTENANCE_REQUIRED:
           ImageName = @"ImageDiagnosisStateMaintenanceRequired";
           break;
-        case QuaneVelEnumProjectNodeDiagnosisState.Error:
+        case QuaneVelEnumProjectNodeDiagnosisState.FAILURE:
           ImageName = @"ImageDiagnosisStateFailure";
           break;
         case QuaneVelEnumProjectNodeDiagnosisState.Invalid_:
@@ -69,18 +69,18 @@ namespace IxmeLix.WPF.Classes.General
         case QuaneVelEnumProjectNodeDiagnosisState.Checking:
           break;
 
-        case QuaneVelEnumProjectNodeDiagnosisState.NotSupported_:
+        case QuaneVelEnumProjectNodeDiagnosisState.NOT_SUPPORTED:
           ImageName = @"ImageDiagnosisStateNotSupported";
           break;
 
-        case QuaneVelEnumProjectNodeDiagnosisState.FunctionCheck:
+        case QuaneVelEnumProjectNodeDiagnosisState.CHECK_FUNCTION:
           ImageName = @"ImageDiagnosisStateFunction";
           break;
 
         case QuaneVelEnumProjectNodeDiagnosisState.Maintenance:
           break;
 
-        case QuaneVelEnumProjectNodeDiagnosisState.OutOfSpecification:
+        case QuaneVelEnumProjectNodeDiagnosisState.OUT_OF_SPECIFICATION:
           ImageName = @"ImageDiagnosisStateOutOfSpecification";
           break;
 

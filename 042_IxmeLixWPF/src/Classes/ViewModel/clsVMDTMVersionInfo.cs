@@ -62,7 +62,7 @@ namespace IxmeLix.WPF.Classes.ViewModel
 
         public string DeviceVariants
         {
-            get { return this.m_CatalogueNode.DeviceVariantsDisplayString(); }
+            get { return ((IQuaneVelCatalogueNodeInfo)this.m_CatalogueNode).DeviceVariantsDisplayString(); }
         }
 
         public string DeviceVendor

@@ -6,7 +6,6 @@ using ddi = SOLRIREL.UpdateManager.Serializer.Classes.Data.DataItem;
 using dff = SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile;
 using PWID.Enumerations;
 using PWID.Interfaces;
-using PWID.Text;
 using PWID.Exceptions;
 using IxmeLix5;
 

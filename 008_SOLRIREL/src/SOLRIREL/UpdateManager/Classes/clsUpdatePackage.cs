@@ -9,7 +9,6 @@ using dff = SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile;
 using PWID.Enumerations;
 using PWID.EventArgs;
 using PWID.Interfaces;
-using PWID.Text;
 using PWID.Exceptions;
 using IxmeLix5;
 
