@@ -30,6 +30,22 @@ namespace IxmeLix5
 		public const int PROT_INFO = 0;
 		public const int PROT_ERROR = 1;
 		public const int PROT_TRACE = 2;
+
+		/// <summary>
+		/// Trace types under the names WELMELOR passes to ShowData.
+		/// </summary>
+		public static class PWDebugInfoType
+		{
+			public const int Exception = PROT_ERROR;
+		}
+
+		/// <summary>
+		/// Detail levels under the names WELMELOR passes to ShowData; a detail is traced.
+		/// </summary>
+		public static class ShowLevel
+		{
+			public const int Level1 = PROT_TRACE;
+		}
 		private static object m_TracObj = null;
 		private static bool m_Initialized = false;
 		private static string m_Name;
@@ -361,6 +377,17 @@ namespace IxmeLix5
 			if ((m_DebugActive | m_Log4NetFlag))
 			{
 				ShowData(GetDescriptor((new StackFrame(1)).GetMethod()), null, typ, datastr);
+			}
+		}
+
+		/// <summary>
+		/// Traces a Text of the given kind if FDT Debug is turned on.
+		/// </summary>
+		public static void ShowData(enumDebugType typ, string datastr)
+		{
+			if ((m_DebugActive | m_Log4NetFlag))
+			{
+				ShowData(GetDescriptor((new StackFrame(1)).GetMethod()), null, (int)typ, datastr);
 			}
 		}
 

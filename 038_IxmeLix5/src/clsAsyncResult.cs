@@ -235,6 +235,23 @@ namespace IxmeLix5
 			return AsyncResult;
 		}
 
+		/// <summary>
+		/// Initialises the shared variables (GUI thread invoker, tracing) from the kernel; only the
+		/// first call takes effect.
+		/// </summary>
+		public static void Initialize(IQuaneVelKernel kernel)
+		{
+			SharedVariables.Initialize(kernel);
+		}
+
+		/// <summary>
+		/// Drops the GUI thread invoker; actions started later run on the thread pool.
+		/// </summary>
+		public static void Terminate()
+		{
+			SharedVariables.Terminate();
+		}
+
 		public static IAsyncResult StartAction(ActionParameter par, WaitCallback threadcallback)
 		{
 			return AsyncResultFactory.StartAction(par, threadcallback, null);

@@ -105,6 +105,14 @@ namespace IxmeLix5
             string result = m_Name;
             return result;
         }
+
+        // The interfaces declare properties; these hand them to the get_ methods above.
+        QuaneVelEnumObjectTyp IQuaneVelDescriptor.ObjectTyp { get { return get_ObjectTyp(); } }
+        string IQuaneVelInfomation.Company { get { return get_Company(); } }
+        Icon IQuaneVelInfomation.CompanyIcon { get { return get_CompanyIcon(); } }
+        string IQuaneVelInfomation.Description { get { return get_Description(); } }
+        Icon IQuaneVelInfomation.Icon { get { return get_Icon(); } }
+        string IQuaneVelInfomation.Name { get { return get_Name(); } }
         #endregion
     }
 }

@@ -38,7 +38,19 @@ namespace IxmeLix5
             this.m_UpdateCol = new clsCollection();
             this.m_GenerateLangFile = false;
             this.m_Quanevel = quanevel;
-            this.InitialiseLanguageSupport(filename, helpfile, defext, defname, lcid);
+            this.InitialiseLanguageSupport(quanevel.Path, filename, helpfile, defext, defname, lcid);
+        }
+
+        /// <summary>
+        /// Reads the language files from the given application path instead of the system
+        /// information's path; IxmeLix.Language.Classes.Language is built on this.
+        /// </summary>
+        protected clsLanguage(string path, string filename, string helpfile, string defext, string defname, int lcid)
+        {
+            this.m_LangCol = new clsCollection();
+            this.m_UpdateCol = new clsCollection();
+            this.m_GenerateLangFile = false;
+            this.InitialiseLanguageSupport(path, filename, helpfile, defext, defname, lcid);
         }
 
         protected override bool Dispose(bool disposing)
@@ -50,14 +62,13 @@ namespace IxmeLix5
         }
 
         [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
-        private void InitialiseLanguageSupport(string langdesfile, string stdhelpfile, string defext, string defname, int lcid)
+        private void InitialiseLanguageSupport(string dir, string langdesfile, string stdhelpfile, string defext, string defname, int lcid)
         {
             string path;
             int count;
             string tmpdir;
             string desc;
             int defindex = -1;
-            string dir = m_Quanevel.Path;
             tmpdir = dir + "LANGUAGE";
             if (Directory.Exists(tmpdir))
                 path = tmpdir;
@@ -326,7 +337,7 @@ namespace IxmeLix5
             return lcid;
         }
 
-        public bool SetLanguageLcid(int lcid, bool updateflag)
+        public bool SetLanguageLcid(int lcid, bool updateflag = true)
         {
             bool retvalue = false;
             if (!IsDisposed)

@@ -24,6 +24,17 @@ namespace IxmeLix5
         {
             get
             {
+                return IQuaneVelDescriptor_id;
+            }
+        }
+
+        /// <summary>
+        /// Id of IQuaneVelDescriptor; derived classes override it to report a fixed id.
+        /// </summary>
+        protected virtual string IQuaneVelDescriptor_id
+        {
+            get
+            {
                 // An empty or null id is replaced once by a new braced GUID, which is kept for
                 // every later call.
                 if (Strings.StrComp(m_Id, "") == 0)
@@ -43,6 +54,14 @@ namespace IxmeLix5
         }
 
         QuaneVelEnumObjectTyp IQuaneVelDescriptor.ObjectTyp
+        {
+            get
+            {
+                return IQuaneVelDescriptor_ObjectTyp;
+            }
+        }
+
+        protected virtual QuaneVelEnumObjectTyp IQuaneVelDescriptor_ObjectTyp
         {
             get
             {
@@ -83,6 +102,14 @@ namespace IxmeLix5
         }
 
         string IQuaneVelInfomation.Name
+        {
+            get
+            {
+                return IQuaneVelInfomation_Name;
+            }
+        }
+
+        protected virtual string IQuaneVelInfomation_Name
         {
             get
             {

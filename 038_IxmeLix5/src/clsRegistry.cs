@@ -97,7 +97,7 @@ namespace IxmeLix5
             bool status = SetRegValue(Registry.CurrentUser, regpath, Section, Key, setting);
             return status;
         }
-        public static object GetRegValue(RegistryKey hKey, string mainsection, string subsection, string Key, object defval)
+        public static object GetRegValue(RegistryKey hKey, string mainsection, string subsection, string Key, object defval = null)
         {
             bool available = false;
             return GetRegValue(hKey, mainsection, subsection, Key, RuntimeHelpers.GetObjectValue(defval), ref available);

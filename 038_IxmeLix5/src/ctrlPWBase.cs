@@ -154,6 +154,15 @@ namespace IxmeLix5 {
 
 		string PWID.Interfaces.IQuaneVelDescriptor.Id {
 			get { 
+				return IQuaneVelDescriptor_Id;
+			}
+		}
+
+		/// <summary>
+		/// Id of IQuaneVelDescriptor; derived panels override it to report a fixed id.
+		/// </summary>
+		protected virtual string IQuaneVelDescriptor_Id {
+			get { 
 				return m_PWBaseDesc.Id;
 			}
 		}
@@ -190,6 +199,12 @@ namespace IxmeLix5 {
 		}
 
 		public virtual System.Drawing.Icon Icon { 
+			get { 
+				return IQuaneVelInfomation_Icon;
+			}
+		}
+
+		public virtual System.Drawing.Icon IQuaneVelInfomation_Icon { 
 			get { 
 				return m_PWBaseInfo.Icon;
 			}

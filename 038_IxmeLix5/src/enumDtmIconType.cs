@@ -8,6 +8,14 @@ namespace IxmeLix5
         CHANNEL   = 0,
         COMMUNICATION  = 1,
         DEVICE = 2,
-        GATEWAY = 3
+        GATEWAY = 3,
+
+        // The names WELMELOR and PWTopologyScan use; what they stand for beside the four above is
+        // not clear from the code, so each has a value (and icon) of its own.
+        gateway = 4,
+        dtm = 5,
+        baseipc = 6,
+        gatewaydtm = 7,
+        configureddevice = 8
     }
 }

@@ -6,6 +6,11 @@ namespace IxmeLix5
     public enum enumRepresentation
     {
         Dark = 0,
-        Light = 1
+        Light = 1,
+
+        // The names the frame's color mode option uses; not clearly Dark or Light, so values of
+        // their own.
+        Standard = 2,
+        HighContrast = 3
     }
 }
