@@ -27,6 +27,6 @@ namespace PrireLin.Components.GUI.NativeControls
         /// <summary>
         /// No default margin, so layouts place it flush.
         /// </summary>
-        protected override Padding DefaultMargin { get { return Padding.Empty; } }
+        protected override Padding DefaultMargin { get { return System.Windows.Forms.Padding.Empty; } }
     }
 }

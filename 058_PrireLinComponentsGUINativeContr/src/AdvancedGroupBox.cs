@@ -4,7 +4,6 @@ using System.Windows.Forms.Layout;
 using System.ComponentModel;
 using System.Drawing;
 using PrireLin.Components.GUI.NativeControls;
-using PrireLin.Components.GUI.NativeControls.Dialog;
 
 namespace PrireLin.Components.GUI.NativeControls
 {

@@ -388,7 +388,7 @@ namespace PrireLin.Components.GUI.NativeControls
         /// </summary>
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == (int)WindowMessages.WM_WINDOWPOSCHANGED)
+            if (m.Msg == Win32API.WM_WINDOWPOSCHANGED)
                 WmWindowPosChanged(ref m);
             else
                 base.WndProc(ref m);
@@ -414,7 +414,7 @@ namespace PrireLin.Components.GUI.NativeControls
                 {
                     Win32API.WINDOWPOS* p = (Win32API.WINDOWPOS*)m.LParam;
                     // Child index is updated only when the move allowed a z-order change.
-                    if ((p->flags & (long)WindowPosFlags.SWP_NOZORDER) == 0) DotNetEnvironment.UpdateChildControlIndex(this);
+                    if ((p->flags & Win32API.SWP_NOZORDER) == 0) DotNetEnvironment.UpdateChildControlIndex(this);
                 } 
             }
         }

@@ -15,7 +15,7 @@ namespace PrireLin.Components.GUI.NativeControls
 	ToolboxBitmap(typeof(Splitter)),
 	ToolboxItem(true)
 	]
-	public class CollapsibleSplitter : Splitter
+	public partial class CollapsibleSplitter : Splitter
 	{
 		#region Private fields and constants
 		private enum ArrowDirection

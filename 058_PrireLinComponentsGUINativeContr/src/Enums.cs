@@ -38,6 +38,8 @@ namespace PrireLin.Components.GUI.NativeControls
 		Horizontal = 0,
 		Vertical = 1,
 		Both = 2,
+		// The name the GUI framework uses for Vertical
+		Vertically = Vertical,
 	}
 
 	public enum AutoSizeModeOld
@@ -55,6 +57,10 @@ namespace PrireLin.Components.GUI.NativeControls
 		Auto = -1,
 		False = 0,
 		True = 1,
+		// Names the GUI framework uses for "not set: negotiated" (Auto)
+		Unchanged = Auto,
+		Inactive = Auto,
+		Default = Auto,
 	}
 
 	public enum BooleanThreeState
@@ -123,6 +129,8 @@ namespace PrireLin.Components.GUI.NativeControls
 		Removed = 3,
 		Replacing = 4,
 		Replaced = 5,
+		ReplacingItem = Replacing,
+		ItemReplaced = Replaced,
 		Cleared = 6,
 	}
 
@@ -131,6 +139,8 @@ namespace PrireLin.Components.GUI.NativeControls
 		Default = 0,
 		Marquee = 1,
 		ExpectedTime = 2,
+		// The name the GUI framework uses for the default (continuous) bar
+		Continous = Default,
 	}
 
 	public enum TreeViewCheckBoxBehavior

@@ -129,7 +129,7 @@ namespace PrireLin.Components.GUI.NativeControls
 			{
                 // Keeps the hover look while the menu is open, even after the mouse has left the
                 // button.
-                return (this.Enabled && this.dropDownMenuActive && this.ButtonState == CommandButtonState.Normal) ? this.FillColorHovered : base.FillColor; 
+                return (this.Enabled && this.dropDownMenuActive && this.ButtonState == BaseControls.CustomButtonState.Normal) ? this.FillColorHovered : base.FillColor; 
             }
 		}
 
@@ -140,7 +140,7 @@ namespace PrireLin.Components.GUI.NativeControls
 		{
 			get
 			{
-                return (this.Enabled && this.dropDownMenuActive && this.ButtonState == CommandButtonState.Normal) ? this.BorderColorHovered : base.BorderColor; 
+                return (this.Enabled && this.dropDownMenuActive && this.ButtonState == BaseControls.CustomButtonState.Normal) ? this.BorderColorHovered : base.BorderColor; 
             }
 		}
 

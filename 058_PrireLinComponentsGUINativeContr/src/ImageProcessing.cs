@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 
 namespace PrireLin.Components.GUI.NativeControls
 {
-  public sealed class ImageProcessing
+  public sealed partial class ImageProcessing
   {
     #region Color Handling
     private static unsafe void BlendPixel32(byte* pPixel, byte red, byte green, byte blue, byte alpha, float alphaScale)

@@ -242,7 +242,7 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTabControl
 		}
 
 		/// <summary>Calculates the non-client area and the tab strip rectangle.</summary>
-		protected override void OnCalculateNCArea(Boundary ncArea)
+		protected internal override void OnCalculateNCArea(Boundary ncArea)
 		{
 			// The border reserves 2 pixels on the left and 3 on the right and bottom for the
 			// outline and shadow drawn in OnPaint.

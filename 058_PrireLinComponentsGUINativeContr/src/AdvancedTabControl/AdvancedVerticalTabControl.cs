@@ -6,7 +6,6 @@ using System.Windows.Forms.Design;
 using System.ComponentModel;
 using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
 using PrireLin.Components.GUI.NativeControls.AdvancedTabControl.Design;
-using PrireLin.Components.GUI.NativeControls.AdvancedTabControl.Events;
 using System.ComponentModel.Design.Serialization;
 
 namespace PrireLin.Components.GUI.NativeControls.AdvancedTabControl

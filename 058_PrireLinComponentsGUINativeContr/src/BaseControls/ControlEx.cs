@@ -17,7 +17,7 @@ namespace PrireLin.Components.GUI.NativeControls.BaseControls
       
     protected override void WndProc(ref Message m) 
     {
-      if (m.Msg == Win32.Msgs.WM_WINDOWPOSCHANGED)
+      if (m.Msg == Win32API.WM_WINDOWPOSCHANGED)
       {
         WmWindowPosChanged(ref m);
       }
@@ -59,7 +59,7 @@ namespace PrireLin.Components.GUI.NativeControls.BaseControls
             Win32API.WINDOWPOS* pWINDOWPOS = (Win32API.WINDOWPOS*)(void*)m.LParam;
             // The child index is resynced only when the z-order actually changed. Moves that carry
             // SWP_NOZORDER leave it alone.
-            if((pWINDOWPOS->flags & Win32.WindowPosFlags.SWP_NOZORDER) == 0)
+            if((pWINDOWPOS->flags & Win32API.SWP_NOZORDER) == 0)
             {
               DotNetEnvironment.UpdateChildControlIndex(this);
             }

@@ -354,7 +354,7 @@ namespace PrireLin.Components.GUI.NativeControls.Design
 		protected override void OnPaintAdornments(PaintEventArgs pe)
 		{
 			AdvancedPanel advPanel = Component as AdvancedPanel;
-			if (advPanel != null && advPanel.BorderStyle == NativeBorderStyle.None && advPanel.Visible)
+			if (advPanel != null && advPanel.BorderStyle == BorderStyle.None && advPanel.Visible)
 			{
 				Color penColor = Control.BackColor.GetBrightness() < 0.5 ? ControlPaint.Light(Control.BackColor) : ControlPaint.Dark(Control.BackColor);
 				using (Pen pen = new Pen(penColor))

@@ -23,7 +23,7 @@ namespace PrireLin.Components.GUI.NativeControls.Design
 
 			if (flb != null)
 			{
-				if ((flb.FrameStyle == FramedListStyle.Single) && (flb.Visible))
+				if ((flb.FrameStyle == FrameStyle.None) && (flb.Visible))
 				{
 					// Picks a contrasting color so the frame stays visible on both dark and light
 					// backgrounds. Brightness below 0.5 is lightened, anything else is darkened.

@@ -4,12 +4,6 @@ using System.Collections;
 namespace PrireLin.Components.GUI.NativeControls.MessageArea
 {
     /// <summary>
-    /// Event handler class for MessagCollection changed.
-    /// </summary>
-    public delegate void MessageTemplateCollectionChangedEventHandler(Object Sender, MessageTemplateCollectionChangedEventArgs e);
-
-
-    /// <summary>
     /// Strongly-typed collection of message templates.
     /// </summary>
     public class MessageTemplateCollection : System.Collections.CollectionBase

@@ -3,17 +3,6 @@ using System;
 namespace PrireLin.Components.GUI.NativeControls.MessageArea
 {
     /// <summary>
-    /// Modifications done to the collection
-    /// </summary>
-    public enum CollectionItemModification
-    {
-        /// <summary> Element added </summary>
-        Added,
-        /// <summary> Element removed </summary>
-        Removed
-    }
-
-    /// <summary>
     /// inherit from EventArgs to represent event args
     /// </summary>
     public class MessageTemplateCollectionChangedEventArgs : System.EventArgs

@@ -102,7 +102,9 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
   {
     Unknown,
     ObtanorPA,
-    FoundationFieldbus
+    FoundationFieldbus,
+    // The analyser detects the type of an unknown fieldbus
+    AutoDetect = Unknown
   }
 
   internal interface ILayoutElement

@@ -109,14 +109,14 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
    this.menuitemShowAll = new System.Windows.Forms.MenuItem();
    this.menuitemHideAll = new System.Windows.Forms.MenuItem();
    this.panelToolbar = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
-   this.buttonAnalysis = new PrireLin.Components.GUI.NativeControls.Oscilloscope.ImageOfficeXpDropDownButton();
-   this.buttonFrameList = new PrireLin.Components.GUI.NativeControls.Oscilloscope.ImageOfficeXpCheckButton();
-   this.buttonShowInfoFrame = new PrireLin.Components.GUI.NativeControls.Oscilloscope.ImageOfficeXpCheckButton();
-   this.separatorToolbar2 = new PrireLin.Components.GUI.NativeControls.Oscilloscope.Seperator();
-   this.buttonZoomOut = new PrireLin.Components.GUI.NativeControls.Oscilloscope.ImageOfficeXpButton();
-   this.buttonZoom1to1 = new PrireLin.Components.GUI.NativeControls.Oscilloscope.ImageOfficeXpButton();
-   this.buttonZoomIn = new PrireLin.Components.GUI.NativeControls.Oscilloscope.ImageOfficeXpButton();
-   this.separatorToolbar1 = new PrireLin.Components.GUI.NativeControls.Oscilloscope.Seperator();
+   this.buttonAnalysis = new PrireLin.Components.GUI.NativeControls.ImageOfficeXpDropDownButton();
+   this.buttonFrameList = new PrireLin.Components.GUI.NativeControls.ImageOfficeXpCheckButton();
+   this.buttonShowInfoFrame = new PrireLin.Components.GUI.NativeControls.ImageOfficeXpCheckButton();
+   this.separatorToolbar2 = new PrireLin.Components.GUI.NativeControls.Seperator();
+   this.buttonZoomOut = new PrireLin.Components.GUI.NativeControls.ImageOfficeXpButton();
+   this.buttonZoom1to1 = new PrireLin.Components.GUI.NativeControls.ImageOfficeXpButton();
+   this.buttonZoomIn = new PrireLin.Components.GUI.NativeControls.ImageOfficeXpButton();
+   this.separatorToolbar1 = new PrireLin.Components.GUI.NativeControls.Seperator();
    this.panelMainContainer = new System.Windows.Forms.Panel();
    this.splitterFrameList = new System.Windows.Forms.Splitter();
    this.panelFrameList = new System.Windows.Forms.Panel();
@@ -252,7 +252,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
    // buttonAnalysis
    // 
    this.buttonAnalysis.Dock = System.Windows.Forms.DockStyle.Top;
-   this.buttonAnalysis.DropDownAlign = PrireLin.Components.GUI.NativeControls.Oscilloscope.ImageOfficeXpDropDownButton.DropDownPosition.RightTop;
+   this.buttonAnalysis.DropDownAlign = PrireLin.Components.GUI.NativeControls.ImageOfficeXpDropDownButton.DropDownPosition.RightTop;
    this.buttonAnalysis.DropDownMenu = this.contextMenuAnalysis;
    this.buttonAnalysis.Enabled = false;
    this.buttonAnalysis.Location = new System.Drawing.Point(0, 124);
@@ -712,7 +712,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
   {
    // Raw data without separate display data gets a running average as display data, unless the
    // runtime settings ask for raw data only.
-   if ((osciDataStore.Data.DataFilterState == OscilloscopeData.FilterState.Raw) && (!osciDataStore.DisplayDataSet) && (!OscilloscopeCore.IsSet(RuntimeSettings.LoadRawDataOnly)))
+   if ((osciDataStore.Data.DataFilterState == DataFilterState.Raw) && (!osciDataStore.DisplayDataSet) && (!OscilloscopeCore.IsSet(RuntimeSettings.LoadRawDataOnly)))
    {
     // suggest running average data...
     OscilloscopeData clone = osciDataStore.Data.Clone() as OscilloscopeData;

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
-using PrireLin.Components.GUI.NativeControls.PaintControls;
 
 namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
 {
@@ -36,6 +35,10 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
 
         Rectangle ILayoutElement.Bounds
         {
+            get
+            {
+                return Bounds;
+            }
             set
             {
                 Bounds = value;

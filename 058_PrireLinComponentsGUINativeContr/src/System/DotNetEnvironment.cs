@@ -5,7 +5,7 @@ namespace System
 	/// <summary>
 	/// Provides obtaining properties and methods from .NET Framework objects via reflection.
 	/// </summary>
-	public class DotNetEnvironment
+	public partial class DotNetEnvironment
 	{
 		#region Constants
 
@@ -140,6 +140,8 @@ namespace System
 			{
 				System.Type type = typeof(System.Windows.Forms.Control);
 				System.Reflection.FieldInfo field = type.GetField("state", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+				// Mono keeps the state in single fields instead (see DotNetEnvironment.Mono.cs).
+				if (field == null && (_controlStateGetter = CreateMonoControlStateGetter()) != null) return (int)_controlStateGetter(ctrl);
 				if (field == null) throw new System.Exception("Unable to detect inner control state using reflection! Can not access 'state' member.");
 				_controlStateGetter = PrireLin.Components.GUI.NativeControls.Classes.DynamicMethodCompiler.CreateGetHandler(type, field);
 				if (_controlStateGetter == null) throw new System.Exception("Unable to create dynamic field getter delegate for 'state' member of Control class!");
@@ -179,6 +181,7 @@ namespace System
 			{
 				System.Type type = typeof(System.Windows.Forms.Control);
 				System.Reflection.FieldInfo field = type.GetField("controlStyle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+				if (field == null) field = type.GetField("control_style", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance); // Mono's name
 				if (field == null) throw new System.Exception("Unable to detect inner control style using reflection! Can not access 'controlStyle' member.");
 				_controlStyleGetter = PrireLin.Components.GUI.NativeControls.Classes.DynamicMethodCompiler.CreateGetHandler(type, field);
 				if (_controlStyleGetter == null) throw new System.Exception("Unable to create dynamic field getter delegate for 'controlStyle' member of Control class!");
@@ -198,6 +201,7 @@ namespace System
 			{
 				System.Type type = typeof(System.Windows.Forms.Control);
 				System.Reflection.FieldInfo field = type.GetField("layoutSuspendCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+				if (field == null) field = type.GetField("layout_suspended", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance); // Mono's name
 				if (field == null) throw new System.Exception("Unable to detect control layout state using reflection! Can not access 'layoutSuspendCount' member.");
 				_layoutSuspendedCountGetter = PrireLin.Components.GUI.NativeControls.Classes.DynamicMethodCompiler.CreateGetHandler(type, field);
 				if (_layoutSuspendedCountGetter == null) throw new System.Exception("Unable to create dynamic field getter delegate for 'layoutSuspendCount' member of Control class!");
@@ -231,6 +235,7 @@ namespace System
 				{
 					Type typeControl = typeof(System.Windows.Forms.Control);
 					System.Reflection.FieldInfo fieldInfo = typeControl.GetField("UseCompatibleTextRenderingDefault", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+					if (fieldInfo == null) fieldInfo = typeof(System.Windows.Forms.Application).GetField("use_compatible_text_rendering", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static); // Mono's place
 					if (fieldInfo == null) throw new System.Exception("Resolving of 'UseCompatibleTextRendering' field failed!");
 					_useCompatibleTextRenderingDefaultGetter = PrireLin.Components.GUI.NativeControls.Classes.DynamicMethodCompiler.CreateGetHandler(typeControl, fieldInfo);
 					if (_useCompatibleTextRenderingDefaultGetter == null) throw new System.Exception("Creation of dynmic getter for 'UseCompatibleTextRendering' field failed!");

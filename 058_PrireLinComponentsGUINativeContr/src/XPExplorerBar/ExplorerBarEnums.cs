@@ -33,7 +33,11 @@ namespace PrireLin.Components.GUI.NativeControls.XPExplorerBar
     Fill,
 
     // Fills rest of window space w/o changing any margin
-    FillAllContent
+    FillAllContent,
+
+    // Names the designers use for the modes above
+    Fixed = FixedHeight,
+    FitToContent = AutoSize
   };
   public enum ThemeType
   {

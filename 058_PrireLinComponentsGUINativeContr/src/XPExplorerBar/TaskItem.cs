@@ -93,7 +93,7 @@ namespace PrireLin.Components.GUI.NativeControls.XPExplorerBar
             linklabelTaskText = new AdvancedLinkLabel();
             linklabelTaskText.AutoSizeDirection = AutoSizeDirection.Vertical;
             linklabelTaskText.AutoSize = true;
-            linklabelTaskText.Padding = new Padding(0);
+            linklabelTaskText.Padding = new System.Windows.Forms.Padding(0);
             linklabelTaskText.Ellipsis = AdvancedLabelEllipsis.Character;
             linklabelTaskText.TextAlign = ContentAlignment.MiddleLeft;
             linklabelTaskText.BackColor = Color.Transparent;

@@ -251,7 +251,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope.Analysis {
 		private OscilloscopeData PreProcessData(OscilloscopeData realData) {
 			OscilloscopeData filteredData = (OscilloscopeData)realData.Clone();
 
-			if (this.RawData.DataFilterState == OscilloscopeDataStore.DataFilterStates.Filtered) {
+			if (this.RawData.DataFilterState == DataFilterState.RealAverage) {
 				filteredData.SetData(Analyser.RealAverage(filteredData.Data));
 			}
 

@@ -7,7 +7,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope.Analysis
 	/// <summary>
 	/// Provides functionality to analyse layer 1 of a PSI telegram. 
 	/// </summary>
-	public class Layer1Telegram
+	public partial class Layer1Telegram
 	{
 		// Constants ///////////////////////////////////////////////////////////////////////
 

@@ -308,7 +308,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope.Analysis
 			#endregion Build description...
 			#region Build returning AnalysisOutputData
 
-			AnalysisOutputData aod = new AnalysisOutputData(1);
+			AnalysisOutputData aod = new AnalysisOutputData(1, "");
 			
 			aod.StartTimes[0]	= mLayer1.Bits.GetStartTime(mLayer1.DataSection.Start);
 			aod.SectionWidths[0]= mLayer1.Bits.GetEndTime(mLayer1.DataSection.End) - aod.StartTimes[0];
@@ -466,7 +466,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope.Analysis
 			#endregion Build description...
 			#region Build returning AnalysisOutputData
 
-			AnalysisOutputData aod = new AnalysisOutputData(1);
+			AnalysisOutputData aod = new AnalysisOutputData(1, "");
 			
 			aod.StartTimes[0]	= mLayer1.Bits.GetStartTime(mLayer1.DataSection.Start);
 			aod.SectionWidths[0]= mLayer1.Bits.GetEndTime(mLayer1.DataSection.End) - aod.StartTimes[0];

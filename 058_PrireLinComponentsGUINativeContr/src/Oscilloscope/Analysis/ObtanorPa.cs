@@ -28,7 +28,12 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope.Analysis
     WrongTelegramLength = 0x08,
     UnknownFunctionCode = 0x10,
     UnknownServiceAccessPoint = 0x20,
-    WrongChecksum = 0x80
+    WrongChecksum = 0x80,
+    // Names the PB telegram analysis uses for the errors above
+    WrongTelegramType = UnknownTelegramType,
+    WrongFunctionCode = UnknownFunctionCode,
+    WrongSAP = UnknownServiceAccessPoint,
+    CrcError = WrongChecksum
   }
 
   /// <summary>

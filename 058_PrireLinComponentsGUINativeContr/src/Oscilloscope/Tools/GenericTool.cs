@@ -1,5 +1,4 @@
 using System;
-using PrireLin.Components.GUI.NativeControls.Oscilloscope.Constants;
 using System.Windows.Forms;
 using System.Drawing;
 

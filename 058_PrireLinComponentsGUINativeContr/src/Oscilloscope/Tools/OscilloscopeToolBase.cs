@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using PrireLin.Components.GUI.NativeControls.Oscilloscope.Constants;
 using System.ComponentModel;
 
 namespace PrireLin.Components.GUI.NativeControls.Oscilloscope.Tools

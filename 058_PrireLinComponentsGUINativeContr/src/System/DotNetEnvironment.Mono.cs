@@ -1,0 +1,29 @@
+namespace System
+{
+	public partial class DotNetEnvironment
+	{
+		/// <summary>
+		/// Mono's Control keeps no combined state word but single fields; this getter builds the
+		/// state bits that the controls test (visible, enabled, disposed) from them. Returns null
+		/// when the fields are not there either.
+		/// </summary>
+		private static PrireLin.Components.GUI.NativeControls.Classes.DynamicMethodCompiler.GetHandler CreateMonoControlStateGetter()
+		{
+			System.Type type = typeof(System.Windows.Forms.Control);
+			System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+			System.Reflection.FieldInfo visible = type.GetField("is_visible", flags);
+			System.Reflection.FieldInfo enabled = type.GetField("is_enabled", flags);
+			System.Reflection.FieldInfo disposed = type.GetField("is_disposed", flags);
+			if (visible == null || enabled == null || disposed == null)
+				return null;
+			return delegate(object ctrl)
+			{
+				int state = 0;
+				if ((bool)visible.GetValue(ctrl)) state |= ControlStateVisible;
+				if ((bool)enabled.GetValue(ctrl)) state |= ControlStateEnabled;
+				if ((bool)disposed.GetValue(ctrl)) state |= StateFlags.Disposed;
+				return state;
+			};
+		}
+	}
+}

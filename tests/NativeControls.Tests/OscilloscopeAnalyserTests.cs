@@ -1,0 +1,105 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using PrireLin.Components.GUI.NativeControls.Oscilloscope;
+using PrireLin.Components.GUI.NativeControls.Oscilloscope.Analysis;
+using PrireLin.Components.GUI.NativeControls.Oscilloscope.Converters;
+using Xunit;
+
+namespace NativeControls.Tests
+{
+    public class OscilloscopeAnalyserTests
+    {
+        // One sample per microsecond; a half bit of the 31.25 kbit/s Manchester code lasts 16 µs.
+        private const int SamplesPerHalfBit = 16;
+
+        /// <summary>
+        /// Writes a LeCroy WavePro CSV export of a telegram: idle line, preamble, start delimiter,
+        /// the bytes (each bit as a Manchester half-bit pair, the delimiters as raw half bits),
+        /// end delimiter, idle line. Levels are +-0.5 V, times in seconds.
+        /// </summary>
+        private static string WriteExport(byte[] telegram)
+        {
+            StringBuilder halfBits = new StringBuilder();
+            halfBits.Append('0', 200);
+            AppendByte(halfBits, 0x55);
+            AppendRaw(halfBits, 45645);
+            foreach (byte b in telegram)
+                AppendByte(halfBits, b);
+            AppendRaw(halfBits, 45862);
+            halfBits.Append('0', 200);
+
+            int samples = halfBits.Length * SamplesPerHalfBit;
+            string path = Path.Combine(Path.GetTempPath(), "lecroy-" + Guid.NewGuid().ToString("N") + ".csv");
+            using (StreamWriter w = new StreamWriter(path, false, Encoding.ASCII))
+            {
+                w.WriteLine("LECROYWP7000,C1--Trace");
+                w.WriteLine("Segments,1,SegmentSize," + samples);
+                w.WriteLine("Segment,TrigTime,TimeSinceSegment1");
+                w.WriteLine("#1,13-Dec-2026 21:00:00,0");
+                w.WriteLine("Time,Ampl");
+                for (int i = 0; i < samples; i++)
+                {
+                    double level = halfBits[i / SamplesPerHalfBit] == '1' ? 0.5 : -0.5;
+                    w.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0:E6},{1:F3}", i * 1e-6, level));
+                }
+            }
+            return path;
+        }
+
+        private static void AppendByte(StringBuilder halfBits, byte value)
+        {
+            for (int i = 7; i >= 0; i--)
+                halfBits.Append(((value >> i) & 1) != 0 ? "10" : "01");
+        }
+
+        private static void AppendRaw(StringBuilder halfBits, ushort pattern)
+        {
+            for (int i = 15; i >= 0; i--)
+                halfBits.Append(((pattern >> i) & 1) != 0 ? '1' : '0');
+        }
+
+        private static ILayer2CommonInterface AnalyseExport(byte[] telegram)
+        {
+            string path = WriteExport(telegram);
+            try
+            {
+                OscilloscopeData data = LeCroyWaveProConverter.ConvertCsv(path, FieldbusType.FoundationFieldbus, 1250);
+                Analyser analyser = new Analyser(new OscilloscopeDataStore(data));
+                Assert.Contains(analyser.GetL1Sections().Values, v => v == "Data");
+                return Assert.Single(analyser.Frames);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        private static byte[] TokenTelegram(int crcError)
+        {
+            // A token frame: frame control, destination address, CRC of the two
+            byte[] payload = { 0x30, 0x11 };
+            ushort crc = (ushort)(Layer2Common.CalculateIec61158Crc(payload) ^ crcError);
+            return new byte[] { payload[0], payload[1], (byte)(crc >> 8), (byte)crc };
+        }
+
+        [Fact]
+        public void AnalyserDecodesExportedSignalIntoTelegram()
+        {
+            byte[] telegram = TokenTelegram(0);
+            ILayer2CommonInterface frame = AnalyseExport(telegram);
+
+            Assert.Equal(telegram, frame.Layer1.DataSection.Data);
+            Assert.Equal(FFErrorTypes.None, ((Layer2FFTelegram)frame).Error);
+        }
+
+        [Fact]
+        public void WrongChecksumIsReported()
+        {
+            ILayer2CommonInterface frame = AnalyseExport(TokenTelegram(0x0100));
+
+            Assert.True((((Layer2FFTelegram)frame).Error & FFErrorTypes.CRCinvalid) != 0);
+        }
+    }
+}
