@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml;
 
-using BrinoLin.Infrastructure.Data.DataVariables;
 using BrinoLin.Infrastructure.DesignByContract;
 
 using PrireLin.Infrastructure.Helper;
-using BrinoLin.Infrastructure.Data.PersistenceAdapter;
 
 namespace BrinoLin.BasicDataTypes
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Serialization;
 
 
 namespace BrinoLin.BasicDataTypes

@@ -33,6 +33,12 @@ public abstract class GenericPrimitiveArrayTypeBase<T> : GenericArrayTypeBase<T>
 		base(GetRange(value, offset, length))
 	{
 	}
+
+	// The subclasses wrap a whole array, either the caller's own or a copy of it.
+	protected GenericPrimitiveArrayTypeBase(T[] value, bool cloneValue) :
+		base(cloneValue ? GetRange(value, 0, value.Length) : value)
+	{
+	}
 	#endregion
 
 	#region Indexers

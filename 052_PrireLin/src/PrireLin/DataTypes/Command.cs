@@ -4,7 +4,6 @@ using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 
 using PrireLin.Infrastructure.CoRoutineStatemachine;
-using PrireLin.Infrastructure.Collections;
 
 namespace PrireLin.DataTypes {
 	/// <summary>

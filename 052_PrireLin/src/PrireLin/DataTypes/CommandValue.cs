@@ -4,7 +4,6 @@ using System.ComponentModel;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Infrastructure.CoRoutineStatemachine;
 
-using PrireLin.Infrastructure.Collections;
 
 namespace PrireLin.DataTypes {
 	/// <summary>

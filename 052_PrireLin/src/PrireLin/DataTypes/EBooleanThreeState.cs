@@ -21,5 +21,11 @@ namespace PrireLin.DataTypes
     /// undefined / inderterminate
     /// </summary>
     Intermediate = 2,
+
+    // The callers name the third state under these names as well.
+    Indeterminate = Intermediate,
+    Undefined = Intermediate,
+    NotAvailable = Intermediate,
+    Reserved = Intermediate,
   }
 }

@@ -38,6 +38,20 @@ namespace PrireLin.DataTypes
     /// <summary>
     /// Command canceled voluntary. [Cancel]
     /// </summary>
-    Canceled = 6
+    Canceled = 6,
+
+    // The callers name the states under these names as well.
+    Executing = Active,
+    EXECUTING = Active,
+    Succeeded = Success,
+    FinishedOK = Success,
+    Completed_OK = Success,
+    ExecutedSuccessful = Success,
+    ExecutionFinishedWithSuccess = Success,
+    EndedSuccessful = Success,
+    Failed = Error,
+    FAILED = Error,
+    Failure = Error,
+    Cancel = Canceled
   }
 }

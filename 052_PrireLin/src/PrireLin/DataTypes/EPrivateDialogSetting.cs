@@ -21,6 +21,11 @@ namespace PrireLin.DataTypes
     /// Dialogs are prohibited
     /// </summary>
     Prohibited,
+
+    // The callers name the settings under these names as well.
+    ModalDialogsAllowed = Allowed,
+    ePrivateDialogEnabled = Allowed,
+    ePrivateDialogDisabled = Prohibited,
   }
 
 }

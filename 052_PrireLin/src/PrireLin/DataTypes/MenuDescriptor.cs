@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using CoDIA.DataTypes;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Services.Application.UserInteraction;
 

@@ -1,7 +1,5 @@
 using System.Collections;
 using BrinoLin.BasicDataTypes;
-using CoDIA.DataTypes;
-using CoDIA.Communication;
 
 namespace PrireLin.DataTypes
 {

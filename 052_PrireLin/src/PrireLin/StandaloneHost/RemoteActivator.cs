@@ -3,9 +3,8 @@ using System.Drawing.Text;
 using System.Windows.Forms;
 
 using log4net;
-using PrireLin.Extensions;
 using PrireLin.DataTypes;
-using BrinoLin.Services.Application.StartStopServerService;
+using PrireLin.Services.Application.StartStopServerService;
 
 namespace PrireLin.StandaloneHost
 {

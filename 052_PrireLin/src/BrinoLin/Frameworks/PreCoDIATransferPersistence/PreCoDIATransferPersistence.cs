@@ -3,6 +3,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using PrireLin.Infrastructure.Helper;
+using PrireLin.Components.GUI.NativeControls.Classes;
 
 namespace BrinoLin.Frameworks.PreCoDIATransferPersistence {
     public class Converter {

@@ -43,7 +43,7 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
     /// If any of these methods is to be called from different thread, all the calls of these methods should be synchronized by locking a single object.
     /// </para>
     /// </remarks>
-    public static class CoRoutine
+    public static partial class CoRoutine
     {
         /// <summary>
         /// <para>

@@ -1,9 +1,6 @@
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.DataModel;
-using CoDIA.Utilities;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
-using BrinoLin.Infrastructure.DataModel.DataObject;
 
 
 namespace BrinoLin.Services.Application

@@ -11,11 +11,8 @@ using BrinoLin.Infrastructure.Logging;
 
 namespace PrireLin.Infrastructure.CoRoutineStatemachine
 {
-	#region generic delegates
-    public delegate void EntryHandler(SequenceContext context);
-    public delegate void ExitHandler(SequenceContext context);
-    public delegate void TransitionCompletedEventHandler(object sender, TransitionCompletedEventArgs e);
-	#endregion
+	// The delegates EntryHandler, ExitHandler and TransitionCompletedEventHandler are declared in
+	// StateMachineHandlers.cs and TransitionCompletedEventHandler.cs beside this file.
 
     /// <summary>
     /// Base for coroutine-driven hierarchical state machines; the current state is set only when

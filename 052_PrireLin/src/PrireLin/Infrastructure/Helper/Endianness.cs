@@ -15,6 +15,9 @@ namespace PrireLin.Infrastructure.Helper
     /// When converting byte sequences to numbers, the most significant byte
     /// is on the left end.
     /// </summary>
-    BigEndian
+    BigEndian,
+
+    // A caller names the big endian order Big.
+    Big = BigEndian
 	}
 }

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using BrinoLin.Infrastructure.Logging;
 
-using PrireLin.Services.Localization;
 using LocalizedImage = BrinoLin.Infrastructure.Localization.LocalizedImage;
-using PrireLin.Infrastructure.Localization;
 using BrinoLin.Infrastructure.Localization;
-using EnumEntryAttributes = BrinoLin.BasicDataTypes.EnumEntryAttributes;
 
 namespace PrireLin.Infrastructure.Helper
 {

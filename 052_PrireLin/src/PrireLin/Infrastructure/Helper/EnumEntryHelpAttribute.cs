@@ -41,6 +41,10 @@ namespace PrireLin.Infrastructure.Helper
         public EnumEntryHelpAttribute(string unlocalizedString)
             => Value = string.IsNullOrEmpty(unlocalizedString) ? LocalizedString.Empty : new UnlocalizedString(unlocalizedString);
 
+        // The resource class (typeof(Strings)) names the resource namespace by its full name.
+        public EnumEntryHelpAttribute(Type resourceType, string identifier, string uuid, string defaultText, string metaInformation, params object[] stringArgs)
+            : this(resourceType.FullName, identifier, uuid, defaultText, metaInformation, stringArgs) { }
+
         /// <summary>
         /// Creates a new help with a localizable text.
         /// For an explanation of LocalizedString parameters see (<see cref="CoDIA.Infrastructure.LocalizedString"/>).

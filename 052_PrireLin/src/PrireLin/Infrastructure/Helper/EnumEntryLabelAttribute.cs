@@ -49,6 +49,10 @@ namespace PrireLin.Infrastructure.Helper
         public EnumEntryLabelAttribute(string unlocalizedString)
             => Value = string.IsNullOrEmpty(unlocalizedString) ? LocalizedString.Empty : new UnlocalizedString(unlocalizedString);
 
+        // The resource class (typeof(Strings)) names the resource namespace by its full name.
+        public EnumEntryLabelAttribute(Type resourceType, string identifier, string uuid, string defaultText, string metaInformation, params object[] stringArgs)
+            : this(resourceType.FullName, identifier, uuid, defaultText, metaInformation, stringArgs) { }
+
         /// <summary>
         /// Creates a new label with a localizable text.
         /// </summary>

@@ -37,6 +37,11 @@ namespace PrireLin.Infrastructure.Helper
     /// </summary>
     Replaced,
 
+    // CollectionHelper names the replacement of an item Setting/Set.
+    Setting = Replacing,
+
+    Set = Replaced,
+
     /// <summary>
     /// All items are removed.
     /// </summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using PrireLin.Components.GUI.NativeControls;
 
 namespace PrireLin.Infrastructure.Helper {
     /// <summary>

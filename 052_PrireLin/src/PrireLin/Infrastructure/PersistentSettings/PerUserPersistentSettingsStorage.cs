@@ -1,7 +1,4 @@
 using System;
-using BrinoLin.Infrastructure.Installation;
-using BrinoLin.Infrastructure.PersistentSettings;
-using BrinoLin.Infrastructure.Security;
 
 namespace PrireLin.Infrastructure.PersistentSettings
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Installation;
 using BrinoLin.Infrastructure.Logging;
 
 namespace PrireLin.Infrastructure.Threading

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Activation;
 using System.Runtime.Remoting.Messaging;
+using AsyncResult = BrinoLin.Infrastructure.AsynchronousExecution.AsyncResult;
 using System.Runtime.Remoting.Proxies;
 using System.Security.Permissions;
 using BrinoLin.Infrastructure.AsynchronousExecution;

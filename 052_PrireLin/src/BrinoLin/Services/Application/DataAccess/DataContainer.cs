@@ -3,7 +3,6 @@ using System.Collections;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Infrastructure.Executables;
 using System.Text;
 
 namespace BrinoLin.Services.Application.DataAccess

@@ -3,8 +3,6 @@ using System.Collections;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Infrastructure.Executables;
-using CoDIA.OCO.Exceptions;
 using System.Text;
 using System.ComponentModel;
 namespace BrinoLin.Services.Application.DataAccess

@@ -4,7 +4,6 @@ using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.TracePoints;
 using BrinoLin.Services.Infrastructure.Base.TimerService;
 using BrinoLin.Infrastructure;
 

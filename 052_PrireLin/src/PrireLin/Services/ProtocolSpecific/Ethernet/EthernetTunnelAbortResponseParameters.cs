@@ -1,5 +1,5 @@
 using BrinoLin.Services.Application.Communication;
-using BrinoLin.Services.Primitives;
+using CommunicationManagementService = BrinoLin.Services.Application.Communication.CommunicationManagementService;
 using System;
 using System.Collections;
 

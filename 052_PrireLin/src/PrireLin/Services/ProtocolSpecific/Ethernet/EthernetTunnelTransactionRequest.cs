@@ -3,7 +3,6 @@ using System.Collections;
 
 using BrinoLin.BasicDataTypes;
 using PrireLin.Services.Application.Communication.TransactionManagementService;
-using PrireLin.Infrastructure.Collections;
 
 namespace PrireLin.Services.ProtocolSpecific.Ethernet {
 	/// <summary>

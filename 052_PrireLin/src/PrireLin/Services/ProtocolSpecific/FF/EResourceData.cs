@@ -1,8 +1,6 @@
 using System;
 using PrireLin.Infrastructure.Helper;
 using PrireLin.Services.FF;
-using PrireLin.Infrastructure.ServiceProcessor;
-using PrireLin.Resources.DropDownListBox;
 using PrireLin.Infrastructure;
 
 namespace PrireLin.Services.ProtocolSpecific.FF {

@@ -1,5 +1,4 @@
 using System;
-using PrireLin.Extensions;
 
 namespace PrireLin.Services.ProtocolSpecific.Obtanor
 {

@@ -31,7 +31,7 @@ namespace PrireLin.Services.ProtocolSpecific.Obtanor {
     /// </summary>
     public static ManufacturerInfo GetManufacturerInfo(uint manufacturerId) {
       if (_manufacturerIdTable == null)
-        _manufacturerIdTable = new Infrastructure.Helper.ExtendedXmlDocument(
+        _manufacturerIdTable = new PrireLin.Infrastructure.Helper.ExtendedXmlDocument(
           BrinoLin.Infrastructure.Localization.ResourceManager.GetEmbeddedResourceFromAssembly(
           "Obtanor.GeneratedPBData.Man_ID_Table.xml"));
 

@@ -3,8 +3,6 @@ using System.Collections;
 using BrinoLin.Infrastructure;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Services;
-using BrinoLin.Services.ProtocolSpecific.Obtanor;
-using BrinoLin.Services.ProtocolSpecific.Obtanor.ObtanorBusService;
 
 namespace PrireLin.Services.ProtocolSpecific.Obtanor
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using BrinoLin.BasicDataTypes;
 
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
-using PrireLin.Infrastructure.Collections;
 
 namespace PrireLin.Services.ProtocolSpecific.Profinet {
 	[Serializable]

@@ -1,5 +1,4 @@
 using System.Collections;
-using BrinoLin.Infrastructure.Data;
 using BrinoLin.BasicDataTypes;
 
 namespace BrinoLin.Services.Application.DataAccess.BaseSubscriptionService

@@ -3,7 +3,6 @@ using System.Collections;
 
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.DesignByContract;
-using CoDIA.Utilities;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 
 namespace PrireLin.Services.Application.Communication.DeviceModelCommunicationService

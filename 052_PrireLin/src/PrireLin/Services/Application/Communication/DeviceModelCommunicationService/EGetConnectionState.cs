@@ -15,6 +15,12 @@ namespace PrireLin.Services.Application.Communication.DeviceModelCommunicationSe
     /// <summary>
     /// Device is connected
     /// </summary>
-    Connected
+    Connected,
+
+    // The callers name the two states under these names as well.
+    NotConnected = Disconnected,
+    NotOpen = Disconnected,
+    CONNECTION_NOT_ESTABLISHED = Disconnected,
+    Open = Connected
   }
 }

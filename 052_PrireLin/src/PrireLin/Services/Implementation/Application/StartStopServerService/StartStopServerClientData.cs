@@ -1,6 +1,6 @@
 using System;
 using BrinoLin.Services.Implementation.Clients;
-using BrinoLin.Services.Application.StartStopServerService;
+using PrireLin.Services.Application.StartStopServerService;
 using BrinoLin.Infrastructure.Exceptions;
 
 namespace PrireLin.Services.Implementation.Application.StartStopServerService

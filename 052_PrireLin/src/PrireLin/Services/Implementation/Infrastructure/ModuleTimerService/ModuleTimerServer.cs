@@ -1,18 +1,14 @@
 using System;
 using System.Diagnostics;
 
-using CoDIA.Utilities;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
+using static BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Services.Implementation;
-using BrinoLin.Services.ServerProxies.Implementation.Utilities;
 using BrinoLin.Services.Infrastructure.Base.TimerService;
-using BrinoLin.Services.Implementation.Utilities;
-using BrinoLin.Services.Implementation.Clients.Infrastructure.Base.TimerClientData;
+using static BrinoLin.Services.Implementation.Clients.Infrastructure.Base.TimerClientData;
 
 using PrireLin.Services.Infrastructure.ModuleTimerService;
 

@@ -5,7 +5,6 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Services.Infrastructure.ApplicationLifetimeService;
 using BrinoLin.Services.Implementation.Clients.Infrastructure.Base;
 using BrinoLin.Services.Infrastructure.Base.ApplicationInitializationService;
-using BrinoLin.Infrastructure.TracePoints;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Services.Infrastructure.Base.DataPersistencyService;
 using BrinoLin.Services.Implementation.Clients.Infrastructure.ApplicationLifetimeService;

@@ -1,11 +1,9 @@
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.SystemLog;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Application.Communication;
-using BrinoLin.Services.Application.Communication.ConnectionService;
 using BrinoLin.Services.Implementation;
 using BrinoLin.Services.Implementation.Clients;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;

@@ -1,7 +1,6 @@
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.Application.Communication;
-using BrinoLin.Services.Application.Communication.ConnectionService;
 using BrinoLin.Services.Implementation.Clients;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 

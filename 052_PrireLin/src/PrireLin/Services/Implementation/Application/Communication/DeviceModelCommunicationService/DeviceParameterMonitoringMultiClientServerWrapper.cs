@@ -1,15 +1,12 @@
 using System;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.SystemLog;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.InterThreadCommunication;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Implementation;
 using BrinoLin.Services.Implementation.Clients;
 using BrinoLin.Services.Application.Communication;
-using BrinoLin.Services.Application.Communication.ConnectionService;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 

@@ -1,17 +1,12 @@
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Infrastructure.TraceManagement;
 
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
-using BrinoLin.Services.Application.Communication.DirectMessageService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
-using BrinoLin.Services.Application.Licensing.LicensingService;
+using PrireLin.Services.Application.Licensing.LicensingService;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 using BrinoLin.Services.Application.UserInteraction.MessagingService;
-using BrinoLin.Services.Protocol.CoDIA;
-using BrinoLin.Services.ProtocolSpecific.HART.DeviceManager;
-using BrinoLin.Services.ProtocolSpecific.Modbus;
 
 using PrireLin.Services.Application.Communication.TransactionManagementService;
 

@@ -1,6 +1,5 @@
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Services.Application.Communication;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;

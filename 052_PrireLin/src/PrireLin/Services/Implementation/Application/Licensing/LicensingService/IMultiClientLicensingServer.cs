@@ -1,9 +1,7 @@
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Services.AbstractService;
-using BrinoLin.Services.Application.Licensing.LicensingService;
 using PrireLin.Services.Application.Licensing.LicensingService;
 using PrireLin.Services.Implementation.Application.Licensing.LicensingService;
-using BrinoLin.Services.Protocol.CoDIA;
 
 
 namespace PrireLin.Services.Implementation.Application.Licensing.LicensingService {

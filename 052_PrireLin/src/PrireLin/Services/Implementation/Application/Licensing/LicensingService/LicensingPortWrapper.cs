@@ -1,6 +1,5 @@
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Implementation;
-using BrinoLin.Services.Implementation.AbstractService;
 using PrireLin.Services.Application.Licensing.LicensingService;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.AsynchronousExecution;

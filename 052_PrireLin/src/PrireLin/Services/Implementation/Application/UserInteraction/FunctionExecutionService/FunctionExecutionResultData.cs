@@ -3,7 +3,6 @@ using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.Implementation.Clients;
-using BrinoLin.Infrastructure.TracePoints;
 
 namespace PrireLin.Services.Implementation.Application.UserInteraction.FunctionExecutionService
 {

@@ -2,8 +2,6 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Implementation;
-using BrinoLin.Services.Implementation.Utilities;
-using BrinoLin.Services.ServerProxies.Implementation.Utilities;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 
 

@@ -4,7 +4,6 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Infrastructure.TracePoints;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 
 namespace PrireLin.Services.Implementation.Application.UserInteraction.FunctionExecutionService

@@ -2,8 +2,6 @@ using System;
 
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Implementation;
-using BrinoLin.Services.Implementation.Utilities;
-using BrinoLin.Services.ServerProxies.Implementation.Utilities;
 using BrinoLin.Services.Application.UserInteraction.MessagingService;
 using BrinoLin.BasicDataTypes;
 

@@ -6,7 +6,6 @@ using PrireLin.Services.Application.DataAccess;
 
 using BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.CoDIABooster;
 
 namespace BrinoLin.Services.Implementation.Clients.Application.DataAccess.BaseSubscriptionService
 {

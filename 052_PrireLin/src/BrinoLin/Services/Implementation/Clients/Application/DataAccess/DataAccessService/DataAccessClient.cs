@@ -1,10 +1,8 @@
-using CoDIA.Utilities;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
+using static BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Services.Implementation.Utilities;
 using BrinoLin.Services.Implementation.Clients.Application.DataAccess.DataAccessService;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 

@@ -2,10 +2,8 @@ using BrinoLin.BasicDataTypes;
 
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Infrastructure.Executables;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Services.Implementation;
-using CoDIA.OCO.Exceptions;
 
 namespace BrinoLin.Services.Implementation.Clients.Application.DataAccess.DataSynchronizationService
 {

@@ -4,7 +4,6 @@ namespace BrinoLin.Services.Implementation.Clients.Application.UserInteraction.M
     using BrinoLin.Infrastructure.Exceptions;
     using BrinoLin.Infrastructure.Logging;
     using BrinoLin.Services.Application.UserInteraction.MessagingService;
-    using BrinoLin.Services.Implementation.Clients.Application.ResourceAccess.CoDIAConfigurationService;
     using System.Windows.Forms;
 
     /// <summary>

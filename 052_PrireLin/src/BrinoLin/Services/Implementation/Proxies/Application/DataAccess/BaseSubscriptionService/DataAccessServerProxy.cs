@@ -1,7 +1,6 @@
 using System;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Implementation;
-using BrinoLin.Services.Implementation.AbstractService;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;

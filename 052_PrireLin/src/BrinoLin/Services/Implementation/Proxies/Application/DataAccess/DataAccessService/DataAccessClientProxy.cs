@@ -1,11 +1,7 @@
 using System;
 
-using CoDIA.Utilities;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Services.AbstractService;
-using BrinoLin.Services.Implementation.ClientProxies;
-using BrinoLin.Services.Implementation.Utilities;
-using BrinoLin.Services.ServerProxies.Implementation.Utilities;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 using BrinoLin.Infrastructure.Exceptions;
 

@@ -1,13 +1,9 @@
 using System;
 
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Executables;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Services.Application.DataAccess;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
-using ILog = BrinoLin.Infrastructure.Logging.ILog;
-using LogManager = BrinoLin.Infrastructure.Logging.LogManager;
-using BrinoLin.Infrastructure.CoDIABooster;
 
 namespace BrinoLin.Services.Implementation.Proxies.Application.DataAccess.DataAccessService
 {

@@ -1,0 +1,40 @@
+namespace BrinoLin.Infrastructure.AsynchronousExecution
+{
+	/// <summary>
+	/// How a sequence is synchronized with the threads that continue it. The engine treats
+	/// <see cref="Required"/> as "the sequence locks its own sync root, continues may come from any
+	/// thread"; every other value runs the sequence synchronized with its caller.
+	/// </summary>
+	public enum SequenceSynchronizationType
+	{
+		/// <summary>Synchronized with the caller (default).</summary>
+		NotRequired = 0,
+
+		/// <summary>The sequence may be continued from other threads and locks its own sync root.</summary>
+		Required,
+
+		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
+		Synchronized,
+
+		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
+		Synchronous,
+
+		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
+		RequestSynchronized,
+
+		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
+		DoubleSynchronized,
+
+		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
+		Reentrant,
+
+		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
+		Manual,
+
+		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
+		AllowCallingCoDIAThread,
+
+		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
+		AsynchronousAllowed
+	}
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Collections;
+using BrinoLin.BasicDataTypes;
+using BrinoLin.Infrastructure.Localization;
+
+namespace PrireLin.DataTypes
+{
+	/// <summary>
+	/// Describes a device function that a DTM offers to the frame: its internal name, the text and
+	/// help shown for it, its function and application identifiers and whether it is a GUI and an
+	/// online function.
+	/// </summary>
+	[Serializable]
+	public abstract class FunctionDescriptor : CustomHashDataServiceParameterBase, ICloneable
+	{
+		/// <summary>
+		/// Standard function identifiers.
+		/// </summary>
+		public enum EFunctionId
+		{
+			OnlineParameterization = 1,
+			OfflineParameterization,
+			Diagnosis,
+			Measurement,
+			Simulate,
+			FirmwareUpdate
+		}
+
+		/// <summary>
+		/// The application a function belongs to (where the frame shows it). The callers name some
+		/// applications in several spellings; those spellings share one value.
+		/// </summary>
+		public enum EApplicationId
+		{
+			Undefined = 0,
+			Unknown = Undefined,
+			BASIC,
+			BasicUi = BASIC,
+			Standard = BASIC,
+			OnlineParameterize,
+			OnlineView = OnlineParameterize,
+			OfflineParameterize,
+			OfflineView = OfflineParameterize,
+			Diagnosis,
+			DIAGNOSIS = Diagnosis,
+			DiagnosisView = Diagnosis,
+			Measurement,
+			MeasurementView = Measurement,
+			Simulation,
+			SimulateView = Simulation,
+			Observe,
+			Force,
+			Configuration,
+			AssetManagement,
+			FirmwareUpdate,
+			OfflineTool,
+			FieldCare,
+			DTM_Frame,
+			Offline_Frame,
+			PNPB_ONLINE,
+			PNPB_OFFLINE,
+			RALVEZO_Offline,
+			OTHERS
+		}
+
+		public readonly string InternalName;
+		public readonly LocalizedString Name;
+		public readonly LocalizedString Help;
+		public readonly int FunctionId;
+		public readonly EApplicationId ApplicationId;
+		public readonly bool IsGuiFunction;
+		public readonly bool IsOnlineFunction;
+
+		/// <summary>
+		/// The function has a print function.
+		/// </summary>
+		public bool Printable;
+
+		/// <summary>
+		/// The icon shown with the function.
+		/// </summary>
+		public LocalizedImage Icon;
+
+		protected FunctionDescriptor(string internalName, LocalizedString name, LocalizedString help, int functionId,
+			EApplicationId applicationId, bool isGuiFunction, bool isOnlineFunction)
+		{
+			InternalName = internalName;
+			Name = name;
+			Help = help;
+			FunctionId = functionId;
+			ApplicationId = applicationId;
+			IsGuiFunction = isGuiFunction;
+			IsOnlineFunction = isOnlineFunction;
+		}
+
+		public virtual object Clone()
+		{
+			return MemberwiseClone();
+		}
+
+		public override string ToString()
+		{
+			return InternalName + " (" + FunctionId + ", " + ApplicationId + (IsGuiFunction ? ", GUI" : "") + (IsOnlineFunction ? ", online" : ", offline") + ")";
+		}
+
+		protected override void OnGetHashData(ArrayList customHashFields)
+		{
+			customHashFields.Add(InternalName);
+			customHashFields.Add(Name);
+			customHashFields.Add(Help);
+			customHashFields.Add(FunctionId);
+			customHashFields.Add(ApplicationId);
+			customHashFields.Add(IsGuiFunction);
+			customHashFields.Add(IsOnlineFunction);
+			customHashFields.Add(Printable);
+		}
+	}
+}

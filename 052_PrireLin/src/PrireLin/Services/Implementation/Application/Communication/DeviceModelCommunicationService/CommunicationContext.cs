@@ -1,0 +1,68 @@
+namespace PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService
+{
+    /// <summary>
+    /// The entries of the communication context of a device parameter (the dictionary that
+    /// travels with a <c>DeviceParameterDescription</c>) and their values. The callers name some
+    /// values in several spellings; those spellings share one value.
+    /// </summary>
+    public static class CommunicationContext
+    {
+        /// <summary>
+        /// Keys of the context dictionary.
+        /// </summary>
+        public enum EContextEntry
+        {
+            RefreshType,
+            MayFail
+        }
+
+        /// <summary>
+        /// When and how a device parameter is read from the device.
+        /// </summary>
+        public enum RefreshType
+        {
+            Normal = 0,
+            Full,
+            Static,
+            Offline,
+            OfflineFast,
+            Slow,
+            FAST,
+            OneShot,
+            Oneshot = OneShot,
+            ONESHOT = OneShot,
+            Cyclic,
+            CYCLIC = Cyclic,
+            CYCLICAL = Cyclic,
+            OnChange,
+            OnceAfterWrite,
+            Implicit,
+            Asynchronous,
+            Externally,
+            Freezable,
+            NonRefresh,
+            NoRefresh = NonRefresh,
+            Never,
+            ReadAll,
+            RefreshAllowed,
+            AutomaticRefresh,
+            HighPriorityRefresh,
+            PDIRefresh,
+            PrimaryValue,
+            ProcessValueOnly,
+            ExecutingSessionContext,
+            DEVICEINITIALISATIONONLY
+        }
+
+        /// <summary>
+        /// Priority of the communication of a device parameter.
+        /// </summary>
+        public enum Priority
+        {
+            Low = 0,
+            LOW = Low,
+            High,
+            high = High
+        }
+    }
+}
