@@ -32,13 +32,14 @@ namespace PWRestart.Tests
             Directory.CreateDirectory(dir);
             string marker = Path.Combine(dir, "started");
             string app = Path.Combine(dir, "app.sh");
-            File.WriteAllText(app, "#!/bin/sh\ntouch '" + marker + "'\n");
-            Process.Start("chmod", "+x \"" + app + "\"").WaitForExit();
+            // A child shell writes the script, so that no process forked by this test host meanwhile
+            // holds it open for writing ("text file busy" when it is started).
+            Process.Start("sh", "-c \"printf '#!/bin/sh\\ntouch " + marker + "\\n' > " + app + " && chmod +x " + app + "\"").WaitForExit();
             Process old = Process.Start(new ProcessStartInfo("sleep", "300") { UseShellExecute = false });
 
             var (exitCode, output) = Run("-PROCESSID=" + old.Id + " -APP=" + app);
 
-            Assert.Equal(0, exitCode);
+            Assert.True(exitCode == 0, output);
             Assert.True(old.WaitForExit(1000), output);
             for (int i = 0; i < 50 && !File.Exists(marker); i++) System.Threading.Thread.Sleep(100);
             Assert.True(File.Exists(marker), output);
