@@ -12,6 +12,9 @@ namespace PrireLin.Components.GUI.NativeControls
 		Character = 1,
 		Word = 2,
 		Path = 3,
+		// Names the GUI framework uses for the ellipsis at the end of the text
+		End = Character,
+		EndEllipsis = Character,
 	}
 
 	public enum ApngBlendOperation
@@ -40,6 +43,13 @@ namespace PrireLin.Components.GUI.NativeControls
 		Both = 2,
 		// The name the GUI framework uses for Vertical
 		Vertically = Vertical,
+		// Names the DTM screens use: the size that grows, or the direction it grows in
+		Width = Horizontal,
+		Height = Vertical,
+		FitHeight = Vertical,
+		VERTICAL = Vertical,
+		Down = Vertical,
+		BothDirections = Both,
 	}
 
 	public enum AutoSizeModeOld
@@ -61,6 +71,17 @@ namespace PrireLin.Components.GUI.NativeControls
 		Unchanged = Auto,
 		Inactive = Auto,
 		Default = Auto,
+		Automatic = Auto,
+		NotDefined = Auto,
+		NotPresetted = Auto,
+		Undefined = Auto,
+		// Names the DTM screens use for False and True
+		FALSE = False,
+		Off = False,
+		FalsePreset = False,
+		On = True,
+		PresetTrue = True,
+		AlwaysTrue = True,
 	}
 
 	public enum BooleanThreeState
@@ -71,6 +92,8 @@ namespace PrireLin.Components.GUI.NativeControls
 		Indeterminate = -1,
 		False = 0,
 		True = 1,
+		// The name the GUI framework uses for Indeterminate
+		Undefined = Indeterminate,
 	}
 
 	public enum CollapsibleSplitterBackground
@@ -93,6 +116,9 @@ namespace PrireLin.Components.GUI.NativeControls
 	{
 		Default = 0,
 		Cancel = 1,
+		// Names the GUI framework uses for the default (Enter) action
+		Accept = Default,
+		Enter = Default,
 	}
 
 	public enum FrameStyle
@@ -100,6 +126,8 @@ namespace PrireLin.Components.GUI.NativeControls
 		None = 0,
 		GroupBox = 1,
 		Border3D = 2,
+		// The name the DTM screens use for Border3D
+		Fixed3D = Border3D,
 	}
 
 	public enum GroupingSectionCollapseType
@@ -160,6 +188,9 @@ namespace PrireLin.Components.GUI.NativeControls
 		Unchecked = 2,
 		Checked = 3,
 		Indeterminate = 4,
+		// Names the DTM screens use
+		UNCHECKED = Unchecked,
+		CHECKED = Checked,
 	}
 
 	public enum VerticalAlignment
@@ -167,5 +198,8 @@ namespace PrireLin.Components.GUI.NativeControls
 		Top = 0,
 		Center = 1,
 		Bottom = 2,
+		// Names the GUI framework and the DTM screens use for Center
+		Middle = Center,
+		CENTERED = Center,
 	}
 }

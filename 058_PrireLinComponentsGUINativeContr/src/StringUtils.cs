@@ -377,7 +377,7 @@ namespace PrireLin.Components.GUI.NativeControls {
                 // is not needed.
                 if (!layoutControl.IsHandleCreated) {
                     dc = Win32API.GetDC(IntPtr.Zero);
-                    g = Graphics.FromHdcInternal(dc);
+                    g = Graphics.FromHdc(dc); // FromHdc: Mono's FromHdcInternal only takes over the X display and returns no Graphics
                 } else
                     g = layoutControl.CreateGraphics();
                 if (singleLine) {

@@ -1,7 +1,9 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Windows.Forms;
 using PrireLin.Components.GUI.NativeControls.Oscilloscope;
 using PrireLin.Components.GUI.NativeControls.Oscilloscope.Analysis;
 using PrireLin.Components.GUI.NativeControls.Oscilloscope.Converters;
@@ -60,20 +62,24 @@ namespace NativeControls.Tests
                 halfBits.Append(((pattern >> i) & 1) != 0 ? '1' : '0');
         }
 
-        private static ILayer2CommonInterface AnalyseExport(byte[] telegram)
+        private static OscilloscopeData LoadExport(byte[] telegram)
         {
             string path = WriteExport(telegram);
             try
             {
-                OscilloscopeData data = LeCroyWaveProConverter.ConvertCsv(path, FieldbusType.FoundationFieldbus, 1250);
-                Analyser analyser = new Analyser(new OscilloscopeDataStore(data));
-                Assert.Contains(analyser.GetL1Sections().Values, v => v == "Data");
-                return Assert.Single(analyser.Frames);
+                return LeCroyWaveProConverter.ConvertCsv(path, FieldbusType.FoundationFieldbus, 1250);
             }
             finally
             {
                 File.Delete(path);
             }
+        }
+
+        private static ILayer2CommonInterface AnalyseExport(byte[] telegram)
+        {
+            Analyser analyser = new Analyser(new OscilloscopeDataStore(LoadExport(telegram)));
+            Assert.Contains(analyser.GetL1Sections().Values, v => v == "Data");
+            return Assert.Single(analyser.Frames);
         }
 
         private static byte[] TokenTelegram(int crcError)
@@ -92,6 +98,37 @@ namespace NativeControls.Tests
 
             Assert.Equal(telegram, frame.Layer1.DataSection.Data);
             Assert.Equal(FFErrorTypes.None, ((Layer2FFTelegram)frame).Error);
+        }
+
+        [Fact]
+        public void OscilloscopeListsAnalysedTelegrams()
+        {
+            using (Form form = new Form())
+            {
+                // Analysed before it is shown: under Mono an exposed panel of zero height is
+                // painted, and the analysis panel has no buffer before there is an analysis.
+                Oscilloscope osc = new Oscilloscope { Dock = DockStyle.Fill };
+                osc.DataStore = new OscilloscopeDataStore(LoadExport(TokenTelegram(0)));
+                osc.AnalyzeData();
+                form.Controls.Add(osc);
+                form.Show();
+                Application.DoEvents();
+
+                string telegram = Assert.Single(osc.AnalysisData[AnalysisLayer.Layer2_Short_FullTelLength].Data.Values);
+                ListViewItem listed = Assert.Single(FindFrameList(osc).Items.Cast<ListViewItem>());
+                Assert.Equal(telegram, listed.SubItems[1].Text);
+            }
+        }
+
+        private static ListView FindFrameList(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                ListView list = child as ListView ?? FindFrameList(child);
+                if (list != null)
+                    return list;
+            }
+            return null;
         }
 
         [Fact]

@@ -156,6 +156,8 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTooltip
 		Point = 0,
 		Mouse = 1,
 		Control = 2,
+		// The name the GUI framework uses for Point
+		AtPoint = Point,
 	}
 
 	public enum TooltipStatus
@@ -171,6 +173,8 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTooltip
 		ErrorInvalidArguments = 4,
 		ErrorTooltipNotShown = 5,
 		ErrorHelpFileOpenFailed = 6,
+		// The name the GUI framework uses for Visible
+		Showing = Visible,
 	}
 
 	public enum TooltipType

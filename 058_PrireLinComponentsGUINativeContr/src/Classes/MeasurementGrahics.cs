@@ -38,7 +38,7 @@ namespace PrireLin.Components.GUI.NativeControls.Classes
             // A memory DC compatible with the screen, used only for measuring text and sizes and
             // never for drawing on screen.
             this.hDC=System.Win32API.GDI.CreateCompatibleDC(IntPtr.Zero);
-            this.graphics=Graphics.FromHdcInternal(this.hDC);
+            this.graphics=Graphics.FromHdc(this.hDC); // FromHdc: Mono's FromHdcInternal only takes over the X display and returns no Graphics
         }
         /// <summary>
         /// The Graphics is released before the DC it was created from.

@@ -40,12 +40,18 @@ namespace PrireLin.Components.GUI.NativeControls.MessageArea
   {
     None, 
     Horizontal, 
-    Vertical
+    Vertical,
+    // Names the GUI framework and the DTM screens use for the single-line layout
+    Inline = Horizontal,
+    InlineLeft = Horizontal,
+    FixedLine = Horizontal
   }
 
   public enum MessageAttractAttention
   {
     None, 
-    InitiallyBlinkingImage
+    InitiallyBlinkingImage,
+    // The name the DTM screens use for InitiallyBlinkingImage
+    Blink = InitiallyBlinkingImage
   }
 }

@@ -54,7 +54,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
       IntPtr hdc = Win32API.GetDC(IntPtr.Zero);
       try
       {
-        using (Graphics graphics = Graphics.FromHdcInternal(hdc))
+        using (Graphics graphics = Graphics.FromHdc(hdc)) // FromHdc: Mono's FromHdcInternal only takes over the X display and returns no Graphics
         {
           labelWidth = Math.Max(labelWidth, graphics.MeasureString(localization.InfoPanelRecordDateLabel, theme.Font).Width);
           labelWidth = Math.Max(labelWidth, graphics.MeasureString(localization.InfoPanelRecordLengthLabel, theme.Font).Width);
@@ -197,7 +197,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
       IntPtr hdc = Win32API.GetDC(IntPtr.Zero);
       try
       {
-        using (Graphics graphics = Graphics.FromHdcInternal(hdc))
+        using (Graphics graphics = Graphics.FromHdc(hdc)) // FromHdc: Mono's FromHdcInternal only takes over the X display and returns no Graphics
         {
           labelWidth = Math.Max(labelWidth, graphics.MeasureString(localization.InfoPanelCursorPositionLabel, theme.Font).Width);
           labelWidth = Math.Max(labelWidth, graphics.MeasureString(localization.InfoPanelHorzMeasurementLabel, theme.Font).Width);
