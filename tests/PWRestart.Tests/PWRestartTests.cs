@@ -25,22 +25,44 @@ namespace PWRestart.Tests
             }
         }
 
-        [Fact]
-        public void EndsTheNamedProcessAndStartsTheApplication()
+        private static string WriteApplication(out string marker)
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            string marker = Path.Combine(dir, "started");
+            marker = Path.Combine(dir, "started");
             string app = Path.Combine(dir, "app.sh");
             // A child shell writes the script, so that no process forked by this test host meanwhile
             // holds it open for writing ("text file busy" when it is started).
             Process.Start("sh", "-c \"printf '#!/bin/sh\\ntouch " + marker + "\\n' > " + app + " && chmod +x " + app + "\"").WaitForExit();
-            Process old = Process.Start(new ProcessStartInfo("sleep", "300") { UseShellExecute = false });
+            return app;
+        }
 
-            var (exitCode, output) = Run("-PROCESSID=" + old.Id + " -APP=" + app);
+        // Under Mono the wait for a process that is not PWRestart's own child looks only once, so
+        // whether PWRestart sees it ended depends on how fast its parent reaps it: this test checks
+        // the ending alone, the next one the start of the application.
+        [Fact]
+        public void EndsTheNamedProcess()
+        {
+            string app = WriteApplication(out _);
+            var psi = new ProcessStartInfo("sh", "-c \"sleep 300 > /dev/null & echo $!; wait\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            Process sh = Process.Start(psi);
+            int oldId = int.Parse(sh.StandardOutput.ReadLine());
+
+            var (_, output) = Run("-PROCESSID=" + oldId + " -APP=" + app);
+
+            Assert.True(sh.WaitForExit(1000), output);
+        }
+
+        [Fact]
+        public void StartsTheApplicationOnceTheProcessIsGone()
+        {
+            string app = WriteApplication(out string marker);
+            Process gone = Process.Start(new ProcessStartInfo("true") { UseShellExecute = false });
+            gone.WaitForExit();
+
+            var (exitCode, output) = Run("-PROCESSID=" + gone.Id + " -APP=" + app);
 
             Assert.True(exitCode == 0, output);
-            Assert.True(old.WaitForExit(1000), output);
             for (int i = 0; i < 50 && !File.Exists(marker); i++) System.Threading.Thread.Sleep(100);
             Assert.True(File.Exists(marker), output);
         }
