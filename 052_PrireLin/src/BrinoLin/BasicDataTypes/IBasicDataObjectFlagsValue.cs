@@ -3,7 +3,7 @@ namespace BrinoLin.BasicDataTypes
 	/// <summary>
 	/// The flags of a data object as carried in data access and subscription responses.
 	/// </summary>
-	public interface IBasicDataObjectFlagsValue
+	public interface IBasicDataObjectFlagsValue : IBasicDataObjectState
 	{
 		/// <summary>
 		/// True when this value and the other one have a flag in common.

@@ -13,7 +13,7 @@ namespace BrinoLin.BasicDataTypes
     /// Represents the localized string CoDIA data type.
     /// </summary>
     [Serializable]
-    public class LocalizedStringValue : GenericValueBase<LocalizedString>
+    public partial class LocalizedStringValue : GenericValueBase<LocalizedString>
     {
         #region Fields
 

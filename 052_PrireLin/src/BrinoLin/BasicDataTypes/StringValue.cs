@@ -28,6 +28,14 @@ namespace BrinoLin.BasicDataTypes
             return new StringValue(Value);
         }
 
+        /// <summary>
+        /// True when the value holds no text.
+        /// </summary>
+        public bool IsEmpty
+        {
+            get { return string.IsNullOrEmpty(Value); }
+        }
+
         public void Serialize(XmlElement e)
         {
             e.InnerText = Value;

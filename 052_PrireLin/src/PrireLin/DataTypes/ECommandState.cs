@@ -52,6 +52,11 @@ namespace PrireLin.DataTypes
     Failed = Error,
     FAILED = Error,
     Failure = Error,
-    Cancel = Canceled
+    Cancel = Canceled,
+    Execute = Start,
+    Busy = Active,
+    Processing = Active,
+    Completed = Success,
+    Ready = Inactive
   }
 }

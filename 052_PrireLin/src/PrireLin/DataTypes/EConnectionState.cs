@@ -39,6 +39,12 @@ namespace PrireLin.DataTypes
     /// Connected and identified
     /// </summary>
     Connected,
+
+    // The callers name these states under these names as well.
+    StandBy = Standby,
+    CONNECTED = Connected,
+    ConnectionEstablished = Connected,
+    Defective = Disturbed
   }
     
 }

@@ -24,6 +24,11 @@ namespace PrireLin.DataTypes
     /// <summary>
     /// capabilities of a user with LORVINOR Service role
     /// </summary>
-    PFService
+    PFService,
+
+    // The callers name the lowest valid level under these names as well (the default of a
+    // function manager and the level given to observers and operators).
+    USER_CAPABILITY_SIMPLE_OPERATOR = Simple,
+    eStandardUser = Simple
   }
 }

@@ -93,6 +93,43 @@ namespace PrireLin.DataTypes
 			IsOnlineFunction = isOnlineFunction;
 		}
 
+		/// <summary>
+		/// Why the function cannot be started; <see cref="FunctionState.Enabled"/> while nothing stops it.
+		/// </summary>
+		private FunctionState _enabledState = FunctionState.Enabled;
+
+		/// <summary>
+		/// Why the function is not offered in menus although it is enabled (e.g. an online function
+		/// while communication is not allowed).
+		/// </summary>
+		private FunctionState _enabledInMenusState = FunctionState.Enabled;
+
+		/// <summary>
+		/// True while no check disabled the function.
+		/// </summary>
+		public bool Enabled
+		{
+			get { return _enabledState == FunctionState.Enabled; }
+		}
+
+		/// <summary>
+		/// True while the function is enabled and may be offered in menus.
+		/// </summary>
+		public bool EnabledInMenus
+		{
+			get { return Enabled && _enabledInMenusState == FunctionState.Enabled; }
+		}
+
+		public void SetEnabledState(FunctionState state)
+		{
+			_enabledState = state;
+		}
+
+		public void SetEnabledInMenusState(FunctionState state)
+		{
+			_enabledInMenusState = state;
+		}
+
 		public virtual object Clone()
 		{
 			return MemberwiseClone();
@@ -113,6 +150,8 @@ namespace PrireLin.DataTypes
 			customHashFields.Add(IsGuiFunction);
 			customHashFields.Add(IsOnlineFunction);
 			customHashFields.Add(Printable);
+			customHashFields.Add(_enabledState);
+			customHashFields.Add(_enabledInMenusState);
 		}
 	}
 }

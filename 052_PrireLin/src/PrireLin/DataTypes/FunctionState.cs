@@ -41,6 +41,13 @@ namespace PrireLin.DataTypes
     /// Function can not be started because of a custom reason.
     /// </summary>
     [EnumEntryLabel]
-    DisabledCustom = 6
+    DisabledCustom = 6,
+
+    // The function manager names the reasons it sets under these names as well (no enum list or
+    // label is made of this enum).
+    NOT_ENABLED_MAXINSTANCERUNNING = DisabledMaxInstancesExceeded,
+    NOT_ENABLED_FUNCTIONRUNNING = DisabledCategory,
+    NOT_ENABLED_CAPABILITIES = DisabledUserCapabilities,
+    NOT_ENABLED_ONLINESTATE = DisabledOnlineRequired
   }
 }

@@ -10,7 +10,7 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
     /// </summary>
     public static partial class CoRoutine
     {
-        private const string WeaverMissing = "Please use CoRoutine Compiler utility in Post Build Step to enable CoRoutines support.";
+        internal const string WeaverMissing = "Please use CoRoutine Compiler utility in Post Build Step to enable CoRoutines support.";
 
         /// <summary>
         /// Marks the start of a sequence function in source form.

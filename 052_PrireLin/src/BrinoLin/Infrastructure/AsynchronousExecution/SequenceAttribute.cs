@@ -9,7 +9,7 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
 	/// </summary>
 	/// <remarks>Does nothing on program execution, is only recognized by the CoRoutine Weaver</remarks>
 	[AttributeUsage(AttributeTargets.Method)]
-	public sealed class SequenceAttribute : Attribute
+	public sealed partial class SequenceAttribute : Attribute
 	{
 		/// <summary>
 		/// Sequence Synchronization Type

@@ -23,7 +23,7 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
     /// }
     /// </code>
     /// </example>
-    public class SequenceContext : IDisposable
+    public partial class SequenceContext : IDisposable
     {
         /// <summary>
         /// all states of sequence process
@@ -123,7 +123,17 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
             Stopped = Finished,
             Idle = Finished,
             NoSequenceRunning = Finished,
-            Breakpoint = Finished
+            Breakpoint = Finished,
+            COROUTINE_RUNNING = Executing,
+            EXECUTING_SEQUENCE = Executing,
+            COROUTINE_FINISHED = Finished,
+            FINISHED_SEQUENCE = Finished,
+            Ready = Finished,
+            // A child context that the sequence it was passed to never ran (no CoRoutine Weaver
+            // step) is still in the state it was created in; the callers assert against it under these names.
+            NotRunning = Created,
+            NotStarted = Created,
+            Initial = Created
         };
 
         /// <summary>

@@ -28,6 +28,15 @@ namespace BrinoLin.Infrastructure.DesignByContract
 		}
 
 		/// <summary>
+		/// The message is only built when the precondition fails.
+		/// </summary>
+		public static void Require(object sender, bool condition, LazyString message)
+		{
+			if (!condition)
+				Require(sender, false, message == null ? null : message.ToString(), null);
+		}
+
+		/// <summary>
 		/// Form without sender, message first.
 		/// </summary>
 		public static void Require(string message, bool condition)

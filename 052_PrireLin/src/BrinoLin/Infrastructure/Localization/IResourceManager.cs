@@ -12,6 +12,11 @@ namespace BrinoLin.Infrastructure.Localization
 		string GetString(LocalizedString localizedValue);
 
 		string GetString(string resourceNamespace, string id, string uuid, string defaultText, string metaInformation, params object[] stringArgs);
+
+		/// <summary>
+		/// The text of a resource that carries no meta information and no arguments.
+		/// </summary>
+		string GetString(string resourceNamespace, string id, string uuid, string defaultText);
 	}
 
 	/// <summary>

@@ -28,7 +28,7 @@ namespace BrinoLin.Infrastructure.Localization {
 	/// the base assembly 'English'.
 	/// </summary>
 	[Serializable]
-	public sealed class ResourceManager : IResourceManager {
+	public sealed partial class ResourceManager : IResourceManager {
 		/// <summary>
 		/// All lookups are delegated to this parent; the constructor rejects a null parent, so it
 		/// is always set.

@@ -18,7 +18,7 @@ namespace BrinoLin.Infrastructure.Logging
 	/// <remarks>
 	/// LogTrace uses the log4net facility to trace useful information.
 	/// </remarks>
-	public static class LogTrace
+	public static partial class LogTrace
 	{
 		/// <summary>
 		/// Read once when the type initializes, from the LogTrace logger rather than the caller's,
@@ -39,7 +39,7 @@ namespace BrinoLin.Infrastructure.Logging
 				Log.DoLog(Level.Trace, o, message, exception);
 		}
 
-		public static class Method
+		public static partial class Method
 		{
 			private const string _LoggerRoot = "InterComponentMessages.";
 

@@ -3,6 +3,7 @@ using System.IO;
 using log4net;
 using log4net.Config;
 using log4net.Core;
+using BrinoLin.Infrastructure.Text;
 
 namespace BrinoLin.Infrastructure.Logging
 {
@@ -65,6 +66,15 @@ namespace BrinoLin.Infrastructure.Logging
 		public static void Info(object o, string message, object details)
 		{
 			write(Level.Info, o, message, details);
+		}
+
+		/// <summary>
+		/// The message is only built when the entry is written.
+		/// </summary>
+		public static void Info(object o, LazyString message)
+		{
+			if (IsEnabledFor.Info(o))
+				DoLog(Level.Info, o, message == null ? null : message.ToString(), null);
 		}
 
 		public static void Info(string message)

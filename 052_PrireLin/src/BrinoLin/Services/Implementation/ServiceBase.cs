@@ -1,4 +1,5 @@
 using System;
+using BrinoLin.Infrastructure.Remoting;
 
 namespace BrinoLin.Services.Implementation
 {
@@ -7,8 +8,19 @@ namespace BrinoLin.Services.Implementation
     /// and remoting proxies, so they are <see cref="MarshalByRefObject"/>s; derived classes release
     /// their resources by overriding <see cref="Dispose(bool)"/>.
     /// </summary>
-    public abstract class ServiceBase : MarshalByRefObject, IDisposable
+    public abstract class ServiceBase : MarshalByRefObject, IDisposable, IRemoteServiceSupport
     {
+        /// <summary>
+        /// Carries out the calls of other modules on this service; null while the service is only
+        /// called within its own module.
+        /// </summary>
+        public IRemoteServiceCallProvider RemoteServiceCallProvider { get; set; }
+
+        /// <summary>
+        /// The module the service belongs to, as the calls of other modules name it.
+        /// </summary>
+        public string RemoteModuleName { get; set; }
+
         /// <summary>
         /// Releases the service.
         /// </summary>

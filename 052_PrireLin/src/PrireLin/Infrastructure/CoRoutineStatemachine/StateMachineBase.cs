@@ -19,7 +19,7 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
     /// the initialization sequence has entered every state from the outermost superstate down to
     /// the initial state.
     /// </summary>
-    public abstract class StateMachineBase : IInstanceInfo
+    public abstract partial class StateMachineBase : IInstanceInfo
     {
         #region inserted code - state machine core infrastructure
         protected State _currentState = null;

@@ -13,7 +13,7 @@ namespace PrireLin.Infrastructure.Exceptions
         ///(in spite of the "This statement as no effect"-warning) 
         ///</summary>
         ///<param name="ex"></param>
-        public static void PreserveFullStackTrace(Exception ex)
+        public static void PreserveFullStackTrace(this Exception ex)
         {
             // This reflects on a private framework method; GetMethod returns null if the runtime
             // lacks it, and Invoke then throws.

@@ -9,9 +9,5 @@ namespace BrinoLin.Services.Infrastructure.ApplicationLifetimeService
     /// </summary>
     public interface IApplicationLifetimeClient : IApplicationInitializationClient, IDataPersistencyClient, ISystemFailureClient
     {
-        /// <summary>
-        /// The persistent data of the application has changed.
-        /// </summary>
-        void DirtyNotification(string additionalInfo);
     }
 }

@@ -10,9 +10,5 @@ namespace BrinoLin.Services.Infrastructure.ModuleLifetimeService
     /// </summary>
     public interface IModuleLifetimeClient : IModuleInitializationClient, IDataPersistencyClient, IServiceProviderClient, ISystemFailureClient
     {
-        /// <summary>
-        /// The persistent data of the module has changed.
-        /// </summary>
-        void DirtyNotification(string additionalInfo);
     }
 }

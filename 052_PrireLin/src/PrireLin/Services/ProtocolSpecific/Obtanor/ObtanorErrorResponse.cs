@@ -71,8 +71,13 @@ namespace PrireLin.Services.ProtocolSpecific.Obtanor
 			/// <summary>
 			/// Basic value for the implemenation standard used between communication partners has cause conflicting decisions
 			/// </summary>
-			Resource_VersionConflict = 0xC8
+			Resource_VersionConflict = 0xC8,
 			#endregion Resource
+
+			// The callers name these codes without their group as well.
+			ReadError = Application_ReadError,
+			WriteError = Application_WriteError,
+			ResourceUnavailable = Resource_ResourceUnavailable
 		}
 
 		#region ErrorDecode

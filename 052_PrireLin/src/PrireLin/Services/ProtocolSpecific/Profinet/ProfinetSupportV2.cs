@@ -8,44 +8,32 @@ namespace PrireLin.Services.ProtocolSpecific.Profinet
   /// Stand-in for the Profinet IO stack (connection-oriented record access over DCE/RPC and the
   /// endpoint mapper), which is not in the repository. It keeps the connection data its callers
   /// build, but it reaches no device: opening fails with a message, requests end with
-  /// noResponse = true, and lookups find nothing.
+  /// noResponse = true, lookups find nothing and record data is not parsed.
   /// </summary>
   public static class ProfinetSupportV2
   {
-    private const string NoStackMessage = "No Profinet IO stack is available in this installation.";
+    internal const string NoStackMessage = "No Profinet IO stack is available in this installation.";
 
     /// <summary>
     /// Addressing of one Profinet device connection.
     /// </summary>
-    public sealed class ConnectionData
+    public sealed class ConnectionData : ProfinetConnectionData
     {
-      public readonly ushort ManufacturerId;
-      public readonly ushort DeviceTypeId;
-      public readonly ushort StationIndex;
-      public readonly ushort SessionKey;
-      public readonly IPAddress Ip;
       public readonly ushort Port;
-      public readonly uint UdpRetries;
-      public readonly TimeSpan UdpTimeout;
 
       public ConnectionData(ushort manufacturerId, ushort deviceTypeId, ushort stationIndex, ushort sessionKey, IPAddress ip, ushort port, uint udpRetries, TimeSpan udpTimeout)
+        : base(manufacturerId, deviceTypeId, stationIndex, sessionKey, ip, udpRetries, udpTimeout)
       {
-        ManufacturerId = manufacturerId;
-        DeviceTypeId = deviceTypeId;
-        StationIndex = stationIndex;
-        SessionKey = sessionKey;
-        Ip = ip;
         Port = port;
-        UdpRetries = udpRetries;
-        UdpTimeout = udpTimeout;
       }
 
       /// <summary>
-      /// How long a request may take with all its UDP retries.
+      /// Connection data for the connectionless implicit reads of a scan (no session); the
+      /// timeout is given in whole seconds.
       /// </summary>
-      public uint ConnectionTimeoutMs
+      public ConnectionData(ushort manufacturerId, ushort deviceTypeId, ushort stationIndex, IPAddress ip, ushort port, uint udpRetries, uint udpTimeoutSeconds)
+        : this(manufacturerId, deviceTypeId, stationIndex, 0, ip, port, udpRetries, TimeSpan.FromSeconds(udpTimeoutSeconds))
       {
-        get { return (uint)(UdpTimeout.TotalMilliseconds * (UdpRetries + 1)); }
       }
     }
 
@@ -82,6 +70,35 @@ namespace PrireLin.Services.ProtocolSpecific.Profinet
     public static ProfinetResponse ImplicitRead(ConnectionData connection, ProfinetReadRequest request)
     {
       return null;
+    }
+
+    /// <summary>
+    /// Station name (tag) and MAC address from the data of the PdInterfaceDataReal record. The
+    /// record layout belongs to the stack, so nothing is parsed here.
+    /// </summary>
+    public static bool ParsePdInterfaceDataReal(byte[] data, out string tag, out byte[] mac)
+    {
+      tag = string.Empty;
+      mac = new byte[6];
+      return false;
+    }
+
+    /// <summary>
+    /// Identification of the device from the data of its I&amp;M0 record. The record layout
+    /// belongs to the stack, so nothing is parsed here.
+    /// </summary>
+    public static bool ParseIm0(byte[] data, out ushort deviceRole, out string vendorId, out string deviceId, out ushort deviceType,
+      out char versionPrefix, out Version version, out ushort slotNumber, out ushort subslotNumber)
+    {
+      deviceRole = 0;
+      vendorId = string.Empty;
+      deviceId = string.Empty;
+      deviceType = 0;
+      versionPrefix = ' ';
+      version = null;
+      slotNumber = 0;
+      subslotNumber = 0;
+      return false;
     }
   }
 }

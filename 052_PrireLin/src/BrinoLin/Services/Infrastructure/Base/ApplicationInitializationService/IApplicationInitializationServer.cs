@@ -35,5 +35,10 @@ namespace BrinoLin.Services.Infrastructure.Base.ApplicationInitializationService
         /// Stops the application; answered by <see cref="IApplicationInitializationClient.ReleaseApplicationResponse"/>.
         /// </summary>
         void ReleaseApplicationRequest(int requestId);
+
+        /// <summary>
+        /// Sets the language (culture id) in which the application's texts are shown.
+        /// </summary>
+        void SetLanguage(int lcid);
     }
 }

@@ -22,5 +22,10 @@ namespace BrinoLin.Services.Infrastructure.Base.DataPersistencyService
         /// Answer to <see cref="IDataPersistencyServer.SetPersistentDataRequest"/>.
         /// </summary>
         void SetPersistentDataResponse(int requestId, CoDIAException result);
+
+        /// <summary>
+        /// The persistent data (of the application or module) has changed.
+        /// </summary>
+        void DirtyNotification(string additionalInfo);
     }
 }

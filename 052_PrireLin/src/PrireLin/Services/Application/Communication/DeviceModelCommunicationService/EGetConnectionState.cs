@@ -21,6 +21,7 @@ namespace PrireLin.Services.Application.Communication.DeviceModelCommunicationSe
     NotConnected = Disconnected,
     NotOpen = Disconnected,
     CONNECTION_NOT_ESTABLISHED = Disconnected,
-    Open = Connected
+    Open = Connected,
+    Closed = Disconnected
   }
 }

@@ -11,7 +11,7 @@ namespace PrireLin.Services.Application.Communication.TransactionManagementServi
     /// to this request is expected and must not abort the connection.
     /// </summary>
     [Serializable]
-    public abstract class TransactionRequestBase : ConnectionParametersBase
+    public abstract class TransactionRequestBase : ConnectionParametersBase, ICloneable
     {
         /// <summary>
         /// Reference number of the request; the response carries the same number.
@@ -38,6 +38,14 @@ namespace PrireLin.Services.Application.Communication.TransactionManagementServi
         {
             Reference = reference;
             MayFail = mayFail;
+        }
+
+        /// <summary>
+        /// A copy of the request (e.g. to hand the requests of a transaction batch on without sharing them).
+        /// </summary>
+        public virtual object Clone()
+        {
+            return MemberwiseClone();
         }
 
         public override String ToString()

@@ -24,7 +24,10 @@ namespace PrireLin.Services.ProtocolSpecific.Profinet.FBCall
 			Done,
 			Busy,
 			Error,
-			Unknown
+			Unknown,
+			// The callers name these states under these names as well.
+			Success = Done,
+			OngoingOrNoFbCallManagedInstance = Busy
 		}
 
 		public enum FB_Call_Control

@@ -51,7 +51,9 @@ namespace PrireLin.Services.Implementation.Application.Communication.DeviceModel
             PrimaryValue,
             ProcessValueOnly,
             ExecutingSessionContext,
-            DEVICEINITIALISATIONONLY
+            DEVICEINITIALISATIONONLY,
+            EventBased,
+            IdleParameterRefresh
         }
 
         /// <summary>
@@ -61,6 +63,7 @@ namespace PrireLin.Services.Implementation.Application.Communication.DeviceModel
         {
             Low = 0,
             LOW = Low,
+            Low_Priority = Low,
             High,
             high = High
         }

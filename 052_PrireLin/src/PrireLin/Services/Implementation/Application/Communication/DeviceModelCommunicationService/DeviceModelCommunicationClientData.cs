@@ -10,7 +10,7 @@ namespace PrireLin.Services.Implementation.Application.Communication.DeviceModel
     /// of this request. Also, which ever parameters are passed to the service.
     /// The object is then passed to the <see cref="AsyncResult.Data"/> member.
     /// </summary>
-    public abstract class DeviceModelCommunicationClientData : ServiceClientBaseData {
+    public abstract partial class DeviceModelCommunicationClientData : ServiceClientBaseData {
         #region common members
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace PrireLin.Services.Implementation.Application.Communication.DeviceModel
         /// <summary>
         /// This class provides the client with the parameters of the ReadDeviceParametersResponse method.
         /// </summary>
-        public class ReadDeviceParametersResponse : DeviceModelCommunicationClientData {
+        public partial class ReadDeviceParametersResponse : DeviceModelCommunicationClientData {
             #region Class member declarations
 
             /// <summary>
