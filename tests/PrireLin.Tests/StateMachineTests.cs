@@ -33,16 +33,49 @@ namespace PrireLin.Tests
             }
         }
 
+        // A guard that asks for the decision and waits for the answer before it gives it.
+        private sealed class WaitingSequence
+        {
+            public int RequestId = -1;
+
+            public void Run(SequenceContext context, object[] args)
+            {
+                context.ContextInformation.SequenceFunction = Proxy;
+                CoRoutine.ExecuteSequence(context, new object[0]);
+            }
+
+            [SequenceImplementationFound]
+            private void Proxy(SequenceContext context)
+            {
+                context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+                switch (context.ExecutionPosition)
+                {
+                    case 0:
+                        RequestId = context.RequestIdentifier;
+                        context.Yield();
+                        if (context.WaitForResponse(1)) return;
+                        context.BreakAfterYield = true;
+                        goto default;
+                    default:
+                        context.SetSequenceResult(CoDIAException.Success, context.ExecutionResult.ToObject());
+                        context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+                        return;
+                }
+            }
+        }
+
         private sealed class Door : PassiveStateMachine
         {
             public bool OpeningAllowed;
             public int OpenActions;
 
-            public Door()
+            public Door() : this(null) { }
+
+            public Door(GuardHandler guard)
             {
                 State closed = new State(1, _emptyEntryHandler, _emptyExitHandler);
                 State open = new State(2, _emptyEntryHandler, _emptyExitHandler);
-                Transition opening = new Transition(new OneStepSequence(c => c.SetSequenceResult(CoDIAException.Success, OpeningAllowed)).Run, open);
+                Transition opening = new Transition(guard ?? new OneStepSequence(c => c.SetSequenceResult(CoDIAException.Success, OpeningAllowed)).Run, open);
                 opening.Actions.Add(new OneStepSequence(c => OpenActions++).Run);
                 closed.Transitions.Add(10, opening);
                 Sequence_Initialize(new SequenceContext("StateMachineTests"), closed);
@@ -67,6 +100,20 @@ namespace PrireLin.Tests
             Assert.Equal(1, door.OpenActions);
         }
     
+        [Fact]
+        public void TransitionWhoseGuardWaitsFiresWhenTheAnswerComes()
+        {
+            WaitingSequence guard = new WaitingSequence();
+            Door door = new Door(guard.Run);
+
+            door.Send(10);
+            Assert.Equal(1, door.CurrentStateID);
+
+            CoRoutine.ContinueSequence(guard.RequestId, CoDIAException.Success, true);
+            Assert.Equal(2, door.CurrentStateID);
+            Assert.Equal(1, door.OpenActions);
+        }
+
         private sealed class Lamp : Sync.PassiveStateMachine
         {
             public readonly List<string> Log = new List<string>();
