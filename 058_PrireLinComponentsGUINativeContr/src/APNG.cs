@@ -87,7 +87,6 @@ namespace PrireLin.Components.GUI.NativeControls {
 			byte[] header = null;
 			List<byte[]> sharedChunks = new List<byte[]>();
 			List<FrameControl> controls = new List<FrameControl>();
-			List<byte[]> defaultImage = new List<byte[]>();
 			FrameControl current = null;
 			bool animated = false;
 			bool idatSeen = false;
@@ -125,7 +124,6 @@ namespace PrireLin.Components.GUI.NativeControls {
 						break;
 					case "IDAT":
 						idatSeen = true;
-						defaultImage.Add(body);
 						if (current != null)
 							current.Data.Add(body);
 						break;
@@ -140,7 +138,7 @@ namespace PrireLin.Components.GUI.NativeControls {
 						offset = data.Length;
 						break;
 					default:
-						if (!idatSeen && type != "IHDR")
+						if (!idatSeen)
 							sharedChunks.Add(MakeChunk(type, body));
 						break;
 				}

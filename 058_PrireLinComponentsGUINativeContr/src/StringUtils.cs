@@ -478,7 +478,7 @@ namespace PrireLin.Components.GUI.NativeControls {
         /// <param name="ellipsis">True, if the text should be cut off with an ellipsis if it is to long to fit in the place in which it should be drawn, false otherwise.</param>
         /// <param name="forceSingleLine">True, to make sure that the text will be drawn on one line, False to allow line breaks for overlong text.</param>
         /// <returns></returns>
-        public TextFormatFlags CreateTextFormatFlags(ContentAlignment textAlign, RightToLeft rightToLeft, bool useMnemonic, bool showKeyboardCues, AdvancedLabelEllipsis ellipsis, bool forceSingleLine) {
+        public static TextFormatFlags CreateTextFormatFlags(ContentAlignment textAlign, RightToLeft rightToLeft, bool useMnemonic, bool showKeyboardCues, AdvancedLabelEllipsis ellipsis, bool forceSingleLine) {
             TextFormatFlags result = TextFormatFlags.TextBoxControl;
             // Any left bit means Left, else any center bit means HorizontalCenter. Everything
             // else, including a zero value, falls to Right and Bottom.

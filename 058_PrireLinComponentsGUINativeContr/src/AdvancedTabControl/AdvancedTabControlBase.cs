@@ -38,7 +38,8 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTabControl
 				this.owner = owner;
 			}
 
-			private List<AdvancedTabPageBase> Pages
+			/// <summary>Gets the pages collected afresh from the child controls.</summary>
+			internal List<AdvancedTabPageBase> Pages
 			{
 				get
 				{
@@ -376,12 +377,12 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTabControl
 		{
 			bool horizontal = Orientation == TabStripOrientation.Horizontal;
 			List<AdvancedTabPageBase> cards = new List<AdvancedTabPageBase>();
-			for (int i = 0; i < tabPages.Count; i++)
+			foreach (AdvancedTabPageBase page in tabPages)
 			{
-				if (tabPages[i].TabVisible)
-					cards.Add(tabPages[i]);
+				if (page.TabVisible)
+					cards.Add(page);
 				else
-					tabPages[i].IsVisible = false;
+					page.IsVisible = false;
 			}
 
 			int total = 0;
@@ -512,9 +513,14 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTabControl
 				if (page == selectedTabPage)
 				{
 					AdvancedTabPageBase next = null;
-					for (int i = 0; i < tabPages.Count && next == null; i++)
-						if (!tabPages[i].IsSpacerTab && tabPages[i].TabEnabled && tabPages[i].TabVisible)
-							next = tabPages[i];
+					foreach (AdvancedTabPageBase candidate in tabPages)
+					{
+						if (!candidate.IsSpacerTab && candidate.TabEnabled && candidate.TabVisible)
+						{
+							next = candidate;
+							break;
+						}
+					}
 					selectedTabPage = null;
 					SelectedTabPage = next;
 					if (next == null)
@@ -533,9 +539,8 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTabControl
 
 			pageRectangle = new Rectangle(ncArea.Left, ncArea.Top,
 				Math.Max(0, ClientSize.Width - ncArea.Horizontal), Math.Max(0, ClientSize.Height - ncArea.Vertical));
-			for (int i = 0; i < tabPages.Count; i++)
+			foreach (AdvancedTabPageBase page in tabPages)
 			{
-				AdvancedTabPageBase page = tabPages[i];
 				if (page == selectedTabPage)
 				{
 					page.Bounds = pageRectangle;
@@ -556,10 +561,11 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTabControl
 		{
 			base.OnPaint(e);
 			// The selected card is painted last so that it lies on top of its overlapping neighbours.
-			for (int i = tabPages.Count - 1; i >= 0; i--)
+			List<AdvancedTabPageBase> pages = tabPages.Pages;
+			for (int i = pages.Count - 1; i >= 0; i--)
 			{
-				if (tabPages[i] != selectedTabPage)
-					tabPages[i].PaintTabCard(e.Graphics);
+				if (pages[i] != selectedTabPage)
+					pages[i].PaintTabCard(e.Graphics);
 			}
 			if (selectedTabPage != null)
 				selectedTabPage.PaintTabCard(e.Graphics);
@@ -722,10 +728,10 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTabControl
 			}
 			if (selectedTabPage != null && selectedTabPage.TabHitTest(point))
 				return selectedTabPage;
-			for (int i = 0; i < tabPages.Count; i++)
+			foreach (AdvancedTabPageBase page in tabPages)
 			{
-				if (tabPages[i].TabHitTest(point))
-					return tabPages[i];
+				if (page.TabHitTest(point))
+					return page;
 			}
 			return null;
 		}

@@ -156,35 +156,8 @@ namespace PrireLin.Components.GUI.NativeControls.VirtualControls {
 		}
 
 		private TextFormatFlags CreateTextFormatFlags(bool setEllipsis) {
-			const ContentAlignment anyRight = ContentAlignment.TopRight | ContentAlignment.MiddleRight | ContentAlignment.BottomRight;
-			const ContentAlignment anyCenter = ContentAlignment.TopCenter | ContentAlignment.MiddleCenter | ContentAlignment.BottomCenter;
-			const ContentAlignment anyBottom = ContentAlignment.BottomRight | ContentAlignment.BottomCenter | ContentAlignment.BottomLeft;
-			const ContentAlignment anyMiddle = ContentAlignment.MiddleRight | ContentAlignment.MiddleCenter | ContentAlignment.MiddleLeft;
-
-			TextFormatFlags flags = TextFormatFlags.TextBoxControl | TextFormatFlags.NoPrefix;
-			if ((textAlign & anyRight) != 0)
-				flags |= TextFormatFlags.Right;
-			else if ((textAlign & anyCenter) != 0)
-				flags |= TextFormatFlags.HorizontalCenter;
-			if ((textAlign & anyBottom) != 0)
-				flags |= TextFormatFlags.Bottom;
-			else if ((textAlign & anyMiddle) != 0)
-				flags |= TextFormatFlags.VerticalCenter;
-			flags |= forceSingleLine ? TextFormatFlags.SingleLine : TextFormatFlags.WordBreak;
-			if (setEllipsis) {
-				switch (ellipsis) {
-					case AdvancedLabelEllipsis.Character:
-						flags |= TextFormatFlags.EndEllipsis;
-						break;
-					case AdvancedLabelEllipsis.Word:
-						flags |= TextFormatFlags.WordEllipsis;
-						break;
-					case AdvancedLabelEllipsis.Path:
-						flags |= TextFormatFlags.PathEllipsis;
-						break;
-				}
-			}
-			return flags;
+			return StringUtils.CreateTextFormatFlags(textAlign, RightToLeft.No, false, false,
+				setEllipsis ? ellipsis : AdvancedLabelEllipsis.None, forceSingleLine);
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.IO;
 using System.Runtime.Serialization;
 
 namespace PrireLin.Components.GUI.NativeControls.XPExplorerBar
@@ -168,21 +167,13 @@ namespace PrireLin.Components.GUI.NativeControls.XPExplorerBar
 
             public void Load(TaskItemInfo info)
             {
-                LinkColor = ColorTranslator.ToHtml(info.linkColor);
-                HotLinkColor = ColorTranslator.ToHtml(info.hotLinkColor);
+                LinkColor = ThemeManager.ConvertColorToString(info.linkColor);
+                HotLinkColor = ThemeManager.ConvertColorToString(info.hotLinkColor);
                 FontDecoration = info.fontDecoration;
                 SelectedFontDecoration = info.selectedFontDecoration;
                 FontDecorationSet = info.fontDecorationSet;
                 SelectedFontDecorationSet = info.selectedFontDecorationSet;
-                SelectedImage = null;
-                if (info.selectedImage != null)
-                {
-                    using (MemoryStream stream = new MemoryStream())
-                    {
-                        info.selectedImage.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-                        SelectedImage = stream.ToArray();
-                    }
-                }
+                SelectedImage = ThemeManager.ConvertImageToByteArray(info.selectedImage);
                 Padding = (Padding)info.padding.Clone();
                 Margin = (Margin)info.margin.Clone();
             }
@@ -190,13 +181,13 @@ namespace PrireLin.Components.GUI.NativeControls.XPExplorerBar
             public TaskItemInfo Save()
             {
                 TaskItemInfo info = new TaskItemInfo();
-                info.linkColor = ColorTranslator.FromHtml(LinkColor);
-                info.hotLinkColor = ColorTranslator.FromHtml(HotLinkColor);
+                info.linkColor = ThemeManager.ConvertStringToColor(LinkColor);
+                info.hotLinkColor = ThemeManager.ConvertStringToColor(HotLinkColor);
                 info.fontDecoration = FontDecoration;
                 info.selectedFontDecoration = SelectedFontDecoration;
                 info.fontDecorationSet = FontDecorationSet;
                 info.selectedFontDecorationSet = SelectedFontDecorationSet;
-                info.selectedImage = SelectedImage == null ? null : Image.FromStream(new MemoryStream(SelectedImage));
+                info.selectedImage = ThemeManager.ConvertByteArrayToImage(SelectedImage);
                 info.padding = Padding ?? (Padding)Padding.Empty.Clone();
                 info.margin = Margin ?? (Margin)Margin.Empty.Clone();
                 return info;

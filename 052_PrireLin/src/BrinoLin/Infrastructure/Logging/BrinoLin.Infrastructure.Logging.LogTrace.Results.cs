@@ -1,5 +1,4 @@
-using System.Text;
-using log4net.Core;
+using BrinoLin.Infrastructure.Text;
 
 namespace BrinoLin.Infrastructure.Logging
 {
@@ -12,16 +11,7 @@ namespace BrinoLin.Infrastructure.Logging
 			/// </summary>
 			public static void TerminateNormally(object o, string methodName, params object[] results)
 			{
-				if (_LogLevelTraceEnabled)
-				{
-					StringBuilder logEntry = new StringBuilder();
-					logEntry.Append("Exiting method: ");
-					logEntry.Append(methodName);
-					logEntry.Append("; Results: ");
-					if (results != null)
-						logEntry.Append(string.Join(", ", results));
-					Log.DoLog(Level.Trace, o, logEntry.ToString(), null);
-				}
+				TerminateNormally(o, (LazyString)null, methodName, results);
 			}
 		}
 	}

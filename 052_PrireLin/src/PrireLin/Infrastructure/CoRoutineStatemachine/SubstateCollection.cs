@@ -31,15 +31,6 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 			substate.Superstate = _owner;
 		}
 
-		public void Remove(State substate)
-		{
-			if (_substates.Contains(substate))
-			{
-				_substates.Remove(substate);
-				substate.Superstate = null;
-			}
-		}
-
 		public bool IsSynchronized
 		{
 			get { return false; }

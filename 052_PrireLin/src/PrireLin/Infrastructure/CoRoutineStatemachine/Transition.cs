@@ -83,7 +83,6 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 		{
 			ArrayList steps = null;
 			int index = 0;
-			State newState = null;
 
 			if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
 			if (context.ExecutionPosition > 2) throw new ExecutionFinishedException();
@@ -92,7 +91,6 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 
 			if (context.ExecutionPosition != 0)
 			{
-				newState = (State) context.PopObject();
 				index = (int) context.PopObject();
 				steps = (ArrayList) context.PopObject();
 			}
@@ -106,7 +104,7 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 				context.Yield();
 				if (context.WaitForResponse(1))
 				{
-					suspend(context, steps, index, newState, origin, args);
+					suspend(context, steps, index, origin, args);
 					return;
 				}
 				context.BreakAfterYield = true;
@@ -125,10 +123,7 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 			}
 			else
 			{
-				// A step finished: the last step of an external transition enters the target by
-				// history and answers with the state that is current now.
-				if (_target != null && index == steps.Count - 1)
-					newState = context.ExecutionResult.ToObject() as State;
+				// A step finished.
 				index++;
 			}
 
@@ -138,24 +133,23 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 				context.Yield();
 				if (context.WaitForResponse(2))
 				{
-					suspend(context, steps, index, newState, origin, args);
+					suspend(context, steps, index, origin, args);
 					return;
 				}
 				context.BreakAfterYield = true;
-
-				if (_target != null && index == steps.Count - 1)
-					newState = context.ExecutionResult.ToObject() as State;
 				index++;
 			}
 
+			// The last step of an external transition enters the target by history and answers
+			// with the state that is current now.
+			State newState = _target != null ? context.ExecutionResult.ToObject() as State : null;
 			finish(context, new TransitionResult(true, newState, null));
 		}
 
-		private static void suspend(SequenceContext context, ArrayList steps, int index, State newState, State origin, object[] args)
+		private static void suspend(SequenceContext context, ArrayList steps, int index, State origin, object[] args)
 		{
 			context.PushObject(steps);
 			context.PushObject(index);
-			context.PushObject(newState);
 			context.SequenceParameters[0] = origin;
 			context.SequenceParameters[1] = args;
 		}
@@ -185,9 +179,9 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 		private ArrayList buildSteps(State origin)
 		{
 			ArrayList steps = new ArrayList();
+			State commonSuperstate = _target != null ? getCommonSuperstate() : null;
 			if (_target != null)
 			{
-				State commonSuperstate = getCommonSuperstate();
 				for (State state = origin; state != null && state != commonSuperstate; state = state.Superstate)
 					steps.Add(new Step(StepKind.Exit, state, null));
 			}
@@ -197,7 +191,6 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 
 			if (_target != null)
 			{
-				State commonSuperstate = getCommonSuperstate();
 				Stack entries = new Stack();
 				for (State state = _target; state != null && state != commonSuperstate; state = state.Superstate)
 					entries.Push(state);

@@ -34,17 +34,6 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 			transitions.Add(transition);
 		}
 
-		public void Remove(int eventID, Transition transition)
-		{
-			ArrayList transitions = (ArrayList) _transitionsByEvent[eventID];
-			if (transitions == null || !transitions.Contains(transition))
-				return;
-			transitions.Remove(transition);
-			transition.Source = null;
-			if (transitions.Count == 0)
-				_transitionsByEvent.Remove(eventID);
-		}
-
 		/// <summary>
 		/// The transitions of the event, or null when the state has none for it.
 		/// </summary>

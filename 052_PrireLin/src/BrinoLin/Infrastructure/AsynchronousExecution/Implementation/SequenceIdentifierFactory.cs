@@ -1,10 +1,9 @@
-using System.Threading;
-
 namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
 {
 	/// <summary>
 	/// Hands out the request identifiers of sequence contexts: 0, 1, 2, ... wrapping back to 0
 	/// after int.MaxValue, so that an identifier is never negative (-1 means "not assigned").
+	/// Called only under CoRoutine's lock, so it needs no interlocked operations.
 	/// </summary>
 	internal sealed class SequenceIdentifierFactory
 	{
@@ -12,15 +11,8 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
 
 		public int Create()
 		{
-			int next = Interlocked.Increment(ref _last);
-			if (next < 0)
-			{
-				Interlocked.CompareExchange(ref _last, 0, next);
-				next = Interlocked.Increment(ref _last);
-				if (next < 0)
-					next = 0;
-			}
-			return next;
+			_last = _last == int.MaxValue ? 0 : _last + 1;
+			return _last;
 		}
 	}
 }
