@@ -11,6 +11,12 @@ namespace PrireLin.Tests
 {
     public class StateMachineTests
     {
+        private static void Start(SequenceContext context, SequenceFunction proxy)
+        {
+            context.ContextInformation.SequenceFunction = proxy;
+            CoRoutine.ExecuteSequence(context, new object[0]);
+        }
+
         // A guard or action of the state machine is a sequence; this one runs its body in one step.
         private sealed class OneStepSequence
         {
@@ -18,11 +24,7 @@ namespace PrireLin.Tests
 
             public OneStepSequence(Action<SequenceContext> body) { _body = body; }
 
-            public void Run(SequenceContext context, object[] args)
-            {
-                context.ContextInformation.SequenceFunction = Proxy;
-                CoRoutine.ExecuteSequence(context, new object[0]);
-            }
+            public void Run(SequenceContext context, object[] args) { Start(context, Proxy); }
 
             [SequenceImplementationFound]
             private void Proxy(SequenceContext context)
@@ -38,11 +40,7 @@ namespace PrireLin.Tests
         {
             public int RequestId = -1;
 
-            public void Run(SequenceContext context, object[] args)
-            {
-                context.ContextInformation.SequenceFunction = Proxy;
-                CoRoutine.ExecuteSequence(context, new object[0]);
-            }
+            public void Run(SequenceContext context, object[] args) { Start(context, Proxy); }
 
             [SequenceImplementationFound]
             private void Proxy(SequenceContext context)
