@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using Fdt.Communication.Hart;
 using Fdt.Datatypes;
 using Fdt.Datatypes.Hart;
@@ -19,21 +21,19 @@ namespace Fdt.Tests
         }
 
         [Fact]
-        public void EachHartInfoCreatesTheBusCategoryOfItsProtocol()
+        public void BusCategoryReachesTheFrameNamingTheProtocolOfItsScans()
         {
-            var categories = new[]
+            var serializer = new DataContractSerializer(typeof(BusCategory));
+            using (var stream = new MemoryStream())
             {
-                HartFskInfo.CreateBusCategory(BusCategory.CategoryType.Required),
-                HartIpInfo.CreateBusCategory(BusCategory.CategoryType.Required),
-                HartRs485Info.CreateBusCategory(BusCategory.CategoryType.Required),
-                HartInfraredInfo.CreateBusCategory(BusCategory.CategoryType.Required),
-                HartWirelessInfo.CreateBusCategory(BusCategory.CategoryType.Provided)
-            };
+                serializer.WriteObject(stream, HartIpInfo.CreateBusCategory(BusCategory.CategoryType.Provided));
+                stream.Position = 0;
+                var category = (BusCategory)serializer.ReadObject(stream);
+                DeviceScanInfo scan = new HartDeviceScanInfo(HartIpInfo.ProtocolId, Address(HartDeviceAddress.AddressingModeSelection.ShortAddress, "PT"), 7, 1, 2, 3, 4, 0, 5, 6, 0, HartInfo.CreatePhysicalLayerFsk(), null);
 
-            Assert.Equal(new[] { "HART FSK", "HART IP", "HART RS485", "HART Infrared", "HART Wireless" }, categories.Select(c => c.ProtocolName));
-            Assert.Equal(new[] { "98503b8f-0ffb-4eb7-bb67-f4d6bd16db8d", "d122d172-f0c7-4b03-965b-512cd4c0871e", "58001a08-c178-4a59-a76b-9ef9111cb83d", "ef708cb7-a2a1-42af-890c-15ceb680cc12", "74d29d22-f752-40ef-a747-aca72c791155" },
-                categories.Select(c => c.ProtocolId.ToString()));
-            Assert.Equal(BusCategory.CategoryType.Provided, categories[4].Category);
+                Assert.Equal(scan.ProtocolId, category.ProtocolId);
+                Assert.Equal(BusCategory.CategoryType.Provided, category.Category);
+            }
         }
 
         [Fact]

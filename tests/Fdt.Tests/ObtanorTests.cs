@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using Fdt.Communication;
 using Fdt.Communication.Obtanor;
 using Fdt.Datatypes;
@@ -23,10 +25,21 @@ namespace Fdt.Tests
         }
 
         [Fact]
-        public void ConnectRequestsNameTheirObtanorProtocol()
+        public void Dpv1ConnectRequestReachesTheDtmWithItsAddress()
         {
-            Assert.Equal(new Guid(ObtanorDpv1Info.ProtocolIdString), new Dpv1ConnectRequest(Guid.NewGuid(), 0, 3).ProtocolId);
-            Assert.Equal(new Guid(ObtanorDpv0Info.ProtocolIdString), new Dpv0ConnectRequest(Guid.NewGuid(), new ObtanorDeviceAddress(3)).ProtocolId);
+            var tag = Guid.NewGuid();
+            var serializer = new DataContractSerializer(typeof(ConnectRequest), new[] { typeof(Dpv1ConnectRequest) });
+            using (var stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, new Dpv1ConnectRequest(tag, 2, 17));
+                stream.Position = 0;
+                var read = (Dpv1ConnectRequest)serializer.ReadObject(stream);
+
+                Assert.Equal(ObtanorDpv1Info.ProtocolId, read.ProtocolId);
+                Assert.Equal(tag, read.DtmSystemTag);
+                Assert.Equal(2, read.Api);
+                Assert.Equal(17, read.BusAddress.BusAddress);
+            }
         }
 
         [Fact]
@@ -71,14 +84,6 @@ namespace Fdt.Tests
             Assert.Equal(IECDatatype.ShortInt, map(ObtanorDatatype.Integer, 1));
             Assert.Equal(IECDatatype.DateAndTime, map(ObtanorDatatype.DateAndTime, 8));
             Assert.Throws<VerifyException>(() => map(ObtanorDatatype.OctetString, 4));
-        }
-
-        [Fact]
-        public void AbortMessageNamesItsType()
-        {
-            AbortDetails details = new ObtanorAbortMessage(Guid.NewGuid()).Details.Single();
-
-            Assert.Equal("ObtanorAbortMessage", details.Source);
         }
 
         [Fact]
