@@ -4,6 +4,12 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
   /// </summary>
   public enum DatasetModificationState {
     modified,
-    unmodified
+    unmodified,
+    // the names the modules use
+    Dirty = modified,
+    Modified = modified,
+    DatasetModified = modified,
+    Unmodified = unmodified,
+    DatasetNotModified = unmodified
   };
 }

@@ -7,7 +7,6 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Text;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Localization;
-using BrinoLin.Infrastructure.Localization.Exceptions;
 using BrinoLin.Infrastructure.Remoting;
 using BrinoLin.Services.Infrastructure.Base.SystemFailureService;
 

@@ -3,7 +3,7 @@ using System;
 namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes
 {
     [AttributeUsageAttribute(AttributeTargets.Assembly, AllowMultiple = true)]
-    public sealed class ModuleConfigAttribute : BrinoLinModuleAttribute, IComparable
+    public sealed class ModuleConfigAttribute : CoDIAModuleAttribute, IComparable
     {
         public readonly string Key;
         public readonly string Value;

@@ -5,6 +5,8 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
   public enum PortKind {
     IsDynamic,
     IsStaticMain,
-    IsControlPort
+    IsControlPort,
+    // the dynamic ports are the provided ports opened on request
+    Provided = IsDynamic
   }
 }

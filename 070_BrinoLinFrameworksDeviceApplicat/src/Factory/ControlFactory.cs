@@ -5,7 +5,6 @@ using BrinoLin.Infrastructure;
 using BrinoLin.Infrastructure.Remoting;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Threading;
-using BrinoLin.Services.Implementation.Clients.Infrastructure.TimerService;
 using BrinoLin.Services.Infrastructure.ModuleLifetimeService;
 using BrinoLin.Services.Infrastructure.Base.ModuleInitializationService;
 using BrinoLin.Services.Infrastructure.Base.ApplicationInitializationService;

@@ -58,46 +58,46 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
 
         #region IDataPersistencyServer
         /// <summary>
-        /// The event numbers come from EIncoming, and the arguments after the event are passed in
+        /// The event numbers come from EventId, and the arguments after the event are passed in
         /// the order listed.
         /// </summary>
         public void GetPersistentDataRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.GetPersistentDataRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.GetPersistentDataRequest, RequestId); }
         public void SetDefaultDataRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.SetDefaultDataRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.SetDefaultDataRequest, RequestId); }
         public void SetPersistentDataRequest(int RequestId, byte[] Data, int DataEncodingVersion, int DataEncodingFormat)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.SetPersistentDataRequest, RequestId, Data, DataEncodingVersion, DataEncodingFormat); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.SetPersistentDataRequest, RequestId, Data, DataEncodingVersion, DataEncodingFormat); }
         #endregion
 
         #region IModuleInitializationServer
 
         public void InitializeModuleRequest(int RequestId, IModuleInitializationClient Client, BrinoLin.Services.Infrastructure.ApplicationService.IApplicationServer ApplicationServer,
             string ModuleName, string ApplicationId, string ApplicationInstanceId, IDictionary ModuleConfig, IResourceManager resourceManagerInstance)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.InitializeModuleRequest, RequestId, Client, ApplicationServer,
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.InitializeModuleRequest, RequestId, Client, ApplicationServer,
               ModuleName, ApplicationId, ApplicationInstanceId, ModuleConfig, resourceManagerInstance); }
 
         public void InitializeRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.InitializeRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.InitializeRequest, RequestId); }
 
         public void ActivateRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.ActivateRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.ActivateRequest, RequestId); }
 
         public void DeactivateRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.DeactivateRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.DeactivateRequest, RequestId); }
 
         public void StopRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.StopRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.StopRequest, RequestId); }
 
         public void ReleasePortsRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.ReleasePortsRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.ReleasePortsRequest, RequestId); }
 
         public void ReleaseRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.ReleaseRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.ReleaseRequest, RequestId); }
         #endregion
 
         #region IServiceProviderServer
         public void ReleaseServiceRequest(int RequestId, Int32 PortId, string RequesterModuleId, string PortName, Type ServiceName)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.ReleaseServiceRequest, RequestId, PortId, RequesterModuleId, PortName, ServiceName); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.ReleaseServiceRequest, RequestId, PortId, RequesterModuleId, PortName, ServiceName); }
         /// <summary>
         /// A port opened without initialization data is handled as an ordinary port.
         /// </summary>
@@ -108,14 +108,14 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             // The runtime type of the data picks the event. Only ControlPortInitializationData
             // opens the control port; anything else, including null, sends OpenPortRequest.
             if (portInitData is ControlPortInitializationData)
-                _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.OpenControlPortRequest, requestId, requesterModuleId, portName, portInitData);
+                _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.OpenControlPortRequest, requestId, requesterModuleId, portName, portInitData);
             else
-                _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.OpenPortRequest, requestId, requesterModuleId, portName, portInitData);
+                _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.OpenPortRequest, requestId, requesterModuleId, portName, portInitData);
         }
         public void ClosePortRequest(int RequestId, Int32 PortId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.ClosePortRequest, RequestId, PortId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.ClosePortRequest, RequestId, PortId); }
         public void GetServiceRequest(int RequestId, Int32 PortId, string RequesterModuleId, string PortName, Type ServiceName, IAbstractClient ServiceClient)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EIncoming.GetServiceRequest, RequestId, PortId, RequesterModuleId, PortName, ServiceName, ServiceClient); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.GetServiceRequest, RequestId, PortId, RequesterModuleId, PortName, ServiceName, ServiceClient); }
         #endregion
 
         #region IDisposable

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using BrinoLin.Infrastructure.Diagnostics;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Implementation;

@@ -14,9 +14,10 @@ using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Infrastructure.Base.ServiceProvider;
 using BrinoLin.Services.Infrastructure.ApplicationService;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.ClassCollector;
-using BrinoLin.Services.Implementation.Clients.Infrastructure.Base.ServiceProviderClientData;
+using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.LifetimeManager.Statemachine;
+using static BrinoLin.Services.Implementation.Clients.Infrastructure.Base.ServiceProviderClientData;
 using BrinoLin.Infrastructure.Text;
-using AutomaticBreakpoints = BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic.AutomaticBreakpoints;
+using AutomaticBreakpoints = BrinoLin.Infrastructure.AsynchronousExecution.AutomaticBreakpoints;
 
 namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.ServiceProviderManager
 {
@@ -323,7 +324,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 mainPortDef.SetPortStateInitialized (mainId);
                         
                 // Only Activate if Module shall be in running state. (This is because of multi-layered applications!)
-                if (_Collaborators.StatemachineContribution.IsModuleInState(Statemachine.ModuleBuilder.Running))
+                if (_Collaborators.StatemachineContribution.IsModuleInState(CAbstractAppModuleStatemachine.StateId.running))
                 {
                     // The state is read just after setting it, so an already activated port is not
                     // activated twice.
@@ -1533,7 +1534,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
     			// Sequence_ActivateAllProvidedPorts can activate it later.
     			codiaPort.SetPortStateInitialized (portId);
                 // Only Activate if Module shall be in running state. (This is because of multi-layered applications!)
-                if (_Collaborators.StatemachineContribution.IsModuleInState(Statemachine.ModuleBuilder.Running))
+                if (_Collaborators.StatemachineContribution.IsModuleInState(CAbstractAppModuleStatemachine.StateId.running))
                 {
     				wasInitialized = codiaPort.IsInitialized (portId);
     				portIsActivated = codiaPort.IsPortActivated (portId);
@@ -1729,7 +1730,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                     
     			codiaPort.SetPortStateInitialized (portId);
                 // Only Activate if Module shall be in running state. (This is because of multi-layered applications!)
-                if (_Collaborators.StatemachineContribution.IsModuleInState(Statemachine.ModuleBuilder.Running))
+                if (_Collaborators.StatemachineContribution.IsModuleInState(CAbstractAppModuleStatemachine.StateId.running))
                 {
     				wasInitialized = codiaPort.IsInitialized (portId);
     				portIsActivated = codiaPort.IsPortActivated (portId);

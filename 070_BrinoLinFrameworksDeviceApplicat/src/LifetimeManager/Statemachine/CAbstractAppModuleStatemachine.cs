@@ -1,12 +1,8 @@
-using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.DataManager;
-using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Interfaces;
-using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.LifetimeManager.NonpersistentData;
-using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.LifetimeManager.PersistentData;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
 using PrireLin.Infrastructure.Exceptions;
-using Sanford.StateMachineToolkit;
+using PrireLin.Infrastructure.Statemachine;
 using System;
 using System.Runtime.CompilerServices;
 
@@ -110,6 +106,16 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             /// other events fail, and only ReleaseRequest leads out.
             /// </summary>
             public const int error = 13;
+            // the names the device application server uses
+            public const int Created = created;
+            public const int Connected = connected;
+            public const int Available = available;
+            public const int Configurable = configurable;
+            public const int Running = running;
+            public const int Inactive = inactive;
+            public const int Active = active;
+            public const int Unavailable = unavailable;
+            public const int Released = released;
 
             public static string ToString(int id)
             {
@@ -418,6 +424,16 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 }
             }
             return ret;
+        }
+
+        protected override string Event2String(int eventId)
+        {
+            return EventId.ToString(eventId);
+        }
+
+        protected override string State2String(int stateId)
+        {
+            return StateId.ToString(stateId);
         }
 
         /// <summary>

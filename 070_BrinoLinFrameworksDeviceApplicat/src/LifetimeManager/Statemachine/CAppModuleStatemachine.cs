@@ -4,28 +4,20 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.Remoting;
 using System.Threading;
-using CoDIA.Dom.Infrastructure;
-using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.LifetimeManager.StateMachine;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.PersistenceManager;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.ServiceProviderManager;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Infrastructure.Interrupts;
-using BrinoLin.Infrastructure.Internationalization;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Services;
-using BrinoLin.Infrastructure.Tracing;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Infrastructure.ApplicationService;
 using BrinoLin.Services.Infrastructure.Base.DataPersistencyService;
 using BrinoLin.Services.Infrastructure.Base.ModuleInitializationService;
 using BrinoLin.Services.Infrastructure.Base.ServiceProvider;
 using BrinoLin.Services.Infrastructure.Base.SystemFailureService;
-using BrinoLin.Services.Infrastructure.CrossCuttingServices;
-using BrinoLin.Services.Infrastructure.CrossCuttingServices.ConfigurationSettings;
 using BrinoLin.Services.Infrastructure.ModuleLifetimeService;
 using PrireLin.Infrastructure.Helper;
 using PrireLin.Infrastructure.Threading;
@@ -61,7 +53,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
         {
             // Transition notifications are hooked in the constructor so that every state change,
             // including the first, reaches the subscribers.
-            TransitionCompleted += new Sanford.StateMachineToolkit.TransitionCompletedEventHandler(HandleTransitionCompleted);
+            TransitionCompleted += new PrireLin.Infrastructure.Statemachine.TransitionCompletedEventHandler(HandleTransitionCompleted);
         }
 
         #endregion
@@ -1085,7 +1077,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
         #endregion
 
         public event StateChangedDelegate ModuleStateChangedNotification;
-        private void HandleTransitionCompleted(object sender, Sanford.StateMachineToolkit.TransitionCompletedEventArgs e)
+        private void HandleTransitionCompleted(object sender, PrireLin.Infrastructure.Statemachine.TransitionCompletedEventArgs e)
         {
             // The notification is raised after each completed transition with the new state id,
             // and only if it has subscribers.

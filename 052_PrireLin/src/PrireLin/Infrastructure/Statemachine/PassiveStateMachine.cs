@@ -29,6 +29,14 @@ namespace PrireLin.Infrastructure.Statemachine
 			get { return _currentState != null ? _currentState.ID : 0; }
 		}
 
+		/// <summary>
+		/// The current (innermost) state; null before initialization.
+		/// </summary>
+		protected State currentState
+		{
+			get { return _currentState; }
+		}
+
 		public string CurrentStateName
 		{
 			get { return State2String(CurrentStateID); }
@@ -67,22 +75,24 @@ namespace PrireLin.Infrastructure.Statemachine
 
 		/// <summary>
 		/// Handles the queued events; a call made while events are being handled (from an action)
-		/// returns at once, the running call handles the new events too.
+		/// returns at once, the running call handles the new events too. Returns false when an
+		/// event found no transition that fired.
 		/// </summary>
-		public void Execute()
+		public bool Execute()
 		{
 			if (_executing)
-				return;
+				return true;
 			_executing = true;
+			bool handled = true;
 			try
 			{
 				while (true)
 				{
 					if (_events.Count == 0)
-						return;
+						return handled;
 					KeyValuePair<int, object[]> next = _events.First.Value;
 					_events.RemoveFirst();
-					dispatch(next.Key, next.Value);
+					handled &= dispatch(next.Key, next.Value);
 				}
 			}
 			finally
@@ -113,17 +123,18 @@ namespace PrireLin.Infrastructure.Statemachine
 
 		protected abstract string State2String(int stateId);
 
-		private void dispatch(int eventID, object[] args)
+		private bool dispatch(int eventID, object[] args)
 		{
 			if (_currentState == null)
 				throw new InvalidOperationException("The state machine has not been initialized.");
 			ActionResult = null;
 			TransitionResult result = _currentState.Dispatch(_currentState, eventID, args);
 			if (!result.HasFired)
-				return;
+				return false;
 			if (result.NewState != null)
 				_currentState = result.NewState;
 			OnTransitionCompleted(new TransitionCompletedEventArgs(CurrentStateID, eventID, ActionResult, null));
+			return true;
 		}
 	}
 }
