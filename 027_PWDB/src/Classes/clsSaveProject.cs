@@ -136,7 +136,7 @@ namespace PWDB.Classes
 				asm = System.Reflection.Assembly.GetExecutingAssembly();
 				cancelToken = System.Threading.CancellationToken.None;
 				// Loads the data into memory and closes the file so it can be overwritten below.
-				this.m_PWDB.LoadAndCloseDatabase(loadIn: true);
+				this.m_PWDB.LoadAndCloseDatabase(loadflag: true);
 				persCol = this.m_PWDB.PersistentCol;
 				if (wnd != null) {
 					msg = modGlobalVariables.MainLanguage.GetString(Versioned.TypeName(this), "SaveDatafile", "Speichere Projektdatei") + " <" + Strings.Mid(IxmeLix5.clsFile.GetPath(this.m_FileName), 1, 12) + " ... \\" + IxmeLix5.clsFile.StripPath(this.m_FileName) + ">";

@@ -10,7 +10,6 @@ using System.IO;
 using System.Xml;
 using System.Diagnostics;
 using PrireLin.Infrastructure.Helper;
-using CoDIA.BasicCommon;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;

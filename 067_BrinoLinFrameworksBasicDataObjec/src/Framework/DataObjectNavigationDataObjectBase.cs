@@ -22,7 +22,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework{
 		}
 
 
-		public override BrinoLin.BasicDataTypes.BrinoLinValue VariantValue {
+		public override BrinoLinValue VariantValue {
 			set {
 				// Any write through VariantValue fails; the value changes only through the tree's
 				// notifications.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 
 namespace BrinoLin.Frameworks.BasicDataObjects.Framework

@@ -22,11 +22,17 @@ namespace BrinoLin.Services.Implementation
         public string RemoteModuleName { get; set; }
 
         /// <summary>
+        /// Set once <see cref="Dispose()"/> has run: derived services check it before serving a call.
+        /// </summary>
+        protected bool _disposed;
+
+        /// <summary>
         /// Releases the service.
         /// </summary>
         public void Dispose()
         {
             Dispose(true);
+            _disposed = true;
             GC.SuppressFinalize(this);
         }
 
