@@ -1,10 +1,7 @@
 using System;
 
-using CoDIA;
 using BrinoLin.BasicDataTypes;
-using CoDIA.Framework;
 using BrinoLin.Infrastructure.DesignByContract;
-using CoDIA.Utilities.Chronology;
 
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;

@@ -165,7 +165,7 @@ namespace PrireLin.Frameworks.DataObjects
 
             private CommandDataObjectStaticTemplate()
             {
-                Parent = DataObjects.Framework.DataObjectBase.GetStaticTemplate;
+                Parent = Framework.DataObjectBase.GetStaticTemplate;
                 Name = "CommandDataObjectStaticTemplate";
 
                 AddAttribute("Default", new CommandDataObject(new PrireLin.DataTypes.Command(ECommandState.Ready)));
@@ -228,8 +228,8 @@ namespace PrireLin.Frameworks.DataObjects
 
                 var current = State;
                 // Allowed moves: anything to Ready, from Ready or a result to Active, from
-                // Unstarted to a result, to the same state, and, with AllowDirectActiveTransition,
-                // from Ready or a result to Unstarted.
+                // Start to a result, to the same state, and, with AllowDirectActiveTransition,
+                // from Ready or a result to Start.
                 bool isFreezeRunTreeCall = cv.State == ECommandState.Ready;
                 if (cv.State == ECommandState.Active)
                 {
@@ -238,13 +238,13 @@ namespace PrireLin.Frameworks.DataObjects
                     isFreezeRunTreeCall |= current == ECommandState.FinishedOK;
                     isFreezeRunTreeCall |= current == ECommandState.Canceled;
                 }
-                else if (current == ECommandState.Unstarted)
+                else if (current == ECommandState.Start)
                 {
                     isFreezeRunTreeCall |= cv.State == ECommandState.Failure;
                     isFreezeRunTreeCall |= cv.State == ECommandState.FinishedOK;
                     isFreezeRunTreeCall |= cv.State == ECommandState.Canceled;
                 }
-                else if (cv.State == ECommandState.Unstarted && AllowDirectActiveTransition)
+                else if (cv.State == ECommandState.Start && AllowDirectActiveTransition)
                 {
                     isFreezeRunTreeCall |= current == ECommandState.Ready;
                     isFreezeRunTreeCall |= current == ECommandState.Failure;
@@ -260,11 +260,11 @@ namespace PrireLin.Frameworks.DataObjects
                 if (cv.State == ECommandState.Active)
                 {
 
-                    // Active is never stored: the value becomes Unstarted with the same arguments
-                    // before the handler runs, so the handler sees Unstarted and must later set a
+                    // Active is never stored: the value becomes Start with the same arguments
+                    // before the handler runs, so the handler sees Start and must later set a
                     // result state.
                     base.SetVariantValue(
-                        new PrireLin.DataTypes.CommandValue(ECommandState.Unstarted, cv.Arguments), flagsToSet,
+                        new PrireLin.DataTypes.CommandValue(ECommandState.Start, cv.Arguments), flagsToSet,
                     flagsToReset | EDataObjectFlags.SessionModified);
 
                     DbC.Assert(this, _ExecuteCommandEvent != null, "Command fired but noone cared");

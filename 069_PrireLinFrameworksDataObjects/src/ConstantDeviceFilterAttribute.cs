@@ -54,7 +54,7 @@ namespace PrireLin.Frameworks.DataObjects
 
                // An empty chain is set before the base call, which depends on the chain existing.
                deviceFilter.InitialVariantValue =
-               new BrinoLin.BasicDataTypes.ObjectValue(new Framework.FilterChain());
+               new ObjectValue(new Framework.FilterChain());
             }
 
             base.ApplyToDataObject(dataObject);

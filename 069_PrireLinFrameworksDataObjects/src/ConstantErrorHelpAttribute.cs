@@ -1,5 +1,4 @@
 using System;
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.Infrastructure.DesignByContract ;

@@ -2,7 +2,6 @@
 
 using System;
 using System.Collections;
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.DataTypes;

@@ -2,7 +2,6 @@ using System;
 
 using PrireLin.Frameworks.DataObjects.Framework;
 
-using CoDIA.Databus.Frameworks.ValueAccessor;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;
 

@@ -1,5 +1,4 @@
 using System;
-using PrireLin.Frameworks.DataObjects.Containers;
 
 namespace PrireLin.Frameworks.DataObjects
 {
@@ -8,7 +7,7 @@ namespace PrireLin.Frameworks.DataObjects
     /// </summary>
     [AttributeUsage(AttributeTargets.Field,
         AllowMultiple=false)]
-    public sealed class DataObjectContainerArrayAttribute : DataObjects.Framework.DataObjectFrameworkAttributeBase
+    public sealed class DataObjectContainerArrayAttribute : Framework.DataObjectFrameworkAttributeBase
     {
         private int _multiplicity;
 		private string _additionalContextKey;

@@ -7,7 +7,7 @@ namespace PrireLin.Frameworks.DataObjects
 	/// <summary>
 	/// Base class for navigational dataobjects
 	/// </summary>
-	internal abstract class DataObjectNavigationDataObjectBase : PrireLin.Frameworks.DataObjects.Framework.ReferenceObject
+	internal abstract class DataObjectNavigationDataObjectBase : ReferenceObject
 	{
 		#region Construction
 		/// <summary>

@@ -2,18 +2,11 @@ using System;
 using System.Collections.Generic;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;
-using BrinoLin.BasicDataTypes.DCSDataTypes;
 using PrireLin.Frameworks.DataObjects.Filters;
 using PrireLin.Infrastructure.Helper;
-using CoDIA.DeviceModel;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Services.IO;
-using PrireLin.Services.ContainerExchange;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
-using PrireLin.Frameworks.ProtocolSpecific.Obtanor;
 using PrireLin.DataTypes;
-using PrireLin.Frameworks.DataObjects.Generic.Local;
-using PrireLin.Frameworks.DataObjects.Generic.ScalableValue;
 
 namespace PrireLin.Frameworks.DataObjects
 {

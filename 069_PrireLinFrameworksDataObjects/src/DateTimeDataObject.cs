@@ -1,5 +1,4 @@
 using System;
-using BrinoLin.Infrastructure.Data_Types;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.BasicDataTypes;
 

@@ -31,7 +31,7 @@ namespace PrireLin.Frameworks.DataObjects
 		/// </summary>
 		public override void ApplyToDataObject(IDataObjectBase dataObject)
 		{
-			FilterChain filterChain = ((dataObject.GetAttributeDataObject("DeviceFilter").VariantValue as BrinoLin.BasicDataTypes.ObjectValue).Value) as FilterChain;
+			FilterChain filterChain = ((dataObject.GetAttributeDataObject("DeviceFilter").VariantValue as ObjectValue).Value) as FilterChain;
 
 			// Two attributes with the same position violate the chain's assertion.
 			filterChain[this._position] = this._filter;

@@ -47,7 +47,7 @@ namespace PrireLin.Frameworks.DataObjects
 			{
 				// Assumes the object derives from DataObjectBase; otherwise doBase is null and the
 				// next call throws.
-				DataObjects.Framework.DataObjectBase doBase=dataObject as DataObjects.Framework.DataObjectBase;
+				Framework.DataObjectBase doBase=dataObject as Framework.DataObjectBase;
 				doBase.SetContextEntry("ImplicitReadAfterWrite",true);
 			}
         }

@@ -2,8 +2,6 @@ using System;
 
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.Infrastructure.DesignByContract;
-using PrireLin.Exceptions;
-using PrireLin.Frameworks.PrireLinException.DataObjects;
 
 using BrinoLin.BasicDataTypes;
 using PrireLin.DataTypes;

@@ -2,11 +2,8 @@ using System;
 
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.Infrastructure.DesignByContract;
-using PrireLin.Exceptions;
-using PrireLin.Frameworks.PrireLinException.DataObjects;
 using BrinoLin.BasicDataTypes;
 using PrireLin.DataTypes;
-using CoDIA.Facets;
 using System.Text.RegularExpressions;
 
 

@@ -1,5 +1,4 @@
 using System;
-using CoDIA.Basic;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.DataTypes;

@@ -3,20 +3,11 @@ using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 using PrireLin.Infrastructure.Helper;
-using PrireLin.Services.Implementation.Application.Language;
 using PrireLin.Services.ProtocolSpecific.FF;
 using BrinoLin.BasicDataTypes;
-using BrinoLin.Services.InfrastructureInterfaces;
 using PrireLin.Services.Implementation;
-using PrireLin.Services.Implementation.Protocol.FF;
 using PrireLin.Services.Implementation.Application.Communication;
-using PrireLin.Services.Implementation.Application.Communication.ApplicationDevice;
-using PrireLin.Services.Implementation.Application.Communication.Devices;
-using BrinoLin.Services.DeviceModel;
-using PrireLin.Services.Implementation.Application.Chart;
 using System.ComponentModel.Design;
-using CoDIA.MutualInterfaces;
-using PrireLin.Services.Implementation.Application.Help;
 using System.ComponentModel.Composition;
 
 namespace PrireLin.Frameworks.DataObjects

@@ -1,6 +1,7 @@
 using System;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 using BrinoLin.Infrastructure.AsynchronousExecution;
+using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 
 namespace PrireLin.Frameworks.DataObjects
@@ -27,12 +28,27 @@ namespace PrireLin.Frameworks.DataObjects
             Execute(new SequenceContext(_sequenceDomain), e.Argument);
         }
 
-        [Sequence("FunctionExecutionDataObject.Execute")]
+        [SequenceImplementationFound]
+        private void Execute_Proxy(SequenceContext context)
+        {
+            Execute_Impl(context, (string) context.SequenceParameters[0]);
+        }
+
         private void Execute(SequenceContext context, string function)
         {
-            // BeginCommonSequence must come first so that EndCommonSequence below closes the same
-            // sequence.
-            BeginCommonSequence();
+            context.ContextInformation.SequenceFunction = Execute_Proxy;
+            CoRoutine.ExecuteSequence(context, new object[] { function });
+        }
+
+        private void Execute_Impl(SequenceContext context, string function)
+        {
+            // Resumable body: position 0 is the start, 1 resumes after the function response.
+            int position = context.ExecutionPosition;
+            if (position < 0) throw new ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            if (position > 1) throw new ExecutionFinishedException();
+            if (position == 0)
+            {
 
             DbC.Require(this, _sequenceDomain != null, "FunctionExecutionDataObject not initialized");
             DbC.Require(this, _server != null, "FunctionExecutionDataObject not initialized");
@@ -62,7 +78,8 @@ namespace PrireLin.Frameworks.DataObjects
             // after the response arrives.
             if (context.WaitForResponse(1)) { return; }
             context.BreakAfterYield = true;
-            EndCommonSequence();
+            }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
     }
 }

@@ -1,9 +1,4 @@
-using CoDIA.Alarms;
 using BrinoLin.BasicDataTypes;
-using CoDIA.DataObjects;
-using BrinoLin.Infrastructure.KeyGenerator;
-using CoDIA.NetModules;
-using CoDIA.Plugins;
 using PrireLin.Frameworks.DataObjects.Filters;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
@@ -40,7 +35,7 @@ namespace PrireLin.Frameworks.DataObjects
 
             private GenericEnumStaticTemplate()
             {
-                Parent = DataObjects.Framework.DataObjectBase.GetStaticTemplate;
+                Parent = Framework.DataObjectBase.GetStaticTemplate;
                 Name = "GenericEnumDataObject-" + typeof(X);
 
                 // The default instance is built inside the template constructor, so it must not

@@ -1,5 +1,4 @@
 using System;
-using CoDIA.Basic;
 using BrinoLin.Infrastructure.DesignByContract;
 
 namespace PrireLin.Frameworks.DataObjects

@@ -107,7 +107,7 @@ namespace PrireLin.Frameworks.DataObjects
 		/// </summary>
 		public T Default
 		{
-			get { return ((GenericPersistentValueDataObject<T>)this["Default"]).Value; }
+			get { return ((PersistentGenericValue<T>)this["Default"]).Value; }
 			// Changes the value of the existing Default attribute object instead of replacing it.
 			set { this.GetAttributeDataObject("Default").VariantValue = new PersistentGenericValue<T>( value ); }
 		}

@@ -111,7 +111,7 @@ namespace PrireLin.Frameworks.DataObjects
 		/// </summary>
 		public T Default
 		{
-			get { return ((GenericValueDataObject<T>)this["Default"]).Value; }
+			get { return ((GenericValue<T>)this["Default"]).Value; }
 			// Changes the attribute object's value rather than replacing the attribute object.
 			set { this.GetAttributeDataObject("Default").VariantValue = new GenericValue<T>( value ); }
 		}

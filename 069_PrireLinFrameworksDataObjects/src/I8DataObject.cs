@@ -1,6 +1,5 @@
 using System;
 using BrinoLin.BasicDataTypes;
-using CoDIA.BasicTypes.SimpleBasicTypes;
 using PrireLin.DataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 

@@ -1,11 +1,8 @@
 using System;
-using CoDIA.Basic;
 using BrinoLin.BasicDataTypes;
-using CoDIA.DependencyProperties;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Services;
 using PrireLin.Infrastructure.Helper;
 
 

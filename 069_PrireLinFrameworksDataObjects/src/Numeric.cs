@@ -1,8 +1,6 @@
 using System;
-using CoDIA.Basic;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Services;
 using BrinoLin.Infrastructure;
 using BrinoLin.BasicDataTypes;
 

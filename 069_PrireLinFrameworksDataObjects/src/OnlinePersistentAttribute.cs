@@ -1,7 +1,6 @@
 using System;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Infrastructure.exceptions;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Frameworks.DataObjects;
 

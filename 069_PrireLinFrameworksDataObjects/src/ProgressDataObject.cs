@@ -1,7 +1,6 @@
 using System;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.BasicDataTypes;
-using PrireLin.Infrastructure.Constants;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 using BrinoLin.Infrastructure.DesignByContract;
 

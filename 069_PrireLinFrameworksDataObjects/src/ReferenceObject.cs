@@ -1,7 +1,6 @@
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 using DataObjects = PrireLin.Frameworks.DataObjects;
-using CoDIA.DataObjects;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 
 namespace PrireLin.Frameworks.DataObjects

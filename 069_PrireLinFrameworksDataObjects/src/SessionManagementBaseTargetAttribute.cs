@@ -2,7 +2,6 @@ using System;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Framework.Dependencies;
 
 
 namespace PrireLin.Frameworks.DataObjects

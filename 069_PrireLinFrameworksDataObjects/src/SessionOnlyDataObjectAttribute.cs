@@ -1,6 +1,5 @@
 using System;
 using PrireLin.Frameworks.DataObjects.Framework;
-using BrinoLin.Infrastructure.Trace;
 
 namespace PrireLin.Frameworks.DataObjects
 {

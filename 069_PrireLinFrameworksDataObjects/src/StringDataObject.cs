@@ -42,7 +42,7 @@ namespace PrireLin.Frameworks.DataObjects
             {
                 // Chains to the base data object template, so attributes not defined here are
                 // looked up there.
-                Parent = DataObjects.Framework.DataObjectBase.GetStaticTemplate;
+                Parent = Framework.DataObjectBase.GetStaticTemplate;
                 Name = "StringDataObjectStaticTemplate";
 
                 AddAttribute("Default", new StringDataObject());

@@ -1,6 +1,5 @@
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.BasicDataTypes;
-using CoDIA.MetaData.DataObject;
 
 namespace PrireLin.Frameworks.DataObjects
 {

@@ -1,4 +1,3 @@
-using BrinoLin.Infrastructure.Persistence;
 using System;
 using PrireLin.Frameworks.DataObjects.Framework;
 

@@ -1,5 +1,4 @@
 using BrinoLin.BasicDataTypes;
-using BrinoLin.BasicDataTypes.BaseImplementation;
 using PrireLin.Frameworks.DataObjects.Framework;
 
 namespace PrireLin.Frameworks.DataObjects

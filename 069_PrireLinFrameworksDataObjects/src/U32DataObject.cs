@@ -1,5 +1,4 @@
 using System;
-using CoDIA.Basic;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.BasicDataTypes;
 

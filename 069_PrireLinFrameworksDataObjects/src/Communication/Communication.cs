@@ -1,26 +1,10 @@
 using System;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Services.CommunicationProtocols.Framework;
 using BrinoLin.Services.Implementation.Clients;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.ProtocolSpecific.CoDIA;
 using BrinoLin.BasicDataTypes;
-using CoDIA.BasicTypes;
-using PrireLin.Communication;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Services.Master.DataObjectServer.Framework;
-using BrinoLin.Infrastructure.Exceptions.MasterCoDIARelatedExceptions;
-using PrireLin.Frameworks.DataObjects.DefaultTrees.Rsmp_ParameterTree;
-using BrinoLin.Services.Implementation.Servers;
-using BrinoLin.Services.Master.DataObjectServer.Framework.Protocol;
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA;
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA.Framework.DataObjects;
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA.Framework;
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA.Framework.ProtocolDataObjects;
-using CoDIA.BasicTypes.SimpleBasicTypes;
-using BrinoLin.Services.ProtocolSpecific.Obtanor;
-using PrireLin.Frameworks.DataObjects.Descriptions.BasicEnum;
 using PrireLin.DataTypes;
 
 namespace PrireLin.Frameworks.DataObjects.Communication

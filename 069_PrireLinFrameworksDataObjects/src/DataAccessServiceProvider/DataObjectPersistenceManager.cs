@@ -261,7 +261,7 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
             {
                 // Debug dump only, e.g. a tree named Dev at version 3 is written to
                 // Dev_V3_F1_save.xml in the temp folder.
-                doc.SaveToFileFormatted(Path.Combine(Path.GetTempPath(), _tree.FullQualifiedName + "_V" + encodingVersion + "_F" + encodingFormat + "_save.xml"));
+                XmlDocumentFormatter.SaveToFileFormatted(doc, Path.Combine(Path.GetTempPath(), _tree.FullQualifiedName + "_V" + encodingVersion + "_F" + encodingFormat + "_save.xml"));
             }
 
             MemoryStream xmlStream = new MemoryStream();
@@ -377,7 +377,7 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
                     // load memory stream
                     if (Log.IsEnabledFor.Debug(this))
                     {
-                        doc.SaveToFileFormatted(Path.Combine(Path.GetTempPath(), _tree.FullQualifiedName + "_V" + encodingVersion + "_F" + encodingFormat + "_load.xml"));
+                        XmlDocumentFormatter.SaveToFileFormatted(doc, Path.Combine(Path.GetTempPath(), _tree.FullQualifiedName + "_V" + encodingVersion + "_F" + encodingFormat + "_load.xml"));
                     }
 
                     // hook for DTM update policy

@@ -7,6 +7,8 @@ using BrinoLin.Services.Application.DataAccess;
 using BrinoLin.Services.Implementation;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Services.Application.DataAccess;
+using BaseSubscriptionService = BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
+using ExtendedBaseSubscriptionService = PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
 
 namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
 {

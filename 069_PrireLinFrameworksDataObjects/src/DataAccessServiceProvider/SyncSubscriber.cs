@@ -3,6 +3,7 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.DataAccess;
 using PrireLin.Frameworks.DataObjects.Framework;
+using BaseSubscriptionService = BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
 
 namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
 {

@@ -1,15 +1,11 @@
 using System.Xml.XPath;
 
-using CoDIA.Databus.Frameworks.Content.ResourceManager;
 using BrinoLin.Infrastructure.DesignByContract;
 
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.DataTypes;
 
-using CoDIA.Databus.Frameworks.DataAccessServiceProvider.Transactional;
-using CoDIA.Databus.Frameworks.Runtime.Logging;
 
-using CoDIA.Databus.Frameworks.Content.EventManager;
 
 namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
 {

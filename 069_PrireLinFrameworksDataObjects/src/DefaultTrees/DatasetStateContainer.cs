@@ -1,8 +1,6 @@
 using System.Globalization; // CultureInfo
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA.Framework.Subsystems;
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA.Framework.DataObjects;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.DataTypes;

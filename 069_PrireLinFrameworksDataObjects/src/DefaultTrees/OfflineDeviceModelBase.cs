@@ -116,7 +116,7 @@ namespace PrireLin.Frameworks.DataObjects.DefaultTrees
     /// <summary>
     /// State of communication link.
     /// </summary>
-    [ConstantGenericEnumerationDefault(typeof(EConnectionState), EConnectionState.NeverConnected)]
+    [ConstantGenericEnumerationDefault(typeof(EConnectionState), EConnectionState.Disconnected)]
     [NoConstraints]
     public GenericEnumDataObject<EConnectionState> ConnectionState;
 

@@ -1,6 +1,4 @@
 using System;
-using PrireLin.Frameworks.DataObjects.RulesAndDependencies.Constraints;
-using PrireLin.Frameworks.DataObjects.EnumerationAdditions;
 using PrireLin.Frameworks.DataObjects;
 
 namespace PrireLin.Frameworks.DataObjects.DefaultTrees {

@@ -1,13 +1,7 @@
 using System;
 using System.Text;
-using CoDIA;
-using CoDIA.MetaData;
-using CoDIA.MetaData.DataExchange;
-using CoDIA.MetaData.Container;
-using CoDIA.MetaData.VariantType;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
-using CoDIA.MetaData.DataObject;
 using PrireLin.Frameworks.DataObjects.Framework;
 
 

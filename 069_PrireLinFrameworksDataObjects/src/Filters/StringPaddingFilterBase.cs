@@ -1,10 +1,6 @@
 using System;
-using CoDIA.MetaData.DataExchange;
-using CoDIA.MetaData.Container;
-using CoDIA.MetaData.VariantType;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;
-using CoDIA.MetaData.DataObject;
 using PrireLin.Frameworks.DataObjects.Framework;
 
 namespace PrireLin.Frameworks.DataObjects.Filters

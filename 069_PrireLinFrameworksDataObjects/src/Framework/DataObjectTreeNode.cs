@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using PrireLin.Frameworks.DataObjects.Sync;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.Attributes;
-using PrireLin.Frameworks.Devices;
 using System.Collections;
 using PrireLin.DataTypes;
 using BrinoLin.BasicDataTypes;
@@ -316,7 +313,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
     /// </summary>
     public void InitialCalculateRules()
     {
-        LogTrace.Method.Enter(this);
+        LogTrace.Method.Enter(this, "InitialCalculateRules");
       DbC.RequireNotDisposed(this, _disposed);
       foreach (IDataObjectTreeNode subnode in Subnodes)
         subnode.InitialCalculateRules();
@@ -331,7 +328,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
     /// </summary>
     public void ExpandRules(bool isSession)
     {
-        LogTrace.Method.Enter(this);
+        LogTrace.Method.Enter(this, "ExpandRules", isSession);
       DbC.RequireNotDisposed(this, _disposed);
       this.ExpandDependencies(isSession);
       this.ExpandConstraints(isSession);
@@ -377,7 +374,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
           foreach (ConstraintAndDependencyAttributeBase localConstraint in localConstraints)
           {
             EConstraintDependencyUsage usage = localConstraint.Usage;
-            if (usage == EConstraintDependencyUsage.All
+            if (usage == EConstraintDependencyUsage.Both
               || (isSession && usage == EConstraintDependencyUsage.SessionOnly)
               || (!isSession && usage == EConstraintDependencyUsage.DeviceModelOnly))
             {
@@ -457,7 +454,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
           foreach (ConstraintAndDependencyAttributeBase localDependency in localDependencies)
           {
             EConstraintDependencyUsage usage = localDependency.Usage;
-            if (usage == EConstraintDependencyUsage.All
+            if (usage == EConstraintDependencyUsage.Both
               || (isSession && usage == EConstraintDependencyUsage.SessionOnly)
               || (!isSession && usage == EConstraintDependencyUsage.DeviceModelOnly))
             {

@@ -1,7 +1,6 @@
 using System;
 using BrinoLin.BasicDataTypes;
 using PrireLin.DataTypes;
-using PrireLin.Frameworks.DataObjects.ValueMarshaling;
 
 namespace PrireLin.Frameworks.DataObjects.Framework
 {

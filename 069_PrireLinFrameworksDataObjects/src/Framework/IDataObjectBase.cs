@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using PrireLin.Frameworks.DataObjects.AttributeManagement;
 using PrireLin.Frameworks.DataObjects.Communication;
 using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Infrastructure.SimpleRequestProcessing;
 using BrinoLin.BasicDataTypes;
 
 namespace PrireLin.Frameworks.DataObjects.Framework

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.AttributeManagement;
 using PrireLin.Frameworks.DataObjects.Communication;
 using BrinoLin.BasicDataTypes;
 

@@ -1,5 +1,4 @@
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.AttributeManagement;
 using BrinoLin.BasicDataTypes;
 
 namespace PrireLin.Frameworks.DataObjects.Framework

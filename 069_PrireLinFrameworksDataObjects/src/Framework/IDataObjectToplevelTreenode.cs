@@ -1,5 +1,4 @@
 using System;
-using PrireLin.Infrastructure.SimpleRequestProcessing;
 
 namespace PrireLin.Frameworks.DataObjects.Framework
 {

@@ -1,6 +1,5 @@
 using System;
 using BrinoLin.BasicDataTypes;
-using BrinoLin.Infrastructure.DataServer;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
 using PrireLin.DataTypes;
@@ -11,7 +10,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
     /// <summary>
     /// Base class for all record data objects.
     /// </summary>
-    public abstract class RecordDataObjectBase : DataObjectBase, IRecordDataObjectBase
+    public abstract class RecordDataObjectBase : DataObjectBase, IRecordDataObjectBase, IFlagsProvider, IDataObjectManagement
     {
         /// <summary>
         /// These flags are set by the treenode instead of the treenode state data object.

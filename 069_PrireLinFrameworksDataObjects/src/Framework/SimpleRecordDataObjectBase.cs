@@ -1,11 +1,9 @@
 using System;
 using PrireLin.DataTypes;
-using PrireLin.Frameworks.AttributeDependenciesEval;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;
-using BrinoLin.Infrastructure.Serialization;
 using BrinoLin.Infrastructure.Logging;
 using DateTimeValue = BrinoLin.BasicDataTypes.DateTimeValue;
 
@@ -92,7 +90,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
             LogTrace.Method.Enter(this,"VariantValue_set", value);
             // Flags and value are captured before the members change, so the observers get the
             // state from before the write.
-            EDataObjectFlags dofFlagsOldFlags = FlagsEnum;
+            EDataObjectFlags dofFlagsOldFlags = ((IFlagsProvider)this).FlagsEnum;
 
             CoDIAValue oldValue = VariantValue;
 

@@ -3,19 +3,8 @@ using System.ComponentModel;
 using System.Globalization; // CultureInfo
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Exceptions.CoDIAInternalExceptions;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;
-using CoDIA.BasicTypes;
-using PrireLin.Frameworks.DataObjects.DefaultTrees.Rsmp_ParameterTree;
-using PrireLin.Frameworks.DataObjects.DefaultTrees.Rsmp_SharedServiceData;
-using BrinoLin.Services.CommunicationProtocols.Framework;
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA.Framework;
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA.Framework.DataObjects;
-using BrinoLin.Services.Master.DataObjectServer.Framework.Protocol;
-using PrireLin.Frameworks.DataObjects.ProtocolLoader;
-using PrireLin.Frameworks.DataObjects.Support;
-using PrireLin.SymbolTable;
 
 namespace PrireLin.Frameworks.DataObjects.Framework
 {

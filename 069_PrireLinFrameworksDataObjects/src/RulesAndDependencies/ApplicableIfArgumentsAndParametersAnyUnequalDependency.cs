@@ -1,5 +1,4 @@
 using System;
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.Infrastructure.DesignByContract;
@@ -10,6 +9,19 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
    public sealed class ApplicableIfArgumentsAndParametersAnyUnequalAttribute
       : ParameterDependencyAttribute
    {
+      /// <summary>
+      /// The data object paths followed by as many parameters, e.g. ("A", "B", 0, 0).
+      /// </summary>
+      public ApplicableIfArgumentsAndParametersAnyUnequalAttribute(params object[] argumentsAndParameters)
+         : this(EConstraintDependencyUsage.Both, argumentsAndParameters)
+      {
+      }
+
+      public ApplicableIfArgumentsAndParametersAnyUnequalAttribute(EConstraintDependencyUsage usage, params object[] argumentsAndParameters)
+         : base(typeof(ApplicableIfArgumentsAndParametersAnyUnequalDependency), usage, ParametersOf(argumentsAndParameters), ArgumentsOf(argumentsAndParameters))
+      {
+      }
+
       public bool	CalculateWhenDataObjectFires;
       public bool	IsInitiallyApplicable;
 

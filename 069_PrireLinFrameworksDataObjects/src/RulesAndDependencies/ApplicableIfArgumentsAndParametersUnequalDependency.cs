@@ -1,5 +1,4 @@
 using System;
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.Infrastructure.DesignByContract;
@@ -10,6 +9,19 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
    public sealed class ApplicableIfArgumentsAndParametersUnequalAttribute
       : ParameterDependencyAttribute
    {
+      /// <summary>
+      /// The data object paths followed by as many parameters, e.g. ("A", "B", 0, 0).
+      /// </summary>
+      public ApplicableIfArgumentsAndParametersUnequalAttribute(params object[] argumentsAndParameters)
+         : this(EConstraintDependencyUsage.Both, argumentsAndParameters)
+      {
+      }
+
+      public ApplicableIfArgumentsAndParametersUnequalAttribute(EConstraintDependencyUsage usage, params object[] argumentsAndParameters)
+         : base(typeof(ApplicableIfArgumentsAndParametersUnequalDependency), usage, ParametersOf(argumentsAndParameters), ArgumentsOf(argumentsAndParameters))
+      {
+      }
+
       public bool	CalculateWhenDataObjectFires;
       public bool	IsInitiallyApplicable;
 

@@ -1,5 +1,4 @@
 using System;
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 
@@ -30,6 +29,19 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
   [AttributeUsage (AttributeTargets.Class | AttributeTargets.Field, AllowMultiple = false)]
   public sealed class DAWritableIfArgumentsAndParametersEqualAttribute : ParameterDependencyAttribute
   {
+    /// <summary>
+    /// The data object paths followed by as many parameters, e.g. ("A", "B", 0, 0).
+    /// </summary>
+    public DAWritableIfArgumentsAndParametersEqualAttribute(params object[] argumentsAndParameters)
+       : this(EConstraintDependencyUsage.Both, argumentsAndParameters)
+    {
+    }
+
+    public DAWritableIfArgumentsAndParametersEqualAttribute(EConstraintDependencyUsage usage, params object[] argumentsAndParameters)
+       : base(typeof(DAWritableIfArgumentsAndParametersEqualDependency), usage, ParametersOf(argumentsAndParameters), ArgumentsOf(argumentsAndParameters))
+    {
+    }
+
     #region Properties
 
     /// <summary>
@@ -104,6 +116,19 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
   [AttributeUsage (AttributeTargets.Class | AttributeTargets.Field, AllowMultiple = false)]
   public sealed class DAWritableIfArgumentsAndParametersUnequalAttribute : ParameterDependencyAttribute
   {
+    /// <summary>
+    /// The data object paths followed by as many parameters, e.g. ("A", "B", 0, 0).
+    /// </summary>
+    public DAWritableIfArgumentsAndParametersUnequalAttribute(params object[] argumentsAndParameters)
+       : this(EConstraintDependencyUsage.Both, argumentsAndParameters)
+    {
+    }
+
+    public DAWritableIfArgumentsAndParametersUnequalAttribute(EConstraintDependencyUsage usage, params object[] argumentsAndParameters)
+       : base(typeof(DAWritableIfArgumentsAndParametersUnequalDependency), usage, ParametersOf(argumentsAndParameters), ArgumentsOf(argumentsAndParameters))
+    {
+    }
+
     #region Properties
 
     /// <summary>
@@ -175,6 +200,19 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
   [AttributeUsage (AttributeTargets.Class | AttributeTargets.Field, AllowMultiple = false)]
   public sealed class DAWritableIfArgumentsAndParametersAnyEqualAttribute : ParameterDependencyAttribute
   {
+    /// <summary>
+    /// The data object paths followed by as many parameters, e.g. ("A", "B", 0, 0).
+    /// </summary>
+    public DAWritableIfArgumentsAndParametersAnyEqualAttribute(params object[] argumentsAndParameters)
+       : this(EConstraintDependencyUsage.Both, argumentsAndParameters)
+    {
+    }
+
+    public DAWritableIfArgumentsAndParametersAnyEqualAttribute(EConstraintDependencyUsage usage, params object[] argumentsAndParameters)
+       : base(typeof(DAWritableIfArgumentsAndParametersAnyEqualDependency), usage, ParametersOf(argumentsAndParameters), ArgumentsOf(argumentsAndParameters))
+    {
+    }
+
     #region Properties
 
     /// <summary>
@@ -247,6 +285,19 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
   [AttributeUsage (AttributeTargets.Class | AttributeTargets.Field, AllowMultiple = false)]
   public sealed class DAWritableIfArgumentsAndParametersAnyUnequalAttribute : ParameterDependencyAttribute
   {
+    /// <summary>
+    /// The data object paths followed by as many parameters, e.g. ("A", "B", 0, 0).
+    /// </summary>
+    public DAWritableIfArgumentsAndParametersAnyUnequalAttribute(params object[] argumentsAndParameters)
+       : this(EConstraintDependencyUsage.Both, argumentsAndParameters)
+    {
+    }
+
+    public DAWritableIfArgumentsAndParametersAnyUnequalAttribute(EConstraintDependencyUsage usage, params object[] argumentsAndParameters)
+       : base(typeof(DAWritableIfArgumentsAndParametersAnyUnequalDependency), usage, ParametersOf(argumentsAndParameters), ArgumentsOf(argumentsAndParameters))
+    {
+    }
+
     #region Properties
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
-using CoDIA.Basic;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure;

@@ -172,6 +172,40 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
 			_parameters = dependencyParameters;
 		}
 
+		/// <summary>
+		/// The arguments of an attribute list written as the data object paths followed by as many
+		/// parameters, e.g. ("A", "B", 0, 0): the paths.
+		/// </summary>
+		protected static string[] ArgumentsOf(object[] argumentsAndParameters)
+		{
+			CheckArgumentsAndParameters(argumentsAndParameters);
+			string[] arguments = new string[argumentsAndParameters.Length / 2];
+			for (int i = 0; i < arguments.Length; i++)
+				arguments[i] = (string)argumentsAndParameters[i];
+			return arguments;
+		}
+
+		/// <summary>
+		/// The parameters of an attribute list written as the data object paths followed by as many
+		/// parameters, e.g. ("A", "B", 0, 0): the values that the paths are compared with.
+		/// </summary>
+		protected static object[] ParametersOf(object[] argumentsAndParameters)
+		{
+			CheckArgumentsAndParameters(argumentsAndParameters);
+			object[] parameters = new object[argumentsAndParameters.Length / 2];
+			Array.Copy(argumentsAndParameters, parameters.Length, parameters, 0, parameters.Length);
+			return parameters;
+		}
+
+		private static void CheckArgumentsAndParameters(object[] argumentsAndParameters)
+		{
+			if (argumentsAndParameters == null || argumentsAndParameters.Length % 2 != 0)
+				throw new ArgumentException("Each data object path needs one parameter.", "argumentsAndParameters");
+			for (int i = 0; i < argumentsAndParameters.Length / 2; i++)
+				if (!(argumentsAndParameters[i] is string))
+					throw new ArgumentException("The data object paths come first: " + argumentsAndParameters[i], "argumentsAndParameters");
+		}
+
 
 		/// <summary>
 		/// Only dependency types derived from ParameterDependencyBase can receive the parameters;

@@ -1,8 +1,6 @@
 using System;
 using BrinoLin.BasicDataTypes;
-using BrinoLin.Infrastructure.IO;
 using BrinoLin.Infrastructure.DesignByContract;
-using PrireLin.Frameworks.AttributeDependenciesEval;
 using PrireLin.Frameworks.DataObjects.Framework;
 
 namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies

@@ -1,5 +1,4 @@
 using PrireLin.Frameworks.DataObjects.Framework;
-using BrinoLin.Services.Application.DiagnosisExceptionHandling;
 using BrinoLin.Infrastructure.DesignByContract;
 
 namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies

@@ -1,4 +1,3 @@
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 

@@ -1,12 +1,10 @@
 using System;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Framework.Dependencies;
 using BrinoLin.Infrastructure.DesignByContract;
 
 // unused usings will be disabled by CoDIA!
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.Simulation;
 
 
 namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies

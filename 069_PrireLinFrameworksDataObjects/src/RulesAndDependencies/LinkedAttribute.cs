@@ -4,15 +4,12 @@ using System.ComponentModel;
 
 using BrinoLin.Infrastructure;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.ProductLineSupport;
 using BrinoLin.BasicDataTypes;
-using CoDIA.Tools;
 
 using PrireLin.Services.Units;
 using PrireLin.DataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Infrastructure.Helper;
-using PrireLin.Common.Collections;
 
 namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
 {

@@ -1,13 +1,10 @@
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Services;
-using CoDIA.Basic;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.Infrastructure;
 using PrireLin.DataTypes;
 using PrireLin.Infrastructure.Helper;
-using BrinoLin.Infrastructure.Diagnostics;
 
 namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
 {

@@ -18,7 +18,6 @@ using PrireLin.DataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Infrastructure.Helper;
-using AutomaticBreakpoints = BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic.AutomaticBreakpoints;
 
 namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 {
@@ -891,8 +890,8 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
             // on resume.
             if( suspended )
             {
-                context.PushObject( writeObjects );
-                context.PushObject( parameters );
+                context.PushObject( (object) writeObjects );
+                context.PushObject( (object) parameters );
                 context.PushObject( paramsIndex );
                 context.PushObject( writeObject );
                 context.PushObject( deviceValue );
@@ -902,7 +901,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 context.PushObject( paramCount );
                 context.PushObject( devReq );
                 context.PushObject( desc );
-                context.PushObject( devDescriptions );
+                context.PushObject( (object) devDescriptions );
                 context.PushObject( resultCount );
                 context.PushObject( dataObject );
                 context.SequenceParameters[ 0 ] = dataObjects;
@@ -1216,7 +1215,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 context.Yield();
                 if( context.WaitForResponse(1) )
                 {
-                    context.PushObject( dataObjects );
+                    context.PushObject( (object) dataObjects );
                     context.SequenceParameters[ 0 ] = dataObject;
                     return;
                 }
@@ -1322,7 +1321,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 context.Yield();
                 if( context.WaitForResponse(1) )
                 {
-                    context.PushObject(dataObjects);
+                    context.PushObject((object) dataObjects);
                     context.SequenceParameters[ 0 ] = dataObject;
                     return;
                 }
@@ -1379,7 +1378,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 context.Yield();
                 if( context.WaitForResponse(1) )
                 {
-                    context.PushObject( dataObjects );
+                    context.PushObject( (object) dataObjects );
                     context.SequenceParameters[ 0 ] = dataObject;
                     return;
                 }
@@ -1439,7 +1438,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 context.Yield();
                 if( context.WaitForResponse(1) )
                 {
-                    context.PushObject( objects );
+                    context.PushObject( (object) objects );
                     context.SequenceParameters[ 0 ] = clientRef;
                     context.SequenceParameters[ 1 ] = dataObjects;
                     return;
@@ -1780,8 +1779,8 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                     if( context.WaitForResponse(1) )
                     {
                         context.PushObject(result);
-                        context.PushObject(dataObjectValues);
-                        context.PushObject(devParams);
+                        context.PushObject((object) dataObjectValues);
+                        context.PushObject((object) devParams);
                         context.PushObject(clientIdStart);
                         context.PushObject(paramIndex);
                         context.PushObject(dataObject);
@@ -2106,9 +2105,9 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
             if (suspended)
             {
                 context.PushObject(result);
-                context.PushObject(dataObjectsToDo);
+                context.PushObject((object) dataObjectsToDo);
                 context.PushObject(clientIdStart);
-                context.PushObject(devParams);
+                context.PushObject((object) devParams);
                 context.PushObject(paramIndex);
                 context.PushObject(dataObject);
                 context.PushObject(value);
@@ -2118,7 +2117,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 context.PushObject(devReq);
                 context.PushObject(desc);
                 context.PushObject(dataObject2);
-                context.PushObject(objects);
+                context.PushObject((object) objects);
                 context.PushObject(resultCount);
                 context.SequenceParameters[ 0 ] = clientRef;
                 context.SequenceParameters[ 1 ] = dataObjects;
@@ -2244,7 +2243,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                     context.PushObject(deviceParameters);
                     context.PushObject(dataObject);
                     context.PushObject(dataObjectDescription);
-                    context.PushObject(dataObjList);
+                    context.PushObject((object) dataObjList);
                     context.PushObject(dataObject2);
                     context.PushObject(dataObjectDescription2);
                     context.SequenceParameters[ 0 ] = dataObjects;
@@ -2316,6 +2315,46 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
             if( context.IsDisposed() ) throw new ObjectDisposedException( "SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again." );
             context.ContextInformation.SequenceFunction = func;
             CoRoutine.ExecuteSequence( context, new object[] { dataObjects, devParameterValues, implicitWrite } );
+        }
+        //-----------------------------------------------------------------
+        /// <summary>
+        /// After a write, clears source-synchronized state for every object written with refresh
+        /// type Implicit. Objects are paired by name, not by index: the values may be fewer than
+        /// the objects.
+        /// </summary>
+        private void Sequence_DataObjectsWritten_Impl_AF94AAD7( SequenceContext context, IDataObjectBase[] dataObjects, DeviceParameterValue[] devParameterValues, bool implicitWrite )
+        {
+            int position = context.ExecutionPosition;
+            if( position < 0 ) throw( new ExecutionNotStartedException() );
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            if( position > 0 ) throw( new ExecutionFinishedException() );
+
+            if( AutomaticBreakpoints.ProcessAtomaticBreak(context) ) Debugger.Break();
+            LogTrace.Method.Enter(this, "Sequence_DataObjectsWritten", context, dataObjects);
+
+            foreach (DeviceParameterValue devParameterValue in devParameterValues)
+            {
+                foreach (IDataObjectBase dataObject in dataObjects)
+                {
+                    if (dataObject.DeviceParameterName == devParameterValue.DeviceParameterName)
+                    {
+                        if (Equals(devParameterValue.Context["RefreshType"], CommunicationContext.RefreshType.Implicit))
+                        {
+                            DbC.Assert(this, implicitWrite, "Values have been written 'implicitly' for an 'explicit' write request: " + dataObject.FullQualifiedName);
+                            LogTrace.Trace(this, "Resetting SSync for implicit write (of " + dataObject.FullQualifiedName + ")");
+                            ResetSourceSynchronized(dataObject);
+                        }
+                        else if (Equals(devParameterValue.Context["RefreshType"], CommunicationContext.RefreshType.NonRefresh))
+                        {
+                            DbC.Assert(this, !implicitWrite, "Values have been written 'explicitly' for an 'implicit' write request: " + dataObject.FullQualifiedName);
+                        }
+                        break;
+                    }
+                }
+            }
+
+            LogTrace.Method.TerminateNormally(this, "Sequence_DataObjectsWritten");
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
         private void SetCommunicationDeviceValue(IDataObjectBase obj, CoDIADeviceValue deviceValue)

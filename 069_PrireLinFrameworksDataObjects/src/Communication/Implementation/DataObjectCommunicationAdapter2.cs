@@ -10,18 +10,15 @@ using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Text;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.DesignByContract.Validation;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.UserInteraction.MessagingService;
 using BrinoLin.Services.Implementation;
-using BrinoLin.Services.Implementation.Application.Communication;
 using BrinoLin.Infrastructure;
 using PrireLin.Infrastructure.Helper;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.DataTypes;
-using AutomaticBreakpoints = BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic.AutomaticBreakpoints;
 
 namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 {

@@ -2,6 +2,7 @@ using System.Collections;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
+using DeviceModelCommunicationService = PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 
 namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 {

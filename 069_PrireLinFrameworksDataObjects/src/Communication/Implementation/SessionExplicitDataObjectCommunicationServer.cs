@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
@@ -134,8 +133,8 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 			// popped last.
 			if (waitingForResponse)
 			{
-				context.PushObject(checkedObjects);
-				context.PushObject(requestObjects);
+				context.PushObject((object) checkedObjects);
+				context.PushObject((object) requestObjects);
 				context.SequenceParameters[0] = dataObject;
 				return;
 			}
@@ -214,8 +213,8 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 
 			if (waitingForResponse)
 			{
-				context.PushObject(checkedObjects);
-				context.PushObject(requestObjects);
+				context.PushObject((object) checkedObjects);
+				context.PushObject((object) requestObjects);
 				context.SequenceParameters[0] = dataObject;
 				return;
 			}
@@ -298,9 +297,9 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 
 			if (waitingForResponse)
 			{
-				context.PushObject(checkedObjects);
-				context.PushObject(requestObjects);
-				context.PushObject(sessionObject);
+				context.PushObject((object) checkedObjects);
+				context.PushObject((object) requestObjects);
+				context.PushObject((object) sessionObject);
 				context.SequenceParameters[0] = dataObject;
 				return;
 			}
@@ -528,19 +527,19 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 			if (waitingForResponse)
 			{
 				context.PushObject(responseCode);
-				context.PushObject(values);
-				context.PushObject(masterObjects);
+				context.PushObject((object) values);
+				context.PushObject((object) masterObjects);
 				context.PushObject(i);
 				context.PushObject(sessionObject);
 				context.PushObject(masterObject);
-				context.PushObject(responseValues);
+				context.PushObject((object) responseValues);
 				context.PushObject(response);
 				context.PushObject(j);
 				context.PushObject(resValue);
 				context.PushObject(resNewdataObject);
 				context.PushObject(resNewvalue);
 				context.PushObject(resValues);
-				context.PushObject(resResponses);
+				context.PushObject((object) resResponses);
 				context.SequenceParameters[0] = clientRef;
 				context.SequenceParameters[1] = sessionObjects;
 				context.SequenceParameters[2] = multiple;
@@ -691,7 +690,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 			if (waitingForResponse)
 			{
 				context.PushObject(responseCode);
-				context.PushObject(masterObjects);
+				context.PushObject((object) masterObjects);
 				context.PushObject(i);
 				context.PushObject(sessionObject);
 				context.PushObject(dataObjectReferenceValue);
@@ -773,7 +772,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 
 			if (waitingForResponse)
 			{
-				context.PushObject(masterObjects);
+				context.PushObject((object) masterObjects);
 				context.PushObject(i);
 				context.PushObject(sessionObject);
 				context.PushObject(objectName);

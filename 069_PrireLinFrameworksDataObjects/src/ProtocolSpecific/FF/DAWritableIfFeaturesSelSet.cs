@@ -41,7 +41,7 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.FF
     /// </summary>
     public class DAWritableIfFeatureWriteLockEnabled : DAWritableIfFeaturesSelSet
     {
-        protected override EResourceFeatures SelectedFeature { get { return EResourceFeatures.RF_WRITE_LOCK; } }
+        protected override EResourceFeatures SelectedFeature { get { return EResourceFeatures.SoftWriteLock; } }
     }
 
     /// <summary>
@@ -49,6 +49,6 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.FF
     /// </summary>
     public class DAWritableIfFeatureFaultStateEnabled : DAWritableIfFeaturesSelSet
     {
-        protected override EResourceFeatures SelectedFeature { get { return EResourceFeatures.RF_FAULT_STATE; } }
+        protected override EResourceFeatures SelectedFeature { get { return EResourceFeatures.FaultState; } }
     }
 }

@@ -3,9 +3,6 @@ using PrireLin.Services.Implementation.Application.Communication;
 using HOS = PrireLin.Services.Implementation;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Helper;
-using PrireLin.Services.Implementation.Application.Design;
-using BrinoLin.Services.InfrastructureInterfaces;
 
 namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.FF
 {

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using BrinoLin.BasicDataTypes;
-using PrireLin.Frameworks.DataObjects.RulesAndDependencies.Constraints;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.EnumerationAdditions;
 using PrireLin.Infrastructure.Helper;
 using PrireLin.Services.ProtocolSpecific.FF;
-using CoDIA.Common;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.Infrastructure.DesignByContract;
 

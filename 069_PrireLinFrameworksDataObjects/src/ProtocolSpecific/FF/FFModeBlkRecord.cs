@@ -67,7 +67,7 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.FF
     [DynamicLabel("PrireLin.DataObjects.ProtocolSpecific.FF.Strings", "FFModeBlkRecord.Normal", "d3f8a8a9-33f5-4539-bf0c-3c8a90a1b631", "Normal", "Label for FFBlockMode.Normal")]
     [DynamicBitEnumerationEnum(typeof(EBlockMode))]
     [DynamicBitEnumerationDefault(128)]
-    [DAWritableInBlockMode(EBlockMode.Initialization)]
+    [DAWritableInBlockMode(EBlockMode.IMan)]
     [NoConstraints]
     public NonExtendableBitEnumerationDataObject NORMAL;
 
@@ -119,7 +119,7 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.FF
     /// <design>
     ///   <realizes>d7032aed-335f-4ef4-99b8-1e6d352a5ca9</realizes>
     /// </design>
-    public override void Decorate(string name, bool forceInternal, DataObjectContainerBase.DecorationFinishedHandler initializationFinished, bool isSession)
+    public override void Decorate(string name, bool forceInternal, DecorationFinishedHandler initializationFinished, bool isSession)
     {
       // The TARGET flags are set after the base decoration, so they are the last values applied to
       // TARGET.

@@ -120,7 +120,7 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.FF
     /// <design>
     ///   <realizes>3dc6284c-af27-462b-8ad8-cc3d642e110f</realizes>
     /// </design>
-    public override void Decorate(string name, bool forceInternal, DataObjectContainerBase.DecorationFinishedHandler initializationFinished, bool isSession)
+    public override void Decorate(string name, bool forceInternal, DecorationFinishedHandler initializationFinished, bool isSession)
     {
       // The base decoration runs first. The mode handling below walks Treenode, so it follows the
       // base decoration rather than preceding it. Only session instances get mode-dependent

@@ -2,15 +2,10 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.FF
 {
     using BrinoLin.BasicDataTypes;
     using BrinoLin.Infrastructure;
-    using BrinoLin.Infrastructure.DataModel;
     using BrinoLin.Infrastructure.DesignByContract;
     using PrireLin.DataTypes;
     using PrireLin.Frameworks.DataObjects.DefaultTrees;
     using PrireLin.Frameworks.DataObjects.Framework;
-    using PrireLin.Frameworks.DataObjects.Utilities;
-    using PrireLin.Frameworks.DataObjects.Utilities.ClientAccess;
-    using PrireLin.Infrastructure.Localization;
-    using PrireLin.Frameworks.DataObjects.Utilities.Tracing;
 
     /// <summary>
     /// FF online device model; adds only the FF address container to the common online device

@@ -1,6 +1,4 @@
-using PrireLin.Frameworks.DataObjects.RulesAndDependencies.Constraints;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.EnumerationAdditions;
 
 namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.FF
 {

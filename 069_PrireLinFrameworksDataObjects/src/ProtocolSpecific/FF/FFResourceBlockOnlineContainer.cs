@@ -1,14 +1,11 @@
 using System;
 using BrinoLin.BasicDataTypes;
-using BrinoLin.BasicDataTypes.BaseImplementation;
-using CoDIA.Common;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.EnumerationAdditions;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.RulesAndDependencies.Constraints;
 using PrireLin.Services.ProtocolSpecific.FF;
 using PrireLin.Services.Implementation.Application.Communication;
 using PrireLin.Infrastructure.Helper;
+using DeviceModelCommunicationService = PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 
 namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.FF {
     /// <summary>

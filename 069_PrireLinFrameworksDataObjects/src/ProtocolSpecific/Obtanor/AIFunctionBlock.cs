@@ -336,7 +336,7 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
             "0e6f3616-55f1-4a54-b23a-d0395a09d19d",
             "Custom textual OUT unit text",
             "Help for AI Function Block 'OUT_UNIT_TEXT' field")]
-        [ConstantStringValidationRegex("[ -~]*", EValidationTimeBase.WhenSessionModified, 16)]
+        [ConstantStringValidationRegex("[ -~]*", 0, 16)]
         [Constraint(typeof (StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.SessionOnly)]
         [ConstantDeviceFilter(0, typeof (ByteArrayToASCIIString))]
         [ConstantDeviceFilter(1, typeof (StringPadAndTrimRight), new object[] {16})]

@@ -1,9 +1,5 @@
 using PrireLin.Frameworks.DataObjects.Framework;
-using CoDIA.ToolKit.PFDataObjects;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
-using BrinoLin.Infrastructure.Data_Types;
-using PrireLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Persistence;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Infrastructure.Helper;
 using BrinoLin.Infrastructure.DesignByContract;
@@ -20,12 +16,12 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
 		public FloatDataObject Value;
 
 		[NoConstraints]
-		[DynamicEnumerationDefault(EValueQuality.Good)]
+		[DynamicEnumerationDefault((int)EValueQuality.Good)]
 		[DynamicEnumerationEnum(typeof(EValueQuality))]
 		public EnumerationDataObject Quality;
 
 		[NoConstraints]
-		[DynamicEnumerationDefault(EValueLimits.Unknown)]
+		[DynamicEnumerationDefault((int)EValueLimits.Unknown)]
 		[DynamicEnumerationEnum(typeof(EValueLimits))]
 		public EnumerationDataObject Limits;
 

@@ -4,7 +4,6 @@ using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.DataTypes;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Infrastructure.Localization;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 

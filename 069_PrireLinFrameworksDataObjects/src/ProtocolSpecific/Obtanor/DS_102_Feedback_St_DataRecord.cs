@@ -2,7 +2,6 @@ using PrireLin.DataTypes;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Infrastructure.Localization;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 
 namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor

@@ -1,8 +1,5 @@
 using PrireLin.Frameworks.DataObjects.Framework;
-using BrinoLin.Infrastructure.Data_Types;
-using PrireLin.Infrastructure.Logging;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
-using BrinoLin.Infrastructure.Persistence;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Infrastructure.Helper;
 using BrinoLin.Infrastructure.DesignByContract;

@@ -9,16 +9,9 @@ using PrireLin.Frameworks.DataObjects;
 
 // unused usings will be disabled by CoDIA!
 using System;
-using BrinoLin.Infrastructure.Debugging;
-using PrireLin.Infrastructure.exceptions;
-using PrireLin.Frameworks.DataObjects.Templates;
-using PrireLin.Frameworks.DataObjects.Internal.DynamicLabelHelp;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 using PrireLin.DataTypes;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
-using PrireLin.Infrastructure.Diagnostics.Logging;
-using PrireLin.Communication;
-using PrireLin.Frameworks.DataObjects.Simulation;
 
 namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
 {

@@ -4,14 +4,8 @@ using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure;
 using BrinoLin.Infrastructure.DesignByContract;
-using CoDIA.MetaData.ChildSocket;
-using CoDIA.MetaData.Person;
-using PrireLin.Frameworks.DataObjects.Rules;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.UnitModel;
 using PrireLin.Frameworks.DataObjects.Filters;
-using PrireLin.Frameworks.DataObjects.Framework.Arithmetic;
-using CoDIA.MetaData.DataTransfer;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 
 namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor

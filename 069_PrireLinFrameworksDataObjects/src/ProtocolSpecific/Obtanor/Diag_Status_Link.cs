@@ -6,7 +6,7 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
     /// <summary>
     /// Record holding the status and diagnosis values of a link.
     /// </summary>
-    public class Diag_Status_Link : DataObjects.Framework.DataObjectContainerBase
+    public class Diag_Status_Link : DataObjectContainerBase
     {
         /// <summary>
         /// Both enumerations are non-extendable and default to entry 0.

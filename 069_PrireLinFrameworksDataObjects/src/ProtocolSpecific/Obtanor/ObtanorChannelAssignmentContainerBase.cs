@@ -2,85 +2,53 @@ using System;
 
 
 
-using CoDIA;
 
 using BrinoLin.BasicDataTypes;
 
-using CoDIA.BasicTypes;
 
 using BrinoLin.Infrastructure.Exceptions;
 
-using BrinoLin.Infrastructure.XmlTools;
 
 using BrinoLin.Infrastructure.DesignByContract;
 
-using BrinoLin.Services.Master.DataObjectServer.Framework.ProtocolDataObjects;
 
-using BrinoLin.Services.Master.Framework;
 
 using PrireLin.DataTypes;
 
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA.Framework;
 
-using PrireLin.Frameworks.DataObjects.ProtocolSpecific.CoDIA;
 
 using PrireLin.Frameworks.DataObjects.Framework;
 
-using BrinoLin.BasicDataTypes.CommonDataStructures.Channel;
 
-using PrireLin.Frameworks.DataObjects.Descriptions.BasicEnum;
 
-using BrinoLin.Services.Master.Framework.ProtocolSpecific;
 
 using BrinoLin.Services.Implementation.Clients;
 
-using BrinoLin.Services.Master.CommunicationService.CommunicationServerClient;
 
-using BrinoLin.Services.Implementation.Framework.Reactor;
 
-using BrinoLin.Services.Framework;
 
-using BasicRequestData=PrireLin.Communication.EnhancedCommunicationClientData.BasicRequestData;
 
-using CoDIA.BasicTypes.SimpleBasicTypes;
 
-using BrinoLin.BasicDataTypes.CommonDataStructures;
 
-using BrinoLin.Services.Master.DataObjectServer.Framework;
 
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA.Framework.DataObjects;
 
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA.Framework.DataObjects.DataAccessFlow;
 
-using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Denomination;
 
-using BrinoLin.Services.Master.DataObjectServer.Framework.Protocol.DenominationServices;
 
-using BrinoLin.Services.Implementation.Servers;
 
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA;
 
-using BrinoLin.Services.Master.DataObjectServer.Framework.Protocol;
 
-using PrireLin.Frameworks.DataObjects.Nomenclature;
 
-using PrireLin.Communication;
 
-using BrinoLin.Services.Master.DataObjectServer.CommunicationServerServerCoDIA.Framework.Subsystems;
 
-using BrinoLin.Services.ProtocolSpecific.Obtanor;
 
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 
 using BrinoLin.Infrastructure.Logging;
 
-using BrinoLin.Services.CommunicationProtocols.Framework;
 
-using PrireLin.Frameworks.DataObjects.DefaultTrees.Rsmp_ParameterTree;
 
-using PrireLin.Frameworks.DataObjects.DefaultTrees.Rsmp_SymbolTable;
 
-using PrireLin.SymbolTable;
 
 namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
 

@@ -1,7 +1,7 @@
 using System;
-using PrireLin.Frameworks.DataObjects.Containers;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 using PrireLin.Services.Implementation.Application.Communication;
+using DeviceModelCommunicationService = PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 
 namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
 {

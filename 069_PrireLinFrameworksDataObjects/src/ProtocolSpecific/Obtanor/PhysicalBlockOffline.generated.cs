@@ -2,13 +2,8 @@ using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure;
-using CoDIA.MetaData.ChildSocket;
-using CoDIA.MetaData.Person;
-using PrireLin.Frameworks.DataObjects.Rules;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.UnitModel;
 using PrireLin.Frameworks.DataObjects.Filters;
-using PrireLin.Frameworks.DataObjects.Framework.Arithmetic;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 
 

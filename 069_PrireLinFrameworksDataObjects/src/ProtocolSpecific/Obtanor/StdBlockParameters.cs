@@ -1,5 +1,4 @@
 using System;
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Framework;
@@ -9,6 +8,7 @@ using PrireLin.Services.Implementation.Application.Communication;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Infrastructure.Helper;
+using DeviceModelCommunicationService = PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 
 
 namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor

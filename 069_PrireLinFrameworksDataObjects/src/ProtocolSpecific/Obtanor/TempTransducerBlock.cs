@@ -5,11 +5,6 @@ using PrireLin.Services.ProtocolSpecific.Obtanor;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Filters;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using ASMI = PrireLin.Services.ProtocolSpecific.Obtanor.FieldBusApplicationServiceManager.ASMachElementDefines; 
-using FSBlockConstant = PrireLin.Services.ProtocolSpecific.Obtanor.FieldBusApplicationServiceManager.FSBlockConstant; 
-using FSParameterConstant = PrireLin.Services.ProtocolSpecific.Obtanor.FieldBusApplicationServiceManager.FSParameterConstant;
-using ParaAttr = PrireLin.Services.ProtocolSpecific.Obtanor.FieldBusApplicationServiceManager.ParameterAttributes; 
-using ParaType = PrireLin.Services.ProtocolSpecific.Obtanor.FieldBusApplicationServiceManager.ParameterTypes; 
 
 #endregion
 

@@ -1,5 +1,4 @@
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using BrinoLin.Infrastructure.Log;
 using BrinoLin.BasicDataTypes;
 
 namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet

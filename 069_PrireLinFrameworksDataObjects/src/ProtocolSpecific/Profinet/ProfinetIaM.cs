@@ -1,6 +1,5 @@
 using System.Text;
 using BrinoLin.BasicDataTypes;
-using CoDIA.NetModules;
 using PrireLin.Frameworks.DataObjects.Filters;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;

@@ -2,15 +2,10 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet
 {
     using BrinoLin.BasicDataTypes;
     using BrinoLin.Infrastructure;
-    using BrinoLin.Infrastructure.DataModel;
     using BrinoLin.Infrastructure.DesignByContract;
     using PrireLin.DataTypes;
     using PrireLin.Frameworks.DataObjects.DefaultTrees;
     using PrireLin.Frameworks.DataObjects.Framework;
-    using PrireLin.Frameworks.DataObjects.Utilities;
-    using PrireLin.Frameworks.DataObjects.Utilities.ClientAccess;
-    using PrireLin.Infrastructure.Localization;
-    using PrireLin.Frameworks.DataObjects.Utilities.Tracing;
 
     /// <summary>
     /// Profinet offline device model; adds the Profinet address container and the online/offline

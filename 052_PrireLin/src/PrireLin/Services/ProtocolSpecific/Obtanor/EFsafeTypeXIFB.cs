@@ -16,5 +16,8 @@ namespace PrireLin.Services.ProtocolSpecific.Obtanor
 
         [PrireLin.Infrastructure.Helper.EnumEntryLabelAttribute("PrireLin.Services.ProtocolSpecific.Obtanor.Strings", "FsafeTypeXIFB.KeepCurrentWrongValue", "ec2e795c-dd22-452a-b3ec-066b506b666a", "Keep (wrong calculated) OUT value", ".")]
         KeepCurrentWrongValue = 2,
+
+        [PrireLin.Infrastructure.Helper.EnumEntryLabelAttribute("PrireLin.Services.ProtocolSpecific.Obtanor.Strings", "FsafeTypeXIFB.Fsafe_Time", "3f0d4c7e-5a51-4b8e-9c1d-6e2b7a9f0c34", "Fail-safe after FSAFE_TIME", ".")]
+        Fsafe_Time = 3,
     }
 }
