@@ -32,6 +32,9 @@ namespace IxmeLix.WPF.Interfaces
     OkCancel = 1,
     YesNo = 2,
     YesNoCancel = 3,
+    // The names the frame and the DC add-in use for the same button sets.
+    OK = Ok,
+    OKCancel = OkCancel,
   }
 
   /// <summary>
@@ -43,5 +46,7 @@ namespace IxmeLix.WPF.Interfaces
     Ok = 1,
     Yes = 2,
     No = 3,
+    // The name the frame and the DC add-in use for the same result.
+    OK = Ok,
   }
 }

@@ -87,6 +87,14 @@ namespace IxmeLix.WPF.Windows
             }
         }
 
+        /// <summary>
+        /// Cancel closes the dialog without success; the caller then does not install.
+        /// </summary>
+        private void btCancel_Click(object sender, RoutedEventArgs e)
+        {
+            CloseWindow(false);
+        }
+
         public void CloseWindow(bool success)
         {
             if (m_Loaded)

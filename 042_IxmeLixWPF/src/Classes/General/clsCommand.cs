@@ -9,10 +9,10 @@ namespace IxmeLix.WPF.Classes.General
   /// </summary>
   public class clsCommand : ICommand
   {
-    private Action m_Action;
+    private System.Action m_Action;
     private Action<object> m_ActionParameter;
 
-    public clsCommand(Action action)
+    public clsCommand(System.Action action)
     {
       m_Action = action;
     }

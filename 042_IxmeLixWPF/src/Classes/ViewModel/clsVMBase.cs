@@ -35,11 +35,11 @@ namespace IxmeLix.WPF.Classes.ViewModel
         /// CallerMemberName fills in the calling property's name, so a setter can call this with no
         /// argument.
         /// </summary>
-        protected void OnPropertyChanged([CallerMemberName] string propertyName = "")
+        protected void OnPropertyChanged([CallerMemberName] string value = "")
         {
             if (this.PropertyChanged != null)
             {
-                this.PropertyChanged.Invoke(this, new PropertyChangedEventArgs(propertyName));
+                this.PropertyChanged.Invoke(this, new PropertyChangedEventArgs(value));
             }
         }
 

@@ -25,5 +25,6 @@ namespace IxmeLix.WPF.Classes.ViewModel
   {
     // GUI setting
     NodeCaption = 0,
+    Protocol = 1,
   }
 }

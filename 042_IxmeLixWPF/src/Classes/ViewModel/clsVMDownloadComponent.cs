@@ -115,7 +115,7 @@ namespace IxmeLix.WPF.Classes.ViewModel
                 {
                     // The message box comes before the close so the user sees the error while the
                     // window is still up.
-                    Action tmpshowmessagebox = () =>
+                    System.Action tmpshowmessagebox = () =>
                     {
                         AsyncActionHelper.ShowMessageBox(this.m_SOLRIREL.UserInterface, this.m_UpdateManager, this.m_UpdatePackage.Error, this.m_Window.Title, PWID.Enumerations.QuaneVelEnumMessageTypes.Error);
                         this.m_Window.CloseWindow(true);

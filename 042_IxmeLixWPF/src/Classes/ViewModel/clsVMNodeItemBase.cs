@@ -2,7 +2,6 @@ using PWID.EventArgs;
 using PWID.Exceptions;
 using PWID.Interfaces;
 using IxmeLix.WPF.Classes.General;
-using IxmeLix.WPF.Helpers;
 using IxmeLix5;
 using System;
 using System.Collections.Generic;
