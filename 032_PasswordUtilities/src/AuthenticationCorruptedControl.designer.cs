@@ -38,6 +38,12 @@ namespace PasswordUtilities
             base.OnLanguage();
             SetLanguage(modGlobalVariables.MainWPFLanguage);
         }
+        // Cancel closes the screen; the repair raises it too once the restart is under way.
+        private void btCancel_Click(object sender, RoutedEventArgs e)
+        {
+            Wnd.BeginUnload(IxmeLix5.clsGuid.GetGuid(false), null, null);
+        }
+
         private void btOK_Click(object sender, RoutedEventArgs e)
         {
             try

@@ -9,7 +9,6 @@ using System.Text;
 using System.Threading;
 
 using IxmeLix5;
-using IxmeLix5.QuanevelSetup;
 
 namespace PasswordUtilities
 {

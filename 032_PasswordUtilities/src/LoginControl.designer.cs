@@ -43,6 +43,12 @@ namespace PasswordUtilities
             SetLanguage(modGlobalVariables.MainWPFLanguage);
 
         }
+        // Cancel closes the log-in without a role, as the WinForms twin does.
+        private void btCancel_Click(object sender, RoutedEventArgs e)
+        {
+            this.Wnd.BeginUnload(IxmeLix5.clsGuid.GetGuid(false), null, null);
+        }
+
         private void btOK_Click(object sender, RoutedEventArgs e)
         {
             bool wrongPassword = true;

@@ -334,6 +334,11 @@ namespace PasswordUtilities
 
 		#region "Get-Properties"
 
+		string IQuaneVelUserAuthenticationInt.ExtendedSettings => get_ExtendedSettings();
+		int IQuaneVelUserAuthenticationInt.Language => get_Language();
+		bool IQuaneVelUserAuthenticationInt.UserAuthenticationActive => get_UserAuthenticationActive();
+		string IQuaneVelUserAuthenticationInt.UserName => get_UserName();
+		QuaneVelEnumUserRole IQuaneVelUserAuthenticationInt.UserRole => get_UserRole();
 
 		public string get_ExtendedSettings()
 		{
@@ -419,7 +424,7 @@ namespace PasswordUtilities
 							{
 								if (modGlobalVariables.PWPOUiKernel.WPFUiSupported)
 								{
-									returnvalue = new QuaneVelUserInterfaceInformation("ctrlUIWPFUserLogin");
+									returnvalue = new QuaneVelUserInterfaceInformation("LoginControl");
 								}
 								else
 								{
@@ -430,7 +435,7 @@ namespace PasswordUtilities
 							{
 								if (modGlobalVariables.PWPOUiKernel.WPFUiSupported)
 								{
-									returnvalue = new QuaneVelUserInterfaceInformation("ctrlUIWPFUserAuthenticationCorrupted");
+									returnvalue = new QuaneVelUserInterfaceInformation("AuthenticationCorruptedControl");
 								}
 								else
 								{
@@ -441,7 +446,7 @@ namespace PasswordUtilities
 						case QuaneVelEnumUserinterfaceType.Options:
 							if (modGlobalVariables.PWPOUiKernel.WPFUiSupported)
 							{
-								returnvalue = new QuaneVelUserInterfaceInformation("ctrlUIWPFOptions");
+								returnvalue = new QuaneVelUserInterfaceInformation("UserAdminOptionsControl");
 							}
 							else
 							{

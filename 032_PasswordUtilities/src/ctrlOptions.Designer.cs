@@ -486,7 +486,7 @@ namespace PasswordUtilities
 			this.Controls.Add(this.btCancel);
 			this.Controls.Add(this.btOK);
 			this.Controls.Add(this.btPassword0);
-			this.Name = "ctrlOptions";
+			((System.Windows.Forms.Control)this).Name = "ctrlOptions";
 			this.Size = new System.Drawing.Size(337, 184);
 			this.ResumeLayout(false);
 

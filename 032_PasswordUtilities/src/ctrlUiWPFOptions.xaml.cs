@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using PWID.Enumerations;
-using IxmeLix.WPF.Classes.Extensions;
 using IxmeLix.WPF.Controls;
 using IxmeLix.WPF.Windows;
 

@@ -314,7 +314,7 @@ namespace PasswordUtilities
             this.Controls.Add(this.Image1);
             this.Controls.Add(this.lblPassword);
             this.Controls.Add(this.lblUser);
-            this.Name = "ctrlUserLogin";
+            ((System.Windows.Forms.Control)this).Name = "ctrlUserLogin";
             this.Size = new Size(312, 100);
             ((System.ComponentModel.ISupportInitialize)this.Image1).EndInit();
             this.ResumeLayout(false);

@@ -28,11 +28,12 @@ namespace PWID.Enumerations
         Service = ID_USER_MAINTENANCE,
         Expert = ID_USER_PLANNINGENGINEER,
 
-        // Roles whose place among the declared ones the code does not show; they get values of
-        // their own after the declared roles.
-        SPECIALIST = ID_USER_ADMINISTRATOR + 1,
-        TEST,
-        INSTALLER,
-        QUANEVELKERNEL
+        // Roles that only the device object's FDT container mapping names; PWUA never hands them
+        // out (its roles are the password slots plus one). They get values of their own below the
+        // declared roles, so that no ">=" check lets them pass.
+        SPECIALIST = ID_USER_NOTHING - 1,
+        TEST = ID_USER_NOTHING - 2,
+        INSTALLER = ID_USER_NOTHING - 3,
+        QUANEVELKERNEL = ID_USER_NOTHING - 4
     }
 }
