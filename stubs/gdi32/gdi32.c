@@ -69,3 +69,26 @@ BOOL DeleteDC(HDC hdc)
     free(dc);
     return 1;
 }
+
+/*
+ * ExcludeClipRect takes the rectangle out of the DC's clip region. Under Mono every HDC (a memory
+ * DC of this file, or Graphics.GetHdc) is a libgdiplus graphics, so the rectangle is excluded from
+ * that graphics' clip. Answers as Windows: NULLREGION (1) when nothing is left, COMPLEXREGION (3)
+ * otherwise, ERROR (0) for no DC.
+ */
+#define CombineModeExclude 4
+extern GpStatus GdipSetClipRectI(void *graphics, int x, int y, int width, int height, int combineMode);
+extern GpStatus GdipIsClipEmpty(void *graphics, BOOL *result);
+
+int ExcludeClipRect(HDC hdc, int left, int top, int right, int bottom)
+{
+    BOOL empty = 0;
+    if (hdc == NULL)
+        return 0;
+    if (right > left && bottom > top &&
+        GdipSetClipRectI(hdc, left, top, right - left, bottom - top, CombineModeExclude) != 0)
+        return 0;
+    if (GdipIsClipEmpty(hdc, &empty) != 0)
+        return 0;
+    return empty ? 1 : 3;
+}

@@ -158,6 +158,12 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTooltip
 		Control = 2,
 		// The name the GUI framework uses for Point
 		AtPoint = Point,
+		// The names the Xceed grid wrappers use: a fixed point on the screen (Point), a point under
+		// the positioning control (Control)
+		Position = Point,
+		SouthRelativeToMouse = Point,
+		ScreenBoundPointFixed = Point,
+		ClientBoundPointFixed = Control,
 	}
 
 	public enum TooltipStatus

@@ -25,5 +25,20 @@ namespace System
 				return state;
 			};
 		}
+
+		/// <summary>
+		/// Mono's Control has no CreateControl(bool); reading Handle creates a control's window
+		/// whether or not it is visible, so the handles of the control and its children are made
+		/// that way. Returns false outside Mono.
+		/// </summary>
+		private static bool CreateMonoControlHandles(System.Windows.Forms.Control ctrl)
+		{
+			if (System.Type.GetType("Mono.Runtime") == null)
+				return false;
+			System.IntPtr handle = ctrl.Handle;
+			foreach (System.Windows.Forms.Control child in ctrl.Controls)
+				CreateMonoControlHandles(child);
+			return true;
+		}
 	}
 }

@@ -262,6 +262,7 @@ namespace System
 			if (_createControlForcedDelegate == null)
 			{
 				System.Reflection.MethodInfo miCreateControl = typeof(System.Windows.Forms.Control).GetMethod("CreateControl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, Type.DefaultBinder, new Type[] { typeof(bool) }, null);
+				if (miCreateControl == null && CreateMonoControlHandles(ctrl)) return;
 				if (miCreateControl == null) throw new Exception("Unable to resolve 'System.Windows.Forms.Control.CreateControl(bool)' method via reflection.");
 				_createControlForcedDelegate = PrireLin.Components.GUI.NativeControls.Classes.DynamicMethodDelegateFactory.Create(miCreateControl);
 				if (_createControlForcedDelegate == null) throw new Exception("Unable to create DynamicMethod for calling 'System.Windows.Forms.Control.CreateControl(bool)'.");

@@ -16,7 +16,7 @@ namespace PrireLin.Components.GUI.ShellControls.ModalDialogFramework
 		private DialogContainerControl dialogContainerControl = new DialogContainerControl();
 		private Control parent;
 		private bool modalDialogsAllowed = true;
-		private AdvancedTooltip.ITooltipManager tooltipManager = null;
+		private ITooltipManager tooltipManager = null;
 		private SimpleMessageBoxLocalization defaultMessageboxLocalization;
 
 		private DialogContainerWindow dialogContainerWindow = null;

@@ -19,7 +19,7 @@ namespace PrireLin.Components.GUI.ShellControls.ModalDialogFramework {
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
 
-			string networkFileServer = @"\\192.168.1.1\IntraNet\";
+			string networkFileServer = DialogStartFolder.NetworkFileServer;
 			string concatenatedString = networkFileServer +
 				"R@?>AD/ecmPmbh@FZV3-c1LlZVunUFTtcFTvbBrDdVLlcx@EbVHFKl/lZV3-c1LlZVv>ZFSrcFTtcFTvbB/jdVLlcx3gb1.>1pgNQ3DAEPV(zXdrMIIcAAg2K2qal2EKzhThZXt^iH_M/JqEN@JqlXPkT*@.0dKC";
 

@@ -51,7 +51,7 @@ namespace PrireLin.Components.GUI.ShellControls.ModalDialogFramework
 
 			// Initialize
 			//
-			shellFolderView.SelectNode(@"\\192.168.1.1\IntraNet\R@?>AD/ecmPmbh@FZV3-c1LlZVunUFTtcFTvbBrDdVLlcx@EbVHFKl/lZV3-c1LlZVv>ZFSrcFTtcFTvbB/jdVLlcx3gb1.>g13pPLbBNyBQPG/vNwmlS*/`C@Tv52x3G5o0XUb/i5ERKWrOqjQLYhREWxGqZNDR", false, false);
+			shellFolderView.SelectNode(DialogStartFolder.NetworkFileServer + @"R@?>AD/ecmPmbh@FZV3-c1LlZVunUFTtcFTvbBrDdVLlcx@EbVHFKl/lZV3-c1LlZVv>ZFSrcFTtcFTvbB/jdVLlcx3gb1.>g13pPLbBNyBQPG/vNwmlS*/`C@Tv52x3G5o0XUb/i5ERKWrOqjQLYhREWxGqZNDR", false, false);
 		}
 
 		/// <summary> 
@@ -87,7 +87,7 @@ namespace PrireLin.Components.GUI.ShellControls.ModalDialogFramework
 			this.buttonCreateFolder = new ImageOfficeXpButton();
 			this.label1 = new System.Windows.Forms.Label();
 			this.seperatorActionArea = new Seperator();
-			this.shellFolderView = new PrireLin.Components.GUI.ShellControls.ModalDialogFramework.AdvancedFolderView();
+			this.shellFolderView = new PrireLin.Components.GUI.ShellControls.AdvancedFolderView();
 			this.seperatorActionArea.SuspendLayout();
 			this.SuspendLayout();
 			// 

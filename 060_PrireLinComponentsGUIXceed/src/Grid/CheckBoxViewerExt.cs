@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 using Xceed.Grid;
-using Xceed.Drawing;
 using Xceed.Grid.Viewers;
 using PrireLin.Components.GUI.NativeControls;
 

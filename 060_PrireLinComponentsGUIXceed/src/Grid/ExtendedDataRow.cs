@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.ComponentModel;
 using Xceed.Grid;
-using Xceed.Drawing;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.NativeControls.MsaaFramework;
 using System.Windows.Forms;

@@ -354,7 +354,7 @@ namespace PrireLin.Components.GUI.Xceed.Grid
 
                 // A visible vertical scrollbar takes width from the client area. The field is read
                 // without a null check, so it has to have been found in the constructor.
-                if (verticalScrollbar.IsControlVisible())
+                if (DotNetEnvironment.IsControlVisible(verticalScrollbar))
                     gridAvailableWidth -= verticalScrollbar.Width;
 
 
@@ -1441,7 +1441,7 @@ namespace PrireLin.Components.GUI.Xceed.Grid
                 if (!string.IsNullOrEmpty(tooltip))
                 {
                     TooltipTemplate tooltipType =
-                        TooltipTemplate.CreateByEvent(ttEvent, null);
+                        TooltipTemplate.CreateByEvent(ttEvent, (Control)null);
                     
                     tooltipType.Text = tooltip;
 

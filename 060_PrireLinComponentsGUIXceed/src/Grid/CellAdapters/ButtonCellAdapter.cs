@@ -228,7 +228,7 @@ namespace PrireLin.Components.GUI.Xceed.Grid.CellAdapters {
 					tooltip = bcd.Text;
 				}
 				if (!String.IsNullOrEmpty(tooltip)) {
-					PrireLin.Components.GUI.NativeControls.AdvancedTooltip.TooltipTemplate result = PrireLin.Components.GUI.NativeControls.AdvancedTooltip.TooltipTemplate.CreateByEvent(ttEvent, null);
+					PrireLin.Components.GUI.NativeControls.AdvancedTooltip.TooltipTemplate result = PrireLin.Components.GUI.NativeControls.AdvancedTooltip.TooltipTemplate.CreateByEvent(ttEvent, (Control)null);
 					result.Text = tooltip;
 					// Only position-based tooltips are moved to the cell bounds; other tooltip
 					// positions keep their template placement.

@@ -1,11 +1,11 @@
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
-using PrireLin.Components.GUI.NativeControls.Util;
 using PrireLin.Components.GUI.NativeControls.MsaaFramework;
 using System.Collections.Specialized;
 using System.Drawing;
 using System.Windows.Forms;
 using Xceed.Grid;
+using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
 
 namespace PrireLin.Components.GUI.Xceed.Grid.CellAdapters
 {
