@@ -9,7 +9,6 @@ using PWID.Exceptions;
 using PWID.Enumerations;
 using PWID.EventArgs;
 using IxmeLix5;
-using IxmeLix5.Exceptions;
 
 namespace SOLRIREL{
     public partial class clsSOLRIREL : clsPWBase, IQuaneVelKernel, IQuaneVelKernel2, IQuaneVelKernelInt, IQuaneVelErrorHandler, IQuaneVelLog, IQuaneVelControlInformation, IQuaneVelLoadAction, IQuaneVelAction2, IQuaneVelDiagnosis2, IQuaneVelCatalogue{
@@ -112,8 +111,7 @@ namespace SOLRIREL{
 
 
         #region " Save Copy "
-        public void add_KillSaveCopyEvent(EventHandler<QuaneVelEventActionProjectArgs>  obj) { KillSaveCopyEventEvent += obj; }
-        public void remove_KillSaveCopyEvent(EventHandler<QuaneVelEventActionProjectArgs> obj) { KillSaveCopyEventEvent -= obj; }
+        public event EventHandler<QuaneVelEventActionProjectArgs> KillSaveCopyEvent { add { KillSaveCopyEventEvent += value; } remove { KillSaveCopyEventEvent -= value; } }
 
         /// <summary>
         /// Deletes the "~$" safety copy next to a project file and reports through
@@ -151,10 +149,11 @@ namespace SOLRIREL{
                     fileNameDir = System.IO.Path.GetDirectoryName(projName);
                     fileNameShort = System.IO.Path.GetFileName(projName);
                     // For example, "C:\Proj\plant.PW5" gives "C:\Proj\~$plant.PW5".
-                    safeTempProjName = fileNameDir + "\\~$" + fileNameShort;
+                    safeTempProjName = System.IO.Path.Combine(fileNameDir, "~$" + fileNameShort);
                     if (System.IO.File.Exists(safeTempProjName))
                     {
                         System.IO.File.Delete(safeTempProjName);
+                        success = true;
                     }
                     else
                     {
@@ -853,7 +852,7 @@ namespace SOLRIREL{
             }
         }
 
-        public void add_OpenProjectEvent(EventHandler<QuaneVelEventActionProjectArgs>  obj) { OpenProjectEventEvent += obj; }
+        public event EventHandler<QuaneVelEventActionProjectArgs> OpenProjectEvent { add { OpenProjectEventEvent += value; } remove { OpenProjectEventEvent -= value; } }
 
         #endregion
 

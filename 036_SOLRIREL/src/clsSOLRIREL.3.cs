@@ -143,7 +143,7 @@ namespace SOLRIREL
 						// Only the file name gets the "~$" prefix, so the safety copy sits beside
 						// its project. For example, "C:\Plants\Line1.PW5" becomes
 						// "C:\Plants\~$Line1.PW5".
-						sname = ldir + "\\~$" + lfile;
+						sname = Path.Combine(ldir, "~$" + lfile);
 					}
 
 					// Copying the delegate to a local stops an unsubscribe between the null check

@@ -236,7 +236,7 @@ namespace SOLRIREL
 		            }
 		            if (Ret == true)
 		            {
-		                modGlobalVariables.PWUA = (PWID.Intern.Interfaces.IQuaneVelUserAuthenticationInt)modAssemby.LoadObject("PWUA", "PWID.IQuaneVelUserAuthentication");
+		                modGlobalVariables.PWUA = (PWID.Intern.Interfaces.IQuaneVelUserAuthenticationInt)modAssemby.LoadObject("PWUA", "PWID.IQuaneVelUserAuthenticationInt");
 		                if (modGlobalVariables.PWUA == null)
 		                {
 		                    Ret = false;

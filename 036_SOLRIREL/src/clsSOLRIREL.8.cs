@@ -16,13 +16,8 @@ using PWID.EventArgs;
 using PWID.Interfaces;
 using IxmeLix5;
 using PWID.Intern.Enumerations;
-using IxmeLix5.clsCcePckCrypt;
-using IxmeLix5.Enumerations;
-using IxmeLix5.Exceptions;
-using IxmeLix5.PWPOWinSrfSingle.BU.PwControl;
 using PWID;
 
-using clsPWBaseInt = IxmeLix5.clsPWBaseInt;
 
 namespace SOLRIREL
 {

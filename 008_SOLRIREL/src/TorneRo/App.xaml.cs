@@ -1,6 +1,5 @@
 using System.Resources;
 using PWID;
-using IxmeLix5.Languages;
 using IxmeLix5;
 using IxmeLix.WPF.Classes;
 using System.Windows;

@@ -476,7 +476,7 @@ public interface IQuaneVelCatalogueNode : IQuaneVelDescriptor, IQuaneVelNodePers
 	/// <summary>
 	/// This event ocourres only if the old devices should be converted bevor the first access on a concrated device and approach.
 	/// </summary>
-	[Obsolete("Will be never thrown", true)]
+	[Obsolete("Will be never thrown", false)]
 	event EventHandler<QuaneVelEventBaseArgs> ChangedEvent;
 
 	/// <summary>

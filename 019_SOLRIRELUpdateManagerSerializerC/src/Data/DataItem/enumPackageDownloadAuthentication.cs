@@ -10,6 +10,10 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.Data.DataItem
         /// </summary>
         NONE,
 
-        BEARER
+        BEARER,
+
+        // The name the download code uses; the serializer keeps writing BEARER.
+        [XmlIgnore]
+        bearer = BEARER
     }
 }

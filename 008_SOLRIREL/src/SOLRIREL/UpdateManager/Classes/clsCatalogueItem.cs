@@ -1,4 +1,3 @@
-using SOLRIREL.UpdateManager.Interfaces;
 using SOLRIREL.UpdateManager.Serializer.Classes.Data.DataItem;
 using PWID;
 using PWID.Classes;

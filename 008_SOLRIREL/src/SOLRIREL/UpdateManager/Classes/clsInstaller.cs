@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using ddl = SOLRIREL.UpdateManager.Serializer.Classes.Data.DataList;
 using ddi = SOLRIREL.UpdateManager.Serializer.Classes.Data.DataItem;
 using dff = SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile;
 using PWID.Enumerations;

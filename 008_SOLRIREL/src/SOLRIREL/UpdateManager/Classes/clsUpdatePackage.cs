@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections.ObjectModel;
 
-using ddc = SOLRIREL.UpdateManager.Serializer.Classes.Data.DataCollection;
 using ddi = SOLRIREL.UpdateManager.Serializer.Classes.Data.DataItem;
 using dff = SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile;
 
