@@ -14,7 +14,7 @@ namespace IxmeLix5 {
 		/// <summary>
 		/// Erweiterung für Enum zur Nutzung der [...].doc.Description
 		/// </summary>
-		public static string GetDescription(Enum value) {
+		public static string GetDescription(this Enum value) {
 			string strDesc = "";
 
 			// Reads the Description attribute of the enum field. Combined flag values or undefined

@@ -9,6 +9,14 @@ namespace IxmeLix5
         ACTIVE = 5,
         DONESUCCESS = 10,
         DONECANCEL = 15,
-        DONEERROR = 20
+        DONEERROR = 20,
+
+        // The same states under the names WELMELOR's actions use.
+        Done = DONESUCCESS,
+        Finished = DONESUCCESS,
+        Cancel = DONECANCEL,
+        Canceled = DONECANCEL,
+        Error = DONEERROR,
+        errored = DONEERROR
     }
 }

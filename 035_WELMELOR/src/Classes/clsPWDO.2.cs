@@ -17,7 +17,6 @@ using PWID.Interfaces;
 using PWID.Intern.Interfaces;
 
 using IxmeLix5;
-using IxmeLix5.Forms;
 using modlang = IxmeLix5.enumLanguageForms;
 
 using OEMFDTContainer.Runtime.Callbacks;

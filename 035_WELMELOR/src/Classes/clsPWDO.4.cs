@@ -8,9 +8,6 @@ using OEMFDTContainer.Runtime;
 using OEMFDTContainer.Runtime.Callbacks;
 using OEMFDTContainer.Runtime.Persistence;
 using OEMFDTContainer.Runtime.Persistence.Version400;
-using WELMELOR.Classes.Devices;
-using WELMELOR.Classes.UI;
-using WELMELOR.Resources;
 using PWID;
 using PWID.Enumerations;
 using PWID.EventArgs;
@@ -19,12 +16,9 @@ using PWID.Interfaces;
 using PWID.Intern.Interfaces;
 using IxmeLix5;
 using IxmeLix5.Resources;
-using WELMELOR.Classes.Translations;
 using OEMFDTContainer;
 using Microsoft.Win32;
 using WELMELOR.Classes.Helpers;
-using OEMFDTContainer.DtmRuntime.Data;
-using WELMELOR.Properties;
 
 namespace WELMELOR.Classes
 {

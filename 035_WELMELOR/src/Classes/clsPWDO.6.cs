@@ -16,10 +16,8 @@ using System.Collections.ObjectModel;
 using OEMFDTContainer.Runtime;
 using OEMFDTContainer.Runtime.Callbacks;
 using PWID.Interfaces;
-using WELMELOR.DiagnosisScan;
 using System.Xml.Serialization;
 using PWID.Intern.Interfaces;
-using IxmeLix.Resources;
 
 namespace WELMELOR.Classes
 {

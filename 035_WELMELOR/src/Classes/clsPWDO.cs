@@ -12,7 +12,6 @@ using PWID.EventArgs;
 using OEMFDTContainer.Runtime;
 using OEMFDTContainer.Runtime.Callbacks;
 using OEMFDTContainer.Runtime.Exceptions;
-using OEMFDTContainer.Fdt.Datatypes;
 
 namespace WELMELOR.Classes
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using FDT;
 
 using PWID;
 using PWID.EventArgs;
@@ -16,12 +15,9 @@ using OEMFDTContainer.Runtime;
 
 using IxmeLix5;
 
-using PWDO.DbAdapter;
 using WELMELOR.Interfaces;
-using WELMELOR.Properties;
 using WELMELOR.Classes.ViewModel;
 using System.Windows;
-using WELMELOR.DiagnosisScan;
 using QuaneVel.Print;
 
 namespace WELMELOR.Classes
@@ -139,7 +135,7 @@ namespace WELMELOR.Classes
                                                                 // PrepareDeleteNode agrees; otherwise it stays and
                                                                 // the failure is logged.
                                                                 if (((clsProjectNodeChannel)child).PrepareDeleteNode())
-                                                                    this.m_PWDOInt.DeleteNode(child);
+                                                                    this.m_PWDOInt.DeleteNode(child, null);
                                                                 else
                                                                     PWDebug.ShowData(this, 1, "No longer available channel <" + child.DeviceName + "> can not be deleted. (PrepareDeleteNode failed)");
                                                             }

@@ -38,6 +38,20 @@ namespace IxmeLix5.ButtonLibrary
             PerformLayout();
         }
 
+        /// <summary>Sets the bar's width, e.g. the total width its buttons need.</summary>
+        public void SetDefaultWidth(int width)
+        {
+            Width = width;
+        }
+
+        /// <summary>A fixed control keeps its own width in the layout.</summary>
+        public void SetFixedControl(Control ctrl, bool isfixed)
+        {
+            m_MinWidth[ctrl] = isfixed ? ctrl.Width : 0;
+            m_MaxWidth[ctrl] = isfixed ? ctrl.Width : 0;
+            PerformLayout();
+        }
+
         protected override void OnLayout(LayoutEventArgs levent)
         {
             base.OnLayout(levent);

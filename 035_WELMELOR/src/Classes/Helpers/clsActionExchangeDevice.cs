@@ -1,6 +1,6 @@
 using System;
 using System.Xml;
-using Ralronex.Fdt100;
+using Jigfdt.Fdt100;
 using OEMFDTContainer.Runtime;
 using PWID.Classes;
 using PWID.EventArgs;

@@ -11,9 +11,7 @@ using PWID.Enumerations;
 using PWID.EventArgs;
 
 using IxmeLix5;
-using IxmeLix5.AssemblyTools;
 
-using WELMELOR.Properties;
 using Ionic.Zip;
 using System.Diagnostics;
 using System.ComponentModel;

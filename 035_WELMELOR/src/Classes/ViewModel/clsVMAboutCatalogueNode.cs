@@ -6,8 +6,6 @@ using IxmeLix.WPF.Classes.General;
 using System.Windows.Threading;
 
 using IxmeLix5;
-using IxmeLix5.AssemblyTools;
-using RuntimeFrame.Persistence.ProjectDataV400;
 
 namespace WELMELOR.Classes.ViewModel
 {

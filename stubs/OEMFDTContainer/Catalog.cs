@@ -1,0 +1,340 @@
+// Stand-in for the FDT container runtime (OEMFDTContainer): the DTM catalogue. It is built from the
+// DTMs installed on this machine: FDT 1.2 DTMs are the classes under HKCR\CLSID that implement the
+// FDT DTM category (as a DTM's registration writes it), FDT 3 DTMs are the package folders
+// <id>.<version> under <CommonApplicationData>\FDT3\DTMs (as the DTM installation tool installs them).
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using Microsoft.Win32;
+
+namespace OEMFDTContainer.Runtime
+{
+    /// <summary>Attributes that the frame keeps with a catalogue entry.</summary>
+    public class CustomAttributes
+    {
+        private readonly Dictionary<string, string> m_Values = new Dictionary<string, string>();
+
+        public string this[string key]
+        {
+            get
+            {
+                string value;
+                return m_Values.TryGetValue(key, out value) ? value : null;
+            }
+        }
+
+        public void Add(string key, string value, bool overwrite)
+        {
+            if (m_Values.ContainsKey(key) && !overwrite)
+            {
+                throw new ArgumentException("Custom attribute " + key + " already exists");
+            }
+            m_Values[key] = value;
+        }
+    }
+
+    /// <summary>A classification of a device type (e.g. "Flow").</summary>
+    public interface IClassificationEntry
+    {
+        string Classification { get; }
+    }
+
+    /// <summary>A data set format that a device type supports.</summary>
+    public interface ISupportedDataSetFormatEntry
+    {
+        Guid ID { get; }
+        string Description { get; }
+        string SupportLevel { get; }
+    }
+
+    /// <summary>The DTM (the installed driver) that offers device types.</summary>
+    public interface IDtmTypeEntry
+    {
+        string Name { get; }
+        string Vendor { get; }
+        string Version { get; }
+        string Date { get; }
+        string DtmRootPath { get; }
+        Version FdtVersion { get; }
+        IDeviceTypeInfoEntry[] DeviceTypes { get; }
+    }
+
+    /// <summary>An FDT 1.2 DTM: registered by its ProgId, described by its DTM information XML.</summary>
+    public interface IDtmInfoEntryFdt1 : IDtmTypeEntry
+    {
+        string ProgId { get; }
+        string DtmInfoXml { get; }
+    }
+
+    /// <summary>An FDT 3 DTM package.</summary>
+    public interface IDtmInfoEntryFdt3 : IDtmTypeEntry
+    {
+        Guid DtmTypeId { get; }
+    }
+
+    /// <summary>One device type of a DTM: one catalogue entry.</summary>
+    public interface IDeviceTypeInfoEntry
+    {
+        Guid Id { get; }
+        string Name { get; }
+        string Vendor { get; }
+        string Version { get; }
+        string Date { get; }
+        Version FdtVersion { get; }
+        IDtmTypeEntry DTM { get; }
+        string FDTXml { get; }
+        IClassificationEntry[] Classifications { get; }
+        ISupportedDataSetFormatEntry[] SupportedDataSetFormatInfos { get; }
+        Icon DeviceIcon { get; }
+        CustomAttributes CustomAttributes { get; }
+        /// <summary>The ProgId (FDT 1.2) or package id (FDT 3) by which the DTM is created.</summary>
+        string ProgId { get; }
+    }
+
+    /// <summary>The DTM catalogue of the runtime.</summary>
+    public interface IDTMCatalog : IDisposable
+    {
+        IDtmTypeEntry[] DTMTypeQuery(string vendor, string name);
+        bool DTMInstallationChanged { get; }
+    }
+
+    internal class DtmTypeEntry : IDtmInfoEntryFdt1, IDtmInfoEntryFdt3
+    {
+        public string ProgId { get; set; }
+        public string DtmInfoXml { get; set; }
+        public Guid DtmTypeId { get; set; }
+        public string Name { get; set; }
+        public string Vendor { get; set; }
+        public string Version { get; set; }
+        public string Date { get; set; }
+        public string DtmRootPath { get; set; }
+        public Version FdtVersion { get; set; }
+        public IDeviceTypeInfoEntry[] DeviceTypes { get; set; }
+    }
+
+    internal class DeviceTypeInfoEntry : IDeviceTypeInfoEntry
+    {
+        private readonly CustomAttributes m_CustomAttributes = new CustomAttributes();
+
+        public Guid Id { get; set; }
+        public string Name { get; set; }
+        public string Vendor { get; set; }
+        public string Version { get; set; }
+        public string Date { get; set; }
+        public Version FdtVersion { get; set; }
+        public IDtmTypeEntry DTM { get; set; }
+        public string FDTXml { get; set; }
+        public IClassificationEntry[] Classifications { get; set; } = new IClassificationEntry[0];
+        public ISupportedDataSetFormatEntry[] SupportedDataSetFormatInfos { get; set; } = new ISupportedDataSetFormatEntry[0];
+        public Icon DeviceIcon { get; set; }
+        public CustomAttributes CustomAttributes => m_CustomAttributes;
+        public string ProgId { get; set; }
+    }
+
+    internal class DTMCatalog : IDTMCatalog
+    {
+        internal const string FdtDtmCategory = "{036D1490-387B-11D4-86E1-00E0987270B9}";
+
+        private readonly RuntimeFrame m_Frame;
+        private IDtmTypeEntry[] m_Entries;
+        private string m_Signature;
+
+        internal DTMCatalog(RuntimeFrame frame, DataAccessModeEnum mode)
+        {
+            m_Frame = frame;
+        }
+
+        /// <summary>The FDT 3 DTM folder of the installation tool.</summary>
+        internal static string Fdt3DtmPath =>
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "FDT3", "DTMs");
+
+        public IDtmTypeEntry[] DTMTypeQuery(string vendor, string name)
+        {
+            string signature;
+            List<IDtmTypeEntry> entries = Scan(out signature);
+            m_Entries = entries.ToArray();
+            m_Signature = signature;
+            m_Frame.Events.OnProgress(this, 100, "DTM catalogue: " + m_Entries.Length + " DTMs");
+            return m_Entries.Where(e => (string.IsNullOrEmpty(vendor) || e.Vendor == vendor)
+                                     && (string.IsNullOrEmpty(name) || e.Name == name)).ToArray();
+        }
+
+        /// <summary>True when the installed DTMs differ from those of the last query.</summary>
+        public bool DTMInstallationChanged
+        {
+            get
+            {
+                if (m_Signature == null)
+                {
+                    return false;
+                }
+                string signature;
+                Scan(out signature);
+                return signature != m_Signature;
+            }
+        }
+
+        private List<IDtmTypeEntry> Scan(out string signature)
+        {
+            var result = new List<IDtmTypeEntry>();
+            var ids = new List<string>();
+            ICollection<int> versions = m_Frame.EnabledFdtVersions;
+            if (versions.Contains(1))
+            {
+                ScanFdt1(result, ids);
+            }
+            if (versions.Contains(3))
+            {
+                ScanFdt3(result, ids);
+            }
+            ids.Sort(StringComparer.Ordinal);
+            signature = string.Join(";", ids);
+            return result;
+        }
+
+        private static void ScanFdt1(List<IDtmTypeEntry> result, List<string> ids)
+        {
+            using (RegistryKey clsidRoot = Registry.ClassesRoot.OpenSubKey("CLSID"))
+            {
+                if (clsidRoot == null)
+                {
+                    return;
+                }
+                foreach (string clsid in clsidRoot.GetSubKeyNames())
+                {
+                    using (RegistryKey classKey = clsidRoot.OpenSubKey(clsid))
+                    using (RegistryKey category = classKey?.OpenSubKey(@"Implemented Categories\" + FdtDtmCategory))
+                    {
+                        if (category == null)
+                        {
+                            continue;
+                        }
+                        string progId = null;
+                        using (RegistryKey progIdKey = classKey.OpenSubKey("ProgId"))
+                        {
+                            progId = progIdKey?.GetValue("") as string;
+                        }
+                        string name = classKey.GetValue("") as string;
+                        if (string.IsNullOrEmpty(name))
+                        {
+                            name = progId ?? clsid;
+                        }
+                        string vendor = "";
+                        string version = "";
+                        string root = "";
+                        using (RegistryKey server = classKey.OpenSubKey("InprocServer32"))
+                        {
+                            if (server != null)
+                            {
+                                string assembly = server.GetValue("Assembly") as string ?? "";
+                                var parts = assembly.Split(',').Select(p => p.Trim()).ToArray();
+                                version = parts.Where(p => p.StartsWith("Version=")).Select(p => p.Substring(8)).FirstOrDefault() ?? "";
+                                string codeBase = server.GetValue("CodeBase") as string;
+                                if (!string.IsNullOrEmpty(codeBase))
+                                {
+                                    root = Path.GetDirectoryName(new Uri(codeBase).LocalPath);
+                                }
+                            }
+                        }
+                        Guid id;
+                        Guid.TryParse(clsid, out id);
+                        var dtm = new DtmTypeEntry
+                        {
+                            Name = name,
+                            Vendor = vendor,
+                            Version = version,
+                            Date = "",
+                            DtmRootPath = root,
+                            ProgId = progId,
+                            DtmInfoXml = "<DtmInfo name=\"" + System.Security.SecurityElement.Escape(name) + "\"/>",
+                            FdtVersion = new Version(1, 2)
+                        };
+                        dtm.DeviceTypes = new IDeviceTypeInfoEntry[]
+                        {
+                            new DeviceTypeInfoEntry
+                            {
+                                Id = id,
+                                Name = name,
+                                Vendor = vendor,
+                                Version = version,
+                                Date = dtm.Date,
+                                FdtVersion = dtm.FdtVersion,
+                                DTM = dtm,
+                                ProgId = progId,
+                                FDTXml = "<FDT><DtmDeviceType name=\"" + System.Security.SecurityElement.Escape(name) + "\"/></FDT>"
+                            }
+                        };
+                        result.Add(dtm);
+                        ids.Add(clsid);
+                    }
+                }
+            }
+        }
+
+        private static void ScanFdt3(List<IDtmTypeEntry> result, List<string> ids)
+        {
+            if (!Directory.Exists(Fdt3DtmPath))
+            {
+                return;
+            }
+            foreach (string folder in Directory.GetDirectories(Fdt3DtmPath))
+            {
+                // <id>.<version>: the version begins at the first dot that is followed by a digit.
+                string folderName = Path.GetFileName(folder);
+                string packageId = folderName;
+                string version = "";
+                for (int i = 0; i < folderName.Length - 1; i++)
+                {
+                    if (folderName[i] == '.' && char.IsDigit(folderName[i + 1]))
+                    {
+                        packageId = folderName.Substring(0, i);
+                        version = folderName.Substring(i + 1);
+                        break;
+                    }
+                }
+                var dtm = new DtmTypeEntry
+                {
+                    Name = packageId,
+                    Vendor = "",
+                    Version = version,
+                    Date = Directory.GetCreationTime(folder).ToString("yyyy-MM-dd"),
+                    DtmRootPath = folder,
+                    DtmTypeId = NameGuid(packageId),
+                    FdtVersion = new Version(3, 0)
+                };
+                dtm.DeviceTypes = new IDeviceTypeInfoEntry[]
+                {
+                    new DeviceTypeInfoEntry
+                    {
+                        Id = Guid.Empty,
+                        Name = packageId,
+                        Vendor = "",
+                        Version = version,
+                        Date = dtm.Date,
+                        FdtVersion = dtm.FdtVersion,
+                        DTM = dtm,
+                        ProgId = packageId
+                    }
+                };
+                result.Add(dtm);
+                ids.Add(folderName);
+            }
+        }
+
+        /// <summary>A stable id for a package id (FDT 3 packages name no type guid in their folder).</summary>
+        private static Guid NameGuid(string name)
+        {
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+            {
+                return new Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(name.ToLowerInvariant())));
+            }
+        }
+
+        public void Dispose()
+        {
+            m_Entries = null;
+        }
+    }
+}
