@@ -449,7 +449,8 @@ namespace WELMELOR.WebUIHost
 
             if (!executePartial)
             {
-                if (!(sender is Microsoft.Web.WebView2.Wpf.WebView2 webView2Control))
+                var webView2Control = sender as Microsoft.Web.WebView2.Wpf.WebView2;
+                if (webView2Control == null)
                 {
                     executePartial = true;
                 }

@@ -17,7 +17,7 @@ namespace PWFdt12BaseDtm.Classes.Fdt12
     /// Main class for DTM32
     /// </summary>
     [ComVisible(true)]
-    public abstract class PWDtmBase : BaseClass, IDtm, IDtm2, IDtmParameter, IDtmInformation, IDtmActiveXInformation, IDtmDocumentation, IFdtEvents, IDtmChannel, UCOMIPersistPropertyBag,
+    public abstract partial class PWDtmBase : BaseClass, IDtm, IDtm2, IDtmParameter, IDtmInformation, IDtmActiveXInformation, IDtmDocumentation, IFdtEvents, IDtmChannel, UCOMIPersistPropertyBag,
         UCOMIPersist, UCOMIPersistStreamInit
     {
         /* Private Member */
@@ -739,6 +739,7 @@ namespace PWFdt12BaseDtm.Classes.Fdt12
             catch (Exception exc)
             {
                 Log.TraceException(exc);
+                RC = false;
             }
             Log.TraceOut();
             return RC;

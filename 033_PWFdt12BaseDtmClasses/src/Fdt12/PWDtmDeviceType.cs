@@ -9,7 +9,7 @@ namespace PWFdt12BaseDtm.Classes.Fdt12
     /// </summary>
     public class PWDtmDeviceType : PWDtmXmlBase
     {
-        public PWDtmDeviceType(string devicename, string devicevendor, string devicemanufacturerid, string devicetypeid, string devicesubdevicetype, string version, DateTime versiondate, enumDtmAccess access, PWDtmBusCategory[] buscategorylist, int languageid, params int[] languageidlist)
+        public PWDtmDeviceType(string devicename, string devicevendor, string devicemanufacturerid, string devicetypeid, string devicesubdevicetype, string version, DateTime versiondate, enumDtmAccess access, PWDtmBusCategory[] buscategorylist, int languageid = 1033, params int[] languageidlist)
         {
             DeviceName = devicename;
             DeviceVendor = devicevendor;

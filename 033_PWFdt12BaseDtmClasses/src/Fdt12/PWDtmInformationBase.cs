@@ -13,7 +13,7 @@ namespace PWFdt12BaseDtm.Classes.Fdt12
         /// <summary>
         /// PWDtmInformationBase
         /// </summary>
-        public PWDtmInformationBase(string dtmname, string dtmvendor, string dtmversion, DateTime dtmversiondate, enumDtmAccess dtmaccess, PWDtmDeviceType[] devicetypelist, Int32 defaultlanguageid, params Int32[] additionallanguigelist)
+        public PWDtmInformationBase(string dtmname, string dtmvendor, string dtmversion, DateTime dtmversiondate, enumDtmAccess dtmaccess, PWDtmDeviceType[] devicetypelist, Int32 defaultlanguageid = 1033, params Int32[] additionallanguigelist)
         {
             DtmName = dtmname;
             DtmVendor = dtmvendor;

@@ -10,6 +10,8 @@ namespace PWFdt12BaseDtm.Classes.Fdt12
 	{
 		Read = 1,
 		Write = 2,
-		ReadWrite = 3
+		ReadWrite = 3,
+		// The access of the QuaneVel built-in DTMs' device types (028): read and write.
+		QuaneVel = ReadWrite
 	}
 }

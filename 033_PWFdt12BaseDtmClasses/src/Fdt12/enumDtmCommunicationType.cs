@@ -10,6 +10,10 @@ namespace PWFdt12BaseDtm.Classes.Fdt12
 	{
 		Supported = 1,
 		Required = 2,
-		Both = Supported | Required
+		Both = Supported | Required,
+		// The names 028 uses: a MASTER bus category is one the DTM offers its children through its
+		// channel (supported), a SLAVE one is what it needs from its parent (required).
+		MASTER = Supported,
+		SLAVE = Required
 	}
 }

@@ -35,6 +35,26 @@ namespace WELMELOR.Classes
             m_FdtContainer = fdtcontainer;
         }
 
+        public string GetXmlSchemaPath()
+        {
+            return m_FdtContainer == null ? "" : m_FdtContainer.GetXmlSchemaPath();
+        }
+
+        public bool LockDataSet(string systemTag)
+        {
+            return m_FdtContainer != null && m_FdtContainer.LockDataSet(systemTag);
+        }
+
+        public bool SaveRequest(string systemTag)
+        {
+            return m_FdtContainer != null && m_FdtContainer.SaveRequest(systemTag);
+        }
+
+        public bool UnlockDataSet(string systemTag)
+        {
+            return m_FdtContainer != null && m_FdtContainer.UnlockDataSet(systemTag);
+        }
+
         public void Dispose()
         {
             lock (m_Observers)
