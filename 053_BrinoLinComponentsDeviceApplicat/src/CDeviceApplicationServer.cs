@@ -275,7 +275,7 @@ namespace BrinoLin.Components.DeviceApplicationServer
 		/// </summary>
 		public void SetLanguage(int lcid)
 		{
-			CodiaResourceManager mgr = CodiaResourceManager.GetResourceManager(_DeviceTypeId, _InstanceId);
+			ResourceManager mgr = CodiaResourceManager.GetResourceManager(_DeviceTypeId, _InstanceId);
 			mgr.SetCurrentCulture(new CultureInfo(lcid));
 		}
 		#endregion

@@ -11,6 +11,7 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.Remoting;
+using BrinoLin.Infrastructure.Threading;
 using BrinoLin.Services.Infrastructure.Base.SystemFailureService;
 using PrireLin.Infrastructure.Exceptions;
 
@@ -20,7 +21,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ComponentGlue
     /// Queues calls as objects and runs them later on whichever thread calls DequeueAndCallOne.
     /// Each call takes five queue slots.
     /// </summary>
-    public class MethodCallQueue : MarshalByRefObject, IMethodCallQueueInput, IRemoteServiceCallProvider
+    public class MethodCallQueue : MarshalByRefObject, IMethodCallQueue, IMethodCallQueueInput, IRemoteServiceCallProvider
     {
         public MethodCallQueue(string QueueName, ISemaphore Semaphore, string DeviceTypeId)
         {

@@ -35,7 +35,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ComponentGlue
 		public static IApplicationClient AssignQueue(IApplicationClient Obj, IMethodCallQueueInput Queue, string Name, ISystemFailureClient sysFailClient)
 		{
             MarshalByRefObject newObj = Obj as MarshalByRefObject;
-            MarshalByRefObject returnValue = AssignQueue(typeof(IApplicationClient), newObj, Queue, Name, sysFailClient);
+            object returnValue = AssignQueue(typeof(IApplicationClient), newObj, Queue, Name, sysFailClient);
             return returnValue as IApplicationClient;
 		}
 
@@ -48,28 +48,28 @@ namespace BrinoLin.Components.DeviceApplicationServer.ComponentGlue
             IMethodCallQueueInput threadQueue = GetHostThreadQueue();
 
             MarshalByRefObject newObj = Obj as MarshalByRefObject;
-            MarshalByRefObject returnValue = AssignQueue(ServiceServerType, newObj, threadQueue, Name, sysFailClient);
+            object returnValue = AssignQueue(ServiceServerType, newObj, threadQueue, Name, sysFailClient);
             return returnValue as IAbstractServer;
         }
 
 		public static IModuleLifetimeServer AssignQueue(IModuleLifetimeServer Obj, IMethodCallQueueInput Queue, string Name, ISystemFailureClient sysFailClient)
 		{
             MarshalByRefObject newObj = Obj as MarshalByRefObject;
-            MarshalByRefObject returnValue = AssignQueue(typeof(IModuleLifetimeServer), newObj, Queue, Name, sysFailClient);
+            object returnValue = AssignQueue(typeof(IModuleLifetimeServer), newObj, Queue, Name, sysFailClient);
             return returnValue as IModuleLifetimeServer;
 		}
 		
 		public static IApplicationLifetimeServer AssignQueue(IApplicationLifetimeServer Obj, IMethodCallQueueInput Queue, string Name, ISystemFailureClient sysFailClient)
 		{
             MarshalByRefObject newObj = Obj as MarshalByRefObject;
-            MarshalByRefObject returnValue = AssignQueue(typeof(IApplicationLifetimeServer), newObj, Queue, Name, sysFailClient);
+            object returnValue = AssignQueue(typeof(IApplicationLifetimeServer), newObj, Queue, Name, sysFailClient);
 			return returnValue as IApplicationLifetimeServer;
 		}
 
         public static IApplicationLifetimeClient AssignQueue(IApplicationLifetimeClient Obj, IMethodCallQueueInput Queue, string Name, ISystemFailureClient sysFailClient)
         {
             MarshalByRefObject newObj = Obj as MarshalByRefObject;
-            MarshalByRefObject returnValue = AssignQueue(typeof(IApplicationLifetimeClient), newObj, Queue, Name, sysFailClient);
+            object returnValue = AssignQueue(typeof(IApplicationLifetimeClient), newObj, Queue, Name, sysFailClient);
             return returnValue as IApplicationLifetimeClient;
         }
 
@@ -107,14 +107,16 @@ namespace BrinoLin.Components.DeviceApplicationServer.ComponentGlue
         /// ServiceServerType sets which interface the proxy exposes; the returned object must be
         /// cast to that interface.
         /// </summary>
-        public static MarshalByRefObject AssignQueue(Type Typ, MarshalByRefObject Obj, IMethodCallQueueInput Queue, string Name, ISystemFailureClient sysFailClient)
+        public static object AssignQueue(Type Typ, MarshalByRefObject Obj, IMethodCallQueueInput Queue, string Name, ISystemFailureClient sysFailClient)
         {
             DbC.Require(typeof(ProxyFactory), Typ != null, "Type not set");
             DbC.Require(typeof(ProxyFactory), Obj != null, "Object not set -- not a MarshalByRefObject");
             DbC.Require(typeof(ProxyFactory), Queue != null, "Queue not set");
 			
 			QueueCallProxy proxyObject = new QueueCallProxy(Typ, Obj, Queue, Name, sysFailClient);
-			MarshalByRefObject transparentProxy = proxyObject.GetTransparentProxy() as MarshalByRefObject;
+			// A proxy of an interface is a MarshalByRefObject in .NET, but not under Mono: it is handed
+			// on as the interface the caller asks for.
+			object transparentProxy = proxyObject.GetTransparentProxy();
 
             return transparentProxy;
 		}

@@ -16,7 +16,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleGroupManagement
 	/// <summary>
 	/// AppServer Component to control the global state machine of the application
 	/// </summary>
-	public class CModuleGroupManagement : IDirtyNotification
+	public class CModuleGroupManagement : ModuleInformation.IDirtyNotification
 	{
 		// Collaborators
 		private CModuleInformation				_ModuleInformation;
@@ -45,7 +45,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleGroupManagement
 			DbC.Require(this, _ModuleInformation != null, "collaborator not set");
 		}
 
-		void IDirtyNotification.DirtyNotification(String additionalInfo)
+		void ModuleInformation.IDirtyNotification.DirtyNotification(String additionalInfo)
 		{
 			_AppLifetimeServerNotifications.DirtyNotification(additionalInfo);
 		}
@@ -272,7 +272,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleGroupManagement
 							context.Yield();
 							if(context.WaitForResponse(1))
 							{
-								context.PushObject(moduleGroup);
+								context.PushObject((object)moduleGroup);
 								context.PushObject(moduleNotAliveF);
 								return;
 							}
@@ -393,7 +393,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleGroupManagement
 
 			// Saved on every suspend from positions 2 to 6 as well; the values are only used again
 			// at position 1.
-			context.PushObject(moduleGroup);
+			context.PushObject((object)moduleGroup);
 			context.PushObject(moduleNotAliveF);
 		}
 

@@ -10,7 +10,7 @@ using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Localization;
-using BrinoLin.Services.Implementation.Clients.Infrastructure.Base.DataPersistencyClientData;
+using static BrinoLin.Services.Implementation.Clients.Infrastructure.Base.DataPersistencyClientData;
 using BrinoLin.Components.DeviceApplicationServer.ApplicationServer;
 using BrinoLin.Components.DeviceApplicationServer.ComponentGlue;
 using BrinoLin.Components.DeviceApplicationServer.ModuleGroupManagement;
@@ -307,7 +307,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleInformation
 			                {
 			                    // Save parameters to context on wait
 			                    context.PushObject(modRevision);
-			                    context.PushObject(aModuleNames);
+			                    context.PushObject((object)aModuleNames);
 			                    context.PushObject(i);
 			                    context.PushObject(ModuleName);
 			                    context.PushObject(moduleLifetimeClient);

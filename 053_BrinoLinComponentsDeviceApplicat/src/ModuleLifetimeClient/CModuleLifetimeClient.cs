@@ -8,7 +8,6 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.Remoting;
-using BrinoLin.Infrastructure.ValidationTools;
 using BrinoLin.Services.Infrastructure;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Services.Infrastructure.Base.ServiceProvider;
@@ -20,7 +19,6 @@ using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Services.AbstractService;
 
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
-using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.DeviceApplicationRuntime; 
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.LifetimeManager.Statemachine;
 using BrinoLin.Components.DeviceApplicationServer.ModuleInformation; 
 using BrinoLin.Components.DeviceApplicationServer.ApplicationServer;
@@ -30,11 +28,12 @@ using BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient.DAMStatem
 
 using BrinoLin.Services.Infrastructure.Base.DataPersistencyService;
 using BrinoLin.Services.Infrastructure.Base.ModuleInitializationService;
-using BrinoLin.Services.Implementation.Clients.Infrastructure.Base.ModuleInitializationClientData;
-using BrinoLin.Services.Implementation.Clients.Infrastructure.Base.DataPersistencyClientData;
-using BrinoLin.Services.Implementation.Clients.Infrastructure.Base.ServiceProviderClientData;
+using static BrinoLin.Services.Implementation.Clients.Infrastructure.Base.ModuleInitializationClientData;
+using static BrinoLin.Services.Implementation.Clients.Infrastructure.Base.DataPersistencyClientData;
+using static BrinoLin.Services.Implementation.Clients.Infrastructure.Base.ServiceProviderClientData;
 using BrinoLin.Services.Infrastructure.ApplicationService;
 using BrinoLin.Services.Infrastructure.Base.SystemFailureService;
+using IDirtyNotification = BrinoLin.Components.DeviceApplicationServer.ModuleInformation.IDirtyNotification;
 
 namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 {
@@ -193,7 +192,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 		{
 			DbC.Assert(this, _moduleLifetimeServer == null, new LazyString("Module already constructed: ", ModuleId));
 
-			ReadConfigs.ModuleDefImplementedIn ModuleInstantiationInfo = _moduleInformation.GetModuleInstantiationInfo(ModuleId);
+			ModuleInformation.ReadConfigs.ModuleDefImplementedIn ModuleInstantiationInfo = _moduleInformation.GetModuleInstantiationInfo(ModuleId);
 
 			DbC.Assert(this, ModuleInstantiationInfo.Item.Name != null, "only .net Assemblies supported currently");
 			if (ModuleInstantiationInfo.Item.Name != null)
@@ -1195,7 +1194,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			_2:
 
 			// pack stack variables 
-			context.PushObject(parameters);
+			context.PushObject((object)parameters);
 
 			context.SequenceParameters[0] = SingleStep;
 
@@ -1368,8 +1367,8 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			context.PushObject(oldState);
 			context.PushObject(success);
 			context.PushObject(ModInfo_1_Value);
-			context.PushObject(parameters);
-			context.PushObject(parameters2);
+			context.PushObject((object)parameters);
+			context.PushObject((object)parameters2);
 
 			context.SequenceParameters[0] = SingleStep;
 
@@ -1533,8 +1532,8 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			context.PushObject(oldState);
 			context.PushObject(success);
 			context.PushObject(ModInfo_1_Value);
-			context.PushObject(parameters);
-			context.PushObject(parameters2);
+			context.PushObject((object)parameters);
+			context.PushObject((object)parameters2);
 
 			context.SequenceParameters[0] = SingleStep;
 
@@ -1695,8 +1694,8 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			context.PushObject(oldState);
 			context.PushObject(success);
 			context.PushObject(ModInfo_1_Value);
-			context.PushObject(parameters);
-			context.PushObject(parameters2);
+			context.PushObject((object)parameters);
+			context.PushObject((object)parameters2);
 
 			context.SequenceParameters[0] = SingleStep;
 
@@ -1859,8 +1858,8 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			context.PushObject(oldState);
 			context.PushObject(success);
 			context.PushObject(ModInfo_1_Value);
-			context.PushObject(parameters);
-			context.PushObject(parameters2);
+			context.PushObject((object)parameters);
+			context.PushObject((object)parameters2);
 
 			context.SequenceParameters[0] = SingleStep;
 
@@ -2019,7 +2018,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			context.PushObject(oldState);
 			context.PushObject(success);
 			context.PushObject(ModInfo_1_Value);
-			context.PushObject(parameters);
+			context.PushObject((object)parameters);
 
 			context.SequenceParameters[0] = SingleStep;
 
@@ -2213,7 +2212,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			context.PushObject(oldState);
 			context.PushObject(success);
 			context.PushObject(ModInfo_1_Value);
-			context.PushObject(parameters);
+			context.PushObject((object)parameters);
 
 			context.SequenceParameters[0] = SingleStep;
 

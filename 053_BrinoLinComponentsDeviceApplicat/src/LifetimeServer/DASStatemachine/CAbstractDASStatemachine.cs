@@ -2,7 +2,7 @@ using System;
 
 using PrireLin.Infrastructure.Exceptions;
 
-using Sanford.StateMachineToolkit;
+using PrireLin.Infrastructure.Statemachine;
 
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
@@ -14,8 +14,6 @@ using BrinoLin.Components.DeviceApplicationServer.ModuleInformation;
 using BrinoLin.Components.DeviceApplicationServer.ModuleGroupManagement;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
-using BrinoLin.Infrastructure.HelperClasses;
 
 namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemachine {
 	/// <summary>
@@ -118,6 +116,20 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemac
 				}
 				return res;
 			}
+		}
+
+		/// <summary>
+		/// The events under the names the lifetime server sends them by.
+		/// </summary>
+		public enum Event {
+			Initialize           = EventId.InitializeRequest,
+			ReleaseNotification  = EventId.ReleaseModule,
+			GetControlFactory    = EventId.GetControlFactoryRequest,
+			IntializeApplication = EventId.InitializeApplicationRequest,
+			ReleaseApplication   = EventId.ReleaseApplicationRequest,
+			GetPersistentData    = EventId.GetPersistentDataRequest,
+			SetDefaultData       = EventId.SetDefaultDataRequest,
+			SetPersistentData    = EventId.SetPersistentDataRequest,
 		}
 
 		/// <summary>
@@ -297,6 +309,14 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemac
 			// An id of 0 means no current state, either before Initialize or after disposal.
 			if (this.CurrentStateID == 0) return "<not initialized/disposed>";
 			return CAbstractDASStatemachine.StateId.ToString(this.CurrentStateID);
+		}
+
+		protected override string Event2String(int eventId) {
+			return EventId.ToString(eventId);
+		}
+
+		protected override string State2String(int stateId) {
+			return StateId.ToString(stateId);
 		}
 		#endregion
 

@@ -3,14 +3,13 @@ using System.Collections;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 
-using Sanford.StateMachineToolkit;
+using PrireLin.Infrastructure.Statemachine;
 
 using PrireLin.Infrastructure.Exceptions;
 
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.HelperClasses;
 
 using BrinoLin.Services.Infrastructure.ApplicationLifetimeService;
 using BrinoLin.Services.Infrastructure.Base.ApplicationInitializationService;
@@ -20,7 +19,6 @@ using BrinoLin.Components.DeviceApplicationServer.ModuleInformation;
 using BrinoLin.Components.DeviceApplicationServer.ModuleGroupManagement;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
 
 
 using SequenceContext = BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext;
@@ -302,7 +300,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemac
 			  context.Yield();
 			  if (context.WaitForResponse(1)) {
 			    context.PushObject(e);
-			    context.PushObject(args);
+			    context.PushObject((object)args);
 			    return;
 			  }
 			  context.BreakAfterYield=true;
@@ -363,7 +361,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemac
 			  context.Yield();
 			  if (context.WaitForResponse(1)) {
 			    context.PushObject(e);
-			    context.PushObject(args);
+			    context.PushObject((object)args);
 			    ((object[])context.SequenceParameters)[0]=requestId;
 			    return;
 			  }

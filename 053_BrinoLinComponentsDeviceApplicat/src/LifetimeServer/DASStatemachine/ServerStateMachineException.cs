@@ -1,11 +1,7 @@
 using System;
 
-using SanfordStatemachine;
 
-using BrinoLin.Components.DeviceApplicationServer.LifetimeServer.AFIIO;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Serialization;
-using BrinoLin.Infrastructure.Channel;
 using System.Runtime.Serialization;
 
 namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemachine

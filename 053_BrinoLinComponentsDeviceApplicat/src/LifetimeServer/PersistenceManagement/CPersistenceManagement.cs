@@ -9,7 +9,6 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.Persistence
 	using BrinoLin.Components.DeviceApplicationServer.ModuleInformation;
 	using BrinoLin.Frameworks.PreCoDIATransferPersistence;
 	using BrinoLin.Infrastructure.AsynchronousExecution;
-	using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
 	using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 	using BrinoLin.Infrastructure.DesignByContract;
 	using BrinoLin.Infrastructure.Exceptions;
@@ -525,7 +524,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.Persistence
 			context.PushObject(data);
 			context.PushObject(stream);
 			context.PushObject(xw);
-			context.PushObject(moduleNames);
+			context.PushObject((object)moduleNames);
 			context.PushObject(i);
 			context.PushObject(moduleName);
 			context.PushObject(dataVersion);
@@ -534,7 +533,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.Persistence
 			context.PushObject(encoding);
 			context.PushObject(size);
 			context.PushObject(enc);
-			context.PushObject(collectedResults);
+			context.PushObject((object)collectedResults);
 		}
 
 		[SequenceImplementationFound]private void Sequence_GetPersistentData_Proxy_F181B96B(SequenceContext context) {

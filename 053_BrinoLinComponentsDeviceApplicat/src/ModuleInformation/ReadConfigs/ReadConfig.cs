@@ -9,6 +9,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleInformation.ReadConf
 	using BrinoLin.Infrastructure.Localization;
 	using BrinoLin.Infrastructure.Logging;
 	using PrireLin.Infrastructure.Helper;
+	using PrireLin.Components.GUI.NativeControls.Classes;
 
 	#region ReadConfigfile
 	
@@ -33,7 +34,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleInformation.ReadConf
 				{
 					XmlReader xmlr = SetupXMLReader(ConfigPathFile, false);
 
-					PrecompiledXmlSerializer serializer = PrecompiledXmlSerializer.CreateSerializer(typeof(ServerDef));
+					var serializer = PrecompiledXmlSerializer.CreateSerializer(typeof(ServerDef));
 
 					ServerDef = serializer.Deserialize(xmlr) as ServerDef;
 
@@ -62,7 +63,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleInformation.ReadConf
 				{
 					XmlReader xmlr = SetupXMLReader(ConfigPathFile, false);
 
-					PrecompiledXmlSerializer serializer = PrecompiledXmlSerializer.CreateSerializer(typeof(ModuleDef));
+					var serializer = PrecompiledXmlSerializer.CreateSerializer(typeof(ModuleDef));
 
 					ModuleDef = serializer.Deserialize(xmlr) as ModuleDef;
 

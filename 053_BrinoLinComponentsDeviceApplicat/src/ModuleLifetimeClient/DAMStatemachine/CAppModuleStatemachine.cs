@@ -1,11 +1,5 @@
-using Sanford.DesignPatterns.StateMachine;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Infrastructure.XmlDocBuilder;
-using BrinoLin.Infrastructure.Services.RemoteMessageService;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.LifetimeManager.Statemachine;
-using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.LifetimeManager.Appinterface;
-using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.LifetimeManager.AppBaseClass;
-using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.LifetimeManager.Statemachine.Client;
 
 namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient.DAMStatemachine
 {
@@ -16,6 +10,29 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient.DAMSt
 	public class CAppModuleStatemachine : BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.LifetimeManager.Statemachine.CAbstractAppModuleStatemachine
 	{
 		string _moduleName;
+
+		/// <summary>
+		/// The module's events under the names the lifetime client sends them by, each after the
+		/// request it has sent to the module.
+		/// </summary>
+		public struct StatemachineMethods
+		{
+			public const int InitializeModule = EventId.InitializeModuleRequest;
+			public const int InitializeEnd = EventId.InitializeRequest;
+			public const int ConfigureComplete = EventId.success;
+			public const int PreInactiveEnd = EventId.SetDefaultDataRequest;
+			public const int GoneToInactive = EventId.SetPersistentDataRequest;
+			public const int Activate = EventId.ActivateRequest;
+			public const int Deactivate = EventId.DeactivateRequest;
+			public const int ReleasePorts = EventId.ReleasePortsRequest;
+			public const int Release = EventId.ReleaseRequest;
+			public const int FatalError = EventId.SetErrorState;
+			public const int AssignPortAdded = EventId.OpenPortRequest;
+			public const int ProvidingPortRemoved = EventId.ClosePortRequest;
+			public const int RequiredPortAdded = EventId.GetServiceRequest;
+			public const int RequiredPortRemoved = EventId.ReleaseServiceRequest;
+			public const int GetPersistencyData = EventId.GetPersistentDataRequest;
+		}
 
 		/// <summary>
 		/// Always returns Success and stores the name unchecked, so null or empty names are kept as

@@ -116,6 +116,8 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             public const int Active = active;
             public const int Unavailable = unavailable;
             public const int Released = released;
+            // a state of the server's copy of this machine in another version; no state here has it
+            public const int Postinactive = 14;
 
             public static string ToString(int id)
             {
