@@ -1,7 +1,5 @@
 #region Using Directives
 using System;
-using PrireLin.Frameworks.DataObjects.Base;
-using PrireLin.Frameworks.DataObjects.Metadata;
 using BrinoLin.Services.Implementation;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;

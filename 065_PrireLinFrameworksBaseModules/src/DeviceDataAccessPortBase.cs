@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
-using PrireLin.Frameworks.DataObjects.Communication.ExplicitDataObjectCommunicationClientData;
+using static PrireLin.Frameworks.DataObjects.Communication.ExplicitDataObjectCommunicationClientData;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Services.Application.UserInteraction.FunctionExecutionService;
 using PrireLin.Services.Implementation.Application.UserInteraction.FunctionExecutionService;
@@ -305,9 +305,9 @@ namespace PrireLin.Frameworks.BaseModules
                 context.PushObject(data);
                 context.PushObject(ddr2);
                 context.PushObject(attribute2);
-                context.PushObject(temp3_1_array);
+                context.PushObject((object)temp3_1_array);
                 context.PushObject(temp4);
-                context.PushObject(temp2_1_array);
+                context.PushObject((object)temp2_1_array);
                 context.PushObject(temp3);
                 context.SequenceParameters[0] = parameters;
                 return;

@@ -2,13 +2,13 @@ using System;
 using System.Diagnostics;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Infrastructure.AsynchronousExecution;
+using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
 using BrinoLin.Services.Implementation.Clients.Application.DataAccess.DataSynchronizationService;
-using PrireLin.Frameworks.DataObjects.Components.Application.DataAccess.DataSynchronizationService;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Infrastructure.PersistentSettings;
@@ -170,15 +170,46 @@ namespace PrireLin.Frameworks.BaseModules
 
 		private void Sequence_PortConnectClient_ActivatePortRequest(SequenceContext context, int requestId)
 		{
-			Log.Debug(this, "Sequence_PortConnectClient_ActivatePortRequest", null);
+			if (context == null) context = new SequenceContext();
+			if (context.IsDisposed()) throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+			context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_PortConnectClient_ActivatePortRequest_Proxy);
+			CoRoutine.ExecuteSequence(context, new object[] { requestId });
+		}
 
-			if (_supportLockDataset)
+		[SequenceImplementationFound]
+		private void Sequence_PortConnectClient_ActivatePortRequest_Proxy(SequenceContext context)
+		{
+			Sequence_PortConnectClient_ActivatePortRequest_Impl(context, (int)context.SequenceParameters[0]);
+		}
+
+		/// <summary>
+		/// Position 1 resumes after the lock response, position 2 after the subclass activation.
+		/// </summary>
+		private void Sequence_PortConnectClient_ActivatePortRequest_Impl(SequenceContext context, int requestId)
+		{
+			int position = context.ExecutionPosition;
+			if (position < 0) throw new ExecutionNotStartedException();
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+			if (position > 2) throw new ExecutionFinishedException();
+
+			if (position == 0)
 			{
-				_dataSync.LockDatasetRequest(context.RequestIdentifier);
-				// Yield suspends the sequence until the data sync server answers; the answer is
-				// then read from context.ExecutionResult.
-				context.Yield();
+				Log.Debug(this, "Sequence_PortConnectClient_ActivatePortRequest", null);
 
+				if (_supportLockDataset)
+				{
+					_dataSync.LockDatasetRequest(context.RequestIdentifier);
+					// Yield suspends the sequence until the data sync server answers; the answer is
+					// then read from context.ExecutionResult.
+					context.Yield();
+					if (context.WaitForResponse(1)) return;
+					context.BreakAfterYield = true;
+					position = 1;
+				}
+			}
+
+			if (position == 1)
+			{
 				// The port can be disposed while the sequence waits at Yield, so disposal is
 				// checked again before the response is used.
 				DbC.RequireNotDisposed(this, _disposed);
@@ -189,13 +220,19 @@ namespace PrireLin.Frameworks.BaseModules
 				_datasetLocked = context.ExecutionResult.IsSuccessful();
 			}
 
-			// The subclass activation runs as a child context, so the lock response consumed above
-			// is not mixed with the child's result.
-			Sequence_ActivatePort(context.NewChild());
-			context.Yield();
+			if (position <= 1)
+			{
+				// The subclass activation runs as a child context, so the lock response consumed above
+				// is not mixed with the child's result.
+				Sequence_ActivatePort(context.NewChild());
+				context.Yield();
+				if (context.WaitForResponse(2)) return;
+				context.BreakAfterYield = true;
+			}
 
 			Log.Debug(this, "PortActivateResponse", null);
 			_portConnectClient.PortActivateResponse(requestId, CoDIAException.Success);
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
 		}
 
 		private void PortConnectClient_PortDeactivateRequest(int requestId)
@@ -209,19 +246,52 @@ namespace PrireLin.Frameworks.BaseModules
 
 		private void Sequence_PortConnectClient_DeactivatePortRequest(SequenceContext context, int requestId)
 		{
-			Log.Debug(this, "Sequence_PortConnectClient_DeactivatePortRequest", null);
+			if (context == null) context = new SequenceContext();
+			if (context.IsDisposed()) throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+			context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_PortConnectClient_DeactivatePortRequest_Proxy);
+			CoRoutine.ExecuteSequence(context, new object[] { requestId });
+		}
 
-			Sequence_DeactivatePort(context.NewChild());
-			context.Yield();
+		[SequenceImplementationFound]
+		private void Sequence_PortConnectClient_DeactivatePortRequest_Proxy(SequenceContext context)
+		{
+			Sequence_PortConnectClient_DeactivatePortRequest_Impl(context, (int)context.SequenceParameters[0]);
+		}
+
+		/// <summary>
+		/// Position 1 resumes after the subclass deactivation, position 2 after the unlock response.
+		/// </summary>
+		private void Sequence_PortConnectClient_DeactivatePortRequest_Impl(SequenceContext context, int requestId)
+		{
+			int position = context.ExecutionPosition;
+			if (position < 0) throw new ExecutionNotStartedException();
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+			if (position > 2) throw new ExecutionFinishedException();
+
+			if (position == 0)
+			{
+				Log.Debug(this, "Sequence_PortConnectClient_DeactivatePortRequest", null);
+
+				Sequence_DeactivatePort(context.NewChild());
+				context.Yield();
+				if (context.WaitForResponse(1)) return;
+				context.BreakAfterYield = true;
+			}
 
 			// Unlock is keyed to _datasetLocked, not _supportLockDataset, so only a lock actually
 			// granted at activation is released, and only after the port's own deactivation
 			// sequence has finished.
-			if (_datasetLocked)
+			if (position <= 1 && _datasetLocked)
 			{
 				_dataSync.UnlockDatasetRequest(context.RequestIdentifier);
 				context.Yield();
+				if (context.WaitForResponse(2)) return;
+				context.BreakAfterYield = true;
+				position = 2;
+			}
 
+			if (position == 2)
+			{
 				// Same re-check after the yield as in activation: disposal may have happened while
 				// the unlock request was pending.
 				DbC.RequireNotDisposed(this, _disposed);
@@ -231,6 +301,7 @@ namespace PrireLin.Frameworks.BaseModules
 
 			Log.Debug(this, "PortDeactivateResponse", null);
 			_portConnectClient.PortDeactivateResponse(requestId, CoDIAException.Success);
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
 		}
 	}
 }

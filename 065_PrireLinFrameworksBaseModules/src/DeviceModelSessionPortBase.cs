@@ -4,19 +4,16 @@ using System.Collections.Specialized;
 using BrinoLin.Frameworks.DeviceApplicationModules;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
+using static BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Services;
 using BrinoLin.Services.AbstractService;
-using BrinoLin.Services.Exceptions;
 using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
-using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider.DataObjectSession;
+using static PrireLin.Frameworks.DataObjects.DataAccessServiceProvider.DataObjectSession;
 using PrireLin.Frameworks.DataObjects.Framework;
 using System.Diagnostics;
-using BrinoLin.Services.LicensingService.LicensingServer;
-using BrinoLin.Services.LicensingService;
 
 
 namespace PrireLin.Frameworks.BaseModules

@@ -5,7 +5,6 @@ using BrinoLin.BasicDataTypes;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.AsynchronousExecution.Statemachine.StatemachineModuleContribution;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
@@ -1641,7 +1640,7 @@ namespace PrireLin.Frameworks.BaseModules
             context.PushObject(loader);
             context.PushObject(duplicateSessionInitData);
             context.PushObject(requiredServices);
-            context.PushObject(serviceNames);
+            context.PushObject((object)serviceNames);
             ((object[])(context.SequenceParameters))[0] = port;
         }
 
@@ -1791,7 +1790,7 @@ namespace PrireLin.Frameworks.BaseModules
             return;
 
         ResumeStateMachine:
-            context.PushObject(serviceNames);
+            context.PushObject((object)serviceNames);
             ((object[])(context.SequenceParameters))[0] = port;
         }
 
@@ -2323,7 +2322,7 @@ namespace PrireLin.Frameworks.BaseModules
 
         ResumeStateMachine:
             context.PushObject(requiredServices);
-            context.PushObject(serviceNames);
+            context.PushObject((object)serviceNames);
         }
 
 
@@ -2408,7 +2407,7 @@ namespace PrireLin.Frameworks.BaseModules
             return;
 
         ResumeStateMachine:
-            context.PushObject(serviceNames);
+            context.PushObject((object)serviceNames);
         }
 
 
@@ -2522,7 +2521,7 @@ namespace PrireLin.Frameworks.BaseModules
             context.PushObject(handle);
             context.PushObject(openResponse);
             context.PushObject(ondemand);
-            context.PushObject(localParameters);
+            context.PushObject((object)localParameters);
         }
 
         [SequenceImplementationFound()]

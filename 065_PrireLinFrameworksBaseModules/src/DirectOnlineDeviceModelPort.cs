@@ -2,11 +2,10 @@ using System;
 using System.Collections;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
+using static BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Toolkit;
 using BrinoLin.Frameworks.DeviceApplicationModules;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
@@ -14,16 +13,10 @@ using BrinoLin.Services;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 using BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
-using BrinoLin.Services.Implementation.Providers;
-using BrinoLin.Services.Implementation.Providers.Application.DataAccess.DataAccessService;
-using BrinoLin.Services.Implementation.Providers.Application.DataAccess.BaseSubscriptionService;
 using BrinoLin.Services.Implementation.Clients.Application.DataAccess.BaseSubscriptionService;
 using BrinoLin.Services.Implementation.Clients.Application.DataAccess.DataAccessService;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
-using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider.DataObjectSessions;
-using EFieldType = PrireLin.Frameworks.DataObjects.TDSTreenodeBase.EFieldType;
-using TDSTreenodeDesignInfo = PrireLin.Frameworks.DataObjects.TDSTreenodeBase.TDSTreenodeDesignInfo;
 namespace PrireLin.Frameworks.BaseModules //f+
 {
 	/// <summary>

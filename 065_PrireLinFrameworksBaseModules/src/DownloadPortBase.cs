@@ -8,7 +8,6 @@ using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Services.Implementation.Application.UserInteraction.FunctionExecutionService;
 
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
-using BrinoLin.Frameworks.DeviceApplicationModules.ModuleIdentification;
 
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.Exceptions;
@@ -16,7 +15,6 @@ using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
 
 using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
 using BrinoLin.Services.Implementation.Clients.Application.UserInteraction.MessagingService;
@@ -411,7 +409,7 @@ namespace PrireLin.Frameworks.BaseModules
         PostCall0:
             context.PushObject(errorEncountered);
             context.PushObject(postHookArgs);
-            context.PushObject(deviceDataObjects);
+            context.PushObject((object)deviceDataObjects);
             context.PushObject(fileDataObject);
             context.PushObject(writeDataResult);
             context.PushObject(touchedParameters);
@@ -423,11 +421,11 @@ namespace PrireLin.Frameworks.BaseModules
             context.PushObject(message1);
             context.PushObject(title2);
             context.PushObject(message2);
-            context.PushObject(GEN30);
+            context.PushObject((object)GEN30);
             context.PushObject(GEN31);
-            context.PushObject(GEN32);
+            context.PushObject((object)GEN32);
             context.PushObject(GEN33);
-            context.PushObject(RetVal);
+            context.PushObject((object)RetVal);
 
             return;
         }

@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using CoDIA;
-using BrinoLin.Frameworks.DeviceApplicationModules.Variables.Generic;
-using BrinoLin.Frameworks.BaseModules;
 using PrireLin.Frameworks.BaseModules;
 namespace PrireLin.Frameworks.BaseModules
 {
@@ -86,7 +83,7 @@ namespace PrireLin.Frameworks.BaseModules
 			{
 				throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
 			}
-			context.ExecutionState = BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext.SequenceExecutionState.Initialized;
+			context.ExecutionState = BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext.SequenceExecutionState.Executing;
 			if (context.ExecutionPosition != 1)
 			{
 				if (context.ExecutionPosition > 1)
@@ -151,7 +148,7 @@ namespace PrireLin.Frameworks.BaseModules
 			{
 				throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
 			}
-			context.ExecutionState = BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext.SequenceExecutionState.Initialized;
+			context.ExecutionState = BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext.SequenceExecutionState.Executing;
 			// Resume points are 0 (start), 1 (domain drained) and 2 (removed from parent). Above 2
 			// the sequence has already finished.
 			if (context.ExecutionPosition != 2)

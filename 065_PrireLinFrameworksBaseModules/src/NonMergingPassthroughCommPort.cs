@@ -1,11 +1,10 @@
 using System;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
+using static BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Toolkit;
 using BrinoLin.Frameworks.DeviceApplicationModules;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
@@ -14,10 +13,7 @@ using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 using BrinoLin.Services.Application.Communication;
-using BrinoLin.Services.Implementation.Providers.Application.Communication.TransactionManagementService;
-using BrinoLin.Services.Implementation.Providers.Application.Communication.CommunicationManagementService;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
-using PrireLin.Services.Implementation.Providers.Application.Communication.DeviceModelCommunicationService;
 namespace PrireLin.Frameworks.BaseModules //f+
 {
 	/// <summary>

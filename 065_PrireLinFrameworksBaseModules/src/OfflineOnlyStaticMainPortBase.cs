@@ -42,10 +42,7 @@ namespace PrireLin.Frameworks.BaseModules
 
         public override void Sequence_DeviceIdentification(SequenceContext context, PrireLin.Frameworks.DataObjects.Communication.IExplicitDataObjectCommunicationServer explicitComm, int numberOfOpenConnections, BrinoLin.Services.Application.Communication.CommunicationManagementService.OpenRequestParameters parameters)
         {
-            using (context = context ?? new SequenceContext())
-            {
-                Sequence_DeviceIdentification_Impl(context, explicitComm, numberOfOpenConnections, parameters);
-            }
+            SingleStepSequence.Execute(context, c => Sequence_DeviceIdentification_Impl(c, explicitComm, numberOfOpenConnections, parameters));
         }
         
         [SequenceImplementation]
@@ -57,10 +54,7 @@ namespace PrireLin.Frameworks.BaseModules
 
         protected sealed override void Sequence_ActivateOnlineServices(SequenceContext context)
         {
-            using (context = context ?? new SequenceContext())
-            {
-                Sequence_ActivateOnlineServices_Impl(context);
-            }
+            SingleStepSequence.Execute(context, c => Sequence_ActivateOnlineServices_Impl(c));
         }
 
         [SequenceImplementation]
@@ -71,10 +65,7 @@ namespace PrireLin.Frameworks.BaseModules
 
         protected sealed override void Sequence_DeactivateOnlineServices(SequenceContext context)
         {
-            using (context = context ?? new SequenceContext())
-            {
-                Sequence_DeactivateOnlineServices_Impl(context);
-            }
+            SingleStepSequence.Execute(context, c => Sequence_DeactivateOnlineServices_Impl(c));
         }
 
         [SequenceImplementation]
@@ -85,10 +76,7 @@ namespace PrireLin.Frameworks.BaseModules
 
         protected sealed override void Sequence_IsDeviceDataChanged(SequenceContext context)
         {
-            using (context = context ?? new SequenceContext())
-            {
-                Sequence_IsDeviceDataChanged_Impl(context);
-            }
+            SingleStepSequence.Execute(context, c => Sequence_IsDeviceDataChanged_Impl(c));
         }
 
         [SequenceImplementation]

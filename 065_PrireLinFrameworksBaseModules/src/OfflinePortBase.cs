@@ -8,16 +8,14 @@ namespace PrireLin.Frameworks.BaseModules
    using PrireLin;
    using PrireLin.Frameworks.DataObjects;
    using PrireLin.Frameworks.DataObjects.Framework;
-   using PrireLin.Frameworks.DeviceApplicationModuleBuilder.Generics;
 
-   using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider.DataObjectSession;
+   using static PrireLin.Frameworks.DataObjects.DataAccessServiceProvider.DataObjectSession;
    using PrireLin.Frameworks.DataObjects.DefaultTrees;
 
    using BrinoLin.Infrastructure.AsynchronousExecution;
    using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
    using BrinoLin.Infrastructure.DesignByContract;
 
-   using AutomaticBreakpoints = BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic.AutomaticBreakpoints;
    
    #endregion
 
@@ -130,6 +128,9 @@ namespace PrireLin.Frameworks.BaseModules
             case 0:
             {
                if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) { System.Diagnostics.Debugger.Break(); }
+               // The session takes the dataset's values first, so the lock state written next is
+               // not overwritten by the dataset's.
+               SessionManager.Connect(Dataset.ToplevelTreenode);
                // The lock state is copied into the session data before the port is registered with
                // the main port, so the main port sees the value held at registration.
                this.SessionDataObjectContainer.DatasetState.DataSetLocked.Value = IsDatasetLocked;
@@ -340,6 +341,7 @@ namespace PrireLin.Frameworks.BaseModules
             case 4:
             {
                if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) { System.Diagnostics.Debugger.Break(); }
+               SessionManager.Disconnect();
                // Unregistering comes after the licence is released and pending work is done, which
                // reverses the activation order.
                MainPort.Sequence_RemoveOfflinePort(context.NewChild(), this);

@@ -1,5 +1,6 @@
 using System;
 using BrinoLin.Infrastructure.AsynchronousExecution;
+using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Services;
 using BrinoLin.Services.AbstractService;
@@ -102,9 +103,9 @@ namespace PrireLin.Frameworks.BaseModules
         /// offline printing.
         /// </summary>
         /// <param name="context">Sequence context for current execution</param>
-        [SequenceImplementation]
         protected override void Sequence_ActivateOfflinePort(SequenceContext context)
         {
+            SingleStepSequence.Execute(context, c => { });
         }
 
         /// <summary>
@@ -112,13 +113,29 @@ namespace PrireLin.Frameworks.BaseModules
         /// sequence domain have finished.
         /// </summary>
         /// <param name="context">Sequence context for current execution</param>
-        [SequenceImplementation]
         protected override void Sequence_DeactivateOfflinePort(SequenceContext context)
         {
-            // Deactivation waits until all pending sequences, including running prints, have
-            // finished.
-            Sequence_WaitSequenceDomainEmpty(context.NewChild(), this.SequenceDomain);
-            context.Yield();							// wait for response
+            if (context == null) context = new SequenceContext();
+            context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_DeactivateOfflinePort_Proxy);
+            CoRoutine.ExecuteSequence(context, new object[0]);
+        }
+
+        [SequenceImplementationFound]
+        private void Sequence_DeactivateOfflinePort_Proxy(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+            if (context.ExecutionPosition > 1) throw new ExecutionFinishedException();
+            if (context.ExecutionPosition == 0)
+            {
+                // Deactivation waits until all pending sequences, including running prints, have
+                // finished.
+                Sequence_WaitSequenceDomainEmpty(context.NewChild(), this.SequenceDomain);
+                context.Yield();							// wait for response
+                if (context.WaitForResponse(1)) return;
+                context.BreakAfterYield = true;
+            }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
 		/// <summary>
@@ -139,15 +156,35 @@ namespace PrireLin.Frameworks.BaseModules
         /// </summary>
         /// <param name="context">Sequence context for current execution</param>
         /// <param name="handle">Handle of the function instance</param>
-		[SequenceImplementation]
 		private void Sequence_Print (SequenceContext context, FunctionInstanceHandle handle)
+		{
+			if (context == null) context = new SequenceContext();
+			context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_Print_Proxy);
+			CoRoutine.ExecuteSequence(context, new object[] { handle });
+		}
+
+		[SequenceImplementationFound]
+		private void Sequence_Print_Proxy (SequenceContext context)
+		{
+			Sequence_Print_Impl(context, (FunctionInstanceHandle)context.SequenceParameters[0]);
+		}
+
+		private void Sequence_Print_Impl (SequenceContext context, FunctionInstanceHandle handle)
 		{
 			PrintFunctionResult f=default(PrintFunctionResult);
 
+			if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+			if (context.ExecutionPosition > 1) throw new ExecutionFinishedException();
+			if (context.ExecutionPosition == 0)
+			{
 			// Yields once through a timer round trip so the print data is built in a later step of
 			// the sequence, not during the start call of the function.
 			this.CreateTimer().SynchronizeRequest(context.RequestIdentifier);
 			context.Yield();							// wait for response
+			if (context.WaitForResponse(1)) return;
+			context.BreakAfterYield = true;
+			}
 
 			// Completion is reported through the same server that registered the function, using
 			// the handle from the start call.
@@ -155,6 +192,7 @@ namespace PrireLin.Frameworks.BaseModules
 			_fServer.FunctionExecutionFinishedNotification(handle, 
 				BrinoLin.Infrastructure.Exceptions.CoDIAException.Success,
 				f);
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
 		}
 
 		/// <summary>

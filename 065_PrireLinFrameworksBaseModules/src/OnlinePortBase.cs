@@ -18,7 +18,7 @@ namespace PrireLin.Frameworks.BaseModules
   using PrireLin.Frameworks.DataObjects.DefaultTrees;
   using PrireLin.Frameworks.DataObjects.Communication;
   using PrireLin.Frameworks.DataObjects.Communication.Implementation;
-  using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider.DataObjectSession;
+  using static PrireLin.Frameworks.DataObjects.DataAccessServiceProvider.DataObjectSession;
 
   #endregion
   

@@ -2,15 +2,10 @@
 using System;
 using System.Collections;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.Configuration;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.DesignByContract;
-using PrireLin.Frameworks.DataObjects.Base;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 using BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
-using BrinoLin.Services.Application.UserInteraction.MergingMessagingService;
-using BrinoLin.Services.Application.UserInteraction.MergingFunctionExecutionService;
-using BrinoLin.Services.Application.UserInteraction.ValueListService;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Implementation;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
@@ -21,6 +16,7 @@ using PrireLin.Frameworks.DataObjects;
 using BrinoLin.Frameworks.DeviceApplicationModules;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
+using DataAccessServiceProvider = PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
 #endregion
 namespace PrireLin.Frameworks.BaseModules
 {

@@ -10,7 +10,7 @@ using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Services.Implementation.Application.UserInteraction.FunctionExecutionService;
-using BrinoLin.Services.Implementation.Clients.Application.UserInteraction.MessagingService.MessagingClientData;
+using static BrinoLin.Services.Implementation.Clients.Application.UserInteraction.MessagingService.MessagingClientData;
 using BrinoLin.BasicDataTypes;
 
 namespace PrireLin.Frameworks.BaseModules
@@ -365,7 +365,7 @@ namespace PrireLin.Frameworks.BaseModules
             {
                 context.PushObject(communicationError);
                 context.PushObject(args);
-                context.PushObject(dataObjects);
+                context.PushObject((object)dataObjects);
                 return true;
             }
             context.BreakAfterYield = true;

@@ -102,6 +102,35 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
 
     IModuleTimerServer _timerServer;
 
+    /// <summary>
+    /// Start of every step of the sequences below (written out as the CoRoutine compiler would):
+    /// returns the position to resume at, 0 on the first call.
+    /// </summary>
+    private static int Resume(SequenceContext context, int lastPosition)
+    {
+      if (context.ExecutionPosition < 0) throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
+      context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+      if (context.ExecutionPosition > lastPosition) throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+      return context.ExecutionPosition;
+    }
+
+    /// <summary>
+    /// Waits for the response of the request just sent; true when the sequence is suspended and
+    /// must return, to be called again at the given position.
+    /// </summary>
+    private static bool Suspend(SequenceContext context, int position)
+    {
+      context.Yield();
+      if (context.WaitForResponse(position)) return true;
+      context.BreakAfterYield = true;
+      return false;
+    }
+
+    private static void Done(SequenceContext context)
+    {
+      context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+    }
+
     public CommManagerStatemachineImpl(ICommunicationManagerCallbacks commManagerCallbacks)
     {
       _commManagerCallbacks = commManagerCallbacks;
@@ -130,14 +159,13 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     private void Sequence_CheckCloseConnectionInStateOpen_Impl(SequenceContext context, object[] args)
     {
 
-      SequenceBegin();
+      int position = Resume(context, 0);
 
       ConnectionHandle handle;
       {
         handle = (ConnectionHandle)args[2];
       }
 
-      SequenceEnd();
 
       // An unknown or null handle also gives true, so a close with a bad handle never tears down
       // the shared connection.
@@ -154,7 +182,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         context.SetSequenceResult(CoDIAException.Success, new object[] { false });
       }
 
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_CheckOpenRequest(SequenceContext context, object[] args)
@@ -169,7 +197,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     private void Sequence_CheckOpenRequest_Impl(SequenceContext context, object[] args)
     {
 
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       int requestIdentifier;
       BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient client;
@@ -186,14 +214,15 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         lockReference = (string)args[3];
         openRequestParameters = (OpenRequestParameters)args[4];
       }
+      if (position == 1) goto YieldPoint1;
 
       Log.Info(this, "Opening connection");
       // The child context lets this sequence resume at yield point 1 once the real open has
       // completed.
       _commManagerCallbacks.Sequence_OpenConnection(context.NewChild(), context.RequestIdentifier, "DeviceModel-MergingCommManager", openRequestParameters, _parent, true);
-      Yield();
+      if (Suspend(context, 1)) return;
 
-      CoRoutine.YieldPoint(1);
+    YieldPoint1:
 
       {
         response = (BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse)context.ExecutionResult.Result;
@@ -233,7 +262,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
       client.OpenConnectionResponse(requestIdentifier, responseCode, handle, response.ResponseData);
 
       //Everything Done.
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_CheckCloseRequest(SequenceContext context, object[] args)
@@ -247,7 +276,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_CheckCloseRequest_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 2);
 
       int requestIdentifier;
       BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient client;
@@ -260,6 +289,8 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         handle = (ConnectionHandle)args[2];
         parameters = (CloseRequestParameters)args[3];
       }
+      if (position == 1) goto YieldPoint1;
+      if (position == 2) goto YieldPoint2;
 
       // No parameters are expected here, because the real close is always issued with null
       // parameters.
@@ -267,17 +298,17 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
 
       //We must wait until all pending transactions have been closed
       Sequence_WaitForPendingTransactionResponses(context.NewChild(), handle);
-      Yield();
+      if (Suspend(context, 1)) return;
 
-      CoRoutine.YieldPoint(1);
+    YieldPoint1:
 
       Log.Info(this, "Closing connection");
 
       // Always closes _handle, the real connection, not the client's handle.
       _commManagerCallbacks.Sequence_CloseConnection(context.NewChild(), _handle, null, _parent, true);
-      Yield();
+      if (Suspend(context, 2)) return;
 
-      CoRoutine.YieldPoint(2);
+    YieldPoint2:
       DbC.AssertResponseType(this, context, typeof(BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.CloseConnectionResponse));
 
       response = (BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.CloseConnectionResponse)context.ExecutionResult.Result;
@@ -302,7 +333,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
       client.CloseConnectionResponse(requestIdentifier, response.ResponseCode, response.Parameters);
 
       //Everything Done.
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_CheckAbortRequest(SequenceContext context, object[] args)
@@ -316,7 +347,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_CheckAbortRequest_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       int requestIdentifier;
       BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient client;
@@ -329,13 +360,14 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         handle = (ConnectionHandle)args[2];
         parameters = (AbortRequestParameters)args[3];
       }
+      if (position == 1) goto YieldPoint1;
 
       Log.Info(this, "Abort connection");
 
       ((BrinoLin.Services.Application.Communication.CommunicationManagementService.ICommunicationManagementServer)_parent).AbortConnectionRequest(context.RequestIdentifier, _handle, parameters);
-      Yield();
+      if (Suspend(context, 1)) return;
 
-      CoRoutine.YieldPoint(1);
+    YieldPoint1:
 
       DbC.AssertResponseType(this, context, typeof(BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.AbortConnectionResponse));
 
@@ -356,7 +388,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
 
       client.AbortConnectionResponse(requestIdentifier, response.ResponseCode, response.Parameters);
 
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_CheckAbortedNotification(SequenceContext context, object[] args)
@@ -371,7 +403,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_CheckAbortedNotification_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       ConnectionHandle handle;
       AbortResponseParameters parameters;
@@ -380,12 +412,22 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         handle = (ConnectionHandle)args[0];
         parameters = (AbortResponseParameters)args[1];
       }
+      ConnectionHandle[] pendingHandles = null;
+      int pendingIndex = 0;
+      if (position == 1)
+      {
+        pendingIndex = (int)context.PopObject();
+        pendingHandles = (ConnectionHandle[])context.PopObject();
+      }
 
-      Log.Info(this, "Connection AbortedNotification");
+      if (position == 0)
+        Log.Info(this, "Connection AbortedNotification");
       
       /* Several connection handles could be open*/
-      if (handle.Equals(_handle))
+      if (position == 1 || handle.Equals(_handle))
       {
+        if (position == 0)
+        {
         /* Notify all clients */
         foreach(ConnectionHandle clientHandle in _activeClientConnections.Keys)
         {
@@ -398,17 +440,23 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
 
         /* Wait until all pending transactions are answered */
         ICollection pendingKeys = _pendingTransactionsCount.Keys;
-        ConnectionHandle[] pendingHandles = new ConnectionHandle[pendingKeys.Count];
+        pendingHandles = new ConnectionHandle[pendingKeys.Count];
         pendingKeys.CopyTo(pendingHandles, 0);
+        }
+        else
+          pendingIndex++;
 
-        foreach (ConnectionHandle pendingHandle in pendingHandles)
+        for (; pendingIndex < pendingHandles.Length; pendingIndex++)
         {
           // Waits one handle at a time. A handle whose count has already dropped to zero returns
           // at once.
-          Sequence_WaitForPendingTransactionResponses(context.NewChild(), pendingHandle);
-          Yield();
-
-          CoRoutine.YieldPoint(1);
+          Sequence_WaitForPendingTransactionResponses(context.NewChild(), pendingHandles[pendingIndex]);
+          if (Suspend(context, 1))
+          {
+            context.PushObject((object)pendingHandles);
+            context.PushObject(pendingIndex);
+            return;
+          }
         }
 
         // Cleared only after all waits have ended, so responses still arriving can find their
@@ -423,7 +471,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         context.SetSequenceResult(CoDIAException.Success, new object[] { false });
       }
 
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_OpenConnectionInStateOpen(SequenceContext context, object[] args)
@@ -437,7 +485,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_OpenConnectionInStateOpen_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       int requestIdentifier;
       BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient client;
@@ -449,9 +497,15 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         requestId = (int)args[2];
         lockReference = (string)args[3];
       }
+      ConnectionHandle handle;
+      if (position == 1)
+      {
+        handle = (ConnectionHandle)context.PopObject();
+        goto YieldPoint1;
+      }
 
       // Wraps the same _handle, so every client handle refers to one real connection.
-      ConnectionHandle handle = new CommManagerHandle(lockReference, requestId, _handle);
+      handle = new CommManagerHandle(lockReference, requestId, _handle);
 
       context.SetSequenceResult(CoDIAException.Success, new object[] { true });
       // Registered before the yield, so other sequences running in between already count this
@@ -461,14 +515,18 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
       // The answer is deferred until the timer service resumes this sequence. The response
       // therefore goes out on a later step, not inside the caller's request.
       _timerServer.SynchronizeRequest(context.RequestIdentifier);
-      Yield();
+      if (Suspend(context, 1))
+      {
+        context.PushObject(handle);
+        return;
+      }
 
-      CoRoutine.YieldPoint(1);
+    YieldPoint1:
 
       client.OpenConnectionResponse(requestIdentifier, CoDIAException.Success, handle, _openResponseParameters);
 
       //Everything Done.
-      SequenceFinished();
+      Done(context);
 
     }
 
@@ -483,7 +541,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_CloseConnectionInStateOpen_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 2);
 
       int requestIdentifier;
       BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient client;
@@ -493,18 +551,19 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         client = (BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient)args[1];
         handle = (ConnectionHandle)args[2];
       }
-
-      _timerServer.SynchronizeRequest(context.RequestIdentifier);
-      Yield();
-
-      CoRoutine.YieldPoint(1);
-
-      if (handle != null && _activeClientConnections.Contains(handle))
+      if (position == 0)
       {
-        Sequence_WaitForPendingTransactionResponses(context.NewChild(), handle);
-        Yield();
+      _timerServer.SynchronizeRequest(context.RequestIdentifier);
+      if (Suspend(context, 1)) return;
+      }
 
-        CoRoutine.YieldPoint(2);
+      if (position == 2 || handle != null && _activeClientConnections.Contains(handle))
+      {
+        if (position <= 1)
+        {
+        Sequence_WaitForPendingTransactionResponses(context.NewChild(), handle);
+        if (Suspend(context, 2)) return;
+        }
                 
         /* Valid handle, remove it from active clients*/
         client.CloseConnectionResponse(requestIdentifier, CoDIAException.Success, null);
@@ -518,7 +577,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
       }
 
       //Everything Done.
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_ExecuteTransactionsInStateOpen(SequenceContext context, object[] args)
@@ -532,7 +591,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_ExecuteTransactionsInStateOpen_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       int requestIdentifier;
       BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient client;
@@ -546,8 +605,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         lockReference = (string)args[3];
         transactions = (TransactionRequestBase[])args[4];
       }
-
-      if (handle != null && _activeClientConnections.Contains(handle))
+      if (position == 0 && handle != null && _activeClientConnections.Contains(handle))
       {
         // Runs with a fresh context in the caller's sequence domain, instead of as a child of the
         // incoming request's context.
@@ -555,17 +613,18 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
       }
       else
       {
+        if (position == 0)
+        {
         Log.Warn(this, "Reject ExecuteTransactions with invalid handle: " + handle);
 
         _timerServer.SynchronizeRequest(context.RequestIdentifier);
-        Yield();
-
-        CoRoutine.YieldPoint(1);
+        if (Suspend(context, 1)) return;
+        }
 
         client.ExecuteTransactionsResponse(requestIdentifier, new InvalidConnectionHandleException("Invalid Handle"), handle, null);
       }
 
-      SequenceFinished();
+      Done(context);
     }
 
 
@@ -576,15 +635,26 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_ExecuteTransactions(SequenceContext context, int requestId, BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient client, ConnectionHandle handle, string lockReference, TransactionRequestBase[] transactions)
     {
-      SequenceBegin();
+      ExecuteSequence(Sequence_ExecuteTransactions_Impl, context, new object[] { requestId, client, handle, lockReference, transactions });
+    }
+
+    private void Sequence_ExecuteTransactions_Impl(SequenceContext context, object[] args)
+    {
+      int position = Resume(context, 1);
+      int requestId = (int)args[0];
+      BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient client = (BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient)args[1];
+      ConnectionHandle handle = (ConnectionHandle)args[2];
+      string lockReference = (string)args[3];
+      TransactionRequestBase[] transactions = (TransactionRequestBase[])args[4];
+      if (position == 1) goto YieldPoint1;
 
       BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService.TransactionManagementClientData.ExecuteTransactionsResponse response;
 
       TransactionRequestForHandle(handle);
       _parent.ExecuteTransactionsRequest(context.RequestIdentifier, _handle, lockReference, transactions);
-      Yield();
+      if (Suspend(context, 1)) return;
 
-      CoRoutine.YieldPoint(1);
+    YieldPoint1:
 
       DbC.AssertResponseType(this, context, typeof(BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService.TransactionManagementClientData.ExecuteTransactionsResponse));
 
@@ -594,7 +664,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
       // Must follow the client response. It may resume a waiting close, which then removes the
       // handle.
       TransactionResponseForHandle(handle);
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_ReadDeviceParametersRequestInStateOpen(SequenceContext context, object[] args)
@@ -604,7 +674,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
 
     private void Sequence_ReadDeviceParametersRequestInStateOpen_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       int requestIdentifier;
       IDeviceModelCommunicationClient client;
@@ -618,25 +688,25 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         clientRef = (int)args[3];
         deviceParameters = (DeviceParameterDescription[])args[4];
       }
-
-      if (handle != null && _activeClientConnections.Contains(handle))
+      if (position == 0 && handle != null && _activeClientConnections.Contains(handle))
       {
         // Uses a fresh context in the same way as transactions.
         Sequence_ReadDeviceParameters(new SequenceContext(context.ContextInformation.SequenceDomainName), requestIdentifier, client, handle, clientRef, deviceParameters);
       }
       else
       {
+        if (position == 0)
+        {
         Log.Warn(this, "Reject ReadDeviceParameters with invalid handle: " + handle);
 
         _timerServer.SynchronizeRequest(context.RequestIdentifier);
-        Yield();
-
-        CoRoutine.YieldPoint(1);
+        if (Suspend(context, 1)) return;
+        }
 
         client.ReadDeviceParametersResponse(requestIdentifier, new InvalidConnectionHandleException("Invalid Handle"), handle, clientRef, null);
       }
 
-      SequenceFinished();
+      Done(context);
     }
 
 
@@ -646,21 +716,32 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_ReadDeviceParameters(SequenceContext context, int requestId, IDeviceModelCommunicationClient client, ConnectionHandle handle, int clientRef, DeviceParameterDescription[] deviceParameters)
     {
-      SequenceBegin();
+      ExecuteSequence(Sequence_ReadDeviceParameters_Impl, context, new object[] { requestId, client, handle, clientRef, deviceParameters });
+    }
+
+    private void Sequence_ReadDeviceParameters_Impl(SequenceContext context, object[] args)
+    {
+      int position = Resume(context, 1);
+      int requestId = (int)args[0];
+      IDeviceModelCommunicationClient client = (IDeviceModelCommunicationClient)args[1];
+      ConnectionHandle handle = (ConnectionHandle)args[2];
+      int clientRef = (int)args[3];
+      DeviceParameterDescription[] deviceParameters = (DeviceParameterDescription[])args[4];
+      if (position == 1) goto YieldPoint1;
 
       PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.ReadDeviceParametersResponse response;
 
       TransactionRequestForHandle(handle);
       _parent.ReadDeviceParametersRequest(context.RequestIdentifier, _handle, clientRef, deviceParameters);
-      Yield();
+      if (Suspend(context, 1)) return;
 
-      CoRoutine.YieldPoint(1);
+    YieldPoint1:
 
       response = context.GetResult<PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.ReadDeviceParametersResponse>();
 
       client.ReadDeviceParametersResponse(requestId, response.ResponseCode, handle, clientRef, response.DeviceParameters);
       TransactionResponseForHandle(handle);
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_WriteDeviceParametersRequestInStateOpen(SequenceContext context, object[] args)
@@ -670,7 +751,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
 
     private void Sequence_WriteDeviceParametersRequestInStateOpen_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       int requestIdentifier;
       IDeviceModelCommunicationClient client;
@@ -684,24 +765,24 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         clientRef = (int)args[3];
         deviceParameters = (DeviceParameterValue[])args[4];
       }
-
-      if (handle != null && _activeClientConnections.Contains(handle))
+      if (position == 0 && handle != null && _activeClientConnections.Contains(handle))
       {
         Sequence_WriteDeviceParameters(new SequenceContext(context.ContextInformation.SequenceDomainName), requestIdentifier, client, handle, clientRef, deviceParameters);
       }
       else
       {
+        if (position == 0)
+        {
         Log.Warn(this, "Reject WriteDeviceParameters with invalid handle: " + handle);
 
         _timerServer.SynchronizeRequest(context.RequestIdentifier);
-        Yield();
-
-        CoRoutine.YieldPoint(1);
+        if (Suspend(context, 1)) return;
+        }
 
         client.WriteDeviceParametersResponse(requestIdentifier, new InvalidConnectionHandleException("Invalid Handle"), handle, clientRef, null);
       }
 
-      SequenceFinished();
+      Done(context);
     }
 
 
@@ -710,22 +791,33 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_WriteDeviceParameters(SequenceContext context, int requestId, IDeviceModelCommunicationClient client, ConnectionHandle handle, int clientRef, DeviceParameterValue[] deviceParameters)
     {
-      SequenceBegin();
+      ExecuteSequence(Sequence_WriteDeviceParameters_Impl, context, new object[] { requestId, client, handle, clientRef, deviceParameters });
+    }
+
+    private void Sequence_WriteDeviceParameters_Impl(SequenceContext context, object[] args)
+    {
+      int position = Resume(context, 1);
+      int requestId = (int)args[0];
+      IDeviceModelCommunicationClient client = (IDeviceModelCommunicationClient)args[1];
+      ConnectionHandle handle = (ConnectionHandle)args[2];
+      int clientRef = (int)args[3];
+      DeviceParameterValue[] deviceParameters = (DeviceParameterValue[])args[4];
+      if (position == 1) goto YieldPoint1;
 
       PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.WriteDeviceParametersResponse response;
 
       TransactionRequestForHandle(handle);
       _parent.WriteDeviceParametersRequest(context.RequestIdentifier, _handle, clientRef, deviceParameters);
-      Yield();
+      if (Suspend(context, 1)) return;
 
-      CoRoutine.YieldPoint(1);
+    YieldPoint1:
 
       response = context.GetResult<PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.WriteDeviceParametersResponse>();
 
       client.WriteDeviceParametersResponse(requestId, response.ResponseCode, handle, clientRef, response.DeviceParameters);
       TransactionResponseForHandle(handle);
 
-      SequenceFinished();
+      Done(context);
     }
 
     /// <summary>
@@ -735,18 +827,26 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_WaitForPendingTransactionResponses(SequenceContext context, ConnectionHandle handle)
     {
-      SequenceBegin();
+      ExecuteSequence(Sequence_WaitForPendingTransactionResponses_Impl, context, new object[] { handle });
+    }
 
+    private void Sequence_WaitForPendingTransactionResponses_Impl(SequenceContext context, object[] args)
+    {
+      int position = Resume(context, 1);
+      ConnectionHandle handle = (ConnectionHandle)args[0];
+
+      if (position == 0)
       DbC.Require(this, handle != null && !_waitingCoRoutines.Contains(handle), "There is already someone waiting");
 
-      if (_pendingTransactionsCount.Contains(handle))
+      if (position == 1 || _pendingTransactionsCount.Contains(handle))
       {
+        if (position == 0)
+        {
         Log.Debug(this, "Waiting for pending transaction for handle: " + handle);
         // Resumed by TransactionResponseForHandle when this handle's count reaches zero.
         _waitingCoRoutines.Add(handle, context.RequestIdentifier);
-        Yield();
-
-        CoRoutine.YieldPoint(1);
+        if (Suspend(context, 1)) return;
+        }
 
         _waitingCoRoutines.Remove(handle);
         Log.Debug(this, "Done waiting for pending transaction for handle: " + handle);
@@ -755,7 +855,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         DbC.Require(this, !_pendingTransactionsCount.Contains(handle), "Still pending transactions???");
       }
 
-      SequenceFinished();
+      Done(context);
     }
 
     /// <summary>
@@ -808,7 +908,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_GetConnectionState_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       int requestIdentifier;
       IDeviceModelCommunicationClient client;
@@ -821,14 +921,15 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
       }
 
 
-      if (handle != null && _activeClientConnections.Contains(handle))
+      if (position == 1 || handle != null && _activeClientConnections.Contains(handle))
       {
+        if (position == 0)
+        {
         // Counted like other forwarded requests, so a close waits for this answer too.
         TransactionRequestForHandle(handle);
         _parent.GetConnectionStateRequest(context.RequestIdentifier, _handle);
-        Yield();
-
-        CoRoutine.YieldPoint(1);
+        if (Suspend(context, 1)) return;
+        }
 
         response = context.GetResult<PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.GetConnectionStateResponse>();
 
@@ -838,7 +939,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
       else
         client.GetConnectionStateResponse(requestIdentifier, CoDIAException.Success, EGetConnectionState.CONNECTION_NOT_ESTABLISHED);
 
-      SequenceFinished();
+      Done(context);
     }
 
 
@@ -853,7 +954,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_ReadMultipleProgressNotificationInStateOpen_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 0);
 
       ConnectionHandle handle;
       int overallProgress, deviceProgress, currentDevice;
@@ -884,7 +985,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         context.SetSequenceResult(CoDIAException.Success, new object[] { false });
       }
 
-      SequenceFinished();
+      Done(context);
     }
 
 
@@ -898,7 +999,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_WriteMultipleProgressNotificationInStateOpen_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 0);
 
       ConnectionHandle handle;
       int overallProgress, deviceProgress, currentDevice;
@@ -927,7 +1028,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         context.SetSequenceResult(CoDIAException.Success, new object[] { false });
       }
 
-      SequenceFinished();
+      Done(context);
     }
 
       
@@ -942,7 +1043,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_RejectReadDeviceParameters_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       int requestIdentifier;
       IDeviceModelCommunicationClient client;
@@ -954,18 +1055,19 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         handle = (ConnectionHandle)args[2];
         clientRef = (int)args[3];
       }
+      if (position == 1) goto YieldPoint1;
 
 
       Log.Warn(this, "Reject ReadDeviceParameters (wrong state). Handle: " + handle);
 
       _timerServer.SynchronizeRequest(context.RequestIdentifier);
-      Yield();
+      if (Suspend(context, 1)) return;
 
-      CoRoutine.YieldPoint(1);
+    YieldPoint1:
 
       client.ReadDeviceParametersResponse(requestIdentifier, new InvalidConnectionHandleException("Invalid handle"), handle, clientRef, null);
 
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_RejectWriteDeviceParametersRequest(SequenceContext context, object[] args)
@@ -975,7 +1077,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
 
     private void Sequence_RejectWriteDeviceParametersRequest_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       int requestIdentifier;
       IDeviceModelCommunicationClient client;
@@ -987,18 +1089,19 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         handle = (ConnectionHandle)args[2];
         clientRef = (int)args[3];
       }
+      if (position == 1) goto YieldPoint1;
 
 
       Log.Warn(this, "Reject WriteDeviceParametersRequest (wrong state). Handle: " + handle);
 
       _timerServer.SynchronizeRequest(context.RequestIdentifier);
-      Yield();
+      if (Suspend(context, 1)) return;
 
-      CoRoutine.YieldPoint(1);
+    YieldPoint1:
 
       client.WriteDeviceParametersResponse(requestIdentifier, new InvalidConnectionHandleException("Invalid handle"), handle, clientRef, null);
 
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_RejectTransaction(SequenceContext context, object[] args)
@@ -1008,7 +1111,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
 
     private void Sequence_RejectTransaction_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       int requestIdentifier;
       IDeviceModelCommunicationClient client;
@@ -1018,18 +1121,19 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         client = (IDeviceModelCommunicationClient)args[1];
         handle = (ConnectionHandle)args[2];
       }
+      if (position == 1) goto YieldPoint1;
 
 
       Log.Warn(this, "Reject Transactions (wrong state). Handle: " + handle);
 
       _timerServer.SynchronizeRequest(context.RequestIdentifier);
-      Yield();
+      if (Suspend(context, 1)) return;
 
-      CoRoutine.YieldPoint(1);
+    YieldPoint1:
 
       client.ExecuteTransactionsResponse(requestIdentifier, new InvalidConnectionHandleException("Invalid handle"), handle, null);
 
-      SequenceFinished();
+      Done(context);
     }
 
 
@@ -1040,7 +1144,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
 
     private void Sequence_RejectCloseConnectionRequest_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       int requestIdentifier;
       BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient client;
@@ -1052,18 +1156,19 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         handle = (ConnectionHandle)args[2];
         parameters = (CloseRequestParameters)args[3];
       }
+      if (position == 1) goto YieldPoint1;
 
 
       Log.Warn(this, "Reject CloseConnectionReqest (wrong state). Handle: " + handle + " Parameters: " + parameters);
 
       _timerServer.SynchronizeRequest(context.RequestIdentifier);
-      Yield();
+      if (Suspend(context, 1)) return;
 
-      CoRoutine.YieldPoint(1);
+    YieldPoint1:
 
       client.CloseConnectionResponse(requestIdentifier, new InvalidConnectionHandleException("Invalid Handle"), null);
 
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_RejectConnectionAbortedNotification(SequenceContext context, object[] args)
@@ -1076,7 +1181,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_RejectConnectionAbortedNotification_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 0);
 
       ConnectionHandle handle;
       AbortResponseParameters parameters;
@@ -1088,7 +1193,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
       Log.Warn(this, "Ignored ConnectionAbortedNotification (wrong state). Handle: " + handle + " Parameters: " + parameters);
 
 
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_RejectAbortConnectionRequest(SequenceContext context, object[] args)
@@ -1101,7 +1206,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
     /// </summary>
     private void Sequence_RejectAbortConnectionRequest_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 1);
 
       int requestIdentifier;
       BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient client;
@@ -1113,17 +1218,18 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
         handle = (ConnectionHandle)args[2];
         parameters = (AbortRequestParameters)args[3];
       }
+      if (position == 1) goto YieldPoint1;
 
       Log.Warn(this, "Ignored AbortConnectionRequest (wrong state). Handle: " + handle + " Parameters: " + parameters);
 
       _timerServer.SynchronizeRequest(context.RequestIdentifier);
-      Yield();
+      if (Suspend(context, 1)) return;
 
-      CoRoutine.YieldPoint(1);
+    YieldPoint1:
 
       client.AbortConnectionResponse(requestIdentifier, new InvalidConnectionHandleException("Invalid handle"), null);
 
-      SequenceFinished();
+      Done(context);
     }
 
     protected override void Sequence_Ignore(SequenceContext context, object[] args)
@@ -1133,11 +1239,10 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
 
     private void Sequence_Ignore_Impl(SequenceContext context, object[] args)
     {
-      SequenceBegin();
+      int position = Resume(context, 0);
 
-      SequenceEnd();
 
-      SequenceFinished();
+      Done(context);
     }
 
 

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 
 using BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService;
-using BrinoLin.Services.Implementation.Clients.Application.Communication.FailsafeCommunicationService;
 using BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService;
-using BrinoLin.Services.Model.ConnectionManagement;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder.ParameterModel;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
  

@@ -1,18 +1,15 @@
 using System;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
+using static BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Toolkit;
 using BrinoLin.Frameworks.DeviceApplicationModules;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Services;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Implementation;
-using BrinoLin.Services.Implementation.StimulusResponse;
-using BrinoLin.Services.Implementation.Providers;
 using BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService;
 using BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
@@ -20,8 +17,6 @@ using BrinoLin.Services.Application.Communication.CommunicationManagementService
 using BrinoLin.Services.Application.Communication;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
-using PrireLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService;
-using PrireLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService;
 using PrireLin.Services.Application.Communication.TransactionManagementService;
 using PrireLin.Infrastructure.CoRoutineStatemachine;
 namespace PrireLin.Frameworks.BaseModules.CommunicationManager //f+

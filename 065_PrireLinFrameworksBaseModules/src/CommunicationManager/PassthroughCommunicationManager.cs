@@ -4,7 +4,7 @@ using System.Threading;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.Logging;
-using Diagnostic = BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
+using static BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 
 using BrinoLin.Services.Application.Communication;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
@@ -101,7 +101,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
                     // The state is saved before returning so that the re-entry call sees the same
                     // client, handle, lock key and transactions. The slot order must match this
                     // method's parameter order after the context.
-                    context.PushObject(transformedTransactions);
+                    context.PushObject((object)transformedTransactions);
                     context.SequenceParameters[0] = client;
                     context.SequenceParameters[1] = handle;
                     context.SequenceParameters[2] = lockKey;
@@ -316,7 +316,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
                 {
                     // The push happens only on the suspending path, which matches the pop done on
                     // re-entry at position 1.
-                    context.PushObject(transformedDeviceParameters);
+                    context.PushObject((object)transformedDeviceParameters);
                     context.SequenceParameters[0] = client;
                     context.SequenceParameters[1] = handle;
                     context.SequenceParameters[2] = clientRef;
@@ -357,7 +357,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
                 context.Yield();
                 if (context.WaitForResponse(1))
                 {
-                    context.PushObject(transformedDeviceParameters);
+                    context.PushObject((object)transformedDeviceParameters);
                     context.SequenceParameters[0] = client;
                     context.SequenceParameters[1] = handle;
                     context.SequenceParameters[2] = clientRef;

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.CoRoutine.Diagnostic;
-using BrinoLin.Infrastructure.CoRoutine.Diagnostic.Breakpoints;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
@@ -13,11 +11,7 @@ using BrinoLin.Services.Application.Communication;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 
-using BrinoLin.Services.Descriptions.Operations;
-using BrinoLin.Services.Descriptions.GlobalVars;
-using BrinoLin.Services.Descriptions.GlobalVarsExt;
 using BrinoLin.Services.Implementation;
-using BrinoLin.Services.Registry;
 
 
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
@@ -26,7 +20,6 @@ using PrireLin.Infrastructure.CoRoutineStatemachine;
 
 using PrireLin.Services;
 using PrireLin.Services.Application.Communication;
-using PrireLin.Services.Application.Communication.DataExchangeService;
 
 namespace PrireLin.Frameworks.BaseModules.CommunicationManager
 {

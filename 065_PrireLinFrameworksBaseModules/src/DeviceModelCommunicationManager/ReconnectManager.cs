@@ -3,7 +3,6 @@ using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder.DataObjects.BuildingBlocks;
 using PrireLin.Services.Infrastructure.ModuleTimerService;
 
 namespace PrireLin.Frameworks.BaseModules.DeviceModelCommunicationManager
@@ -86,19 +85,35 @@ namespace PrireLin.Frameworks.BaseModules.DeviceModelCommunicationManager
 
         void Sequence_Reconnect(SequenceContext context)
         {
-            using (context = context ?? new SequenceContext())
-            {
-                Sequence_Reconnect_Impl(context);
-            }
+            if (context == null) context = new SequenceContext();
+            context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_Reconnect_Proxy);
+            CoRoutine.ExecuteSequence(context, new object[0]);
         }
 
-        [SequenceImplementation]
+        [SequenceImplementationFound]
+        void Sequence_Reconnect_Proxy(SequenceContext context)
+        {
+            Sequence_Reconnect_Impl(context);
+        }
+
+        /// <summary>
+        /// Position 1 resumes when the delay has elapsed.
+        /// </summary>
         void Sequence_Reconnect_Impl(SequenceContext context)
         {
-            // A delay of 5 seconds becomes a TimeSpan of 0:00:05; the sequence resumes after Yield
-            // once the timer completes.
-            _timer.DelayRequest(context.RequestIdentifier, new TimeSpan(0, 0, _reconnectDelaySeconds));
-            context.Yield();
+            if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+            if (context.ExecutionPosition > 1) throw new ExecutionFinishedException();
+
+            if (context.ExecutionPosition == 0)
+            {
+                // A delay of 5 seconds becomes a TimeSpan of 0:00:05; the sequence resumes after Yield
+                // once the timer completes.
+                _timer.DelayRequest(context.RequestIdentifier, new TimeSpan(0, 0, _reconnectDelaySeconds));
+                context.Yield();
+                if (context.WaitForResponse(1)) return;
+                context.BreakAfterYield = true;
+            }
 
             DbC.Assert(this, context.ExecutionResult.IsSuccessful(), "DelayRequest failed");
 
@@ -106,6 +121,7 @@ namespace PrireLin.Frameworks.BaseModules.DeviceModelCommunicationManager
             // while waiting.
             if (_reconnecting)
                 _client.TryConnect();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
 

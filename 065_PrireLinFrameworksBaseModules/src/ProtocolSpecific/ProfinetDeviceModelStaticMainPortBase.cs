@@ -70,10 +70,7 @@ namespace PrireLin.Frameworks.BaseModules.ProtocolSpecific
 
         public override void Sequence_DeviceIdentification(SequenceContext context, PrireLin.Frameworks.DataObjects.Communication.IExplicitDataObjectCommunicationServer explicitComm, int numberOfOpenConnections, BrinoLin.Services.Application.Communication.CommunicationManagementService.OpenRequestParameters parameters)
         {
-            using (context = context ?? new SequenceContext())
-            {
-                Sequence_DeviceIdentification_Impl(context, explicitComm, numberOfOpenConnections, parameters);
-            }
+            SingleStepSequence.Execute(context, c => Sequence_DeviceIdentification_Impl(c, explicitComm, numberOfOpenConnections, parameters));
         }
         
         [SequenceImplementation]
@@ -107,10 +104,7 @@ namespace PrireLin.Frameworks.BaseModules.ProtocolSpecific
 
         protected override void Sequence_IsDeviceDataChanged(SequenceContext context)
         {
-            using (context = context ?? new SequenceContext())
-            {
-                Sequence_IsDeviceDataChanged_Impl(context);
-            }
+            SingleStepSequence.Execute(context, c => Sequence_IsDeviceDataChanged_Impl(c));
         }
 
         [SequenceImplementation]

@@ -41,7 +41,10 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
     public enum SessionType
     {
       Offline,  ///<summary>Offline session</summary>
-      Online    ///<summary>Online session</summary>
+      Online,   ///<summary>Online session</summary>
+      // The base modules' session ports name them so.
+      OfflineSession = Offline,
+      OnlineSession = Online
     }
 
     private Dictionary<IDataObjectBase, IDataObjectBase> _session2MasterMap = new Dictionary<IDataObjectBase, IDataObjectBase>();

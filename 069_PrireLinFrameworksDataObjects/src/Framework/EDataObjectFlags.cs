@@ -56,6 +56,10 @@ namespace PrireLin.Frameworks.DataObjects.Framework
 		RevertToDefault					= 1 << 26,
 		RevertToLastAppliedValue		= 1 << 27,
 
-		ApplicablePropagationInhibited	= 1 << 28
+		ApplicablePropagationInhibited	= 1 << 28,
+
+		// The flags that an object without consistency faults has unset (the static main port lists
+		// the inconsistent objects of a dataset with them, as DataObjectSession.Apply does).
+		ConsistencyAll					= NotSourceSynchronized | ConstraintsSatisfied | NotApplicable | ConstraintsNotCalculatable
 	}
 }

@@ -57,6 +57,8 @@ namespace PrireLin.DataTypes
     Busy = Active,
     Processing = Active,
     Completed = Success,
-    Ready = Inactive
+    Ready = Inactive,
+    // The GUI framework (073) names a command it dropped before it finished so.
+    Deleted = Canceled
   }
 }

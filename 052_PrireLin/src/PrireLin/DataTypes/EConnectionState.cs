@@ -40,11 +40,34 @@ namespace PrireLin.DataTypes
     /// </summary>
     Connected,
 
+    /// <summary>
+    /// Not connected while communication is allowed (the connection is pending)
+    /// </summary>
+    NotConnectedAllowedPending,
+
     // The callers name these states under these names as well.
     StandBy = Standby,
     CONNECTED = Connected,
     ConnectionEstablished = Connected,
-    Defective = Disturbed
+    Defective = Disturbed,
+    // The base modules' communication managers (065) name them so.
+    Failed = Disturbed,
+    Inactive = Disconnected,
+    NotConnected = Disconnected,
+    NotConnectedNotAllowed = Disconnected,
+    Disabled = NotConnectedAllowedPending,
+    OpenConnecting = Connecting,
+    Establishing = Identifying,
+    Initializing = Identifying,
+    DataObjectCollectionInitializing = Identifying,
+    Online = Connected,
+    CommunicationAllowed = Connected,
+    CloseConnecting = Disconnecting,
+    Releasing = Disconnecting,
+    // The GUI framework (073) names the phases of setting up the connection so: looking for the
+    // device (Connecting) and identifying it on the bus (Identifying).
+    Scanning = Connecting,
+    BusSearch = Identifying
   }
     
 }

@@ -29,6 +29,28 @@ namespace PrireLin.DataTypes
     // The callers name the lowest valid level under these names as well (the default of a
     // function manager and the level given to observers and operators).
     USER_CAPABILITY_SIMPLE_OPERATOR = Simple,
-    eStandardUser = Simple
+    eStandardUser = Simple,
+    // The service role, under the name the base modules' static main port checks.
+    ServiceEngineer = PFService,
+    // The function descriptors' names: BASIC is what plain functions need, CALIBRATE what upload
+    // and download need.
+    BASIC = Simple,
+    CALIBRATE = Full,
+    // The GUI framework's (073) names: the service role, the observer (the lowest level), and the
+    // levels that may change the configuration.
+    Service = PFService,
+    DtmDesignerServiceMode = PFService,
+    DtmDesignerObserverMode = Simple,
+    ConfigAllowed = Full,
+    ConfigAndSimpleMMIActionsAllowed = PFService,
+    // The FDT 1.2 host's (054) names: maintenance, planning engineer, OEM service and
+    // administrator get the advanced level; the observer is the lowest level; the normal user
+    // and the service role of the service-mode toggle, whose other mode is simulation; simulation
+    // ranks below every declared level, so that no ">=" check lets it pass.
+    eAdvancedUser = Full,
+    UCAP_OBSERVER = Simple,
+    ENORMAL = Simple,
+    ESERVICE = PFService,
+    ESIMULATION = -1
   }
 }

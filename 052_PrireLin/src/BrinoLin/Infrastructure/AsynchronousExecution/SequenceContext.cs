@@ -685,10 +685,12 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
         /// <summary>
         /// push multiple objects to the stack
         /// it is only allowed in manual local storage mode
+        /// (under its own name: as an overload of PushObject it took every array local that a
+        /// sequence saves and spread it)
         /// </summary>
         /// <param name="dataObjects">any objects</param>
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public void PushObject(params object[] dataObjects)
+        public void PushObjects(params object[] dataObjects)
         {
             // The params overload needs at least one element. Passing null or an empty array
             // fails.

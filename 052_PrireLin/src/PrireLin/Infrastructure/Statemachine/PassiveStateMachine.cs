@@ -16,6 +16,16 @@ namespace PrireLin.Infrastructure.Statemachine
 
 		public event TransitionCompletedEventHandler TransitionCompleted;
 
+		/// <summary>
+		/// Handlers for states without their own entry or exit action.
+		/// </summary>
+		protected readonly EntryHandler _emptyEntryHandler = EmptyEntryExitAction;
+		protected readonly ExitHandler _emptyExitHandler = EmptyEntryExitAction;
+
+		private static void EmptyEntryExitAction()
+		{
+		}
+
 		public StateMachineType StateMachineType
 		{
 			get { return StateMachineType.Passive; }

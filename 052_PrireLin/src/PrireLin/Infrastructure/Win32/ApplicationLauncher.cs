@@ -147,7 +147,9 @@ namespace PrireLin.Infrastructure.Win32
         {
             AsInvoker = 0,
             AsAdmin = 1,
-            AsAdminVistaOnly = 2
+            AsAdminVistaOnly = 2,
+            // A tool the GUI framework (073) starts as a dialog of its own: no elevation.
+            ModalDialog = 3
         }
     }
 }

@@ -77,7 +77,9 @@ namespace PrireLin.Services.ProtocolSpecific.Obtanor
 			// The callers name these codes without their group as well.
 			ReadError = Application_ReadError,
 			WriteError = Application_WriteError,
-			ResourceUnavailable = Resource_ResourceUnavailable
+			ResourceUnavailable = Resource_ResourceUnavailable,
+			// An error of the communication path itself (DPV1 error class 13, user specific), not one the device answered.
+			ImplementationSpecific = 0xD0
 		}
 
 		#region ErrorDecode

@@ -553,7 +553,17 @@ namespace PrireLin.Services.ProtocolSpecific.Obtanor
                 Unsigned32 = 5,
                 Signed8 = 6,
                 Signed16 = 7,
-                Signed32 = 8
+                Signed32 = 8,
+                // The PA profile's names of these types (FDT channel parameters), and two more of its types.
+                HEX_OCTET_STRING = ByteArray,
+                FLOATING_POINT_IEEE = Float,
+                FLOATING_POINT_EXENDED = Double,
+                UNSIGNED_8 = Unsigned8,
+                UNSIGNED_16 = Unsigned16,
+                SIGNED_8 = Signed8,
+                SIGNED_16 = Signed16,
+                OCTET = 9,
+                DATE_AND_TIME = 10
             }
         }
     }

@@ -61,7 +61,9 @@ namespace PrireLin.Services.Implementation.Application.Communication.DeviceModel
         /// </summary>
         public enum Priority
         {
-            Low = 0,
+            // What a transaction has when its context names no priority (TransactionEntry.Priority).
+            None = 0,
+            Low,
             LOW = Low,
             Low_Priority = Low,
             High,

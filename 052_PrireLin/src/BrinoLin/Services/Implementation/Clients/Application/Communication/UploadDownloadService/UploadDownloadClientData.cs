@@ -60,5 +60,36 @@ namespace BrinoLin.Services.Implementation.Clients.Application.Communication.Upl
         }
 
         #endregion // Responses
+
+        #region Notifications
+
+        /// <summary>
+        /// Parameters of the upload-finished notification of <see cref="IUploadDownloadClient"/>,
+        /// as handed to the sequence that waits for the upload with this handle.
+        /// </summary>
+        public sealed class UploadFinishedNotification : ServiceClientBaseData
+        {
+            public readonly UploadDownloadHandle Handle;
+
+            public UploadFinishedNotification(CoDIAException result, UploadDownloadHandle handle) : base(0, result)
+            {
+                Handle = handle;
+            }
+        }
+
+        /// <summary>
+        /// Parameters of the download-finished notification of <see cref="IUploadDownloadClient"/>.
+        /// </summary>
+        public sealed class DownloadFinishedNotification : ServiceClientBaseData
+        {
+            public readonly UploadDownloadHandle Handle;
+
+            public DownloadFinishedNotification(CoDIAException result, UploadDownloadHandle handle) : base(0, result)
+            {
+                Handle = handle;
+            }
+        }
+
+        #endregion // Notifications
     }
 }
