@@ -10,7 +10,6 @@ using PWID.Enumerations;
 using PWID.Interfaces;
 using PWID.EventArgs;
 using PWID.Classes;
-using IxmeLix5.AddinHelper;
 
 namespace QuaneVel
 {
@@ -137,7 +136,7 @@ namespace QuaneVel
                 // The VisualBasic Collection is 1-based, hence i runs from 1 to Count.
                 for (i = 1; i <= cnt; i++)
                 {
-                    desc = new clsAddinDesc(Conversions.ToString(uids[i]), subkey);
+                    desc = new clsAddinDesc(Conversions.ToString(uids[i]), subkey, 0);
 
                     // The abandoned list holds upper-case Ids, so the lookup upper-cases the Id
                     // first. The static constructor must have filled the list before this runs.

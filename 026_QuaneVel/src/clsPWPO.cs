@@ -24,7 +24,7 @@ namespace QuaneVel
     /// event before and an Action event after each UI operation, and sends GUI work through
     /// InstanceCommunicationWindow.
     /// </summary>
-    public class clsPWPO : clsPWBase, IQuaneVelUIKernelInt, IQuaneVelUIKernel, IQuaneVelUIKernel2, IQuaneVelUIKernelAction, IPWLanguage, 
+    public partial class clsPWPO : clsPWBase, IQuaneVelUIKernelInt, IQuaneVelUIKernel, IQuaneVelUIKernel2, IQuaneVelUIKernelAction, IPWLanguage, 
         IQuaneVelProgramParameter2, IQuaneVelGUIThreadInvoker
     {
         /// <summary>
@@ -2434,7 +2434,11 @@ namespace QuaneVel
 
         public int Language => modGlobalVariables.MainLanguage.SelectedLCID;
 
-        public bool WPFUiSupported => true;
+        /// <summary>
+        /// WPF user interfaces run wherever WPF exists; under Mono (no WPF) the parts show their
+        /// WinForms twins.
+        /// </summary>
+        public bool WPFUiSupported => Type.GetType("Mono.Runtime") == null;
 
         /// <summary>
         /// Package UIs, and node UIs that have a provider, open as windows. Anything else is

@@ -470,11 +470,15 @@ namespace QuaneVel
 				// started yet.
 				if (Operators.CompareString(Strings.UCase(Strings.Trim(clsRegistry.GetRegValue(Registry.LocalMachine, localMachineRegistryPath, "", "ApartmentThreadType", "").ToString())), "MTA", false) == 0)
 				{
-					Thread.CurrentThread.SetApartmentState(ApartmentState.MTA);
+					if (Thread.CurrentThread.GetApartmentState() != ApartmentState.MTA)
+						Thread.CurrentThread.SetApartmentState(ApartmentState.MTA);
 				}
 				else
 				{
-					Thread.CurrentThread.SetApartmentState(ApartmentState.STA);
+					// Setting the state the thread already has is skipped: Mono refuses any
+					// change on a started thread, even to the same state.
+					if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA)
+						Thread.CurrentThread.SetApartmentState(ApartmentState.STA);
 				}
 				// The language is set before the UI kernel is built, so objects created from here
 				// on see the selected culture.

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
-using QuaneVelNetHelper;
 using PWID;
 using PWID.Enumerations;
 using PWID.EventArgs;
@@ -165,7 +164,7 @@ namespace QuaneVel
 			}
 		}
 
-		public virtual Icon Icon
+		Icon IQuaneVelInfomation.Icon
 		{
 			get
 			{
@@ -173,7 +172,7 @@ namespace QuaneVel
 			}
 		}
 
-		public virtual string Name
+		string IQuaneVelInfomation.Name
 		{
 			get
 			{
@@ -474,6 +473,16 @@ namespace QuaneVel
 			{
 				return System.Threading.CancellationToken.None;
 			}
+		}
+
+		CancellationToken IQuaneVelWindow1.ProgressCancellationToken => this.ProgressCancellationToken;
+
+		/// <summary>
+		/// Shows the window non-modally; frmUiWindow shows its control's window modally instead.
+		/// </summary>
+		protected virtual void ShowWindow()
+		{
+			base.Show();
 		}
 
 		// Event handlers

@@ -28,7 +28,7 @@ namespace QuaneVel
             {
                 Msgid = registrypath;
             }
-            return LoadObject(PathStr, Mainclass, Objectname, objecttype, Msgid);
+            return LoadObject(PathStr, Objectname, Mainclass, objecttype, Msgid);
         }
 
         public static object LoadObjectControl(object src, QuaneVelEnumUserinterfaceType typ, string typinfo)

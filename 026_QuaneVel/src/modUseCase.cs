@@ -57,7 +57,7 @@ namespace QuaneVel
             {
                 // With verbose false, the node is removed without asking. Any answer other than No
                 // goes on.
-                if (!verbose || modMessage.ShowMessage(StringClass.WarningPlantNodeDelete, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, node.Caption) != QuaneVelEnumMessageReturn.VBNo)
+                if (!verbose || modMessage.ShowMessage(modMessage.MSG_REMOVE_PLANTNODE, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, node.Caption) != QuaneVelEnumMessageReturn.VBNo)
                 {
                     modGlobalVariables.SOLRIREL.Plant.BeginRemovePlantNode(clsGuid.GetGuid(), node);
                 }
@@ -77,7 +77,7 @@ namespace QuaneVel
         {
             if (node is object)
             {
-                if (!verbose || modMessage.ShowMessage(StringClass.QuestionPlantIconDelete, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, node.Caption) != QuaneVelEnumMessageReturn.VBNo)
+                if (!verbose || modMessage.ShowMessage(modMessage.MSG_REMOVE_PLANTICON, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, node.Caption) != QuaneVelEnumMessageReturn.VBNo)
                 {
                     // Passing a null icon clears the node's icon.
                     node.BeginSetIcon(clsGuid.GetGuid(), null);
@@ -618,7 +618,7 @@ namespace QuaneVel
         {
             if (nodelist != null && nodelist.Count > 0)
             {
-                if (modMessage.ShowMessage(StringClass.QuestionRemoveNodeList, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, "") != QuaneVelEnumMessageReturn.VBNo)
+                if (modMessage.ShowMessage(modMessage.MSG_REMOVE_MODULES, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, "") != QuaneVelEnumMessageReturn.VBNo)
                 {
                     List<string> csIdlist = new List<string>();
                     foreach (IQuaneVelProjectNode node in nodelist)
@@ -628,7 +628,7 @@ namespace QuaneVel
                         // |. Either state blocks the deletion.
                         if (node.OnlineState == QuaneVelEnumNodeOnlineState.VBBusy | node.OnlineState == QuaneVelEnumNodeOnlineState.VBOnline)
                         {
-                            modMessage.ShowMessage(StringClass.WarningBusinessObjectLocked, QuaneVelEnumMessageTypes.VBInformation, 0L, "");
+                            modMessage.ShowMessage(modMessage.MSG_DELETE_NOT_POSSIBLE_CONNECT, QuaneVelEnumMessageTypes.VBInformation, 0L, "");
                             // The return drops the whole batch, including nodes already added to
                             // csIdlist.
                             return;
@@ -648,11 +648,11 @@ namespace QuaneVel
         {
             if (node is object)
             {
-                if (!verbose || modMessage.ShowMessage(StringClass.QuestionProjNodeDelete, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, node.Caption) != QuaneVelEnumMessageReturn.VBNo)
+                if (!verbose || modMessage.ShowMessage(modMessage.MSG_REMOVE_MODULE, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, node.Caption) != QuaneVelEnumMessageReturn.VBNo)
                 {
                     if (node.OnlineState == QuaneVelEnumNodeOnlineState.VBBusy | node.OnlineState == QuaneVelEnumNodeOnlineState.VBOnline)
                     {
-                        modMessage.ShowMessage(StringClass.WarningBusinessObjectLocked, QuaneVelEnumMessageTypes.VBInformation, 0L, "");
+                        modMessage.ShowMessage(modMessage.MSG_DELETE_NOT_POSSIBLE_CONNECT, QuaneVelEnumMessageTypes.VBInformation, 0L, "");
                         return;
                     }
                     modGlobalVariables.SOLRIREL.Project.BeginRemoveProjectNode(clsGuid.GetGuid(), node.Id);
@@ -685,13 +685,13 @@ namespace QuaneVel
                     }
 
                     // show message
-                    if (verbose && modMessage.ShowMessage(StringClass.QuestionCheckSettingsNodeDownload, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, node.Caption) == QuaneVelEnumMessageReturn.VBNo)
+                    if (verbose && modMessage.ShowMessage(modMessage.MSG_DOWNLOAD_MODULE, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, node.Caption) == QuaneVelEnumMessageReturn.VBNo)
                     {
                         return;
                     }
                 }
             }
-            else if (verbose && modMessage.ShowMessage(StringClass.QuestionOpenprojDownload, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, "") == QuaneVelEnumMessageReturn.VBNo)
+            else if (verbose && modMessage.ShowMessage(modMessage.MSG_DOWNLOAD_PROJECT, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, "") == QuaneVelEnumMessageReturn.VBNo)
             {
                 return;
             }
@@ -708,7 +708,7 @@ namespace QuaneVel
         {
             if (nodelist != null && nodelist.Count > 0)
             {
-                if (modMessage.ShowMessage(StringClass.QuestionCheckSettingsNodeListDownload, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, "") != QuaneVelEnumMessageReturn.VBNo)
+                if (modMessage.ShowMessage(modMessage.MSG_DOWNLOAD_LIST, QuaneVelEnumMessageTypes.VBYesNo | QuaneVelEnumMessageTypes.VBQuestion, 0L, "") != QuaneVelEnumMessageReturn.VBNo)
                 {
                     List<string> csIdlist = new List<string>();
                     foreach (IQuaneVelProjectNode node in nodelist)
@@ -834,7 +834,7 @@ namespace QuaneVel
             if (((IQuaneVelDiagnosis)modGlobalVariables.SOLRIREL).Active)
             {
                 scanRunning = true;
-                var e = QuaneVel.modMessage.ShowMessage(StringClass.WarningCurrentlyDiagnosisScan, QuaneVelEnumMessageTypes.VBInformation, 0L, "");
+                var e = QuaneVel.modMessage.ShowMessage(modMessage.MSG_DIAGNOSIS_SCAN_ACTIVE, QuaneVelEnumMessageTypes.VBInformation, 0L, "");
             }
 
             return scanRunning;

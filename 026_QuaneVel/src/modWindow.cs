@@ -114,6 +114,32 @@ namespace QuaneVel
         }
 
         /// <summary>
+        /// Reads back what WindowSavePosition stored ("WxH+X+Y;snap" or "MAXIMIZEDx;snap", else
+        /// defaultposition): moves the form there, sizes it when restoresize is set and reports a
+        /// stored maximized state through maximized. Nothing stored leaves the form as it is.
+        /// </summary>
+        public static void WindowRestorePosition(Form f, bool restoresize, ref bool maximized, string name = "", string defaultposition = "")
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                name = Information.TypeName(f);
+            }
+            string windowPos = clsRegistry.GetSettingExt(modGlobalVariables.QuaneVelSystemInformation.CurrentUserRegistryPath, "Windows", name, defaultposition);
+            string bounds = clsStringUtil.NextString(ref windowPos, ";");
+            maximized = bounds.StartsWith("MAXIMIZED");
+            string[] parts = bounds.Split('x', '+');
+            if (!maximized && parts.Length == 4)
+            {
+                f.StartPosition = FormStartPosition.Manual;
+                f.Location = new Point((int)Conversion.Val(parts[2]), (int)Conversion.Val(parts[3]));
+                if (restoresize)
+                {
+                    f.Size = new Size((int)Conversion.Val(parts[0]), (int)Conversion.Val(parts[1]));
+                }
+            }
+        }
+
+        /// <summary>
         /// Joins the id, the enum name and the optional info without a separator, so different
         /// inputs can produce the same name.
         /// </summary>

@@ -1,0 +1,631 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Drawing;
+using System.Windows.Forms;
+using QuaneVel.Interfaces;
+using PWID.Classes;
+using PWID.Enumerations;
+using PWID.EventArgs;
+using PWID.Interfaces;
+using IxmeLix.WPF.Interfaces;
+using IxmeLix5;
+using PWID.Intern.Interfaces;
+
+namespace QuaneVel
+{
+    /// <summary>
+    /// The main window (WinForms representation) and the frame connector of the UI kernel: the
+    /// project's node tree and the plant tree with each node's menu, the project commands, the
+    /// device catalogue and the add-ins' menus; it shows the windows, dialogs, message boxes and
+    /// progress that the UI kernel asks for.
+    /// </summary>
+    public class frmMain : Form, IQuaneVelFrameConnector
+    {
+        private readonly MenuStrip mnuMain = new MenuStrip();
+        private readonly TabControl tabViews = new TabControl { Dock = DockStyle.Fill };
+        private readonly TreeView tvProject = new TreeView { Dock = DockStyle.Fill, HideSelection = false, Name = GlobalConsts.CCLASSID_WND_PROJECT };
+        private readonly TreeView tvPlant = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
+        private readonly StatusStrip stsMain = new StatusStrip();
+        private readonly ToolStripStatusLabel lblStatus = new ToolStripStatusLabel();
+        private readonly ToolStripProgressBar prgStatus = new ToolStripProgressBar { Visible = false };
+        private readonly ToolStripMenuItem mnuAddins = new ToolStripMenuItem("Add-ins");
+        private string m_ProjectFile = "";
+
+        public frmMain()
+        {
+            Name = GlobalConsts.CCLASSID_WND_MAIN;
+            Text = PWVersion.CPRODUCT;
+            ClientSize = new Size(900, 600);
+            StartPosition = FormStartPosition.CenterScreen;
+
+            ToolStripMenuItem file = new ToolStripMenuItem("File");
+            file.DropDownItems.Add("New project", null, (s, e) => NewProject());
+            file.DropDownItems.Add("Open project...", null, (s, e) => OpenProject(false));
+            file.DropDownItems.Add("Save project", null, (s, e) => SaveProject(m_ProjectFile));
+            file.DropDownItems.Add("Save project as...", null, (s, e) => SaveProject(""));
+            file.DropDownItems.Add(new ToolStripSeparator());
+            file.DropDownItems.Add("Open template...", null, (s, e) => OpenProject(true));
+            file.DropDownItems.Add("Save as template...", null, (s, e) => SaveTemplate());
+            file.DropDownItems.Add(new ToolStripSeparator());
+            file.DropDownItems.Add("Print project", null, (s, e) => modUseCase.PrintProject());
+            file.DropDownItems.Add("Exit", null, (s, e) => Close());
+            ToolStripMenuItem device = new ToolStripMenuItem("Device");
+            device.DropDownItems.Add("Add device...", null, (s, e) => AddDevice(SelectedProjectNode));
+            device.DropDownOpening += (s, e) => FillNodeMenu(device.DropDownItems, SelectedProjectNode);
+            ToolStripMenuItem help = new ToolStripMenuItem("Help");
+            help.DropDownItems.Add("Help", null, (s, e) => clsHelp.ShowHelp());
+            help.DropDownItems.Add("About", null, (s, e) => ShowAbout());
+            mnuAddins.DropDownOpening += (s, e) => FillAddinMenu();
+            mnuMain.Items.AddRange(new ToolStripItem[] { file, device, mnuAddins, help });
+
+            tabViews.TabPages.Add(new TabPage("Project") { Name = GlobalConsts.CCLASSID_WND_PROJECT });
+            tabViews.TabPages.Add(new TabPage("Plant"));
+            tabViews.TabPages[0].Controls.Add(tvProject);
+            tabViews.TabPages[1].Controls.Add(tvPlant);
+            tvProject.NodeMouseClick += Tree_NodeMouseClick;
+            tvPlant.NodeMouseClick += Tree_NodeMouseClick;
+            tvPlant.MouseUp += (s, e) =>
+            {
+                if (e.Button == MouseButtons.Right && tvPlant.GetNodeAt(e.Location) == null)
+                {
+                    ContextMenuStrip menu = new ContextMenuStrip();
+                    FillPlantMenu(menu.Items, null);
+                    menu.Show(tvPlant, e.Location);
+                }
+            };
+            tvProject.NodeMouseDoubleClick += (s, e) => { if (e.Node.Tag is IQuaneVelProjectNode n) { modUseCase.ShowDeviceEditWindow(n); } };
+            stsMain.Items.Add(lblStatus);
+            stsMain.Items.Add(prgStatus);
+
+            Controls.Add(tabViews);
+            Controls.Add(mnuMain);
+            Controls.Add(stsMain);
+            MainMenuStrip = mnuMain;
+        }
+
+        /// <summary>
+        /// Joins the kernel's project and plant events once the start has loaded it; each change
+        /// refills the trees.
+        /// </summary>
+        internal void AttachKernel()
+        {
+            IQuaneVelKernel kernel = modGlobalVariables.SOLRIREL;
+            kernel.Project.AddProjectNodeEvent += (s, e) => RefreshViews();
+            kernel.Project.RemoveProjectNodeEvent += (s, e) => RefreshViews();
+            kernel.Action.NewProjectEvent += (s, e) => RefreshViews();
+            kernel.Action.OpenProjectEvent += (s, e) => RefreshViews();
+            kernel.Plant.AddPlantNodeEvent += (s, e) => RefreshViews();
+            kernel.Plant.RemovePlantNodeEvent += (s, e) => RefreshViews();
+            kernel.Plant.ChangedEvent += (s, e) => RefreshViews();
+            RefreshViews();
+        }
+
+        /// <summary>
+        /// The project file named on the command line (or by a later save/open), shown in the title.
+        /// </summary>
+        internal string ProjectFile
+        {
+            get { return m_ProjectFile; }
+            set { m_ProjectFile = value ?? ""; Text = PWVersion.CPRODUCT + (m_ProjectFile == "" ? "" : " - " + m_ProjectFile); }
+        }
+
+        internal TreeView ProjectTree => tvProject;
+
+        internal TreeView PlantTree => tvPlant;
+
+        private IQuaneVelProjectNode SelectedProjectNode => tvProject.SelectedNode?.Tag as IQuaneVelProjectNode;
+
+        internal void RefreshViews()
+        {
+            // Kernel events come from its worker threads, possibly before this window has a
+            // handle: the UI kernel's invoker (the GUI thread's instance window) hands them over.
+            if (modGlobalVariables.PWPO != null && modGlobalVariables.PWPO.InvokeRequired)
+            {
+                modGlobalVariables.PWPO.BeginInvoke(new Action(RefreshViews));
+                return;
+            }
+            IQuaneVelKernel kernel = modGlobalVariables.SOLRIREL;
+            if (kernel == null)
+            {
+                return;
+            }
+            tvProject.BeginUpdate();
+            tvProject.Nodes.Clear();
+            foreach (IQuaneVelProjectNode node in kernel.Project.Collection)
+            {
+                if (node.Parents == null || node.Parents.Count == 0)
+                {
+                    tvProject.Nodes.Add(CreateProjectTreeNode(node));
+                }
+            }
+            tvProject.ExpandAll();
+            tvProject.EndUpdate();
+            tvPlant.BeginUpdate();
+            tvPlant.Nodes.Clear();
+            foreach (IQuaneVelPlantNode node in kernel.Plant.Collection)
+            {
+                if (node.Parent == null)
+                {
+                    tvPlant.Nodes.Add(CreatePlantTreeNode(node));
+                }
+            }
+            tvPlant.ExpandAll();
+            tvPlant.EndUpdate();
+        }
+
+        private TreeNode CreateProjectTreeNode(IQuaneVelProjectNode node)
+        {
+            TreeNode tn = new TreeNode(node.Tagname) { Tag = node, Name = node.Id };
+            foreach (IQuaneVelProjectNode child in node.Children)
+            {
+                tn.Nodes.Add(CreateProjectTreeNode(child));
+            }
+            return tn;
+        }
+
+        private TreeNode CreatePlantTreeNode(IQuaneVelPlantNode node)
+        {
+            TreeNode tn = new TreeNode(node.Caption) { Tag = node, Name = node.Id };
+            foreach (IQuaneVelPlantNode child in node.Children)
+            {
+                tn.Nodes.Add(CreatePlantTreeNode(child));
+            }
+            return tn;
+        }
+
+        private void Tree_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            ((TreeView)sender).SelectedNode = e.Node;
+            if (e.Button == MouseButtons.Right)
+            {
+                ContextMenuStrip menu = new ContextMenuStrip();
+                if (e.Node.Tag is IQuaneVelProjectNode prj)
+                {
+                    FillNodeMenu(menu.Items, prj);
+                }
+                else if (e.Node.Tag is IQuaneVelPlantNode plant)
+                {
+                    FillPlantMenu(menu.Items, plant);
+                }
+                menu.Show((Control)sender, e.Location);
+            }
+        }
+
+        /// <summary>
+        /// A project node's menu: the device commands of the UI kernel, then the entries the node
+        /// offers itself (modUseCase.GetMenu), each opening its user interface. Without a node
+        /// only a device at the project's top.
+        /// </summary>
+        internal void FillNodeMenu(ToolStripItemCollection items, IQuaneVelProjectNode node)
+        {
+            items.Clear();
+            items.Add("Add device...", null, (s, e) => AddDevice(node));
+            if (node == null)
+            {
+                return;
+            }
+            items.Add("Connect", null, (s, e) => modUseCase.ConnectDevice(modGlobalVariables.PWPO, node));
+            items.Add("Disconnect", null, (s, e) => modUseCase.DisconnectDevice(modGlobalVariables.PWPO, node));
+            items.Add("Upload", null, (s, e) => modUseCase.UploadDevice(node));
+            items.Add("Download", null, (s, e) => modUseCase.DownloadDevice(node, true));
+            items.Add("Delete", null, (s, e) => modUseCase.DeleteDevice(node, true));
+            items.Add("Print", null, (s, e) => modUseCase.DevicePrint(node, QuaneVelEnumUserinterfaceType.GenericPrint, ""));
+            items.Add("Properties", null, (s, e) => modUseCase.ShowDevicePropertiesWindow(node));
+            AddMenuItems(items, modUseCase.GetMenu(node, QuaneVelEnumMenuTyp.ID_MENU_DEVICE), node, null);
+        }
+
+        private void AddMenuItems(ToolStripItemCollection items, ReadOnlyCollection<QuaneVelMenuItem> menu, IQuaneVelProjectNode node, IQuaneVelAddinKernel addin)
+        {
+            if (menu == null || menu.Count == 0)
+            {
+                return;
+            }
+            items.Add(new ToolStripSeparator());
+            foreach (QuaneVelMenuItem item in menu)
+            {
+                QuaneVelMenuItem menuitem = item;
+                ToolStripMenuItem mi = new ToolStripMenuItem(menuitem.Caption) { Enabled = menuitem.Enabled, Checked = menuitem.Checked };
+                if (menuitem.HasUi)
+                {
+                    if (addin != null)
+                    {
+                        mi.Click += (s, e) => addin.BeginStartApplication(menuitem.UiTyp, menuitem.UiTypInfo, null, null);
+                    }
+                    else
+                    {
+                        mi.Click += (s, e) => ((IQuaneVelUIKernelAction)modGlobalVariables.PWPO).DoProjectNodeAction(clsGuid.GetGuid(), node, menuitem.UiTyp, menuitem.UiTypInfo);
+                    }
+                }
+                items.Add(mi);
+            }
+        }
+
+        /// <summary>
+        /// A plant node's menu; without a node (the tree's empty area) only a new top node.
+        /// </summary>
+        internal void FillPlantMenu(ToolStripItemCollection items, IQuaneVelPlantNode node)
+        {
+            items.Add("Add plant node", null, (s, e) => modUseCase.AddPlantNode(node));
+            if (node == null)
+            {
+                return;
+            }
+            items.Add("Delete", null, (s, e) => modUseCase.DeletePlantNode(node, true));
+            items.Add("Add icon...", null, (s, e) => modUseCase.AddPlantIcon(node));
+            items.Add("Delete icon", null, (s, e) => modUseCase.DeletePlantIcon(node, true));
+            items.Add("Connect devices", null, (s, e) => modUseCase.ConnectPlantDevices(node));
+            items.Add("Disconnect devices", null, (s, e) => modUseCase.DisconnectPlantDevices(node));
+            items.Add("Upload devices", null, (s, e) => modUseCase.UploadPlantDevices(node));
+            items.Add("Download devices", null, (s, e) => modUseCase.DownloadPlantDevices(node));
+        }
+
+        private void FillAddinMenu()
+        {
+            mnuAddins.DropDownItems.Clear();
+            foreach (IQuaneVelAddinKernel addin in modGlobalVariables.PWPO.AddinCollection)
+            {
+                ToolStripMenuItem sub = new ToolStripMenuItem((addin as IQuaneVelInfomation)?.Name ?? addin.Id);
+                AddMenuItems(sub.DropDownItems, modUseCase.GetAddinMenu(addin, QuaneVelEnumMenuTyp.ID_MENU_EXTRAS, SelectedProjectNode), SelectedProjectNode, addin);
+                mnuAddins.DropDownItems.Add(sub);
+            }
+        }
+
+        internal void AddDevice(IQuaneVelProjectNode parent)
+        {
+            IQuaneVelCatalogueNode catnode = ShowSelectCatalogueNodeDialog(parent);
+            if (catnode != null)
+            {
+                ((IQuaneVelUIKernelAction)modGlobalVariables.PWPO).ProjectAddCatalogueNode(clsGuid.GetGuid(), parent, catnode);
+                RefreshViews();
+            }
+        }
+
+        internal bool NewProject()
+        {
+            bool ok = ((IQuaneVelUIKernelAction)modGlobalVariables.PWPO).NewProject(clsGuid.GetGuid(), "", QuaneVelEnumSaveMode.AskUser);
+            if (ok)
+            {
+                ProjectFile = "";
+            }
+            RefreshViews();
+            return ok;
+        }
+
+        private void OpenProject(bool template)
+        {
+            using (OpenFileDialog dlg = new OpenFileDialog { Filter = template ? "Templates (*.TP6)|*.TP6;*.tp6" : "Projects (*.PW6)|*.PW6;*.pw6" })
+            {
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                {
+                    OpenProject(dlg.FileName, template);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Opens a project or template through the kernel inside the progress dialog.
+        /// </summary>
+        internal bool OpenProject(string name, bool template)
+        {
+            object res = ShowProgressDialog(null,
+                (args, callback, state) => template
+                    ? modGlobalVariables.SOLRIRELAction.BeginOpenTemplate(clsGuid.GetGuid(), name, QuaneVelEnumSaveMode.AskUser, callback, state)
+                    : modGlobalVariables.SOLRIRELAction.BeginOpenProject(clsGuid.GetGuid(), name, QuaneVelEnumSaveMode.AskUser, callback, state),
+                ar => template ? modGlobalVariables.SOLRIRELAction.EndOpenTemplate(ar) : modGlobalVariables.SOLRIRELAction.EndOpenProject(ar),
+                null, false);
+            bool ok = res is bool && (bool)res;
+            if (ok && !template)
+            {
+                ProjectFile = name;
+                modGlobalVariables.LastProject = name;
+            }
+            RefreshViews();
+            return ok;
+        }
+
+        /// <summary>
+        /// Saves the project under name; an empty name asks for one first.
+        /// </summary>
+        internal bool SaveProject(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                using (SaveFileDialog dlg = new SaveFileDialog { Filter = "Projects (*.PW6)|*.PW6", DefaultExt = "PW6" })
+                {
+                    if (dlg.ShowDialog(this) != DialogResult.OK)
+                    {
+                        return false;
+                    }
+                    name = dlg.FileName;
+                }
+            }
+            object res = ShowProgressDialog(null,
+                (args, callback, state) => modGlobalVariables.SOLRIRELAction.BeginSaveProject(clsGuid.GetGuid(), name, false, callback, state),
+                ar => modGlobalVariables.SOLRIRELAction.EndSaveProject(ar), null, false);
+            bool ok = res is bool && (bool)res;
+            if (ok)
+            {
+                ProjectFile = name;
+                modGlobalVariables.LastProject = name;
+            }
+            return ok;
+        }
+
+        private void SaveTemplate()
+        {
+            using (SaveFileDialog dlg = new SaveFileDialog { Filter = "Templates (*.TP6)|*.TP6", DefaultExt = "TP6" })
+            {
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                {
+                    string name = dlg.FileName;
+                    ShowProgressDialog(null,
+                        (args, callback, state) => modGlobalVariables.SOLRIRELAction.BeginSaveTemplate(clsGuid.GetGuid(), name, callback, state),
+                        ar => modGlobalVariables.SOLRIRELAction.EndSaveTemplate(ar), null, false);
+                }
+            }
+        }
+
+        private void ShowAbout()
+        {
+            System.Windows.Forms.MessageBox.Show(this, PWVersion.CPRODUCT + " " + PWVersion.CVERSION + "\r\n" + PWVersion.CCOPYRIGHT, "About");
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            // The UI kernel's PrepareUIKernelUnload listeners (add-ins, open windows) may veto the close.
+            if (!e.Cancel && modGlobalVariables.PWPO != null && !((IQuaneVelUIKernelInt)modGlobalVariables.PWPO).PrepareUnload())
+            {
+                e.Cancel = true;
+            }
+        }
+
+        #region IQuaneVelFrameConnector
+
+        public string SingleMutexId => "{FB2174FA-FDAF-45E6-93F9-28415343E698}";
+
+        public QuaneVelEnumWindowState MainWindowState
+        {
+            get
+            {
+                switch (WindowState)
+                {
+                    case FormWindowState.Minimized: return QuaneVelEnumWindowState.Minimized;
+                    case FormWindowState.Maximized: return QuaneVelEnumWindowState.Maximized;
+                    default: return QuaneVelEnumWindowState.Normal;
+                }
+            }
+            set
+            {
+                switch (value)
+                {
+                    case QuaneVelEnumWindowState.Minimized: WindowState = FormWindowState.Minimized; break;
+                    case QuaneVelEnumWindowState.Maximized: WindowState = FormWindowState.Maximized; break;
+                    default: WindowState = FormWindowState.Normal; break;
+                }
+            }
+        }
+
+        public void Shutdown()
+        {
+            Close();
+        }
+
+        public IQuaneVelWindow GetProgressWindow(string id, string invokeid, EventHandler<QuaneVelEventWindowArgs> windowloadedcallback, string title, IQuaneVelDescriptor src)
+        {
+            clsNonModalProgressWindow wnd = new clsNonModalProgressWindow(src, title);
+            windowloadedcallback?.Invoke(this, new QuaneVelEventWindowArgs(invokeid, wnd));
+            return wnd;
+        }
+
+        public IQuaneVelWindow GetWindowControl(IQuaneVelDescriptor source, QuaneVelEnumUserinterfaceType uityp, string uitypinfo, IQuaneVelControl pwctrl)
+        {
+            return new frmUiWindow(clsGuid.GetGuid(), "", false, source, uityp, uitypinfo, null, pwctrl, true, null);
+        }
+
+        public IQuaneVelWindow GetWindow(IQuaneVelDescriptor source, QuaneVelEnumUserinterfaceType uityp, string uitypinfo, EventHandler<QuaneVelEventWindowArgs> windowloadedcallback, IQuaneVelControl pwctrl)
+        {
+            return new frmUiWindow(clsGuid.GetGuid(), "", false, source, uityp, uitypinfo, windowloadedcallback, pwctrl, true, null);
+        }
+
+        /// <summary>
+        /// Windows open modally over the main window (frmUiWindow shows no other kind); the result
+        /// completes with the window's id once its handle exists.
+        /// </summary>
+        public IQuaneVelWindow ShowWindow(AsyncResult<string> result, string invokeid, IQuaneVelDescriptor src, QuaneVelEnumUserinterfaceType typ, string typinfo, IQuaneVelControl ctrl)
+        {
+            frmUiWindow wnd = new frmUiWindow(clsGuid.GetGuid(), invokeid, false, src, typ, typinfo, null, ctrl, true, result);
+            modGlobalVariables.PWPO.BeginInvoke(new Action(() => wnd.ShowDialog(this)));
+            return wnd;
+        }
+
+        public bool ShowDialog(IQuaneVelWindow pwwnd)
+        {
+            if (pwwnd is frmUiWindow ui)
+            {
+                return ui.ShowDialog(this);
+            }
+            return pwwnd is Form frm && frm.ShowDialog(this) == DialogResult.OK;
+        }
+
+        public enumMsgBoxResult MessageBox(string text, enumMsgBoxButtons buttons)
+        {
+            MessageBoxButtons style;
+            switch (buttons)
+            {
+                case enumMsgBoxButtons.OkCancel: style = MessageBoxButtons.OKCancel; break;
+                case enumMsgBoxButtons.YesNo: style = MessageBoxButtons.YesNo; break;
+                case enumMsgBoxButtons.YesNoCancel: style = MessageBoxButtons.YesNoCancel; break;
+                default: style = MessageBoxButtons.OK; break;
+            }
+            switch (System.Windows.Forms.MessageBox.Show(Visible ? this : null, text, PWVersion.CPRODUCT, style))
+            {
+                case DialogResult.OK: return enumMsgBoxResult.Ok;
+                case DialogResult.Yes: return enumMsgBoxResult.Yes;
+                case DialogResult.No: return enumMsgBoxResult.No;
+                default: return enumMsgBoxResult.Cancel;
+            }
+        }
+
+        public void SetNonModalProgress(IQuaneVelDescriptor src, float progressvalue, string progressstatetext)
+        {
+            if (modGlobalVariables.PWPO != null && modGlobalVariables.PWPO.InvokeRequired)
+            {
+                modGlobalVariables.PWPO.BeginInvoke(new Action(() => SetNonModalProgress(src, progressvalue, progressstatetext)));
+                return;
+            }
+            // A value outside 0..100 ends the progress display.
+            prgStatus.Visible = progressvalue >= 0 && progressvalue <= 100;
+            prgStatus.Value = Math.Max(0, Math.Min(100, (int)progressvalue));
+            lblStatus.Text = prgStatus.Visible ? progressstatetext : "";
+        }
+
+        public QuaneVelEnumMessageReturn ShowParameterChangedDialog()
+        {
+            switch (System.Windows.Forms.MessageBox.Show(this, "The project has been changed. Save the changes?", PWVersion.CPRODUCT, MessageBoxButtons.YesNoCancel))
+            {
+                case DialogResult.Yes: return QuaneVelEnumMessageReturn.Yes;
+                case DialogResult.No: return QuaneVelEnumMessageReturn.No;
+                default: return QuaneVelEnumMessageReturn.Cancel;
+            }
+        }
+
+        /// <summary>
+        /// Runs the Begin/End pair while a small modal dialog shows the resources' texts; the
+        /// dialog's Cancel (only where a cancel action is given) calls it and gives defresult. A
+        /// Begin that returns null, or an End that fails (its message is shown), also gives
+        /// defresult.
+        /// </summary>
+        public object ShowProgressDialog(clsProgressWindowResources resources, Func<object[], AsyncCallback, object, IAsyncResult> beginaction, Func<IAsyncResult, object> endaction, Func<bool> cancelaction, object defresult, params object[] args)
+        {
+            IAsyncResult ar = beginaction(args, null, null);
+            if (ar == null)
+            {
+                return defresult;
+            }
+            if (!ar.IsCompleted)
+            {
+                using (frmProgressDialog dlg = new frmProgressDialog(resources, ar, cancelaction))
+                {
+                    if (dlg.ShowDialog(Visible ? this : null) == DialogResult.Cancel && !ar.IsCompleted)
+                    {
+                        return defresult;
+                    }
+                }
+            }
+            try
+            {
+                return endaction(ar);
+            }
+            catch (Exception ex)
+            {
+                // The action's failure (a project file that does not exist, ...) is shown, and
+                // the caller gets defresult.
+                MessageBox(ex.Message, enumMsgBoxButtons.OK);
+                return defresult;
+            }
+        }
+
+        /// <summary>
+        /// Runs the actions one after another, each inside the progress dialog; false as soon as
+        /// one fails or is cancelled.
+        /// </summary>
+        public bool ShowAsyncActionDialog(string title, ReadOnlyCollection<IQuaneVelAsyncActionProvider> actionlist)
+        {
+            foreach (IQuaneVelAsyncActionProvider action in actionlist)
+            {
+                IQuaneVelAsyncActionProvider provider = action;
+                IAsyncResult current = null;
+                object res = ShowProgressDialog(new clsProgressWindowResources(title) { State1 = provider.Caption },
+                    (a, callback, state) => current = provider.BeginStartAction(callback, state),
+                    ar => provider.EndStartAction(ar),
+                    () => { provider.CancelAction(current); return true; }, false);
+                if (!(res is bool) || !(bool)res)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Lists the kernel's device catalogue; the chosen node, or null when cancelled.
+        /// </summary>
+        public IQuaneVelCatalogueNode ShowSelectCatalogueNodeDialog(IQuaneVelProjectNode parentcataloguenode)
+        {
+            using (Form dlg = new Form { Text = "Device catalogue", Name = GlobalConsts.CCLASSID_WND_DEVICECATALOGUE, ClientSize = new Size(500, 400), StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false })
+            {
+                ListView list = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, MultiSelect = false, HideSelection = false };
+                list.Columns.Add("Device", 200);
+                list.Columns.Add("Vendor", 150);
+                list.Columns.Add("Version", 100);
+                foreach (IQuaneVelCatalogueNode node in ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Catalogue.Collection)
+                {
+                    if (node.Visible)
+                    {
+                        list.Items.Add(new ListViewItem(new[] { node.Name, node.Vendor, node.DeviceTypeVersion }) { Tag = node });
+                    }
+                }
+                Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+                Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
+                list.DoubleClick += (s, e) => dlg.DialogResult = DialogResult.OK;
+                dlg.Controls.Add(list);
+                dlg.Controls.Add(ok);
+                dlg.Controls.Add(cancel);
+                dlg.AcceptButton = ok;
+                dlg.CancelButton = cancel;
+                if (dlg.ShowDialog(Visible ? this : null) == DialogResult.OK && list.SelectedItems.Count > 0)
+                {
+                    return (IQuaneVelCatalogueNode)list.SelectedItems[0].Tag;
+                }
+            }
+            return null;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// The modal progress dialog of ShowProgressDialog: closes itself once the action completes.
+        /// </summary>
+        private class frmProgressDialog : Form
+        {
+            private readonly IAsyncResult m_Result;
+            private readonly Timer m_Timer = new Timer { Interval = 50 };
+
+            public frmProgressDialog(clsProgressWindowResources resources, IAsyncResult result, Func<bool> cancelaction)
+            {
+                m_Result = result;
+                Text = resources?.Title ?? PWVersion.CPRODUCT;
+                ClientSize = new Size(360, 90);
+                FormBorderStyle = FormBorderStyle.FixedDialog;
+                StartPosition = FormStartPosition.CenterParent;
+                ControlBox = false;
+                ShowInTaskbar = false;
+                Controls.Add(new Label { Text = ((resources?.State1 ?? "") + " " + (resources?.State2 ?? "")).Trim(), Dock = DockStyle.Top, Height = 30 });
+                Controls.Add(new ProgressBar { Style = ProgressBarStyle.Marquee, Dock = DockStyle.Top });
+                if (cancelaction != null)
+                {
+                    Button cancel = new Button { Text = string.IsNullOrEmpty(resources?.CancelButtonText) ? "Cancel" : resources.CancelButtonText, Dock = DockStyle.Bottom };
+                    cancel.Click += (s, e) => { if (cancelaction()) { DialogResult = DialogResult.Cancel; } };
+                    Controls.Add(cancel);
+                }
+                m_Timer.Tick += (s, e) => { if (m_Result.IsCompleted) { m_Timer.Stop(); DialogResult = DialogResult.OK; } };
+            }
+
+            protected override void OnShown(EventArgs e)
+            {
+                base.OnShown(e);
+                m_Timer.Start();
+            }
+
+            protected override void Dispose(bool disposing)
+            {
+                if (disposing)
+                {
+                    m_Timer.Dispose();
+                }
+                base.Dispose(disposing);
+            }
+        }
+    }
+}

@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PWID.Enumerations;
+using PWID.Interfaces;
+using Xunit;
+
+namespace QuaneVel.Tests
+{
+    /// <summary>
+    /// The project jobs through the main window and the UI kernel's actions: new project, a plant
+    /// node added from the plant tree's menu, save, a new start with /PROJECT=&lt;file&gt; that brings
+    /// the node back; and the plant node's menu commands reaching the kernel. They begin behind
+    /// the log-in: the test's own TestUserAuthentication logs in a planning engineer.
+    /// </summary>
+    public class ProjectTests
+    {
+        private static void WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        private static void Run(string commandline, Action<clsQuaneVelApplication, frmMain> job)
+        {
+            Installation.LogInAs(QuaneVelEnumUserRole.Expert);
+            frmMain mainWindow = new frmMain();
+            clsQuaneVelApplication application = new clsQuaneVelApplication(mainWindow);
+            try
+            {
+                Assert.Equal(enumPWExitCode.OK, Installation.CloseMessageBoxes(() => MainModule.Start(application, mainWindow, new clsCmdLine("QuaneVel.exe /SANDBOX=" + Guid.NewGuid().ToString("B") + " " + commandline))));
+                job(application, mainWindow);
+            }
+            finally
+            {
+                application.Shutdown();
+                mainWindow.Dispose();
+            }
+        }
+
+        private static void AddPlantNodeFromMenu(frmMain mainWindow, IQuaneVelPlantNode parent)
+        {
+            ContextMenuStrip menu = new ContextMenuStrip();
+            mainWindow.FillPlantMenu(menu.Items, parent);
+            menu.Items.Cast<ToolStripItem>().First(i => i.Text == "Add plant node").PerformClick();
+        }
+
+        [Fact]
+        public void NewProject_PlantNodeFromMenu_Save_StartAgainWithProject_BringsTheNodeBack()
+        {
+            Installation.RunSta(() =>
+            {
+                string file = Path.Combine(Path.GetTempPath(), "QuaneVel.Tests." + Guid.NewGuid().ToString("N") + ".PW6");
+                string id = null;
+                try
+                {
+                    Run("", (application, mainWindow) =>
+                    {
+                        IQuaneVelKernel kernel = application.SOLRIREL;
+                        Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject()), "new: " + string.Join(" | ", Installation.Messages));
+                        Assert.Empty(kernel.Plant.Collection);
+                        AddPlantNodeFromMenu(mainWindow, null);
+                        WaitFor(() => kernel.Plant.Collection.Count == 1);
+                        id = kernel.Plant.Collection.Single().Id;
+                        Assert.True(Installation.CloseMessageBoxes(() => mainWindow.SaveProject(file)), "save: " + string.Join(" | ", Installation.Messages));
+                    });
+                    Run("/PROJECT=" + file, (application, mainWindow) =>
+                    {
+                        WaitFor(() => mainWindow.PlantTree.Nodes.Count == 1);
+                        Assert.Equal(file, mainWindow.ProjectFile);
+                        Assert.Equal(id, mainWindow.PlantTree.Nodes.Cast<TreeNode>().Single().Name);
+                    });
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+            });
+        }
+
+        [Fact]
+        public void PlantNodeMenu_AddsUnderTheNode_AndDeleteAsksThenRemoves()
+        {
+            Installation.RunSta(() =>
+            {
+                Run("", (application, mainWindow) =>
+                {
+                    IQuaneVelKernel kernel = application.SOLRIREL;
+                    Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
+                    AddPlantNodeFromMenu(mainWindow, null);
+                    WaitFor(() => kernel.Plant.Collection.Count == 1);
+                    IQuaneVelPlantNode top = kernel.Plant.Collection.Single();
+                    AddPlantNodeFromMenu(mainWindow, top);
+                    WaitFor(() => top.Children.Count == 1);
+                    Assert.Single(top.Children);
+
+                    ContextMenuStrip menu = new ContextMenuStrip();
+                    mainWindow.FillPlantMenu(menu.Items, top.Children[0]);
+                    Installation.Messages.Clear();
+                    Installation.CloseMessageBoxes(() => { menu.Items.Cast<ToolStripItem>().First(i => i.Text == "Delete").PerformClick(); return true; }, DialogResult.Yes);
+                    WaitFor(() => top.Children.Count == 0);
+                    Assert.Empty(top.Children);
+                    Assert.NotEmpty(Installation.Messages);
+                });
+            });
+        }
+    }
+}
