@@ -226,7 +226,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
 				}
 				#endregion Other refresh types
 
-				Log.Info(this, stringBuilder);
+				Log.Info(this, stringBuilder.ToString());
 
 				// NOTE: this function will require run-time localization
 				_messagingServer.ShowInputDialogRequest(

@@ -2,7 +2,6 @@
 
 using System;
 using System.IO;
-using CoDIA;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;

@@ -7,24 +7,19 @@ using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.Diagnostic;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
-using BrinoLin.Services.Implementation.Application.DataAccess.BaseSubscriptionService;
 using BrinoLin.Services.Implementation.Clients.Application.DataAccess.BaseSubscriptionService;
 using BrinoLin.Services.Implementation.Clients.Application.DataAccess.DataAccessService;
 using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
 using BrinoLin.Services.Implementation.Clients.Application.DataAccess.DataSynchronizationService;
-using BrinoLin.Services.Implementation.Services.Application.DataAccess.DataSynchronizationService;
 using PrireLin.Services.Implementation.Application.StartStopServerService;
 using BrinoLin.Services.AbstractService;
 using PrireLin.Services.Application.StartStopServerService;
 using BrinoLin.Frameworks.BasicDataObjects.DataAccessServiceProvider;
-using PrireLin.Services.Implementation.Clients.Application.StartStopServerService;
-using BrinoLin.Services.Implementation.Services.Application.DataAccess.BaseSubscriptionService;
 using System.Collections.Generic;
 
 namespace PrireLin.Frameworks.FdtParametersAdapter

@@ -170,7 +170,7 @@ namespace PrireLin.Frameworks.FdtParametersAdapter
       // initialization.
       ServicesInitialized();
       StatemachineContribution.ModuleActivateResponse(requestId,
-                                                      BrinoLin.Infrastructure.Exceptions.BrinoLinException.Success);
+                                                      BrinoLinException.Success);
     }
 
     protected virtual void StatemachineContribution_ModuleDeactivateRequest(int RequestId)
@@ -206,7 +206,6 @@ namespace PrireLin.Frameworks.FdtParametersAdapter
                                  changedObjects);
     } 
 
-    [CoRoutine.Diagnostic.Break]
     public void Sequence_UpdateDeviceModel(SequenceContext   context,
                                            [Optional]IBasicObject[]    changedObjects)
     {

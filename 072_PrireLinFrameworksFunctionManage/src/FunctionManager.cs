@@ -3,10 +3,9 @@ namespace PrireLin.Frameworks.FunctionManager
     using System;
     using System.Collections;
     using BrinoLin.Services.Application.UserInteraction;
-    using BrinoLin.Services.Foundation.DataAccess.Dataset;
+    using FunctionExecutionService = BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
     using PrireLin;
     using PrireLin.DataTypes;
-    using PrireLin.Frameworks.BasicDataObjects;
     
 
 	/// <summary>

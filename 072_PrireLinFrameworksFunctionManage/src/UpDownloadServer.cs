@@ -11,9 +11,7 @@ namespace PrireLin.Frameworks.FunctionManager
   using BrinoLin.Infrastructure.Exceptions;
   using BrinoLin.Infrastructure.DesignByContract;
   using BrinoLin.Infrastructure.AsynchronousExecution;
-  using BrinoLin.Infrastructure.AsynchronousExecution.Interface;
   using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-  using AutomaticBreakpoints = BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic.AutomaticBreakpoints;
 
   using BrinoLin.BasicDataTypes;
 
@@ -24,11 +22,9 @@ namespace PrireLin.Frameworks.FunctionManager
   using BrinoLin.Services.Implementation.Clients.Application.UserInteraction.FunctionExecutionService;
   using BrinoLin.Services.Implementation.Clients.Application.UserInteraction.ProgressInformationService;
   using BrinoLin.Services.Implementation.Clients.Application.Communication.UploadDownloadService;
-  using BrinoLin.Services.Implementation.ServerManagementService;
   using BrinoLin.Services.Implementation;
   using BrinoLin.Services.AbstractService;
 
-  using CoDIA.SharedClasses;
 
   /// <summary>
   /// Extended handle to support additional service internals

@@ -11,8 +11,6 @@ using BrinoLin.Frameworks.DeviceApplicationModules;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
-using BrinoLin.Frameworks.BasicDataObjects.BasicApplication;
-using BrinoLin.Frameworks.BasicDataObjects.BasicApplication.BasicApplicationDataObjects;
 
 namespace PrireLin.Frameworks.FunctionManager
 {

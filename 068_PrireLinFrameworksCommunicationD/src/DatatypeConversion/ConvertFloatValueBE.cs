@@ -2,10 +2,8 @@ using System;
 using System.Text;
 
 
-using CoDIA;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;
-using BrinoLin.Infrastructure.Helper;
 using PrireLin.Infrastructure.Helper;
 
 namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.DatatypeConversion

@@ -1,10 +1,8 @@
 using System;
 
 
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Helper;
 
 using PrireLin.DataTypes;
 using PrireLin.Infrastructure.Helper;

@@ -1,12 +1,8 @@
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Services;
 using BrinoLin.Services.Application.Communication;
-using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Communication;
 using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Transactions;
-using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serialization;
 using PrireLin.Services.Application.Communication;
-using PrireLin.Services.Application.Communication.CommunicationManagementService;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Application.Communication.TransactionManagementService;
 using PrireLin.Services.Implementation.Application.Communication.CommunicationManagementService;
@@ -55,7 +51,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 				DbC.Assert(this, te != null, "AddMonitoredParameterToPending: TransactionEntry is null");
 
                 // this transaction is ready to execute?
-				if (te.ReadType == ReadType.cyclic && te.Optimizable)
+				if (te.ReadType == TransactionEntry.TransactionReadType.Monitor && te.Optimizable)
 				{
 					MonitorTransactionEntry mte = (MonitorTransactionEntry)te;
 
@@ -149,7 +145,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
                     // whether or not it is optimizable. This is unlike
                     // AddMonitoredParameterToPending.
                     if (p.name == d.DeviceParameterName && pendingTe.TransactionContext == d.Context &&
-						pendingTe.ReadType == ReadType.cyclic)
+						pendingTe.ReadType == TransactionEntry.TransactionReadType.Monitor)
 					{
 						te = pendingTe;
 						break;
@@ -188,7 +184,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 
 			// Only cyclic reads of low-priority contexts go to the low-priority list. One-shot
 			// reads of such contexts still go to _transactions.
-			if (te.ReadType == ReadType.cyclic && ContextPriority(te.TransactionContext) == PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.Priority.Low)
+			if (te.ReadType == TransactionEntry.TransactionReadType.Monitor && ContextPriority(te.TransactionContext) == PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.Priority.Low)
 			{
 				if (Log.IsEnabledFor.Trace(this))
 					LogTrace.Trace(this, "Adding Low-Prio Transaction: "+te);
@@ -213,8 +209,8 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
         {
             LogTrace.Method.Enter(this, "RemoveTransaction", te);
 
-			if (te.Direction == CommunicationDirection.Master &&
-				te.ReadType == ReadType.cyclic)
+			if (te.Direction == TransactionEntry.TransactionDirection.Read &&
+				te.ReadType == TransactionEntry.TransactionReadType.Monitor)
 			{
 				DbC.Assert(this, te is MonitorTransactionEntry, "Invalid TransactionEntry/ReadType combination");
                 // A cyclic master entry may only be dropped once every client has left. Otherwise
@@ -226,7 +222,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
             {
 				_transactions.Remove(te);
 
-				if (te.ReadType == ReadType.cyclic &&
+				if (te.ReadType == TransactionEntry.TransactionReadType.Monitor &&
 					te.Priority == PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.Priority.Low)
 				{
 					// _lowPrioEnqueued counts low-priority entries that have been moved onto
@@ -239,7 +235,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
             {
 				_transactionsPending.Remove(te);
 
-				if (te.ReadType == ReadType.cyclic &&
+				if (te.ReadType == TransactionEntry.TransactionReadType.Monitor &&
 					te.Priority == PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.Priority.Low)
 				{
                     // A low-priority entry in pending must already be counted as enqueued, so the

@@ -10,22 +10,16 @@ using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Transact
 using PrireLin.Services.Application.Communication;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Application.Communication.TransactionManagementService;
-using PrireLin.Services.Application.Communication.CommunicationManagementService;
-using PrireLin.Services.Application.Communication.VariableManagementService;
-using PrireLin.Frameworks.DeviceModel;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.Application.Communication;
-using BrinoLin.Services.Implementation.Clients.Infrastructure.Base.TimerClientData;
-using BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService.TransactionManagementClientData;
-using PrireLin.Frameworks.MemoryMappingScheme;
+using static BrinoLin.Services.Implementation.Clients.Infrastructure.Base.TimerClientData;
+using static BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService.TransactionManagementClientData;
 
 using PrireLin.Frameworks.Communication.DeviceModelCommunicationService;
-using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Client;
-using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Client.DataConversion;
 
 namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.ServerImplementation {
   //----------------------------------------------------------------------------
@@ -590,7 +584,7 @@ SUSPEND:
       
       // The delegate is copied to a local first, so a handler removed in between does not leave a
       // null call.
-      ConnectionClosedDelegate closedDeli = ConnectionClosed;
+      OnAbortConnectionDelegate closedDeli = OnAbortConnection;
       if (closedDeli != null) {
         closedDeli(connectionHandle, CreateAbortNotificationParametersFromOpenRequestParameters(_lastOpenRequestParameters));
       }

@@ -6,15 +6,10 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 	using System.Collections.Generic;
 	using System.Configuration;
 
-	using CoDIA;
 	using BrinoLin.Infrastructure.AsynchronousExecution;
 	using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-	using BrinoLin.Infrastructure.AsynchronousExecution.Controlling;
-	using BrinoLin.Infrastructure.ToMix;
 	using BrinoLin.Infrastructure.DesignByContract;
 	using BrinoLin.Infrastructure.Logging;
-	using CoDIA.Implementation.BasicTypes;
-	using BrinoLin.Services.Application.TaskScheduling;
 	using BrinoLin.Services.Application.Communication;
 	using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 	using BrinoLin.Services.Application.Communication.TransactionManagementService;
@@ -26,11 +21,9 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 
 	using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 	using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
-	using BrinoLin.Services.Implementation.Clients.Application.Communication.DeviceModelCommunicationService;
 
 	using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Transactions;
 	using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.RequestDescriptions;
-	using PrireLin.Engines.Communication.TransactionManagementService;
 
 	public abstract partial class DMCommMasterServer :
 		IDeviceModelCommunicationMultiClientServer,

@@ -6,30 +6,20 @@ using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Services;
 using BrinoLin.Infrastructure.DesignByContract;
 
 using BrinoLin.Services.Application.Communication;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
-using BrinoLin.Services.Application.Communication.ConnectionOrientedCommunicationService;
-using BrinoLin.Services.Application.Communication.LocalCommunicationModelService;
-using BrinoLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
-using BrinoLin.Services.Application.Communication.DeviceModelCommunicationService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
-using BrinoLin.Services.Application.Communication.CommunicationModelService;
-using BrinoLin.Services.Implementation.Application.Communication.TransactionManagementService;
 using PrireLin.Services.Application.Communication;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Implementation.Application.Communication.TransactionManagementService;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService;
-using BrinoLin.Services.Implementation.Clients.Application.Communication.DeviceModelCommunicationService;
 using BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService;
 
 using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Transactions;
 using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.RequestDescriptions;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder.DMIMaster;
-using PrireLin.Frameworks.BasicBaseModules;
 
 namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.ServerImplementation
 {
@@ -172,7 +162,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 			// the count of enqueued low-priority transactions is decremented and must never go
 			// below zero.
 			if(((DeviceTransactionBase)devTrans).CommRequest.Priority == CommunicationContext.Priority.Low_Priority
-				&& ((DeviceTransactionBase)devTrans).CommRequest.ReadType == ConnectionOrientedCommunicationRequestTypes.oneTimeTransaction) {
+				&& ((DeviceTransactionBase)devTrans).CommRequest.ReadType == TransactionEntry.TransactionReadType.Single) {
 				TransactionEntry lowPrioEntry = null;
 				if(this._transactionsLowPrio.Count > 0 && this._connectionOpen) {
 					lowPrioEntry = this._transactionsLowPrio.Pop();

@@ -15,6 +15,7 @@ using BrinoLin.Services.Implementation.Clients.Application.Communication.Communi
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Implementation.Application.Communication.CommunicationManagementService;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
+using PrireLin.Frameworks.DataObjects.Communication;
 using PrireLin.Services.Implementation.Application.Communication.TransactionManagementService;
 
 using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Transactions;

@@ -1,32 +1,18 @@
 using System;
 using System.Collections.Generic;
-using BrinoLin.Infrastructure.Assertions;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.Diagnostic;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.DataModel;
-using BrinoLin.Infrastructure.DataModel.Implementation;
-using BrinoLin.Infrastructure.DataModel.Transactions;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.StateMachine;
-using BrinoLin.Infrastructure.Tracing;
-using BrinoLin.Infrastructure.Util;
 using BrinoLin.Services.Application.Communication;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
-using BrinoLin.Services.Implementation.Application.Communication.CommunicationManagementService;
-using BrinoLin.Services.Implementation.Application.Communication.DataModelCommunicationService;
-using BrinoLin.Services.Implementation.Application.Communication.TransactionManagementService;
-using BrinoLin.Frameworks.Communication.DataModelCommunication.ChangeRequests;
 
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.RequestDescriptions;
-using PrireLin.Frameworks.Communication.DataModelCommunication;
 using System.Diagnostics;
-using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Data;
 
 namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.ServerImplementation
 {
@@ -44,7 +30,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
             // The casts rely on the index order of the parameters array built in the public entry
             // method. Changing one without the other breaks the cast at run time.
             object[] inputParams = context.SequenceParameters;
-            Sequence_MonitorDeviceParametersRequest_Impl_58E06448(
+            Sequence_MonitorDeviceParametersRequest_Impl(
                 (SequenceContext)context,
                 (IDeviceParameterMonitoringClient)inputParams[0],
                 (ConnectionHandle)inputParams[1],

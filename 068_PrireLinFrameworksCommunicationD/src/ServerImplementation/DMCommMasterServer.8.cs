@@ -3,34 +3,24 @@ using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Persistence;
-using BrinoLin.Infrastructure.Serialization;
 using BrinoLin.Services;
 using BrinoLin.Services.Application.Communication;
-using BrinoLin.Services.Application.Communication.DeviceModelCommunicationService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
 using BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService;
-using BrinoLin.Services.Implementation.Sequences;
-using BrinoLin.Services.Implementation.Servers.Application.Communication.DeviceModelCommunicationService;
-using BrinoLin.Services.Implementation.Servers.Application.Communication.TransactionManagementService;
+using PrireLin.Services.Application.Communication.TransactionManagementService;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Xml.Serialization;
-using PrireLin.Services.Application.Communication.RegisteringService;
 using PrireLin.Services.Implementation.Application.Communication.CommunicationManagementService;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Implementation.Application.Communication.TransactionManagementService;
-using PrireLin.Services.Implementation.Servers.Application.Communication.RegisteringService;
 using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.RequestDescriptions;
 using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Transactions;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 using System.IO.Compression;
-using BrinoLin.Infrastructure.Deployment;
-using PrireLin.Services.Implementation.Application.Communication.RegisteringService.StealthClient;
-using PrireLin.Services.Application.Communication.RegisteringService.StealthClient;
 
 namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.ServerImplementation
 {
@@ -247,16 +237,6 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
                 throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = seqFun;
             CoRoutine.ExecuteSequence(context, client, handle);
-        }
-
-        /// <summary>
-        /// Node of a singly linked list of contexts. UseCount starts at 1 for a newly created item.
-        /// </summary>
-        public class ContextListItem
-        {
-            public IDictionary Context;
-            public ContextListItem Next;
-            public int UseCount = 1;
         }
 
         #region Testing

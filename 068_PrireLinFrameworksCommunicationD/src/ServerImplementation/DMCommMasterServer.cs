@@ -110,7 +110,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
             return PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.Priority.Low;
 		}
 
-        private PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType ContextRefreshType(IDictionary context)
+        private static PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType ContextRefreshType(IDictionary context)
 		{
 			// As with priority, anything other than an explicit Slow value means Normal refresh.
 			if (context != null)
@@ -214,8 +214,6 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 		#endregion
 		#region event handling
 
-		public delegate void OnAbortConnectionDelegate();
-
 		public event OnAbortConnectionDelegate OnAbortConnection;
 
 		#region transaction reservation
@@ -265,8 +263,15 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 
 		#region conversions
 
-        public abstract BrinoLin.Services.Application.Communication.CommunicationManagementService.OpenRequestParameters
-			ConvertOpenRequestParameters(PrireLin.Services.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationOpenRequestParameters parameters);
+        /// <summary>
+        /// The device model's open parameters are open parameters of the protocol server as well;
+        /// protocols that need others override this.
+        /// </summary>
+        public virtual BrinoLin.Services.Application.Communication.CommunicationManagementService.OpenRequestParameters
+			ConvertOpenRequestParameters(PrireLin.Services.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationOpenRequestParameters parameters)
+		{
+			return parameters;
+		}
 
         public abstract BrinoLin.Services.Application.Communication.CommunicationManagementService.OpenResponseParameters  
 			ConvertOpenResponseParameters(

@@ -8,6 +8,7 @@ using PrireLin.Services.Application.Communication.DeviceModelCommunicationServic
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
+using PrireLin.Frameworks.DataObjects.Communication;
 using BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService;
 using BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService;
 using PrireLin.Services.Implementation.Application.Communication.CommunicationManagementService;
@@ -1127,14 +1128,14 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 
         #region ChildCommChannelStateMachine handler implementations
         /// <summary>
-        /// Answers an abort that reaches the state machine while the connection is open. It is
-        /// valid only in ConnectionOpen. args is {req, AbortParameters}, as built by
+        /// Answers an abort that reaches the state machine while the connection is not open. It is
+        /// valid only in CommunicationNotDesired. args is {req, AbortParameters}, as built by
         /// SendAndExecuteStateChangeRequest.
         /// </summary>
         protected override void AnswerRedundantAbortNotification(object[] args)
         {
             DbC.Require(this, 
-                CurrentState == StateID.ConnectionOpen, 
+                CurrentState == StateID.CommunicationNotDesired, 
                 "AnswerRedundantAbortNotification was called in invalid state: " + 
                 CurrentState);
 
@@ -1153,13 +1154,13 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
         }
 
         /// <summary>
-        /// Answers a close that reaches the state machine in ConnectionOpen. args is just {req}.
+        /// Answers a close that reaches the state machine in CommunicationNotDesired. args is just {req}.
         /// The close is failed and the mutex released, as with a redundant abort.
         /// </summary>
         protected override void AnswerRedundantCloseRequest(object[] args)
         {
             DbC.Require(this, 
-                CurrentState == StateID.ConnectionOpen, 
+                CurrentState == StateID.CommunicationNotDesired, 
                 "AnswerRedundantAbortNotification was called in invalid state: " + 
                 CurrentState);
 

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Diagnostics;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.Configuration;
 using BrinoLin.Infrastructure.DesignByContract;
 
 using BrinoLin.Infrastructure.Exceptions;
@@ -502,7 +501,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Tran
             while (transactions.Count > 0)
             {
                 TransactionEntry transaction = transactions.Pop();
-                if (transaction.ReadType == TransactionReadType.Begin && transaction.Priority == CommunicationContext.Priority.LOW)
+                if (transaction.ReadType == TransactionReadType.Monitor && transaction.Priority == CommunicationContext.Priority.LOW)
                 {
                     lowPrioTransactionsFound++;
                     DbC.Assert(this, lowPrioTransactionsFound <= maxAllowedLowPrioTransactions,

@@ -245,8 +245,8 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Tran
                 // Contexts are compared by reference, so two dictionaries with equal contents
                 // count as different contexts.
                 if (   ReferenceEquals(entry.TransactionContext, context)
-                    && entry.Direction == TransactionDirection.Request
-                    && entry.ReadType == TransactionReadType.Monitor)
+                    && entry.Direction == TransactionEntry.TransactionDirection.Read
+                    && entry.ReadType == TransactionEntry.TransactionReadType.Monitor)
                 {
                     //Check if it contains desired parameter
                     foreach (PrireLin.Frameworks.Communication.DeviceModelCommunicationService.ServerImplementation.Parameter p
@@ -300,8 +300,8 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Tran
                 // id finds the entry.
                 if (   entry.Transaction.id == t.id
                     && ReferenceEquals(entry.TransactionContext,context)
-                    && entry.Direction == TransactionDirection.Request
-                    && entry.ReadType == TransactionReadType.Monitor)
+                    && entry.Direction == TransactionEntry.TransactionDirection.Read
+                    && entry.ReadType == TransactionEntry.TransactionReadType.Monitor)
                 {
                     MonitorTransactionEntry mentry = entry as MonitorTransactionEntry;
                     // Any entry with ReadType Monitor is expected to be a MonitorTransactionEntry.

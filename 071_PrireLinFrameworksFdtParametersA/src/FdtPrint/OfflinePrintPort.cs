@@ -14,7 +14,6 @@ namespace PrireLin.Frameworks.FdtParametersAdapter.FdtPrint
     using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
     using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
     using BrinoLin.Infrastructure.AsynchronousExecution;
-    using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
     using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
     using BrinoLin.Infrastructure.DesignByContract;
     using BrinoLin.Infrastructure.Localization;

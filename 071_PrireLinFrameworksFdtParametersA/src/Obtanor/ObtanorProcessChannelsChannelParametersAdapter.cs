@@ -7,7 +7,7 @@ using PrireLin.Services.Extensions.Fdt.Helper;
 using System.Xml;
 using System;
 using PrireLin.Frameworks.FdtParametersAdapter.ChannelParameters;
-using PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorTypes.PAFunctionBlock;
+using static PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorTypes.PAFunctionBlock;
 
 namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor
 {
@@ -66,7 +66,7 @@ namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor
         _fdtAdapterDataset.DeviceAbbr, _fdtAdapterDataset.Tag.Value, requestedSlotNumber + 1, _fdtAdapterDataset.DeviceSlots[requestedSlotNumber].Tag.Value, requestedProcessChannel.AssignedFunctionBlockField.Name);
 
       FdtChannelParameters.AppendChannelType(response, "x-schema:FDTObtanorChannelParameterSchema.xml", null, null, componentName, parameter.Vendor, parameter.Version, parameter.Date);
-      XmlNode channelNode = FdtChannelParameters.CreateObtanorChannel(response,
+      XmlElement channelNode = FdtChannelParameters.CreateObtanorChannel(response,
         requestedProcessChannel.Tag,
         dtmChannel,
         requestedProcessChannel.ProtectedByChannelAssignment,
@@ -82,7 +82,6 @@ namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor
       return response;
     }
 
-    [CoRoutine.Diagnostic.Break]
     public void Sequence_SetChannelParameterRequest(SequenceContext context, DtmChannel dtmChannel, SetRequestParameter parameter, String doc)
     {
       using (ExecutionGuard.Execute(context))
@@ -173,7 +172,7 @@ namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor
         catch (Exception x)
         {
           Log.Error(this, "Exception during SetChannelParameters: " + doc, x);
-          context.SetSequenceResult(new BrinoLin.Infrastructure.Exceptions.BrinoLinException("Unable to parse SetChannelParameter document: " + doc, x));
+          context.SetSequenceResult(new BrinoLinException("Unable to parse SetChannelParameter document: " + doc, x));
         }
       }
     }

@@ -9,6 +9,7 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
 using PrireLin.Services.Extensions.Fdt.Helper;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
+using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
 using BrinoLin.Infrastructure.Exceptions;
 
 namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor

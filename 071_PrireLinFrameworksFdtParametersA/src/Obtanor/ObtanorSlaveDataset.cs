@@ -7,8 +7,9 @@ using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
-using PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorTypes.PAFunctionBlock;
-using No211SlaveSettings = PrireLin.Services.ProtocolSpecific.Obtanor.SlaveBusParameterSet;
+using static PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorTypes.PAFunctionBlock;
+using static PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorTypes;
+using No211SlaveSettings = PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor.SlaveBusParameterSet;
 
 namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor
 {

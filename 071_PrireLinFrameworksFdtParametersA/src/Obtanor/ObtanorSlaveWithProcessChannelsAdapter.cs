@@ -1,6 +1,6 @@
 using System.Xml;
 using PrireLin.Services.Extensions.Fdt.Helper;
-using PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorTypes;
+using static PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorTypes;
 using PrireLin.Frameworks.FdtParametersAdapter.ChannelParameters;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Frameworks.BasicDataObjects;

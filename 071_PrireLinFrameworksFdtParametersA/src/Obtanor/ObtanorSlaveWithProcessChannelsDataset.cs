@@ -1,11 +1,10 @@
 using BrinoLin.Frameworks.BasicDataObjects;
-using BrinoLin.Frameworks.BasicDataObjects.Collection;
 using BrinoLin.Frameworks.BasicDataObjects.Framework;
 using BrinoLin.Frameworks.BasicDataObjects.Framework.Publishing;
 using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Infrastructure.DesignByContract;
-using PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorTypes;
+using static PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorTypes;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

@@ -51,6 +51,9 @@ namespace PrireLin.DataTypes
     UCAP_OBSERVER = Simple,
     ENORMAL = Simple,
     ESERVICE = PFService,
-    ESIMULATION = -1
+    ESIMULATION = -1,
+    // The PnioComm function manager's (079) name for the level its configuration screens (device list,
+    // topology scan) require: the level that may change the configuration.
+    RequiresPID = Full
   }
 }

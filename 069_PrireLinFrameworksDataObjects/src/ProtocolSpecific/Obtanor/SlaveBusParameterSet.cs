@@ -15,16 +15,19 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
         public enum SlFlag : byte
         {
             None = 0x00,
+            NO_OUTPUT = None,
             New_Prm = 0x40,
             Active = 0x80
         }
 
         public enum SlaveType : byte
         {
-            DP_Slave = 0
+            DP_Slave = 0,
+            UNKNOWN = DP_Slave
         }
 
         private const int ReservedOctets = 12;
+        private const int StandardPrmLength = 10;
 
         public SlFlag Sl_Flag;
         public SlaveType Slave_Type;
@@ -59,6 +62,47 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
             WriteLength(result, (int)body.Length + 2);
             body.WriteTo(result);
             return result.ToArray();
+        }
+
+        /// <summary>
+        /// The parameter set read from its binary form (the reverse of GetBinaryData); null when the data
+        /// is missing, too short or its lengths don't fit.
+        /// </summary>
+        public static SlaveBusParameterSet FromBinaryData(byte[] data)
+        {
+            if (data == null || data.Length < 2 + 2 + ReservedOctets || ReadLength(data, 0) != data.Length)
+                return null;
+            SlaveBusParameterSet set = new SlaveBusParameterSet();
+            set.Sl_Flag = (SlFlag)data[2];
+            set.Slave_Type = (SlaveType)data[3];
+            int position = 4 + ReservedOctets;
+            byte[][] blocks = new byte[4][];
+            for (int i = 0; i < blocks.Length; i++)
+            {
+                if (position + 2 > data.Length)
+                    return null;
+                int length = ReadLength(data, position) - 2;
+                if (length < 0 || position + 2 + length > data.Length)
+                    return null;
+                blocks[i] = new byte[length];
+                Array.Copy(data, position + 2, blocks[i], 0, length);
+                position += 2 + length;
+            }
+            if (position != data.Length || blocks[0].Length < StandardPrmLength)
+                return null;
+            set.Standard_Prm_Data = new byte[StandardPrmLength];
+            Array.Copy(blocks[0], set.Standard_Prm_Data, StandardPrmLength);
+            set.User_Prm_Data = new byte[blocks[0].Length - StandardPrmLength];
+            Array.Copy(blocks[0], StandardPrmLength, set.User_Prm_Data, 0, set.User_Prm_Data.Length);
+            set.Cfg_Data = blocks[1];
+            set.Add_Tab = blocks[2];
+            set.Slave_User_Data = blocks[3];
+            return set;
+        }
+
+        private static int ReadLength(byte[] data, int position)
+        {
+            return (data[position] << 8) | data[position + 1];
         }
 
         private static void WriteBlock(Stream stream, byte[] data)

@@ -79,7 +79,9 @@ namespace PrireLin.Services.ProtocolSpecific.Obtanor
 			WriteError = Application_WriteError,
 			ResourceUnavailable = Resource_ResourceUnavailable,
 			// An error of the communication path itself (DPV1 error class 13, user specific), not one the device answered.
-			ImplementationSpecific = 0xD0
+			ImplementationSpecific = 0xD0,
+			// The FDT Obtanor adapter's name for such an error (no or unreadable reply document).
+			FUNC_FAIL = ImplementationSpecific
 		}
 
 		#region ErrorDecode

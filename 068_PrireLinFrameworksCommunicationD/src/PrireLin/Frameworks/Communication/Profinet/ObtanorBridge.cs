@@ -1178,7 +1178,7 @@ namespace PrireLin.Frameworks.Communication.Profinet {
                     else if (fbResponse.Status == FB_Call.FB_Call_Status.Error) // Error
                     {
                         failedFbResponse = new FB_Call_Obtanor(fbResponse);
-                        context.SetSequenceResult(new CommunicationErrorException(), new ObtanorErrorResponse(pbRequest, failedFbResponse.ErrorDecode, failedFbResponse.ErrorCode1, failedFbResponse.ErrorCode2));
+                        context.SetSequenceResult(new CommunicationErrorException(), new ObtanorErrorResponse(pbRequest, failedFbResponse.ErrorDecode, failedFbResponse.ErrorCode1, failedFbResponse.ErrorCode2, null));
                     }
                     else if (fbResponse.Status == FB_Call.FB_Call_Status.OngoingOrNoFbCallManagedInstance) // Timeout
                     {

@@ -115,19 +115,5 @@ namespace BrinoLin.Services.Extension.Fdt.Topology
 		public readonly bool IsDynamic;
 	}
 
-	/// <summary>
-	/// The distinction between the two types DTMCHANNELTYPE_HOST and DTMCHANNELTYPE_ROOT is that the DTMCHANNELTYPE_HOST type
-	/// allows using a functional protocol and the DTMCHANNELTYPE_ROOT does not.
-	/// A DTMCHANNELTYPE_ROOT channel implements a physical bus access.
-	/// </summary>
-	[Serializable]
-	public enum DtmChannelType
-	{
-		/// <summary>
-		/// Host allows a functional protocol; Root is a physical bus access without one.
-		/// </summary>
-		Host,
-		Root
-	}
 
 }

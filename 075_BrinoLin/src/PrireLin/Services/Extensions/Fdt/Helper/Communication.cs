@@ -6,7 +6,6 @@ using System.Xml;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.Application;
-using BrinoLin.Services.Application.Executeable;
 using BrinoLin.Services.Extension.Fdt.Topology;
 
 #endregion Using Directives

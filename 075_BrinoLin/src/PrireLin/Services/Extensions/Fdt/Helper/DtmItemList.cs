@@ -110,21 +110,20 @@ namespace PrireLin.Services.Extensions.Fdt.Helper
 			// AppendQuaneVelDeviceStatus (0, 1, 3, 4, 255).
 			switch (status)
 			{
-				case ENamurStatus.BadSecond: //// Bad is  second quality measure priority
-				case ENamurStatus.Unavailable:
-					return "0"; //good
+				case ENamurStatus.Ok:
+					return "0"; // DIAGNOSIS_ACTIVE
 
-				case ENamurStatus.Good: //// Good is  lower priority as unavailable and bad
-					return "1"; // fair
+				case ENamurStatus.MaintenanceRequired:
+					return "1"; // MAINTENANCE_REQUIRED
 
-				case ENamurStatus.Function:
-					return "3"; // poor
+				case ENamurStatus.Failure:
+					return "3"; // FAILURE
 
-				case ENamurStatus.BadFirst: //// Bad is  higher quality measure priority 
-					return "4";
+				case ENamurStatus.OutOfSpecification:
+					return "4"; // OUT_OF_SPECIFICATION
 
-				case ENamurStatus.OutOfService:
-				case ENamurStatus.Undefined:
+				case ENamurStatus.Disabled:
+				case ENamurStatus.None:
 					return "255"; // no classification; ENUM = error
 			}
 			// Any status not listed above also falls back to 255.

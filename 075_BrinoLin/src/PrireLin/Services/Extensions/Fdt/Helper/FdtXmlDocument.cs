@@ -62,7 +62,7 @@ namespace PrireLin.Services.Extensions.Fdt.Helper
             // Any external entity or schema reference during validation throws, because MyResolver
             // refuses every request.
             reader2.XmlResolver = new XmlSecureResolver(new MyResolver(), string.Empty);
-            reader2.ValidationType = ValidationType.XDR;
+            reader2.ValidationType = ValidationType.Schema;
             reader2.ValidationEventHandler += ValidationEventHandler;
 
             // The shared FDT schemas are always added; additional schemas only extend them.

@@ -6,8 +6,6 @@ using System.Xml.Serialization;
 using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.DirectExecutionService;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using System.Xml.XPath;
-using Jigfdt.fdt100.Xmldocument;
-using Jigfdt.fdt100.Data;
 
 namespace PrireLin.Services.Extensions.Fdt.Helper
 {

@@ -46,7 +46,7 @@ namespace PrireLin.Services.Extensions.Fdt.Communication.TransactionManagementSe
         /// implementation is expected to fill commReference from the document.
         /// </summary>
         protected abstract XmlDocument DefaultCheckDocument(string xmlDocument, bool commReferenceNeeded,
-            out CoDIA.Infrastructure.Exceptions.CoDIAException result, out string commReference);
+            out CoDIAException result, out string commReference);
 
         /// <summary>
         /// Connect requests are checked without a comm reference, since the connection is not yet

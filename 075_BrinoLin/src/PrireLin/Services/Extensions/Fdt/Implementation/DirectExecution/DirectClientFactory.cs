@@ -2,11 +2,8 @@ using System;
 using System.Reflection;
 using System.Runtime.Remoting;
 
-using BrinoLin.Implementation.Clients.ClientDataExchange;
-using BrinoLin.Implementation.Servers.Brinolin;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Services.AbstractService;
-using BrinoLin.Services.ErrorService;
 using BrinoLin.Services.Extension.Fdt.Topology;
 using BrinoLin.Services.Extension.Fdt.Topology.TopologyManagementService;
 using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.DirectExecutionService;

@@ -9,7 +9,6 @@ namespace PrireLin.Services.Extensions.Fdt.Implementation.DirectExecution
     using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
     using BrinoLin.Infrastructure.DesignByContract;
     using BrinoLin.Services.AbstractService;
-    using BrinoLin.Services.HostingSupport;
     using BrinoLin.Services.Extension.Fdt.Topology;
 
     public partial class DirectServer : INestedCallHandleProvider

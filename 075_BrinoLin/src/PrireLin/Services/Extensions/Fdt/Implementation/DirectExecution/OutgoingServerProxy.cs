@@ -4,13 +4,10 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Runtime.Serialization;
-using BrinoLin.Implementation.Clients.ClientDataExchange;
-using BrinoLin.Implementation.Servers.Brinolin;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Services.AbstractService;
-using BrinoLin.Services.ErrorService;
 using BrinoLin.Services.Extension.Fdt.Topology;
 
 using BrinoLin.Services.Extension.Fdt.Topology.TopologyManagementService;

@@ -4,8 +4,6 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.Application.Communication;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
-using BrinoLin.Services.Application.Communication.FdtCommunicationTranslationService;
-using BrinoLin.Services.Extension.Fdt.Application.Communication.TransactionManagementService;
 
 namespace BrinoLin.Services.Extension.Fdt.Application.Communication.FdtCommunicationTranslationService
 {

@@ -1,18 +1,14 @@
 using System;
-using CoDIA;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Services;
-using BrinoLin.Services.Exceptions;
 using BrinoLin.Services.Implementation;
-using CoDIA.Datamanagement;
 using BrinoLin.Services.Extension.Fdt.Implementation.Clients.Application.Communication.FdtCommunicationTranslationService;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.DesignByContract;
 using System.Runtime.Serialization.Formatters;
 using BrinoLin.Infrastructure;
 using System.Diagnostics;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Services.Extension.Fdt.Application.Communication.FdtCommunicationTranslationService;
 
 

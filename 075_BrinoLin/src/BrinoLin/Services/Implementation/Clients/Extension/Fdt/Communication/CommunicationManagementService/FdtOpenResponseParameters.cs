@@ -1,9 +1,6 @@
 using System;
 using System.Collections;     
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
-using BrinoLin.Services.Application.CommunicationTransportChannel.CommunicationManagement;     
-using BrinoLin.Services.Application.CommunicationDataChannel.FunctionalInvocationService;
-using BrinoLin.Services.Software.UserInteraction.UserPromptingService;    
 namespace BrinoLin.Services.Implementation.Clients.Extension.Fdt.Communication.CommunicationManagementService
 {
 

@@ -1,6 +1,5 @@
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Infrastructure.ServiceFramework.StimulusResponse;
 using BrinoLin.Services.Extension.Fdt.Topology.TopologyEventsService;
 
 namespace BrinoLin.Services.Implementation.Proxies.Extension.Fdt.Topology.TopologyEventsService

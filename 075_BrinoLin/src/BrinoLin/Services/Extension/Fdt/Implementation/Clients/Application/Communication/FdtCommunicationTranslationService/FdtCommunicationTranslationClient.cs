@@ -1,16 +1,11 @@
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Infrastructure.Serialization;
-using BrinoLin.Infrastructure.TypeAgreement;
-using BrinoLin.Infrastructure.ServiceFramework.StimulusResponse;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Services.Extension.Fdt.Application.Communication.FdtCommunicationTranslationService;
 using BrinoLin.Services.Implementation.Clients;
-using BrinoLin.Services.Implementation.Servers;
 using BrinoLin.Services.Implementation;
 using BrinoLin.Services.AbstractService;
-using BrinoLin.Services.Implementation.ServiceReferences.Application.Communication;
 using BrinoLin.Services.Application.Communication;
 using BrinoLin.Services.Extension.Fdt.Implementation.Clients;
 using BrinoLin.Services.Implementation.Clients.Application.Communication;

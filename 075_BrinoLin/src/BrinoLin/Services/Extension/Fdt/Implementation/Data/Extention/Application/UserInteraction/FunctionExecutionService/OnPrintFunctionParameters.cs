@@ -3,7 +3,6 @@ using System.Collections;
 
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Services.Application.Topology.DeviceManagement;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 
 namespace BrinoLin.Services.Extension.Fdt.Implementation.Data.Extention.Application.UserInteraction.FunctionExecutionService
