@@ -10,7 +10,7 @@ namespace PrireLin.Components.GUI.NativeControls
     {
         public const string IndeterminateString = "Indeterminate";
 
-        public static CheckState ConvertToCheckState(BooleanThreeState value)
+        public static CheckState ConvertToCheckState(this BooleanThreeState value)
         {
             if (value == BooleanThreeState.True)
             {
@@ -26,7 +26,7 @@ namespace PrireLin.Components.GUI.NativeControls
             }
         }
 
-        public static BooleanThreeState ConvertToBooleanThreeState(CheckState value)
+        public static BooleanThreeState ConvertToBooleanThreeState(this CheckState value)
         {
             if (value == CheckState.Checked)
             {

@@ -15,6 +15,8 @@ namespace PrireLin.Components.GUI.NativeControls
 		// Names the GUI framework uses for the ellipsis at the end of the text
 		End = Character,
 		EndEllipsis = Character,
+		// An ellipsis at the start of the text (no drawing here handles it: the text is cut at its end)
+		Start = 4,
 	}
 
 	public enum ApngBlendOperation
@@ -50,6 +52,11 @@ namespace PrireLin.Components.GUI.NativeControls
 		VERTICAL = Vertical,
 		Down = Vertical,
 		BothDirections = Both,
+		// The GUI framework's name for a panel docked to the top or bottom: it fills the width and
+		// sizes its height
+		FillHorizontally = Vertical,
+		// No auto-size direction (nothing sets it here)
+		None = -1,
 	}
 
 	public enum AutoSizeModeOld

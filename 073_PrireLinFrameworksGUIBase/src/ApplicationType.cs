@@ -16,6 +16,9 @@ namespace PrireLin.Frameworks.GUIBase
         /// Synchronized reuses the plain Device icon rather than the DatasetAndDevice one.
         /// </summary>
         [EnumEntryLabel("FdtStrings", "DataSource.DatasetAndDevice", "2214b37d-9241-49d2-8827-4fef598f316f", "Dataset and Device", " "), EnumEntryImage("FdtIcons", "DataSource.Device")]
-        SynchronizedApplication
+        SynchronizedApplication,
+        // Application types that the parameter state and the wizard check for and that no GUI here sets
+        FDTGroup,
+        Client
     }
 }

@@ -9,6 +9,9 @@ namespace PrireLin.Frameworks.GUIBase
         Label = -2147483646,
         Unit = -2147483645,
         Help = -2147483644,
-        OutOfRangeText = -2147483643
+        OutOfRangeText = -2147483643,
+        // The names the enumeration adapter and the progress spinner use
+        DataContainerValue = Value,
+        TooltipText = Help
     }
 }

@@ -34,6 +34,8 @@ namespace PrireLin.Frameworks.GUIBase
         [EnumEntryLabel("FdtStrings", "DataState.InvalidModified", "870f4ad4-9b9e-4913-92df-eb34c40f8d97", "Invalid Modified", "Description for the FDT datastate 'Invalid Modified'"), EnumEntryImage("FdtIcons", "DataState.InvalidModified")]
         InvalidModified = 0x40,
         [EnumEntryLabel("FdtStrings", "DataState.Insecure", "9b0e0b59-47f8-41a8-9067-95072b2fe4b6", "Insecure", "Description for the FDT datastate 'Insecure'"), EnumEntryImage("FdtIcons", "DataState.Insecure")]
-        Insecure = 0x80
+        Insecure = 0x80,
+        // A state the standard controls show with the default image; nothing sets it here
+        Intermediate = 0x100
     }
 }

@@ -1,4 +1,3 @@
-using CoDIA;
 using System;
 using System.Collections;
 using System.Collections.Generic;

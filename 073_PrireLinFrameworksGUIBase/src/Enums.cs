@@ -21,6 +21,8 @@ namespace PrireLin.Frameworks.GUIBase
         /// Typically, the SessionController releases all internal resources.
         /// </summary>
         GuiClosed,
+        // The name the grid rows use for the GUI being closed and its controls destroyed
+        Destruction = GuiClosed,
     }
 
 
@@ -64,6 +66,13 @@ namespace PrireLin.Frameworks.GUIBase
         /// don't block control while control value is written back to the device
         /// </summary>
         DirectMode,
+        // The name the session buttons use for block mode: no value is written before the session action
+        None = BlockMode,
+        // Input modes that the numeric text boxes and the GUI manager name and that nothing sets here
+        OperatorMode,
+        InformationAndInput,
+        SimpleMode,
+        AdministrativeMode,
     }
 
     /// <summary>
@@ -171,7 +180,9 @@ namespace PrireLin.Frameworks.GUIBase
         [EnumEntryLabel("PrireLin.CommonStrings", "SessionAction.Cancel",
          "3220576f-3fd5-4ff9-a523-7a8ae7815717", "Cancel", "Used e.g. on a button that triggers the cancel action (Revert and Close).")
         ]
-        Cancel = 32
+        Cancel = 32,
+        // The name the wizard actions use for "no session action"
+        NoChange = None
     }
 
     /// <summary>
@@ -245,6 +256,10 @@ namespace PrireLin.Frameworks.GUIBase
         /// session is return to unfreeze state
         /// </summary>
         Unfreezing = 2,
+        // The names the parameter state and the GUI manager use for these bits
+        IsCapabilityLocked = LockedUserCapabilities,
+        IsUserLocked = LockedUser,
+        Unfrozen = Unfreezing,
     }
 
     /// <summary>
@@ -271,6 +286,8 @@ namespace PrireLin.Frameworks.GUIBase
         /// can be requested.
         /// </summary>
         CompletelyLicensed,
+        // A licence with limits: the GUI manager disables the session for it as for NotLicensed
+        LimitedlyLicensed,
     }
 
     /// <summary>

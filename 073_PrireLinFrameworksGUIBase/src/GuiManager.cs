@@ -9,10 +9,8 @@ using System.DotNetClassExtensions;
 using PrireLin;
 using PrireLin.Components.GUI.NativeControls.MessageArea;
 using PrireLin.DataTypes;
-using PrireLin.Frameworks.GUIBase.PropertySupport;
 using PrireLin.Frameworks.GUIBase.ServiceSupport;
 using PrireLin.Frameworks.GUIBase.StandardControls.Components;
-using PrireLin.Components.GUI.Xceed.Net2;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Infrastructure.PersistentSettings;
 

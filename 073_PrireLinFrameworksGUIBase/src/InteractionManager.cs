@@ -18,7 +18,6 @@ namespace PrireLin.Frameworks.GUIBase
 	using PrireLin.Frameworks.GUIBase.ServiceSupport;
 	using PrireLin.Frameworks.GUIBase.BaseControls;
 	using PrireLin.Frameworks.GUIBase.DataTypeAdapters;
-	using PrireLin.Components.GUI.Xceed.EditorControls;
 	using PrireLin.Components.GUI.NativeControls;
 	using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
 	using PrireLin.Components.GUI.NativeControls.MessageArea;
@@ -525,7 +524,7 @@ namespace PrireLin.Frameworks.GUIBase
         /// <param name="dialogClosedDelegate">A delegate or null to be called when the user has selected a button 
         ///                                    or the dialog is otherwise closed.</param> 
         /// </summary>
-		public void ShowFdtErrorMessage(LocalizedString title, LocalizedString description, DialogClosedEventHandler dialogClosedDelegate)
+		public void ShowFdtErrorMessage(LocalizedString title, LocalizedString description, DialogClosedEventHandler dialogClosedDelegate = null)
 		{
 			// This is the server path. It is not affected by ModalDialogsAllowed, and no default
 			// or cancel redirection takes place.

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.ComponentModel;
 
-using CoDIA;
 using BrinoLin.Services;
 using BrinoLin.Services.Application.DataAccess;
 using BrinoLin.Infrastructure;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Text;
 
-using BrinoLin.Infrastructure.Diagnostics;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.DataAccess;

@@ -390,10 +390,10 @@ namespace Xceed.Grid
 			set { fieldName = value; }
 		}
 
-		/// <summary>The heading (the field name when none is set).</summary>
+		/// <summary>The heading (DefaultTitle, the field name, when none is set).</summary>
 		public string Title
 		{
-			get { return title ?? fieldName; }
+			get { return title ?? DefaultTitle; }
 			set
 			{
 				title = value;
@@ -405,6 +405,29 @@ namespace Xceed.Grid
 		{
 			get { return dataType; }
 			set { dataType = value; }
+		}
+
+		/// <summary>Whether a click on the heading sorts by this column.</summary>
+		public bool CanBeSorted { get; set; } = true;
+
+		/// <summary>The heading a column shows when no title is set.</summary>
+		protected virtual string DefaultTitle
+		{
+			get { return fieldName; }
+		}
+
+		private object nullValue;
+
+		/// <summary>The value the column's cells show as empty (DefaultNullValue when none is set).</summary>
+		public object NullValue
+		{
+			get { return nullValue ?? DefaultNullValue; }
+			set { nullValue = value; }
+		}
+
+		protected virtual object DefaultNullValue
+		{
+			get { return null; }
 		}
 
 		public string FormatSpecifier { get; set; }

@@ -33,6 +33,15 @@ namespace Xceed.Grid
 			}
 		}
 
+		/// <summary>The index of the column of that field name (-1 if none).</summary>
+		public int IndexOf(string fieldName)
+		{
+			for (int i = 0; i < Items.Count; i++)
+				if (Items[i].FieldName == fieldName)
+					return i;
+			return -1;
+		}
+
 		public void Add(Column column)
 		{
 			Insert(Items.Count, column);
@@ -1014,6 +1023,8 @@ namespace Xceed.Grid
 			if (e.ColumnIndex < 0 || e.ColumnIndex >= shownColumns.Count)
 				return;
 			Column column = shownColumns[e.ColumnIndex];
+			if (!column.CanBeSorted)
+				return;
 			SortDirection direction = column.SortDirection == SortDirection.Ascending ? SortDirection.Descending : SortDirection.Ascending;
 			foreach (Column other in columns)
 				if (other != column)

@@ -328,6 +328,9 @@ namespace Xceed.Grid
 
 		private bool allowColumnReorder = true;
 
+		/// <summary>When the splitter after the fixed columns shows (the view here draws none).</summary>
+		public ShowFixedColumnSplitter ShowFixedColumnSplitter { get; set; } = ShowFixedColumnSplitter.WhenFixedColumnsExist;
+
 		internal override void SetGridControl(GridControl grid)
 		{
 			base.SetGridControl(grid);
@@ -460,6 +463,12 @@ namespace Xceed.Grid
 	{
 		internal DetailGrid()
 		{
+		}
+
+		/// <summary>The grid's columns (those of the grid control: the master grid is the only one here).</summary>
+		public ColumnList Columns
+		{
+			get { return GridControl == null ? null : GridControl.Columns; }
 		}
 
 		/// <summary>Lays the grid's rows and columns out anew.</summary>

@@ -28,6 +28,9 @@ namespace Xceed.Grid
 
 	public enum ImageStyle { Normal = 0, Stretch = 1, Center = 2 }
 
+	/// <summary>Where a viewer places its image in the cell.</summary>
+	public enum ImageArea { Left = 0, Right = 1, Center = 2 }
+
 	public enum ShowFixedColumnSplitter { Always = 0, WhenFixedColumnsExist = 1, None = 2 }
 
 	public enum VisualGridElementState { Idle = 0, Highlighted = 1, Selected = 2, Hot = 3 }

@@ -56,6 +56,24 @@ namespace Xceed.Grid.Viewers
 				properties.Remove(key);
 		}
 
+		/// <summary>Where a viewer's image stands in the cell.</summary>
+		protected virtual ImageArea DefaultImageArea
+		{
+			get { return ImageArea.Left; }
+		}
+
+		/// <summary>The size images are shown in (their own size when empty).</summary>
+		protected virtual Size DefaultImageSize
+		{
+			get { return Size.Empty; }
+		}
+
+		/// <summary>The image shown for a value (none for a text viewer).</summary>
+		protected virtual Image GetImageCore(object value, CellImageFormatInfo formatInfo, GridElement gridElement)
+		{
+			return null;
+		}
+
 		internal int GetFittedHeight(Cell cell, AutoHeightMode mode, int cellDisplayWidth, Graphics graphics, bool printing)
 		{
 			return GetFittedHeightCore(cell, mode, cellDisplayWidth, graphics, printing);
@@ -114,7 +132,18 @@ namespace Xceed.Grid.Viewers
 			}
 			else
 			{
-				TextRenderer.DrawText(e.Graphics, cell.GetDisplayText(), cell.Font, e.ClientRectangle, cell.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+				Image image = GetImageCore(cell.Value, new CellImageFormatInfo(cell.ForeColor, cell.BackColor, cell.Font, cell.ParentColumn == null ? null : cell.ParentColumn.NullValue, Xceed.UI.ThemeCache.WindowsClassic), cell);
+				if (image != null)
+				{
+					Rectangle area = e.ClientRectangle;
+					int x = DefaultImageArea == ImageArea.Center ? area.X + (area.Width - image.Width) / 2
+						: DefaultImageArea == ImageArea.Right ? area.Right - image.Width : area.X;
+					e.Graphics.DrawImage(image, x, area.Y + (area.Height - image.Height) / 2, image.Width, image.Height);
+				}
+				else
+				{
+					TextRenderer.DrawText(e.Graphics, cell.GetDisplayText(), cell.Font, e.ClientRectangle, cell.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+				}
 			}
 			handled = true;
 		}
@@ -135,16 +164,11 @@ namespace Xceed.Grid.Viewers
 
 		public Size ImageSize { get; set; } = Size.Empty;
 
-		/// <summary>The size images are shown in when no ImageSize is set (their own size here).</summary>
-		protected virtual Size DefaultImageSize
-		{
-			get { return Size.Empty; }
-		}
 
 		public ImageStyle ImageStyle { get; set; } = ImageStyle.Normal;
 
 		/// <summary>The image shown for a value (the value itself when it is an image).</summary>
-		protected virtual Image GetImageCore(object value, CellImageFormatInfo formatInfo, GridElement gridElement)
+		protected override Image GetImageCore(object value, CellImageFormatInfo formatInfo, GridElement gridElement)
 		{
 			Image image = value as Image;
 			Size size = ImageSize.IsEmpty ? DefaultImageSize : ImageSize;
@@ -157,7 +181,7 @@ namespace Xceed.Grid.Viewers
 		{
 			if (handled)
 				return;
-			Image image = GetImageCore(cell.Value, new CellImageFormatInfo(cell.ForeColor, cell.BackColor, cell.Font, null, Xceed.UI.ThemeCache.WindowsClassic), cell);
+			Image image = GetImageCore(cell.Value, new CellImageFormatInfo(cell.ForeColor, cell.BackColor, cell.Font, cell.ParentColumn == null ? null : cell.ParentColumn.NullValue, Xceed.UI.ThemeCache.WindowsClassic), cell);
 			if (image != null)
 			{
 				if (ImageStyle == ImageStyle.Stretch)
@@ -210,7 +234,7 @@ namespace Xceed.Grid.Viewers
 		{
 			if (handled)
 				return;
-			string text = GetTextCore(cell.Value, new CellTextFormatInfo(cell.ForeColor, cell.BackColor, cell.Font, null, Xceed.UI.ThemeCache.WindowsClassic), cell);
+			string text = GetTextCore(cell.Value, new CellTextFormatInfo(cell.ForeColor, cell.BackColor, cell.Font, cell.ParentColumn == null ? null : cell.ParentColumn.NullValue, Xceed.UI.ThemeCache.WindowsClassic), cell);
 			TextFormatFlags flags = TextFormatFlags.VerticalCenter | (cell.WordWrap ? TextFormatFlags.WordBreak : TextFormatFlags.SingleLine)
 				| (cell.HorizontalAlignment == HorizontalAlignment.Center ? TextFormatFlags.HorizontalCenter
 				: cell.HorizontalAlignment == HorizontalAlignment.Right ? TextFormatFlags.Right : TextFormatFlags.Left);

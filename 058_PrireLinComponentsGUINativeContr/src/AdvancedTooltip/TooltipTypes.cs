@@ -125,6 +125,8 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTooltip
 		ContextHelpRequestedByMouse = 1,
 		ContextHelpRequestedByKey = 2,
 		ShowHelp = 3,
+		// The GUI framework asks for the tooltip of a control that became enabled (nothing raises it here)
+		Enabled = 4,
 	}
 
 	public enum TooltipFadingStyle
@@ -164,6 +166,17 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTooltip
 		SouthRelativeToMouse = Point,
 		ScreenBoundPointFixed = Point,
 		ClientBoundPointFixed = Control,
+		// The GUI framework's names for places relative to the control (or grid cell) the tooltip
+		// belongs to
+		RightTop = Control,
+		Right = Control,
+		TopLeft = Control,
+		AboveRight = Control,
+		Below = Control,
+		BelowLeft = Control,
+		BelowCenter = Control,
+		Cell = Control,
+		Align_To_The_Cell = Control,
 	}
 
 	public enum TooltipStatus
@@ -181,6 +194,8 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTooltip
 		ErrorHelpFileOpenFailed = 6,
 		// The name the GUI framework uses for Visible
 		Showing = Visible,
+		Active = Visible,
+		WaitForHiding = Visible,
 	}
 
 	public enum TooltipType

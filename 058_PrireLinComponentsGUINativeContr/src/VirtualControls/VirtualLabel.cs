@@ -52,6 +52,19 @@ namespace PrireLin.Components.GUI.NativeControls.VirtualControls {
 			}
 		}
 
+		/// <summary>Gets or sets which of the label's sizes AutoSize fits to the text (Vertical: only the height).</summary>
+		[DefaultValue(AutoSizeDirection.Both)]
+		public AutoSizeDirection AutoSizeDirection {
+			get { return autoSizeDirection; }
+			set {
+				if (value != autoSizeDirection) {
+					autoSizeDirection = value;
+					ParentPerformLayout("AutoSizeDirection");
+				}
+			}
+		}
+		private AutoSizeDirection autoSizeDirection = AutoSizeDirection.Both;
+
 		[DefaultValue(false)]
 		public bool ForceSingleLine {
 			get { return forceSingleLine; }
@@ -117,6 +130,10 @@ namespace PrireLin.Components.GUI.NativeControls.VirtualControls {
 				: TextRenderer.MeasureText(text, Font, proposed, CreateTextFormatFlags(false));
 			if (sizeConstraint.Width > 0 && size.Width > sizeConstraint.Width)
 				size.Width = sizeConstraint.Width;
+			if (autoSizeDirection == AutoSizeDirection.Vertical)
+				size.Width = sizeConstraint.Width > 0 ? sizeConstraint.Width : Width;
+			else if (autoSizeDirection == AutoSizeDirection.Horizontal)
+				size.Height = Height;
 			return size;
 		}
 

@@ -3,7 +3,6 @@ using System.Text;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin;
 using PrireLin.DataTypes;
-using PrireLin.DataTypes.Exceptions;
 using PrireLin.Components.GUI.NativeControls;
 using BrinoLin.BasicDataTypes;
 
@@ -741,7 +740,7 @@ namespace PrireLin.Frameworks.GUIBase.AggregationClasses
                         // The NotModifiedDataset state needs all four conditions: the data comes
                         // from the dataset, is writable, is user changeable, and the application
                         // type is FDTGroup.
-                        if (newDataSource == DataSource.Dataset && IsDeviceModelFlagSet(DeviceModelFlags.UIWritable) && parameterControl == ParameterControlType.UserChangeable && dtmInfo.ApplicationType == BrinoLin.Infrastructure.ApplicationType.FDTGroup) {
+                        if (newDataSource == DataSource.Dataset && IsDeviceModelFlagSet(DeviceModelFlags.UIWritable) && parameterControl == ParameterControlType.UserChangeable && dtmInfo.ApplicationType == ApplicationType.FDTGroup) {
                             newDataState = DataState.NotModifiedDataset;
                         }
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.DataAccess;
 using PrireLin.Components.GUI.NativeControls;
@@ -345,7 +344,7 @@ namespace PrireLin.Frameworks.GUIBase.BaseControls
                     SetDropDownWidth();
                     break;
 
-                case (int)ParameterControlBase.SubscriptionID.ValueSubscriptionId:
+                case (int)BaseSubscriptionID.Value:
                     this.enumValueChanged = true;
                     SetComboboxValue( updateEvent.Value );
                     break;

@@ -11,8 +11,6 @@ namespace PrireLin.Frameworks.GUIBase.BaseControls
 	using PrireLin.Frameworks.GUIBase.BaseControls.Support;
 	using PrireLin.Frameworks.GUIBase.AggregationClasses;
 	using BrinoLin.Infrastructure.Localization;
-	using BrinoLin.Infrastructure.Plugins;
-	using BrinoLin.Infrastructure.PageFlow;
 	using BrinoLin.Infrastructure.DesignByContract;
 	using PrireLin.DataTypes;
 	using PrireLin.Components.GUI.ShellControls.ModalDialogFramework;

@@ -5,7 +5,6 @@ using BrinoLin.Infrastructure.Localization;
 using PrireLin.Components.GUI.ShellControls.ModalDialogFramework;
 
 using PrireLin;
-using PrireLin.Infrastructure.Helpers;
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
 
 namespace PrireLin.Frameworks.GUIBase.BaseControls

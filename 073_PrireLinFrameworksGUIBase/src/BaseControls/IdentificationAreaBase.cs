@@ -15,7 +15,6 @@ using PrireLin.Frameworks.GUIBase.BaseControls.Support;
 
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Localization;
-using BrinoLin.Infrastructure.Plugins;
 
 using PrireLin.DataTypes;
 

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.ApplicationFramework;
 using BrinoLin.Infrastructure.Localization;
 
 using PrireLin.Frameworks.GUIBase.AggregationClasses;

@@ -107,7 +107,7 @@ namespace PrireLin.Frameworks.GUIBase.BaseControls
 		{
 			// The placeholder caption is written only in the designer and only while the label
 			// text is left at its default, so a caption set by the user is never overwritten.
-			if (DesignMode && LabelSettings.Text == StandardControlBase.LabelTextValues.UseDefault)
+			if (DesignMode && LabelSettings.Text == LabelText.Automatic)
 			{
 				string tmpDataPath = DataPath.ToString();
 				// A data path that renders as empty falls back to the control's Name, so the

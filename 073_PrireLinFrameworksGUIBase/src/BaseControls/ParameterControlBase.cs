@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using BrinoLin.BasicDataTypes;
-using BrinoLin.Infrastructure.Core;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Services.Application.DataAccess;
@@ -696,13 +695,13 @@ namespace PrireLin.Frameworks.GUIBase.BaseControls
 				ResetControlInternal();
 
 				// Add subscriptions to observer, prepending our fullPath to the data paths passed
-				parameterObserver.AddSubscription(BaseSubscriptionId.Value, newPath);
+				parameterObserver.AddSubscription((int)BaseSubscriptionID.Value, newPath);
 				// Label, unit and help paths are relative to the value path, e.g. value path P and
 				// "Label" give P/Label.
-				parameterObserver.AddSubscription(BaseSubscriptionId.Label, newPath.Append(labelDataPath));
-				parameterObserver.AddSubscription(BaseSubscriptionId.Unit, newPath.Append(unitDataPath));
-				parameterObserver.AddSubscription(BaseSubscriptionId.Help, newPath.Append(helpDataPath));
-				parameterObserver.AddSubscription(BaseSubscriptionId.OutOfRangeHelp, newPath.Append(outOfRangeHelpDataPath));
+				parameterObserver.AddSubscription((int)BaseSubscriptionID.Label, newPath.Append(labelDataPath));
+				parameterObserver.AddSubscription((int)BaseSubscriptionID.Unit, newPath.Append(unitDataPath));
+				parameterObserver.AddSubscription((int)BaseSubscriptionID.Help, newPath.Append(helpDataPath));
+				parameterObserver.AddSubscription((int)BaseSubscriptionID.OutOfRangeText, newPath.Append(outOfRangeHelpDataPath));
 				// Derived controls add their own subscriptions after the base ones.
 				AddObserver(parameterObserver);
 			}
@@ -801,16 +800,16 @@ namespace PrireLin.Frameworks.GUIBase.BaseControls
 					// The value entry is deferred until all label, unit and help entries of this
 					// batch are processed, and it skips the generic ObserverValueChanged call
 					// below.
-					case BaseSubscriptionId.Value:
+					case (int)BaseSubscriptionID.Value:
 						valueUpdateData = updateEvent;
 						continue;
-					case BaseSubscriptionId.Label:
+					case (int)BaseSubscriptionID.Label:
 						Label = resourceManager.GetString(((LocalizedStringValue)updateEvent.Value).Value);
 						break;
-					case BaseSubscriptionId.Unit:
+					case (int)BaseSubscriptionID.Unit:
 						Unit = resourceManager.GetString(((LocalizedStringValue)updateEvent.Value).Value);
 						break;
-					case BaseSubscriptionId.Help:
+					case (int)BaseSubscriptionID.Help:
 						Help = resourceManager.GetString(((LocalizedStringValue)updateEvent.Value).Value);
 
 						// In tooltip test mode, controls without help text are drawn red and the
@@ -830,7 +829,7 @@ namespace PrireLin.Frameworks.GUIBase.BaseControls
 						}
 
 						break;
-					case BaseSubscriptionId.OutOfRangeHelp:
+					case (int)BaseSubscriptionID.OutOfRangeText:
 						TooltipError.Text = resourceManager.GetString(((LocalizedStringValue)updateEvent.Value).Value);
 						break;
 				}
@@ -1430,8 +1429,8 @@ namespace PrireLin.Frameworks.GUIBase.BaseControls
 		protected virtual DataPath GetWriteDataPath()
 		{
 			// Writing needs the value subscription that OnDataPathChanged adds for a valid path.
-			DbC.Require(this, parameterObserver.Contains(BaseSubscriptionId.Value), "Can not write value! There is no subscription with id 'BaseSubscriptionID.Value' contained in observer.");
-			return parameterObserver[BaseSubscriptionId.Value].DataPath;
+			DbC.Require(this, parameterObserver.Contains((int)BaseSubscriptionID.Value), "Can not write value! There is no subscription with id 'BaseSubscriptionID.Value' contained in observer.");
+			return parameterObserver[(int)BaseSubscriptionID.Value].DataPath;
 		}
 
 		#endregion

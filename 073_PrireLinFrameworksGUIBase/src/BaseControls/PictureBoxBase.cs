@@ -416,11 +416,11 @@ namespace PrireLin.Frameworks.GUIBase.BaseControls
 			// to be overriden by subclasses for use of SDM dimension names and data type names
 			if(objectIdentifier == PictureBoxBase.MsaaPictureDataTypeIdentifier)
 			{
-				return Constants.EmptyString;
+				return String.Empty;
 			}
 			else if(objectIdentifier == PictureBoxBase.MsaaPictureValueIdentifier)
 			{
-				return Constants.EmptyString;
+				return String.Empty;
 			}
 			else
 			{

@@ -12,7 +12,6 @@ using PrireLin.Components.GUI.NativeControls.VirtualControls;
 using PrireLin.Infrastructure.Helper;
 using PrireLin.Frameworks.GUIBase;
 using BrinoLin.Infrastructure.Localization;
-using BrinoLin.Infrastructure.Helper;
 
 namespace PrireLin.Frameworks.GUIBase.BaseControls
 {

@@ -6,20 +6,9 @@ using System.Windows.Forms;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.DataAccess;
 using BrinoLin.Infrastructure.Localization;
-using BrinoLin.Infrastructure.BasicTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
-using CoDIA.GenericServices.Components;
-using CoDIA.GenericServices.Global;
-using BrinoLin.Services.Application.Service;
-using CoDIA.GenericServices.Components.Base;
 using BrinoLin.Services.Application;
-using BrinoLin.Services.Device.Core;
-using BrinoLin.Services.Device.Core.Localization;
-using BrinoLin.Services.Device.Core.Meta;
-using BrinoLin.Services.Device.Core.Metadata;
-using BrinoLin.Services.Device.Core.Metadata.Data;
-using BrinoLin.Services.Device.Core.Metadata.Builder;
 
 
 

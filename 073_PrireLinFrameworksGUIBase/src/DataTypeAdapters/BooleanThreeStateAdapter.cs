@@ -510,7 +510,7 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
             {
                validationParamaterChanged = false;
                switch (updateEvent.ClientReference) {
-                  case (int)BasicSubscriptionID.InitialDataAvailable:
+                  case (int)BaseSubscriptionID.Value:
                      GenericEnumValue<EBooleanThreeState> newValue = updateEvent.Value as GenericEnumValue<EBooleanThreeState>;
                      // DbC.Fail reports a type mismatch; the dereference on the next lines assumes
                      // execution does not continue past it with a null value.

@@ -4,15 +4,12 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.DataAccess;
-using BrinoLin.Services.Application.DataAccess.PathStateAggregation.DataPaths;
 using System.Globalization;
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
 using PrireLin.DataTypes;
 using System.Text;
-using CultComparer = System.Collections.Generic.Comparer<CultureInfo>;
-using BrinoLin.Infrastructure.RuntimeContext;
+using CultComparer = System.Collections.Generic.Comparer<System.Globalization.CultureInfo>;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Settings;
 using BrinoLin.Infrastructure.Localization;
 
 namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters

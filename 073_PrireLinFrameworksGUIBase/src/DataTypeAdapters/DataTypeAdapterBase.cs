@@ -6,9 +6,7 @@ using System.ComponentModel;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.FunctionInvocation;
 using BrinoLin.Infrastructure.Localization;
-using BrinoLin.Infrastructure.Resources;
 using BrinoLin.Services.Application.DataAccess;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.DataTypes;
@@ -648,7 +646,7 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
 
             // Apply and Revert are subscribed only in block mode, and OnRelease checks the same
             // mode when unsubscribing, so the input mode must not change between the two.
-            if (informationManager.InputMode == BrinoLin.Infrastructure.InputMode.BlockMode)
+            if (informationManager.InputMode == InputMode.BlockMode)
             {
                 informationManager.Apply += Apply;
                 informationManager.Revert += Revert;
@@ -667,7 +665,7 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
                 this.EditDone();
             }
 
-            if (informationManager.InputMode == BrinoLin.Infrastructure.InputMode.BlockMode)
+            if (informationManager.InputMode == InputMode.BlockMode)
             {
                 informationManager.Apply -= Apply;
                 informationManager.Revert -= Revert;

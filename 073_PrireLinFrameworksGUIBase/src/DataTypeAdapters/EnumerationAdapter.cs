@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 
-using CoDIA;
 using BrinoLin.Services.Application.DataAccess;
 using PrireLin.DataTypes;
 using BrinoLin.BasicDataTypes;
@@ -523,7 +522,7 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
 		{
 			// Subscribes to the "EnumerationList" child of this adapter's data path; its
 			// notifications arrive with SubscriptionID.EnumerationList as ClientReference.
-			parameterObserver.AddSubscription((UInt32)SubscriptionID.EnumerationList,
+			parameterObserver.AddSubscription((Int32)SubscriptionID.EnumerationList,
 			                                  FullDataPath.Append(new DataPath("EnumerationList")));
 		}
 		

@@ -5,9 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.DataAccess;
-using BrinoLin.Services.Application.DataAccess.ServiceImplementation;
-using BrinoLin.Services.Application.DataAccess.Values;
-using BrinoLin.Services.GUIBase.ServiceAccess.DataEditAccess;
 using PrireLin.DataTypes;
 using DesignByContract = BrinoLin.Infrastructure.DesignByContract;
 

@@ -5,9 +5,7 @@ using PrireLin;
 using PrireLin.Infrastructure;
 using PrireLin.DataTypes;
 using PrireLin.Components.GUI.NativeControls;
-using PrireLin.Components.GUI.NativeControls.ProvidedControls;
 
-using CoDIA;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Services.Application.DataAccess;

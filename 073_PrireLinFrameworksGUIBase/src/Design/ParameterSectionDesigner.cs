@@ -2,7 +2,6 @@ using System.ComponentModel.Design;
 using System.Windows.Forms.Design;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BrinoLin.Infrastructure.DataTypes;
 
 namespace PrireLin.Frameworks.GUIBase.Design
 {

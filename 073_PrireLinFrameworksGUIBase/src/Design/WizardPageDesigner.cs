@@ -10,7 +10,6 @@ using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.StandardControls.Wizard;
 using PrireLin.Frameworks.GUIBase.Design;
 
-using BrinoLin.Infrastructure.Diagnostics;
 
 namespace PrireLin.Frameworks.GUIBase.Design
 {

@@ -258,7 +258,7 @@ namespace PrireLin.Frameworks.GUIBase.ServiceSupport
 					}
 					else
 					{
-						Control marshalingControl = parent.FindMarshalingControl();
+						Control marshalingControl = DotNetEnvironment.FindMarshalingControl(parent);
 
 						if (marshalingControl != null && marshalingControl.IsHandleCreated)
 						{

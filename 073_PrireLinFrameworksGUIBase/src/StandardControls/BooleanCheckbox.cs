@@ -7,7 +7,6 @@ using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Services.Application.DataAccess;
-using BrinoLin.Services.Application.Messages;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
 using PrireLin.Frameworks.GUIBase.BaseControls;
@@ -182,7 +181,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
             
 			switch((int)updateEvent.ClientReference)
 			{
-                case ClientReferenceValue.ParameterValue:
+                case (int)BaseSubscriptionID.Value:
                     DbC.Assert(this, (updateEvent.Value is BooleanValue || updateEvent.Value is GenericEnumValue<EBooleanThreeState>), "Invalid datatype! Expected 'BooleanValue' or 'BooleanThreeStateValue'.");
                     if (updateEvent.Value is BooleanValue)
                     {
@@ -210,7 +209,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
                         }
                     }
                     break;
-                case ClientReferenceValue.ParameterLabel:
+                case (int)BaseSubscriptionID.Label:
                     // The label is always stored, so a later switch to CaptionStyle.ParameterLabel
                     // can show it even if another style is active now.
                     parameterLabel = resourceManager.GetString(((LocalizedStringValue)updateEvent.Value).Value);

@@ -11,8 +11,6 @@ using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Services.Application.DataAccess;
 using BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
 
-using PrireLin.Frameworks.ExtensionMethods.SystemDrawing.Image;
-using PrireLin.Frameworks.ExtensionMethods.SystemDrawing.RectangleF;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 
 #endregion

@@ -6,9 +6,7 @@ using System.Resources;
 using System.Drawing;
 
 using BrinoLin.BasicDataTypes;
-using BrinoLin.BasicDataTypes.Serialization;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Services.Databinding;
 
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.DataTypes;

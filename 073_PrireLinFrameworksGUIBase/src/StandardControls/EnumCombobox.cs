@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 using BrinoLin.Services.Application.DataAccess;
@@ -105,7 +104,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
 
             switch (updateEvent.ClientReference)
             {
-                case (int)ParameterControlBase.SubscriptionID.HelpSubscriptionId:
+                case (int)BaseSubscriptionID.Help:
                     // Saves the new parameter help as the base text for entry tooltips.
                     this.baseTooltip = this.Help;
                     break;

@@ -12,8 +12,6 @@ using PrireLin.DataTypes;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
 using PrireLin.Components.GUI.NativeControls.BaseControls;
-using PrireLin.Components.GUI.XceedControls;
-using PrireLin.Components.GUI.XceedControls.MaskedEdit;
 
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
 using PrireLin.Frameworks.GUIBase.BaseControls;
@@ -67,7 +65,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
 
 	#region Designer management code
 
-		protected Components.GUI.NativeControls.RadioButtonGroup radioGroupValue;
+		protected PrireLin.Components.GUI.NativeControls.RadioButtonGroup radioGroupValue;
 		FramedListBaseOptions groupOptions;
 
 		private System.ComponentModel.IContainer components;

@@ -3,25 +3,20 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using BrinoLin.Services.Instrumentation;
 using BrinoLin.Services.Application.DataAccess;
-using BrinoLin.Services.Simulation.Display.ModelContent;
 using BrinoLin.BasicDataTypes;
 using Xceed.Grid;
-using GUIAccess.General;
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
 using PrireLin.DataTypes;
 using PrireLin.Components.GUI.NativeControls.BaseControls;
-using PrireLin.Components.GUI.NativeControls.Native;
 using PrireLin.Components.GUI.NativeControls;
-using TestGUIValues;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 
 
 namespace PrireLin.Frameworks.GUIBase.StandardControls
 {
   // NOTE: see "FlagsStatusList"
-	[ToolboxBitmap(typeof (StandardControls.GuiManager), "StandardControls.CheckboxGroup.bmp")]
+	[ToolboxBitmap(typeof (GuiManager), "StandardControls.CheckboxGroup.bmp")]
 	[ToolboxItem(true)]
 	public class FlagsCheckboxGroup : ParameterControlBase
 	{

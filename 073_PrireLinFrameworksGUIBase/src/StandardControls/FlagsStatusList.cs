@@ -5,29 +5,21 @@ using System.Drawing;
 using System.Data;
 using System.Resources;
 using System.Windows.Forms;
-using BrinoLin.Services.Instrumentation;
 using BrinoLin.Services.Application.DataAccess;
-using BrinoLin.Services.Simulation.Display.ModelContent;
-using CoDIA.Presentation.Terminal.Forms.Controllers;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;
 
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
 using PrireLin.Components.GUI.NativeControls.BaseControls;
-using PrireLin.Components.GUI.NativeControls.Exceptions;
-using PrireLin.Components.GUI.NativeControls.Native;
-using PrireLin.Components.GUI.NativeControls.UserInput;
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
 using PrireLin.DataTypes;
 
-using TestGUIValues;
 using PrireLin.Frameworks.GUIBase.BaseControls;
-using GUIAccess.General;
 
 namespace PrireLin.Frameworks.GUIBase.StandardControls
 {
-	[ToolboxBitmap(typeof (StandardControls.GuiManager), "StandardControls.CheckboxGroup.bmp")]
+	[ToolboxBitmap(typeof (GuiManager), "StandardControls.CheckboxGroup.bmp")]
 	[ToolboxItem(true)]
 	public class FlagsStatusList : GUIBase.BaseControls.ParameterControlBase
 	{

@@ -212,7 +212,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
             // The TextChanged handler is detached meanwhile so that rewriting the text does not
             // count as a new user edit.
             if ((this.parameterState.IsCurrentlyModified) && (this.parameterState.IsDataTypeCompliant)
-                && (this.informationManager.InputMode == ParameterControlInputMode.SimpleMode))
+                && (this.informationManager.InputMode == InputMode.SimpleMode))
             {
                 this.textboxValue.TextChanged -= new EventHandler(OnControlValueChanged);
                 this.textboxValue.Text = ConvertToString(this.currentValue, this.formatString);

@@ -6,9 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 
 using BrinoLin.BasicDataTypes;
-using BrinoLin.Infrastructure.Diagnostics;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Design;
 
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Frameworks.GUIBase.BaseControls;

@@ -5,15 +5,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using BrinoLin.Infrastructure.Localization;
-using PrireLin.Frameworks.GUIBase.LocalizedResources;
 using PrireLin.Frameworks.GUIBase.Design;
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
 
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.Xceed.Grid;
-using PrireLin.Components.GUI.Xceed.Grid.Editors;
 using PrireLin.Components.GUI.Xceed.Grid.CellAdapters;
-using PrireLin.Components.GUI.Xceed.Grid.InteractionHandlers;
 using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
 using PrireLin.Infrastructure.Helper;
 

@@ -8,7 +8,6 @@ using System.Windows.Forms.Layout;
 
 using PrireLin;
 using PrireLin.DataTypes;
-using PrireLin.Services.Application.ControlManagement;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.DataAccess;
 using BrinoLin.Infrastructure.DesignByContract;

@@ -7,13 +7,9 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
     using System.Windows.Forms;
 
     using BrinoLin.BasicDataTypes;
-    using BrinoLin.Components.Localization;
-    using BrinoLin.Frameworks.DeviceTypes;
-    using BrinoLin.Infrastructure.Comparing;
     using BrinoLin.Infrastructure.DesignByContract;
     using BrinoLin.Infrastructure.Localization;
     using BrinoLin.Services.Application.DataAccess;
-    using BrinoLin.Services.Application.DataAccess.DataPath;
 
     using PrireLin.Components.GUI.NativeControls;
     using PrireLin.DataTypes;

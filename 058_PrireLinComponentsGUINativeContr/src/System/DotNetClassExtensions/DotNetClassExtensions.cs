@@ -1,4 +1,4 @@
-#if NET20
+#if NET20 || NETFRAMEWORK
 
 using System;
 using System.Collections.Generic;

@@ -6,12 +6,12 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid
     /// Grid column that carries a data path; all data path members forward to a shared
     /// DataPathProvider created for this column.
     /// </summary>
-    public class BrinolinColumn : PrireLin.Components.GUI.Xceed.Grid.ExtendedColumn, IDataPathProvider
+    public class CodiaColumn : PrireLin.Components.GUI.Xceed.Grid.ExtendedColumn, IDataPathProvider
     {
         private PrireLin.Frameworks.GUIBase.AggregationClasses.DataPathProvider dataPathProviderImpl;
         private GridElementVisibilityController columnController;
 
-        public BrinolinColumn(string fieldName, Type dataType)
+        public CodiaColumn(string fieldName, Type dataType)
             : base(fieldName, dataType)
         {
             this.dataPathProviderImpl = new PrireLin.Frameworks.GUIBase.AggregationClasses.DataPathProvider(this);

@@ -5,7 +5,6 @@ using PrireLin.Frameworks.GUIBase.StandardControls;
 using PrireLin.Frameworks.GUIBase.StandardControls.Grid;
 using BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Services.Application.InformationManager.BaseInformationService;
 using Xceed.Grid;
 
 namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid
@@ -238,7 +237,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid
 				if (this.filterInsecureObjects)
 				{
 					// Insecure values count as invalid only when FilterInsecureObjects is set.
-					valueInsecure = subscriptionData.Flags.IsInsecure;
+					valueInsecure = (subscriptionData.Flags as PrireLin.DataTypes.IDataObjectFlagsValue)?.IsInsecure == true;
 				}
 				else
 				{
@@ -302,8 +301,8 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid
 
 		#region IManageableControl Members
 
-		public void Initialize(PrireLin.Frameworks.GUIBase.StandardControls.IDataManager dataManager,
-			PrireLin.Frameworks.GUIBase.StandardControls.IInteractionManager interactionManager,
+		public void Initialize(IDataManager dataManager,
+			IInteractionManager interactionManager,
 			IInformationManager informationManager,
 			BrinoLin.Infrastructure.Localization.IResourceManager resourceManager)
 		{

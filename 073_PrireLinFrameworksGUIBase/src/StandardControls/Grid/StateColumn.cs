@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using PrireLin.Components.GUI.Xceed.Grid;
-using PrireLin.Components.GUI.Xceed.Grid.Editors;
 using HorizontalAlignment=Xceed.Grid.HorizontalAlignment;
 
 namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Windows.Forms.Layout;
 using PrireLin.Components.GUI.NativeControls.Design;
-using BrinoLin.Infrastructure.Diagnostics;
 using BrinoLin.Infrastructure.DesignByContract;
 
 namespace PrireLin.Frameworks.GUIBase.StandardControls.Wizard

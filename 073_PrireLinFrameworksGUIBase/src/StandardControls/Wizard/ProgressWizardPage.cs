@@ -4,7 +4,6 @@ using System.ComponentModel;
 using PrireLin.Components.GUI.NativeControls;
 using System.Drawing.Design;
 using PrireLin.Frameworks.GUIBase.Design;
-using Xceed.Editors.Scheme;
 using PrireLin.Components.GUI.NativeControls.Design;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Infrastructure.DesignByContract;

@@ -222,7 +222,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Wizard
                 this.UpdateControlState();
             }
         }
-        private void InformationManager_SummarizedDataStateChanged(object sender, PrireLin.Frameworks.GUIBase.InformationManagement.DataStateChangedEventArgs e)
+        private void InformationManager_SummarizedDataStateChanged(object sender, DataStateChangedEventArgs e)
         {
             if (this.Activated)
             {

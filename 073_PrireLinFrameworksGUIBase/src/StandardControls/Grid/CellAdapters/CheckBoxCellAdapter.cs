@@ -5,6 +5,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid.CellAdapters
     using System.Drawing;
     using System.Reflection;
     using System.Windows.Forms;
+    using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
 
     using PrireLin.Components.GUI.NativeControls;
     using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
@@ -683,9 +684,9 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid.CellAdapters
         public override void GetAccessibleObjects(StringCollection objectIdentifiers)
         {
             base.GetAccessibleObjects(objectIdentifiers);
-            objectIdentifiers.Add(this.MsaaValueIdentifier);
-            objectIdentifiers.Add(this.MsaaUnitIdentifier);
-            objectIdentifiers.Add(this.MsaaParameterStateIdentifier);
+            objectIdentifiers.Add(MsaaValueIdentifier);
+            objectIdentifiers.Add(MsaaUnitIdentifier);
+            objectIdentifiers.Add(MsaaParameterStateIdentifier);
         }
 
         /// <inheritdoc />

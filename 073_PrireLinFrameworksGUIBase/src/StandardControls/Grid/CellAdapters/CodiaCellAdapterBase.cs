@@ -33,7 +33,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid.CellAdapters {
 		/// </summary>
 		protected ITooltipTemplate GetTooltip(TooltipEvent ttEvent, PrireLin.Frameworks.GUIBase.DataTypeAdapters.DataTypeAdapterBase dataTypeAdapter) {
 			if(dataTypeAdapter != null && (!string.IsNullOrEmpty(dataTypeAdapter.Help) || !string.IsNullOrEmpty(dataTypeAdapter.Label))) {
-				TooltipTemplate ttTempl = TooltipTemplate.CreateByEvent(ttEvent, null);
+				TooltipTemplate ttTempl = TooltipTemplate.CreateByEvent(ttEvent, (Control)null);
 				ttTempl.Text = dataTypeAdapter.Help;
 				ttTempl.Caption = dataTypeAdapter.Label;
 				if(dataTypeAdapter.DataState != DataState.None && dataTypeAdapter.DataState != DataState.NotModified) ttTempl.Icon = dataTypeAdapter.DataStateImage;

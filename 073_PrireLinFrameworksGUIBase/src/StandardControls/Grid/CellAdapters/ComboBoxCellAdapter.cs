@@ -176,7 +176,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid.CellAdapters
                 // CellManagers under a static key and reused by every combo cell of that grid.
                 if (AssignedCell.CellViewerManager == null)
                 {
-                    ExtendedGridControl egc = AssignedCell.GridElement.GridControl as ExtendedGridControl;
+                    ExtendedGridControl egc = AssignedCell.GridControl as ExtendedGridControl;
 
                     if (egc.CellManagers.ContainsKey(ComboBoxCellViewerManager.StaticIdentifier))
                     {
@@ -211,7 +211,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid.CellAdapters
                     // viewer, shared per grid control.
                     if (AssignedCell.CellEditorManager == null)
                     {
-                        ExtendedGridControl egc = AssignedCell.GridElement.GridControl as ExtendedGridControl;
+                        ExtendedGridControl egc = AssignedCell.GridControl as ExtendedGridControl;
                         if (egc.CellManagers.ContainsKey(ComboBoxCellEditorManager.StaticIdentifier))
                         {
                             AssignedCell.CellEditorManager = egc.CellManagers[ComboBoxCellEditorManager.StaticIdentifier] as ComboBoxCellEditorManager;

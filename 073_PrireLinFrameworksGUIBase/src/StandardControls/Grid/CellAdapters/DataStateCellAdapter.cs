@@ -46,7 +46,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid.CellAdapters
                 // tooltip is shown.
                 if (caption != null || text != null)
                 {
-                    TooltipTemplate _retTooltip = TooltipTemplate.CreateByEvent(ttEvent, null);
+                    TooltipTemplate _retTooltip = TooltipTemplate.CreateByEvent(ttEvent, (System.Windows.Forms.Control)null);
 
                     if (caption != null)
                     {

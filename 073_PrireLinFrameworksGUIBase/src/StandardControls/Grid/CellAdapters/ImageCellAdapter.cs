@@ -6,9 +6,9 @@ using PrireLin.Frameworks.GUIBase.DataTypeAdapters;
 using PrireLin.Components.GUI.Xceed.Grid;
 using PrireLin.Components.GUI.NativeControls;
 using System.Windows.Forms;
+using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
 using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
-using BrinoLin.Services.Application.DataAccess.PathStateAggregation.DataPaths;
 using System.Collections.Specialized;
 
 namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid.CellAdapters

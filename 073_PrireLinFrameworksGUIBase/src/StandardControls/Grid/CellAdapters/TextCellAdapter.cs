@@ -5,6 +5,7 @@ using PrireLin.Frameworks.GUIBase.DataTypeAdapters;
 using Xceed.Grid;
 using Xceed.Editors;
 using System.Windows.Forms;
+using HorizontalAlignment = System.Windows.Forms.HorizontalAlignment;
 using Xceed.Grid.Viewers;
 using Xceed.Grid.Editors;
 using PrireLin.Components.GUI.Xceed.Grid;
@@ -17,7 +18,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid.CellAdapters
 	/// adapter reports enabled, writable and not read-only. Viewer and editor instances are shared
 	/// per grid control through its CellManagers.
 	/// </summary>
-	public class TextCellAdapter : BrinolinCellAdapterBase
+	public class TextCellAdapter : CodiaCellAdapterBase
 	{
 		public static readonly System.Type ColumnDataType = typeof(object);
 
@@ -74,7 +75,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid.CellAdapters
 				if (this.AssignedCell.ParentColumn.DataComparer == null)
 					this.AssignedCell.ParentColumn.DataComparer = new TextCellComparer();
 
-				BrinolinCell assignedCell = value as BrinolinCell;
+				CodiaCell assignedCell = value as CodiaCell;
 				if (assignedCell != null)
 				{
 					this.dataTypeAdapter.StateSummarizer = assignedCell;
