@@ -5,27 +5,14 @@ using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilde
 using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
 
 using BrinoLin.Services.Application;
-using BrinoLin.Services.DataGrouping;
 
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
 using BrinoLin.Services.AbstractService;
 
-using PrireLin.Services.Versant;
 
-using PrireLin.Services.DataGrouping;
-using PrireLin.Services.Functional;
-using PrireLin.Services.Functional.Switch;
 
 using PrireLin;
-using PrireLin.Frameworks.DataItems;
-using PrireLin.Services.Configuration;
-using PrireLin.Services.Configuration.DeviceManagement;
-using PrireLin.Services.Configuration.DataManagement;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
-using PrireLin.Services.Application.Communication.FrameFormatter;
-using PrireLin.Services.Application.Communication.DeviceModelCommunicationService.DataManager;
-using PrireLin.Frameworks.DataItems.DataValue;
-using WPF2.Services.Communication.ModbusServices.OneWay;
 
 namespace Adm2.Shared.ModbusBridge
 {

@@ -53,13 +53,29 @@ namespace PrireLin.Components.ObtanorDMComm
     /// <summary>
     /// Shows an error message to the user when an open connection response is received.
     /// </summary>
-    [SequenceImplementation]
     public void Sequence_OpenResponseReceived(SequenceContext context, CoDIAException result, OpenResponseParameters parameters, OpenRequestParameters relatedRequestParameters)
     {
-      BrinoLin.Infrastructure.AsynchronousExecution.Implementation.Sequencing.START(context);
+      if (context == null) context = new SequenceContext();
+      if (context.IsDisposed()) throw new System.ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+      context.ContextInformation.SequenceFunction = Sequence_OpenResponseReceived_Proxy;
+      CoRoutine.ExecuteSequence(context, result, parameters, relatedRequestParameters);
+    }
+
+    [SequenceImplementationFound]
+    private void Sequence_OpenResponseReceived_Proxy(SequenceContext context)
+    {
+      object[] p = context.SequenceParameters;
+      Sequence_OpenResponseReceived_Impl(context, (CoDIAException)p[0], (OpenResponseParameters)p[1], (OpenRequestParameters)p[2]);
+    }
+
+    private void Sequence_OpenResponseReceived_Impl(SequenceContext context, CoDIAException result, OpenResponseParameters parameters, OpenRequestParameters relatedRequestParameters)
+    {
+      if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+      if (context.ExecutionPosition > 1) throw new ExecutionFinishedException();
+      context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
       // Step 0 does the work; step 1 is empty and is the point the sequence resumes at after
       // Yield.
-      if (BrinoLin.Infrastructure.AsynchronousExecution.Implementation.Sequencing.BEGIN(context, 0))
+      if (context.ExecutionPosition == 0)
       {
         DbC.RequireMemberNotNull(this, _messagingServer);
 
@@ -104,11 +120,9 @@ namespace PrireLin.Components.ObtanorDMComm
 
             // Yield lets the message request proceed before the sequence continues at step 1.
             context.Yield();
+            if (context.WaitForResponse(1)) return;
+            context.BreakAfterYield = true;
           }
-        }
-
-        if (BrinoLin.Infrastructure.AsynchronousExecution.Implementation.Sequencing.BEGIN(context, 1))
-        {
         }
       }
 
@@ -118,12 +132,29 @@ namespace PrireLin.Components.ObtanorDMComm
     /// <summary>
     /// Shows an error message to the user when a transaction response is received which indicates a failure.
     /// </summary>
-    [SequenceImplementation]
     public void Sequence_TransactionResponseReceived(SequenceContext context, CoDIAException result,
       TransactionResponseBase[] transactionResponses, TransactionRequestBase[] relatedTransactionRequests)
     {
-      BrinoLin.Infrastructure.AsynchronousExecution.Implementation.Sequencing.START(context);
-      if (BrinoLin.Infrastructure.AsynchronousExecution.Implementation.Sequencing.BEGIN(context, 0))
+      if (context == null) context = new SequenceContext();
+      if (context.IsDisposed()) throw new System.ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+      context.ContextInformation.SequenceFunction = Sequence_TransactionResponseReceived_Proxy;
+      CoRoutine.ExecuteSequence(context, result, transactionResponses, relatedTransactionRequests);
+    }
+
+    [SequenceImplementationFound]
+    private void Sequence_TransactionResponseReceived_Proxy(SequenceContext context)
+    {
+      object[] p = context.SequenceParameters;
+      Sequence_TransactionResponseReceived_Impl(context, (CoDIAException)p[0], (TransactionResponseBase[])p[1], (TransactionRequestBase[])p[2]);
+    }
+
+    private void Sequence_TransactionResponseReceived_Impl(SequenceContext context, CoDIAException result,
+      TransactionResponseBase[] transactionResponses, TransactionRequestBase[] relatedTransactionRequests)
+    {
+      if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+      if (context.ExecutionPosition > 1) throw new ExecutionFinishedException();
+      context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+      if (context.ExecutionPosition == 0)
       {
         DbC.RequireMemberNotNull(this, _messagingServer);
 
@@ -153,6 +184,9 @@ namespace PrireLin.Components.ObtanorDMComm
               // After a Yield the loop resumes at step 1, so the remaining responses in this call
               // are not examined.
               context.Yield();
+              if (context.WaitForResponse(1)) return;
+              context.BreakAfterYield = true;
+              break;
             }
           }
           else
@@ -163,9 +197,6 @@ namespace PrireLin.Components.ObtanorDMComm
           }
         }
 
-        if (BrinoLin.Infrastructure.AsynchronousExecution.Implementation.Sequencing.BEGIN(context, 1))
-        {
-        }
       }
 
       context.ExecutionState = SequenceContext.SequenceExecutionState.Done;
@@ -174,11 +205,27 @@ namespace PrireLin.Components.ObtanorDMComm
     /// <summary>
     /// Shows an error message to the user when a the conversion of a transaction response failed.
     /// </summary>
-    [SequenceImplementation]
     public void Sequence_TransactionResponseConversionFailed(SequenceContext context, CoDIAException result, TransactionResponseBase[] transactionResponses, TransactionRequestBase[] relatedTransactionRequests)
     {
-      BrinoLin.Infrastructure.AsynchronousExecution.Implementation.Sequencing.START(context);
-      if (BrinoLin.Infrastructure.AsynchronousExecution.Implementation.Sequencing.BEGIN(context, 0))
+      if (context == null) context = new SequenceContext();
+      if (context.IsDisposed()) throw new System.ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+      context.ContextInformation.SequenceFunction = Sequence_TransactionResponseConversionFailed_Proxy;
+      CoRoutine.ExecuteSequence(context, result, transactionResponses, relatedTransactionRequests);
+    }
+
+    [SequenceImplementationFound]
+    private void Sequence_TransactionResponseConversionFailed_Proxy(SequenceContext context)
+    {
+      object[] p = context.SequenceParameters;
+      Sequence_TransactionResponseConversionFailed_Impl(context, (CoDIAException)p[0], (TransactionResponseBase[])p[1], (TransactionRequestBase[])p[2]);
+    }
+
+    private void Sequence_TransactionResponseConversionFailed_Impl(SequenceContext context, CoDIAException result, TransactionResponseBase[] transactionResponses, TransactionRequestBase[] relatedTransactionRequests)
+    {
+      if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+      if (context.ExecutionPosition > 1) throw new ExecutionFinishedException();
+      context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+      if (context.ExecutionPosition == 0)
       {
         DbC.RequireMemberNotNull(this, _messagingServer);
 
@@ -195,10 +242,8 @@ namespace PrireLin.Components.ObtanorDMComm
           );
 
           context.Yield();
-        }
-
-        if (BrinoLin.Infrastructure.AsynchronousExecution.Implementation.Sequencing.BEGIN(context, 1))
-        {
+          if (context.WaitForResponse(1)) return;
+          context.BreakAfterYield = true;
         }
       }
 

@@ -1,6 +1,5 @@
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
-using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.BasicBaseModules;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;

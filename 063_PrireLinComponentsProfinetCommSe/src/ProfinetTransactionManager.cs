@@ -1,5 +1,4 @@
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.Communication.Connections;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
@@ -14,9 +13,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Threading;
 using PrireLin.Services.ProtocolSpecific.Profinet;
-using PrireLin.Services.ProtocolSpecific.Profinet.DiscoveryAndBasicConfiguration;
 using PrireLin.Services.Application.Communication.TransactionManagementService;
-using PrireLin.Services.ProtocolSpecific.Profinet.RealTimeCommunication.AcyclicDataExchange;
 
 namespace PrireLin.Components.ProfinetCommServer
 {

@@ -5,12 +5,7 @@ using PrireLin.Services.Implementation.Application.Communication.TransactionMana
 using PrireLin.Frameworks.Communication.DeviceModelCommunicationService;
 using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.ServerImplementation;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
-using PrireLin.Services.Infrastructure.PhysicalLayerCommService.LowerLayerInterface;
-using PrireLin.Services.Infrastructure.CommOverBusService;
 using PrireLin.Services.ProtocolSpecific.Profinet;
-using PrireLin.Services.Application.BasicDataExchange.GenericDataAccessService;
-using PrireLin.Frameworks.BasicObjectModel.GenericClasses;
-using PrireLin.Frameworks.BasicObjectModel;
 using PrireLin.Frameworks.Communication;
 
 using BrinoLin.Infrastructure;
@@ -20,12 +15,6 @@ using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.BasicDataTypes;
-using BrinoLin.BasicDataTypes.BasicDataExchange;
-using BrinoLin.BasicDataTypes.BasicDataExchange.ExchangeableSimple;
-using BrinoLin.BasicDataTypes.BasicDataExchange.ExchangeableComplex;
-using BrinoLin.BasicDataTypes.BasicDataExchange.ExchangeableArrays;
-using CoDIA.BasicObjectModel.PropertyModel;
-using CoDIA.BasicObjectModel.LifeCycleBase;
 using BrinoLin.Services.Application.UserInteraction.MessagingService;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
@@ -99,7 +88,7 @@ namespace PrireLin.Components.ProfinetDMComm
             // ExecutionPosition 0 is the first entry and 1 is the resume after the message
             // response. Anything above 1 means the sequence has already finished.
             if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
-            context.ExecutionState = SequenceContext.SequenceExecutionState.Ready;
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
             ProfinetOpenResponseParameters profinetParameters = null;
             string messageDetails = null;
             object[] messageArguments = null;
@@ -186,7 +175,7 @@ namespace PrireLin.Components.ProfinetDMComm
         private void Sequence_TransactionResponseReceived_Impl_F1CACAD5(SequenceContext context, CoDIAException result, TransactionResponseBase[] transactionResponses, TransactionRequestBase[] relatedTransactionRequests)
         {
             if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
-            context.ExecutionState = SequenceContext.SequenceExecutionState.Ready;
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
             int i = 0;
             ProfinetErrorResponse profinetErrorResponse = null;
             object[] messageArguments = null;
@@ -283,7 +272,7 @@ namespace PrireLin.Components.ProfinetDMComm
         private void Sequence_TransactionResponseConversionFailed_Impl_5C106FD1(SequenceContext context, CoDIAException result, TransactionResponseBase[] transactionResponses, TransactionRequestBase[] relatedTransactionRequests)
         {
             if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
-            context.ExecutionState = SequenceContext.SequenceExecutionState.Ready;
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
             object[] messageArguments = null;
             if (context.ExecutionPosition != 0)
             {

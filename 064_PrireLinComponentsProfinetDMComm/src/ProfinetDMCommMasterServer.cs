@@ -11,6 +11,7 @@ using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Datatype
 using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.ServerImplementation;
 using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Transactions;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
+using PrireLin.Services.Application.Communication.TransactionManagementService;
 using PrireLin.Services.Implementation.Application.Communication.TransactionManagementService;
 using PrireLin.Services.ProtocolSpecific.Profinet;
 

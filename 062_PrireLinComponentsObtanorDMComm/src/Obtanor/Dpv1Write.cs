@@ -51,7 +51,7 @@ namespace PrireLin.Components.ObtanorDMComm.Obtanor
 
 			// The reference is passed through unchanged so the response can be matched to this
 			// request.
-			return new ObtanorWriteRequest(reference, longRequest, indexNumber, slotNumber, data);
+			return new ObtanorWriteRequest(reference, longRequest, slotNumber, indexNumber, data);
 		}
 
 		public override BrinoLin.BasicDataTypes.CoDIAValue[] GetResponseValues(ObtanorResponse obtanorResponse)

@@ -1,13 +1,13 @@
 using System;
 using System.Net;
+using ProfinetIOStack;
 
 namespace PrireLin.Services.ProtocolSpecific.Profinet
 {
   /// <summary>
-  /// Stand-in for the first generation of the Profinet IO stack (record access over a session
-  /// with a fixed port), which is not in the repository. Like <see cref="ProfinetSupportV2"/> it
-  /// keeps the connection data its callers build, but it reaches no device: opening fails with a
-  /// message and requests end with noResponse = true.
+  /// Face of the first generation of the Profinet IO stack (record access over a session on the
+  /// stack's fixed port), which is not in the repository. It hands on to the stack's stand-in
+  /// (stubs/ProfinetIOStack), which reaches the device over UDP.
   /// </summary>
   public static class ProfinetSupport
   {
@@ -24,18 +24,18 @@ namespace PrireLin.Services.ProtocolSpecific.Profinet
 
     public static bool OpenConnection(ConnectionData connection, string localStationName, out string errorMessage)
     {
-      errorMessage = ProfinetSupportV2.NoStackMessage;
-      return false;
+      return PnioClient.Connect(connection.Ip, PnioClient.WellKnownPort, connection.SessionKey, localStationName,
+        connection.UdpRetries, connection.UdpTimeout, out errorMessage);
     }
 
     public static ProfinetResponse ProfinetRequest(ConnectionData connection, ProfinetRequest request, out bool noResponse)
     {
-      noResponse = true;
-      return null;
+      return ProfinetSupportV2.Request(connection, PnioClient.WellKnownPort, false, request, out noResponse);
     }
 
     public static void CloseConnection(ConnectionData connection)
     {
+      PnioClient.Release(connection.Ip, PnioClient.WellKnownPort, connection.SessionKey, connection.UdpRetries, connection.UdpTimeout);
     }
   }
 }

@@ -1,0 +1,205 @@
+// Stand-in for a Profinet IO field device: a plain device on a loopback address that answers the
+// telegrams of the stack stand-in (PnioClient) from the records it is given. It keeps no canned
+// answers: a record that was not given (or written) is answered with "invalid index".
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace ProfinetIOStack
+{
+  public sealed class DeviceStandIn : IDisposable
+  {
+    /// <summary>PNIO status "access invalid index" (error decode PNIORW, code 1 0xB0).</summary>
+    public static readonly byte[] InvalidIndexStatus = { 0x80, 0xB0, 0x00 };
+    /// <summary>PNIO status "state conflict" (no open session).</summary>
+    public static readonly byte[] StateConflictStatus = { 0x80, 0xB5, 0x00 };
+
+    private readonly Dictionary<string, byte[]> _records = new Dictionary<string, byte[]>();
+    private readonly HashSet<ushort> _sessions = new HashSet<ushort>();
+    private readonly List<PnioMessage> _received = new List<PnioMessage>();
+    private readonly UdpClient _wellKnown;
+    private readonly UdpClient _rpc;
+    private readonly Thread _wellKnownThread;
+    private readonly Thread _rpcThread;
+    private volatile bool _stop;
+
+    /// <summary>Identification that the endpoint mapper answers.</summary>
+    public ushort VendorId;
+    public ushort DeviceId;
+    public ushort Instance;
+
+    /// <summary>While false the device keeps quiet, as one that was switched off.</summary>
+    public volatile bool Answering = true;
+
+    /// <summary>
+    /// Starts the device on a loopback address (127.x.x.x or ::1), on the well-known port of the
+    /// stack (endpoint mapper, first-generation sessions) and on a port of its own for record
+    /// access (RpcPort).
+    /// </summary>
+    public DeviceStandIn(IPAddress loopbackAddress)
+    {
+      if (!IPAddress.IsLoopback(loopbackAddress))
+        throw new ArgumentException("The device stand-in listens on loopback only", "loopbackAddress");
+      Address = loopbackAddress;
+      _wellKnown = new UdpClient(new IPEndPoint(loopbackAddress, PnioClient.WellKnownPort));
+      _rpc = new UdpClient(new IPEndPoint(loopbackAddress, 0));
+      RpcPort = (ushort)((IPEndPoint)_rpc.Client.LocalEndPoint).Port;
+      _wellKnownThread = Start(_wellKnown);
+      _rpcThread = Start(_rpc);
+    }
+
+    public IPAddress Address { get; private set; }
+
+    public ushort RpcPort { get; private set; }
+
+    public void SetRecord(uint api, ushort slot, ushort subslot, ushort index, byte[] data)
+    {
+      lock (_records)
+        _records[Key(api, slot, subslot, index)] = (byte[])data.Clone();
+    }
+
+    public byte[] GetRecord(uint api, ushort slot, ushort subslot, ushort index)
+    {
+      lock (_records)
+      {
+        byte[] data;
+        return _records.TryGetValue(Key(api, slot, subslot, index), out data) ? (byte[])data.Clone() : null;
+      }
+    }
+
+    /// <summary>The telegrams the device has received so far.</summary>
+    public PnioMessage[] Received
+    {
+      get { lock (_received) return _received.ToArray(); }
+    }
+
+    public int OpenSessions
+    {
+      get { lock (_sessions) return _sessions.Count; }
+    }
+
+    private Thread Start(UdpClient udp)
+    {
+      udp.Client.ReceiveTimeout = 100;
+      Thread t = new Thread(() => Serve(udp)) { IsBackground = true, Name = "Profinet device stand-in" };
+      t.Start();
+      return t;
+    }
+
+    private void Serve(UdpClient udp)
+    {
+      while (!_stop)
+      {
+        IPEndPoint from = null;
+        byte[] telegram;
+        try
+        {
+          telegram = udp.Receive(ref from);
+        }
+        catch (SocketException)
+        {
+          continue;
+        }
+        catch (ObjectDisposedException)
+        {
+          return;
+        }
+        PnioMessage request = PnioMessage.FromBytes(telegram);
+        if (request == null || !Answering)
+          continue;
+        lock (_received)
+          _received.Add(request);
+        byte[] answer = Answer(request).ToBytes();
+        try
+        {
+          udp.Send(answer, answer.Length, from);
+        }
+        catch (SocketException)
+        {
+        }
+      }
+    }
+
+    private PnioMessage Answer(PnioMessage request)
+    {
+      PnioMessage answer = new PnioMessage
+      {
+        Sequence = request.Sequence,
+        Operation = request.Operation,
+        SessionKey = request.SessionKey,
+        Api = request.Api,
+        Slot = request.Slot,
+        Subslot = request.Subslot,
+        Index = request.Index
+      };
+      switch (request.Operation)
+      {
+        case PnioOperation.Connect:
+          lock (_sessions)
+            _sessions.Add(request.SessionKey);
+          break;
+        case PnioOperation.Release:
+          lock (_sessions)
+            _sessions.Remove(request.SessionKey);
+          break;
+        case PnioOperation.EpmLookup:
+          answer.Data = new byte[]
+          {
+            (byte)(VendorId >> 8), (byte)VendorId,
+            (byte)(DeviceId >> 8), (byte)DeviceId,
+            (byte)(Instance >> 8), (byte)Instance,
+            (byte)(RpcPort >> 8), (byte)RpcPort
+          };
+          break;
+        case PnioOperation.Read:
+        case PnioOperation.ImplicitRead:
+        case PnioOperation.Write:
+          if (request.Operation != PnioOperation.ImplicitRead && !HasSession(request.SessionKey))
+          {
+            answer.Status = (byte[])StateConflictStatus.Clone();
+            break;
+          }
+          if (request.Operation == PnioOperation.Write)
+          {
+            SetRecord(request.Api, request.Slot, request.Subslot, request.Index, request.Data);
+            break;
+          }
+          byte[] data = GetRecord(request.Api, request.Slot, request.Subslot, request.Index);
+          if (data == null)
+          {
+            answer.Status = (byte[])InvalidIndexStatus.Clone();
+            break;
+          }
+          // A read returns at most the requested length.
+          if (data.Length > request.Length)
+            Array.Resize(ref data, (int)request.Length);
+          answer.Data = data;
+          answer.Length = (uint)data.Length;
+          break;
+      }
+      return answer;
+    }
+
+    private bool HasSession(ushort sessionKey)
+    {
+      lock (_sessions)
+        return _sessions.Contains(sessionKey);
+    }
+
+    private static string Key(uint api, ushort slot, ushort subslot, ushort index)
+    {
+      return api + "/" + slot + "/" + subslot + "/" + index;
+    }
+
+    public void Dispose()
+    {
+      _stop = true;
+      _wellKnown.Close();
+      _rpc.Close();
+      _wellKnownThread.Join(1000);
+      _rpcThread.Join(1000);
+    }
+  }
+}

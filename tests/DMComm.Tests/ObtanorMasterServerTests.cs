@@ -1,0 +1,102 @@
+using System.Collections;
+using System.IO;
+using BrinoLin.BasicDataTypes;
+using BrinoLin.Infrastructure.AsynchronousExecution;
+using BrinoLin.Infrastructure.Exceptions;
+using BrinoLin.Services.Application.Communication;
+using BrinoLin.Services.Application.Communication.TransactionManagementService;
+using BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService;
+using PrireLin.Components.ObtanorDMComm;
+using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
+using PrireLin.Services.Application.Communication.TransactionManagementService;
+using PrireLin.Services.Implementation.Application.Communication.CommunicationManagementService;
+using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
+using PrireLin.Services.ProtocolSpecific.Obtanor;
+using Xunit;
+
+namespace DMComm.Tests
+{
+    /// <summary>
+    /// A device model reads a parameter through the Obtanor master server (as 062's main port makes
+    /// it): the read transaction becomes a DPV1 read of its slot and index, the answer's bytes become
+    /// the value; a failed read is shown to the user with its decoded error code and handed to the
+    /// reader.
+    /// </summary>
+    public class ObtanorMasterServerTests
+    {
+        private const string Domain = "ObtanorMasterServerTests";
+
+        private readonly ProtocolServer _protocol = new ProtocolServer();
+        private readonly RecordingMessagingServer _messaging = new RecordingMessagingServer();
+        private readonly ObtanorDMCommMasterServer _master;
+        private ConnectionHandle _handle;
+
+        public ObtanorMasterServerTests()
+        {
+            _master = new ObtanorDMCommMasterServer(Domain, new ObtanorTransactionErrorUserInteraction());
+            string file = Config.Write("<Property name='slot' value='1'/><Property name='index' value='73'/>");
+            _master.LoadConfig(file);
+            File.Delete(file);
+            _master.SetMessagingServer(_messaging);
+            _master.SetTransactionServer(_protocol);
+            _protocol.Client = (BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService.TransactionManagementClient)_master.GetTransactionClient();
+
+            var open = new SequenceContext(Domain);
+            ((ICommunicationManagementMasterServer)_master).Sequence_OpenConnectionRequest(open, new CommunicationManagementClient(), 1, "Device",
+                new DeviceModelCommunicationOpenRequestParameters(new Hashtable()));
+            _protocol.Client.OpenConnectionResponse(_protocol.RequestIds[0], CoDIAException.Success, new ConnectionHandle("Device", 1), null);
+            _handle = ((CommunicationManagementClientData.OpenConnectionResponse)open.ExecutionResult.Result).Handle;
+        }
+
+        private SequenceContext Read()
+        {
+            var context = new SequenceContext(Domain);
+            ((IDeviceModelCommunicationMultiClientServer)_master).Sequence_ReadDeviceParametersRequest(context, new DeviceModelCommunicationClient(), _handle, 3,
+                new[] { new DeviceParameterDescription("Level", Config.Context(), 1) });
+            return context;
+        }
+
+        [Fact]
+        public void ParameterIsReadAsDpv1ReadOfItsSlotAndIndex()
+        {
+            SequenceContext read = Read();
+
+            var request = Assert.IsType<ObtanorReadRequest>(_protocol.Transactions[0]);
+            Assert.Equal(1, request.Slot);
+            Assert.Equal(73, request.Index);
+            _protocol.Client.ExecuteTransactionsResponse(_protocol.RequestIds[1], CoDIAException.Success, _handle,
+                new TransactionResponseBase[] { new ObtanorReadResponse(request, new byte[] { 0x12, 0x34 }) });
+
+            var response = (DeviceModelCommunicationClientData.ReadDeviceParametersResponse)read.ExecutionResult.Result;
+            Assert.True(response.ResponseCode.IsSuccess());
+            Assert.Equal((ushort)0x1234, ((U16Value)response.DeviceParameters[0].Data).Value);
+            Assert.Empty(_messaging.Messages);
+        }
+
+        [Fact]
+        public void FailedReadIsShownOnceWithItsErrorCodeAndReachesTheReader()
+        {
+            SequenceContext read = Read();
+            var request = (ObtanorRequest)_protocol.Transactions[0];
+            var deviceError = new CommunicationErrorException("device refused");
+
+            _protocol.Client.ExecuteTransactionsResponse(_protocol.RequestIds[1], deviceError, _handle,
+                new TransactionResponseBase[] { new ObtanorErrorResponse(request, 0xDE, 0x80, 0xB0, "invalid index") });
+
+            Assert.Single(_messaging.Messages);
+            Assert.Contains(ObtanorErrorResponse.DecodeErrorCode(0xDE, 0x80, 0xB0), _messaging.Messages[0]);
+            Assert.Contains("invalid index", _messaging.Messages[0]);
+            _messaging.Close(0);
+            var response = (DeviceModelCommunicationClientData.ReadDeviceParametersResponse)read.ExecutionResult.Result;
+            Assert.False(response.ResponseCode.IsSuccess());
+
+            // The same error again is not shown a second time.
+            read = Read();
+            request = (ObtanorRequest)_protocol.Transactions[1];
+            _protocol.Client.ExecuteTransactionsResponse(_protocol.RequestIds[2], deviceError, _handle,
+                new TransactionResponseBase[] { new ObtanorErrorResponse(request, 0xDE, 0x80, 0xB0, "invalid index") });
+            Assert.Single(_messaging.Messages);
+            Assert.False(((DeviceModelCommunicationClientData.ReadDeviceParametersResponse)read.ExecutionResult.Result).ResponseCode.IsSuccess());
+        }
+    }
+}

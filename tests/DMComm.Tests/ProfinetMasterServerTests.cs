@@ -1,0 +1,103 @@
+using System.Collections;
+using System.IO;
+using BrinoLin.BasicDataTypes;
+using BrinoLin.Infrastructure.AsynchronousExecution;
+using BrinoLin.Infrastructure.Exceptions;
+using BrinoLin.Services.Application.Communication;
+using BrinoLin.Services.Application.Communication.TransactionManagementService;
+using BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService;
+using PrireLin.Components.ProfinetDMComm;
+using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
+using PrireLin.Services.Application.Communication.TransactionManagementService;
+using PrireLin.Services.Implementation.Application.Communication.CommunicationManagementService;
+using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
+using PrireLin.Services.ProtocolSpecific.Profinet;
+using Xunit;
+
+namespace DMComm.Tests
+{
+    /// <summary>
+    /// A device model reads a parameter through the Profinet master server (as 064's main port makes
+    /// it): the read transaction becomes a record read of its api, slot, subslot and index, the answer's bytes become
+    /// the value; a failed read is shown to the user with its error code and handed to the
+    /// reader.
+    /// </summary>
+    public class ProfinetMasterServerTests
+    {
+        private const string Domain = "ProfinetMasterServerTests";
+
+        private readonly ProtocolServer _protocol = new ProtocolServer();
+        private readonly RecordingMessagingServer _messaging = new RecordingMessagingServer();
+        private readonly ProfinetDMCommMasterServer _master;
+        private ConnectionHandle _handle;
+
+        public ProfinetMasterServerTests()
+        {
+            _master = new ProfinetDMCommMasterServer(Domain, new ProfinetTransactionErrorUserInteraction());
+            string file = Config.Write("<Property name='api' value='0'/><Property name='slot' value='1'/><Property name='subslot' value='2'/><Property name='index' value='4660'/>");
+            _master.LoadConfig(file);
+            File.Delete(file);
+            _master.SetMessagingServer(_messaging);
+            _master.SetTransactionServer(_protocol);
+            _protocol.Client = (BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService.TransactionManagementClient)_master.GetTransactionClient();
+
+            var open = new SequenceContext(Domain);
+            ((ICommunicationManagementMasterServer)_master).Sequence_OpenConnectionRequest(open, new CommunicationManagementClient(), 1, "Device",
+                new DeviceModelCommunicationOpenRequestParameters(new Hashtable()));
+            _protocol.Client.OpenConnectionResponse(_protocol.RequestIds[0], CoDIAException.Success, new ConnectionHandle("Device", 1), null);
+            _handle = ((CommunicationManagementClientData.OpenConnectionResponse)open.ExecutionResult.Result).Handle;
+        }
+
+        private SequenceContext Read()
+        {
+            var context = new SequenceContext(Domain);
+            ((IDeviceModelCommunicationMultiClientServer)_master).Sequence_ReadDeviceParametersRequest(context, new DeviceModelCommunicationClient(), _handle, 3,
+                new[] { new DeviceParameterDescription("Level", Config.Context(), 1) });
+            return context;
+        }
+
+        [Fact]
+        public void ParameterIsReadAsRecordReadOfItsAddress()
+        {
+            SequenceContext read = Read();
+
+            var request = Assert.IsType<ProfinetReadRequest>(_protocol.Transactions[0]);
+            Assert.Equal(1, request.Slot);
+            Assert.Equal(2, request.Subslot);
+            Assert.Equal(0x1234, request.Index);
+            _protocol.Client.ExecuteTransactionsResponse(_protocol.RequestIds[1], CoDIAException.Success, _handle,
+                new TransactionResponseBase[] { new ProfinetReadResponse(request, new byte[] { 0x12, 0x34 }) });
+
+            var response = (DeviceModelCommunicationClientData.ReadDeviceParametersResponse)read.ExecutionResult.Result;
+            Assert.True(response.ResponseCode.IsSuccess());
+            Assert.Equal((ushort)0x1234, ((U16Value)response.DeviceParameters[0].Data).Value);
+            Assert.Empty(_messaging.Messages);
+        }
+
+        [Fact]
+        public void FailedReadIsShownOnceWithItsErrorCodeAndReachesTheReader()
+        {
+            SequenceContext read = Read();
+            var request = (ProfinetRequest)_protocol.Transactions[0];
+            var deviceError = new CommunicationErrorException("device refused");
+
+            _protocol.Client.ExecuteTransactionsResponse(_protocol.RequestIds[1], deviceError, _handle,
+                new TransactionResponseBase[] { new ProfinetErrorResponse(request, 0x80, 0xB0, 0x00, "invalid index") });
+
+            Assert.Single(_messaging.Messages);
+            Assert.Contains("Error Code: 176;", _messaging.Messages[0]);
+            Assert.Contains("invalid index", _messaging.Messages[0]);
+            _messaging.Close(0);
+            var response = (DeviceModelCommunicationClientData.ReadDeviceParametersResponse)read.ExecutionResult.Result;
+            Assert.False(response.ResponseCode.IsSuccess());
+
+            // The same error again is not shown a second time.
+            read = Read();
+            request = (ProfinetRequest)_protocol.Transactions[1];
+            _protocol.Client.ExecuteTransactionsResponse(_protocol.RequestIds[2], deviceError, _handle,
+                new TransactionResponseBase[] { new ProfinetErrorResponse(request, 0x80, 0xB0, 0x00, "invalid index") });
+            Assert.Single(_messaging.Messages);
+            Assert.False(((DeviceModelCommunicationClientData.ReadDeviceParametersResponse)read.ExecutionResult.Result).ResponseCode.IsSuccess());
+        }
+    }
+}
