@@ -3,11 +3,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 
-using PrireLin.Services.Extensions.Fdt.DTM;
 
-using PrireLin.Frameworks.BasicBaseModules.FDT.DTM;
-using PrireLin.Frameworks.BasicBaseModules.FDT.DTM.IEC_61131;
-using PrireLin.Frameworks.BasicBaseModules.FDT.BE_DTM;
 
 namespace PrireLin.Components.FdtObtanorAdapter
 {

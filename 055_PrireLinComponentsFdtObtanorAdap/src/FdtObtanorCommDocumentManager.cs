@@ -3,7 +3,6 @@ using System.Collections;
 using System.Xml;
 using System.Globalization;
 using BrinoLin.Services.Application.Communication;
-using BrinoLin.Infrastructure.ConfigurationManagement;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.Exceptions;
@@ -118,7 +117,7 @@ namespace PrireLin.Components.FdtObtanorAdapter
 				// reference and always reported as a time-out, whatever the original error was.
 				Communication.CreateCommunicationError(fdtXmlDoc, fdtXmlDoc.DocumentElement, 
 						string.Empty,		// no communication reference
-						Communication.ECommunicationError.TimeOut,		// so far, there is only one error type
+						Communication.ECommunicationError.timeout,		// so far, there is only one error type
 						obtanorErrorResponse.Description,
 						obtanorErrorResponse.ErrorCodeAsByteArray);
 			}
@@ -213,7 +212,7 @@ namespace PrireLin.Components.FdtObtanorAdapter
 			{
 				Communication.CreateCommunicationError(fdtXmlDoc, fdtXmlDoc.DocumentElement, 
 					string.Empty, 		// do not know if error concerns this connection
-					Communication.ECommunicationError.TimeOut,		// hard-code some possible return
+					Communication.ECommunicationError.timeout,		// hard-code some possible return
 					obtanorOpenResponseParameters.ErrorDescription, null);
 			}
 

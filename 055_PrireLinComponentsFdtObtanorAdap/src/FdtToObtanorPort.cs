@@ -3,7 +3,6 @@ using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.SequenceProcessing;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
 using PrireLin.Services.Extensions.Fdt.Communication.TransactionManagementService;

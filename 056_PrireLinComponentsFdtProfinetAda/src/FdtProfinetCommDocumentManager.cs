@@ -130,7 +130,7 @@ namespace PrireLin.Components.FdtProfinetAdapter
                     profinetXml,
                     profinetXml.DocumentElement,
                     string.Empty,
-                    Helper.Communication.ECommunicationError.commError,
+                    Helper.Communication.ECommunicationError.unknownError,
                     profinetErrorResponse.Description,
                     profinetErrorResponse.ErrorCodeAsByteArray);
             }
@@ -225,7 +225,7 @@ namespace PrireLin.Components.FdtProfinetAdapter
                     profinetXml,
                     profinetXml.DocumentElement,
                     string.Empty,
-                    Helper.Communication.ECommunicationError.commError,
+                    Helper.Communication.ECommunicationError.unknownError,
                     result.Message,
                     null);
             }

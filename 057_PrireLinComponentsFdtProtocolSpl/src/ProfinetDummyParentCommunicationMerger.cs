@@ -2,33 +2,15 @@
 using System.Diagnostics;
 using System;
 
-using CoDIA;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutines;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.AsynchronousExecution.Implementation.Sequences;
-using BrinoLin.Infrastructure.AsynchronousExecution.Implementation.Sequences.Parameters;
-using BrinoLin.Infrastructure.AsynchronousExecution.Utilities;
-using BrinoLin.Infrastructure.Configuration.Reader;
-using BrinoLin.Infrastructure.Configuration.Reader.AbstractContainer;
-using BrinoLin.Infrastructure.Configuration.Reader.Document;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Infrastructure.Exceptions.Implementation;
-using BrinoLin.Infrastructure.Exceptions.Implementation.Services;
-using BrinoLin.Infrastructure.Implementation;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.TaskManagement.Implementation;
-using CoDIA.Pair;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
-using BrinoLin.Services.Implementation.Application.Communication.CommunicationManagementService;
-using BrinoLin.Services.Implementation.Application.Communication.TransactionManagementService;
 using BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService;
 using BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService;
-using BrinoLin.Services.Infrastructure.Implementation.Exceptions;
 
 using PrireLin;
 using PrireLin.Services.Application.Communication.TransactionManagementService;

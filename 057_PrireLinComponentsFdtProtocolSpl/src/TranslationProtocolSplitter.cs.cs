@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using BrinoLin.Services.Extension.Fdt.Application.Communication.FdtCommunicationTranslationService;
 using SystemString = System.String;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.Exceptions;
