@@ -136,6 +136,8 @@ namespace OEMFDTContainer.Runtime
     internal class DTMCatalog : IDTMCatalog
     {
         internal const string FdtDtmCategory = "{036D1490-387B-11D4-86E1-00E0987270B9}";
+        // The category under which the DTMs built on .NET register themselves (FdtDtmDotNet2Category).
+        internal const string FdtDtmDotNetCategory = "{15E5ED7E-7D14-4E1C-9F83-C5C07730153F}";
 
         private readonly RuntimeFrame m_Frame;
         private IDtmTypeEntry[] m_Entries;
@@ -205,7 +207,8 @@ namespace OEMFDTContainer.Runtime
                 foreach (string clsid in clsidRoot.GetSubKeyNames())
                 {
                     using (RegistryKey classKey = clsidRoot.OpenSubKey(clsid))
-                    using (RegistryKey category = classKey?.OpenSubKey(@"Implemented Categories\" + FdtDtmCategory))
+                    using (RegistryKey category = classKey?.OpenSubKey(@"Implemented Categories\" + FdtDtmCategory)
+                        ?? classKey?.OpenSubKey(@"Implemented Categories\" + FdtDtmDotNetCategory))
                     {
                         if (category == null)
                         {
