@@ -586,7 +586,7 @@ partial class ctrlMonitor : global::IxmeLix5.ctrlPWBase
 		//
 		this.Controls.Add(this.gridData);
 		this.Controls.Add(this.ButtonBar);
-		this.Name = "ctrlMonitor";
+		((System.Windows.Forms.Control)this).Name = "ctrlMonitor";
 		this.Size = new System.Drawing.Size(847, 352);
 		this.ButtonBar.ResumeLayout(false);
 		this.panelMode.ResumeLayout(false);

@@ -363,6 +363,7 @@ public partial class ctrlMonitor : IxmeLix5.ctrlPWBase
 			// the grid shows. Removals must keep the two lists in step.
 			this.m_LogList.Add(LogItem);
 			this.m_LogListAll.Add(LogItem);
+			m_LogLen += GetLogItemLen(LogItem);
 		}
 		catch (Exception ex)
 		{
@@ -1041,7 +1042,7 @@ public partial class ctrlMonitor : IxmeLix5.ctrlPWBase
 	{
 		if (e.Button == MouseButtons.Right)
 		{
-			IxmeLix.GridControl.Classes.DataGridControlHOverInfo hoverHit = gridData.GetMouseHOverInfo(e.Location);
+			IxmeLix.GridControl.Classes.DataGridHOverInfo hoverHit = gridData.GetMouseHOverInfo(e.Location);
 			// The column menu opens only over an empty area, not over a row.
 			if (hoverHit.Row is null)
 				cmnComm.Show(gridData, e.Location);

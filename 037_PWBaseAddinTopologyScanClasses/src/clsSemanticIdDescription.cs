@@ -144,7 +144,7 @@ namespace PWBaseAddin.TopologyScan.Classes
 			return r;
 		}
 
-		public List<clsSemanticIdDescription> GetFDT2ImplicitSemanticIdList(bool? idvaluesflag)
+		public List<clsSemanticIdDescription> GetFDT2ImplicitSemanticIdList(bool? idvaluesflag = null)
 		{
 			List<clsSemanticIdDescription> r = new List<clsSemanticIdDescription>();
 			// A null flag returns all entries. Otherwise only entries whose IdValuesFlag equals it
@@ -164,7 +164,7 @@ namespace PWBaseAddin.TopologyScan.Classes
 
 		}
 
-		public List<clsSemanticIdDescription> GetFDT12ImplicitSemanticIdList(bool? idvaluesflag)
+		public List<clsSemanticIdDescription> GetFDT12ImplicitSemanticIdList(bool? idvaluesflag = null)
 		{
 			List<clsSemanticIdDescription> r = new List<clsSemanticIdDescription>();
 			foreach (var desc in m_FDT12ImplicitSemanticIdList)

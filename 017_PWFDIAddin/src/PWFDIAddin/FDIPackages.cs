@@ -17,6 +17,7 @@ using PWFDIAddin.Classes;
 using System.Windows;
 using System.Windows.Forms;
 using IxmeLix.FDI.Classes.FDIPackage;
+using clsFDIPackageDeviceType = IxmeLix.FDI.Classes.Data.clsFDIPackageDeviceType;
 
 namespace PWFDIAddin
 {
