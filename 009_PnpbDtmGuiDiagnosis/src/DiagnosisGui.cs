@@ -1,7 +1,5 @@
 using PrireLin.Frameworks.GUIBase;
-using PrireLin.Frameworks.GUIBase.Collections;
 using PrireLin.Frameworks.GUIBase.BaseControls;
-using PrireLin.Frameworks.GUIBase.Helpers;
 
 using PrireLin.Components.GUI.NativeControls;
 

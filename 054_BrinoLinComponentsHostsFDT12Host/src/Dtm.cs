@@ -1,7 +1,7 @@
 using BrinoLin.Services.Extension.Fdt.Topology;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals;
+using static BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals;
 
 namespace BrinoLin.Components.Hosts.FDT12Host
 {

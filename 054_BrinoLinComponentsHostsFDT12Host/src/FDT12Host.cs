@@ -19,12 +19,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host
     using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
 	using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Interfaces.Entry;
 	using BrinoLin.Infrastructure.Logging;
-	using BrinoLin.Infrastructure.Assembly;
 	using BrinoLin.Infrastructure.DesignByContract;
     using BrinoLin.Infrastructure.Exceptions;
-	using BrinoLin.Services.Extension.Fdt.Channels;
 	using BrinoLin.Services.Extension.Fdt.Topology;
-	using BrinoLin.Infrastructure.StateMachine;
 	using Jigfdt.Fdt100;
     using BrinoLin.Components.Hosts.FDT12Host.GuiThreadAccess;
     using BrinoLin.Components.Hosts.FDT12Host.OutgoingScheduler;
@@ -33,7 +30,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host
     
 	public sealed class FDT12Host : IDisposable
 	{
-		private ISyncCallExecution ExecutionEngine
+		private ExecutionEngineComponents.Interfaces.Entry.ISyncCallExecution ExecutionEngine
 		{
 			get { return _filterSupervisor; }
 		}
@@ -431,18 +428,18 @@ namespace BrinoLin.Components.Hosts.FDT12Host
 
 					switch (channel.ChannelType)
 					{
-						case DtmChannelType.CommunicationChannelWithScanningAndTopology:
+						case DtmChannelType.CommunicationWithFdt121ScanningAndTopology:
 							// Each channel wrapper receives the filtered execution path and this
 							// host so channel calls go through the same chain as host calls.
 							newInstance = new FDTCommunicationChannelWithScanningAndTopology(channel, ExecutionEngine, this);
 							break;
-						case DtmChannelType.CommunicationChannelWithScanning:
+						case DtmChannelType.CommunicationWithFdt121Scanning:
 							newInstance = new FDTCommunicationChannelWithScanning(channel, ExecutionEngine, this);
 							break;
-						case DtmChannelType.CommunicationChannel:
+						case DtmChannelType.Communication:
 							newInstance = new FDTCommunicationChannel(channel, ExecutionEngine, this);
 							break;
-						case DtmChannelType.ProcessChannel:
+						case DtmChannelType.Process:
 							newInstance = new FDTProcessChannel(channel, ExecutionEngine, this);
 							break;
 						default:
@@ -657,7 +654,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host
         {
             // Default State: all models deactivated
             _filterSupervisor.Load();
-            bool ok = _applicationLifetimeManager.InitializeDASServer(moduleAliases, _hostConnector, _executionEngine, _executionEngine.CoDIAInvoke);
+            bool ok = _applicationLifetimeManager.InitializeDASServer(moduleAliases, _hostConnector, _executionEngine, _executionEngine.BrinoLinInvoke);
             // The persistence request result is ignored; only server initialization and the
             // Environment request decide the outcome.
             if (ok) ExecutionEngine.Execute(CallRuntimeInformation.CreateSynchronousIncoming(ExecutionModes.IncomingUsedParkedThreadManager, requestFromStateUp));

@@ -8,8 +8,8 @@ using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Interfaces.Entry;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.FDTSignals.IFdtCommunicationDataContainer.Incoming;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.FDTSignals.IFdtCommunicationDataContainer.Incoming.ConnectRequest;
+using static BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.FDTSignals.IFdtCommunicationDataContainer.Incoming;
+using static BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.FDTSignals.IFdtCommunicationDataContainer.Incoming.ConnectRequest;
 using BrinoLin.Services.Extension.Fdt.Topology;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Services.Extensions.Fdt.Helper;
@@ -31,8 +31,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host
     internal FDTCommunicationChannel( DtmChannel channel, ISyncCallExecution executionEngine, FDT12Host host )
       : base( channel, executionEngine, host )
     {
-      // The assert only rules out child-type channels; any other channel type is accepted here.
-      DbC.Assert( this, channel.ChannelType != DtmChannelType.Child, "Communication channel expected" );
+      // The assert only rules out process channels; any other channel type is accepted here.
+      DbC.Assert( this, channel.ChannelType != DtmChannelType.Process, "Communication channel expected" );
     }
 
     #endregion

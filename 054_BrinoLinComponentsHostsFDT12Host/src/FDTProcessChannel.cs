@@ -1,13 +1,6 @@
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Interfaces.FDTInstance;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
-using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Interfaces.CallString;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Interfaces.Entry;
-using BrinoLin.Components.Hosts.FDT12Host.ProtocolFilterEngineComponents.Interfaces.Call;
-using BrinoLin.Components.Hosts.FDT12Host.ProtocolFilterEngineComponents.Interfaces.Entry;
-using BrinoLin.Components.Hosts.FDT12Host.ProtocolFilterEngineComponents.Interfaces.Notification;
-using BrinoLin.Components.Hosts.FDT12Host.ProtocolFilterEngineComponents.Interfaces.Notifiy;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Executing;
 using BrinoLin.Services.Extension.Fdt.Topology;
 
 namespace BrinoLin.Components.Hosts.FDT12Host

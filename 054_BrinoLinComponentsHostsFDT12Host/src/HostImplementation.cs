@@ -10,8 +10,8 @@ using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
 using BrinoLin.Components.Hosts.FDT12Host.HostPersistency;
 using BrinoLin.Services.Implementation.Clients.Infrastructure.ApplicationLifetimeService;
-using BrinoLin.Services.Implementation.Clients.Infrastructure.Base.ApplicationInitializationClientData;
-using BrinoLin.Services.Implementation.Clients.Infrastructure.Base.DataPersistencyClientData;
+using static BrinoLin.Services.Implementation.Clients.Infrastructure.Base.ApplicationInitializationClientData;
+using static BrinoLin.Services.Implementation.Clients.Infrastructure.Base.DataPersistencyClientData;
 using BrinoLin.Services.Infrastructure.ApplicationLifetimeService;
 using BrinoLin.Services.Infrastructure.Base.ApplicationInitializationService;
 using BrinoLin.Infrastructure.AssemblyUtils;
@@ -368,7 +368,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host
 
 			// The gateway has to reach the host connector before the execution engine starts, so
 			// the engine never runs without a gateway.
-			ExecutionGateway executionGateway = serverStartupSequenceContext.ExecutionResult.ToObject() as ExecutionGateway;
+			// Taken as its interface: under Mono a queue proxy does not pass a cast to the class.
+			IExecutionGatewayServer executionGateway = serverStartupSequenceContext.ExecutionResult.ToObject() as IExecutionGatewayServer;
 			hostConnector.SetExecutionGatewayServer(executionGateway);
 
 			this._ExecutionEngine.Start();
@@ -467,7 +468,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host
 		private void Sequence_performServerStartup_Impl_EC832792(SequenceContext context, IDictionary moduleAliases)
 		{
 			ExecutionGateway executionGateway = null;
-			ExecutionGateway executionGatewayProxy = null;
+			IExecutionGatewayServer executionGatewayProxy = null;
 			object[] responseParameters = null;
 
 			if (context.ExecutionPosition < 0)
@@ -482,7 +483,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host
 				// 0 is the first entry and has nothing stored yet. Position 1 is the resume after
 				// the response has arrived.
 				responseParameters = (object[])context.PopObject();
-				executionGatewayProxy = (ExecutionGateway)context.PopObject();
+				executionGatewayProxy = (IExecutionGatewayServer)context.PopObject();
 				executionGateway = (ExecutionGateway)context.PopObject();
 			}
 
@@ -531,7 +532,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host
 					executionGateway,
 					typeof(ExecutionGateway),
 					this._HostRuntimeInformation.DtmReference.SystemTag + "_" + ExecutionGatewayQueueName,
-					this._HostServicesClient) as ExecutionGateway;
+					this._HostServicesClient) as IExecutionGatewayServer;
 
 				// The proxy, not the raw gateway, is returned. StartDASServer hands it to the host
 				// connector.
@@ -559,6 +560,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host
 		}
 
 		[SequenceImplementationFound(SequenceSynchronizationType.Synchronous)]
+		[SynchronousExecutionAllowed] // the host queue's thread may answer before this thread has reached its Yield
 		private void Sequence_performSystemStartup_Proxy_8FA6B771(SequenceContext context)
 		{
 			object[] parameters = context.SequenceParameters;

@@ -1,13 +1,8 @@
 #region usings
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using Jigfdt.Fdt100;
-using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Interfaces.Manager;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Frames;
-using BrinoLin.Components.Hosts.FDT12Host.Filters.Complex.ParameterMachine;
 using BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy;
-using BrinoLin.Components.Hosts.FDT12Host.BaseFilter.Filters.Converter.Simple;
-using BrinoLin.Services.Implementation.HostServiceConnector;
 #endregion
 
 namespace BrinoLin.Components.Hosts.FDT12Host

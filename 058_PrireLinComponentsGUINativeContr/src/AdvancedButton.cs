@@ -260,7 +260,7 @@ namespace PrireLin.Components.GUI.NativeControls {
 				}
 
 				if (Win32API.GetParent(hControl) == hParent &&
-						!DotNetEnvironment.GetControlState(this, 0x00000100)) {
+						!DotNetEnvironment.GetControlState(this, 0x00000100) && m.LParam != IntPtr.Zero) {
 					Win32API.WINDOWPOS* pWin32WindowPos = (Win32API.WINDOWPOS*) m.LParam;
 
 					if ((pWin32WindowPos->flags & Win32Const.SWP_NOZORDER) == 0) {

@@ -411,7 +411,7 @@ namespace PrireLin.Components.GUI.NativeControls {
 				// bit 0x100 is clear. If either handle is missing, the zero handle is compared
 				// instead.
 				if (Win32API.GetParent(hControl) == hParent &&
-						!DotNetEnvironment.GetControlState(this, 0x00000100)) {
+						!DotNetEnvironment.GetControlState(this, 0x00000100) && m.LParam != IntPtr.Zero) {
 					Win32API.WINDOWPOS* pWin32WindowPos = (Win32API.WINDOWPOS*) m.LParam;
 
 					// Only a z-order change moves the child index.

@@ -396,7 +396,7 @@ namespace PrireLin.Components.GUI.NativeControls
 				if(IsHandleCreated)
 					hwnd = Handle;
 
-				if (System.Win32API.GetParent(hwnd)==parentHWnd && !System.DotNetEnvironment.GetControlState(this, 0x100))
+				if (System.Win32API.GetParent(hwnd)==parentHWnd && !System.DotNetEnvironment.GetControlState(this, 0x100) && m.LParam != System.IntPtr.Zero)
 				{
 					System.Win32API.WINDOWPOS* wp = (System.Win32API.WINDOWPOS*)(void*)m.LParam;
 					// The child index is updated only when the z-order may have changed.

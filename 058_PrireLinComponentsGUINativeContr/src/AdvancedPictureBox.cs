@@ -485,7 +485,7 @@ namespace PrireLin.Components.GUI.NativeControls
 				if (Win32API.GetParent(handle) == parentHandle)
 				{
 					// A disposed control must not touch its parent's child list.
-					if (!DotNetEnvironment.GetControlState(this, DotNetEnvironment.StateFlags.Disposed))
+					if (!DotNetEnvironment.GetControlState(this, DotNetEnvironment.StateFlags.Disposed) && m.LParam != IntPtr.Zero)
 					{
 						// Update the child index in case this PictureBox is moved forward/backward
 						// in the list of children of the parent control.

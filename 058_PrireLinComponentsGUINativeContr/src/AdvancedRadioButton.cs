@@ -410,7 +410,7 @@ namespace PrireLin.Components.GUI.NativeControls
                     parentHandle = Parent.Handle;
                 if (IsHandleCreated)
                     controlHandle = Handle;
-                if (Win32API.GetParent(controlHandle) == parentHandle && !DotNetEnvironment.GetControlState(this, 0x00000100))
+                if (Win32API.GetParent(controlHandle) == parentHandle && !DotNetEnvironment.GetControlState(this, 0x00000100) && m.LParam != IntPtr.Zero)
                 {
                     Win32API.WINDOWPOS* p = (Win32API.WINDOWPOS*)m.LParam;
                     // Child index is updated only when the move allowed a z-order change.

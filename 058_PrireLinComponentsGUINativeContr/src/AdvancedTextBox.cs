@@ -272,8 +272,8 @@ namespace PrireLin.Components.GUI.NativeControls
                     windowHandle=Handle;
                 }
                 // The child index is updated only when the native parent matches Parent and the
-                // Z-order actually changed (SWP_NOZORDER not set).
-                if ((Win32API.GetParent(windowHandle)==parentHandle) && !DotNetEnvironment.GetControlState(this,256))
+                // Z-order actually changed (SWP_NOZORDER not set). Mono sends the message without a WINDOWPOS.
+                if ((Win32API.GetParent(windowHandle)==parentHandle) && !DotNetEnvironment.GetControlState(this,256) && m.LParam!=IntPtr.Zero)
                 {
                     unsafe
                     {

@@ -474,7 +474,7 @@ namespace PrireLin.Components.GUI.NativeControls
 				{
 					// Flag 256 is passed to DotNetEnvironment.GetControlState as it stands. The
 					// child index is resynchronised only when the window actually changed z-order.
-					if (!DotNetEnvironment.GetControlState(this, 256))
+					if (!DotNetEnvironment.GetControlState(this, 256) && m.LParam != IntPtr.Zero)
 					{
 						Win32API.WINDOWPOS* wp = (Win32API.WINDOWPOS*)m.LParam;
 						if ((wp->flags & Win32API.SWP_NOZORDER) == 0)

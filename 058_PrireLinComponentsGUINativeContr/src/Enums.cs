@@ -198,6 +198,8 @@ namespace PrireLin.Components.GUI.NativeControls
 		// Names the DTM screens use
 		UNCHECKED = Unchecked,
 		CHECKED = Checked,
+		// The PnioComm topology screen's name for a node without a check box
+		Ignored = None,
 	}
 
 	public enum VerticalAlignment

@@ -240,7 +240,7 @@ namespace PrireLin.Components.GUI.NativeControls
 				{
 					windowHandle=Handle;
 				}
-				if ((Win32API.GetParent(windowHandle)==parentHandle) && !DotNetEnvironment.GetControlState(this,256))
+				if ((Win32API.GetParent(windowHandle)==parentHandle) && !DotNetEnvironment.GetControlState(this,256) && m.LParam != IntPtr.Zero)
 				{
 					unsafe
 					{

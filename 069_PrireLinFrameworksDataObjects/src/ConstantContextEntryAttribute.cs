@@ -20,6 +20,13 @@ namespace PrireLin.Frameworks.DataObjects
     }
 
     /// <summary>
+    /// The key given as a communication-context entry; its name is the key.
+    /// </summary>
+    public ConstantContextEntryAttribute(PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.EContextEntry key, object value) : this(key.ToString(), value)
+    {
+    }
+
+    /// <summary>
     /// Applies the attribute to a IDataObject.
     /// </summary>
     /// <param name="dataObject">The dataobject.</param>

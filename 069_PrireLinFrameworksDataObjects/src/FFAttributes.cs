@@ -22,6 +22,10 @@ namespace PrireLin.Frameworks.DataObjects
         public ConstantEnumerationDefaultAttribute(int value) : base(new I32Value(value))
         {
         }
+
+        public ConstantEnumerationDefaultAttribute(object enumValue) : base(new I32Value(System.Convert.ToInt32(enumValue)))
+        {
+        }
     }
 
     /// <summary>

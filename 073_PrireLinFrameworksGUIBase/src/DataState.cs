@@ -36,6 +36,8 @@ namespace PrireLin.Frameworks.GUIBase
         [EnumEntryLabel("FdtStrings", "DataState.Insecure", "9b0e0b59-47f8-41a8-9067-95072b2fe4b6", "Insecure", "Description for the FDT datastate 'Insecure'"), EnumEntryImage("FdtIcons", "DataState.Insecure")]
         Insecure = 0x80,
         // A state the standard controls show with the default image; nothing sets it here
-        Intermediate = 0x100
+        Intermediate = 0x100,
+        // The PnpbDtm online screen (089) checks a command button for it: the command ran successfully.
+        CommandExecutionSuccessful = 0x200
     }
 }

@@ -260,6 +260,11 @@ namespace PrireLin.Frameworks.GUIBase
         IsCapabilityLocked = LockedUserCapabilities,
         IsUserLocked = LockedUser,
         Unfrozen = Unfreezing,
+        // The modification state of the session as the RalveZo offline GUI (107) tests it: no bit set is
+        // an unmodified session, the two bits a validly or invalidly modified one (not set by the GUI manager yet).
+        Unmodified = Uninitialized,
+        ValidationOk = 0x100000,
+        ValidationFailed = 0x200000,
     }
 
     /// <summary>

@@ -5,18 +5,11 @@ using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.BaseModules;
 
-using BrinoLin.Frameworks.DataObjects;
-using BrinoLin.Frameworks.DataObjects.DataTablesHandling;
 using BrinoLin.Services.AbstractService;
-using BrinoLin.Infrastructure.Conversion;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Services.Application.Communication.ParameterCommandSequenceService;
 using BrinoLin.Services.Application.UserInteraction.MessagingService;
-using BrinoLin.Services.Application.Communication.ParameterExchangeService;
-using BrinoLin.Services.Application.StorageServices.ConfigurationFileService;
 using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
-using BrinoLin.Services.Implementation.Clients.DataAccess.DataAccessService;
 using BrinoLin.Services.Extension.Fdt.Topology.TopologyManagementService;
 
 namespace PnpbDtm.DeviceModel

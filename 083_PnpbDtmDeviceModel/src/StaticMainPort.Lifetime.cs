@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using PrireLin.Frameworks.BaseModules.ProtocolSpecific;
-using PrireLin.Services.Application.PnA.UnicastInitiationService;
 using PrireLin.Services.Application.StartStopServerService;
 
 namespace PnpbDtm.DeviceModel

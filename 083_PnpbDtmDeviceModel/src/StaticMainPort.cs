@@ -1,6 +1,4 @@
 using BrinoLin.BasicDataTypes;
-using BrinoLin.Frameworks.DataObjects;
-using BrinoLin.Frameworks.DataObjects.RulesAndDependencies;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
@@ -13,10 +11,7 @@ using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
-using PrireLin.Services.Application.Communication.ParameterCommandSequenceService;
-using PrireLin.Services.Application.Communication.ParameterExchangeService;
 using PrireLin.Services.Application.Licensing.LicensingService;
-using PrireLin.Services.Application.PnA.UnicastInitiationService;
 using PrireLin.Services.Application.StartStopServerService;
 using PrireLin.Services.Implementation.Application.Communication.TransactionManagementService;
 using PnpbDtm.DeviceModel.Structure;

@@ -1,11 +1,6 @@
 using System;
 
-using BrinoLin.Frameworks.DataObjects;
-using BrinoLin.Frameworks.DataObjects.Topologies;
-using BrinoLin.Frameworks.DataObjects.Communication;
 using BrinoLin.Frameworks.DeviceApplicationModules;
-using BrinoLin.Frameworks.DataObjects.PortResults;
-using BrinoLin.Frameworks.DataObjects.PortResults.PortResultParts.EventLogger;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 
@@ -19,7 +14,6 @@ using BrinoLin.Services.Implementation.Clients.Application.Communication.Transac
 using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService;
 
 using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
-using PrireLin.Services.Application.DataAccess.DataSynchronizationUtilityService;
 
 using PnpbDtm.DeviceModel.Structure;
 

@@ -1,7 +1,5 @@
-using BrinoLin.Frameworks.BasicDataObjects.Handling;
 using BrinoLin.Frameworks.BasicDataObjects;
 using BrinoLin.Frameworks.BasicDataObjects.Framework;
-using BrinoLin.Frameworks.BasicDataObjects.Type;
 using PrireLin.Frameworks.FdtParametersAdapter;
 using PnpbDtm.Shared;
 

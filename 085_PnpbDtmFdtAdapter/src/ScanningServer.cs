@@ -9,16 +9,16 @@ using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
-using BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData;
+using static BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData;
 using BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService;
-using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService.TopologyManagementClientData;
-using BrinoLin.Services.Implementation.Clients.Infrastructure.Base.ServiceProviderClientData;
+using static BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService.TopologyManagementClientData;
+using static BrinoLin.Services.Implementation.Clients.Infrastructure.Base.ServiceProviderClientData;
 using BrinoLin.Services.Extension.Fdt.Topology;
 using PrireLin.Frameworks.FdtParametersAdapter.Fdt121Scanning;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Extensions.Fdt.Helper;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
-using PrireLin.Frameworks.Communication.Profinet.PAScanningSupport;
+using static PrireLin.Frameworks.Communication.Profinet.PAScanningSupport;
 using PnpbDtm.Shared;
 
 namespace PnpbDtm.FdtAdapter
@@ -72,12 +72,12 @@ namespace PnpbDtm.FdtAdapter
                     channelId = PnpbConst.Fdt.ChannelIdent2ChannelNo(dtmChannel.Identifier);
                     psid = new ObtanorScanIdentifications(
                         "036D1499-387B-11D4-86E1-00E0987270B9",
-                        ScanIdentifications.EResultState.Complete
+                        ScanIdentifications.EResultState.final
                         );
 
                     // The scan runs in a child context and fills psid in place. After the yield,
                     // psid holds the devices that were found. If the scan was cut short, it holds
-                    // Incomplete state, and that result is still reported below.
+                    // error state, and that result is still reported below.
                     Sequence_ScanObtanorChannel(context.NewChild(), channelId, psid);
                     context.Yield();
 
@@ -316,9 +316,9 @@ namespace PnpbDtm.FdtAdapter
                 }
                 else
                 {
-                    // A failed scan marks the result as Incomplete instead of failing the
+                    // A failed scan marks the result as error instead of failing the
                     // sequence, so the caller still reports the partial result.
-                    scan.SetResultState(ObtanorScanIdentifications.EResultState.Incomplete);
+                    scan.SetResultState(ObtanorScanIdentifications.EResultState.error);
                     Log.Warn(this, "Scanning FAP failed", context.ExecutionResult.ResponseCode);
                 }
 
@@ -329,8 +329,8 @@ namespace PnpbDtm.FdtAdapter
             else
             {
                 // If the connection cannot be opened, no devices are appended and the result is
-                // marked as Incomplete.
-                scan.SetResultState(ObtanorScanIdentifications.EResultState.Incomplete);
+                // marked as error.
+                scan.SetResultState(ObtanorScanIdentifications.EResultState.error);
                 Log.Warn(this, "Unable to open PNIO connection", openResponse.ResponseCode);
             }
 

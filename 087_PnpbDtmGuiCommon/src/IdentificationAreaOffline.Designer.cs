@@ -104,5 +104,10 @@ namespace PnpbDtm.Gui.Common
         #endregion
 
         #endregion
+    
+        private System.ComponentModel.IContainer components = null;
+        private UniversalLabel labelDeviceName;
+        private UniversalLabel labelDeviceDescription;
+        private UniversalLabel labelDeviceTag;
     }
 }

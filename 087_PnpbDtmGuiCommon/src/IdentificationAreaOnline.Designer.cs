@@ -28,10 +28,10 @@ namespace PnpbDtm.Gui.Common
         void InitializeComponent()
         {
             this.labelDeviceName = new PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel();
-            this.panelDevInfo = new PrireLin.Frameworks.GUIBase.StandardControls.DataPathPanel();
+            this.panelDevInfo = new PrireLin.Frameworks.GUIBase.DataPathPanel();
             this.labelDeviceTag = new PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel();
             this.labelDescription = new PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel();
-            this.panelDiagOverview = new PrireLin.Frameworks.GUIBase.StandardControls.DataPathPanel();
+            this.panelDiagOverview = new PrireLin.Frameworks.GUIBase.DataPathPanel();
             this.pictureboxOverallStatus = new PrireLin.Frameworks.GUIBase.StandardControls.EnumPicturebox();
             this.labelSerialNumber = new PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel();
             this.panelContent.SuspendLayout();
@@ -61,14 +61,14 @@ namespace PnpbDtm.Gui.Common
             this.labelDeviceName.AutoSize = true;
             this.labelDeviceName.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("DeviceType");
             this.labelDeviceName.DataPathValid = true;
-            this.labelDeviceName.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.DataAddressEntered;
+            this.labelDeviceName.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Automatic;
             this.labelDeviceName.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelDeviceName.LabelOptions.Size = new System.Drawing.Size(212, 13);
             this.labelDeviceName.LabelSettings.Width = 120;
             this.labelDeviceName.Location = new System.Drawing.Point(0, 0);
             this.labelDeviceName.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.labelDeviceName.Name = "labelDeviceName";
-            this.labelDeviceName.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.ModeEditHideAlways;
+            this.labelDeviceName.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelDeviceName.Size = new System.Drawing.Size(340, 13);
             this.labelDeviceName.TabIndex = 1;
             // 
@@ -90,13 +90,13 @@ namespace PnpbDtm.Gui.Common
             this.labelDeviceTag.AutoSize = true;
             this.labelDeviceTag.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Dap.PnioTag");
             this.labelDeviceTag.DataPathValid = true;
-            this.labelDeviceTag.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.DataAddressEntered;
+            this.labelDeviceTag.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Automatic;
             this.labelDeviceTag.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelDeviceTag.LabelOptions.Size = new System.Drawing.Size(212, 13);
             this.labelDeviceTag.LabelSettings.Width = 120;
             this.labelDeviceTag.Location = new System.Drawing.Point(0, 34);
             this.labelDeviceTag.Name = "labelDeviceTag";
-            this.labelDeviceTag.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.ModeEditHideAlways;
+            this.labelDeviceTag.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelDeviceTag.Size = new System.Drawing.Size(340, 13);
             this.labelDeviceTag.TabIndex = 3;
             // 
@@ -106,14 +106,14 @@ namespace PnpbDtm.Gui.Common
             this.labelDescription.AutoSize = true;
             this.labelDescription.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("DeviceTypeInformation.Description");
             this.labelDescription.DataPathValid = true;
-            this.labelDescription.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.DataAddressEntered;
+            this.labelDescription.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Automatic;
             this.labelDescription.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelDescription.LabelOptions.Size = new System.Drawing.Size(212, 13);
             this.labelDescription.LabelSettings.Width = 120;
             this.labelDescription.Location = new System.Drawing.Point(0, 17);
             this.labelDescription.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.labelDescription.Name = "labelDescription";
-            this.labelDescription.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.ModeEditHideAlways;
+            this.labelDescription.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelDescription.Size = new System.Drawing.Size(340, 13);
             this.labelDescription.TabIndex = 2;
             // 
@@ -140,7 +140,7 @@ namespace PnpbDtm.Gui.Common
             this.pictureboxOverallStatus.LabelSettings.Width = 120;
             this.pictureboxOverallStatus.Location = new System.Drawing.Point(0, 17);
             this.pictureboxOverallStatus.Name = "pictureboxOverallStatus";
-            this.pictureboxOverallStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.ModeEditHideAlways;
+            this.pictureboxOverallStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.pictureboxOverallStatus.Size = new System.Drawing.Size(364, 16);
             this.pictureboxOverallStatus.TabIndex = 10;
             // 
@@ -150,14 +150,14 @@ namespace PnpbDtm.Gui.Common
             this.labelSerialNumber.AutoSize = true;
             this.labelSerialNumber.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Dap.IaM.IaM0.Serial");
             this.labelSerialNumber.DataPathValid = true;
-            this.labelSerialNumber.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.DataAddressEntered;
+            this.labelSerialNumber.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Automatic;
             this.labelSerialNumber.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelSerialNumber.LabelOptions.Size = new System.Drawing.Size(236, 13);
             this.labelSerialNumber.LabelSettings.Width = 120;
             this.labelSerialNumber.Location = new System.Drawing.Point(0, 0);
             this.labelSerialNumber.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.labelSerialNumber.Name = "labelSerialNumber";
-            this.labelSerialNumber.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.ModeEditHideAlways;
+            this.labelSerialNumber.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelSerialNumber.Size = new System.Drawing.Size(364, 13);
             this.labelSerialNumber.TabIndex = 9;
             // 
@@ -183,5 +183,14 @@ namespace PnpbDtm.Gui.Common
 
         }
         #endregion
+    
+        private System.ComponentModel.IContainer components = null;
+        private PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel labelDeviceName;
+        private PrireLin.Frameworks.GUIBase.DataPathPanel panelDevInfo;
+        private PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel labelDeviceTag;
+        private PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel labelDescription;
+        private PrireLin.Frameworks.GUIBase.DataPathPanel panelDiagOverview;
+        private PrireLin.Frameworks.GUIBase.StandardControls.EnumPicturebox pictureboxOverallStatus;
+        private PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel labelSerialNumber;
     }
 }

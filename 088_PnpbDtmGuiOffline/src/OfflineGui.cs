@@ -9,7 +9,6 @@ using BrinoLin.Infrastructure.Localization;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.Xceed.Grid;
 using PrireLin.Frameworks.GUIBase.BaseControls;
-using PrireLin.Frameworks.GUIBase.PublicEventAndDataStructures;
 using PrireLin.Frameworks.GUIBase.StandardControls;
 using PrireLin.Frameworks.GUIBaseModule;
 using PnpbDtm.Gui.Common;
@@ -64,7 +63,7 @@ namespace PnpbDtm.Gui.Offline
 
 			// adjust column description which shall be used when user widens DtmTag cell 
 			this.gridDtmList.AutoSizeColumn = this.columnDtmTag;
-			this.gridDtmList.AutoSizeColumnMode = ColumnAutoSizeMode.VisibleCells;
+			this.gridDtmList.AutoSizeColumnMode = ColumnAutoSizeMode.Always;
 
 			// register for editing event in order to adjust gui design accordingly
 			this.dataRowTemplateDtmList.Cells[this.columnDtmTag.Index].CellEditorManager.SettingControlAppearance += new Xceed.Grid.Editors.CellEditorEventHandler(this.gridDtmList_CellEditorManager_ActivatingControl);
@@ -550,7 +549,7 @@ namespace PnpbDtm.Gui.Offline
 			this.panelActionArea.Location = new System.Drawing.Point(0, 612);
 			this.panelActionArea.Size = new System.Drawing.Size(1048, 45);
 			// actionArea
-			this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.OK_Cancel_Apply;
+			this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.OkCancelApply;
 			this.actionArea.ButtonSize = new System.Drawing.Size(100, 23);
 			this.actionArea.CancelButton = PrireLin.Frameworks.GUIBase.SessionAction.Cancel;
 			this.actionArea.DefaultButton = PrireLin.Frameworks.GUIBase.SessionAction.Ok;
@@ -666,7 +665,7 @@ namespace PnpbDtm.Gui.Offline
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionMain, true);
 			this.sectionMain.Controls.Add(this.panelDtmList);
 			this.sectionMain.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.sectionMain.HeaderType = PrireLin.Components.GUI.NativeControls.GroupingSectionHeaderType.Main;
+			this.sectionMain.HeaderType = PrireLin.Components.GUI.NativeControls.GroupingSectionHeaderType.Standard;
 			this.sectionMain.Location = new System.Drawing.Point(3, 3);
 			this.sectionMain.Name = "sectionMain";
 			this.sectionMain.PaddingInner = new System.Windows.Forms.Padding(8);

@@ -1,3 +1,4 @@
+using BaseSubscriptionService = BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -8,7 +9,6 @@ using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.Xceed;
 using PrireLin.Components.GUI.Xceed.Grid;
 using PrireLin.Components.GUI.Xceed.Grid.CellAdapters;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
 using PrireLin.Frameworks.GUIBase.BaseControls;
@@ -283,7 +283,7 @@ namespace PnpbDtm.Gui.Online
         /// <returns>Returns the type of the grid control</returns>
         protected override ParameterControlType GetEditControlType()
         {
-            return ParameterControlType.Grid;
+            return ParameterControlType.ReadOnly;
         }
 
         /// <summary>
@@ -540,7 +540,7 @@ namespace PnpbDtm.Gui.Online
             // stay at 32.
             this.gridLiveList.InnerGridControl.AutoSizeColumn = this.columnTag;
             this.gridLiveList.InnerGridControl.AutoSizeColumnMinWidth = 100;
-            this.gridLiveList.InnerGridControl.AutoSizeColumnMode = ColumnAutoSizeMode.AllRows;
+            this.gridLiveList.InnerGridControl.AutoSizeColumnMode = ColumnAutoSizeMode.Always;
             // One selected row matches the single address reported by SelectedDeviceChanged.
             this.gridLiveList.InnerGridControl.SelectionMode = System.Windows.Forms.SelectionMode.One;
 

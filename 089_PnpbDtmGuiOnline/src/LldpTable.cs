@@ -1,3 +1,4 @@
+using BaseSubscriptionService = BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -8,16 +9,11 @@ using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
 using Xceed.Grid.Collections;
-using Xceed.Grid.DataSources;
 using PnpbDtm.Shared;
 using BrinoLin.BasicDataTypes;
-using BrinoLin.Services.Logging;
 using BrinoLin.Services.Application.DataAccess;
-using CoDIA.Diagnostics;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Localization;
-using BrinoLin.Infrastructure.Utils;
-using PrireLin.GUIBase;
 using PrireLin.Components.GUI;
 using PrireLin.Components.GUI.Xceed;
 using PrireLin.Components.GUI.Xceed.Grid;
@@ -25,7 +21,6 @@ using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
 using PrireLin.Frameworks.GUIBase.BaseControls;
-using PrireLin.Frameworks.GUIBase.InformationItems;
 
 namespace PnpbDtm.Gui.Online
 {
@@ -61,7 +56,7 @@ namespace PnpbDtm.Gui.Online
 			// The details column takes the remaining width but never shrinks below 100 pixels.
 			gridLldp.AutoSizeColumn = columnDetails;
 			gridLldp.AutoSizeColumnMinWidth = 100;
-			gridLldp.AutoSizeColumnMode = ColumnAutoSizeMode.AllCells;
+			gridLldp.AutoSizeColumnMode = ColumnAutoSizeMode.Always;
 		}
 
 		protected override void InitializeResourceManager(IResourceManager resourceManager)
@@ -89,9 +84,9 @@ namespace PnpbDtm.Gui.Online
 			}
 		}
         
-		protected override VerticalAlignment DefaultLineAlignment
+		protected override PrireLin.Components.GUI.NativeControls.VerticalAlignment DefaultLineAlignment
 		{
-			get { return VerticalAlignment.Top; }
+			get { return PrireLin.Components.GUI.NativeControls.VerticalAlignment.Top; }
 		}
         
 		public override object Value
@@ -108,7 +103,7 @@ namespace PnpbDtm.Gui.Online
         
 		protected override ParameterControlType GetEditControlType()
 		{
-			return ParameterControlType.TypeInformationItem;
+			return ParameterControlType.ReadOnly;
 		}
         
 		protected override void ResetControl()

@@ -158,7 +158,7 @@ namespace PnpbDtm.Gui.Online {
             this.labelSlaveAddress.AutoSize = true;
             this.labelSlaveAddress.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Address");
             this.labelSlaveAddress.DataPathValid = true;
-            this.labelSlaveAddress.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Text;
+            this.labelSlaveAddress.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.String;
             this.labelSlaveAddress.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelSlaveAddress.LabelOptions.Size = new System.Drawing.Size(273, 13);
             this.labelSlaveAddress.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;
@@ -387,7 +387,7 @@ namespace PnpbDtm.Gui.Online {
             this.sectionSetSlaveAddress.AutoSize = true;
             this.sectionSetSlaveAddress.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
             this.sectionSetSlaveAddress.Collapsed = true;
-            this.sectionSetSlaveAddress.CollapseType = PrireLin.Components.GUI.NativeControls.GroupingSectionCollapseType.Contents;
+            this.sectionSetSlaveAddress.CollapseType = PrireLin.Components.GUI.NativeControls.GroupingSectionCollapseType.CollapseToTop;
             this.sectionSetSlaveAddress.Controls.Add(this.buttonSetSlaveAddress);
             this.sectionSetSlaveAddress.Controls.Add(this.templateLockNewAddress);
             this.sectionSetSlaveAddress.Controls.Add(this.templateNewSlaveAddress);
@@ -472,7 +472,7 @@ namespace PnpbDtm.Gui.Online {
             this.sectionSlaveDiagData.AutoSize = true;
             this.sectionSlaveDiagData.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
             this.sectionSlaveDiagData.Collapsed = true;
-            this.sectionSlaveDiagData.CollapseType = PrireLin.Components.GUI.NativeControls.GroupingSectionCollapseType.Contents;
+            this.sectionSlaveDiagData.CollapseType = PrireLin.Components.GUI.NativeControls.GroupingSectionCollapseType.CollapseToTop;
             this.sectionSlaveDiagData.Controls.Add(this.labelSlaveDiagData);
             this.sectionSlaveDiagData.Dock = System.Windows.Forms.DockStyle.Top;
             this.sectionSlaveDiagData.HeaderCaption.FontStyle = System.Drawing.FontStyle.Bold;
@@ -489,7 +489,7 @@ namespace PnpbDtm.Gui.Online {
             this.labelSlaveDiagData.AutoSize = true;
             this.labelSlaveDiagData.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("SlaveDiag.DiagnosisBytes");
             this.labelSlaveDiagData.DataPathValid = true;
-            this.labelSlaveDiagData.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.TextAndLength;
+            this.labelSlaveDiagData.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.ByteArray;
             this.labelSlaveDiagData.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelSlaveDiagData.LabelOptions.MultiLine = true;
             this.labelSlaveDiagData.LabelOptions.Size = new System.Drawing.Size(405, 13);

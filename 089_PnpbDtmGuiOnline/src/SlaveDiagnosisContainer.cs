@@ -47,23 +47,23 @@ namespace PnpbDtm.Gui.Online {
             if(string.IsNullOrEmpty(textboxNewSlaveAddress.Text)) {
                 // An empty box is not an error, but the button stays disabled until a valid
                 // address is typed.
-                templateNewSlaveAddress.DataState = DataState.NotUsed;
+                templateNewSlaveAddress.DataState = DataState.None;
                 buttonSetSlaveAddress.EnabledPreset = BooleanSetting.FalsePreset;
                 return;
             }
 
             uint newSlaveAddress;
             // Any text that is not a whole number, including a sign or one too large for uint,
-            // falls here too, so ValueTooHigh also marks values below 3 and non-numeric input.
+            // falls here too, so InvalidModified also marks values below 3 and non-numeric input.
             if(!uint.TryParse(textboxNewSlaveAddress.Text, out newSlaveAddress)
                 || newSlaveAddress < 3 || newSlaveAddress > 126) {
-                templateNewSlaveAddress.DataState = DataState.ValueTooHigh;
+                templateNewSlaveAddress.DataState = DataState.InvalidModified;
                 buttonSetSlaveAddress.EnabledPreset = BooleanSetting.FalsePreset;
                 return;
             }
 
             //all clear.
-            templateNewSlaveAddress.DataState = DataState.NotUsed;
+            templateNewSlaveAddress.DataState = DataState.None;
             // NotPresetted hands the enabled state back to the button instead of forcing it on, so
             // the data binding can still disable it.
             buttonSetSlaveAddress.EnabledPreset = BooleanSetting.NotPresetted;
@@ -105,7 +105,7 @@ namespace PnpbDtm.Gui.Online {
             if(e.ExecutionResultMessages != null && e.ExecutionResultMessages.Length == 1 && e.ExecutionResultMessages[0] == "transaction") {
                 this.InteractionManager.ShowFdtErrorMessage(
                         LocalizedString.Empty,
-                        new LocalizedString("PnpbDtm.Gui.Online.Strings", "Section.Segment.LiveList.DeviceDetails.SetSlaveAddress.ErrorTransactionFailed", "bb5b8da2-34da-46a3-9c6b-bb9162dbc5b3", "Failed to send 'SetSlaveAddress' command to gateway.", "Error message shown when the PNIO gateway does not accept the request. There is no feedback if the device accepted it (Obtanor limitation)"));
+                        new LocalizedString("PnpbDtm.Gui.Online.Strings", "Section.Segment.LiveList.DeviceDetails.SetSlaveAddress.ErrorTransactionFailed", "bb5b8da2-34da-46a3-9c6b-bb9162dbc5b3", "Failed to send 'SetSlaveAddress' command to gateway.", "Error message shown when the PNIO gateway does not accept the request. There is no feedback if the device accepted it (Obtanor limitation)"), null);
                 return;
             }
 

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using PrireLin.Frameworks.GUIBase.BaseControls;
-using PrireLin.Frameworks.GUIBase.StandardControls.Step;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.DataTypes;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.DataAccess;
+using DataAccessService = BrinoLin.Services.Application.DataAccess.DataAccessService;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.StandardControls.Wizard;
 using PnpbDtm.Gui.Common;
@@ -174,7 +174,7 @@ namespace PnpbDtm.Gui.Topology
 						"Gui.Topology.Strings", "wizardpageMergeView.Legend.DeviceRemoved.Text",
 						"93a7ae07-e7dc-44e0-aedb-973dcfec9758", 
 						"Missing devices are part of the FDT project but not found on the network.", "na"),
-					PrireLin.Components.GUI.NativeControls.MessageArea.MessageLayout.TextIsImagePosition,
+					PrireLin.Components.GUI.NativeControls.MessageArea.MessageLayout.IconLeftMessageFull,
 					resourceManager.GetImage(
 						"Gui.Topology.Images", "MergeTree.DeviceRemoved",
 						"c1c91daa-7fbb-4198-80fe-9a8d976ff43b")));
@@ -186,7 +186,7 @@ namespace PnpbDtm.Gui.Topology
 						"Gui.Topology.Strings", "wizardpageMergeView.Legend.DeviceAdded.Text",
 						"273d7094-6ec6-42cf-a159-97f7ca2662b4", 
 						"New devices are found on the network, are not part of the FDT project and DTMs are available in the device catalogue.", "na"),
-					PrireLin.Components.GUI.NativeControls.MessageArea.MessageLayout.TextIsImagePosition,
+					PrireLin.Components.GUI.NativeControls.MessageArea.MessageLayout.IconLeftMessageFull,
 					resourceManager.GetImage(
 						"Gui.Topology.Images", "MergeTree.DeviceAdded",
 						"45db9c69-7ca9-4f7f-af91-0959fb927e2d")));
@@ -198,7 +198,7 @@ namespace PnpbDtm.Gui.Topology
 						"Gui.Topology.Strings", "wizardpageMergeView.Legend.DeviceAddedNoDtm.Text",
 						"3050224a-32e7-4c54-b775-6f3317559c5e", 
 						"Uncatalogued devices are found on the network, are not part of the FDT project and no DTMs are available in the device catalogue.", "na"),
-					PrireLin.Components.GUI.NativeControls.MessageArea.MessageLayout.TextIsImagePosition,
+					PrireLin.Components.GUI.NativeControls.MessageArea.MessageLayout.IconLeftMessageFull,
 					resourceManager.GetImage(
 						"Gui.Topology.Images", "MergeTree.DeviceAddedNoDtm",
 						"3d9d7235-df7f-40e1-b9f3-adfa76a65322")));
@@ -210,7 +210,7 @@ namespace PnpbDtm.Gui.Topology
 						"Gui.Topology.Strings", "wizardpageMergeView.Legend.DeviceEqual.Text",
 						"972fd05a-f4d8-4e29-bdef-aa8291f26543", 
 						"Configured Devices are found on the network and are part of the FDT project.", "na"),
-					PrireLin.Components.GUI.NativeControls.MessageArea.MessageLayout.TextIsImagePosition,
+					PrireLin.Components.GUI.NativeControls.MessageArea.MessageLayout.IconLeftMessageFull,
 					resourceManager.GetImage(
 						"Gui.Topology.Images", "MergeTree.DeviceEqual",
 						"864c73ab-f7d1-477d-9a1f-5943a7454e13")));
@@ -237,9 +237,9 @@ namespace PnpbDtm.Gui.Topology
 		private void wizardpageDeviceScan_Next(
 			object sender, ExtActionPageSwitchEventArgs e)
 		{
-			// Any result other than NOERROR skips the merge view and the apply step. The finish
+			// Any result other than Success skips the merge view and the apply step. The finish
 			// page then tells a failed scan apart from a cancel.
-			if(wizardpageDeviceScan.CommandResult != ECommandState.NOERROR)
+			if(wizardpageDeviceScan.CommandResult != ECommandState.Success)
 			{
 				// branch directly to finish page
 				e.NewIndex = wizardpageFinish.Index;
@@ -276,7 +276,7 @@ namespace PnpbDtm.Gui.Topology
 		private void wizardpageMergeView_Next(
 			object sender, ExtActionPageSwitchEventArgs e)
 		{
-			guiManager.PerformSessionAction(SessionAction.PERSIST);
+			guiManager.PerformSessionAction(SessionAction.Apply);
 
 			List<ConfiguredDtm> cdtms = new List<ConfiguredDtm>();
 			// The tree is walked three levels deep: channel, state group, device. Only device
@@ -516,7 +516,7 @@ namespace PnpbDtm.Gui.Topology
 							"title for channel used in GUI's, {0} is replaced by frame channel name which is used in frame tree",
 							new object[] { "ADMPort" }),
 						4,
-						TreeViewCheckBoxState.NOT_CHECKABLE);
+						TreeViewCheckBoxState.Ignored);
 				}
 				else
 				{
@@ -530,7 +530,7 @@ namespace PnpbDtm.Gui.Topology
 							"title for channel used in GUI's, {0} is replaced by frame channel name which is used in frame tree, {1} is the 1 based channel number",
 							new object[] { PnpbConst.Fdt.ChannelNo2ChannelIdent(channel), channel + 1 }),
 						4,
-						TreeViewCheckBoxState.NOT_CHECKABLE);
+						TreeViewCheckBoxState.Ignored);
 				}
 
 				// Every channel gets all four group nodes up front, in the order missing, new,
@@ -545,7 +545,7 @@ namespace PnpbDtm.Gui.Topology
 							"3c5e15d8-301c-4eb7-a6b9-53796fb1cec7",
 							"Missing devices", "na"),
 						2,
-						TreeViewCheckBoxState.NOT_CHECKABLE);
+						TreeViewCheckBoxState.Ignored);
 				// These Names are the keys the select and unselect buttons look up. The other two
 				// groups have no Name because no button targets them.
 				missingDeviceNode.Name = "missingDevicesRoot";
@@ -559,7 +559,7 @@ namespace PnpbDtm.Gui.Topology
 							"359e3701-8101-4540-9f32-bd82a9eddd4b",
 							"New devices", "na"),
 						1,
-						TreeViewCheckBoxState.NOT_CHECKABLE);
+						TreeViewCheckBoxState.Ignored);
 				newDeviceNode.Name = "newDevicesRoot";
 				dtmnodes.Add(GuiDtmState.Added, newDeviceNode);
 
@@ -571,7 +571,7 @@ namespace PnpbDtm.Gui.Topology
 							"b774d4dd-bbd8-4dc7-9ef2-397b508ec16c",
 							"Uncatalogued devices", "na"),
 						3,
-						TreeViewCheckBoxState.NOT_CHECKABLE);
+						TreeViewCheckBoxState.Ignored);
 				dtmnodes.Add(GuiDtmState.AddedNoDtm, unknownDeviceNode);
 
 				TreeNode configuredDeviceNode = treeviewMergeView.AddTreeNode(
@@ -582,7 +582,7 @@ namespace PnpbDtm.Gui.Topology
 							"187c047c-9b2f-452c-bd41-9a8c80059b93",
 							"Configured devices", "na"),
 						0,
-						TreeViewCheckBoxState.NOT_CHECKABLE);
+						TreeViewCheckBoxState.Ignored);
 				dtmnodes.Add(GuiDtmState.None, configuredDeviceNode);
 				// Keyed by the channel identifier from ChannelNo2ChannelIdent, which must equal
 				// ConfiguredDtm.Channel for the lookup below. A device on any other channel throws
@@ -609,7 +609,7 @@ namespace PnpbDtm.Gui.Topology
 									cdtm.Address, cdtm.Tag,
 									cdtm.UltimateManufacturer, cdtm.UltimateDeviceType),
 							channelNode.ImageIndex,
-							guiState != GuiDtmState.None && guiState != GuiDtmState.AddedNoDtm ? TreeViewCheckBoxState.CHECKED : TreeViewCheckBoxState.NOT_CHECKABLE);
+							guiState != GuiDtmState.None && guiState != GuiDtmState.AddedNoDtm ? TreeViewCheckBoxState.CHECKED : TreeViewCheckBoxState.Ignored);
 						// wizardpageMergeView_Next relies on this tag and asserts that it is
 						// present.
 						deviceNode.Tag = cdtm;
@@ -750,7 +750,7 @@ namespace PnpbDtm.Gui.Topology
 			// 
 			// guiManager
 			// 
-			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.USERLIST;
+			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OfflineApplication;
 			// 
 			// panelIdentificationArea
 			// 
@@ -827,9 +827,9 @@ namespace PnpbDtm.Gui.Topology
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.wizardpageDeviceScan, true);
 			this.wizardpageDeviceScan.BackAction.Enabled = PrireLin.Components.GUI.NativeControls.BooleanSetting.FALSE;
 			this.wizardpageDeviceScan.CancelAction.CommandDataPath = new PrireLin.Frameworks.GUIBase.DataPath("TopologyManagement.CancelCreateScanMergeList");
-			this.wizardpageDeviceScan.CancelAction.CommandExecution = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.CommandBehavior.NONE;
-			this.wizardpageDeviceScan.CancelAction.SessionAction = PrireLin.Frameworks.GUIBase.SessionAction.NONE;
-			this.wizardpageDeviceScan.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.NONE;
+			this.wizardpageDeviceScan.CancelAction.CommandExecution = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.CommandBehavior.NoExecute;
+			this.wizardpageDeviceScan.CancelAction.SessionAction = PrireLin.Frameworks.GUIBase.SessionAction.None;
+			this.wizardpageDeviceScan.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.None;
 			this.wizardpageDeviceScan.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("TopologyManagement.CreateScanMergeListProgress");
 			this.wizardpageDeviceScan.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.wizardpageDeviceScan, true);

@@ -20,7 +20,18 @@ namespace PnpbDtm.Shared
             None,
             Modified,
             Added,
-            Deleted
+            Deleted,
+
+            // The callers name the states so as well: the merge of a scan with the configuration
+            // keeps a matching entry unchanged and marks one found only in the configuration deleted.
+            NONE = None,
+            Unchanged = None,
+            ScanMergeMatchCompletely = None,
+            ADDED = Added,
+            New = Added,
+            DELETED = Deleted,
+            Removed = Deleted,
+            ScanMergeOnlyInDescription = Deleted
         }
 
         #endregion

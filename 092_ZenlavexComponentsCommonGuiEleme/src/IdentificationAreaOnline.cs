@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using PrireLin;
-using PrireLin.Events;
 using PrireLin.Frameworks.GUIBase;
-using PrireLin.Frameworks.GUIBase.Services;
 
 namespace Zenlavex.Components.CommonGuiElements
 {

@@ -51,9 +51,9 @@ namespace Zenlavex.Components.CommonGuiElements
         {
             this.stringLabelDeviceTag = new PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel();
             this.stringLabelDeviceName = new PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel();
-            this.dataPathPanelDevInfo = new PrireLin.Frameworks.GUIBase.StandardControls.DataPathPanel();
+            this.dataPathPanelDevInfo = new PrireLin.Frameworks.GUIBase.DataPathPanel();
             this.universalLabelDescription = new PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel();
-            this.dataPathPanelDiagOverview = new PrireLin.Frameworks.GUIBase.StandardControls.DataPathPanel();
+            this.dataPathPanelDiagOverview = new PrireLin.Frameworks.GUIBase.DataPathPanel();
             this.templateSegmentStatus = new PrireLin.Frameworks.GUIBase.StandardControls.StandardControlTemplate();
             this.panelSegmentStatus = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
             this.enumPictureboxSeg1 = new PrireLin.Frameworks.GUIBase.StandardControls.EnumPicturebox();
@@ -98,13 +98,13 @@ namespace Zenlavex.Components.CommonGuiElements
             this.stringLabelDeviceTag.AutoSize = true;
             this.stringLabelDeviceTag.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Sk3DeviceInformation.TAG");
             this.stringLabelDeviceTag.DataPathValid = true;
-            this.stringLabelDeviceTag.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Connected;
+            this.stringLabelDeviceTag.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Automatic;
             this.stringLabelDeviceTag.Dock = System.Windows.Forms.DockStyle.Top;
             this.stringLabelDeviceTag.LabelOptions.Size = new System.Drawing.Size(270, 13);
             this.stringLabelDeviceTag.LabelSettings.Width = 130;
             this.stringLabelDeviceTag.Location = new System.Drawing.Point(0, 34);
             this.stringLabelDeviceTag.Name = "stringLabelDeviceTag";
-            this.stringLabelDeviceTag.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.stringLabelDeviceTag.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.stringLabelDeviceTag.Size = new System.Drawing.Size(408, 13);
             this.stringLabelDeviceTag.TabIndex = 0;
             // 
@@ -114,14 +114,14 @@ namespace Zenlavex.Components.CommonGuiElements
             this.stringLabelDeviceName.AutoSize = true;
             this.stringLabelDeviceName.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("DeviceTypeInformation.DeviceName");
             this.stringLabelDeviceName.DataPathValid = true;
-            this.stringLabelDeviceName.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Connected;
+            this.stringLabelDeviceName.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Automatic;
             this.stringLabelDeviceName.Dock = System.Windows.Forms.DockStyle.Top;
             this.stringLabelDeviceName.LabelOptions.Size = new System.Drawing.Size(270, 13);
             this.stringLabelDeviceName.LabelSettings.Width = 130;
             this.stringLabelDeviceName.Location = new System.Drawing.Point(0, 0);
             this.stringLabelDeviceName.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.stringLabelDeviceName.Name = "stringLabelDeviceName";
-            this.stringLabelDeviceName.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.stringLabelDeviceName.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.stringLabelDeviceName.Size = new System.Drawing.Size(408, 13);
             this.stringLabelDeviceName.TabIndex = 1;
             // 
@@ -145,14 +145,14 @@ namespace Zenlavex.Components.CommonGuiElements
             this.universalLabelDescription.AutoSize = true;
             this.universalLabelDescription.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("DeviceTypeInformation.Description");
             this.universalLabelDescription.DataPathValid = true;
-            this.universalLabelDescription.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Connected;
+            this.universalLabelDescription.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Automatic;
             this.universalLabelDescription.Dock = System.Windows.Forms.DockStyle.Top;
             this.universalLabelDescription.LabelOptions.Size = new System.Drawing.Size(270, 13);
             this.universalLabelDescription.LabelSettings.Width = 130;
             this.universalLabelDescription.Location = new System.Drawing.Point(0, 17);
             this.universalLabelDescription.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.universalLabelDescription.Name = "universalLabelDescription";
-            this.universalLabelDescription.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.universalLabelDescription.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.universalLabelDescription.Size = new System.Drawing.Size(408, 13);
             this.universalLabelDescription.TabIndex = 2;
             // 
@@ -173,13 +173,13 @@ namespace Zenlavex.Components.CommonGuiElements
             this.tooltipProxy.SetAdvancedTooltipProxyDetected(this.templateSegmentStatus, true);
             this.templateSegmentStatus.AutoSize = true;
             this.templateSegmentStatus.Controls.Add(this.panelSegmentStatus);
-            this.templateSegmentStatus.DataState = PrireLin.Frameworks.GUIBase.DataState.Normal;
+            this.templateSegmentStatus.DataState = PrireLin.Frameworks.GUIBase.DataState.NotModified;
             this.templateSegmentStatus.Dock = System.Windows.Forms.DockStyle.Top;
             this.templateSegmentStatus.LabelSettings.FixedText = "Segment Status";
             this.templateSegmentStatus.LabelSettings.Width = 120;
             this.templateSegmentStatus.Location = new System.Drawing.Point(0, 20);
             this.templateSegmentStatus.Name = "templateSegmentStatus";
-            this.templateSegmentStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.templateSegmentStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.templateSegmentStatus.Size = new System.Drawing.Size(260, 16);
             this.templateSegmentStatus.TabIndex = 8;
             // 
@@ -206,7 +206,7 @@ namespace Zenlavex.Components.CommonGuiElements
             this.enumPictureboxSeg1.LabelSettings.Visible = false;
             this.enumPictureboxSeg1.Location = new System.Drawing.Point(0, 0);
             this.enumPictureboxSeg1.Name = "enumPictureboxSeg1";
-            this.enumPictureboxSeg1.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.enumPictureboxSeg1.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.enumPictureboxSeg1.Size = new System.Drawing.Size(32, 16);
             this.enumPictureboxSeg1.TabIndex = 2;
             // 
@@ -219,7 +219,7 @@ namespace Zenlavex.Components.CommonGuiElements
             this.enumPictureboxSeg2.LabelSettings.Visible = false;
             this.enumPictureboxSeg2.Location = new System.Drawing.Point(32, 0);
             this.enumPictureboxSeg2.Name = "enumPictureboxSeg2";
-            this.enumPictureboxSeg2.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.enumPictureboxSeg2.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.enumPictureboxSeg2.Size = new System.Drawing.Size(32, 16);
             this.enumPictureboxSeg2.TabIndex = 4;
             // 
@@ -232,7 +232,7 @@ namespace Zenlavex.Components.CommonGuiElements
             this.enumPictureboxSeg3.LabelSettings.Visible = false;
             this.enumPictureboxSeg3.Location = new System.Drawing.Point(64, 0);
             this.enumPictureboxSeg3.Name = "enumPictureboxSeg3";
-            this.enumPictureboxSeg3.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.enumPictureboxSeg3.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.enumPictureboxSeg3.Size = new System.Drawing.Size(32, 16);
             this.enumPictureboxSeg3.TabIndex = 5;
             // 
@@ -245,7 +245,7 @@ namespace Zenlavex.Components.CommonGuiElements
             this.enumPictureboxSeg4.LabelSettings.Visible = false;
             this.enumPictureboxSeg4.Location = new System.Drawing.Point(96, 0);
             this.enumPictureboxSeg4.Name = "enumPictureboxSeg4";
-            this.enumPictureboxSeg4.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.enumPictureboxSeg4.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.enumPictureboxSeg4.Size = new System.Drawing.Size(32, 16);
             this.enumPictureboxSeg4.TabIndex = 6;
             // 
@@ -254,14 +254,14 @@ namespace Zenlavex.Components.CommonGuiElements
             this.tooltipProxy.SetAdvancedTooltipProxyDetected(this.templateSystemStatus, true);
             this.templateSystemStatus.AutoSize = true;
             this.templateSystemStatus.Controls.Add(this.enumPictureboxSystemSummary);
-            this.templateSystemStatus.DataState = PrireLin.Frameworks.GUIBase.DataState.Normal;
+            this.templateSystemStatus.DataState = PrireLin.Frameworks.GUIBase.DataState.NotModified;
             this.templateSystemStatus.Dock = System.Windows.Forms.DockStyle.Top;
             this.templateSystemStatus.LabelSettings.FixedText = "System Status";
             this.templateSystemStatus.LabelSettings.Width = 120;
             this.templateSystemStatus.Location = new System.Drawing.Point(0, 0);
             this.templateSystemStatus.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.templateSystemStatus.Name = "templateSystemStatus";
-            this.templateSystemStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.templateSystemStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.templateSystemStatus.Size = new System.Drawing.Size(260, 16);
             this.templateSystemStatus.TabIndex = 7;
             // 
@@ -275,7 +275,7 @@ namespace Zenlavex.Components.CommonGuiElements
             this.enumPictureboxSystemSummary.LabelSettings.Visible = false;
             this.enumPictureboxSystemSummary.Location = new System.Drawing.Point(128, 0);
             this.enumPictureboxSystemSummary.Name = "enumPictureboxSystemSummary";
-            this.enumPictureboxSystemSummary.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.enumPictureboxSystemSummary.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.enumPictureboxSystemSummary.Size = new System.Drawing.Size(132, 16);
             this.enumPictureboxSystemSummary.TabIndex = 0;
             // 
@@ -318,8 +318,8 @@ namespace Zenlavex.Components.CommonGuiElements
 
         private PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel stringLabelDeviceTag;
         private PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel stringLabelDeviceName;
-        private PrireLin.Frameworks.GUIBase.StandardControls.DataPathPanel dataPathPanelDevInfo;
-        private PrireLin.Frameworks.GUIBase.StandardControls.DataPathPanel dataPathPanelDiagOverview;
+        private PrireLin.Frameworks.GUIBase.DataPathPanel dataPathPanelDevInfo;
+        private PrireLin.Frameworks.GUIBase.DataPathPanel dataPathPanelDiagOverview;
         private PrireLin.Frameworks.GUIBase.StandardControls.EnumPicturebox enumPictureboxSystemSummary;
         private PrireLin.Frameworks.GUIBase.StandardControls.EnumPicturebox enumPictureboxSeg1;
         private PrireLin.Frameworks.GUIBase.StandardControls.EnumPicturebox enumPictureboxSeg2;

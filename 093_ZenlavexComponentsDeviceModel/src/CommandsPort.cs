@@ -9,7 +9,7 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Services.Application.UserInteraction.MessagingService;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 using BrinoLin.BasicDataTypes;
-using BrinoLin.Services.Implementation.Clients.Application.UserInteraction.MessagingService.MessagingClientData;
+using static BrinoLin.Services.Implementation.Clients.Application.UserInteraction.MessagingService.MessagingClientData;
 using Zenlavex.Components.DeviceModel.Structure;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using PrireLin.Frameworks.BaseModules;

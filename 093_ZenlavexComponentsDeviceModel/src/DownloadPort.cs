@@ -190,7 +190,7 @@ namespace Zenlavex.Components.DeviceModel
                 }
 
                 // Check for down/upload of cyclic parameters
-                dataExchangeActive = (((U32DataObject)SessionDataObjectContainer.SystemDiagnosis.DIAGNOSIS).Value & (uint)(ESystemDiagnosis.PE_WRITE_ENABLE_PA_CONNECTED)) != 0;
+                dataExchangeActive = (((U32DataObject)SessionDataObjectContainer.SystemDiagnosis.DIAGNOSIS).Value & (uint)(ESystemDiagnosis.CyclicParametersLocked)) != 0;
 
                 if (dataExchangeActive)
                 {

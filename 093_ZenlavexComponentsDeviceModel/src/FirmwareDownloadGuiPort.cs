@@ -3,7 +3,6 @@ using System;
 using System.Diagnostics;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
-using BrinoLin.Services.Common.BasicCommunicationService;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules;
@@ -12,15 +11,8 @@ using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using PrireLin.Frameworks.BaseModules;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
-using PrireLin.Frameworks.DataObjects.ExtensionMethods;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Indexing;
-using PrireLin.Frameworks.DataObjects.LocalizationManagement;
-using PrireLin.Frameworks.DataObjects.Querying;
-using PrireLin.Frameworks.DataObjects.Services;
-using PrireLin.Frameworks.DataObjects.Tools;
 using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
-using PrireLin.Services.Common.ExplicitDataObjectCommunicationService;
 using Zenlavex.Components.DeviceModel.Structure;
 #endregion
 

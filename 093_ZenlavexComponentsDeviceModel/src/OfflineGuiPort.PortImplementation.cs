@@ -1,19 +1,13 @@
 using System;
-using CoDIA.Core.TimerProvider;
-using BrinoLin.Frameworks.ApplicationProcessCallback;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.DataStructures;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
 using PrireLin.Frameworks.BaseModules;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
-using PrireLin.Services.Application.DataAccess.ExtendedDaStateChangedService;
-using PrireLin.Services.Application.DataAccess.LocalDataAccessService;
-using PrireLin.Services.Framework.Logging;
 using Zenlavex.Components.DeviceModel.Structure;
 
 namespace Zenlavex.Components.DeviceModel
@@ -101,7 +95,7 @@ namespace Zenlavex.Components.DeviceModel
             // A disposed context cannot be restarted; the caller must pass null or a new context.
             if (context.IsDisposed())
                 throw new System.ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
-            context.ContextInformation.SequenceFunction = (System.Delegate)userFunction;
+            context.ContextInformation.SequenceFunction = userFunction;
             // The sequence takes no parameters, so an empty array is passed.
             object[] parameters = new object[0];
             BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.ExecuteSequence(context, parameters);
@@ -152,7 +146,7 @@ namespace Zenlavex.Components.DeviceModel
                 context = new BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext();
             if (context.IsDisposed())
                 throw new System.ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
-            context.ContextInformation.SequenceFunction = (System.Delegate)userFunction;
+            context.ContextInformation.SequenceFunction = userFunction;
             object[] parameters = new object[0];
             BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.ExecuteSequence(context, parameters);
         }

@@ -84,9 +84,8 @@ namespace Zenlavex.Components.DeviceModel
 				// The observer flag and the ADM tag are loaded only when the old file has the
 				// enable key; files without it keep the model's current values.
 				dataset.AdmParameters.DMA_OBSERVER_ENABLE.Value = Convert.ToBoolean ( data [ "devicedata/dma_observer_enable" ] );
-				// The key text "dentification/dmatag" is used exactly as written here and has to
-				// match the stored key for the tag to load.
-				dataset.AdmParameters.TAG.Value = Convert.ToString ( data [ "dentification/dmatag" ] );
+				// The same key the FDT adapter reads the ADM tag from.
+				dataset.AdmParameters.TAG.Value = Convert.ToString ( data [ "identification/dmatag" ] );
 			}
             
 			// this parameters we have to load for backward compatibility

@@ -6,7 +6,6 @@ namespace Zenlavex.Components.DeviceModel
   using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
   using PrireLin.Frameworks.BaseModules;
   using PrireLin.Frameworks.DataObjects.DefaultTrees;
-  using PrireLin.Infrastructure.Diagnostics;
   using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
   using BrinoLin.Services.Application.DataAccess.DataAccessService;
   using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;

@@ -1,7 +1,6 @@
 using System;
 
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.Application.UserInteraction.MessagingService;
 
@@ -1146,14 +1145,14 @@ namespace Zenlavex.Components.DeviceModel
 			if ( stRevRead && context.ExecutionResult.IsSuccessful() )
 			{
 				if ( this.OnlineDeviceModel.IdentificationMaintenance.ST_REV.Value == 0)
-					context.SetSequenceResult( CoDIAException.Success, EDeviceDataState.NOT_CONNECTED );
+					context.SetSequenceResult( CoDIAException.Success, EDeviceDataState.Nothing );
 				else if ( this.OnlineDeviceModel.IdentificationMaintenance.ST_REV.Value != this.Dataset.OnlineOfflineDatasetSync.LastUpDownloadStRev.Value )
-					context.SetSequenceResult( CoDIAException.Success, EDeviceDataState.CHANGED );
+					context.SetSequenceResult( CoDIAException.Success, EDeviceDataState.UploadRequired );
 				else
-					context.SetSequenceResult( CoDIAException.Success, EDeviceDataState.NOT_CHANGED );
+					context.SetSequenceResult( CoDIAException.Success, EDeviceDataState.Nothing );
 			}
 			else
-				context.SetSequenceResult( CoDIAException.Success, EDeviceDataState.NOT_CONNECTED );
+				context.SetSequenceResult( CoDIAException.Success, EDeviceDataState.Nothing );
 			#endregion
 				 
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using NativeControls = PrireLin.Components.GUI.NativeControls;
-using Task = PrireLin.Frameworks.GUIBase.Task;
 using GUIBase = PrireLin.Frameworks.GUIBase;
 using GUIBaseModule = PrireLin.Frameworks.GUIBaseModule;
 

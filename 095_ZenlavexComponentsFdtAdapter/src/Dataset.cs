@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using BrinoLin.Frameworks.BasicDataObjects.Framework;
-using BrinoLin.Infrastructure.Datasets;
 using PrireLin.Frameworks.FdtParametersAdapter;
 using PrireLin.Services.Extensions.Fdt.Helper;
 
@@ -37,7 +36,7 @@ namespace Zenlavex.Components.FdtAdapter
                 busparameterset = (string)hash["mbpmaster/slavebusparamset"];
             }
             // The stored text is hex and is converted to the byte array held by the dataset.
-            DataObjectContainer.SlaveBusParameterSet.Value = (busparameterset).Hex2Bytes();
+            DataObjectContainer.SlaveBusParameterSet.Value = Conversions.Hex2Bytes(busparameterset);
 
             var dmaTag = Convert.ToString(hash["identification/dmatag"]);
             // The MBP channels are numbered from 1. Channel n fills SegmentnTag, matching

@@ -143,7 +143,7 @@ namespace Zenlavex.Components.FirmwareDownloadGui
 			// 
 			// guiManager
 			// 
-			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.Maintenance;
+			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OnlineApplication;
 
 			// 
 			// codiaTooltip
@@ -288,7 +288,7 @@ namespace Zenlavex.Components.FirmwareDownloadGui
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.wizardPageSelectFile, true);
 			this.wizardPageSelectFile.Location = new System.Drawing.Point(0, 0);
 			this.wizardPageSelectFile.Name = "wizardPageSelectFile";
-			this.wizardPageSelectFile.NextAction.SessionAction = PrireLin.Frameworks.GUIBase.SessionAction.Wait;
+			this.wizardPageSelectFile.NextAction.SessionAction = PrireLin.Frameworks.GUIBase.SessionAction.None;
 			this.wizardPageSelectFile.PanelContent.AutoScroll = true;
 			this.wizardPageSelectFile.PanelContent.Controls.Add(this.panelSelectFile);
 			this.wizardPageSelectFile.Size = new System.Drawing.Size(862, 410);
@@ -300,12 +300,12 @@ namespace Zenlavex.Components.FirmwareDownloadGui
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.progressWizardPage, true);
 			this.progressWizardPage.BackAction.Enabled = PrireLin.Components.GUI.NativeControls.BooleanSetting.Off;
 			this.progressWizardPage.CancelAction.CommandDataPath = new PrireLin.Frameworks.GUIBase.DataPath("FirmwareDownload.CancelCommand");
-			this.progressWizardPage.CancelAction.CommandExecution = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.CommandBehavior.Async;
+			this.progressWizardPage.CancelAction.CommandExecution = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.CommandBehavior.ExecuteAndSwitchWhenFinished;
 			this.progressWizardPage.CancelAction.CommandExecutionFinished +=
 				new PrireLin.Frameworks.GUIBase.StandardControls.Wizard.SwitchCommandExecutionFinishedEventHandler(
 				this.progressWizardPage_CancelAction_CommandExecutionFinished);
 			this.progressWizardPage.ConnectionBreakAction.SwitchTo =
-				PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.PageByIndex;
+				PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.SpecifiedPage;
 			this.progressWizardPage.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("FirmwareDownload.ProgressContainer");
 			this.progressWizardPage.DataPathValid = true;
 			this.progressWizardPage.Location = new System.Drawing.Point(0, 0);
@@ -350,7 +350,7 @@ namespace Zenlavex.Components.FirmwareDownloadGui
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.commandButtonReboot, true);
 			this.commandButtonReboot.AutoSize = true;
 			this.commandButtonReboot.ButtonOptions.Size = new System.Drawing.Size(300, 6);
-			this.commandButtonReboot.ButtonOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.Fixed;
+			this.commandButtonReboot.ButtonOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.FixedText;
 			this.commandButtonReboot.CommandArgument = "Restart";
 			this.commandButtonReboot.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("FunctionExecution.FunctionExecutionCommand");
 			this.commandButtonReboot.DataPathValid = true;
@@ -358,7 +358,7 @@ namespace Zenlavex.Components.FirmwareDownloadGui
 			this.commandButtonReboot.Location = new System.Drawing.Point(104, 56);
 			this.guiManager.SetManagedByGuiFramework(this.commandButtonReboot, true);
 			this.commandButtonReboot.Name = "commandButtonReboot";
-			this.commandButtonReboot.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hide;
+			this.commandButtonReboot.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
 			this.commandButtonReboot.Size = new System.Drawing.Size(300, 6);
 			this.commandButtonReboot.TabIndex = 3;
 

@@ -11,7 +11,7 @@ namespace Zenlavex.Components.OnlineGui
       //universalLabel2
       this.universalLabel2.Dock = System.Windows.Forms.DockStyle.Top;
       this.universalLabel2.LabelOptions.Size = new System.Drawing.Size(104, 13);
-      this.universalLabel2.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.MiddleLeft;
+      this.universalLabel2.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Left;
       this.universalLabel2.LabelSettings.Width = 120;
       this.universalLabel2.Location = new System.Drawing.Point(0, 72);
       this.guiManager.SetManagedByGuiFramework(this.universalLabel2, true);
@@ -25,7 +25,7 @@ namespace Zenlavex.Components.OnlineGui
       this.flagsStatusList2.AutoSize = true;
       this.flagsStatusList2.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("DIAGNOSIS");
       this.flagsStatusList2.DataPathValid = true;
-      this.flagsStatusList2.EnumImageVisibility = PrireLin.Frameworks.GUIBase.StandardControls.FlagsStatusListEnumImageVisibility.ActiveAndInactive;
+      this.flagsStatusList2.EnumImageVisibility = PrireLin.Frameworks.GUIBase.StandardControls.FlagsStatusListEnumImageVisibility.CheckedAndUnchecked;
       this.flagsStatusList2.LabelSettings.Width = 80;
       this.flagsStatusList2.LineAlignment = PrireLin.Components.GUI.NativeControls.VerticalAlignment.Middle;
       this.flagsStatusList2.Location = new System.Drawing.Point(320, 0);
@@ -43,10 +43,10 @@ namespace Zenlavex.Components.OnlineGui
       this.universalLabel3.AutoSize = true;
       this.universalLabel3.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("NUMBER_OF_DEVICES");
       this.universalLabel3.DataPathValid = true;
-      this.universalLabel3.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Default;
+      this.universalLabel3.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
       this.universalLabel3.Dock = System.Windows.Forms.DockStyle.Top;
       this.universalLabel3.LabelOptions.Size = new System.Drawing.Size(104, 13);
-      this.universalLabel3.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.MiddleLeft;
+      this.universalLabel3.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Left;
       this.universalLabel3.LabelSettings.Width = 120;
       this.universalLabel3.Location = new System.Drawing.Point(0, 48);
       this.guiManager.SetManagedByGuiFramework(this.universalLabel3, true);
@@ -62,7 +62,7 @@ namespace Zenlavex.Components.OnlineGui
       this.universalLabelTag2.DataPathValid = true;
       this.universalLabelTag2.Dock = System.Windows.Forms.DockStyle.Top;
       this.universalLabelTag2.LabelOptions.Size = new System.Drawing.Size(104, 13);
-      this.universalLabelTag2.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.MiddleLeft;
+      this.universalLabelTag2.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Left;
       this.universalLabelTag2.LabelSettings.Width = 120;
       this.universalLabelTag2.Location = new System.Drawing.Point(0, 24);
       this.guiManager.SetManagedByGuiFramework(this.universalLabelTag2, true);
@@ -113,7 +113,7 @@ namespace Zenlavex.Components.OnlineGui
       this.taskPanelExpando.Location = new System.Drawing.Point(12, 12);
       this.taskPanelExpando.Name = "taskPanelExpando";
       this.taskPanelExpando.Size = new System.Drawing.Size(176, 401);
-      this.taskPanelExpando.SizeMode = PrireLin.Components.GUI.NativeControls.XPExplorerBar.ExpandoSizeMode.ScrollBymouseAndItemColumn;
+      this.taskPanelExpando.SizeMode = PrireLin.Components.GUI.NativeControls.XPExplorerBar.ExpandoSizeMode.AutoSize;
       this.taskPanelExpando.SpecialGroup = true;
       this.taskPanelExpando.TabIndex = 0;
       this.taskPanelExpando.Text = "Navigation";
@@ -221,10 +221,10 @@ namespace Zenlavex.Components.OnlineGui
       this.universalLabelST_REV.AutoSize = true;
       this.universalLabelST_REV.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("ST_REV");
       this.universalLabelST_REV.DataPathValid = true;
-      this.universalLabelST_REV.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Default;
+      this.universalLabelST_REV.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
       this.universalLabelST_REV.Dock = System.Windows.Forms.DockStyle.Top;
       this.universalLabelST_REV.LabelOptions.Size = new System.Drawing.Size(218, 13);
-      this.universalLabelST_REV.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.MiddleLeft;
+      this.universalLabelST_REV.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Left;
       this.universalLabelST_REV.Location = new System.Drawing.Point(16, 45);
       this.guiManager.SetManagedByGuiFramework(this.universalLabelST_REV, true);
       this.universalLabelST_REV.Name = "universalLabelST_REV";
@@ -237,7 +237,7 @@ namespace Zenlavex.Components.OnlineGui
       this.universalLabelInformation.AutoSize = true;
       this.universalLabelInformation.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Sk3DeviceInformation.INFORMATION");
       this.universalLabelInformation.DataPathValid = true;
-      this.universalLabelInformation.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.EnumValueMessage;
+      this.universalLabelInformation.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
       this.universalLabelInformation.Dock = System.Windows.Forms.DockStyle.Top;
       this.universalLabelInformation.LabelOptions.Size = new System.Drawing.Size(218, 13);
       this.universalLabelInformation.Location = new System.Drawing.Point(16, 21);
@@ -386,7 +386,7 @@ namespace Zenlavex.Components.OnlineGui
       this.flagsStatusList5.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("SystemDiagnosis.DIAGNOSIS");
       this.flagsStatusList5.DataPathValid = true;
       this.flagsStatusList5.Dock = System.Windows.Forms.DockStyle.Top;
-      this.flagsStatusList5.EnumImageVisibility = PrireLin.Frameworks.GUIBase.StandardControls.FlagsStatusListEnumImageVisibility.ActiveAndInactive;
+      this.flagsStatusList5.EnumImageVisibility = PrireLin.Frameworks.GUIBase.StandardControls.FlagsStatusListEnumImageVisibility.CheckedAndUnchecked;
       this.flagsStatusList5.LineAlignment = PrireLin.Components.GUI.NativeControls.VerticalAlignment.Middle;
       this.flagsStatusList5.Location = new System.Drawing.Point(16, 69);
       this.guiManager.SetManagedByGuiFramework(this.flagsStatusList5, true);
@@ -474,7 +474,7 @@ namespace Zenlavex.Components.OnlineGui
       this.universalLabelR_SWREV.DataPathValid = true;
       this.universalLabelR_SWREV.Dock = System.Windows.Forms.DockStyle.Top;
       this.universalLabelR_SWREV.LabelOptions.Size = new System.Drawing.Size(330, 13);
-      this.universalLabelR_SWREV.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.MiddleLeft;
+      this.universalLabelR_SWREV.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Left;
       this.universalLabelR_SWREV.Location = new System.Drawing.Point(16, 93);
       this.guiManager.SetManagedByGuiFramework(this.universalLabelR_SWREV, true);
       this.universalLabelR_SWREV.Name = "universalLabelR_SWREV";
@@ -489,7 +489,7 @@ namespace Zenlavex.Components.OnlineGui
       this.universalLabelR_Serial.DataPathValid = true;
       this.universalLabelR_Serial.Dock = System.Windows.Forms.DockStyle.Top;
       this.universalLabelR_Serial.LabelOptions.Size = new System.Drawing.Size(330, 13);
-      this.universalLabelR_Serial.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.MiddleLeft;
+      this.universalLabelR_Serial.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Left;
       this.universalLabelR_Serial.Location = new System.Drawing.Point(16, 69);
       this.guiManager.SetManagedByGuiFramework(this.universalLabelR_Serial, true);
       this.universalLabelR_Serial.Name = "universalLabelR_Serial";
@@ -504,7 +504,7 @@ namespace Zenlavex.Components.OnlineGui
       this.universalLabelR_InstallDate.DataPathValid = true;
       this.universalLabelR_InstallDate.Dock = System.Windows.Forms.DockStyle.Top;
       this.universalLabelR_InstallDate.LabelOptions.Size = new System.Drawing.Size(330, 13);
-      this.universalLabelR_InstallDate.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.MiddleLeft;
+      this.universalLabelR_InstallDate.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Left;
       this.universalLabelR_InstallDate.Location = new System.Drawing.Point(16, 45);
       this.guiManager.SetManagedByGuiFramework(this.universalLabelR_InstallDate, true);
       this.universalLabelR_InstallDate.Name = "universalLabelR_InstallDate";
@@ -517,10 +517,10 @@ namespace Zenlavex.Components.OnlineGui
       this.universalLabelR_Information.AutoSize = true;
       this.universalLabelR_Information.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("R_INFORMATION");
       this.universalLabelR_Information.DataPathValid = true;
-      this.universalLabelR_Information.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.EnumValueMessage;
+      this.universalLabelR_Information.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
       this.universalLabelR_Information.Dock = System.Windows.Forms.DockStyle.Top;
       this.universalLabelR_Information.LabelOptions.Size = new System.Drawing.Size(330, 13);
-      this.universalLabelR_Information.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.MiddleLeft;
+      this.universalLabelR_Information.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Left;
       this.universalLabelR_Information.Location = new System.Drawing.Point(16, 21);
       this.guiManager.SetManagedByGuiFramework(this.universalLabelR_Information, true);
     }

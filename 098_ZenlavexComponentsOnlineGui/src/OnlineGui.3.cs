@@ -49,7 +49,7 @@ namespace Zenlavex.Components.OnlineGui
             this.flagsCheckboxGroupRedDiag.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("R_DIAGNOSIS");
             this.flagsCheckboxGroupRedDiag.DataPathValid = true;
             this.flagsCheckboxGroupRedDiag.Dock = System.Windows.Forms.DockStyle.Top;
-            this.flagsCheckboxGroupRedDiag.EnumImageVisibility = PrireLin.Frameworks.GUIBase.StandardControls.FlagsStatusListEnumImageVisibility.NonDefaultImageIsSetOrOffsetIsNotZero;
+            this.flagsCheckboxGroupRedDiag.EnumImageVisibility = PrireLin.Frameworks.GUIBase.StandardControls.FlagsStatusListEnumImageVisibility.Checked;
             this.flagsCheckboxGroupRedDiag.LineAlignment = PrireLin.Components.GUI.NativeControls.VerticalAlignment.Middle;
             this.flagsCheckboxGroupRedDiag.Location = new System.Drawing.Point(16, 45);
             this.guiManager.SetManagedByGuiFramework(flagsCheckboxGroupRedDiag, true);
@@ -484,7 +484,7 @@ namespace Zenlavex.Components.OnlineGui
             this.universalLabelHWREV.AutoSize = true;
             this.universalLabelHWREV.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("HARDWARE_REVISION");
             this.universalLabelHWREV.DataPathValid = true;
-            this.universalLabelHWREV.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Signed_Integer_32Bit;
+            this.universalLabelHWREV.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             this.universalLabelHWREV.Dock = System.Windows.Forms.DockStyle.Top;
             this.universalLabelHWREV.LabelOptions.Size = new System.Drawing.Size(218, 13);
             this.universalLabelHWREV.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;
@@ -519,7 +519,7 @@ namespace Zenlavex.Components.OnlineGui
             this.universalLabelSVNREV.AutoSize = true;
             this.universalLabelSVNREV.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("SVNREVISION");
             this.universalLabelSVNREV.DataPathValid = true;
-            this.universalLabelSVNREV.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Signed_Integer_32Bit;
+            this.universalLabelSVNREV.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             this.universalLabelSVNREV.Dock = System.Windows.Forms.DockStyle.Top;
             this.universalLabelSVNREV.LabelOptions.Size = new System.Drawing.Size(218, 13);
             this.universalLabelSVNREV.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;
@@ -537,7 +537,7 @@ namespace Zenlavex.Components.OnlineGui
             this.universalLabelManufacturerId.AutoSize = true;
             this.universalLabelManufacturerId.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("MANUFACTURER_ID");
             this.universalLabelManufacturerId.DataPathValid = true;
-            this.universalLabelManufacturerId.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Signed_Integer_32Bit;
+            this.universalLabelManufacturerId.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             this.universalLabelManufacturerId.Dock = System.Windows.Forms.DockStyle.Top;
             this.universalLabelManufacturerId.LabelOptions.Size = new System.Drawing.Size(218, 13);
             this.universalLabelManufacturerId.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;
@@ -555,7 +555,7 @@ namespace Zenlavex.Components.OnlineGui
             this.universalLabelFwid.AutoSize = true;
             this.universalLabelFwid.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("FWID");
             this.universalLabelFwid.DataPathValid = true;
-            this.universalLabelFwid.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Signed_Integer_32Bit;
+            this.universalLabelFwid.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             this.universalLabelFwid.Dock = System.Windows.Forms.DockStyle.Top;
             this.universalLabelFwid.LabelOptions.Size = new System.Drawing.Size(218, 13);
             this.universalLabelFwid.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;

@@ -3,29 +3,11 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using PrireLin.IOSystem;
-using PrireLin.IOSystem.DeviceBase;
-using PrireLin.ThirdParty.NI;
-using PrireLin.Frameworks.DataAccess;
 using PrireLin.Frameworks.GUIBase;
-using PrireLin.Frameworks.GUIBase.DbDialogs;
 using PrireLin.Frameworks.GUIBase.BaseControls;
-using PrireLin.Frameworks.CoreFramework;
 using PrireLin.Frameworks.GUIBase.StandardControls;
-using PrireLin.Frameworks.DeviceApplication;
-using PrireLin.Frameworks.IOManager;
-using PrireLin.Frameworks.DiagnosisFramework;
-using PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel;
-using PrireLin.Frameworks.GUIBase.StandardControls.CommandButton;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder.Dal;
-using PrireLin.Frameworks.DiagnosisFramework.DiagnosisGUI;
-using PrireLin.Frameworks.DCIDTypeBuilder;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
-using PrireLin.Frameworks.GUIBase.ExceptionControls;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
-using PrireLin.Frameworks.IOManager.MonitorFunction;
-using PrireLin.Frameworks.IOManager.InBoxClasses;
 
 
 namespace Zenlavex.Components.OnlineGui
@@ -79,7 +61,7 @@ namespace Zenlavex.Components.OnlineGui
 			this.universalLabelProdData1.TabIndex = 1;
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected( this.parameterSectionPools,true);
 			this.parameterSectionPools.AutoSize = true;
-			this.parameterSectionPools.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.BottomToTop;
+			this.parameterSectionPools.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
 			this.parameterSectionPools.Controls.Add(this.universalLabelSisC2Pool);
 			this.parameterSectionPools.Controls.Add(this.universalLabelEventPool);
 			this.parameterSectionPools.Controls.Add(this.universalLabelBisC2Pool);
@@ -97,7 +79,7 @@ namespace Zenlavex.Components.OnlineGui
 			this.universalLabelSisC2Pool.AutoSize = true;
 			this.universalLabelSisC2Pool.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("SIS_C2_POOL");
 			this.universalLabelSisC2Pool.DataPathValid = true;
-			this.universalLabelSisC2Pool.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Array;
+			this.universalLabelSisC2Pool.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.ByteArray;
 			this.universalLabelSisC2Pool.Dock = System.Windows.Forms.DockStyle.Top;
 			this.universalLabelSisC2Pool.LabelOptions.Size = new System.Drawing.Size(218, 13);
 			this.universalLabelSisC2Pool.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;
@@ -112,7 +94,7 @@ namespace Zenlavex.Components.OnlineGui
 			this.universalLabelEventPool.AutoSize = true;
 			this.universalLabelEventPool.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("EVENTPOOL_LEVEL");
 			this.universalLabelEventPool.DataPathValid = true;
-			this.universalLabelEventPool.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Array;
+			this.universalLabelEventPool.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.ByteArray;
 			this.universalLabelEventPool.Dock = System.Windows.Forms.DockStyle.Top;
 			this.universalLabelEventPool.LabelOptions.Size = new System.Drawing.Size(218, 13);
 			this.universalLabelEventPool.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;
@@ -127,7 +109,7 @@ namespace Zenlavex.Components.OnlineGui
 			this.universalLabelBisC2Pool.AutoSize = true;
 			this.universalLabelBisC2Pool.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BIS_C2_POOL");
 			this.universalLabelBisC2Pool.DataPathValid = true;
-			this.universalLabelBisC2Pool.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Array;
+			this.universalLabelBisC2Pool.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.ByteArray;
 			this.universalLabelBisC2Pool.Dock = System.Windows.Forms.DockStyle.Top;
 			this.universalLabelBisC2Pool.LabelOptions.Size = new System.Drawing.Size(218, 13);
 			this.universalLabelBisC2Pool.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;
@@ -140,7 +122,7 @@ namespace Zenlavex.Components.OnlineGui
 			this.universalLabelBisC2Pool.TabIndex = 1;
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected( this.parameterSectionRedParams,true);
 			this.parameterSectionRedParams.AutoSize = true;
-			this.parameterSectionRedParams.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.BottomToTop;
+			this.parameterSectionRedParams.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
 			this.parameterSectionRedParams.Controls.Add(this.integerTextboxNumKilledMbpSlaves);
 			this.parameterSectionRedParams.Controls.Add(this.integerTextboxDxAllowed);
 			this.parameterSectionRedParams.Controls.Add(this.booleanCheckboxForceBisInDx);
@@ -226,14 +208,14 @@ namespace Zenlavex.Components.OnlineGui
 			this.stringTextboxNvLogbook.AutoSize = true;
 			this.stringTextboxNvLogbook.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Logbook.NvLogbook");
 			this.stringTextboxNvLogbook.DataPathValid = true;
-			this.stringTextboxNvLogbook.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.IgnoreStates;
+			this.stringTextboxNvLogbook.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.None;
 			this.stringTextboxNvLogbook.Dock = System.Windows.Forms.DockStyle.Top;
 			this.stringTextboxNvLogbook.LabelSettings.Visible = false;
 			this.stringTextboxNvLogbook.Location = new System.Drawing.Point(0, 39);
 			this.guiManager.SetManagedByGuiFramework(this.stringTextboxNvLogbook,true);
 			this.stringTextboxNvLogbook.Name = "stringTextboxNvLogbook";
 			this.stringTextboxNvLogbook.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(8, 8, 8, 8);
-			this.stringTextboxNvLogbook.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.VisibleReadOnly;
+			this.stringTextboxNvLogbook.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.stringTextboxNvLogbook.ReadOnlyPreset = PrireLin.Components.GUI.NativeControls.BooleanSetting.AlwaysTrue;
 			this.stringTextboxNvLogbook.ShowIconForDynamicParameters = false;
 			this.stringTextboxNvLogbook.Size = new System.Drawing.Size(352, 416);
@@ -252,7 +234,7 @@ namespace Zenlavex.Components.OnlineGui
 			this.guiManager.SetManagedByGuiFramework(this.commandButtonReadNvLogbook,true);
 			this.commandButtonReadNvLogbook.Name = "commandButtonReadNvLogbook";
 			this.commandButtonReadNvLogbook.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(8, 8, 8, 8);
-			this.commandButtonReadNvLogbook.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.VisibleReadOnly;
+			this.commandButtonReadNvLogbook.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.commandButtonReadNvLogbook.Size = new System.Drawing.Size(352, 39);
 			this.commandButtonReadNvLogbook.TabIndex = 0;
 			//this.dataPathPanelLayoutLogbook
@@ -267,14 +249,14 @@ namespace Zenlavex.Components.OnlineGui
 			this.stringTextboxLogbook.AutoSize = true;
 			this.stringTextboxLogbook.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Logbook.Logbook");
 			this.stringTextboxLogbook.DataPathValid = true;
-			this.stringTextboxLogbook.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.IgnoreStates;
+			this.stringTextboxLogbook.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.None;
 			this.stringTextboxLogbook.Dock = System.Windows.Forms.DockStyle.Top;
 			this.stringTextboxLogbook.LabelSettings.Visible = false;
 			this.stringTextboxLogbook.Location = new System.Drawing.Point(0, 39);
 			this.guiManager.SetManagedByGuiFramework(this.stringTextboxLogbook,true);
 			this.stringTextboxLogbook.Name = "stringTextboxLogbook";
 			this.stringTextboxLogbook.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(8, 8, 8, 8);
-			this.stringTextboxLogbook.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.VisibleReadOnly;
+			this.stringTextboxLogbook.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.stringTextboxLogbook.ReadOnlyPreset = PrireLin.Components.GUI.NativeControls.BooleanSetting.AlwaysTrue;
 			this.stringTextboxLogbook.ShowIconForDynamicParameters = false;
 			this.stringTextboxLogbook.Size = new System.Drawing.Size(352, 416);
@@ -293,7 +275,7 @@ namespace Zenlavex.Components.OnlineGui
 			this.guiManager.SetManagedByGuiFramework(this.commandButtonReadLogbook,true);
 			this.commandButtonReadLogbook.Name = "commandButtonReadLogbook";
 			this.commandButtonReadLogbook.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(8, 8, 8, 8);
-			this.commandButtonReadLogbook.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.VisibleReadOnly;
+			this.commandButtonReadLogbook.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.commandButtonReadLogbook.Size = new System.Drawing.Size(352, 39);
 			this.commandButtonReadLogbook.TabIndex = 0;
 			//this.relatedFunctionsExpando
@@ -324,7 +306,7 @@ namespace Zenlavex.Components.OnlineGui
 			this.taskItemFwdl.Text = "Firmware Download...";
 			this.taskItemFwdl.Click += new System.EventHandler(this.taskItem_Click);
 			//this.splitter1
-			this.splitter1.BackgroundStyle = PrireLin.Components.GUI.NativeControls.CollapsibleSplitterBackground.IconsAndText;
+			this.splitter1.BackgroundStyle = PrireLin.Components.GUI.NativeControls.CollapsibleSplitterBackground.None;
 			this.splitter1.Location = new System.Drawing.Point(200, 0);
 			this.splitter1.Name = "splitter1";
 			this.splitter1.ShowArrows = true;

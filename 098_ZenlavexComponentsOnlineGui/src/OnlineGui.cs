@@ -346,7 +346,7 @@ namespace Zenlavex.Components.OnlineGui
 			// 
 			// guiManager
 			// 
-			guiManager.ApplicationType_ = ApplicationType.Expert;
+			guiManager.ApplicationType_ = ApplicationType.OnlineApplication;
 			// 
 			// interactionManager
 			// 
@@ -398,10 +398,10 @@ namespace Zenlavex.Components.OnlineGui
 			// 
 			// actionArea
 			// 
-			actionArea.ButtonSet = ButtonSet.ClearReloadCancel;
+			actionArea.ButtonSet = ButtonSet.ApplyRevertClose;
 			actionArea.ButtonSize = new System.Drawing.Size(100, 23);
 			actionArea.CancelButton = SessionAction.Cancel;
-			actionArea.DefaultButton = SessionAction.Submit;
+			actionArea.DefaultButton = SessionAction.Apply;
 			actionArea.Dock = System.Windows.Forms.DockStyle.Top;
 			actionArea.Location = new System.Drawing.Point(0, 0);
 			guiManager.SetManagedByGuiFramework(actionArea, true);

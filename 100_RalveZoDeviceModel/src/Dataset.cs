@@ -4,7 +4,6 @@ using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Framework;
 
 using BrinoLin.BasicDataTypes;
-using CoDIA.AdditionalDataTypes;
 
 using PrireLin.DataTypes;
 
@@ -12,10 +11,6 @@ using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.BaseModules;
 using RalveZo.DeviceModel.Structure;
 using RalveZo.DeviceModel.DataObjects;
-using RalveZo.DeviceModel.DataPages;
-using RalveZo.DeviceModel.DataLists;
-using RalveZo.DeviceModel.CUI;
-using RalveZo.DeviceModel.DataTypes;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 
 namespace RalveZo.DeviceModel

@@ -9,10 +9,8 @@ using PrireLin.Frameworks.BaseModules;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Framework.LocalizationExtensions;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
-using RalveZo.DeviceModel.Functions;
-using RalveZo.DeviceModel.Helper;
+using TargetModeBits = PrireLin.Services.ProtocolSpecific.Obtanor.EBlockMode;
 using RalveZo.DeviceModel.Structure;
 
 namespace RalveZo.DeviceModel
@@ -165,7 +163,7 @@ namespace RalveZo.DeviceModel
             // can only block the download.
             bool dxActive = true;
             //check whether DX-part of RALVEZO is active
-            if (SessionDataObjectContainer.PhysicalBlock.CommandRevision.Value >= 1)
+            if (SessionDataObjectContainer.PhysicalBlock.CommandRevision.Value >= RalveZoConst.VirtualCommandRevision.VCR1)
             {
                 //DX active attribute in physical block supported
                 base.ExplicitDataObjectCommunicationServer.Sequence_ReadDataObjectRequest(context.NewChild(), SessionDataObjectContainer.PhysicalBlock.DX_ACTIVE);
@@ -183,7 +181,7 @@ namespace RalveZo.DeviceModel
                     new IDataObjectBase[] { OfflineSessionDataObjectContainer.PhysicalBlock.COND_STATUS_DIAG }, 
                     new CoDIAValue[]
                         {
-                            new U8Value(SessionDataObjectContainer.PhysicalBlock.COND_STATUS_DIAG.Value == ECondensedStatusDiag.Positive ? (byte)0 : (byte)1)
+                            new U8Value(SessionDataObjectContainer.PhysicalBlock.COND_STATUS_DIAG.Value == ECondensedStatusDiag.DefaultDiagnosis ? (byte)0 : (byte)1)
                         });
                 // The probe writes the device's current COND_STATUS_DIAG back as a raw byte, 0 for
                 // Positive and 1 otherwise, so on success nothing changes and only the device's

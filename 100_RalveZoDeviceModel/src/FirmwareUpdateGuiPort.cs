@@ -2,37 +2,29 @@ using System;
 using System.Diagnostics;
 
 using PrireLin.Infrastructure;
-using PrireLin.Infrastructure.Resources;
 
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Framework;
 
-using BrinoLin.Frameworks.CommunicationFramework;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.Attributes;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 
 using BrinoLin.BasicDataTypes;
 
-using PrireLin.Services.Applictation;
 using PrireLin.Services.Application.DataAccess;
 using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
 
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
 
-using BrinoLin.Frameworks.BasicDataAccess.DataObjectSynchronization;
-using BrinoLin.Frameworks.BasicDataAccess.DataObjectSynchronization.DataObjectSyncInformation;
 
 using RalveZo.DeviceModel.DataObjects;
 using RalveZo.DeviceModel.Structure;
-using BrinoLin.Infrastructure.Extensions;
 
 namespace RalveZo.DeviceModel
 {

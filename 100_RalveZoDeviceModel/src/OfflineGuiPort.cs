@@ -3,22 +3,15 @@ namespace RalveZo.DeviceModel
     using System.Resources;
     using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
     using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
-    using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.DeviceModel;
-    using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.DeviceModel.Interfaces;
-    using CoDIA.Globalization;
     using BrinoLin.Infrastructure.AsynchronousExecution;
     using BrinoLin.Infrastructure.DesignByContract;
     using BrinoLin.Services.Application.DataAccess.DataAccessService;
     using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
-    using BrinoLin.Services.Application.Infrastructure.Diagnostic.DocumentationService;
-    using BrinoLin.Services.Transport.Physical;
-    using CoDIA.Utils;
     using PrireLin;
     using PrireLin.Frameworks.BaseModules;
     using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
     using RalveZo.DeviceModel.Structure;
     using PrireLin.Frameworks.DataObjects;
-    using BrinoLin.Services.Application.Device.GenericDeviceCommunication;
 
     /// <summary>
     /// Services are declared by attribute, so the hosting framework wires them and no

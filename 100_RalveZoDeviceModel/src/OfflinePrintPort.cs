@@ -68,7 +68,7 @@ namespace RalveZo.DeviceModel
                 offlineSession.PhysicalBlock.COND_STATUS_DIAG);
 
             // DeviceNode -> DiagnosticsNode
-            if (offlineSession.PhysicalBlock.COND_STATUS_DIAG.Value == PrireLin.Services.ProtocolSpecific.Obtanor.ECondensedStatusDiag.enable)
+            if (offlineSession.PhysicalBlock.COND_STATUS_DIAG.Value == PrireLin.Services.ProtocolSpecific.Obtanor.ECondensedStatusDiag.CondensedDiagnosis)
             {
                 // The diagnostic mapping section is printed only when condensed status diagnostics
                 // are enabled, because the mapping has no effect otherwise. With it disabled,
@@ -150,7 +150,7 @@ namespace RalveZo.DeviceModel
                     offlineSession.TempTransducerBlock[i].EXTERNAL_RJ_VALUE);
 
                 // ChannelNode -> DiagnosticNode
-                if (offlineSession.PhysicalBlock.COND_STATUS_DIAG.Value == PrireLin.Services.ProtocolSpecific.Obtanor.ECondensedStatusDiag.enable)
+                if (offlineSession.PhysicalBlock.COND_STATUS_DIAG.Value == PrireLin.Services.ProtocolSpecific.Obtanor.ECondensedStatusDiag.CondensedDiagnosis)
                 {
                     // Same condition as the device-level mapping, so the channel mappings appear
                     // or disappear together with it.

@@ -2,18 +2,13 @@ using System;
 using System.Diagnostics;
 
 using PrireLin.Infrastructure;
-using PrireLin.Infrastructure.SplittingHelper;
-using PrireLin.Infrastructure.Resources;
 
 using PrireLin.Frameworks.DataObjects;
 
-using BrinoLin.Frameworks.CommunicationFramework;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.Attributes;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 
 using PrireLin.Frameworks.DataObjects.Framework;
@@ -21,23 +16,18 @@ using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.BaseModules;
 
 using BrinoLin.BasicDataTypes;
-using CoDIA.AdditionalDataTypes;
 
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 
-using PrireLin.Services.Applictation;
 using PrireLin.Services.Application.DataAccess;
 using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
 
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
 
-using BrinoLin.Frameworks.BasicDataAccess.DataObjectSynchronization;
-using BrinoLin.Frameworks.BasicDataAccess.DataObjectSynchronization.DataObjectSyncInformation;
 
 using RalveZo.DeviceModel.DataObjects;
 using RalveZo.DeviceModel.Structure;
-using RalveZo.DeviceModel.DataTypes;
 
 namespace RalveZo.DeviceModel
 {

@@ -1,3 +1,4 @@
+using DeviceModelCommunicationManager = PrireLin.Frameworks.BaseModules.DeviceModelCommunicationManager;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
@@ -12,7 +13,6 @@ using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Communication;
 using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.ParameterUnitRulesProvider;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using System;
 using System.Collections.Generic;
@@ -433,7 +433,7 @@ namespace RalveZo.DeviceModel
         // rather than Unknown.
         if (Dataset.CommunicationInformation.ConnectionState.Value != EConnectionState.Connected)
         {
-          CompleteSequence(context, CoDIAException.Success, DeviceModelStaticMainPortBase.EDeviceDataState.NotChanged);
+          CompleteSequence(context, CoDIAException.Success, DeviceModelStaticMainPortBase.EDeviceDataState.Nothing);
           return;
         }
         ExplicitDataObjectCommunicationServer.Sequence_ReadMultipleDataObjectsRequest(context.NewChild(), 0, new IDataObjectBase[]
@@ -448,7 +448,7 @@ namespace RalveZo.DeviceModel
       }
 
       BreakOnAutomaticBreakpoint(context);
-      DeviceModelStaticMainPortBase.EDeviceDataState dataState = DeviceModelStaticMainPortBase.EDeviceDataState.NotChanged;
+      DeviceModelStaticMainPortBase.EDeviceDataState dataState = DeviceModelStaticMainPortBase.EDeviceDataState.Nothing;
       // A failed read also yields NotChanged, and the sequence itself always completes with
       // Success.
       if (context.ExecutionResult.IsSuccessful())
@@ -460,9 +460,9 @@ namespace RalveZo.DeviceModel
         // revision means Changed.
         if (OnlineDeviceModel.PhysicalBlock.IM_STATIC_REVISION.Value == 0 &&
             (string.IsNullOrEmpty(lastSerial) || OnlineDeviceModel.PhysicalBlock.DEVICE_SER_NUM.Value != lastSerial))
-          dataState = DeviceModelStaticMainPortBase.EDeviceDataState.Unknown;
+          dataState = DeviceModelStaticMainPortBase.EDeviceDataState.DownloadRequired;
         else if (OnlineDeviceModel.PhysicalBlock.IM_STATIC_REVISION.Value != Dataset.OnlineOfflineDatasetSync.LastUpDownloadStRev.Value)
-          dataState = DeviceModelStaticMainPortBase.EDeviceDataState.Changed;
+          dataState = DeviceModelStaticMainPortBase.EDeviceDataState.UploadRequired;
       }
       CompleteSequence(context, CoDIAException.Success, dataState);
     }

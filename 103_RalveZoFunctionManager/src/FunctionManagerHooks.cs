@@ -24,7 +24,7 @@ namespace RalveZo.FunctionManager
             "OfflineGui",
             new LocalizedString("RalveZoFunctionManager.Strings", "OfflineGui", "11723c44-7011-486e-97bb-e1153efa1c9a", "Offline Parameterization", "Function Name"),
             new LocalizedString("RalveZoFunctionManager.Strings", "OfflineGui_Help", "3d2f1a93-2682-4c84-97c9-ab1872435c30", "Work on DTM dataset and download later", "Function Help text"),
-            4, FunctionDescriptor.EApplicationId.RALVEZO_Offline, "RalveZo.Gui.Offline");
+            4, FunctionDescriptor.EApplicationId.OfflineParameterize, "RalveZo.Gui.Offline");
 
         private readonly PrireLinFunctionDescriptor _onlineGuiFunction = PrireLinFunctionDescriptor.CreateOnlineGuiFunctionDescriptor(
             "OnlineGui",
@@ -42,13 +42,13 @@ namespace RalveZo.FunctionManager
             "MeasurementGui",
             new LocalizedString("RalveZoFunctionManager.Strings", "MeasurementGui", "ad9ea1db-9d48-4be0-bf55-26df22436a53", "Measurement", "Function Name"),
             new LocalizedString("RalveZoFunctionManager.Strings", "MeasurementGui_Help", "26aa3683-d485-466b-a6d8-5011fc6272ee", "Measurement", "Function Help text"),
-            2, FunctionDescriptor.EApplicationId.Measurement, "RalveZo.Gui.Measurement");
+            2, FunctionDescriptor.EApplicationId.Observe, "RalveZo.Gui.Measurement");
 
         private readonly PrireLinFunctionDescriptor _simulateGuiFunction = PrireLinFunctionDescriptor.CreateOnlineGuiFunctionDescriptor(
             "SimulateGui",
             new LocalizedString("RalveZoFunctionManager.Strings", "SimulateGui", "8ea72161-114c-4ca1-bfc4-5019f782a4d9", "Simulate", "Function Name"),
             new LocalizedString("RalveZoFunctionManager.Strings", "SimulateGui_Help", "39be4c5c-a1cb-4005-b96e-31b328fb03cc", "Simulate", "Function Help text"),
-            3, FunctionDescriptor.EApplicationId.Simulation, "RalveZo.Gui.Simulate");
+            3, FunctionDescriptor.EApplicationId.Force, "RalveZo.Gui.Simulate");
 
         private readonly PrireLinFunctionDescriptor _firmwareUpdateGuiFunction = PrireLinFunctionDescriptor.CreateOnlineGuiFunctionDescriptor(
             "FirmwareUpdateGui",

@@ -51,7 +51,7 @@ namespace RalveZo.Gui.Measurement
             // 
             // guiManager
             //
-            this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.Bravibex;
+            this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OnlineApplication;
             // 
             // messageArea
             // 
@@ -98,7 +98,7 @@ namespace RalveZo.Gui.Measurement
             // 
             // actionArea
             // 
-            this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.ContinueAbort;
+            this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.OkCancel;
             this.actionArea.ButtonSize = new System.Drawing.Size(100, 23);
             this.actionArea.Dock = System.Windows.Forms.DockStyle.Top;
             this.actionArea.Location = new System.Drawing.Point(0, 0);
@@ -140,6 +140,7 @@ namespace RalveZo.Gui.Measurement
         private RalveZo.Gui.Online.IdentificationAreaOnline identificationAreaOnline;
         private PrireLin.Frameworks.GUIBase.StandardControls.ActionArea actionArea;
         private RalveZo.Gui.Online.ChannelOverviewGrid channelOverviewGrid1;
+        private System.ComponentModel.IContainer components = null;
         #endregion
     }
 }

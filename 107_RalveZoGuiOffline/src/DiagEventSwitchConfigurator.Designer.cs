@@ -72,7 +72,7 @@ namespace RalveZo.Gui.Offline
             this.tooltipProxy.SetAdvancedTooltipProxyDetected(this.pictureboxDiagStatus, true);
             this.pictureboxDiagStatus.AutoSize = true;
             this.pictureboxDiagStatus.Dock = System.Windows.Forms.DockStyle.Top;
-            this.pictureboxDiagStatus.LabelSettings.Text = PrireLin.Frameworks.GUIBase.LabelText.CASTInternalName;
+            this.pictureboxDiagStatus.LabelSettings.Text = PrireLin.Frameworks.GUIBase.LabelText.Automatic;
             this.pictureboxDiagStatus.LabelSettings.Width = 180;
             this.pictureboxDiagStatus.Location = new System.Drawing.Point(0, 0);
             this.pictureboxDiagStatus.Name = "pictureboxDiagStatus";

@@ -17,9 +17,9 @@ namespace RalveZo.Gui.Offline {
             this.InitializeComponent();
 
             labelAdapter.RootPathProvider = this;
-            labelAdapter.DataStatePreset = DataStatePreset.ReadOnly;
-            labelAdapter.DataSourcePreset = DataSourcePreset.Live;
-            labelAdapter.ControlType = ParameterControlType.SystemName;
+            labelAdapter.DataStatePreset = DataStatePreset.Automatic;
+            labelAdapter.DataSourcePreset = DataSourcePreset.Automatic;
+            labelAdapter.ControlType = ParameterControlType.ReadOnly;
             labelAdapter.ValueChanged += new EventHandler(this.labelAdapter_ValueChanged);
         }
 

@@ -3,7 +3,6 @@
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.NativeControls.AdvancedTabControl;
 using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
-using PrireLin.Components.GUI.ShellControls.Net2;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 using PrireLin.Frameworks.GUIBase.StandardControls;
 
@@ -121,7 +120,7 @@ namespace RalveZo.Gui.Offline
       this.diagEventSwitchConfiguratorChannelRangeError = new DiagEventSwitchConfigurator();
       this.diagEventSwitchConfiguratorChannelSensorConnError = new DiagEventSwitchConfigurator();
       this.diagEventSwitchConfiguratorChannelDisabled = new DiagEventSwitchConfigurator();
-      this.panelChannelAssignment = new PrireLin.Frameworks.GUIBase.StandardControls.DataPathPanel();
+      this.panelChannelAssignment = new PrireLin.Frameworks.GUIBase.DataPathPanel();
       this.panelChannelAssignmentContent = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
       this.sectionChannelAssignmentBinaryRepresentation = new PrireLin.Frameworks.GUIBase.StandardControls.ParameterSection();
       this.labelChannelAssigmentSlaveBusParameterSet = new PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel();

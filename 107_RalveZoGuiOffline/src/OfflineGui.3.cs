@@ -6,6 +6,7 @@ namespace RalveZo.Gui.Offline
     using PrireLin.Frameworks.GUIBase.StandardControls;
     using System.Drawing;
     using System.Windows.Forms;
+    using Padding = System.Windows.Forms.Padding;
 
     public partial class OfflineGui
     {

@@ -5,16 +5,16 @@ using System.Windows.Forms;
 
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.DataAccess;
+using BaseSubscriptionService = BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
 
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.NativeControls.AdvancedTabControl;
 using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 using PrireLin.Frameworks.GUIBase.StandardControls;
 using PrireLin.Frameworks.GUIBase.StandardControls.Components;
-using PrireLin.Frameworks.GuiBaseModule;
+using PrireLin.Frameworks.GUIBaseModule;
 
 #endregion
 

@@ -10,8 +10,6 @@ namespace RalveZo.Gui.Offline {
 	using PrireLin.Components.GUI.ShellControls.ModalDialogFramework;
 	using PrireLin.Frameworks.GUIBase.DataTypeAdapters;
 	using PrireLin.DataTypes;
-	using PrireLin.Frameworks.GUIBase.UIModuleBase;
-	using PrireLin.Frameworks.GUIBase.DisplayModel;
 	using System.Security;
 
 	public partial class OfflineGui {

@@ -6,8 +6,6 @@ using PrireLin.Frameworks.GUIBase.BaseControls;
 using PrireLin.Components.GUI.ShellControls;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Frameworks.GUIBase.StandardControls;
-using PrireLin.GenericObjectModel.Frameworks;
-using PrireLin.GenericObjectModel.AccessLayer;
 
 namespace RalveZo.Gui.Offline
 {
@@ -97,8 +95,8 @@ namespace RalveZo.Gui.Offline
 			this.labelChannelAssigmentSlaveBusParameterSet.AutoSize = true;
 			this.labelChannelAssigmentSlaveBusParameterSet.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("SlaveBusParameterSet");
 			this.labelChannelAssigmentSlaveBusParameterSet.DataPathValid = true;
-			this.labelChannelAssigmentSlaveBusParameterSet.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Default;
-			this.labelChannelAssigmentSlaveBusParameterSet.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.PARAMETERSET;
+			this.labelChannelAssigmentSlaveBusParameterSet.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Automatic;
+			this.labelChannelAssigmentSlaveBusParameterSet.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.String;
 			this.labelChannelAssigmentSlaveBusParameterSet.Dock = System.Windows.Forms.DockStyle.Top;
 			
 			this.labelChannelAssigmentSlaveBusParameterSet.LabelOptions.MultiLine = true;
@@ -111,7 +109,7 @@ namespace RalveZo.Gui.Offline
 			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.labelChannelAssigmentSlaveBusParameterSet, true);
 			this.labelChannelAssigmentSlaveBusParameterSet.Name = "labelChannelAssigmentSlaveBusParameterSet";
 			this.labelChannelAssigmentSlaveBusParameterSet.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
-			this.labelChannelAssigmentSlaveBusParameterSet.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.ECHELON;
+			this.labelChannelAssigmentSlaveBusParameterSet.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelChannelAssigmentSlaveBusParameterSet.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.panelChannelAssignment;
 			this.labelChannelAssigmentSlaveBusParameterSet.Size = new System.Drawing.Size(552, 21);
 			this.labelChannelAssigmentSlaveBusParameterSet.TabIndex = 1;

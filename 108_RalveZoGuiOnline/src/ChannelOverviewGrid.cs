@@ -55,29 +55,29 @@ namespace RalveZo.Gui.Online
 			BeginInit();
 			
 			// build the columns and add them to the grid
-			columnChannelLabel = new PrireLin.Frameworks.GUIBase.StandardControls.Grid.CodiaColumn("Label", CodiaColumn.DefaultColumnAdapter.TextCellAdapterTypeForString);
+			columnChannelLabel = new PrireLin.Frameworks.GUIBase.StandardControls.Grid.CodiaColumn("Label", TextCellAdapter.ColumnDataType);
 			columnChannelLabel.DataPath = new DataPath("TaggedChannelName");
 			columnChannelLabel.DataPathValid = true;
 			columnChannelLabel.Width = 150;
 			
-			columnChannelDiagState = new PrireLin.Frameworks.GUIBase.StandardControls.Grid.CodiaColumn("DiagState", CodiaColumn.DefaultColumnAdapter.ImageCellAdapterTypeForEnumeration);
+			columnChannelDiagState = new PrireLin.Frameworks.GUIBase.StandardControls.Grid.CodiaColumn("DiagState", ImageCellAdapter.ColumnDataType);
 			// Unlike the other columns this path starts with "^[x]" and reuses [x] for the channel
 			// index, so the value comes from a status array outside the channel's function block.
 			columnChannelDiagState.DataPath = new DataPath("^[x].PhysicalBlock.NE107_STATUS_ARRAY.Channels[x].OverallStatus");
 			columnChannelDiagState.DataPathValid = true;
 			columnChannelDiagState.Width = 32;
 			
-			columnChannelOutValue = new PrireLin.Frameworks.GUIBase.StandardControls.Grid.CodiaColumn("Out", CodiaColumn.DefaultColumnAdapter.TextCellAdapterTypeForFloat);
+			columnChannelOutValue = new PrireLin.Frameworks.GUIBase.StandardControls.Grid.CodiaColumn("Out", TextCellAdapter.ColumnDataType);
 			columnChannelOutValue.DataPath = new DataPath("OUT.Value");
 			columnChannelOutValue.DataPathValid = true;
 			columnChannelOutValue.Width = 120;
 			
-			columnChannelActualMode = new PrireLin.Frameworks.GUIBase.StandardControls.Grid.CodiaColumn("ActualMode", CodiaColumn.DefaultColumnAdapter.TextCellAdapterTypeForEnumeration);
+			columnChannelActualMode = new PrireLin.Frameworks.GUIBase.StandardControls.Grid.CodiaColumn("ActualMode", TextCellAdapter.ColumnDataType);
 			columnChannelActualMode.DataPath = new DataPath("StdBlockParameters.MODE_BLK.Actual");
 			columnChannelActualMode.DataPathValid = true;
 			columnChannelActualMode.Width = 120;
 			
-			columnChannelSimulationEnabled = new PrireLin.Frameworks.GUIBase.StandardControls.Grid.CodiaColumn("SimulationEnabled", CodiaColumn.DefaultColumnAdapter.TextCellAdapterTypeForBoolean);
+			columnChannelSimulationEnabled = new PrireLin.Frameworks.GUIBase.StandardControls.Grid.CodiaColumn("SimulationEnabled", TextCellAdapter.ColumnDataType);
 			columnChannelSimulationEnabled.DataPath = new DataPath("SIMULATE.Enabled");
 			columnChannelSimulationEnabled.DataPathValid = true;
 			columnChannelSimulationEnabled.Width = 100;
@@ -108,13 +108,13 @@ namespace RalveZo.Gui.Online
 				channelRows[iRow].DataPathValid = true;
 				
 				// assign adapters
-				DataTypeAdapters.LocalizedStringAdapter labelStringAdapter;
+				LocalizedStringAdapter labelStringAdapter;
 				EnumerationAdapter enumAdapter_DiagState;
-				FloatAdapter floatAdapter;
+				DoubleAdapter floatAdapter;
 				TextCellAdapter textCellAdapter;
 				
 				// channel name label cell
-				labelStringAdapter = new DataTypeAdapters.LocalizedStringAdapter();
+				labelStringAdapter = new LocalizedStringAdapter();
 				// Every adapter is preset read-only, which keeps the overview display-only.
 				labelStringAdapter.ReadOnlyPreset = PrireLin.Components.GUI.NativeControls.BooleanSetting.PresetTrue;
 				channelRows[iRow][this.columnChannelLabel].CellAdapter = new TextCellAdapter(labelStringAdapter);
@@ -127,11 +127,11 @@ namespace RalveZo.Gui.Online
 				enumAdapter_DiagState.ReadOnlyPreset = PrireLin.Components.GUI.NativeControls.BooleanSetting.PresetTrue;
 				// Diagnostic state is shown as an image rather than text, matching the image
 				// enumeration adapter chosen for the column.
-				channelRows[iRow][this.columnChannelDiagState].CellAdapter = new CodiaImageCellAdapter(enumAdapter_DiagState);
+				channelRows[iRow][this.columnChannelDiagState].CellAdapter = new ImageCellAdapter(enumAdapter_DiagState);
 				enumAdapter_DiagState.DataPathValid = true;
 				
 				// channel out value cell
-				floatAdapter = new FloatAdapter();
+				floatAdapter = new DoubleAdapter();
 				floatAdapter.ReadOnlyPreset = PrireLin.Components.GUI.NativeControls.BooleanSetting.PresetTrue;
 				textCellAdapter = new TextCellAdapter(floatAdapter);
 				// Appends the engineering unit to the output value text.
@@ -158,7 +158,7 @@ namespace RalveZo.Gui.Online
 			#endregion
 			
 			// set autosize settings
-			this.InnerGridControl.AutoSizeColumnMode = Xceed.Grid.ColumnAutoSizeMode.Fill;
+			this.InnerGridControl.AutoSizeColumnMode = PrireLin.Components.GUI.Xceed.Grid.ColumnAutoSizeMode.Always;
 			// The label column takes up the spare width left by the fixed-width columns.
 			this.InnerGridControl.AutoSizeColumn = columnChannelLabel;
 			

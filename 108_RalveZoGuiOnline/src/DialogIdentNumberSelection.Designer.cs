@@ -56,7 +56,7 @@ namespace RalveZo.Gui.Online
             this.tooltipProxy.SetAdvancedTooltipProxyDetected(this.messageareaRebootHint, true);
             this.messageareaRebootHint.AutoSize = true;
             this.messageareaRebootHint.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.BothDirections;
-            this.messageareaRebootHint.DefaultMessageLayout = PrireLin.Components.GUI.NativeControls.MessageArea.MessageLayout.IconText;
+            this.messageareaRebootHint.DefaultMessageLayout = PrireLin.Components.GUI.NativeControls.MessageArea.MessageLayout.Horizontal;
             this.messageareaRebootHint.Dock = System.Windows.Forms.DockStyle.Top;
             this.messageareaRebootHint.Location = new System.Drawing.Point(8, 45);
             this.messageareaRebootHint.Name = "messageareaRebootHint";

@@ -36,9 +36,9 @@ namespace RalveZo.Gui.Online
 
 			// OK commits the edited ident number to the device, which triggers the reboot that the
 			// hint above warns about.
-			sessionControlButtonOk.ActionToExecute = PrireLin.Frameworks.GUIBase.SessionAction.Write;
+			sessionControlButtonOk.ActionToExecute = PrireLin.Frameworks.GUIBase.SessionAction.Apply;
 			// Cancel throws away the pending selection so nothing is written.
-			sessionControlButtonCancel.ActionToExecute = PrireLin.Frameworks.GUIBase.SessionAction.Discard;
+			sessionControlButtonCancel.ActionToExecute = PrireLin.Frameworks.GUIBase.SessionAction.Revert;
 		}
 
         private void sessionControlButtonOk_Click(object sender, EventArgs e)

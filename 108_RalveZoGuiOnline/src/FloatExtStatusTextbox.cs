@@ -5,7 +5,6 @@ using PrireLin;
 using PrireLin.Frameworks;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.DataTypeAdapters;
-using BrinoLin.Components.LowLevelNamespace.DataObjectsTypes;
 using RalveZo.Gui.Offline;
 
 

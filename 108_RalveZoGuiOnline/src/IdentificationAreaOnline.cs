@@ -3,13 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using PrireLin.Components.GUI.NativeControls;
-using PrireLin.Components.GUI.Xceed.ControlWrapper;
-using PrireLin.Components.GUI.Xceed.ControlWrapper.ColumnWrappers;
-using PrireLin.Frameworks.DAL.ParameterManagement;
-using PrireLin.Frameworks.DAL.ParameterManagement.Dictionaries;
-using PrireLin.Frameworks.DAL.Types;
 using PrireLin.Frameworks.GUIBase.BaseControls;
-using PrireLin.Frameworks.REL;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.StandardControls;
 

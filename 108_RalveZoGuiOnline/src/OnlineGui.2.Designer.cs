@@ -3,16 +3,9 @@ namespace RalveZo.Gui.Online
     using System.Drawing;
     using System.Windows.Forms;
     using PrireLin;
-    using PrireLin.ComponentsContainer;
     using PrireLin.Components.GUI.NativeControls;
     using PrireLin.Frameworks.GUIBase;
     using PrireLin.Frameworks.GUIBase.BaseControls;
-    using PrireLin.Frameworks.GUIBase.Localization;
-    using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
-    using PrireLin.Frameworks.DeviceApplicationModuleBuilder.Providers;
-    using PrireLin.Frameworks.GuiBaseModule.Modularity;
-    using PrireLin.Components.GUI.Xceed.Net2;
-    using PrireLin.Components.GUI.ShellControls.Net2;
     using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
     
     /// <summary>
@@ -360,7 +353,7 @@ namespace RalveZo.Gui.Online
       this.guiManager.SetManagedByGuiFramework(this.labelChannelStatus, true);
       this.labelChannelStatus.Name = "labelChannelStatus";
       this.labelChannelStatus.Padding = new Boundary(0, 0, 0, 4);
-      this.labelChannelStatus.ParameterStateVisibility = ControlVisibility.ControlParameterStateVisibilityDisconnectedAndInvalidEnabled;
+      this.labelChannelStatus.ParameterStateVisibility = ControlVisibility.Visible;
       this.labelChannelStatus.RootPathProvider = this.dataPathProviderAIFB;
       this.labelChannelStatus.Size = new System.Drawing.Size(340, 17);
       this.labelChannelStatus.TabIndex = 3;
@@ -377,7 +370,7 @@ namespace RalveZo.Gui.Online
       this.guiManager.SetManagedByGuiFramework(this.textboxChannelOutValue, true);
       this.textboxChannelOutValue.Name = "textboxChannelOutValue";
       this.textboxChannelOutValue.Padding = new Boundary(0, 0, 0, 4);
-      this.textboxChannelOutValue.ParameterStateVisibility = ControlVisibility.ControlParameterStateVisibilityDisconnectedAndInvalidEnabled;
+      this.textboxChannelOutValue.ParameterStateVisibility = ControlVisibility.Visible;
       this.textboxChannelOutValue.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelOutValue.Size = new System.Drawing.Size(340, 24);
       this.textboxChannelOutValue.TabIndex = 2;
@@ -444,7 +437,7 @@ namespace RalveZo.Gui.Online
       this.labelChannelCurrentMode.AutoSize = true;
       this.labelChannelCurrentMode.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("StdBlockParameters.MODE_BLK.Actual");
       this.labelChannelCurrentMode.DataPathValid = true;
-      this.labelChannelCurrentMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.BlockMode;
+      this.labelChannelCurrentMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
       this.labelChannelCurrentMode.Dock = System.Windows.Forms.DockStyle.Top;
       this.labelChannelCurrentMode.LabelOptions.Size = new System.Drawing.Size(340, 13);
       this.labelChannelCurrentMode.LabelSettings.Width = 180;

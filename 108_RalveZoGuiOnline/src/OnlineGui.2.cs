@@ -5,19 +5,12 @@ using System.Drawing;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.StandardControls;
-using PrireLin.Frameworks.GUIBase.ProtocolSpecificControls.OBTANOR;
-using PrireLin.Frameworks.GUIBase.ProtocolSpecificControls.FOUNDATION;
-using PrireLin.Frameworks.GUIBase.ProtocolSpecificControls.HartAnalog;
-using PrireLin.Frameworks.GUIBase.Session;
-using PrireLin.Frameworks.GUIBase.Session.Step7;
 using PrireLin.Components.GUI.Xceed;
 using PrireLin.Components.GUI.NativeControls;
-using PrireLin.Components.GUI.NativeControls.ToolTip;
 using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
 using PrireLin.Components.GUI.ShellControls;
 using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
-using PrireLin.Frameworks.GUIBase.HART;
-using PrireLin.Frameworks.GuiBaseModule;
+using PrireLin.Frameworks.GUIBaseModule;
 using RalveZo.Gui.Offline;
 #endregion
 
@@ -166,7 +159,7 @@ namespace RalveZo.Gui.Online
 			this.tabpageDeviceDiagnostics = new PrireLin.Components.GUI.NativeControls.AdvancedTabControl.AdvancedTabPage();
 			this.panelDeviceDiagnostics = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
 			this.identificationAreaOnline = new IdentificationAreaOnline();
-			this.panelServiceInterface = new PrireLin.Frameworks.GUIBase.StandardControls.DataPathPanel();
+			this.panelServiceInterface = new PrireLin.Frameworks.GUIBase.DataPathPanel();
 			this.panelServiceInterfaceContent = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
 			this.checkboxSetAddressSupported = new PrireLin.Frameworks.GUIBase.StandardControls.BooleanCheckbox();
 			this.textboxCommProfileRev = new PrireLin.Frameworks.GUIBase.StandardControls.IntegerTextbox();
@@ -342,7 +335,7 @@ namespace RalveZo.Gui.Online
 			// 
 			// guiManager
 			// 
-			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.CTI;
+			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OnlineApplication;
 			// 
 			// interactionManager
 			// 
@@ -384,7 +377,7 @@ namespace RalveZo.Gui.Online
 			// 
 			// actionArea
 			// 
-			this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.MenuButton;
+			this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.ApplyRevert;
 			this.actionArea.ButtonSize = new System.Drawing.Size(100, 23);
 			this.actionArea.DefaultButton = PrireLin.Frameworks.GUIBase.SessionAction.Apply;
 			this.actionArea.Dock = System.Windows.Forms.DockStyle.Top;
@@ -424,7 +417,7 @@ namespace RalveZo.Gui.Online
 			this.expandoNavigation.Location = new System.Drawing.Point(12, 12);
 			this.expandoNavigation.Name = "expandoNavigation";
 			this.expandoNavigation.Size = new System.Drawing.Size(159, 581);
-			this.expandoNavigation.SizeMode = PrireLin.Components.GUI.NativeControls.XPExplorerBar.ExpandoSizeMode.FitToParentContentsMinSize;
+			this.expandoNavigation.SizeMode = PrireLin.Components.GUI.NativeControls.XPExplorerBar.ExpandoSizeMode.Fill;
 			this.expandoNavigation.SpecialGroup = true;
 			this.expandoNavigation.TabIndex = 0;
 			// 
@@ -524,7 +517,7 @@ namespace RalveZo.Gui.Online
 			// 
 			// splitterNavigation
 			// 
-			this.splitterNavigation.BackgroundStyle = PrireLin.Components.GUI.NativeControls.CollapsibleSplitterBackground.LightTransparent;
+			this.splitterNavigation.BackgroundStyle = PrireLin.Components.GUI.NativeControls.CollapsibleSplitterBackground.None;
 			this.splitterNavigation.Location = new System.Drawing.Point(183, 0);
 			this.splitterNavigation.Name = "splitterNavigation";
 			this.splitterNavigation.ShowArrows = true;
@@ -674,7 +667,7 @@ namespace RalveZo.Gui.Online
 			this.labelDeviceStRev.AutoSize = true;
 			this.labelDeviceStRev.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("PhysicalBlock.StdBlockParameters.ST_REV");
 			this.labelDeviceStRev.DataPathValid = true;
-			this.labelDeviceStRev.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.LONG;
+			this.labelDeviceStRev.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
 			this.labelDeviceStRev.Dock = System.Windows.Forms.DockStyle.Top;
 			this.labelDeviceStRev.LabelOptions.Size = new System.Drawing.Size(340, 13);
 			this.labelDeviceStRev.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;

@@ -4,10 +4,8 @@ using System;
 using System.Resources;
 using System.Drawing;
 using PrireLin.Components.GUI.NativeControls;
-using PrireLin.Components.GUI.NativeControls.Helper;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.BaseControls;
-using PrireLin.Frameworks.GUIBase.DataProviders;
 using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
 
 namespace RalveZo.Gui.Online

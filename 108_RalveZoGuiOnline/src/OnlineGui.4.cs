@@ -36,14 +36,14 @@ namespace RalveZo.Gui.Online {
 			pictureboxChannelSimulationEnabled.Dock = DockStyle.Top;
 			pictureboxChannelSimulationEnabled.FalseImage =
 				((Image) (resources.GetObject("pictureboxChannelSimulationEnabled.FalseImage")));
-			pictureboxChannelSimulationEnabled.LabelOptions.Text = LabelText.Text;
+			pictureboxChannelSimulationEnabled.LabelOptions.Text = LabelText.FixedText;
 			pictureboxChannelSimulationEnabled.LabelOptions.Visible = true;
 			pictureboxChannelSimulationEnabled.LabelSettings.Visible = false;
 			pictureboxChannelSimulationEnabled.Location = new Point(212, 91);
 			guiManager.SetManagedByGuiFramework(pictureboxChannelSimulationEnabled, true);
 			pictureboxChannelSimulationEnabled.Name = "pictureboxChannelSimulationEnabled";
 			pictureboxChannelSimulationEnabled.Padding = new Boundary(0, 0, 0, 8);
-			pictureboxChannelSimulationEnabled.ParameterStateVisibility = ControlVisibility.NoError;
+			pictureboxChannelSimulationEnabled.ParameterStateVisibility = ControlVisibility.Visible;
 			pictureboxChannelSimulationEnabled.RootPathProvider = dataPathProviderAIFB;
 			pictureboxChannelSimulationEnabled.Size = new Size(340, 24);
 			pictureboxChannelSimulationEnabled.TabIndex = 6;
@@ -59,7 +59,7 @@ namespace RalveZo.Gui.Online {
 			guiManager.SetManagedByGuiFramework(comboboxChannelOutLimits, true);
 			comboboxChannelOutLimits.Name = "comboboxChannelOutLimits";
 			comboboxChannelOutLimits.Padding = new Boundary(0, 0, 0, 4);
-			comboboxChannelOutLimits.ParameterStateVisibility = ControlVisibility.NoError;
+			comboboxChannelOutLimits.ParameterStateVisibility = ControlVisibility.Visible;
 			comboboxChannelOutLimits.RootPathProvider = dataPathProviderAIFB;
 			comboboxChannelOutLimits.Size = new Size(340, 25);
 			comboboxChannelOutLimits.TabIndex = 5;
@@ -74,7 +74,7 @@ namespace RalveZo.Gui.Online {
 			guiManager.SetManagedByGuiFramework(comboboxChannelOutQuality, true);
 			comboboxChannelOutQuality.Name = "comboboxChannelOutQuality";
 			comboboxChannelOutQuality.Padding = new Boundary(0, 0, 0, 4);
-			comboboxChannelOutQuality.ParameterStateVisibility = ControlVisibility.NoError;
+			comboboxChannelOutQuality.ParameterStateVisibility = ControlVisibility.Visible;
 			comboboxChannelOutQuality.RootPathProvider = dataPathProviderAIFB;
 			comboboxChannelOutQuality.Size = new Size(340, 25);
 			comboboxChannelOutQuality.TabIndex = 4;
@@ -179,7 +179,7 @@ namespace RalveZo.Gui.Online {
 			labelChannelPrimaryValueStatus.Dock = DockStyle.Top;
 			labelChannelPrimaryValueStatus.LabelOptions.Size = new Size(282, 13);
 			labelChannelPrimaryValueStatus.LabelOptions.TextAlign = ExtendedHorizontalAlignment.Left;
-			labelChannelPrimaryValueStatus.LabelSettings.Text = LabelText.UnitName;
+			labelChannelPrimaryValueStatus.LabelSettings.Text = LabelText.Automatic;
 			labelChannelPrimaryValueStatus.LabelSettings.Width = 180;
 			labelChannelPrimaryValueStatus.Location = new Point(16, 30);
 			guiManager.SetManagedByGuiFramework(labelChannelPrimaryValueStatus, true);

@@ -5,7 +5,6 @@ namespace RalveZo.Gui.Online
     using PrireLin.Components.GUI.NativeControls;
     using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
     using PrireLin.Components.GUI.NativeControls.AdvancedTabControl;
-    using PrireLin.Components.GUI.NativeControls.IntelliSenseControls;
     using PrireLin.Components.GUI.ShellControls.ModalDialogFramework;
     using PrireLin.Frameworks.GUIBase;
     using PrireLin.Frameworks.GUIBase.StandardControls;
@@ -119,7 +118,7 @@ namespace RalveZo.Gui.Online
         /// </summary>
         private void GuiManager_UserCapabilitiesChanged(object sender, UserCapabilitiesChangedEventArgs e)
         {
-            taskitemSiServiceInterface.Visible = (e.UserCapabilities == EUserCapabilities.maintenanceSpecialist);
+            taskitemSiServiceInterface.Visible = (e.UserCapabilities == EUserCapabilities.Service);
         }
 
         /// <summary>
@@ -213,7 +212,7 @@ namespace RalveZo.Gui.Online
         {
             switch(id)
             {
-                case BaseSubscriptionID.CommandTextID :
+                case BaseSubscriptionID.Label :
                     // Resolve string resource
                     (commandObject as ToolStripItem).Text = resourceManagerProvider.ResourceManager.GetString(value.Value);
                     break;

@@ -11,12 +11,10 @@ using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.NativeControls.AdvancedTabControl;
-using PrireLin.Components.GUI.NativeControls.CommandBars;
 using PrireLin.Components.GUI.NativeControls.MessageArea;
 using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
 using PrireLin.DataTypes;
 using PrireLin.Frameworks.GUIBase.DataTypeAdapters;
-using PrireLin.Frameworks.GUIBase.PanelsAndSections;
 using PrireLin.Frameworks.GUIBase.StandardControls;
 using PrireLin.Frameworks.GUIBase.StandardControls.Components;
 
@@ -347,7 +345,7 @@ namespace RalveZo.Gui.Online
       msgTemplateWriteLock.Commands.Add(msgTemplateWriteLockUnlockCmd);
       // Only the software write lock message is given an attention level; the hardware message
       // keeps the template's default.
-      msgTemplateWriteLock.AttractAttention = MessageAttractAttention.Medium;
+      msgTemplateWriteLock.AttractAttention = MessageAttractAttention.Blink;
 
       // This registration must stay in step with the delegate above: ExecuteControlCommand
       // resolves the command from the control passed in, so a message command that is never added

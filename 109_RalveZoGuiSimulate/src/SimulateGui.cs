@@ -23,7 +23,7 @@ namespace RalveZo.Gui.Simulate
 		private System.ComponentModel.IContainer components = null;
 
 		private PrireLin.Frameworks.GUIBase.StandardControls.ActionArea actionArea;
-		private PrireLin.Frameworks.GUIBase.StandardControls.DataPathPanel panelSimulation;
+		private PrireLin.Frameworks.GUIBase.DataPathPanel panelSimulation;
 		private PrireLin.Components.GUI.NativeControls.AdvancedPanel panelSimulationContent;
 		private PrireLin.Components.GUI.NativeControls.CollapsibleSplitter splitter;
 		private PrireLin.Components.GUI.NativeControls.XPExplorerBar.TaskPane taskpaneNavigation;
@@ -102,8 +102,8 @@ namespace RalveZo.Gui.Simulate
 
 			// Hint messages are added on initialization, so the text follows the current resource
 			// language; the last string argument is the fallback text.
-			messageareaManualOutHint.Messages.Add(new MessageTemplate(null, resourceManager.GetString("RalveZo.Gui.Online.Strings", "Simulation.ManualOutHint.Text", "030c161d-e000-477c-ac9b-03bcd9484318", "Set Target Mode to 'Manual' to be able to directly set the OUT value and status.", "."), MessageLayout.IconText, resourceManager.GetImage("Resources.PrireLin.CommonImages", "IconStyle.Information")));
-			messageareaSimulationActivationHint.Messages.Add(new MessageTemplate(null, resourceManager.GetString("RalveZo.Gui.Online.Strings", "Simulation.SimulateActivationHint.Text", "71fb5633-9bed-4f05-ba20-79280b012e19", "Set Target Mode to 'Auto' to be able to activate simulation of process value.", "."), MessageLayout.IconText, resourceManager.GetImage("Resources.PrireLin.CommonImages", "IconStyle.Information")));
+			messageareaManualOutHint.Messages.Add(new MessageTemplate(null, resourceManager.GetString("RalveZo.Gui.Online.Strings", "Simulation.ManualOutHint.Text", "030c161d-e000-477c-ac9b-03bcd9484318", "Set Target Mode to 'Manual' to be able to directly set the OUT value and status.", "."), MessageLayout.Horizontal, resourceManager.GetImage("Resources.PrireLin.CommonImages", "IconStyle.Information")));
+			messageareaSimulationActivationHint.Messages.Add(new MessageTemplate(null, resourceManager.GetString("RalveZo.Gui.Online.Strings", "Simulation.SimulateActivationHint.Text", "71fb5633-9bed-4f05-ba20-79280b012e19", "Set Target Mode to 'Auto' to be able to activate simulation of process value.", "."), MessageLayout.Horizontal, resourceManager.GetImage("Resources.PrireLin.CommonImages", "IconStyle.Information")));
 
 			expandoNavigation.Text = resourceManager.GetString("RalveZo.Gui.Offline.Strings", "NavigationArea.expandoNavigation.Text", "6c14ac94-0ccb-4ae3-aa46-7e043d18f475", "Navigation", ".");
 
@@ -182,7 +182,7 @@ namespace RalveZo.Gui.Simulate
 			this.taskitemChannel7 = new PrireLin.Components.GUI.NativeControls.XPExplorerBar.TaskItem();
 			this.taskitemChannel8 = new PrireLin.Components.GUI.NativeControls.XPExplorerBar.TaskItem();
 			this.splitter = new PrireLin.Components.GUI.NativeControls.CollapsibleSplitter();
-			this.panelSimulation = new PrireLin.Frameworks.GUIBase.StandardControls.DataPathPanel();
+			this.panelSimulation = new PrireLin.Frameworks.GUIBase.DataPathPanel();
 			this.panelSimulationContent = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
 			this.sectionProcessValue = new PrireLin.Components.GUI.NativeControls.GroupingSection();
 			this.comboboxSimulatedStatusLimits = new PrireLin.Frameworks.GUIBase.StandardControls.EnumCombobox();
@@ -230,7 +230,7 @@ namespace RalveZo.Gui.Simulate
 			// 
 			// guiManager
 			// 
-			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.Device;
+			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OnlineApplication;
 			// 
 			// interactionManager
 			// 
@@ -269,7 +269,7 @@ namespace RalveZo.Gui.Simulate
 			// 
 			// actionArea
 			// 
-			this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.OkCancelPersistence;
+			this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.OkCancelApply;
 			this.actionArea.ButtonSize = new System.Drawing.Size(100, 23);
 			this.actionArea.Dock = System.Windows.Forms.DockStyle.Top;
 			this.actionArea.Location = new System.Drawing.Point(0, 0);
@@ -304,7 +304,7 @@ namespace RalveZo.Gui.Simulate
 			this.expandoNavigation.Location = new System.Drawing.Point(12, 12);
 			this.expandoNavigation.Name = "expandoNavigation";
 			this.expandoNavigation.Size = new System.Drawing.Size(169, 581);
-			this.expandoNavigation.SizeMode = PrireLin.Components.GUI.NativeControls.XPExplorerBar.ExpandoSizeMode.GrowFill;
+			this.expandoNavigation.SizeMode = PrireLin.Components.GUI.NativeControls.XPExplorerBar.ExpandoSizeMode.Fill;
 			this.expandoNavigation.SpecialGroup = true;
 			this.expandoNavigation.TabIndex = 0;
 			// 
@@ -383,7 +383,7 @@ namespace RalveZo.Gui.Simulate
 			// 
 			// splitter
 			// 
-			this.splitter.BackgroundStyle = PrireLin.Components.GUI.NativeControls.CollapsibleSplitterBackground.Header;
+			this.splitter.BackgroundStyle = PrireLin.Components.GUI.NativeControls.CollapsibleSplitterBackground.Gradient;
 			this.splitter.Location = new System.Drawing.Point(193, 0);
 			this.splitter.Name = "splitter";
 			this.splitter.ShowArrows = true;
@@ -627,7 +627,7 @@ namespace RalveZo.Gui.Simulate
 			this.labelActualMode.AutoSize = true;
 			this.labelActualMode.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("StdBlockParameters.MODE_BLK.Actual");
 			this.labelActualMode.DataPathValid = true;
-			this.labelActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Selection;
+			this.labelActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
 			this.labelActualMode.Dock = System.Windows.Forms.DockStyle.Top;
 			this.labelActualMode.LabelOptions.Size = new System.Drawing.Size(370, 13);
 			this.labelActualMode.Location = new System.Drawing.Point(16, 39);

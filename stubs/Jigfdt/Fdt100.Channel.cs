@@ -74,7 +74,7 @@ namespace Jigfdt.Fdt100
     }
 
     /// <summary>FDT 1.2 IFdtTopology: the frame's project topology as a DTM sees it (implemented by the frame's container).</summary>
-    public interface IFdtTopology
+    public partial interface IFdtTopology
     {
         /// <summary>The children of a DTM's channel as a DTMSystemTagListSchema document.</summary>
         string GetChildNodes(string parentSystemTag, string channelPath);

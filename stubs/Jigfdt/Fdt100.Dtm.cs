@@ -85,7 +85,7 @@ namespace Jigfdt.Fdt100
     }
 
     /// <summary>FDT 1.2 IDtmEvents: what a DTM tells the frame (implemented by the frame's container).</summary>
-    public interface IDtmEvents
+    public partial interface IDtmEvents
     {
         void OnOnlineStateChanged(string systemTag, bool onlineState);
 

@@ -75,4 +75,27 @@ namespace Jigfdt.Fdt100
     {
         void OnStateChanged(string systemTag, string xmlDocument);
     }
+
+    /// <summary>FDT 1.2 IDtmEvents: the events of a DTM's functions and user interfaces that the host (054) hands on to the frame.</summary>
+    public partial interface IDtmEvents
+    {
+        void OnApplicationClosed(string invokeId);
+        void OnChannelFunctionChanged(string systemTag, string channelPath);
+        void OnDownloadFinished(string invokeId, bool success);
+        void OnErrorMessage(string systemTag, string errorMessage);
+        void OnFunctionChanged(string systemTag);
+        void OnInvokedFunctionFinished(string invokeId, bool success);
+        void OnPrint(string systemTag, string functionCall);
+        void OnProgress(string systemTag, string title, short percent, bool show);
+        void OnScanResponse(string invokeId, string response);
+        void OnUploadFinished(string invokeId, bool success);
+    }
+
+    /// <summary>FDT 1.2 IFdtTopology: a DTM creates and deletes its children in the frame's topology.</summary>
+    public partial interface IFdtTopology
+    {
+        /// <summary>Creates a child DTM of the device type below the channel; its system tag, or null.</summary>
+        string CreateChild(string deviceType, string channelPath);
+        bool DeleteChild(string systemTag, string channelPath);
+    }
 }

@@ -73,6 +73,20 @@ namespace Xceed.Grid
 			remove { RemoveHandler(EventValidationError, value); }
 		}
 
+		private static readonly object EventClick = new object();
+
+		/// <summary>Raised when the cell is clicked.</summary>
+		public event EventHandler Click
+		{
+			add { AddHandler(EventClick, value); }
+			remove { RemoveHandler(EventClick, value); }
+		}
+
+		internal void RaiseClick(EventArgs e)
+		{
+			RaiseEvent(EventClick, e);
+		}
+
 		internal void RaiseLeavingEdit(LeavingEditEventArgs e)
 		{
 			RaiseEvent(EventLeavingEdit, e);

@@ -249,6 +249,8 @@ namespace Xceed.Grid
 			view.CellEndEdit += new DataGridViewCellEventHandler(view_CellEndEdit);
 			view.SelectionChanged += new EventHandler(view_SelectionChanged);
 			view.CellMouseEnter += new DataGridViewCellEventHandler(view_CellMouseEnter);
+			view.CurrentCellChanged += new EventHandler(view_CurrentCellChanged);
+			view.CellClick += new DataGridViewCellEventHandler(view_CellClick);
 			view.CellMouseLeave += new DataGridViewCellEventHandler(view_CellMouseLeave);
 			view.CellFormatting += new DataGridViewCellFormattingEventHandler(view_CellFormatting);
 			view.CellPainting += new DataGridViewCellPaintingEventHandler(view_CellPainting);
@@ -448,7 +450,19 @@ namespace Xceed.Grid
 				Cell cell = CurrentCell;
 				return cell != null ? cell.ParentRow : null;
 			}
+			set
+			{
+				// Moves the focus to the row's first shown cell.
+				int rowIndex = value == null ? -1 : shownRows.IndexOf(value as DataRow);
+				if (rowIndex < 0 || shownColumns.Count == 0)
+					view.CurrentCell = null;
+				else
+					view.CurrentCell = view.Rows[rowIndex].Cells[0];
+			}
 		}
+
+		/// <summary>Raised when the focus moves to another row.</summary>
+		public event EventHandler CurrentRowChanged;
 
 		/// <summary>True between BeginInit and EndInit.</summary>
 		[Browsable(false)]
@@ -928,6 +942,25 @@ namespace Xceed.Grid
 			foreach (DataGridViewRow viewRow in view.SelectedRows)
 				if (viewRow.Index >= 0 && viewRow.Index < shownRows.Count)
 					selectedRows.Items.Add(shownRows[viewRow.Index]);
+		}
+
+		private Row lastCurrentRow;
+
+		private void view_CurrentCellChanged(object sender, EventArgs e)
+		{
+			Row current = CurrentRow;
+			if (current == lastCurrentRow)
+				return;
+			lastCurrentRow = current;
+			if (CurrentRowChanged != null)
+				CurrentRowChanged(this, EventArgs.Empty);
+		}
+
+		private void view_CellClick(object sender, DataGridViewCellEventArgs e)
+		{
+			Cell cell = e.RowIndex < 0 ? null : CellAt(e.RowIndex, e.ColumnIndex);
+			if (cell != null)
+				cell.RaiseClick(EventArgs.Empty);
 		}
 
 		private void view_CellMouseEnter(object sender, DataGridViewCellEventArgs e)

@@ -387,7 +387,11 @@ namespace Xceed.Grid
 
 		protected GroupManagerRow(GroupManagerRow template) : base(template)
 		{
+			TitleFormat = template.TitleFormat;
 		}
+
+		/// <summary>The group title's format; %GroupTitle% and %DataRowCount% stand for the group's key and its number of data rows.</summary>
+		public string TitleFormat { get; set; }
 
 		protected override Row CreateInstance()
 		{

@@ -21,7 +21,7 @@ namespace Xceed.Grid
 	public enum SortDirection { None = 0, Ascending = 1, Descending = 2 }
 
 	/// <summary>How a row's height follows its contents.</summary>
-	public enum AutoHeightMode { None = 0, MinimumContents = 1, AllContents = 2, Rows = 3, Word = 4 }
+	public enum AutoHeightMode { None = 0, MinimumContents = 1, AllContents = 2, Rows = 3, Word = 4, AllCellsEqualsMaxHeight = AllContents }
 
 	/// <summary>Whether only the shown rows get their cells' viewer controls.</summary>
 	public enum UIVirtualizationMode { None = 0, Rows = 1 }

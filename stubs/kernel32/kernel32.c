@@ -157,3 +157,13 @@ int GetPrivateProfileStringW(const char *app, const char *key, const char *def, 
     free(defcopy);
     return result;
 }
+
+/*
+ * GetLastError, which 058's TreeViewCB reads for its trace message when a tree view message is not
+ * carried out: no function of these stand-ins records a Win32 error code, so the last error is
+ * always ERROR_SUCCESS (0).
+ */
+int GetLastError(void)
+{
+    return 0;
+}

@@ -106,7 +106,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject
 		/// in responsSignal and hands it to the communication manager under the original requestId.
 		/// </summary>
 		[Sequence]
-		private void Sequence_WaitForResponse(SequenceContext context, int requestId, HostSignal responsSignal)
+		private void Sequence_WaitForResponse_Impl(SequenceContext context, int requestId, HostSignal responsSignal)
 		{
 			CallRuntimeInformation callInformation = null;
 			object[] resultParameters = null;
@@ -142,6 +142,20 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject
 			_CommunicationManagerConnector.Execute(requestId, callInformation);
 			context.ExecutionState = SequenceContext.SequenceExecutionState.Ready;
 		}	
+		// The entry point of the processed body above: CoRoutine.ExecuteSequence runs it through the
+		// proxy, which takes the arguments back from the context's SequenceParameters.
+		[SequenceImplementationFound]
+		private void Sequence_WaitForResponse_Proxy(SequenceContext context)
+		{
+			object[] parameters = context.SequenceParameters;
+			Sequence_WaitForResponse_Impl(context, (int)parameters[0], (HostSignal)parameters[1]);
+		}
+
+		private void Sequence_WaitForResponse(SequenceContext context, int requestId, HostSignal responsSignal)
+		{
+			context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_WaitForResponse_Proxy);
+			CoRoutine.ExecuteSequence(context, requestId, responsSignal);
+		}
 		private IFdtCommunicationTranslationServer _ServiceServer;
 		private ISignalConnector _CommunicationManagerConnector;
 		private IFdtCommunicationTranslationClient _DefaultServiceClient;

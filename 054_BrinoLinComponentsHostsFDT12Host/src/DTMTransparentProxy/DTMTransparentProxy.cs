@@ -394,7 +394,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host {
 				// The extended callback is used only when the frame runs FDT 1.2.1 and the
 				// callback supports IFdtCommunicationEvents2; otherwise the plain response is
 				// sent.
-				if( this._host.HostRuntimeInformation.FrameApplicationInformation.FrameFdtVersion == FdtVersion.Version121 && communicationEvents2 != null)
+				if( this._host.HostRuntimeInformation.FrameApplicationInformation.FrameFdtVersion == FdtVersion.Fdt121 && communicationEvents2 != null)
 					communicationEvents2.OnConnectResponse2(connectResponse.InvokeId, "<?xml version=\"1.0\"?><FDT xmlns=\"x-schema:DTMEnvironmentSchema.xml\" xmlns:fdtvers=\"x-schema:DTMInformationSchema.xml\">  <ParentVersion>   <fdtvers:FDTVersion major=\"1\" minor=\"2\" release=\"0\" build=\"1\" />  </ParentVersion></FDT>", connectResponse.FieldbusFrame);
 				else
 					communicationEvents.OnConnectResponse(connectResponse.InvokeId, connectResponse.FieldbusFrame);

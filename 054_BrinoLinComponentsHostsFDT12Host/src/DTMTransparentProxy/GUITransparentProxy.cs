@@ -12,12 +12,10 @@ using PrireLin.Infrastructure.Exceptions;
 using PrireLin.Infrastructure.Helper;
 using PrireLin.Infrastructure.Threading;
 using BrinoLin.Infrastructure.Remoting;
-using BrinoLin.Infrastructure.Helper;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.AssemblyUtils;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
-using BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy.DataReceivers;
 using BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy.Types;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy

@@ -8,7 +8,6 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using PrireLin.Infrastructure.Helper;
-using PrireLin.Infrastructure.Specialized;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy
 {

@@ -8,13 +8,11 @@ using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Interfaces;
 using BrinoLin.Components.Hosts.FDT12Host.GuiThreadAccess;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types.Attributes;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Text;
 using System.Collections;
 using System.Reflection;
 using PrireLin.Infrastructure.Threading;
-using BrinoLin.Infrastructure.ComponentModel;
 using System.ComponentModel;
 using System.Globalization;
 using System.Diagnostics;
@@ -240,7 +238,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 		/// </summary>
 		public ISynchronizeInvoke BrinoLinInvoke
 		{
-			get { return new BrinoLinInvoke(_outgoingCallsManager); }
+			get { return new CoDIAInvoke(_outgoingCallsManager); }
 		}
 
 		/// <summary>
@@ -549,10 +547,10 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 				case ExecutionModes.IncomingUsedDoEvents:
 
 
-					// Incoming calls are accepted only if at least one of Queued, ReadProperty or
-					// WriteProperty is set. Any other mode throws a HostException, which
+					// Incoming calls are accepted only if at least one of Asynchronous, Synchronous or
+					// NestedSynchronous is set. Any other mode throws a HostException, which
 					// ExecuteCall turns into the default value.
-					if ((callContainer.CallMode & (CallModes.Queued | CallModes.ReadProperty | CallModes.WriteProperty)) > 0)
+					if ((callContainer.CallMode & (CallModes.Asynchronous | CallModes.Synchronous | CallModes.NestedSynchronous)) > 0)
 					{	// Calls mode is OK
 						allowed = true;
 					}

@@ -8,12 +8,12 @@ using Jigfdt.Fdt100;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Interfaces;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Interfaces.Exit;
 using BrinoLin.Services.Extension.Fdt.Topology;
+using TopologyManagementService = BrinoLin.Services.Extension.Fdt.Topology.TopologyManagementService;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using DefaultReturnValues;
 
 using PrireLin.Infrastructure.Exceptions;
 
@@ -925,14 +925,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.OutgoingScheduler
                     // IFdtCommunication; every other channel becomes a process channel.
                     if ( fdtCommunication != null )
                     {
-                        channelType = BrinoLin.Services.Extension.Fdt.Topology.DtmChannelType.CommunicationChannel;
+                        channelType = BrinoLin.Services.Extension.Fdt.Topology.DtmChannelType.Communication;
                     }
                     else
                     {
-                        channelType = BrinoLin.Services.Extension.Fdt.Topology.DtmChannelType.ProcessChannel;
+                        channelType = BrinoLin.Services.Extension.Fdt.Topology.DtmChannelType.Process;
                     }
 
-                    if ( channelType == BrinoLin.Services.Extension.Fdt.Topology.DtmChannelType.CommunicationChannel )
+                    if ( channelType == BrinoLin.Services.Extension.Fdt.Topology.DtmChannelType.Communication )
                     {
                         string busCategories
                             = fdtCommunication.GetSupportedProtocols();

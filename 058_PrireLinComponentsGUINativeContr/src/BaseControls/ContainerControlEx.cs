@@ -103,7 +103,7 @@ namespace PrireLin.Components.GUI.NativeControls.BaseControls
 
                 // The child index is updated only when the native parent matches Parent and the
                 // no-z-order control state is clear.
-                if ((Win32API.GetParent(nativeWindow) == nativeParent) && (!DotNetEnvironment.GetControlState(this, ControlStateNoZOrder)))
+                if ((Win32API.GetParent(nativeWindow) == nativeParent) && (!DotNetEnvironment.GetControlState(this, ControlStateNoZOrder)) && m.LParam != IntPtr.Zero)
                 {
 
                     Win32API.WINDOWPOS* wp = (Win32API.WINDOWPOS*)(long)m.LParam;

@@ -181,7 +181,7 @@ namespace PrireLin.Components.GUI.NativeControls.BaseControls
 				// parented to Parent's handle, the NOZORDER state bit is clear, and this move
 				// actually changed the z-order.
 				if ((Win32API.GetParent(handle) == parentHandle) && (!DotNetEnvironment.GetControlState(
-					this, STATE_NOZORDER)))
+					this, STATE_NOZORDER)) && m.LParam != IntPtr.Zero)
 				{
 					Win32API.WINDOWPOS* wpos = (Win32API.WINDOWPOS*) m.LParam;
 					if((wpos->flags & (int)Win32API.SWP.NOZORDER) == 0)

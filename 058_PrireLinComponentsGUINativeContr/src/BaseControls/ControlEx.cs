@@ -54,7 +54,7 @@ namespace PrireLin.Components.GUI.NativeControls.BaseControls
         // managed child order does not mirror the native z-order.
         if (Win32API.GetParent(hwnd2) == hwnd1)
         {
-          if (!DotNetEnvironment.GetControlState(this, 256))
+          if (!DotNetEnvironment.GetControlState(this, 256) && m.LParam != IntPtr.Zero)
           {
             Win32API.WINDOWPOS* pWINDOWPOS = (Win32API.WINDOWPOS*)(void*)m.LParam;
             // The child index is resynced only when the z-order actually changed. Moves that carry

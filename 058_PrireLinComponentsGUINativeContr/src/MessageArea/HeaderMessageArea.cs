@@ -12,9 +12,15 @@ namespace PrireLin.Components.GUI.NativeControls.MessageArea
     {
         public event ColorEventHandler RetrieveBlendColor;
 
+        /// <summary>
+        /// The control above the message area (the identification area) whose colour the background blends
+        /// from; the host's RetrieveBlendColor may still name another colour.
+        /// </summary>
+        public Control BlendControl { get; set; }
+
         protected override void OnPaintBackground(PaintEventArgs pevent)
         {
-            ColorEventArgs e = new ColorEventArgs(this.BackColor);
+            ColorEventArgs e = new ColorEventArgs(this.BlendControl != null ? this.BlendControl.BackColor : this.BackColor);
             if (this.RetrieveBlendColor != null)
             {
                 this.RetrieveBlendColor(this, e);

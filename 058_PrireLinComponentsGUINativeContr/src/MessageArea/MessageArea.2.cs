@@ -44,7 +44,9 @@ namespace PrireLin.Components.GUI.NativeControls.MessageArea
     // Names the GUI framework and the DTM screens use for the single-line layout
     Inline = Horizontal,
     InlineLeft = Horizontal,
-    FixedLine = Horizontal
+    FixedLine = Horizontal,
+    // The PnioComm topology screen's name for the icon left of a message that wraps over the full width
+    IconLeftMessageFull = Vertical
   }
 
   public enum MessageAttractAttention

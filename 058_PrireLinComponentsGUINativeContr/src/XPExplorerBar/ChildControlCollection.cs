@@ -55,6 +55,13 @@ namespace PrireLin.Components.GUI.NativeControls.XPExplorerBar
             owner.Controls.Remove(item);
         }
 
+        public void Clear()
+        {
+            foreach (T item in items)
+                owner.Controls.Remove(item);
+            items.Clear();
+        }
+
         public bool Contains(T item)
         {
             return items.Contains(item);

@@ -42,6 +42,14 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
     {
     }
 
+    /// <summary>
+    /// The data object paths and their parameters given as two lists.
+    /// </summary>
+    public DAWritableIfArgumentsAndParametersEqualAttribute(EConstraintDependencyUsage usage, string[] arguments, object[] parameters)
+       : base(typeof(DAWritableIfArgumentsAndParametersEqualDependency), usage, parameters, arguments)
+    {
+    }
+
     #region Properties
 
     /// <summary>

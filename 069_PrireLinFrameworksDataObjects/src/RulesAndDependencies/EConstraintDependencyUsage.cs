@@ -8,6 +8,8 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
 	{
 		Both = 0,
 		SessionOnly,
-		DeviceModelOnly
+		DeviceModelOnly,
+		PrimaryDependency = Both,
+		Tight = Both
 	}
 }

@@ -4,11 +4,8 @@ using System.IO;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Infrastructure;
 using PrireLin.Infrastructure.Helper;
 using PrireLin.DataTypes;
-using PrireLin.Resources;
-using CoDIA.DataTypes.StandardObjects;
 using PnpbDtm.Shared;
 
 namespace PnpbDtm.DeviceModel.Firmware
@@ -56,11 +53,11 @@ namespace PnpbDtm.DeviceModel.Firmware
         // Priority order: 0x20 Fail, then 0x200 CheckFunction, then 0x400 OffSpec, then 0x800 no
         // image. Otherwise MaintenanceRequired. The first flag that matches wins.
         if ((status & 0x20) != 0)
-          namurStatusImage = EnumAttributeExtractor.GetEnumEntryImageEntry(ENamurStatus.Fail);
+          namurStatusImage = EnumAttributeExtractor.GetEnumEntryImageEntry(ENamurStatus.Failure);
         else if ((status & 0x200) != 0)
-          namurStatusImage = EnumAttributeExtractor.GetEnumEntryImageEntry(ENamurStatus.CheckFunction);
+          namurStatusImage = EnumAttributeExtractor.GetEnumEntryImageEntry(ENamurStatus.FunctionCheck);
         else if ((status & 0x400) != 0)
-          namurStatusImage = EnumAttributeExtractor.GetEnumEntryImageEntry(ENamurStatus.OffSpec);
+          namurStatusImage = EnumAttributeExtractor.GetEnumEntryImageEntry(ENamurStatus.OutOfSpecification);
         else if ((status & 0x800) != 0)
           namurStatusImage = BrinoLin.Infrastructure.Localization.LocalizedImage.Empty;
         else
@@ -70,11 +67,11 @@ namespace PnpbDtm.DeviceModel.Firmware
         // Activated requires bit 0x2 set with bit 0x1 clear. For example, status 0x2 is activated
         // and 0x3 is not.
         if ((status & 0x2) != 0 && (status & 0x1) == 0)
-          deviceStatus |= ECustomDeviceStatus.Activated;
+          deviceStatus |= ECustomDeviceStatus.UnconfiguredActiveDevice;
 
         ECustomDeviceDiag deviceDiag = 0;
         if ((status & 0x40) != 0)
-          deviceDiag |= ECustomDeviceDiag.Active;
+          deviceDiag |= ECustomDeviceDiag.ProfinetConfigError;
 
         // Either of the bits 0x80 or 0x100 marks an identification fault.
         Boolean identFault = ((status & 0x80) != 0 || (status & 0x100) != 0);

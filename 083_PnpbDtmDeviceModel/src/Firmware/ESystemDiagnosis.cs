@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using PrireLin.Infrastructure.Helper;
-using PrireLin.Infrastructure.DataTypes;
 
 
 namespace PnpbDtm.DeviceModel.Firmware

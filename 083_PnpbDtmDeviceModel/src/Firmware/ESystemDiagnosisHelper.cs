@@ -15,10 +15,10 @@ namespace PnpbDtm.DeviceModel.Firmware
             if ((diag & ESystemDiagnosis.SummaryStatusFault) != 0)
                 return ENamurStatus.Failure;
             if ((diag & ESystemDiagnosis.SummaryStatusMaintenanceDemanded) != 0)
-                return ENamurStatus.Enforced;
+                return ENamurStatus.OutOfSpecification;
             if ((diag & ESystemDiagnosis.SummaryStatusMaintenanceRequired) != 0)
-                return ENamurStatus.Request;
-            return ENamurStatus.Information;
+                return ENamurStatus.MaintenanceRequired;
+            return ENamurStatus.Ok;
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using PrireLin.Infrastructure.Helper;
-using PrireLin.Infrastructure.DataTypes;
 
 
 namespace PnpbDtm.DeviceModel.Firmware

@@ -6,11 +6,8 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
 using PrireLin.Frameworks.DataObjects.Filters;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Infrastructure;
 using PrireLin.Infrastructure.Helper;
 using PrireLin.DataTypes;
-using PrireLin.Resources;
-using CoDIA.DataTypes.StandardObjects;
 using PnpbDtm.Shared;
 
 namespace PnpbDtm.DeviceModel.Firmware

@@ -1,5 +1,4 @@
 using PrireLin.Infrastructure.Helper;
-using PrireLin.Infrastructure.DataTypes;
 
 namespace PnpbDtm.DeviceModel.Structure
 {

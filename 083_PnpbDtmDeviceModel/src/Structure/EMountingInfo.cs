@@ -1,4 +1,3 @@
-using PrireLin.Infrastructure.DataTypes;
 using PrireLin.Infrastructure.Helper;
 
 namespace  PnpbDtm.DeviceModel.Structure

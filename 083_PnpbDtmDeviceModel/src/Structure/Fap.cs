@@ -199,7 +199,7 @@ namespace PnpbDtm.DeviceModel.Structure
         else
         {
           //otherwise put the disconnected input signal on UI as unknown
-          (this.DataObject as GenericNonExtendableEnumerationDataObject<ENamurStatus>).Value = ENamurStatus.statusUnknown;
+          (this.DataObject as GenericNonExtendableEnumerationDataObject<ENamurStatus>).Value = ENamurStatus.None;
           (this.DataObject as IDataObjectStateWritable).IsSourceSynchronized = false;
         }
       }
@@ -384,7 +384,7 @@ namespace PnpbDtm.DeviceModel.Structure
           context.Yield();
           // When this returns true the method leaves without clearing _readingSlaveData, so no new
           // scan starts until this one runs through to its end.
-          if (context.WaitForResponse(AsynchronousType.Synchronous))
+          if (context.WaitForResponse(1))
             return;
           // Set after the first wait, so the sequence breaks after later yields.
           context.BreakAfterYield = true;

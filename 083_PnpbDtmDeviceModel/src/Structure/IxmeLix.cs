@@ -1,9 +1,7 @@
 using System;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
-using CoDIA.DataTypes.GenericObjects;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Resources;
 using PrireLin.DataTypes;
 
 using System.Security.Cryptography;
@@ -18,23 +16,9 @@ using BrinoLin.Infrastructure;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
-using BrinoLin.Frameworks.DeviceApplicationModules.GenericSoftwareApplication;
-using BrinoLin.Frameworks.DeviceApplicationModules.DataAcquisition;
-using BrinoLin.Frameworks.DeviceApplicationModules.SequenceRunner;
-using BrinoLin.Frameworks.DeviceApplicationModules.Archive;
-using BrinoLin.Services.Application.SoftwareApplication.Parameterization.GenericParameterizationServer;
-using BrinoLin.Services.Application.SoftwareApplication.Parameterization.GenericParameterizationClient;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet;
-using PrireLin.Frameworks.DataObjects.ServerExtension.Device;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Infrastructure;
-using PrireLin.Frameworks.DataObjects.InformationModel;
-using PrireLin.Frameworks.DataObjects.InformationModel.eCLASS;
-using PrireLin.Frameworks.DataObjects.InformationModel.eCLASS.Devices;
-using PrireLin.Frameworks.DataObjects.Modbus.IDM;
-using PrireLin.Frameworks.DataObjects.Modbus.Siemens;
-using PrireLin.Frameworks.DataObjects.HartDD;
 
 namespace PnpbDtm.DeviceModel.Structure
 {
@@ -160,9 +144,9 @@ class OverallStatusDependency: ArgumentListeningDependencyBase
     // not synchronized.
     Boolean isSynchronized = true;
 
-    // Good is the starting floor, so the result is Good when every argument is Good. The
+    // Ok is the starting floor, so the result is Ok when every argument is Ok. The
     // comparison relies on ENamurStatus values growing with severity.
-    ENamurStatus calcStatus = ENamurStatus.Good;
+    ENamurStatus calcStatus = ENamurStatus.Ok;
     foreach (IAttribute iAttribute in Arguments)
     {
         // Every argument must be an ENamurStatus enumeration data object; any other attribute type

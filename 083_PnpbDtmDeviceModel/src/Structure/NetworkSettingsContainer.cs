@@ -2,11 +2,8 @@ using System;
 using System.Xml;
 
 using BrinoLin.BasicDataTypes;
-using CoDIA.DataTypes;
-using BrinoLin.Infrastructure.Constraints;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Infrastructure.Helper;
 
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.DataObjects;

@@ -118,24 +118,24 @@ namespace PnpbDtm.DeviceModel.Structure
 
                     // Each flag is applicable only when a masked bit is set. Example: byte 0x5F
                     // gives Diag 0x5D and Status 0x02, both applicable.
-                    StationStatus1_Diag.DeviceValue = (U32Value) (diagnosisArray[0] & StationStatus1_Diag_Mask);
+                    StationStatus1_Diag.DeviceValue = new U32Value((uint)(diagnosisArray[0] & StationStatus1_Diag_Mask));
                     StationStatus1_Diag.IsApplicable = (StationStatus1_Diag.Value != 0);
 
-                    StationStatus1_Status.DeviceValue = (U32Value) (diagnosisArray[0] & StationStatus1_Status_Mask);
+                    StationStatus1_Status.DeviceValue = new U32Value((uint)(diagnosisArray[0] & StationStatus1_Status_Mask));
                     StationStatus1_Status.IsApplicable = (StationStatus1_Status.Value != 0);
 
 
-                    StationStatus2.DeviceValue = (U32Value) (diagnosisArray[1] & StationStatus2_Status_Mask);
+                    StationStatus2.DeviceValue = new U32Value((uint)(diagnosisArray[1] & StationStatus2_Status_Mask));
                     StationStatus2.IsApplicable = (StationStatus2.Value != 0);
 
-                    StationStatus3.DeviceValue = (U32Value) (diagnosisArray[2] & StationStatus3_Status_Mask);
+                    StationStatus3.DeviceValue = new U32Value((uint)(diagnosisArray[2] & StationStatus3_Status_Mask));
                     StationStatus3.IsApplicable = (StationStatus3.Value != 0);
 
 
-                    MasterAddress.DeviceValue = (U8Value) diagnosisArray[3];
+                    MasterAddress.DeviceValue = new U8Value((byte)diagnosisArray[3]);
 
                     // The ident number is big-endian: bytes 0x12, 0x34 give 0x1234.
-                    IdentNumber.DeviceValue = (U16Value) ((diagnosisArray[4] << 8) | diagnosisArray[5]);
+                    IdentNumber.DeviceValue = new U16Value((ushort)((diagnosisArray[4] << 8) | diagnosisArray[5]));
 
 
                     // parse additional diagnosis records
@@ -155,14 +155,14 @@ namespace PnpbDtm.DeviceModel.Structure
                     if (foundDiagnosisBlock != null)
                     {
                         PAProfileDiagnosis_Diag.DeviceValue =
-                            (U32Value)(
+                            new U32Value((uint)(
                                         ((ObtanorHelper.DiagnosisBlockPAProfileDiagnosis)foundDiagnosisBlock)
-                                        .Diagnosis & PAProfileDiagnosis_Diag_Mask);
+                                        .Diagnosis & PAProfileDiagnosis_Diag_Mask));
                         PAProfileDiagnosis_Diag.IsApplicable = (PAProfileDiagnosis_Diag.Value != 0);
                         PAProfileDiagnosis_Status.DeviceValue =
-                            (U32Value)(
+                            new U32Value((uint)(
                                         ((ObtanorHelper.DiagnosisBlockPAProfileDiagnosis)foundDiagnosisBlock)
-                                        .Diagnosis & PAProfileDiagnosis_Status_Mask);
+                                        .Diagnosis & PAProfileDiagnosis_Status_Mask));
                         PAProfileDiagnosis_Status.IsApplicable = (PAProfileDiagnosis_Status.Value != 0);
                     }
                     else

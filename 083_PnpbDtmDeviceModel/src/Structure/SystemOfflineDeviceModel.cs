@@ -1,9 +1,7 @@
 using System;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
-using CoDIA.DataTypes.GenericObjects;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Resources;
 
 using System.Security.Cryptography;
 
@@ -17,23 +15,9 @@ using BrinoLin.Infrastructure;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
-using BrinoLin.Frameworks.DeviceApplicationModules.GenericSoftwareApplication;
-using BrinoLin.Frameworks.DeviceApplicationModules.DataAcquisition;
-using BrinoLin.Frameworks.DeviceApplicationModules.SequenceRunner;
-using BrinoLin.Frameworks.DeviceApplicationModules.Archive;
-using BrinoLin.Services.Application.SoftwareApplication.Parameterization.GenericParameterizationServer;
-using BrinoLin.Services.Application.SoftwareApplication.Parameterization.GenericParameterizationClient;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet;
-using PrireLin.Frameworks.DataObjects.ServerExtension.Device;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Infrastructure;
-using PrireLin.Frameworks.DataObjects.InformationModel;
-using PrireLin.Frameworks.DataObjects.InformationModel.eCLASS;
-using PrireLin.Frameworks.DataObjects.InformationModel.eCLASS.Devices;
-using PrireLin.Frameworks.DataObjects.Modbus.IDM;
-using PrireLin.Frameworks.DataObjects.Modbus.Siemens;
-using PrireLin.Frameworks.DataObjects.HartDD;
 
 namespace PnpbDtm.DeviceModel.Structure
 {

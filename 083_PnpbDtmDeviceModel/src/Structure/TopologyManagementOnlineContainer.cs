@@ -10,7 +10,7 @@ using BrinoLin.Services.Extension.Fdt.Topology;
 using BrinoLin.Services.Extension.Fdt.Topology.TopologyManagementService;
 using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService;
 using PrireLin.DataTypes;
-using PrireLin.Frameworks.Communication.Profinet.PAScanningSupport;
+using static PrireLin.Frameworks.Communication.Profinet.PAScanningSupport;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Communication;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
@@ -48,7 +48,7 @@ namespace PnpbDtm.DeviceModel.Structure
         [DAWritable(Initial = false)]
         [NoApplyOnWrite]
         [NoConstraints]
-        [DAWritableIfArgumentsAndParametersEqual("^.CommunicationInformation.ConnectionState", EConnectionState.eOnlineConnectedNoCommunication)]
+        [DAWritableIfArgumentsAndParametersEqual("^.CommunicationInformation.ConnectionState", EConnectionState.Connected)]
         public CommandDataObject CreateScanMergeList;
 
         /// <summary>
@@ -381,7 +381,7 @@ namespace PnpbDtm.DeviceModel.Structure
                 else if (context.ExecutionResult.ResponseCode is NoConnectionException)
                     HandleSequenceError(context, true, FailureType.LossOfCommunication, null, "Loss of communication while executing ScanHelper.Sequence_ScanFap channel='{0}'", PnpbConst.Fdt.ChannelNo2ChannelIdent(state.Channel));
                 else
-                    HandleSequenceError(context, true, FailureType.PcdceiScan, PnpbConst.Fdt.ChannelNo2ChannelIdent(state.Channel), "ScanHelper.Sequence_ScanFap channel='{0}'", PnpbConst.Fdt.ChannelNo2ChannelIdent(state.Channel));
+                    HandleSequenceError(context, true, FailureType.ScanFap, PnpbConst.Fdt.ChannelNo2ChannelIdent(state.Channel), "ScanHelper.Sequence_ScanFap channel='{0}'", PnpbConst.Fdt.ChannelNo2ChannelIdent(state.Channel));
                 sender.ExecutionFinishedWithError();
                 return c_stateFinished;
             }
@@ -516,7 +516,7 @@ namespace PnpbDtm.DeviceModel.Structure
 
             // The merge list is published only on success; on every error path ScanMergedDtms
             // keeps its previous value.
-            ScanMergedDtms.SetVariantValueAndFlags(new GenericListValue<ConfiguredDtm>(state.MergedDtms));
+            ScanMergedDtms.SetVariantValueAndFlags(new GenericListValue<ConfiguredDtm>(state.MergedDtms), PrireLin.Frameworks.DataObjects.Framework.EDataObjectFlags.None, PrireLin.Frameworks.DataObjects.Framework.EDataObjectFlags.None);
 
             sender.ExecutionFinishedWithSuccess();
 

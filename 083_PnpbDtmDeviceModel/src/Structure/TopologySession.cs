@@ -1,5 +1,3 @@
-using BrinoLin.Frameworks.DataObjects;
-using BrinoLin.Frameworks.DataObjects.RulesAndDependencies;
 
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 
-using BrinoLin.Services.Supervision;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.AsynchronousExecution;
@@ -12,9 +11,7 @@ using PrireLin.Frameworks.DataObjects.Communication;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 
 using Zenlavex.Components.DeviceModel.DataObjects;
-using Zenlavex.Components.DeviceModel.CoRoutine;
 
-using Strings = Zenlavex.Components.DeviceModel.Resources.Sk3DeviceModel;
 
 namespace Zenlavex.Components.DeviceModel.Container
 {

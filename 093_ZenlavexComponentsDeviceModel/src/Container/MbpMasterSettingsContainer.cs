@@ -2,6 +2,7 @@ using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Filters;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 using PrireLin.Services.Implementation.Application.Communication;
+using DeviceModelCommunicationService = PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Units;
 using Zenlavex.Components.DeviceModel.DataObjects;
 using Zenlavex.Components.DeviceModel.RulesAndDependencies;

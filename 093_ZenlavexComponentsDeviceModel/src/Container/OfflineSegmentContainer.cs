@@ -2,6 +2,7 @@ using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 using PrireLin.Services.Implementation.Application.Communication;
+using DeviceModelCommunicationService = PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 
 namespace Zenlavex.Components.DeviceModel.Container 
 {

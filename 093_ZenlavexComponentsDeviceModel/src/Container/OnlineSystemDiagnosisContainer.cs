@@ -1,7 +1,7 @@
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Filters;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using Zenlavex.Components.DeviceModel.Templates;
+using static Zenlavex.Components.DeviceModel.Container.Templates;
 using Zenlavex.Components.DeviceModel.DataObjects;
 using Zenlavex.Components.DeviceModel.RulesAndDependencies;
 

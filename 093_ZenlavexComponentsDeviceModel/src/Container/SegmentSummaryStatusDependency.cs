@@ -3,23 +3,10 @@ namespace Zenlavex.Components.DeviceModel.Container
 	#region Using Directives
 	using BrinoLin.BasicDataTypes;
 	using PrireLin.DataTypes;
-	using PrireLin.DataTypes.BasicDataTypes;
 	using PrireLin.Frameworks.DataObjects;
-	using PrireLin.Frameworks.DataObjects.BasicDataTypes;
 	using PrireLin.Frameworks.DataObjects.DefaultTrees;
-	using PrireLin.Frameworks.DataObjects.ExtensionMethods;
 	using PrireLin.Frameworks.DataObjects.Framework;
-	using PrireLin.Frameworks.DataObjects.GenericCommunication;
-	using PrireLin.Frameworks.DataObjects.GenericCommunication.Handler;
-	using PrireLin.Frameworks.DataObjects.GenericCommunication.Handler.DefaultTrees;
-	using PrireLin.Frameworks.DataObjects.GenericCommunication.Handler.Reports;
-	using PrireLin.Frameworks.DataObjects.GenericDataTypes;
-	using PrireLin.Frameworks.DataObjects.Indexing;
-	using PrireLin.Frameworks.DataObjects.LocalizationManagement;
-	using PrireLin.Frameworks.DataObjects.Querying;
 	using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-	using PrireLin.Frameworks.DataObjects.Services;
-	using PrireLin.Frameworks.DataObjects.Tools;
 	#endregion
 	
 	internal class SegmentSummaryStatusDependency : ArgumentListeningDependencyBase
@@ -44,11 +31,11 @@ namespace Zenlavex.Components.DeviceModel.Container
 				ENamurStatus value;
 
 				// Block ids start at 1: with 3 blocks, ids 1 to 3 are evaluated and id 4 gives
-				// MaintenanceNotAvailable. Id 0 gives -1, which converts to a large unsigned value
-				// in the comparison with the uint count and so also gives MaintenanceNotAvailable.
+				// None. Id 0 gives -1, which converts to a large unsigned value
+				// in the comparison with the uint count and so also gives None.
 				if (navigatedBlockId-1 >= blocksInTransducerCount)
 				{
-					value = ENamurStatus.MaintenanceNotAvailable;
+					value = ENamurStatus.None;
 				}
 				else if ((blockStatus & 0x31) != 0)	// Check if Failure, Out of Service or Function Check is shown
 				{
@@ -68,16 +55,16 @@ namespace Zenlavex.Components.DeviceModel.Container
 				}
 				else
 				{
-					value = ENamurStatus.Valid;
+					value = ENamurStatus.Ok;
 				}
 				(DataObject as GenericNonExtendableEnumerationDataObject<ENamurStatus>).Value = value;
 				// The result is marked synchronized only when the status source is synchronized;
-				// otherwise it reports NotConnected as unsynchronized.
+				// otherwise it reports None as unsynchronized.
 				DataObject.IsSourceSynchronized = true;
 			}
 			else
 			{
-				(DataObject as GenericNonExtendableEnumerationDataObject<ENamurStatus>).Value = ENamurStatus.NotConnected;
+				(DataObject as GenericNonExtendableEnumerationDataObject<ENamurStatus>).Value = ENamurStatus.None;
 				DataObject.IsSourceSynchronized = false;
 			}
 		}

@@ -30,9 +30,9 @@ namespace Zenlavex.Components.DeviceModel.Container
         bool redundant = mounting == EMountingInfo.RedundantBoardLeft || mounting == EMountingInfo.RedundantBoardRight;
         // Checks run from least to most severe, so a later match overrides an earlier one; for
         // example, a value with both 0x4000 and 0x0010 set gives Failure on a non-redundant board.
-        ENamurStatus status = ENamurStatus.Good;
+        ENamurStatus status = ENamurStatus.Ok;
         if((value & 0x4300) != 0)
-          status = ENamurStatus.OutOfSpec;
+          status = ENamurStatus.OutOfSpecification;
         if((value & 0x8000) != 0)
           status = ENamurStatus.FunctionCheck;
 

@@ -1,7 +1,6 @@
 using System;
 
 using PrireLin.Infrastructure.Helper;
-using PrireLin.Infrastructure.DisplayData;
 
 namespace Zenlavex.Components.DeviceModel.DataObjects
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using PrireLin.Infrastructure.Helper;
-using PrireLin.Infrastructure.DisplayData;
 
 namespace Zenlavex.Components.DeviceModel.DataObjects
 {

@@ -1,5 +1,4 @@
 using BrinoLin.BasicDataTypes;
-using PrireLin.Frameworks.DataObjects.Framework.DataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;

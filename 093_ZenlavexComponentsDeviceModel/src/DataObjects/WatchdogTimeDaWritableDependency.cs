@@ -35,9 +35,9 @@ namespace Zenlavex.Components.DeviceModel.DataObjects
                 systemDiag = (ESystemDiagnosis)((U32DataObject)(Arguments[1] as BitEnumerationDataObject)).Value;
             }
 
-            // The value is not writable when the watchdog is Off or the cyclic parameters are
+            // The value is not writable unless the watchdog mode is Fixed, or when the cyclic parameters are
             // locked; it is writable in every other case.
-            if ((watchdogMode == EWatchdogMode.Off) || (systemDiag & ESystemDiagnosis.CyclicParametersLocked) != 0)
+            if ((watchdogMode != EWatchdogMode.Fixed) || (systemDiag & ESystemDiagnosis.CyclicParametersLocked) != 0)
             {
                 (DataObject as IDataObjectStateWritable).IsDAWritable = false;
             }

@@ -22,7 +22,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ApplyTo("TAG_DESC", typeof(ConstantDeviceFilterAttribute), 1, typeof(StringPadAndTrimRight), 32)]
         [ApplyTo("TAG_DESC", typeof(ConstantDeviceFilterAttribute), 0, typeof(ByteArrayToASCIIString))]
         [ApplyTo("TAG_DESC", typeof(ConstantStringValidationRegexAttribute), @"[ -~]*", 0, 32)]
-        [ApplyTo("TAG_DESC", typeof(ConstraintAttribute), typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.WhenSessionModified)]
+        [ApplyTo("TAG_DESC", typeof(ConstraintAttribute), typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.Both)]
         [ApplyTo("TARGET_MODE", typeof(DAWritableAttribute))]
         [ApplyTo("TAG_DESC", typeof(DynamicHelpAttribute), "RalveZo.DeviceModel.Strings", "AIFunctionBlock.TAG_DESC.Help", "34f72023-21bb-4517-b877-d441a82f90b4", "Tag of channel", ".")]
         [ApplyTo("STRATEGY", typeof(DAWritableAttribute))]
@@ -93,7 +93,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ConstantContextEntry("RefreshType", ContextEnum.EventBased)]
         [ConstantFloatDefault(0f)]
         [ConstantFloatMin(0f)]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Constraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxConstraintIfModified), EConstraintDependencyUsage.WhenSessionModified)]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Constraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxConstraintIfModified), EConstraintDependencyUsage.Both)]
         [ConstantFormatString("{0:0.###}")]
         [ConstantUnit(typeof(EUnit), 1054)]
         [ConstantWritePriority(220)]
@@ -121,7 +121,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [DeviceParameterWritable]
         [PrireLin.Frameworks.DataObjects.RulesAndDependencies.DAWritableIfArgumentsAndParametersEqual("OUT_SCALE.Units_Index", 1995)]
         [Persistent]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Constraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.WhenSessionModified)]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Constraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.Both)]
         public StringDataObject OUT_UNIT_TEXT;
 
         /// <summary>
@@ -147,8 +147,8 @@ namespace RalveZo.DeviceModel.DataObjects
         /// to it.
         /// </summary>
         [PrireLin.Frameworks.DataObjects.RulesAndDependencies.DAWritableIfArgumentsAndParametersEqual("FSAFE_TYPE", 0)]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Always, "OUT_SCALE.Units_Index", "OUT_UNIT_TEXT")]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.FormatStringBuilderDependency), EConstraintDependencyUsage.Always, "", "OUT_SCALE.Decimal_Point")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Both, "OUT_SCALE.Units_Index", "OUT_UNIT_TEXT")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.FormatStringBuilderDependency), EConstraintDependencyUsage.Both, "", "OUT_SCALE.Decimal_Point")]
         [ConstantHelp("PrireLin.DataObjects.ProtocolSpecific.Obtanor.Strings", "AIFunctionBlock.FSAFE_VALUE.Help", "74b9efd2-1544-4947-8463-48ec15563bec", "Value used in case of a fault, when Fail-safe type is adjusted to use this value.", "Help for AI Function Block 'FSAFE_VALUE' field")]
         [ConstantLabel("PrireLin.DataObjects.ProtocolSpecific.Obtanor.Strings", "AIFunctionBlock.FSAFE_VALUE.Label", "4e53d91b-035f-4e0f-a415-60fe15db6800", "Fail-safe Value", "Label of AI Function Block 'FSAFE_VALUE' field")]
         [ConstantContextEntry("RefreshType", ContextEnum.EventBased)]
@@ -173,11 +173,11 @@ namespace RalveZo.DeviceModel.DataObjects
         [ConstantContextEntry("RefreshType", ContextEnum.EventBased)]
         [ConstantFormatString("{0:0.###}")]
         [DynamicUnit(typeof(EUnit), 1998)]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Always, "OUT_SCALE.Units_Index", "OUT_UNIT_TEXT")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Both, "OUT_SCALE.Units_Index", "OUT_UNIT_TEXT")]
         [DeviceParameterWritable]
         [DAWritable]
         [Persistent]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Constraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxConstraintIfModified), EConstraintDependencyUsage.WhenSessionModified)]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Constraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxConstraintIfModified), EConstraintDependencyUsage.Both)]
         public PrireLin.Frameworks.DataObjects.FloatDataObject ALARM_HYS;
 
         /// <summary>
@@ -189,22 +189,22 @@ namespace RalveZo.DeviceModel.DataObjects
         /// or OUT_UNIT_TEXT when a custom text applies. The tolerant dependency keeps working when
         /// Decimal_Point is absent.
         /// </summary>
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Always, "OUT_SCALE.Units_Index", "OUT_UNIT_TEXT")]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.FormatStringBuilderDependency), EConstraintDependencyUsage.Always, "", "OUT_SCALE.Decimal_Point")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Both, "OUT_SCALE.Units_Index", "OUT_UNIT_TEXT")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.FormatStringBuilderDependency), EConstraintDependencyUsage.Both, "", "OUT_SCALE.Decimal_Point")]
         [Persistent]
         [ConstantWritePriority(204)]
         [ConstantHelp("PrireLin.DataObjects.ProtocolSpecific.Obtanor.Strings", "AIFunctionBlock.HI_HI_LIM.Help", "a0b95df1-8a23-40f8-979e-930a374f0aa2", "Value for upper limit of alarms.", "Help for AI Function Block 'HI_HI_LIM' field")]
         [ConstantLabel("PrireLin.DataObjects.ProtocolSpecific.Obtanor.Strings", "AIFunctionBlock.HI_HI_LIM.Label", "4a18ae71-66c8-4308-8254-8462dc4bb655", "High Limit Alarm", "Label of AI Function Block 'HI_HI_LIM' field")]
         [DynamicFormatString("{0:0.#}")]
         [DynamicUnit(typeof(EUnit), 1998)]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.ParameterConstraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxExtConstraintIfModified), EConstraintDependencyUsage.WhenSessionModified, new object[] { float.PositiveInfinity }, new string[] { })]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.ParameterConstraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxExtConstraintIfModified), EConstraintDependencyUsage.Both, new object[] { float.PositiveInfinity }, new string[] { })]
         [DynamicFloatMin(float.NegativeInfinity)]
         [DynamicFloatMax(float.PositiveInfinity)]
         [DynamicFloatDefault(float.PositiveInfinity)]
         [DAWritable]
         [ConstantContextEntry("RefreshType", ContextEnum.EventBased)]
         [DeviceParameterWritable]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxSetterDependency), EConstraintDependencyUsage.WhenSessionModified, "HI_LIM", "")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxSetterDependency), EConstraintDependencyUsage.Both, "HI_LIM", "")]
         public FloatDataObject HI_HI_LIM;
 
         /// <summary>
@@ -214,15 +214,15 @@ namespace RalveZo.DeviceModel.DataObjects
         /// Dependency, so unlike HI_HI_LIM and LO_LO_LIM both named neighbours are expected to
         /// exist.
         /// </summary>
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Always, "OUT_SCALE.Units_Index", "OUT_UNIT_TEXT")]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxSetterDependency), EConstraintDependencyUsage.WhenSessionModified, "LO_LIM", "HI_HI_LIM")]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.FormatStringBuilderDependency), EConstraintDependencyUsage.Always, "", "OUT_SCALE.Decimal_Point")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Both, "OUT_SCALE.Units_Index", "OUT_UNIT_TEXT")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxSetterDependency), EConstraintDependencyUsage.Both, "LO_LIM", "HI_HI_LIM")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.FormatStringBuilderDependency), EConstraintDependencyUsage.Both, "", "OUT_SCALE.Decimal_Point")]
         [ConstantWritePriority(205)]
         [ConstantLabel("PrireLin.DataObjects.ProtocolSpecific.Obtanor.Strings", "AIFunctionBlock.HI_LIM.Label", "1a625df0-e0ad-4343-b3b5-f5889eb2cdc6", "High Limit Warning", "Label of AI Function Block 'HI_LIM' field")]
         [ConstantHelp("PrireLin.DataObjects.ProtocolSpecific.Obtanor.Strings", "AIFunctionBlock.HI_LIM.Help", "b7f8d1b4-f18e-4fd0-a039-bd2b636980d6", "Value for upper limit of warnings.", "Help for AI Function Block 'HI_LIM' field")]
         [DynamicFormatString("{0:0.#}")]
         [DynamicUnit(typeof(EUnit), 1998)]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.ParameterConstraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxExtConstraintIfModified), EConstraintDependencyUsage.WhenSessionModified, new object[] { float.PositiveInfinity }, new string[] { })]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.ParameterConstraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxExtConstraintIfModified), EConstraintDependencyUsage.Both, new object[] { float.PositiveInfinity }, new string[] { })]
         [ConstantContextEntry("RefreshType", ContextEnum.EventBased)]
         [DeviceParameterWritable]
         [DAWritable]
@@ -239,16 +239,16 @@ namespace RalveZo.DeviceModel.DataObjects
         /// HI_HI_LIM at positive infinity, the chain imposes no range until real values are
         /// entered.
         /// </summary>
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Always, "OUT_SCALE.Units_Index", "OUT_UNIT_TEXT")]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxSetterDependency), EConstraintDependencyUsage.WhenSessionModified, "LO_LO_LIM", "HI_LIM")]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.FormatStringBuilderDependency), EConstraintDependencyUsage.Always, "", "OUT_SCALE.Decimal_Point")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Both, "OUT_SCALE.Units_Index", "OUT_UNIT_TEXT")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxSetterDependency), EConstraintDependencyUsage.Both, "LO_LO_LIM", "HI_LIM")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.FormatStringBuilderDependency), EConstraintDependencyUsage.Both, "", "OUT_SCALE.Decimal_Point")]
         [ConstantWritePriority(206)]
         [ConstantHelp("PrireLin.DataObjects.ProtocolSpecific.Obtanor.Strings", "AIFunctionBlock.LO_LIM.Help", "64e3a74f-163d-4c8b-ad74-8355b9b58961", "Value for lower limit of warnings.", "Help for AI Function Block 'LO_LIM' field")]
         [ConstantLabel("PrireLin.DataObjects.ProtocolSpecific.Obtanor.Strings", "AIFunctionBlock.LO_LIM.Label", "6b9bc5dc-53fd-42ad-b137-9d10e201a87c", "Low Limit Warning", "Label of AI Function Block 'LO_LIM' field")]
         [DynamicFloatMin(float.NegativeInfinity)]
         [DynamicFormatString("{0:0.#}")]
         [DynamicUnit(typeof(EUnit), 1998)]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.ParameterConstraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxExtConstraintIfModified), EConstraintDependencyUsage.WhenSessionModified, new object[] { float.NegativeInfinity }, new string[] { })]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.ParameterConstraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxExtConstraintIfModified), EConstraintDependencyUsage.Both, new object[] { float.NegativeInfinity }, new string[] { })]
         [DynamicFloatMax(float.PositiveInfinity)]
         [DynamicFloatDefault(float.NegativeInfinity)]
         [DAWritable]
@@ -264,18 +264,18 @@ namespace RalveZo.DeviceModel.DataObjects
         /// </summary>
         [DynamicFloatMin(float.NegativeInfinity)]
         [ConstantWritePriority(207)]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.FormatStringBuilderDependency), EConstraintDependencyUsage.Always, "", "OUT_SCALE.Decimal_Point")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.FormatStringBuilderDependency), EConstraintDependencyUsage.Both, "", "OUT_SCALE.Decimal_Point")]
         [ConstantLabel("PrireLin.DataObjects.ProtocolSpecific.Obtanor.Strings", "AIFunctionBlock.LO_LO_LIM.Label", "cc77a109-f885-4ac6-b51f-0d7f4bf9ca9a", "Low Limit Alarm", "Label of AI Function Block 'LO_LO_LIM' field")]
         [ConstantHelp("PrireLin.DataObjects.ProtocolSpecific.Obtanor.Strings", "AIFunctionBlock.LO_LO_LIM.Help", "711770d5-2845-41ba-88cc-e8750a4b0d59", "Value for the lower limit of alarms.", "Help for AI Function Block 'LO_LO_LIM' field")]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxSetterDependency), EConstraintDependencyUsage.WhenSessionModified, "", "LO_LIM")]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.ParameterConstraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxExtConstraintIfModified), EConstraintDependencyUsage.WhenSessionModified, new object[] { float.NegativeInfinity }, new string[] { })]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxSetterDependency), EConstraintDependencyUsage.Both, "", "LO_LIM")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.ParameterConstraint(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.MinMaxExtConstraintIfModified), EConstraintDependencyUsage.Both, new object[] { float.NegativeInfinity }, new string[] { })]
         [DynamicFloatMax(float.PositiveInfinity)]
         [DynamicUnit(typeof(EUnit), 1998)]
         [DAWritable]
         [DynamicFormatString("{0:0.#}")]
         [DeviceParameterWritable]
         [DynamicFloatDefault(float.NegativeInfinity)]
-        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Always, "OUT_SCALE.Units_Index", "OUT_UNIT_TEXT")]
+        [PrireLin.Frameworks.DataObjects.RulesAndDependencies.Dependency(typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Both, "OUT_SCALE.Units_Index", "OUT_UNIT_TEXT")]
         [ConstantContextEntry("RefreshType", ContextEnum.EventBased)]
         [Persistent]
         public FloatDataObject LO_LO_LIM;
@@ -290,24 +290,24 @@ namespace RalveZo.DeviceModel.DataObjects
             base.Decorate(name, forceInternal, initializationFinished, isSession);
             // Only these three modes are offered as permitted for this block. This runs after the
             // base call, because StdBlockParameters and its MODE_BLK must exist first.
-            StdBlockParameters.MODE_BLK.Permitted.Value = EBlockMode.OutOfService | EBlockMode.Manual | EBlockMode.Auto;
+            StdBlockParameters.MODE_BLK.Permitted.Value = EBlockMode.OutOfService | EBlockMode.Manual | EBlockMode.Automatic;
         }
 
         /// <summary>
         /// Class DS_36_OUT_SCALE
         /// </summary>
         [ApplyTo("EU_at_0pct", typeof(DynamicFloatMaxAttribute), 100f)]
-        [ApplyTo("EU_at_100pct", typeof(NonExistingArgumentTolerantDependencyAttribute), typeof(FormatStringBuilderDependency), EConstraintDependencyUsage.Always, "", "Decimal_Point")]
+        [ApplyTo("EU_at_100pct", typeof(NonExistingArgumentTolerantDependencyAttribute), typeof(FormatStringBuilderDependency), EConstraintDependencyUsage.Both, "", "Decimal_Point")]
         [ApplyTo("EU_at_0pct", typeof(PersistentAttribute))]
         [ApplyTo("EU_at_0pct", typeof(DAWritableAttribute))]
-        [ApplyTo("EU_at_100pct", typeof(ConstraintAttribute), typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.WhenSessionModified)]
-        [ApplyTo("EU_at_100pct", typeof(DependencyAttribute), typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Always, "Units_Index", "^.OUT_UNIT_TEXT")]
-        [ApplyTo("EU_at_0pct", typeof(ConstraintAttribute), typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.WhenSessionModified)]
+        [ApplyTo("EU_at_100pct", typeof(ConstraintAttribute), typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Both)]
+        [ApplyTo("EU_at_100pct", typeof(DependencyAttribute), typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Both, "Units_Index", "^.OUT_UNIT_TEXT")]
+        [ApplyTo("EU_at_0pct", typeof(ConstraintAttribute), typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Both)]
         [ApplyTo("EU_at_0pct", typeof(DynamicUnitAttribute), typeof(EUnit), 1998)]
         [ApplyTo("EU_at_100pct", typeof(DAWritableAttribute))]
         [ApplyTo("EU_at_0pct", typeof(DynamicFormatStringAttribute), "{0:0.#}")]
-        [ApplyTo("EU_at_0pct", typeof(NonExistingArgumentTolerantDependencyAttribute), typeof(FormatStringBuilderDependency), EConstraintDependencyUsage.Always, "", "Decimal_Point")]
-        [ApplyTo("EU_at_100pct", typeof(NonExistingArgumentTolerantDependencyAttribute), typeof(MinMaxSetterDependency), EConstraintDependencyUsage.WhenSessionModified, "EU_at_0pct", "")]
+        [ApplyTo("EU_at_0pct", typeof(NonExistingArgumentTolerantDependencyAttribute), typeof(FormatStringBuilderDependency), EConstraintDependencyUsage.Both, "", "Decimal_Point")]
+        [ApplyTo("EU_at_100pct", typeof(NonExistingArgumentTolerantDependencyAttribute), typeof(MinMaxSetterDependency), EConstraintDependencyUsage.Both, "EU_at_0pct", "")]
         [ApplyTo("Units_Index", typeof(ConstantEnumerationDefaultAttribute), 1342)]
         [ApplyTo("Decimal_Point", typeof(PersistentAttribute))]
         [ApplyTo("EU_at_0pct", typeof(ConstantFloatDefaultAttribute), 0f)]
@@ -318,10 +318,10 @@ namespace RalveZo.DeviceModel.DataObjects
         [ApplyTo("EU_at_100pct", typeof(ConstantFloatDefaultAttribute), 100f)]
         [ApplyTo("EU_at_100pct", typeof(ConstantFloatMaxAttribute), float.PositiveInfinity)]
         [ApplyTo("EU_at_100pct", typeof(DynamicFloatMinAttribute), 0f)]
-        [ApplyTo("EU_at_0pct", typeof(NonExistingArgumentTolerantDependencyAttribute), typeof(MinMaxSetterDependency), EConstraintDependencyUsage.WhenSessionModified, "", "EU_at_100pct")]
+        [ApplyTo("EU_at_0pct", typeof(NonExistingArgumentTolerantDependencyAttribute), typeof(MinMaxSetterDependency), EConstraintDependencyUsage.Both, "", "EU_at_100pct")]
         [ApplyTo("Units_Index", typeof(PersistentAttribute))]
         [ApplyTo("Decimal_Point", typeof(DAWritableAttribute))]
-        [ApplyTo("EU_at_0pct", typeof(DependencyAttribute), typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Always, "Units_Index", "^.OUT_UNIT_TEXT")]
+        [ApplyTo("EU_at_0pct", typeof(DependencyAttribute), typeof(UnitWithCustomTextForwarderDependency), EConstraintDependencyUsage.Both, "Units_Index", "^.OUT_UNIT_TEXT")]
         [ApplyTo("EU_at_100pct", typeof(DynamicFormatStringAttribute), "{0:0.#}")]
         [ApplyTo("Units_Index", typeof(DAWritableAttribute))]
         [ApplyTo("Units_Index", typeof(DynamicEnumerationEnumAttribute), typeof(EUnit), new[] { 1000, 1001, 1002, 1003, 1240, 1243, 1281, 1342, 1995 })]
@@ -330,22 +330,22 @@ namespace RalveZo.DeviceModel.DataObjects
         /// <summary>
         /// Class PV_SCALE_DEF
         /// </summary>
-        [ApplyTo("EU_at_0pct", typeof(ConstraintAttribute), typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.WhenSessionModified)]
+        [ApplyTo("EU_at_0pct", typeof(ConstraintAttribute), typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Both)]
         [ApplyTo("EU_at_100pct", typeof(DynamicFloatMinAttribute), 0f)]
-        [ApplyTo("EU_at_100pct", typeof(NonExistingArgumentTolerantDependencyAttribute), typeof(MinMaxSetterDependency), EConstraintDependencyUsage.WhenSessionModified, "EU_at_0pct", "")]
-        [ApplyTo("EU_at_100pct", typeof(ConstraintAttribute), typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.WhenSessionModified)]
+        [ApplyTo("EU_at_100pct", typeof(NonExistingArgumentTolerantDependencyAttribute), typeof(MinMaxSetterDependency), EConstraintDependencyUsage.Both, "EU_at_0pct", "")]
+        [ApplyTo("EU_at_100pct", typeof(ConstraintAttribute), typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Both)]
         [ApplyTo("EU_at_100pct", typeof(ConstantFormatStringAttribute), "{0:0.###}")]
         [ApplyTo("EU_at_100pct", typeof(DynamicUnitAttribute), typeof(EUnit), 1998)]
-        [ApplyTo("EU_at_100pct", typeof(DependencyAttribute), typeof(UnitForwarderWhenSessionModifiedDependency), EConstraintDependencyUsage.Always, "^.^[x].TempTransducerBlock[x].PRIMARY_VALUE_UNIT")]
+        [ApplyTo("EU_at_100pct", typeof(DependencyAttribute), typeof(UnitForwarderWhenSessionModifiedDependency), EConstraintDependencyUsage.Both, "^.^[x].TempTransducerBlock[x].PRIMARY_VALUE_UNIT")]
         [ApplyTo("EU_at_0pct", typeof(PersistentAttribute))]
         [ApplyTo("EU_at_0pct", typeof(DAWritableAttribute))]
         [ApplyTo("EU_at_0pct", typeof(ConstantFloatDefaultAttribute), 0f)]
         [ApplyTo("EU_at_0pct", typeof(ConstantFloatMinAttribute), float.NegativeInfinity)]
         [ApplyTo("EU_at_0pct", typeof(DynamicFloatMaxAttribute), 100f)]
-        [ApplyTo("EU_at_0pct", typeof(NonExistingArgumentTolerantDependencyAttribute), typeof(MinMaxSetterDependency), EConstraintDependencyUsage.WhenSessionModified, "", "EU_at_100pct")]
+        [ApplyTo("EU_at_0pct", typeof(NonExistingArgumentTolerantDependencyAttribute), typeof(MinMaxSetterDependency), EConstraintDependencyUsage.Both, "", "EU_at_100pct")]
         [ApplyTo("EU_at_0pct", typeof(ConstantFormatStringAttribute), "{0:0.###}")]
         [ApplyTo("EU_at_0pct", typeof(DynamicUnitAttribute), typeof(EUnit), 1998)]
-        [ApplyTo("EU_at_0pct", typeof(DependencyAttribute), typeof(UnitForwarderWhenSessionModifiedDependency), EConstraintDependencyUsage.Always, "^.^[x].TempTransducerBlock[x].PRIMARY_VALUE_UNIT")]
+        [ApplyTo("EU_at_0pct", typeof(DependencyAttribute), typeof(UnitForwarderWhenSessionModifiedDependency), EConstraintDependencyUsage.Both, "^.^[x].TempTransducerBlock[x].PRIMARY_VALUE_UNIT")]
         [ApplyTo("EU_at_100pct", typeof(PersistentAttribute))]
         [ApplyTo("EU_at_100pct", typeof(DAWritableAttribute))]
         [ApplyTo("EU_at_100pct", typeof(ConstantFloatDefaultAttribute), 100f)]

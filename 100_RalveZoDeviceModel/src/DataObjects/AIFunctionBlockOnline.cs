@@ -1,9 +1,5 @@
 namespace RalveZo.DeviceModel.DataObjects
 {
-    using BrinoLin.Services.ProtocolSpecific.Obtanor;
-    using PrireLin.Services.ProtocolSpecific.Obtanor.OBTANOR;
-    using BrinoLin.Infrastructure.Saf.Informing.Languages;
-    using CoDIA.Utils;
     using PrireLin.Frameworks.DataObjects;
     using PrireLin.Frameworks.DataObjects.Communication;
     using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
@@ -21,7 +17,7 @@ namespace RalveZo.DeviceModel.DataObjects
             "PV_SCALE",
             typeof(DependencyAttribute),
             typeof(NotSourceSynchronizedWhenWrittenDependency),
-            PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.USE_FOR_ALL_CONSTRAINTS,
+            PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
             "^[x].TempTransducerBlock[x].LIN_TYPE",
             "^[x].TempTransducerBlock[x].PRIMARY_VALUE_UNIT")]
     public class AIFunctionBlockOnline : AIFunctionBlockOffline
@@ -93,7 +89,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ApplyTo(
                 "Limits",
                 typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.ApplicableIfArgumentsAndParametersEqualAttribute),
-                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.PROPAGATE_TO_DEPENDENT_STATIC_CONSTRAINTS,
+                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
                 "^.StdBlockParameters.MODE_BLK.Actual",
                 "^.StdBlockParameters.TARGET_MODE",
                 16,
@@ -103,7 +99,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ApplyTo(
                 "Value",
                 typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.DynamicIfArgumentsAndParametersAnyUnequalAttribute),
-                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.PROPAGATE_TO_DEPENDENT_STATIC_CONSTRAINTS,
+                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
                 "^.StdBlockParameters.MODE_BLK.Actual",
                 "^.StdBlockParameters.TARGET_MODE",
                 16,
@@ -122,13 +118,13 @@ namespace RalveZo.DeviceModel.DataObjects
                 "Value",
                 typeof(DependencyAttribute),
                 typeof(UnitWithCustomTextForwarderDependency),
-                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.USE_FOR_DYNAMIC_UNLIMITED_CONSTRAINTS_ONLY,
+                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
                 "^.OUT_SCALE.Units_Index",
                 "^.OUT_UNIT_TEXT")]
         [ApplyTo(
                 "Limits",
                 typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.DynamicIfArgumentsAndParametersAnyUnequalAttribute),
-                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.PROPAGATE_TO_DEPENDENT_STATIC_CONSTRAINTS,
+                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
                 "^.StdBlockParameters.MODE_BLK.Actual",
                 "^.StdBlockParameters.TARGET_MODE",
                 16,
@@ -148,7 +144,7 @@ namespace RalveZo.DeviceModel.DataObjects
             "Value",
             typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.NonExistingArgumentTolerantDependencyAttribute),
             typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.FormatStringBuilderDependency),
-            PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.USE_FOR_DYNAMIC_UNLIMITED_CONSTRAINTS_ONLY,
+            PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
             "",
             "^.OUT_SCALE.Decimal_Point"
         )]
@@ -164,7 +160,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ApplyTo(
                 "Status",
                 typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.ApplicableIfArgumentsAndParametersAnyUnequalAttribute),
-                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.PROPAGATE_TO_DEPENDENT_STATIC_CONSTRAINTS,
+                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
                 "^.StdBlockParameters.MODE_BLK.Actual",
                 "^.StdBlockParameters.TARGET_MODE",
                 16,
@@ -193,7 +189,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ApplyTo(
                 "Quality",
                 typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.ApplicableIfArgumentsAndParametersEqualAttribute),
-                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.PROPAGATE_TO_DEPENDENT_STATIC_CONSTRAINTS,
+                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
                 "^.StdBlockParameters.MODE_BLK.Actual",
                 "^.StdBlockParameters.TARGET_MODE",
                 16,
@@ -210,7 +206,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ApplyTo(
                 "Quality",
                 typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.DynamicIfArgumentsAndParametersAnyUnequalAttribute),
-                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.PROPAGATE_TO_DEPENDENT_STATIC_CONSTRAINTS,
+                PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
                 "^.StdBlockParameters.MODE_BLK.Actual",
                 "^.StdBlockParameters.TARGET_MODE",
                 16,
@@ -235,14 +231,14 @@ namespace RalveZo.DeviceModel.DataObjects
             "Value",
             typeof(DependencyAttribute),
             typeof(UnitForwarderWhenSessionModifiedDependency),
-            PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.USE_FOR_DYNAMIC_UNLIMITED_CONSTRAINTS_ONLY,
+            PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
             "^.^[x].TempTransducerBlock[x].PRIMARY_VALUE_UNIT")]
 
         [ApplyTo(
             "Enabled",
             typeof(DependencyAttribute),
             typeof(SimulationEnabledDependency),
-            PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.PROPAGATE_TO_DEPENDENT_STATIC_CONSTRAINTS,
+            PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
             "^.StdBlockParameters.MODE_BLK.Actual",
             "^.StdBlockParameters.TARGET_MODE")]
 
@@ -250,7 +246,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ApplyTo(
         "Quality",
         typeof(DAWritableIfArgumentsAndParametersEqualAttribute),
-        PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.PROPAGATE_TO_DEPENDENT_STATIC_CONSTRAINTS,
+        PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
         "^.StdBlockParameters.MODE_BLK.Actual",
         "^.StdBlockParameters.TARGET_MODE",
         "Enabled",
@@ -260,7 +256,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ApplyTo(
        "Value",
        typeof(DAWritableIfArgumentsAndParametersEqualAttribute),
-       PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.PROPAGATE_TO_DEPENDENT_STATIC_CONSTRAINTS,
+       PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
        "^.StdBlockParameters.MODE_BLK.Actual",
        "^.StdBlockParameters.TARGET_MODE",
        "Enabled",
@@ -270,7 +266,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ApplyTo(
        "Enabled",
        typeof(DAWritableIfArgumentsAndParametersEqualAttribute),
-       PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.PROPAGATE_TO_DEPENDENT_STATIC_CONSTRAINTS,
+       PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
        "^.StdBlockParameters.MODE_BLK.Actual",
        "^.StdBlockParameters.TARGET_MODE",
        8,
@@ -278,7 +274,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ApplyTo(
        "Limits",
        typeof(DAWritableIfArgumentsAndParametersEqualAttribute),
-       PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.PROPAGATE_TO_DEPENDENT_STATIC_CONSTRAINTS,
+       PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both,
        "^.StdBlockParameters.MODE_BLK.Actual",
        "^.StdBlockParameters.TARGET_MODE",
        "Enabled",

@@ -1,12 +1,9 @@
 namespace RalveZo.DeviceModel.DataObjects
 {
-    using BrinoLin.Services.ProtocolSpecific.Obtanor;
-    using CoDIA.Utils;
     using PrireLin;
     using PrireLin.Frameworks.DataObjects;
     using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
     using PrireLin.Frameworks.DataObjects.DataObjects.ConstraintsAndDependencies;
-    using PrireLin.Services.ProtocolSpecific.Obtanor.OBTANOR;
     using BrinoLin.Infrastructure.DesignByContract;
 
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 
 using BrinoLin.BasicDataTypes;
-using CoDIA.Entities;
 
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects;
@@ -41,7 +40,7 @@ namespace RalveZo.DeviceModel.DataObjects
 		/// <summary>
 		/// CondensedStatusDiag selector: Select the desired Condensed Status Diag mode.
 		/// </summary>
-		[DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.DAWritable, "ProtectedByChannelAssignment", "^.CommunicationInformation.CommunicationEnabled", false ,  false)]
+		[DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "ProtectedByChannelAssignment", "^.CommunicationInformation.CommunicationEnabled", false ,  false)]
 		[ConstantEnumerationDefault(1)]
 		[ConstantLabel("PrireLin.DataObjects.ProtocolSpecific.Obtanor.Strings", "PhysicalBlock.COND_STATUS_DIAG.Label", "42be2efc-4b12-4971-8242-5a1360660890",
 			"Diagnostic mode", "Label of diagnosis mode selection in Channel Assignment")]

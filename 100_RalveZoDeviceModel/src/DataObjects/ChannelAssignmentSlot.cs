@@ -3,7 +3,6 @@ using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using RalveZo.DeviceModel.Functions;
 using DynamicProperties = RalveZo.DeviceModel.Resources.DynamicProperties;
 
 namespace RalveZo.DeviceModel.DataObjects
@@ -21,7 +20,7 @@ namespace RalveZo.DeviceModel.DataObjects
             "0b3df91c-5eb0-4ce1-8259-9458826e5f2b",
             "Module Type selection for cyclic communication",
             "Channel Assignment")]
-        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.DataArgument, "^.ProtectedByChannelAssignment", "^.^.CommunicationInformation.CommunicationEnabled", false, false)]
+        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "^.ProtectedByChannelAssignment", "^.^.CommunicationInformation.CommunicationEnabled", false, false)]
         [ConstantEnumerationEnum(typeof(ESlotModule))]
 		public NonExtendableEnumerationDataObject Module;
 

@@ -1,11 +1,8 @@
 using System;
-using CoDIA;
 using BrinoLin.Infrastructure;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.SequenceExecution;
-using BrinoLin.Infrastructure.DebugSupport;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.Communication;
@@ -107,7 +104,7 @@ namespace RalveZo.DeviceModel.DataObjects
 					// the same structure below its block as the source.
 					IAttribute targetDataObject = container.Treenode.FindDataObject(modifiedFullQualifiedName);
 					
-					(targetDataObject as IDataObjectBase).SetVariantValueAndFlags(((IAttribute)dataObject).CopyVariantValue, EDataObjectFlags.None, EDataObjectFlags.UnsynchronizedChanges);
+					(targetDataObject as IDataObjectBase).SetVariantValueAndFlags(((IAttribute)dataObject).CopyVariantValue, EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
 				}
 			}
 
@@ -133,7 +130,7 @@ namespace RalveZo.DeviceModel.DataObjects
 
 					IAttribute targetDataObject = container.Treenode.FindDataObject(modifiedFullQualifiedName);
 					
-					(targetDataObject as IDataObjectBase).SetVariantValueAndFlags(((IAttribute)dataObject).CopyVariantValue, EDataObjectFlags.None, EDataObjectFlags.UnsynchronizedChanges);
+					(targetDataObject as IDataObjectBase).SetVariantValueAndFlags(((IAttribute)dataObject).CopyVariantValue, EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
 				}
 			}
 
@@ -165,7 +162,7 @@ namespace RalveZo.DeviceModel.DataObjects
 
 					IAttribute targetDataObject = container.Treenode.FindDataObject(modifiedFullQualifiedName);
 					
-					(targetDataObject as IDataObjectBase).SetVariantValueAndFlags(((IAttribute)dataObject).CopyVariantValue, EDataObjectFlags.None, EDataObjectFlags.UnsynchronizedChanges);
+					(targetDataObject as IDataObjectBase).SetVariantValueAndFlags(((IAttribute)dataObject).CopyVariantValue, EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
 				}
 			}
 
@@ -480,7 +477,7 @@ namespace RalveZo.DeviceModel.DataObjects
 						// raised before the value is set.
 						if (targetDataObject == null) DbC.Fail(typeof(ChannelDuplicator), "Resolved object is not IDataObjectBase.", null);
 
-						targetDataObject.SetVariantValueAndFlags(((IAttribute)dataObject).CopyVariantValue, EDataObjectFlags.None, EDataObjectFlags.UnsynchronizedChanges);
+						targetDataObject.SetVariantValueAndFlags(((IAttribute)dataObject).CopyVariantValue, EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
 					}
 				}
 
@@ -504,7 +501,7 @@ namespace RalveZo.DeviceModel.DataObjects
 
 						if (targetDataObjectTTB == null) DbC.Fail(typeof(ChannelDuplicator), "Resolved object is not IDataObjectBase.", null);
 
-						targetDataObjectTTB.SetVariantValueAndFlags(((IAttribute)dataObjectTTB).CopyVariantValue, EDataObjectFlags.None, EDataObjectFlags.UnsynchronizedChanges);
+						targetDataObjectTTB.SetVariantValueAndFlags(((IAttribute)dataObjectTTB).CopyVariantValue, EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
 					}
 				}
 
@@ -529,7 +526,7 @@ namespace RalveZo.DeviceModel.DataObjects
 
 						if (targetDataObjectDES == null) DbC.Fail(typeof(ChannelDuplicator), "Resolved object is not IDataObjectBase.", null);
 
-						targetDataObjectDES.SetVariantValueAndFlags(((IAttribute)dataObjectDES).CopyVariantValue, EDataObjectFlags.None, EDataObjectFlags.UnsynchronizedChanges);
+						targetDataObjectDES.SetVariantValueAndFlags(((IAttribute)dataObjectDES).CopyVariantValue, EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
 					}
 				}
 

@@ -69,7 +69,7 @@ namespace RalveZo.DeviceModel.DataObjects
             {
                 // Collects only the writable children of the record, so records with nothing
                 // writable are dropped below.
-                var visitor = new DataObjectCollectorVisitor(EDataObjectFlags.State_Writeable, EDataObjectFlags.Writeable, null);
+                var visitor = new DataObjectCollectorVisitor(EDataObjectFlags.DeviceWritable, EDataObjectFlags.None, null);
                 (d as RecordDataObjectBase).Treenode.VisitHierarchy(visitor);
                 var itemsInRecord = visitor.GetDataObjects();
                 // Do not include records that do not contain any device parameter.

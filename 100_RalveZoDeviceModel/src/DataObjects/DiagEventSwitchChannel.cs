@@ -1,6 +1,5 @@
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using RalveZo.Services.ProtocolSpecific.Pcp;
 using PrireLin.Frameworks.DataObjects.Filters;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 

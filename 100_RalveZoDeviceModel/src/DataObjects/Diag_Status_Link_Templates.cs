@@ -11,19 +11,19 @@ namespace RalveZo.DeviceModel.DataObjects
     [ApplyTo(
         "Status", 
         typeof(ApplicableIfArgumentsAndParametersEqualAttribute), 
-        EConstraintDependencyUsage.PARAMETERS_FOR_ARGUMENTS, 
+        EConstraintDependencyUsage.Both, 
         "^.^.COND_STATUS_DIAG", 
         1)]
     [ApplyTo(
         "Diagnosis", 
         typeof(ApplicableIfArgumentsAndParametersEqualAttribute), 
-        EConstraintDependencyUsage.PARAMETERS_FOR_ARGUMENTS, 
+        EConstraintDependencyUsage.Both, 
         "^.^.COND_STATUS_DIAG", 
         1)]
     [ApplyTo(
         "SettingsDisabledHint", 
         typeof(ApplicableIfArgumentsAndParametersUnequalAttribute), 
-        EConstraintDependencyUsage.PARAMETERS_FOR_ARGUMENTS, 
+        EConstraintDependencyUsage.Both, 
         "^.^.COND_STATUS_DIAG", 
         1)]
     public class Diag_Status_Link_Template_Dev: Diag_Status_Link_Template
@@ -38,19 +38,19 @@ namespace RalveZo.DeviceModel.DataObjects
     [ApplyTo(
         "Diagnosis", 
         typeof(ApplicableIfArgumentsAndParametersEqualAttribute), 
-        EConstraintDependencyUsage.PARAMETERS_FOR_ARGUMENTS, 
+        EConstraintDependencyUsage.Both, 
         "^.^.^.COND_STATUS_DIAG", 
         1)]
     [ApplyTo(
         "Status", 
         typeof(ApplicableIfArgumentsAndParametersEqualAttribute), 
-        EConstraintDependencyUsage.PARAMETERS_FOR_ARGUMENTS, 
+        EConstraintDependencyUsage.Both, 
         "^.^.^.COND_STATUS_DIAG", 
         1)]
     [ApplyTo(
         "SettingsDisabledHint", 
         typeof(ApplicableIfArgumentsAndParametersUnequalAttribute), 
-        EConstraintDependencyUsage.PARAMETERS_FOR_ARGUMENTS, 
+        EConstraintDependencyUsage.Both, 
         "^.^.^.COND_STATUS_DIAG", 
         1)]
     public class Diag_Status_Link_Template_Channel: Diag_Status_Link_Template

@@ -1,7 +1,6 @@
 using PrireLin.Frameworks.DataObjects;
 using System.Xml.Serialization;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.Dependencies;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
 using PrireLin.Services.Implementation.Application.Communication;

@@ -4,20 +4,13 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
 using PrireLin.Frameworks.BaseModules;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.Constraints;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.Enumerations;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.General;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.Naming;
 using PrireLin.Frameworks.DataObjects.Communication;
-using PrireLin.Frameworks.DataObjects.Constraints;
 using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.DataObjects.Framework;
@@ -37,7 +30,7 @@ namespace RalveZo.DeviceModel.DataObjects
         #region Data Objects
 
         [DAWritable]
-        [ConstantLabel("RalveZo.DeviceModel.Strings", "FirmwareDownload.Filename.Label", "1063ff2d-3967-430d-afaa-5116b8e3c26d", "Filename")]
+        [ConstantLabel("RalveZo.DeviceModel.Strings", "FirmwareDownload.Filename.Label", "1063ff2d-3967-430d-afaa-5116b8e3c26d", "Filename", "")]
         [Constraint(typeof(FileExistsAndReadableConstraint))]
         public StringDataObject Filename;
 
@@ -176,7 +169,7 @@ namespace RalveZo.DeviceModel.DataObjects
                 if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
                 s = ((IDataObjectTreeNode)_datasetSessionManager.SessionManager.Session).Container as FirmwareSession;
                 // The DX_ACTIVE check is only valid for devices with command revision 1 or higher.
-                DbC.Assert(this, s.PhysicalBlock.CommandRevision.Value >= 1);
+                DbC.Assert(this, s.PhysicalBlock.CommandRevision.Value >= RalveZoConst.VirtualCommandRevision.VCR1, "DX_ACTIVE needs command revision 1 or higher");
 
                 _explicitCommServer.Sequence_ReadDataObjectRequest(context.NewChild(), s.PhysicalBlock.DX_ACTIVE);
                 context.Yield();
@@ -581,16 +574,16 @@ namespace RalveZo.DeviceModel.DataObjects
         {
             switch (status)
             {
-                case (byte)RalveZoConst.FirmwareUpdateStatus.FirmwareUpdateCrcError:
+                case (byte)RalveZoConst.FirmwareUpdateStatus.CRC_ERROR:
                     ResultMessage.Value = new LocalizedStringValue("RalveZo.DeviceModel.Strings", "FirmwareDownload.Error.CrcError", "cb4922fc-a143-4f08-9b1d-9d99ac19320e", "CRC error encountered by device!");
                     return true;
-                case (byte)RalveZoConst.FirmwareUpdateStatus.FirmwareUpdateFirmwareFileError:
+                case (byte)RalveZoConst.FirmwareUpdateStatus.FILE_TYPE_ERROR:
                     ResultMessage.Value = new LocalizedStringValue("RalveZo.DeviceModel.Strings", "FirmwareDownload.Error.FileError", "e1e7eb34-149c-4185-be4d-b31ebfb0b143", "Device rejected firmware file because it is invalid!");
                     return true;
-                case (byte)RalveZoConst.FirmwareUpdateStatus.FirmwareUpdateNvramError:
+                case (byte)RalveZoConst.FirmwareUpdateStatus.NVRAM_ERROR:
                     ResultMessage.Value = new LocalizedStringValue("RalveZo.DeviceModel.Strings", "FirmwareDownload.Error.NvramError", "19eb6942-2b5a-4cc1-ae8e-c92adc962bcd", "NVRAM error in device!");
                     return true;
-                case (byte)RalveZoConst.FirmwareUpdateStatus.FirmwareUpdateStateConflictError:
+                case (byte)RalveZoConst.FirmwareUpdateStatus.STATE_CONFLICT:
                     ResultMessage.Value = new LocalizedStringValue("RalveZo.DeviceModel.Strings", "FirmwareDownload.Error.StateConflict", "f6fb2c70-c2f2-4019-b516-d65bb2c1d216", "State conflict in device!");
                     return true;
             }

@@ -1,4 +1,3 @@
-using PrireLin.Frameworks.DataObjects.DataEntries;
 using PrireLin.Frameworks.DataObjects.Framework;
 using RalveZo.DeviceModel.DataObjects;
 

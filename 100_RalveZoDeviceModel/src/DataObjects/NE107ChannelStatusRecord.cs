@@ -1,10 +1,5 @@
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.Constraints;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.Enumerations;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.General;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.Naming;
-using PrireLin.Frameworks.DataObjects.Constraints;
 using RalveZo.DeviceModel.Structure;
 
 namespace RalveZo.DeviceModel.DataObjects
@@ -17,31 +12,31 @@ namespace RalveZo.DeviceModel.DataObjects
     {
 		#region Data Objects
         
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> OverallStatus;
         
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> LeadBreak;
         
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> ShortCircuit;
         
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> ConnectionError;
         
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> Overrange;
         
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> Underrange;
         
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> RangeError;
         
@@ -49,11 +44,11 @@ namespace RalveZo.DeviceModel.DataObjects
         /// The two DIA_EXT entries follow the same default and constraint rules as the named
         /// channel conditions.
         /// </summary>
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> DIA_EXT_C1_DISABLED;
         
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> DIA_EXT_C1_EXE_CAL;
         #endregion

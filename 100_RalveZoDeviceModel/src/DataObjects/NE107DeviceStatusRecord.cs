@@ -1,10 +1,5 @@
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.Constraints;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.Enumerations;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.General;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.Naming;
-using PrireLin.Frameworks.DataObjects.Constraints;
 using RalveZo.DeviceModel.Structure;
 
 namespace RalveZo.DeviceModel.DataObjects
@@ -21,23 +16,23 @@ namespace RalveZo.DeviceModel.DataObjects
         /// OverallStatus is kept as a separate field; nothing here derives it from the individual
         /// entries.
         /// </summary>
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> OverallStatus;
         
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> MemoryError;
         
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> DeviceError;
         
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> BodyTempToHigh;
         
-        [ConstantEnumerationDefault((int)ENE107Status.Status_Ok)]
+        [ConstantEnumerationDefault((int)ENE107Status.Good)]
         [NoConstraints]
         public GenericNonExtendableEnumerationDataObject<ENE107Status> BodyTempToLow;
         #endregion

@@ -100,14 +100,14 @@ namespace RalveZo.DeviceModel.DataObjects
         /// number always matches the new unit. The NaN default means "no value" until the first
         /// read. The format shows one or two decimals: 21.456 shows as 21.46, and 21.0 as 21.0.
         /// </summary>
-        [ApplyTo("Value", typeof(DependencyAttribute), typeof(NotSourceSynchronizedWhenWrittenDependency), EConstraintDependencyUsage.ONLY_IN_ARGUMENT_CONTEXT, "^.BODY_TEMP_UNIT")]
+        [ApplyTo("Value", typeof(DependencyAttribute), typeof(NotSourceSynchronizedWhenWrittenDependency), EConstraintDependencyUsage.Both, "^.BODY_TEMP_UNIT")]
         [ApplyTo("Value", typeof(ConstantHelpAttribute), "RalveZo.DeviceModel.Strings", "PhysicalBlock.BODY_TEMP.Help", "e489aac5-ba49-42de-baf5-bde6db149799",
             "Body Temperature", "Help for Physical Block 'BODY_TEMP' field")]
         [ApplyTo("Value", typeof(ConstantLabelAttribute), "RalveZo.DeviceModel.Strings", "PhysicalBlock.BODY_TEMP.Label", "f560db31-bcfe-472f-9bf9-6247f8c035b3",
             "Body Temperature", "Label of Physical Block 'BODY_TEMP' field")]
         [ApplyTo("Value", typeof(ConstantFormatStringAttribute), "{0:0.0#}")]
         [ApplyTo("Value", typeof(DynamicUnitAttribute), typeof(EUnit), 1001)]
-        [ApplyTo("Value", typeof(DependencyAttribute), typeof(UnitForwarderDependency), EConstraintDependencyUsage.ALWAYS, "^.BODY_TEMP_UNIT")]
+        [ApplyTo("Value", typeof(DependencyAttribute), typeof(UnitForwarderDependency), EConstraintDependencyUsage.Both, "^.BODY_TEMP_UNIT")]
         [ApplyTo("Value", typeof(ConstantFloatDefaultAttribute), float.NaN)]
         public class DS_101_BodyTemperature : DS_101_DataRecord
         {
@@ -202,7 +202,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [DeviceParameterWritable]
         [ConstantWritePriority(51)]
         [NoConstraints]
-        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.ONLY_IN_PARAMETER_CONTEXT, "SI_SERVICE_MODE", (ushort)38008)]
+        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.Both, "SI_SERVICE_MODE", (ushort)38008)]
         [ConstantLabel("SI_CHANNEL")]
         public U8DataObject SI_CHANNEL;
 
@@ -212,7 +212,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [DeviceParameterWritable]
         [ConstantWritePriority(52)]
         [NoConstraints]
-        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.ONLY_IN_PARAMETER_CONTEXT, "SI_SERVICE_MODE", (ushort)38008)]
+        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.Both, "SI_SERVICE_MODE", (ushort)38008)]
         [ConstantLabel("SI_VALUE")]
         public I32DataObject SI_VALUE;
 
@@ -230,7 +230,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [DeviceParameterWritable]
         [ConstantWritePriority(53)]
         [NoConstraints]
-        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.ONLY_IN_PARAMETER_CONTEXT, "SI_SERVICE_MODE", (ushort)38008)]
+        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.Both, "SI_SERVICE_MODE", (ushort)38008)]
         [ConstantLabel("SI_DIAGNOSIS")]
         public U8DataObject SI_DIAGNOSIS;
 
@@ -240,7 +240,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [DeviceParameterWritable]
         [ConstantWritePriority(54)]
         [NoConstraints]
-        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.ONLY_IN_PARAMETER_CONTEXT, "SI_SERVICE_MODE", (ushort)38008)]
+        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.Both, "SI_SERVICE_MODE", (ushort)38008)]
         [ConstantLabel("SI_TERMINAL_TEMP")]
         public FloatDataObject SI_TERMINAL_TEMP;
 
@@ -250,7 +250,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [DeviceParameterWritable]
         [ConstantWritePriority(55)]
         [NoConstraints]
-        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.ONLY_IN_PARAMETER_CONTEXT, "SI_SERVICE_MODE", (ushort)38008)]
+        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.Both, "SI_SERVICE_MODE", (ushort)38008)]
         [ConstantLabel("SI_ADC_PGA")]
         public U8DataObject SI_ADC_PGA;
 
@@ -268,7 +268,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [DeviceParameterWritable]
         [ConstantWritePriority(56)]
         [NoConstraints]
-        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.ONLY_IN_PARAMETER_CONTEXT, "SI_SERVICE_MODE", (ushort)38008)]
+        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.Both, "SI_SERVICE_MODE", (ushort)38008)]
         [ConstantLabel("SI_MAX_CYCLE_TIME")]
         public U16DataObject SI_MAX_CYCLE_TIME;
 
@@ -278,7 +278,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [DeviceParameterWritable]
         [ConstantWritePriority(57)]
         [NoConstraints]
-        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.ONLY_IN_PARAMETER_CONTEXT, "SI_SERVICE_MODE", (ushort)38008)]
+        [DynamicIfArgumentsAndParametersUnequal(EConstraintDependencyUsage.Both, "SI_SERVICE_MODE", (ushort)38008)]
         [ConstantLabel("SI_EVENT_CHAIN_ERRORS")]
         public U32DataObject SI_EVENT_CHAIN_ERRORS;
 

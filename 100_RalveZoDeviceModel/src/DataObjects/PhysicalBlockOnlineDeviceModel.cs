@@ -3,20 +3,15 @@ using System.Collections;
 using System.Collections.Generic;
 
 using PrireLin.Frameworks.BaseModules;
-using PrireLin.Frameworks.BaseModules.Attributes;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Communication;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
-using PrireLin.Services.Base;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Trace;
 
 namespace RalveZo.DeviceModel.DataObjects
 {

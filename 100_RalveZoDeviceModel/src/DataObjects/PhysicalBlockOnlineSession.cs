@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 
-using CoDIA.Framework.BaseModules.TraceService;
 using BrinoLin.Infrastructure.DesignByContract;
 
 using PrireLin.Frameworks.DataObjects;

@@ -1,19 +1,8 @@
-using BrinoLin.Frameworks.DataObjects.ValueTypes.HostTypes;
-using PrireLin.Frameworks.DataObjects.ValueTypes.HostTypes;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects;
-using RalveZo.DeviceModel.Properties;
 using System;
-using CoDIA.Foundation.Remoting;
-using BrinoLin.Frameworks.DataObjects.ValueTypes;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using BrinoLin.Frameworks.DataObjects.ValueTypes.VariableTypes;
-using PrireLin.Frameworks.DataObjects.DataEntries;
-using PrireLin.Frameworks.DataObjects.ValueTypes.VariableTypes;
-using PrireLin.Frameworks.DataObjects.SessionModel;
-using BrinoLin.Infrastructure.Helper;
 using System.Xml.Serialization;
-using PrireLin.Frameworks.DataObjects.DataEntries;
 
 namespace RalveZo.DeviceModel.DataObjects {
 	/// <summary>

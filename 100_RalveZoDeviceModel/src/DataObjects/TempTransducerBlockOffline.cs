@@ -1,14 +1,12 @@
 using System;
 using System.Xml.Serialization;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.Dependencies;
 using PrireLin.Frameworks.DataObjects.Filters;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Services.Interfaces.Application.AccessControl;
 using PrireLin.Services.Implementation.Application.Communication;
-using RalveZo.Services.ProtocolSpecific.Pcp;
+using DeviceModelCommunicationService = PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 
 namespace RalveZo.DeviceModel.DataObjects
 {
@@ -94,7 +92,7 @@ namespace RalveZo.DeviceModel.DataObjects
         "Process value unit", "Label of Temperature Transducer Block 'PRIMARY_VALUE_UNIT' field")]
         [ConstantHelp("RalveZo.DeviceModel.Strings", "TempTransducerBlock.PRIMARY_VALUE_UNIT.Help", "2903245c-565c-4e1a-8cfc-907b22e532c8",
         "Process value unit", "Help for Temperature Transducer Block 'PRIMARY_VALUE_UNIT' field")]
-        [DynamicEnumerationDefault((int)EUnit.Degree_Celsius)]               // °C /1001/
+        [DynamicEnumerationDefault((int)EUnit.DegreeC)]               // °C /1001/
         [DynamicEnumerationEnum(typeof(EUnit))]
         [ConstantDeviceFilter(typeof(U16ToI32))]
         [ConstantWritePriority(102)]
@@ -112,7 +110,7 @@ namespace RalveZo.DeviceModel.DataObjects
         /// when the session modifies the unit. The 1998 passed to DynamicUnit is only the starting
         /// unit until a unit is forwarded.
         /// </summary>
-        [DependencyAttribute(typeof(UnitForwarderWhenSessionModifiedDependency), EConstraintDependencyUsage.IndirectListener, "PRIMARY_VALUE_UNIT")]
+        [DependencyAttribute(typeof(UnitForwarderWhenSessionModifiedDependency), EConstraintDependencyUsage.Both, "PRIMARY_VALUE_UNIT")]
         [ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.PrimaryValue)]
         [ConstantFloatDefault(0)]
         [ConstantLabel("PrireLin.DataObjects.ProtocolSpecific.Obtanor.Strings", "TempTransducerBlock.BIAS_1.Label", "38e96bfc-0ec1-4f05-89f2-0358465bf4ad",
@@ -163,7 +161,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ConstantWritePriority(120)]
         [DAWritable]
         [DeviceParameterWritable]
-        [DependencyAttribute(typeof(Tistb_LinType_SensorConnection_Dependency), EConstraintDependencyUsage.IndirectListener, "LIN_TYPE")]
+        [DependencyAttribute(typeof(Tistb_LinType_SensorConnection_Dependency), EConstraintDependencyUsage.Both, "LIN_TYPE")]
         [NoConstraints]
         [Persistent]
         [ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.PrimaryValue)]
@@ -185,11 +183,11 @@ namespace RalveZo.DeviceModel.DataObjects
         [ConstantWritePriority(121)]
         [DAWritable]
         [DeviceParameterWritable]
-        [DependencyAttribute(typeof(Tistb_LinType_CompWire1_Dependency), EConstraintDependencyUsage.IndirectListener, "SENSOR_CONNECTION")]
+        [DependencyAttribute(typeof(Tistb_LinType_CompWire1_Dependency), EConstraintDependencyUsage.Both, "SENSOR_CONNECTION")]
         [NoConstraints]
         [Persistent]
         [ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.PrimaryValue)]
-        [Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.IndirectListener)]
+        [Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Both)]
         public FloatDataObject COMP_WIRE1;
 
         /// <summary>
@@ -208,7 +206,7 @@ namespace RalveZo.DeviceModel.DataObjects
         [ConstantWritePriority(110)]
         [DAWritable]
         [DeviceParameterWritable]
-        [DependencyAttribute(typeof(Tistb_LinType_RjType_Dependency), EConstraintDependencyUsage.IndirectListener, "LIN_TYPE")]
+        [DependencyAttribute(typeof(Tistb_LinType_RjType_Dependency), EConstraintDependencyUsage.Both, "LIN_TYPE")]
         [NoConstraints]
         [Persistent]
         [ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.PrimaryValue)]
@@ -228,15 +226,15 @@ namespace RalveZo.DeviceModel.DataObjects
         [ConstantWritePriority(111)]
         [DAWritable]
         [DeviceParameterWritable]
-        [DependencyAttribute(typeof(UnitForwarderDependency), EConstraintDependencyUsage.Filters, "PRIMARY_VALUE_UNIT")]
-        [DependencyAttribute(typeof(Tistb_PriValueUnit_ExtRjValue_Dependency), EConstraintDependencyUsage.IndirectListener, "PRIMARY_VALUE_UNIT")]
-        [DependencyAttribute(typeof(Tistb_RjType_ExtRjValue_Dependency), EConstraintDependencyUsage.IndirectListener, "RJ_TYPE")]
+        [DependencyAttribute(typeof(UnitForwarderDependency), EConstraintDependencyUsage.Both, "PRIMARY_VALUE_UNIT")]
+        [DependencyAttribute(typeof(Tistb_PriValueUnit_ExtRjValue_Dependency), EConstraintDependencyUsage.Both, "PRIMARY_VALUE_UNIT")]
+        [DependencyAttribute(typeof(Tistb_RjType_ExtRjValue_Dependency), EConstraintDependencyUsage.Both, "RJ_TYPE")]
         [DynamicFloatMax(+200.0F)]
         [DynamicFloatMin(-50.0F)]
-        [DynamicUnit(typeof(EUnit), (int)EUnit.Degree_Celsius)]               // °C /1001/
+        [DynamicUnit(typeof(EUnit), (int)EUnit.DegreeC)]               // °C /1001/
         [Persistent]
         [ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.PrimaryValue)]
-        [Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.IndirectListener)]
+        [Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Both)]
         public FloatDataObject EXTERNAL_RJ_VALUE;
     }
 }

@@ -1,17 +1,12 @@
 using System;
 using System.Diagnostics;
 
-using BrinoLin.Infrastructure.CustomType;
-using CoDIA.Framework.BaseModules.TraceService;
-using CoDIA.Framework.BaseModules.DataSetManagementService;
 
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 using PrireLin.Services.Implementation.Application.Communication;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
-using PrireLin.Services.ProtocolSpecific.Obtanor.Type1;
-using PrireLin.Services.ProtocolSpecific.Obtanor.Type3;
 using Strings = RalveZo.DeviceModel.Strings;
 
 namespace RalveZo.DeviceModel.DataObjects
@@ -35,7 +30,7 @@ namespace RalveZo.DeviceModel.DataObjects
 					new object[] 
                     { 
 						typeof (NotSourceSynchronizedWhenWrittenDependency),
-                        EConstraintDependencyUsage.BeforeValidationAndWriteToFieldDevice,
+                        EConstraintDependencyUsage.Both,
                         "LIN_TYPE",
 						"PRIMARY_VALUE_UNIT"
                     })]
@@ -64,7 +59,7 @@ namespace RalveZo.DeviceModel.DataObjects
 					new object[] 
                     { 
 						typeof (NotSourceSynchronizedWhenWrittenDependency),
-                        EConstraintDependencyUsage.BeforeValidationAndWriteToFieldDevice,
+                        EConstraintDependencyUsage.Both,
                         "^.LIN_TYPE",
 						"^.PRIMARY_VALUE_UNIT"
                     })]
@@ -80,7 +75,7 @@ namespace RalveZo.DeviceModel.DataObjects
 					new object[] 
                     { 
 						typeof (UnitForwarderDependency),
-                        EConstraintDependencyUsage.BeforeSendingToPresentationLayer,
+                        EConstraintDependencyUsage.Both,
                         "^.PRIMARY_VALUE_UNIT"
                     })]
 		public class DS_101_PRIMARY_VALUE : DS_101_St_DataRecord
@@ -113,10 +108,10 @@ namespace RalveZo.DeviceModel.DataObjects
 					   "Upper Sensor Limit",
 					   "Label of Temperature Transducer Block 'UPPER_SENSOR_LIMIT' field")]
 		[DependencyAttribute(typeof(NotSourceSynchronizedWhenWrittenDependency),
-					EConstraintDependencyUsage.BeforeValidationAndWriteToFieldDevice,
+					EConstraintDependencyUsage.Both,
 					"LIN_TYPE", "PRIMARY_VALUE_UNIT")]
 		[DependencyAttribute(typeof(UnitForwarderDependency),
-					EConstraintDependencyUsage.BeforeSendingToPresentationLayer,
+					EConstraintDependencyUsage.Both,
 					"PRIMARY_VALUE_UNIT")]
 		public FloatDataObject UPPER_SENSOR_LIMIT;
 
@@ -138,10 +133,10 @@ namespace RalveZo.DeviceModel.DataObjects
 					   "Lower Sensor Limit",
 					   "Label of Temperature Transducer Block 'LOWER_SENSOR_LIMIT' field")]
 		[DependencyAttribute(typeof(NotSourceSynchronizedWhenWrittenDependency),
-					EConstraintDependencyUsage.BeforeValidationAndWriteToFieldDevice,
+					EConstraintDependencyUsage.Both,
 					"LIN_TYPE", "PRIMARY_VALUE_UNIT")]
 		[DependencyAttribute(typeof(UnitForwarderDependency),
-					EConstraintDependencyUsage.BeforeSendingToPresentationLayer,
+					EConstraintDependencyUsage.Both,
 					"PRIMARY_VALUE_UNIT")]
 		public FloatDataObject LOWER_SENSOR_LIMIT;
 		#endregion DeviceModel_TempTransducerBlockOnline.Initialize

@@ -1,16 +1,10 @@
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using PrireLin.Frameworks.BaseModules;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.Constraints;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.Enumerations;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.General;
-using PrireLin.Frameworks.DataObjects.BuilderAttributes.Naming;
 using PrireLin.Frameworks.DataObjects.Communication;
-using PrireLin.Frameworks.DataObjects.Constraints;
 using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using RalveZo.DeviceModel.DataObjects;

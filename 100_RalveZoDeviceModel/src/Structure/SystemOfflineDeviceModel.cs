@@ -5,6 +5,8 @@ using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
 
 using RalveZo.DeviceModel.DataObjects;
 
+using PhysicalBlockOffline = RalveZo.DeviceModel.DataObjects.PhysicalBlockOffline;
+
 
 namespace RalveZo.DeviceModel.Structure
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using BrinoLin.BasicDataTypes.Assemblies;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Localization;
 using PrireLin.Frameworks.DataObjects;
@@ -8,6 +7,8 @@ using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
 using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
 
 using RalveZo.DeviceModel.DataObjects;
+
+using PhysicalBlockOffline = RalveZo.DeviceModel.DataObjects.PhysicalBlockOffline;
 
 namespace RalveZo.DeviceModel.Structure
 {

@@ -4,16 +4,11 @@ using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Framework;
 
 using BrinoLin.BasicDataTypes;
-using CoDIA.AdditionalDataTypes;
 
 using PrireLin.DataTypes;
 
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using RalveZo.DeviceModel.DataObjects;
-using RalveZo.DeviceModel.DataPages;
-using RalveZo.DeviceModel.DataLists;
-using RalveZo.DeviceModel.CUI;
-using RalveZo.DeviceModel.DataTypes;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 
 namespace RalveZo.DeviceModel.Structure

@@ -4,17 +4,12 @@ namespace RalveZo.DeviceModel.Structure
     using PrireLin.Frameworks.DataObjects;
     using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
     using PrireLin.Frameworks.DataObjects.Communication;
-    using BrinoLin.Infrastructure.Saf.Informing.Languages;
     using PrireLin.Frameworks.DataObjects.DataObjects.ConstraintsAndDependencies;
-    using PrireLin.Services.ProtocolSpecific.Obtanor.OBTANOR;
     using BrinoLin.Infrastructure.AsynchronousExecution;
     using BrinoLin.Infrastructure.DesignByContract;
-    using CoDIA.Utils.Errors;
     using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
-    using BrinoLin.Services.Application.DataAccess.DeviceIndependentDataAccessService;
-    using PrireLin.Frameworks.DataObjects.DataObjects.ConstraintsAndDependencies.CommandsAndSubscriptions;
-    using BrinoLin.Services.Application.DataAccess.DataQualityService;
     using RalveZo.DeviceModel.DataObjects;
+    using PhysicalBlockOffline = RalveZo.DeviceModel.DataObjects.PhysicalBlockOffline;
 
     /// <summary>
     /// Online session of the whole device: one physical block, eight AI blocks and eight transducer

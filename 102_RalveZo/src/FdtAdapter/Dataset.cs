@@ -1,6 +1,5 @@
 using System;
 
-using CoDIA;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;
 

@@ -104,11 +104,11 @@ namespace RalveZo.Gui.Diagnosis
 			// 
 			// guiManager
 			// 
-			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.Online;
+			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OnlineApplication;
 			// 
 			// actionArea
 			// 
-			this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.OK;
+			this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.OkOnly;
 			this.actionArea.ButtonSize = new System.Drawing.Size(100, 23);
 			this.actionArea.Dock = System.Windows.Forms.DockStyle.Top;
 			this.actionArea.Location = new System.Drawing.Point(0, 0);

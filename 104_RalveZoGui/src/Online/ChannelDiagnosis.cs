@@ -371,7 +371,7 @@ namespace RalveZo.Gui.Online
             this.tooltipProxy.SetAdvancedTooltipProxyDetected(this.messageareaAdditionalInfos, true);
             this.messageareaAdditionalInfos.AutoSize = true;
             this.messageareaAdditionalInfos.AutoSizeDirection = AutoSizeDirection.Vertical;
-            this.messageareaAdditionalInfos.DefaultMessageLayout = PrireLin.Components.GUI.NativeControls.MessageArea.MessageLayout.SmallThumbnailMessage;
+            this.messageareaAdditionalInfos.DefaultMessageLayout = PrireLin.Components.GUI.NativeControls.MessageArea.MessageLayout.Horizontal;
             this.messageareaAdditionalInfos.Dock = System.Windows.Forms.DockStyle.Top;
             this.messageareaAdditionalInfos.Location = new System.Drawing.Point(64, 0);
             this.messageareaAdditionalInfos.Name = "messageareaAdditionalInfos";

@@ -64,7 +64,14 @@ namespace PrireLin.DataTypes
     [EnumEntryImageEntry("16px", "DataTypes.Namur.Icons", "DeviceStatus.Failure", IsDefault = true)]
     [EnumEntryImageEntry("32px", "DataTypes.Namur.Icons", "DeviceStatus.Failure.32px")]
     [EnumEntryImageEntry("12px", "DataTypes.Namur.Icons", "DeviceStatus.Failure.12px")]
-    Failure
+    Failure,
+
+    /// <summary>
+    /// Function check (output signal temporarily not valid, e.g. during simulation)
+    /// </summary>
+    [EnumEntryLabel("Namur.Strings", "DeviceStatus.FunctionCheck", "5a0e0c55-6f0e-4d43-9c1a-2f6f0b8c4f11", "Function check", "Text for Namur Status")]
+    [EnumEntryHelp("Namur.Strings", "DeviceStatus.FunctionCheck.Help", "5a0e0c55-6f0e-4d43-9c1a-2f6f0b8c4f12", "Function check", "Text for Namur Status")]
+    FunctionCheck
   }
 
 }

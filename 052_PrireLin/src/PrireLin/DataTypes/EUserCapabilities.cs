@@ -54,6 +54,20 @@ namespace PrireLin.DataTypes
     ESIMULATION = -1,
     // The PnioComm function manager's (079) name for the level its configuration screens (device list,
     // topology scan) require: the level that may change the configuration.
-    RequiresPID = Full
+    RequiresPID = Full,
+    // The RalveZo function manager's (103) name for the normal user.
+    User = Simple,
+    // The Zenlavex function manager's (097) names for the level its online screens, firmware download
+    // and device commands require: the level that may change the configuration.
+    ExpertAccess = Full,
+    ExpertAccessAuthenticated = Full,
+    // The PnpbDtm function manager's (086) names: reading device data (online and diagnosis screens)
+    // is the normal user's level, loading, saving and editing parameters the configuration level.
+    CanReadDeviceParameters = Simple,
+    CanLoadSaveAndEditParameters = Full,
+    // The Caltevia function manager's (046) names: maintenance, which the FDT 1.2 host gives the
+    // advanced level, and the safety role that may join it on the service functions.
+    Maintenance = Full,
+    Safety = Full
   }
 }

@@ -34,7 +34,10 @@ namespace PrireLin.DataTypes
 		{
 			Undefined = 0,
 			Unknown = Undefined,
-			BASIC,
+			// Functions that are no FDT standard function (upload, download, commands, further screens): the
+			// FDT 1.2 host writes an application id other than Unknown as a standard function, which must be a
+			// GUI function with an FDT application id.
+			BASIC = Undefined,
 			BasicUi = BASIC,
 			Standard = BASIC,
 			OnlineParameterize,
@@ -51,16 +54,19 @@ namespace PrireLin.DataTypes
 			Observe,
 			Force,
 			Configuration,
-			AssetManagement,
 			FirmwareUpdate,
-			OfflineTool,
-			FieldCare,
-			DTM_Frame,
-			Offline_Frame,
 			PNPB_ONLINE,
 			PNPB_OFFLINE,
 			RALVEZO_Offline,
-			OTHERS
+			OTHERS,
+			// The Zenlavex function manager's (097) names for its diagnosis, offline and online screens.
+			AssetManagement = Diagnosis,
+			OfflineTool = OfflineParameterize,
+			FieldCare = OnlineParameterize,
+			// The PnioComm function manager's (079): its offline screen is the offline parameterization, its
+			// topology scan no FDT standard function.
+			Offline_Frame = OfflineParameterize,
+			DTM_Frame = Undefined
 		}
 
 		public readonly string InternalName;

@@ -1,5 +1,5 @@
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
-using Sanford.StateMachineToolkit;
+using PrireLin.Infrastructure.Statemachine;
 using System;
 using BrinoLin.Infrastructure.DesignByContract;
 
@@ -13,8 +13,10 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 	/// This is a base for state machine objects. It shall provide required functionality in order to be able to synchronous 
 	/// call state transitions.
 	/// </summary>
-	internal abstract class BaseDTMStateMachineBase : Sanford.StateMachineToolkit.PassiveStateMachine
+	internal abstract class BaseDTMStateMachineBase : PrireLin.Infrastructure.Statemachine.PassiveStateMachine
 	{
+
+		protected override string Event2String(int eventId) { return eventId.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 
 		#region Constructor
 		

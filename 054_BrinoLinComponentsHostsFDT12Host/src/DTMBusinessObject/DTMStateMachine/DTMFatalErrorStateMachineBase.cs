@@ -1,4 +1,4 @@
-using Sanford.StateMachineToolkit;
+using PrireLin.Infrastructure.Statemachine;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
 
@@ -180,6 +180,10 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
         protected abstract void IFdtChannelSubTopology_ValidateRemoveChild_Request_FatalError(object[] args);
         protected abstract void IPersistXXX_Save_Request(object[] args);
         protected abstract void InternalSignals_ContinueResponse(object[] args);
+
+        protected override string Event2String(int eventId) { return eventId.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+
+        protected override string State2String(int stateId) { return ((StateID)stateId).ToString(); }
 
         internal enum StateID
         {

@@ -1,6 +1,6 @@
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 {
-	using Sanford.StateMachineToolkit;
+	using PrireLin.Infrastructure.Statemachine;
 
     internal abstract partial class DTMStateMachineBase : BaseDTMStateMachineBase
     {

@@ -24,717 +24,717 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 		/// </summary>
 		private void InitializeTransitions()
 		{
-			Sanford.StateMachineToolkit.Transition transition = null;
+			PrireLin.Infrastructure.Statemachine.Transition transition = null;
 			
 			#region states.communication.SetAndAbove.normal transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_SetLanguage_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.SetLanguage.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_GetFunctions_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.GetFunctions.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_PrivateDialogEnabled_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrivateDialogEnabled.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_InvokeFunctionRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.InvokeFunctionRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_PrepareToReleaseCommunication_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToReleaseCommunication.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionControls_GetInformation_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Controls.Initialize.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionControls_Open_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Controls.Open.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionControls_Close_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Controls.Close.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmParameters_GetParameters_IncomingRequest );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmParameter.Incoming.GetParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmParameters_SetParameters_IncomingRequest );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmParameter.Incoming.SetParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmParameters_GetParameters_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmParameter.Outgoing.GetParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmParameters_SetParameters_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmParameter.Outgoing.SetParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIPersistXXX_Save_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IPersistXXX.Save.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIPersistXXX_GetSizeMax_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IPersistXXX.GetSizeMax.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmDocumentation_GetDocumentation_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmDocumentation.GetDocumentation.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmActiveXInformation_GetActiveXProgId_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmActiveXInformation.GetActiveXProgId.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmActiveXInformation_GetActiveXGuid_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmActiveXInformation.GetActiveXGuid.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmInformation_GetInformation_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmInformation.GetInformation.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtEvents_OnChildParameterChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtEvents.OnChildParameterChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtEvents_OnLockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtEvents.OnLockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtEvents_OnUnlockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtEvents.OnUnlockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtEvents_OnParameterChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtEvents.OnParameterChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmChannel_GetChannels_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmChannel.Outgoing.GetChannels.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmChannel_GetChannels_IncomingRequest );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmChannel.Incoming.GetChannels.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannel_GetChannelParameters_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannel.GetChannelParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannel_GetChannelPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannel.GetChannelPath.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannel_SetChannelParameters_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannel.SetChannelParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelActiveXInformation_GetChannelFunctions_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelActiveXInformation.GetChannelFunctions.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_OnAddChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.OnAddChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_OnRemoveChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.OnRemoveChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_ValidateAddChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.ValidateAddChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_ValidateRemoveChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.ValidateRemoveChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_ScanRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.ScanRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunication_Incoming_ConnectRequest_Request );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Incoming.ConnectRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Incoming.ConnectRequest.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunication_Incoming_TransactionRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Incoming.TransactionRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Incoming.TransactionRequest.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunication_Incoming_Abort_Request );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Incoming.Abort.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Incoming.Abort.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunication_Incoming_DisconnectRequest_Request );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Incoming.DisconnectRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Incoming.DisconnectRequest.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunication_SequenceBegin_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.SequenceBegin.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunication_SequenceStart_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.SequenceStart.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunication_SequenceEnd_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.SequenceEnd.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunicationEvents_Outgoing_OnTransactionResponse_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunicationEvents.Outgoing.OnTransactionResponse.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunicationEvents.Outgoing.OnTransactionResponse.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunicationEvents_Outgoing_OnConnectResponse_Request );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunicationEvents.Outgoing.OnConnectResponse.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunicationEvents.Outgoing.OnConnectResponse.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunicationEvents_Outgoing_OnDisconnectResponse_Request );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunicationEvents.Outgoing.OnDisconnectResponse.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunicationEvents.Outgoing.OnDisconnectResponse.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunicationEvents_Outgoing_OnAbort_Request );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunicationEvents.Outgoing.OnAbort.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunicationEvents.Outgoing.OnAbort.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtBulkData_GetInstanceRelatedPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtBulkData.GetInstanceRelatedPath.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtBulkData_GetProjectRelatedPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtBulkData.GetProjectRelatedPath.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_CreateChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.CreateChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_DeleteChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.DeleteChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetDtmInfoList_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetDtmInfoList.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetChildNodes_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetChildNodes.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetParentNodes_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetParentNodes.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetDtmForSystemTag_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetDtmForSystemTag.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_ReleaseDtmForSystemTag_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.ReleaseDtmForSystemTag.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnApplicationClosed_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnApplicationClosed.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnParameterChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnParameterChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnErrorMessage_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnErrorMessage.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnFunctionChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnChannelFunctionChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnChannelFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnInvokedFunctionFinished_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnInvokedFunctionFinished.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnPrint_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnPrint.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnProgress_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnProgress.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnPreparedToReleaseCommunication_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnPreparedToReleaseCommunication.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnUploadFinished_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnUploadFinished.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnDownloadFinished_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnDownloadFinished.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnScanResponse_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnScanResponse.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnOnlineStateChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnOnlineStateChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_LockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.LockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_UnlockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.UnlockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_SaveRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.SaveRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtActiveX_OpenActiveXControlRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtActiveX.OpenActiveXControlRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtActiveX_CloseActiveXControlRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtActiveX.CloseActiveXControlRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtDialog_UserDialog_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtDialog.UserDialog.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmDiagnosis_Verify_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmDiagnosis.Verify.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmDiagnosis_Compare_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmDiagnosis.Compare.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmDiagnosis_InitCompare_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmDiagnosis.InitCompare.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmDiagnosis_ReleaseCompare_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmDiagnosis.ReleaseCompare.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmOnlineDiagnosis_Compare_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmOnlineDiagnosis.Compare.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmOnlineDiagnosis_GetDeviceStatus_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmOnlineDiagnosis.GetDeviceStatus.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmOnlineParameter_UploadRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmOnlineParameter.UploadRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmOnlineParameter_DownloadRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmOnlineParameter.DownloadRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmOnlineParameter_CancelAction_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmOnlineParameter.CancelAction.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmAuditTrailEvents_OnStartTransaction_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmAuditTrailEvents.OnStartTransaction.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmAuditTrailEvents_OnEndTransaction_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmAuditTrailEvents.OnEndTransaction.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmAuditTrailEvents_OnAuditTrailEvent_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmAuditTrailEvents.OnAuditTrailEvent.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmSingleDeviceDataAccess_ItemListRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmSingleDeviceDataAccess.ItemListRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmSingleDeviceDataAccess_ReadRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmSingleDeviceDataAccess.ReadRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmSingleDeviceDataAccess_WriteRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmSingleDeviceDataAccess.WriteRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmSingleDeviceDataAccessEvents_OnItemListResponse_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmSingleDeviceDataAccessEvents.OnItemListResponse.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmSingleDeviceDataAccessEvents_OnReadResponse_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmSingleDeviceDataAccessEvents.OnReadResponse.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmSingleDeviceDataAccessEvents_OnWriteResponse_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmSingleDeviceDataAccessEvents.OnWriteResponse.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunication_GetSupportedProtocols_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Outgoing.GetSupportedProtocols.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunication_GetSupportedProtocolsIncoming_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Incoming.GetSupportedProtocols.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_Function_IsApplication_Request );
 
 			
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Function.IsApplication.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIncrement );
 			transition.Actions.Add( this.actionIFdtChannelScan_ScanRequest_Request );
 
@@ -742,7 +742,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelScan.ScanRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIncrement );
 			transition.Actions.Add( this.actionIFdtChannelScan_CancelAction_Request );
 
@@ -750,7 +750,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelScan.CancelAction.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIncrement );
 			transition.Actions.Add( this.actionIFdtChannelScan_OnScanResponse_Request );
 
@@ -758,7 +758,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.statecommunicationSetAndAbove_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmScanEvents.OnScanResponse.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIncrement );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology2_SetChildrenAdresses_Request );
 
@@ -770,7 +770,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.config_running transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_isNull, stateConfigProcessing_running );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_isNull, stateConfigProcessing_running );
 			transition.Actions.Add( this.actionIDtm_Config_Request );
 			transition.Actions.Add( this.actionRemoveSignal );
 
@@ -778,7 +778,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateConfig_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.Processing, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 
 			
 			// Add transition to the state machine
@@ -788,91 +788,91 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.configProcessing_running transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_CreateChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateConfigProcessing_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.CreateChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_DeleteChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateConfigProcessing_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.DeleteChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetDtmInfoList_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateConfigProcessing_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetDtmInfoList.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetChildNodes_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateConfigProcessing_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetChildNodes.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetParentNodes_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateConfigProcessing_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetParentNodes.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetDtmForSystemTag_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateConfigProcessing_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetDtmForSystemTag.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_ReleaseDtmForSystemTag_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateConfigProcessing_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.ReleaseDtmForSystemTag.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_LockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateConfigProcessing_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.LockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_UnlockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateConfigProcessing_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.UnlockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_SaveRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateConfigProcessing_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.SaveRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardConfig_Success, stateConfigured );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardConfig_Success, stateConfigured );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.stateConfigProcessing_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.Config.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardConfig_Fail, staterunning_normal );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardConfig_Fail, staterunning_normal );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.stateConfigProcessing_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.Config.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 			transition.Actions.Add( this.actionExceptionFatalError );
 
 			
@@ -883,287 +883,287 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region states.configured.normal transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_SetLanguage_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.SetLanguage.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_GetFunctions_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.GetFunctions.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_PrivateDialogEnabled_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrivateDialogEnabled.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_InvokeFunctionRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.InvokeFunctionRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmImportExport_Import_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmImportExport.Import.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmImportExport_Export_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmImportExport.Export.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionControls_GetInformation_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Controls.Initialize.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionControls_Open_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Controls.Open.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionControls_Close_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Controls.Close.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmParameters_GetParameters_IncomingRequest );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmParameter.Incoming.GetParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmParameters_SetParameters_IncomingRequest );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmParameter.Incoming.SetParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmParameters_GetParameters_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmParameter.Outgoing.GetParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmParameters_SetParameters_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmParameter.Outgoing.SetParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIPersistXXX_Save_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IPersistXXX.Save.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIPersistXXX_GetSizeMax_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IPersistXXX.GetSizeMax.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmDocumentation_GetDocumentation_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmDocumentation.GetDocumentation.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmActiveXInformation_GetActiveXProgId_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmActiveXInformation.GetActiveXProgId.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmActiveXInformation_GetActiveXGuid_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmActiveXInformation.GetActiveXGuid.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmInformation_GetInformation_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmInformation.GetInformation.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtEvents_OnChildParameterChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtEvents.OnChildParameterChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtEvents_OnLockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtEvents.OnLockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtEvents_OnUnlockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtEvents.OnUnlockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtEvents_OnParameterChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtEvents.OnParameterChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmChannel_GetChannels_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmChannel.Outgoing.GetChannels.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmChannel_GetChannels_IncomingRequest );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmChannel.Incoming.GetChannels.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannel_GetChannelParameters_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannel.GetChannelParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannel_GetChannelPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannel.GetChannelPath.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannel_SetChannelParameters_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannel.SetChannelParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelActiveXInformation_GetChannelFunctions_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelActiveXInformation.GetChannelFunctions.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_OnAddChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.OnAddChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_OnRemoveChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.OnRemoveChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_ValidateAddChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.ValidateAddChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_ValidateRemoveChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.ValidateRemoveChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_CreateChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.CreateChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_DeleteChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.DeleteChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetDtmInfoList_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetDtmInfoList.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetChildNodes_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetChildNodes.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetParentNodes_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetParentNodes.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetDtmForSystemTag_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetDtmForSystemTag.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_ReleaseDtmForSystemTag_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.ReleaseDtmForSystemTag.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIncrement );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology2_SetChildrenAdresses_Request );
 
@@ -1171,196 +1171,196 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology2.SetChildrenAdresses.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtBulkData_GetInstanceRelatedPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtBulkData.GetInstanceRelatedPath.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtBulkData_GetProjectRelatedPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtBulkData.GetProjectRelatedPath.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnApplicationClosed_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnApplicationClosed.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnParameterChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnParameterChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnErrorMessage_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnErrorMessage.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnFunctionChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnChannelFunctionChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnChannelFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnInvokedFunctionFinished_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnInvokedFunctionFinished.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnPrint_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnPrint.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnProgress_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnProgress.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnUploadFinished_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnUploadFinished.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnDownloadFinished_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnDownloadFinished.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_LockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.LockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_UnlockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.UnlockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_SaveRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.SaveRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtActiveX_OpenActiveXControlRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtActiveX.OpenActiveXControlRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtActiveX_CloseActiveXControlRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtActiveX.CloseActiveXControlRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtDialog_UserDialog_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtDialog.UserDialog.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmDiagnosis_Verify_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmDiagnosis.Verify.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmDiagnosis_Compare_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmDiagnosis.Compare.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmDiagnosis_InitCompare_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmDiagnosis.InitCompare.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmDiagnosis_ReleaseCompare_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmDiagnosis.ReleaseCompare.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmAuditTrailEvents_OnStartTransaction_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmAuditTrailEvents.OnStartTransaction.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmAuditTrailEvents_OnEndTransaction_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmAuditTrailEvents.OnEndTransaction.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmAuditTrailEvents_OnAuditTrailEvent_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmAuditTrailEvents.OnAuditTrailEvent.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunication_GetSupportedProtocols_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Outgoing.GetSupportedProtocols.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunication_GetSupportedProtocolsIncoming_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateconfigured_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Incoming.GetSupportedProtocols.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_Function_IsApplication_Request );
 
 			
@@ -1371,14 +1371,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.destroyed.normal transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateSequencePrepareToRelease_destroyed );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateSequencePrepareToRelease_destroyed );
 			transition.Actions.Add( this.actionIDtm_PrepareToRelease_Request );
 
 			
 			// Add transition to the state machine
 			this.statedestroyed_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToRelease.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			
 
 			
@@ -1389,7 +1389,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.Environment.existing_created transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_isNull, stateEnvironmentProcessing_existing_created );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_isNull, stateEnvironmentProcessing_existing_created );
 			transition.Actions.Add( this.actionIDtm_Environment_Request );
 			transition.Actions.Add( this.actionRemoveSignal );
 
@@ -1397,7 +1397,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateEnvironment_existing_created.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.Processing, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 
 			
 			// Add transition to the state machine
@@ -1407,7 +1407,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.Environment.new_created transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_isNull, stateEnvironmentProcessing_new_created );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_isNull, stateEnvironmentProcessing_new_created );
 			transition.Actions.Add( this.actionIDtm_Environment_Request );
 			transition.Actions.Add( this.actionRemoveSignal );
 
@@ -1415,7 +1415,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateEnvironment_new_created.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.Processing, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 
 			
 			// Add transition to the state machine
@@ -1425,21 +1425,21 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.EnvironmentProcessing.existing_created transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardEnvironmentResponseSuccess, stateRunning );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardEnvironmentResponseSuccess, stateRunning );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.stateEnvironmentProcessing_existing_created.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.Environment.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardEnvironmentResponseFail, stateexisting_created_normal );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardEnvironmentResponseFail, stateexisting_created_normal );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.stateEnvironmentProcessing_existing_created.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.Environment.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 			transition.Actions.Add( this.actionExceptionFatalError );
 
 			
@@ -1450,28 +1450,28 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.EnvironmentProcessing.new_created transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardEnvironmentResponseSuccess, stateNewEnabled );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardEnvironmentResponseSuccess, stateNewEnabled );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.stateEnvironmentProcessing_new_created.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.Environment.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardEnvironmentResponseFail, statenew_created_normal );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardEnvironmentResponseFail, statenew_created_normal );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.stateEnvironmentProcessing_new_created.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.Environment.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 			transition.Actions.Add( this.actionExceptionFatalError );
 
 			
 			// Add transition to the state machine
 			this.stateEnvironmentProcessing_new_created.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.Environment.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_GetXmlSchemaPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
@@ -1482,7 +1482,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.InitNew.new_enabled transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_isNull, stateInitNew_Processing );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_isNull, stateInitNew_Processing );
 			transition.Actions.Add( this.actionIDtm_InitNew_Request );
 			transition.Actions.Add( this.actionRemoveSignal );
 
@@ -1490,7 +1490,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateInitNew_new_enabled.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.Processing, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 
 			
 			// Add transition to the state machine
@@ -1500,35 +1500,35 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.InitNew.Processing transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardInitNewResponse_Success, stateRunning );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardInitNewResponse_Success, stateRunning );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.stateInitNew_Processing.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.InitNew.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardInitNewResponse_Fail, statenew_enabled_normal );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardInitNewResponse_Fail, statenew_enabled_normal );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.stateInitNew_Processing.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.InitNew.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 			transition.Actions.Add( this.actionExceptionFatalError );
 
 			
 			// Add transition to the state machine
 			this.stateInitNew_Processing.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.InitNew.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnErrorMessage_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateInitNew_Processing.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnErrorMessage.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_GetXmlSchemaPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
@@ -1539,42 +1539,42 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region states.new.enabled.normal transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_SetLanguage_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statenew_enabled_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.SetLanguage.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmInformation_GetInformation_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statenew_enabled_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmInformation.GetInformation.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnErrorMessage_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statenew_enabled_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnErrorMessage.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_GetXmlSchemaPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statenew_enabled_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.GetXmlSchemaPath.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtBulkData_GetInstanceRelatedPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.statenew_enabled_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtBulkData.GetInstanceRelatedPath.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtBulkData_GetProjectRelatedPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
@@ -1585,7 +1585,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.Normal.communication_set transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateReleaseCommunication_communication_set );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateReleaseCommunication_communication_set );
 			transition.Actions.Add( this.actionStoreSignal );
 			transition.Actions.Add( this.actionenque_signal_processing );
 
@@ -1593,14 +1593,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateNormal_communication_set.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.ReleaseCommunication.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateNormal_online );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateNormal_online );
 			transition.Actions.Add( this.actionInternalSignals_ProcessDefaultResponse );
 
 			
 			// Add transition to the state machine
 			this.stateNormal_communication_set.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.OnOnlineStateChangedOnline.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			
 
 			
@@ -1611,7 +1611,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.Normal.configured transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateSetCommunication_configured );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateSetCommunication_configured );
 			transition.Actions.Add( this.actionStoreSignal );
 			transition.Actions.Add( this.actionenque_signal_processing );
 
@@ -1619,7 +1619,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateNormal_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.SetCommunication.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, statePrepareToDelete_configured );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, statePrepareToDelete_configured );
 			transition.Actions.Add( this.actionStoreSignal );
 			transition.Actions.Add( this.actionenque_signal_processing );
 
@@ -1627,7 +1627,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateNormal_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToDelete.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, statePrepareToRelease_configured );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, statePrepareToRelease_configured );
 			transition.Actions.Add( this.actionStoreSignal );
 			transition.Actions.Add( this.actionenque_signal_processing );
 
@@ -1635,7 +1635,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateNormal_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToRelease.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			
 
 			
@@ -1646,7 +1646,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region states.Normal.existing_created transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateEnvironment_existing_created );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateEnvironment_existing_created );
 			transition.Actions.Add( this.actionStoreSignal );
 			transition.Actions.Add( this.actionenque_signal_processing );
 
@@ -1654,7 +1654,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateNormal_existing_created.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.Environment.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			
 
 			
@@ -1665,7 +1665,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region states.Normal.new_created transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateEnvironment_new_created );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateEnvironment_new_created );
 			transition.Actions.Add( this.actionStoreSignal );
 			transition.Actions.Add( this.actionenque_signal_processing );
 
@@ -1673,7 +1673,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateNormal_new_created.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.Environment.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			
 
 			
@@ -1684,7 +1684,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region states.Normal.new_enabled transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateInitNew_new_enabled );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateInitNew_new_enabled );
 			transition.Actions.Add( this.actionStoreSignal );
 			transition.Actions.Add( this.actionenque_signal_processing );
 
@@ -1692,7 +1692,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateNormal_new_enabled.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.InitNew.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, statePrepareToRelease_new_enabled );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, statePrepareToRelease_new_enabled );
 			transition.Actions.Add( this.actionStoreSignal );
 			transition.Actions.Add( this.actionenque_signal_processing );
 
@@ -1700,7 +1700,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateNormal_new_enabled.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToRelease.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			
 
 			
@@ -1711,14 +1711,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region states.Normal.online transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateNormal_communication_set );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateNormal_communication_set );
 			transition.Actions.Add( this.actionInternalSignals_ProcessDefaultResponse );
 
 			
 			// Add transition to the state machine
 			this.stateNormal_online.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.OnOnlineStateChangedOffline.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			
 
 			
@@ -1729,7 +1729,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.Normal.Running transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateConfig_running );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateConfig_running );
 			transition.Actions.Add( this.actionStoreSignal );
 			transition.Actions.Add( this.actionenque_signal_processing );
 
@@ -1737,7 +1737,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateNormal_running.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.Config.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			
 
 			
@@ -1748,7 +1748,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.PrepareToDelete.configured transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_isNull, statePrepareToDeleteProcessing_configured );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_isNull, statePrepareToDeleteProcessing_configured );
 			transition.Actions.Add( this.actionIDtm_PrepareToDelete_Request );
 			transition.Actions.Add( this.actionRemoveSignal );
 
@@ -1756,7 +1756,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.statePrepareToDelete_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.Processing, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 
 			
 			// Add transition to the state machine
@@ -1766,21 +1766,21 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.PrepareToDeleteProcessing.configured transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardPrepareToDeleteResponseSuccess, stateDestroyed );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardPrepareToDeleteResponseSuccess, stateDestroyed );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statePrepareToDeleteProcessing_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToDelete.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardPrepareToDeleteResponseFail, stateconfigured_normal );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardPrepareToDeleteResponseFail, stateconfigured_normal );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statePrepareToDeleteProcessing_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToDelete.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 			transition.Actions.Add( this.actionExceptionFatalError );
 
 			
@@ -1791,7 +1791,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.PrepareToRelease.configured transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_isNull, stateSequencePrepareToRelease_configured );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_isNull, stateSequencePrepareToRelease_configured );
 			transition.Actions.Add( this.actionIDtm_PrepareToRelease_Request );
 			transition.Actions.Add( this.actionRemoveSignal );
 
@@ -1799,7 +1799,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.statePrepareToRelease_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.Processing, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 
 			
 			// Add transition to the state machine
@@ -1809,7 +1809,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.PrepareToRelease.new_enabled transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_isNull, stateSequencePrepareToRelease_new_enabled );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_isNull, stateSequencePrepareToRelease_new_enabled );
 			transition.Actions.Add( this.actionIDtm_PrepareToRelease_Request );
 			transition.Actions.Add( this.actionRemoveSignal );
 
@@ -1817,7 +1817,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.statePrepareToRelease_new_enabled.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.Processing, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 
 			
 			// Add transition to the state machine
@@ -1827,28 +1827,28 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.PrepareToReleaseProcessing.configured transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardPrepareToReleaseResponseSuccess, stateWaitForOnPreparedToReleaseRequest_configured );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardPrepareToReleaseResponseSuccess, stateWaitForOnPreparedToReleaseRequest_configured );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statePrepareToReleaseProcessing_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToRelease.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardPrepareToReleaseResponseFail, stateconfigured_normal );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardPrepareToReleaseResponseFail, stateconfigured_normal );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statePrepareToReleaseProcessing_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToRelease.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ProcessDefaultResponse );
 
 			
 			// Add transition to the state machine
 			this.statePrepareToReleaseProcessing_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ProcessDefaultResponse );
 
 			
@@ -1859,35 +1859,35 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.prepareToReleaseProcessing.destroyed transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardPrepareToReleaseResponseSuccess, stateWaitForOnPreparedToReleaseRequest_destroyed );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardPrepareToReleaseResponseSuccess, stateWaitForOnPreparedToReleaseRequest_destroyed );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statePrepareToReleaseProcessing_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToRelease.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardPrepareToReleaseResponseFail, statedestroyed_normal );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardPrepareToReleaseResponseFail, statedestroyed_normal );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statePrepareToReleaseProcessing_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToRelease.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 			transition.Actions.Add( this.actionExceptionFatalError );
 
 			
 			// Add transition to the state machine
 			this.statePrepareToReleaseProcessing_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToRelease.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ProcessDefaultResponse );
 
 			
 			// Add transition to the state machine
 			this.statePrepareToReleaseProcessing_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ProcessDefaultResponse );
 
 			
@@ -1898,21 +1898,21 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.prepareToReleaseProcessing.new_enabled transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardPrepareToReleaseResponseSuccess, stateWaitForOnPreparedToReleaseRequest_new_enabled );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardPrepareToReleaseResponseSuccess, stateWaitForOnPreparedToReleaseRequest_new_enabled );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statePrepareToReleaseProcessing_new_enabled.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToRelease.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardPrepareToReleaseResponseFail, statenew_enabled_normal );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardPrepareToReleaseResponseFail, statenew_enabled_normal );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.statePrepareToReleaseProcessing_new_enabled.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToRelease.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 			transition.Actions.Add( this.actionExceptionFatalError );
 
 			
@@ -1923,7 +1923,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.ReleaseCommunication.communication_set transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_isNull, stateReleaseCommunicationProcessing_communication_set );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_isNull, stateReleaseCommunicationProcessing_communication_set );
 			transition.Actions.Add( this.actionIDtm_ReleaseCommunication_Request );
 			transition.Actions.Add( this.actionRemoveSignal );
 
@@ -1931,7 +1931,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateReleaseCommunication_communication_set.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.Processing, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 
 			
 			// Add transition to the state machine
@@ -1941,35 +1941,35 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.ReleaseCommunicationProcessing.communication_set transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardReleaseCommunicationSuccess, stateConfigured );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardReleaseCommunicationSuccess, stateConfigured );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.stateReleaseCommunicationProcessing_communication_set.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.ReleaseCommunication.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardReleaseCommunicationFail, stateNormal_communication_set );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardReleaseCommunicationFail, stateNormal_communication_set );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.stateReleaseCommunicationProcessing_communication_set.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.ReleaseCommunication.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 			transition.Actions.Add( this.actionExceptionFatalError );
 
 			
 			// Add transition to the state machine
 			this.stateReleaseCommunicationProcessing_communication_set.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.ReleaseCommunication.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnChannelFunctionChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateReleaseCommunicationProcessing_communication_set.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnChannelFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnFunctionChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
@@ -1980,280 +1980,280 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.Running.normal transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_GetFunctions_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.GetFunctions.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_SetLanguage_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.SetLanguage.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ProcessDefaultResponse );
 
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.SetCommunication.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmActiveXInformation_GetActiveXProgId_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmActiveXInformation.GetActiveXProgId.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionControls_GetInformation_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Controls.Initialize.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionControls_Open_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Controls.Open.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionControls_Close_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Controls.Close.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmChannel_GetChannels_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmChannel.Outgoing.GetChannels.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmChannel_GetChannels_IncomingRequest );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmChannel.Incoming.GetChannels.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmInformation_GetInformation_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmInformation.GetInformation.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtEvents_OnChildParameterChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtEvents.OnChildParameterChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtEvents_OnParameterChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtEvents.OnParameterChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtEvents_OnLockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtEvents.OnLockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtEvents_OnUnlockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtEvents.OnUnlockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannel_GetChannelPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannel.GetChannelPath.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannel_GetChannelParameters_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannel.GetChannelParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannel_SetChannelParameters_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannel.SetChannelParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelActiveXInformation_GetChannelFunctions_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelActiveXInformation.GetChannelFunctions.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_OnAddChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.OnAddChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_OnRemoveChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.OnRemoveChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_ValidateAddChild_Request );
 
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.ValidateAddChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_ValidateRemoveChild_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.ValidateRemoveChild.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_LockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.LockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_UnlockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.UnlockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_SaveRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.SaveRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_GetXmlSchemaPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.GetXmlSchemaPath.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtBulkData_GetInstanceRelatedPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtBulkData.GetInstanceRelatedPath.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtBulkData_GetProjectRelatedPath_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtBulkData.GetProjectRelatedPath.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtActiveX_OpenActiveXControlRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtActiveX.OpenActiveXControlRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtActiveX_CloseActiveXControlRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtActiveX.CloseActiveXControlRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtDialog_UserDialog_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtDialog.UserDialog.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnApplicationClosed_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnApplicationClosed.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnParameterChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnParameterChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnErrorMessage_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnErrorMessage.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnFunctionChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnChannelFunctionChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnChannelFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnInvokedFunctionFinished_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnInvokedFunctionFinished.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnPrint_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnPrint.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnProgress_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnProgress.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_Function_IsApplication_Request );
 
 			
@@ -2264,7 +2264,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.SetCommunication.configured transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_isNull, stateSetCommunicationProcessing_configured );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_isNull, stateSetCommunicationProcessing_configured );
 			transition.Actions.Add( this.actionIDtm_SetCommunication_Request );
 			transition.Actions.Add( this.actionRemoveSignal );
 
@@ -2272,7 +2272,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateSetCommunication_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.Processing, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 
 			
 			// Add transition to the state machine
@@ -2282,42 +2282,42 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.SetCommunicationProcessing.configured transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnFunctionChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateSetCommunicationProcessing_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnChannelFunctionChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateSetCommunicationProcessing_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnChannelFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtCommunication_GetSupportedProtocols_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateSetCommunicationProcessing_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtCommunication.Outgoing.GetSupportedProtocols.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSetCommunicationResponseSuccess, stateCommunicationSetAndAbove );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSetCommunicationResponseSuccess, stateCommunicationSetAndAbove );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.stateSetCommunicationProcessing_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.SetCommunication.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSetCommunicationResponseFail, stateconfigured_normal );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSetCommunicationResponseFail, stateconfigured_normal );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
 			// Add transition to the state machine
 			this.stateSetCommunicationProcessing_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.SetCommunication.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 			transition.Actions.Add( this.actionExceptionFatalError );
 
 			
@@ -2328,7 +2328,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.SuperState transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionDecrement );
 			transition.Actions.Add( this.actionenque_signal_processing );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
@@ -2337,13 +2337,13 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.ContinueSequenceExecution, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 
 			
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.Processing, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionApplicationLifetimeManager_Dirty_Request );
 			transition.Actions.Add( this.actionIncrement );
 			transition.Actions.Add( this.actionIncrement );
@@ -2351,84 +2351,84 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.ApplicationLifetimeManager.Dirty.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionApplicationLifetimeManager_FatalError_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.ApplicationLifetimeManager.FatalError.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_DTMStatemachine_TransferToConfiguration );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.TransferToConfiguration, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_DTMStatemachine_TransferToParameter );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.TransferToParameter, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_DTMStatemachine_TransferToCommunication );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.TransferToCommunication, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_DTMStatemachine_TransferToUserInteraction );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.TransferToUserInteraction, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_DTMStatemachine_TransferToFunction );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.TransferToFunction, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_DTMStatemachine_TransferToTopology );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.TransferToTopology, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_DTMStatemachine_TransferToApplicationLifetimeManager );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DTMStatemachine.TransferToApplicationLifetimeManager, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ProcessDefaultResponse );
 
 			
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.ProcessDefaultResponse, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_Managers_Configuration_GetDtmType_Response );
 			transition.Actions.Add( this.actionDecrement );
 			
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Configuration.GetDtmType.Response, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_DirectExecution_Incoming_ExecuteDirect );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateSuperState.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.DirectExecution.Incoming.ExecuteDirect.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_DirectExecution_Outgoing_ExecuteDirect );
 			transition.Actions.Add( this.actionIncrement );
 			
@@ -2439,7 +2439,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.up.InitNew transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateNewCreated );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateNewCreated );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
@@ -2450,7 +2450,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.up.Load transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateExistingCreated );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateExistingCreated );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
@@ -2461,14 +2461,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.up.normal transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateUp_InitNew );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateUp_InitNew );
 			transition.Actions.Add( this.actionIPersistXXX_InitNew_Request );
 
 			
 			// Add transition to the state machine
 			this.stateUp_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IPersistXXX.InitNew.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateUp_Load );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateUp_Load );
 			transition.Actions.Add( this.actionIPersistXXX_Load_Request );
 
 			
@@ -2479,140 +2479,140 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.WaitForOnPreparedToReleaseRequest.configured transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_isNull, stateWaitForOnPreparedToReleaseResponse_configured );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_isNull, stateWaitForOnPreparedToReleaseResponse_configured );
 			transition.Actions.Add( this.actionIDtmEvents_OnPreparedToRelease_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnPreparedToRelease.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtm_PrepareToDelete_Request_DuringShutdown );
 
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.PrepareToRelease.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ProcessDefaultResponse );
 
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ProcessDefaultResponse );
 
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.GetFunctions.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_SaveRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.SaveRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtActiveX_CloseActiveXControlRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtActiveX.CloseActiveXControlRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnApplicationClosed_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnApplicationClosed.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIPersistXXX_Save_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IPersistXXX.Save.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIPersistXXX_GetSizeMax_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IPersistXXX.GetSizeMax.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionControls_Close_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Controls.Close.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_LockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.LockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_UnlockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.UnlockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnParameterChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnParameterChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnProgress_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnProgress.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmParameters_GetParameters_IncomingRequest );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmParameter.Incoming.GetParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetDtmForSystemTag_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetDtmForSystemTag.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_ReleaseDtmForSystemTag_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.ReleaseDtmForSystemTag.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmChannel_GetChannels_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmChannel.Outgoing.GetChannels.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtTopology_GetChildNodes_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_configured.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetChildNodes.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtDialog_UserDialog_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
@@ -2623,98 +2623,98 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.WaitForOnPreparedToReleaseRequest.destroyed transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_isNull, stateWaitForOnPreparedToReleaseResponse_destroyed );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_isNull, stateWaitForOnPreparedToReleaseResponse_destroyed );
 			transition.Actions.Add( this.actionIDtmEvents_OnPreparedToRelease_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnPreparedToRelease.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ProcessDefaultResponse );
 
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnFunctionChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionInternalSignals_ProcessDefaultResponse );
 
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtm.GetFunctions.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_SaveRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.SaveRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtActiveX_CloseActiveXControlRequest_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtActiveX.CloseActiveXControlRequest.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnApplicationClosed_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnApplicationClosed.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIPersistXXX_Save_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IPersistXXX.Save.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIPersistXXX_GetSizeMax_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IPersistXXX.GetSizeMax.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionControls_Close_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals.Controls.Close.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_LockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.LockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtContainer_UnlockDataSet_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtContainer.UnlockDataSet.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnParameterChanged_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnParameterChanged.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmParameters_GetParameters_IncomingRequest );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_destroyed.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmParameter.Incoming.GetParameters.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( null, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIDtmEvents_OnProgress_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
@@ -2725,14 +2725,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.WaitForOnPreparedToReleaseRequest.new_enabled transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_isNull, stateWaitForOnPreparedToReleaseResponse_new_enabled );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_isNull, stateWaitForOnPreparedToReleaseResponse_new_enabled );
 			transition.Actions.Add( this.actionIDtmEvents_OnPreparedToRelease_Request );
 			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.stateWaitForOnPreparedToReleaseRequest_new_enabled.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnPreparedToRelease.Request, transition );
 
-			transition = new Sanford.StateMachineToolkit.Transition( guardSignalCounter_notNull, null  );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardSignalCounter_notNull, null  );
 			transition.Actions.Add( this.actionExceptionFatalError );
 
 			
@@ -2743,7 +2743,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.WaitForOnPreparedToReleaseResponse.configured transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( guardPrepareToReleaseResponseSuccess, stateZombie );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( guardPrepareToReleaseResponseSuccess, stateZombie );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
@@ -2754,7 +2754,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.WaitForOnPreparedToReleaseResponse.destroyed transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateZombie );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateZombie );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
@@ -2765,7 +2765,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.WaitForOnPreparedToReleaseResponse.new_enabled transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateZombie );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateZombie );
 			transition.Actions.Add( this.actionInternalSignals_ContinueResponse );
 
 			
@@ -2776,7 +2776,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 			
 			
 			#region state.Zombie transitions 
-			transition = new Sanford.StateMachineToolkit.Transition( null, stateNewCreated );
+			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, stateNewCreated );
 			transition.Actions.Add( this.actionIPersistXXX_InitNew_Request );
 
 			

@@ -1,10 +1,12 @@
-using Sanford.StateMachineToolkit;
+using PrireLin.Infrastructure.Statemachine;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 {
 	internal abstract partial class DTMStateMachineBase : BaseDTMStateMachineBase
 	{
+		protected override string State2String(int stateId) { return ((StateID)stateId).ToString(); }
+
 #region enums
 
 		/// <summary>

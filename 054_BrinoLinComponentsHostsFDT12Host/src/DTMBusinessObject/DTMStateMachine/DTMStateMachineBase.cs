@@ -2,7 +2,7 @@
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 {
-    using Sanford.StateMachineToolkit;
+    using PrireLin.Infrastructure.Statemachine;
     
     internal abstract partial class DTMStateMachineBase : BaseDTMStateMachineBase
     {
@@ -12,462 +12,462 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
         /// after the underscore gives the parent state they belong to, and "_normal" marks the
         /// default substate of that parent.
         /// </summary>
-        private Sanford.StateMachineToolkit.State stateSuperState;
+        private PrireLin.Infrastructure.Statemachine.State stateSuperState;
         
-        private Sanford.StateMachineToolkit.State stateUp;
+        private PrireLin.Infrastructure.Statemachine.State stateUp;
         
-        private Sanford.StateMachineToolkit.State stateUp_normal;
+        private PrireLin.Infrastructure.Statemachine.State stateUp_normal;
         
-        private Sanford.StateMachineToolkit.State stateUp_InitNew;
+        private PrireLin.Infrastructure.Statemachine.State stateUp_InitNew;
         
-        private Sanford.StateMachineToolkit.State stateUp_Load;
+        private PrireLin.Infrastructure.Statemachine.State stateUp_Load;
         
         /// <summary>
         /// Driver created through InitNew and not yet initialised. Its Environment substates are
         /// kept separate from the ExistingCreated ones so the two creation paths can leave for
         /// different targets.
         /// </summary>
-        private Sanford.StateMachineToolkit.State stateNewCreated;
+        private PrireLin.Infrastructure.Statemachine.State stateNewCreated;
         
-        private Sanford.StateMachineToolkit.State statenew_created_normal;
+        private PrireLin.Infrastructure.Statemachine.State statenew_created_normal;
         
-        private Sanford.StateMachineToolkit.State stateNormal_new_created;
+        private PrireLin.Infrastructure.Statemachine.State stateNormal_new_created;
         
-        private Sanford.StateMachineToolkit.State stateEnvironment_new_created;
+        private PrireLin.Infrastructure.Statemachine.State stateEnvironment_new_created;
         
-        private Sanford.StateMachineToolkit.State stateEnvironmentProcessing_new_created;
+        private PrireLin.Infrastructure.Statemachine.State stateEnvironmentProcessing_new_created;
         
         /// <summary>
         /// Driver created from persisted data (the Load path). It mirrors the NewCreated substates
         /// one for one, so a change to either group usually has to be made in both.
         /// </summary>
-        private Sanford.StateMachineToolkit.State stateExistingCreated;
+        private PrireLin.Infrastructure.Statemachine.State stateExistingCreated;
         
-        private Sanford.StateMachineToolkit.State stateexisting_created_normal;
+        private PrireLin.Infrastructure.Statemachine.State stateexisting_created_normal;
         
-        private Sanford.StateMachineToolkit.State stateNormal_existing_created;
+        private PrireLin.Infrastructure.Statemachine.State stateNormal_existing_created;
         
-        private Sanford.StateMachineToolkit.State stateEnvironment_existing_created;
+        private PrireLin.Infrastructure.Statemachine.State stateEnvironment_existing_created;
         
-        private Sanford.StateMachineToolkit.State stateEnvironmentProcessing_existing_created;
+        private PrireLin.Infrastructure.Statemachine.State stateEnvironmentProcessing_existing_created;
         
         /// <summary>
         /// Reached only on the new-driver path. The InitNew substates here must finish before the
         /// driver counts as running.
         /// </summary>
-        private Sanford.StateMachineToolkit.State stateNewEnabled;
+        private PrireLin.Infrastructure.Statemachine.State stateNewEnabled;
         
-        private Sanford.StateMachineToolkit.State statenew_enabled_normal;
+        private PrireLin.Infrastructure.Statemachine.State statenew_enabled_normal;
         
-        private Sanford.StateMachineToolkit.State stateNormal_new_enabled;
+        private PrireLin.Infrastructure.Statemachine.State stateNormal_new_enabled;
         
-        private Sanford.StateMachineToolkit.State stateInitNew_new_enabled;
+        private PrireLin.Infrastructure.Statemachine.State stateInitNew_new_enabled;
         
-        private Sanford.StateMachineToolkit.State statePrepareToRelease_new_enabled;
+        private PrireLin.Infrastructure.Statemachine.State statePrepareToRelease_new_enabled;
         
         /// <summary>
         /// Release runs as a sequence: start processing, wait for the OnPreparedToRelease request,
         /// then wait for its response. The same four-step group is repeated under NewEnabled,
         /// Configured and Destroyed, and the suffix tells the copies apart.
         /// </summary>
-        private Sanford.StateMachineToolkit.State stateSequencePrepareToRelease_new_enabled;
+        private PrireLin.Infrastructure.Statemachine.State stateSequencePrepareToRelease_new_enabled;
         
-        private Sanford.StateMachineToolkit.State statePrepareToReleaseProcessing_new_enabled;
+        private PrireLin.Infrastructure.Statemachine.State statePrepareToReleaseProcessing_new_enabled;
         
-        private Sanford.StateMachineToolkit.State stateWaitForOnPreparedToReleaseRequest_new_enabled;
+        private PrireLin.Infrastructure.Statemachine.State stateWaitForOnPreparedToReleaseRequest_new_enabled;
         
-        private Sanford.StateMachineToolkit.State stateWaitForOnPreparedToReleaseResponse_new_enabled;
+        private PrireLin.Infrastructure.Statemachine.State stateWaitForOnPreparedToReleaseResponse_new_enabled;
         
-        private Sanford.StateMachineToolkit.State stateInitNew_Processing;
+        private PrireLin.Infrastructure.Statemachine.State stateInitNew_Processing;
         
-        private Sanford.StateMachineToolkit.State stateRunning;
+        private PrireLin.Infrastructure.Statemachine.State stateRunning;
         
-        private Sanford.StateMachineToolkit.State staterunning_normal;
+        private PrireLin.Infrastructure.Statemachine.State staterunning_normal;
         
-        private Sanford.StateMachineToolkit.State stateNormal_running;
+        private PrireLin.Infrastructure.Statemachine.State stateNormal_running;
         
-        private Sanford.StateMachineToolkit.State stateConfig_running;
+        private PrireLin.Infrastructure.Statemachine.State stateConfig_running;
         
-        private Sanford.StateMachineToolkit.State stateConfigProcessing_running;
+        private PrireLin.Infrastructure.Statemachine.State stateConfigProcessing_running;
         
-        private Sanford.StateMachineToolkit.State stateConfigured;
+        private PrireLin.Infrastructure.Statemachine.State stateConfigured;
         
-        private Sanford.StateMachineToolkit.State stateconfigured_normal;
+        private PrireLin.Infrastructure.Statemachine.State stateconfigured_normal;
         
-        private Sanford.StateMachineToolkit.State stateNormal_configured;
+        private PrireLin.Infrastructure.Statemachine.State stateNormal_configured;
         
-        private Sanford.StateMachineToolkit.State stateSetCommunication_configured;
+        private PrireLin.Infrastructure.Statemachine.State stateSetCommunication_configured;
         
-        private Sanford.StateMachineToolkit.State statePrepareToDelete_configured;
+        private PrireLin.Infrastructure.Statemachine.State statePrepareToDelete_configured;
         
-        private Sanford.StateMachineToolkit.State statePrepareToRelease_configured;
+        private PrireLin.Infrastructure.Statemachine.State statePrepareToRelease_configured;
         
-        private Sanford.StateMachineToolkit.State stateSetCommunicationProcessing_configured;
+        private PrireLin.Infrastructure.Statemachine.State stateSetCommunicationProcessing_configured;
         
-        private Sanford.StateMachineToolkit.State statePrepareToDeleteProcessing_configured;
+        private PrireLin.Infrastructure.Statemachine.State statePrepareToDeleteProcessing_configured;
         
-        private Sanford.StateMachineToolkit.State stateSequencePrepareToRelease_configured;
+        private PrireLin.Infrastructure.Statemachine.State stateSequencePrepareToRelease_configured;
         
-        private Sanford.StateMachineToolkit.State statePrepareToReleaseProcessing_configured;
+        private PrireLin.Infrastructure.Statemachine.State statePrepareToReleaseProcessing_configured;
         
-        private Sanford.StateMachineToolkit.State stateWaitForOnPreparedToReleaseRequest_configured;
+        private PrireLin.Infrastructure.Statemachine.State stateWaitForOnPreparedToReleaseRequest_configured;
         
-        private Sanford.StateMachineToolkit.State stateWaitForOnPreparedToReleaseResponse_configured;
+        private PrireLin.Infrastructure.Statemachine.State stateWaitForOnPreparedToReleaseResponse_configured;
         
         /// <summary>
         /// Parent of both communication_set and online, so requests handled here apply in either
         /// case. ReleaseCommunication is the way back down to Configured.
         /// </summary>
-        private Sanford.StateMachineToolkit.State stateCommunicationSetAndAbove;
+        private PrireLin.Infrastructure.Statemachine.State stateCommunicationSetAndAbove;
         
-        private Sanford.StateMachineToolkit.State statecommunicationSetAndAbove_normal;
+        private PrireLin.Infrastructure.Statemachine.State statecommunicationSetAndAbove_normal;
         
-        private Sanford.StateMachineToolkit.State stateNormal_communication_set;
+        private PrireLin.Infrastructure.Statemachine.State stateNormal_communication_set;
         
-        private Sanford.StateMachineToolkit.State stateNormal_online;
+        private PrireLin.Infrastructure.Statemachine.State stateNormal_online;
         
-        private Sanford.StateMachineToolkit.State stateReleaseCommunication_communication_set;
+        private PrireLin.Infrastructure.Statemachine.State stateReleaseCommunication_communication_set;
         
-        private Sanford.StateMachineToolkit.State stateReleaseCommunicationProcessing_communication_set;
+        private PrireLin.Infrastructure.Statemachine.State stateReleaseCommunicationProcessing_communication_set;
         
         /// <summary>
         /// Destroyed still has a release sequence of its own, because the release handshake must
         /// complete even after delete.
         /// </summary>
-        private Sanford.StateMachineToolkit.State stateDestroyed;
+        private PrireLin.Infrastructure.Statemachine.State stateDestroyed;
         
-        private Sanford.StateMachineToolkit.State statedestroyed_normal;
+        private PrireLin.Infrastructure.Statemachine.State statedestroyed_normal;
         
-        private Sanford.StateMachineToolkit.State stateSequencePrepareToRelease_destroyed;
+        private PrireLin.Infrastructure.Statemachine.State stateSequencePrepareToRelease_destroyed;
         
-        private Sanford.StateMachineToolkit.State statePrepareToReleaseProcessing_destroyed;
+        private PrireLin.Infrastructure.Statemachine.State statePrepareToReleaseProcessing_destroyed;
         
-        private Sanford.StateMachineToolkit.State stateWaitForOnPreparedToReleaseRequest_destroyed;
+        private PrireLin.Infrastructure.Statemachine.State stateWaitForOnPreparedToReleaseRequest_destroyed;
         
-        private Sanford.StateMachineToolkit.State stateWaitForOnPreparedToReleaseResponse_destroyed;
+        private PrireLin.Infrastructure.Statemachine.State stateWaitForOnPreparedToReleaseResponse_destroyed;
         
         /// <summary>
         /// Final state with no substates declared. It is kept apart from Destroyed, which still has
         /// its own release sequence.
         /// </summary>
-        private Sanford.StateMachineToolkit.State stateZombie;
+        private PrireLin.Infrastructure.Statemachine.State stateZombie;
         
         /// <summary>
         /// Guard delegates. A Sanford GuardHandler returns bool for the event's arguments, and a
         /// transition whose guard returns false is not taken.
         /// </summary>
-        private Sanford.StateMachineToolkit.GuardHandler guardSignalCounter_notNull;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardSignalCounter_notNull;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardSignalCounter_isNull;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardSignalCounter_isNull;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardEnvironmentResponseSuccess;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardEnvironmentResponseSuccess;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardEnvironmentResponseFail;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardEnvironmentResponseFail;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardPrepareToReleaseResponseSuccess;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardPrepareToReleaseResponseSuccess;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardPrepareToReleaseResponseFail;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardPrepareToReleaseResponseFail;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardInitNewResponse_Success;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardInitNewResponse_Success;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardInitNewResponse_Fail;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardInitNewResponse_Fail;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardConfig_Success;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardConfig_Success;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardConfig_Fail;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardConfig_Fail;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardSetCommunicationResponseSuccess;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardSetCommunicationResponseSuccess;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardSetCommunicationResponseFail;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardSetCommunicationResponseFail;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardPrepareToDeleteResponseSuccess;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardPrepareToDeleteResponseSuccess;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardPrepareToDeleteResponseFail;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardPrepareToDeleteResponseFail;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardReleaseCommunicationSuccess;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardReleaseCommunicationSuccess;
         
-        private Sanford.StateMachineToolkit.GuardHandler guardReleaseCommunicationFail;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardReleaseCommunicationFail;
         
         /// <summary>
         /// Action delegates. A Sanford ActionHandler returns void and receives the same object[]
         /// arguments as the event that fired it.
         /// </summary>
-        private Sanford.StateMachineToolkit.ActionHandler actionDecrement;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionDecrement;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionenque_signal_processing;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionenque_signal_processing;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_ContinueResponse;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_ContinueResponse;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionApplicationLifetimeManager_Dirty_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionApplicationLifetimeManager_Dirty_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIncrement;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIncrement;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionApplicationLifetimeManager_FatalError_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionApplicationLifetimeManager_FatalError_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_DTMStatemachine_TransferToConfiguration;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_DTMStatemachine_TransferToConfiguration;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_DTMStatemachine_TransferToParameter;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_DTMStatemachine_TransferToParameter;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_DTMStatemachine_TransferToCommunication;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_DTMStatemachine_TransferToCommunication;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_DTMStatemachine_TransferToUserInteraction;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_DTMStatemachine_TransferToUserInteraction;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_DTMStatemachine_TransferToFunction;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_DTMStatemachine_TransferToFunction;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_DTMStatemachine_TransferToTopology;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_DTMStatemachine_TransferToTopology;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_DTMStatemachine_TransferToApplicationLifetimeManager;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_DTMStatemachine_TransferToApplicationLifetimeManager;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_ProcessDefaultResponse;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_ProcessDefaultResponse;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_Managers_Configuration_GetDtmType_Response;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_Managers_Configuration_GetDtmType_Response;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_DirectExecution_Incoming_ExecuteDirect;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_DirectExecution_Incoming_ExecuteDirect;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_DirectExecution_Outgoing_ExecuteDirect;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_DirectExecution_Outgoing_ExecuteDirect;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIPersistXXX_InitNew_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIPersistXXX_InitNew_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIPersistXXX_Load_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIPersistXXX_Load_Request;
         
         /// <summary>
         /// StoreSignal and RemoveSignal come as a pair. A signal stored while a request is
         /// processed has to be removed on both the success and the fail branch, or it is left
         /// behind.
         /// </summary>
-        private Sanford.StateMachineToolkit.ActionHandler actionStoreSignal;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionStoreSignal;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_Environment_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_Environment_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionRemoveSignal;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionRemoveSignal;
         
         /// <summary>
         /// Raises a fatal error from inside the machine. The separate
         /// ApplicationLifetimeManager_FatalError_Request action hands the error to the lifetime
         /// manager.
         /// </summary>
-        private Sanford.StateMachineToolkit.ActionHandler actionExceptionFatalError;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionExceptionFatalError;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtContainer_GetXmlSchemaPath_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtContainer_GetXmlSchemaPath_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_SetLanguage_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_SetLanguage_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmInformation_GetInformation_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmInformation_GetInformation_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnErrorMessage_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnErrorMessage_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtBulkData_GetInstanceRelatedPath_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtBulkData_GetInstanceRelatedPath_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtBulkData_GetProjectRelatedPath_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtBulkData_GetProjectRelatedPath_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_InitNew_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_InitNew_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_PrepareToRelease_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_PrepareToRelease_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnPreparedToRelease_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnPreparedToRelease_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_GetFunctions_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_GetFunctions_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmActiveXInformation_GetActiveXProgId_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmActiveXInformation_GetActiveXProgId_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionControls_GetInformation_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionControls_GetInformation_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionControls_Open_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionControls_Open_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionControls_Close_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionControls_Close_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmChannel_GetChannels_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmChannel_GetChannels_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmChannel_GetChannels_IncomingRequest;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmChannel_GetChannels_IncomingRequest;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtEvents_OnChildParameterChanged_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtEvents_OnChildParameterChanged_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtEvents_OnParameterChanged_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtEvents_OnParameterChanged_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtEvents_OnLockDataSet_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtEvents_OnLockDataSet_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtEvents_OnUnlockDataSet_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtEvents_OnUnlockDataSet_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannel_GetChannelPath_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannel_GetChannelPath_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannel_GetChannelParameters_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannel_GetChannelParameters_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannel_SetChannelParameters_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannel_SetChannelParameters_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannelActiveXInformation_GetChannelFunctions_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannelActiveXInformation_GetChannelFunctions_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannelSubTopology_OnAddChild_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannelSubTopology_OnAddChild_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannelSubTopology_OnRemoveChild_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannelSubTopology_OnRemoveChild_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannelSubTopology_ValidateAddChild_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannelSubTopology_ValidateAddChild_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannelSubTopology_ValidateRemoveChild_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannelSubTopology_ValidateRemoveChild_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtContainer_LockDataSet_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtContainer_LockDataSet_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtContainer_UnlockDataSet_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtContainer_UnlockDataSet_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtContainer_SaveRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtContainer_SaveRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtActiveX_OpenActiveXControlRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtActiveX_OpenActiveXControlRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtActiveX_CloseActiveXControlRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtActiveX_CloseActiveXControlRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtDialog_UserDialog_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtDialog_UserDialog_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnApplicationClosed_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnApplicationClosed_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnParameterChanged_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnParameterChanged_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnFunctionChanged_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnFunctionChanged_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnChannelFunctionChanged_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnChannelFunctionChanged_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnInvokedFunctionFinished_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnInvokedFunctionFinished_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnPrint_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnPrint_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnProgress_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnProgress_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionInternalSignals_Function_IsApplication_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionInternalSignals_Function_IsApplication_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_Config_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_Config_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtTopology_CreateChild_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtTopology_CreateChild_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtTopology_DeleteChild_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtTopology_DeleteChild_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtTopology_GetDtmInfoList_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtTopology_GetDtmInfoList_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtTopology_GetChildNodes_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtTopology_GetChildNodes_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtTopology_GetParentNodes_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtTopology_GetParentNodes_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtTopology_GetDtmForSystemTag_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtTopology_GetDtmForSystemTag_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtTopology_ReleaseDtmForSystemTag_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtTopology_ReleaseDtmForSystemTag_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_PrivateDialogEnabled_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_PrivateDialogEnabled_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_InvokeFunctionRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_InvokeFunctionRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmImportExport_Import_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmImportExport_Import_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmImportExport_Export_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmImportExport_Export_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmParameters_GetParameters_IncomingRequest;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmParameters_GetParameters_IncomingRequest;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmParameters_SetParameters_IncomingRequest;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmParameters_SetParameters_IncomingRequest;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmParameters_GetParameters_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmParameters_GetParameters_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmParameters_SetParameters_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmParameters_SetParameters_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIPersistXXX_Save_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIPersistXXX_Save_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIPersistXXX_GetSizeMax_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIPersistXXX_GetSizeMax_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmDocumentation_GetDocumentation_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmDocumentation_GetDocumentation_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmActiveXInformation_GetActiveXGuid_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmActiveXInformation_GetActiveXGuid_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannelSubTopology2_SetChildrenAdresses_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannelSubTopology2_SetChildrenAdresses_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnUploadFinished_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnUploadFinished_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnDownloadFinished_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnDownloadFinished_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmDiagnosis_Verify_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmDiagnosis_Verify_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmDiagnosis_Compare_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmDiagnosis_Compare_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmDiagnosis_InitCompare_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmDiagnosis_InitCompare_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmDiagnosis_ReleaseCompare_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmDiagnosis_ReleaseCompare_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmAuditTrailEvents_OnStartTransaction_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmAuditTrailEvents_OnStartTransaction_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmAuditTrailEvents_OnEndTransaction_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmAuditTrailEvents_OnEndTransaction_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmAuditTrailEvents_OnAuditTrailEvent_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmAuditTrailEvents_OnAuditTrailEvent_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunication_GetSupportedProtocols_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunication_GetSupportedProtocols_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunication_GetSupportedProtocolsIncoming_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunication_GetSupportedProtocolsIncoming_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_SetCommunication_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_SetCommunication_Request;
         
         /// <summary>
         /// Two handlers for the same delete request. The DuringShutdown variant lets the shutdown
         /// path skip the user-facing delete handling while the ordinary one runs in normal
         /// operation.
         /// </summary>
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_PrepareToDelete_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_PrepareToDelete_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_PrepareToDelete_Request_DuringShutdown;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_PrepareToDelete_Request_DuringShutdown;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_PrepareToReleaseCommunication_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_PrepareToReleaseCommunication_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannelSubTopology_ScanRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannelSubTopology_ScanRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunication_Incoming_ConnectRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunication_Incoming_ConnectRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunication_Incoming_TransactionRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunication_Incoming_TransactionRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunication_Incoming_Abort_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunication_Incoming_Abort_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunication_Incoming_DisconnectRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunication_Incoming_DisconnectRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunication_SequenceBegin_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunication_SequenceBegin_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunication_SequenceStart_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunication_SequenceStart_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunication_SequenceEnd_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunication_SequenceEnd_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunicationEvents_Outgoing_OnTransactionResponse_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunicationEvents_Outgoing_OnTransactionResponse_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunicationEvents_Outgoing_OnConnectResponse_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunicationEvents_Outgoing_OnConnectResponse_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunicationEvents_Outgoing_OnDisconnectResponse_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunicationEvents_Outgoing_OnDisconnectResponse_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtCommunicationEvents_Outgoing_OnAbort_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtCommunicationEvents_Outgoing_OnAbort_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnPreparedToReleaseCommunication_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnPreparedToReleaseCommunication_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnScanResponse_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnScanResponse_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmEvents_OnOnlineStateChanged_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmEvents_OnOnlineStateChanged_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmOnlineDiagnosis_Compare_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmOnlineDiagnosis_Compare_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmOnlineDiagnosis_GetDeviceStatus_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmOnlineDiagnosis_GetDeviceStatus_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmOnlineParameter_UploadRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmOnlineParameter_UploadRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmOnlineParameter_DownloadRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmOnlineParameter_DownloadRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmOnlineParameter_CancelAction_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmOnlineParameter_CancelAction_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmSingleDeviceDataAccess_ItemListRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmSingleDeviceDataAccess_ItemListRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmSingleDeviceDataAccess_ReadRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmSingleDeviceDataAccess_ReadRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmSingleDeviceDataAccess_WriteRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmSingleDeviceDataAccess_WriteRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmSingleDeviceDataAccessEvents_OnItemListResponse_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmSingleDeviceDataAccessEvents_OnItemListResponse_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmSingleDeviceDataAccessEvents_OnReadResponse_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmSingleDeviceDataAccessEvents_OnReadResponse_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmSingleDeviceDataAccessEvents_OnWriteResponse_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmSingleDeviceDataAccessEvents_OnWriteResponse_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannelScan_ScanRequest_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannelScan_ScanRequest_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannelScan_CancelAction_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannelScan_CancelAction_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIFdtChannelScan_OnScanResponse_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIFdtChannelScan_OnScanResponse_Request;
         
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_ReleaseCommunication_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_ReleaseCommunication_Request;
         
         /// <summary>
         /// Derived classes supply every guard and action below. Each signature matches GuardHandler

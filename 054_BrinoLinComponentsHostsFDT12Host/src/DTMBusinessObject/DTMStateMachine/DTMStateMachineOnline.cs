@@ -6,7 +6,6 @@ using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communicati
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configuration;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallAdapter;
 
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTGateway;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.Exceptions;

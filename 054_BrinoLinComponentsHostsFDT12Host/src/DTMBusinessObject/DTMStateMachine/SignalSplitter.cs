@@ -19,7 +19,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
     /// This is the heart of the signal chain. The Signalsplitter propagates all approved requests and response
     /// signals. He connects them on a 1 to n and back on a n to 1 between host and manager.
     /// </summary>
-    internal sealed class SignalSplitter
+    internal sealed partial class SignalSplitter
     {
         /// <summary>
         /// Maps an InvokeId, or the control class name on close events, to the RequestIdentifier of

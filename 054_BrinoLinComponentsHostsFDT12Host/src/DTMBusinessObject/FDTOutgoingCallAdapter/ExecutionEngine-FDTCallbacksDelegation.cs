@@ -2,13 +2,12 @@ using System;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Interfaces;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
-using ID = BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.DefaultReturnValues;
 using UserInteractionMessagingService = BrinoLin.Services.Application.UserInteraction.MessagingService;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
 using BrinoLin.Services.Application.UserInteraction.ProgressInformationService;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.InternalSignals.IDirectExecutionDataContainer.Outgoing;
+using static BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.InternalSignals.IDirectExecutionDataContainer.Outgoing;
 using BrinoLin.Services.Extension.Fdt.Topology;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallAdapter
@@ -205,7 +204,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
 						{
 							new FDTOutgoingAttribute(),
 							new SynchronousAttribute(),
-							new DefaultReturnValueAttribute(DefaultReturnValues.IDtmParameter.GetParameters)
+							new DefaultReturnValueAttribute(DefaultReturnValues.IDtmParameters.GetParameters)
 						};
 
             CallRuntimeInformation callInformation = CreateCallInformation(FDTSignals.IDtmParameter.Outgoing.GetParameters.Request,

@@ -3,7 +3,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
     using System;
     using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine;
     using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
-    using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.FDTSignals.IDtmEvents;
+    using static BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.FDTSignals.IDtmEvents;
     using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
     using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Interfaces;
     using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
@@ -91,7 +91,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                       new ReturnValueRequiredAttribute(),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtContainer.SaveRequest.Request, nestedHandleObject, attributes, dtmReference);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtContainer.SaveRequest.Request, nestedHandleObject, attributes, dtmReference);
             // Every method here follows the same two steps: it builds the call record first, then
             // sends the signal taken from that record together with the caller's callIdentifier.
             // The signal is read from callInfo, not passed again, so it always matches the record
@@ -116,7 +116,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                       new DefaultReturnValueAttribute(false),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtContainer.LockDataSet.Request, nestedHandleObject, attributes, dtmReference);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtContainer.LockDataSet.Request, nestedHandleObject, attributes, dtmReference);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
 
@@ -136,7 +136,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                       new DefaultReturnValueAttribute(false),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtContainer.UnlockDataSet.Request, nestedHandleObject, attributes, dtmReference);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtContainer.UnlockDataSet.Request, nestedHandleObject, attributes, dtmReference);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
 
@@ -156,7 +156,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                       new SynchronousAttribute(),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtContainer.GetXmlSchemaPath.Request, nestedHandleObject, attributes);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtContainer.GetXmlSchemaPath.Request, nestedHandleObject, attributes);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
 
@@ -171,7 +171,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         {
             // The window control is passed through as a plain object alongside the invokeId. The
             // invokeId ties this asynchronous callback to the call it answers.
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnApplicationClosed.Request, nestedHandleObject, FdtOutgoingAsyncCallback, invokeId, control);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmEvents.OnApplicationClosed.Request, nestedHandleObject, FdtOutgoingAsyncCallback, invokeId, control);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
 
@@ -184,7 +184,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         /// <param name="parameter">contains the ID of the parameter which has changed</param>
         void IFrameApplicationCallbacks.OnParameterChangedRequest(NestedHandleObject nestedHandleObject, int callIdentifier, DtmReference dtmReference, string parameter)
         {
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnParameterChanged.Request, nestedHandleObject, FdtOutgoingAsyncNotification, dtmReference, parameter);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmEvents.OnParameterChanged.Request, nestedHandleObject, FdtOutgoingAsyncNotification, dtmReference, parameter);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
 
@@ -201,7 +201,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
             // Only the attribute set differs: the shared synchronous array replaces the
             // notification array, so the state machine can tell the two apart only by those
             // attributes, not by the signal.
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnParameterChanged.Request, nestedHandleObject, FdtOutgoingSynchronous, dtmReference, parameter);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmEvents.OnParameterChanged.Request, nestedHandleObject, FdtOutgoingSynchronous, dtmReference, parameter);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
 
@@ -214,7 +214,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         /// <param name="response">Scan response of the first step of a scan on a communication channel</param>
         void IFrameApplicationCallbacks.OnScanResponseRequest(NestedHandleObject nestedHandleObject, int callIdentifier, string invokeId, string response)
         {
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnScanResponse.Request, nestedHandleObject, FdtOutgoingAsyncCallback, invokeId, response);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmEvents.OnScanResponse.Request, nestedHandleObject, FdtOutgoingAsyncCallback, invokeId, response);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
 
@@ -229,7 +229,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         {
             // Online-state changes use the thread-pool callback attributes, unlike the other
             // IDtmEvents notifications, which use the plain notification array.
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnOnlineStateChanged.Request,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmEvents.OnOnlineStateChanged.Request,
                 nestedHandleObject, FdtOutgoingAsyncThreadpoolCallback, dtmReference, onlineState);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -243,7 +243,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         /// <param name="dtmChannel">Channel reference</param>
         void IFrameApplicationCallbacks.OnChannelFunctionChangedRequest(NestedHandleObject nestedHandleObject, int callIdentifier, DtmReference dtmReference, DtmChannel dtmChannel)
         {
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnChannelFunctionChanged.Request,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmEvents.OnChannelFunctionChanged.Request,
                 nestedHandleObject, FdtOutgoingAsyncNotification, dtmReference, dtmChannel);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -256,7 +256,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         /// <param name="dtmReference">Dtm instance reference</param>
         void IFrameApplicationCallbacks.OnFunctionChangedRequest(NestedHandleObject nestedHandleObject, int callIdentifier, DtmReference dtmReference)
         {
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnFunctionChanged.Request,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmEvents.OnFunctionChanged.Request,
                 nestedHandleObject, FdtOutgoingAsyncNotification, dtmReference);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -270,7 +270,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         /// <param name="functionCall">FdtFunctionCall.PrintFunction</param>
         void IFrameApplicationCallbacks.OnPrintRequest(NestedHandleObject nestedHandleObject, int callIdentifier, DtmReference dtmReference, string functionCall)
         {
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnPrint.Request, nestedHandleObject,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmEvents.OnPrint.Request, nestedHandleObject,
                 FdtOutgoingAsyncNotification, dtmReference, functionCall);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -286,7 +286,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         /// <param name="show">Determines wether the progress indicator should be shown.</param>
         void IFrameApplicationCallbacks.OnProgressRequest(NestedHandleObject nestedHandleObject, int callIdentifier, DtmReference dtmReference, string title, short percent, bool show)
         {
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnProgress.Request, nestedHandleObject,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmEvents.OnProgress.Request, nestedHandleObject,
                 FdtOutgoingAsyncNotification, dtmReference, title, percent, show);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -302,7 +302,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         {
             // This is the only method that uses the shared asynchronous request array. That array
             // has no default return value, unlike SaveRequest.
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnErrorMessage.Request, nestedHandleObject,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmEvents.OnErrorMessage.Request, nestedHandleObject,
                 FdtOutgoingAsyncRequest, dtmReference, errorMessage);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -318,7 +318,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         {
             // The success flag travels with the invokeId so the state machine can complete the
             // matching asynchronous call.
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnInvokedFunctionFinished.Request, nestedHandleObject,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmEvents.OnInvokedFunctionFinished.Request, nestedHandleObject,
                 FdtOutgoingAsyncCallback, invokeId, success);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -336,7 +336,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
             // argument is always false here, and the thread-pool callback attributes are shared
             // with OnOnlineStateChanged and OnPreparedToReleaseCommunication.
             OnPreparedToRelease.Request onPreparedToRelease = new OnPreparedToRelease.Request(dtmReference, false);
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnPreparedToRelease.Request, nestedHandleObject, FdtOutgoingAsyncThreadpoolCallback, onPreparedToRelease);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmEvents.OnPreparedToRelease.Request, nestedHandleObject, FdtOutgoingAsyncThreadpoolCallback, onPreparedToRelease);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
 
@@ -353,7 +353,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
             // This uses the overload that also takes the sender, so the call record keeps the
             // signal connector that signs the upload. The other callbacks in this class use the
             // overload without a sender.
-            CallRuntimeInformation callInfo = base.CreateCallInformation(sender, DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnUploadFinished.Request,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(sender, FDTSignals.IDtmEvents.OnUploadFinished.Request,
                 nestedHandleObject, FdtOutgoingAsyncCallback, invokeId, success);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -369,7 +369,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
             // This reuses the thread-pool callback attributes, as OnPreparedToRelease does, but
             // passes the DTM reference directly instead of wrapping it.
             CallRuntimeInformation callInfo = base.CreateCallInformation(
-                        DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnPreparedToReleaseCommunication.Request, nestedHandleObject,
+                        FDTSignals.IDtmEvents.OnPreparedToReleaseCommunication.Request, nestedHandleObject,
                         FdtOutgoingAsyncThreadpoolCallback, dtmReference);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -387,7 +387,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
             // As with the upload, the sender is passed first so the call record carries the signal
             // connector that signs the download. Apart from that and the signal, the call is built
             // the same way as OnUploadFinished.
-            CallRuntimeInformation callInfo = base.CreateCallInformation(sender, DTMStateMachine.Signals.FDTSignals.IDtmEvents.OnDownloadFinished.Request,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(sender, FDTSignals.IDtmEvents.OnDownloadFinished.Request,
                 nestedHandleObject, FdtOutgoingAsyncCallback, invokeId, success);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -405,7 +405,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
             // one. It uses the notification attributes, while the IDtmEvents OnScanResponse
             // variant uses the callback attributes.
             CallRuntimeInformation callInfo = base.CreateCallInformation(
-                DTMStateMachine.Signals.FDTSignals.IDtmScanEvents.OnScanResponse.Request,
+                FDTSignals.IDtmScanEvents.OnScanResponse.Request,
                 null, FdtOutgoingAsyncNotification, invokeId, resultXml);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -433,7 +433,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                                                       "messageDefault=\"buttonCancel\" title=\"Information\"></FDTUserMessage></FDT>"),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtDialog.UserDialog.Request, nestedHandleObject,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtDialog.UserDialog.Request, nestedHandleObject,
                 attributes, dtmReference, userMessage);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -456,7 +456,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                       new DefaultReturnValueAttribute(false),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtTopology.DeleteChild.Request, nestedHandleObject,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtTopology.DeleteChild.Request, nestedHandleObject,
                 attributes, dtmReference, dtmChannel);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -472,7 +472,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         {
             // Unlike DeleteChild, this reuses the shared synchronous array, which carries no
             // DefaultReturnValueAttribute, so no fallback value is attached to this call record.
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtTopology.CreateChild.Request, nestedHandleObject,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtTopology.CreateChild.Request, nestedHandleObject,
                 FdtOutgoingSynchronous, dtmType, dtmChannel);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -496,7 +496,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                                                       "<DtmParentList/></FDT>"),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetParentNodes.Request, nestedHandleObject,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtTopology.GetParentNodes.Request, nestedHandleObject,
                 attributes, dtmReference);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -518,7 +518,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                       new DefaultReturnValueAttribute(DefaultReturnValues.IFdtTopology.GetDtmForSystemTag),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetDtmForSystemTag.Request, nestedHandleObject,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtTopology.GetDtmForSystemTag.Request, nestedHandleObject,
                 attributes, dtmReference);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -543,7 +543,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                                                       "<DtmChildList/></FDT>"),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetChildNodes.Request, nestedHandleObject, attributes, dtmReference, dtmChannel);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtTopology.GetChildNodes.Request, nestedHandleObject, attributes, dtmReference, dtmChannel);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
 
@@ -563,7 +563,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                       new DefaultReturnValueAttribute(""),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtTopology.GetDtmInfoList.Request, nestedHandleObject, attributes);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtTopology.GetDtmInfoList.Request, nestedHandleObject, attributes);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
 
@@ -584,7 +584,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                       new DefaultReturnValueAttribute(false),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtTopology.ReleaseDtmForSystemTag.Request, nestedHandleObject,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtTopology.ReleaseDtmForSystemTag.Request, nestedHandleObject,
                 attributes, dtmInstance);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -609,7 +609,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                       new ReturnValueRequiredAttribute(),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtActiveX.CloseActiveXControlRequest.Request, nestedHandleObject, attributes, invokeId);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtActiveX.CloseActiveXControlRequest.Request, nestedHandleObject, attributes, invokeId);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
 
@@ -632,7 +632,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
                       new ReturnValueRequiredAttribute(),
                   };
 
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IFdtActiveX.OpenActiveXControlRequest.Request, nestedHandleObject, attributes, dtmReference, functionCall);
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IFdtActiveX.OpenActiveXControlRequest.Request, nestedHandleObject, attributes, dtmReference, functionCall);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
 
@@ -649,7 +649,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         {
             // This passes no arguments after the attributes, so the call record carries only the
             // signal, the handle and the notification attributes.
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmSingleDeviceDataAccessEvents.OnDeviceItemListChanged.Request,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmSingleDeviceDataAccessEvents.OnDeviceItemListChanged.Request,
                 nestedHandleObject, FdtOutgoingAsyncNotification);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -665,7 +665,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         {
             // The invokeId lets this asynchronous callback be matched to the item-list request it
             // answers.
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmSingleDeviceDataAccessEvents.OnItemListResponse.Request,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmSingleDeviceDataAccessEvents.OnItemListResponse.Request,
                 nestedHandleObject, FdtOutgoingAsyncCallback, invokeId, xmlDocument);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -679,7 +679,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         /// <param name="xmlDocument">XML document with the read device items.</param>
         void IFrameApplicationCallbacks.OnReadResponse(int callIdentifier, NestedHandleObject nestedHandleObject, string invokeId, string xmlDocument)
         {
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmSingleDeviceDataAccessEvents.OnReadResponse.Request,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmSingleDeviceDataAccessEvents.OnReadResponse.Request,
                 nestedHandleObject, FdtOutgoingAsyncCallback, invokeId, xmlDocument);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }
@@ -693,7 +693,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallA
         /// <param name="xmlDocument">XML document with the write results of the device items.</param>
         void IFrameApplicationCallbacks.OnWriteResponse(int callIdentifier, NestedHandleObject nestedHandleObject, string invokeId, string xmlDocument)
         {
-            CallRuntimeInformation callInfo = base.CreateCallInformation(DTMStateMachine.Signals.FDTSignals.IDtmSingleDeviceDataAccessEvents.OnWriteResponse.Request,
+            CallRuntimeInformation callInfo = base.CreateCallInformation(FDTSignals.IDtmSingleDeviceDataAccessEvents.OnWriteResponse.Request,
                 nestedHandleObject, FdtOutgoingAsyncCallback, invokeId, xmlDocument);
             this.DTMStateMachine.SendAndExecute(callInfo.DTMStateMachineSignal, callIdentifier, callInfo);
         }

@@ -2,7 +2,7 @@ using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
-using Sanford.StateMachineToolkit;
+using PrireLin.Infrastructure.Statemachine;
 using System.Collections;
 using System;
 
@@ -25,6 +25,10 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers
 		protected string _sequenceDomain;
 
 		protected internal abstract string StateIdAsString(int stateId);
+
+		protected override string Event2String(int eventId) { return eventId.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+
+		protected override string State2String(int stateId) { return StateIdAsString(stateId); }
 
 		/// <summary>
 		/// Gets execution parameters.

@@ -1,16 +1,9 @@
 using System;
 
 using Jigfdt;
-using Jigfdt.fdt100;
 
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.ParameterManager.DataAccess;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.TopologyManager.DataAccess;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.TopologyManager.Users;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.CommunicationManager.DataAccess;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.FunctionManager.DataAccess;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.FunctionManager.Users;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configuration;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.TopologyManager;
 
@@ -19,14 +12,11 @@ using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilde
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
+using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
+using static BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Utilities;
-using BrinoLin.Infrastructure.Persistence.BasicObjects;
-using BrinoLin.Infrastructure.DesignByContract.Implementation;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.ResourceManagement;
 
 using BrinoLin.Services;
 using BrinoLin.Services.AbstractService;
@@ -440,90 +430,135 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module
 		}
 		#endregion
 
-		[Sequence]
 		internal void Sequence_StartDynamicServices(SequenceContext context)
-		{			
-			CoRoutine.BeginSequence(context);
-			
+		{
+			if (context == null)
+				context = new SequenceContext();
+			if (context.IsDisposed())
+				throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+			context.ContextInformation.SequenceFunction = Sequence_StartDynamicServices_Proxy;
+			CoRoutine.ExecuteSequence(context);
+		}
+
+		[SequenceImplementationFound]
+		private void Sequence_StartDynamicServices_Proxy(SequenceContext context)
+		{
+			Sequence_StartDynamicServices_Impl(context);
+		}
+
+		private void Sequence_StartDynamicServices_Impl(SequenceContext context)
+		{
 			RequiredServices requiredServices;
 			ManagerFactoryBase communicationManagerFactory;
 			TransparentBaseClient transparentClient;
-			
-			if (!DynamicServicesInitialized)
-			{
-				// The count is raised before the first yield. A second caller arriving while this
-				// one is suspended then takes the else branch and does not connect the port a
-				// second time.
-				_DynamicServiceRequests++;
 
-				// Without an application server the dynamic service lookup cannot run, so the
-				// sequence parks here until activation continues it.
-				if (ApplicationServer == null)
-				{
-					// Remembering the request id lets the activate handler resume this sequence
-					// once the module is activated. A value of -1 means nothing is waiting.
-					_StartDynamicServiceRequestId = context.RequestIdentifier;
-					CoRoutine.YieldAndWaitForResponse(context);
+			if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+			if (context.ExecutionPosition > 2) throw new ExecutionFinishedException();
+			if (context.ExecutionPosition == 1) goto AfterWaitingPosition1;
+			if (context.ExecutionPosition == 2) goto AfterWaitingPosition2;
 
-					_StartDynamicServiceRequestId = -1;
-				}
-
-				this.Sequence_GetDynamicServices(context.NewChild()); 
-				CoRoutine.YieldAndWaitForResponse(context);
-
-				// The child sequence returns the resolved dynamic services as its execution
-				// result.
-				requiredServices = context.ExecutionResult.ToObject() as RequiredServices;
-				
-				communicationManagerFactory = _DTMBusinessObjectFactory.CommunicationManager;
-				
-				// The server is fetched without the optional flag. The client was created earlier
-				// by GetServiceClient for the dynamic alias.
-				_MainPortServices.FDTParentCommunicationPort.FdtCommunicationTranslationServer = requiredServices.GetService("FDTCommunicationTranslationPort", typeof(IFdtCommunicationTranslationServer)) as IFdtCommunicationTranslationServer;
-				
-				if(_MainPortServices.FDTParentCommunicationPort.FdtCommunicationTranslationClient != null)
-				{
-					transparentClient = _MainPortServices.FDTParentCommunicationPort.FdtCommunicationTranslationClient as TransparentBaseClient;						
-					DbC.Require(this,transparentClient != null, "client must be derived from TransparentClients.TransparentBaseClient");
-					
-					ConnectRequiredClient(communicationManagerFactory, "FDTCommunicationTranslationPort",typeof(IFdtCommunicationTranslationServer), transparentClient, _MainPortServices.FDTParentCommunicationPort.FdtCommunicationTranslationServer);
-				}
-			}
-			else
+			if (DynamicServicesInitialized)
 			{
 				// The port is already connected, so only the number of users grows. Each start
 				// must be matched by one release.
 				_DynamicServiceRequests++;
+				goto Finished;
 			}
 
+			// The count is raised before the first yield. A second caller arriving while this
+			// one is suspended then takes the branch above and does not connect the port a
+			// second time.
+			_DynamicServiceRequests++;
+
+			// Without an application server the dynamic service lookup cannot run, so the
+			// sequence parks here until activation continues it.
+			if (ApplicationServer != null)
+				goto GetDynamicServices;
+
+			// Remembering the request id lets the activate handler resume this sequence once the
+			// module is activated. A value of -1 means nothing is waiting.
+			_StartDynamicServiceRequestId = context.RequestIdentifier;
+			context.Yield();
+			if (context.WaitForResponse(1)) return;
+			context.BreakAfterYield = true;
+		AfterWaitingPosition1:
+			_StartDynamicServiceRequestId = -1;
+
+		GetDynamicServices:
+			this.Sequence_GetDynamicServices(context.NewChild()); 
+			context.Yield();
+			if (context.WaitForResponse(2)) return;
+			context.BreakAfterYield = true;
+		AfterWaitingPosition2:
+
+			// The child sequence returns the resolved dynamic services as its execution result.
+			requiredServices = context.ExecutionResult.ToObject() as RequiredServices;
+			
+			communicationManagerFactory = _DTMBusinessObjectFactory.CommunicationManager;
+			
+			// The server is fetched without the optional flag. The client was created earlier by
+			// GetServiceClient for the dynamic alias.
+			_MainPortServices.FDTParentCommunicationPort.FdtCommunicationTranslationServer = requiredServices.GetService("FDTCommunicationTranslationPort", typeof(IFdtCommunicationTranslationServer)) as IFdtCommunicationTranslationServer;
+			
+			if(_MainPortServices.FDTParentCommunicationPort.FdtCommunicationTranslationClient != null)
+			{
+				transparentClient = _MainPortServices.FDTParentCommunicationPort.FdtCommunicationTranslationClient as TransparentBaseClient;						
+				DbC.Require(this,transparentClient != null, "client must be derived from TransparentClients.TransparentBaseClient");
+				
+				ConnectRequiredClient(communicationManagerFactory, "FDTCommunicationTranslationPort",typeof(IFdtCommunicationTranslationServer), transparentClient, _MainPortServices.FDTParentCommunicationPort.FdtCommunicationTranslationServer);
+			}
+
+		Finished:
 			context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
 		}
 
-		[Sequence]
 		internal void Sequence_ReleaseDynamicService(SequenceContext context)
 		{
-			CoRoutine.BeginSequence(context);
+			if (context == null)
+				context = new SequenceContext();
+			if (context.IsDisposed())
+				throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+			context.ContextInformation.SequenceFunction = Sequence_ReleaseDynamicService_Proxy;
+			CoRoutine.ExecuteSequence(context);
+		}
+
+		[SequenceImplementationFound]
+		private void Sequence_ReleaseDynamicService_Proxy(SequenceContext context)
+		{
+			Sequence_ReleaseDynamicService_Impl(context);
+		}
+
+		private void Sequence_ReleaseDynamicService_Impl(SequenceContext context)
+		{
+			if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+			if (context.ExecutionPosition > 1) throw new ExecutionFinishedException();
+			if (context.ExecutionPosition == 1) goto AfterWaitingPosition1;
+
+			if(!DynamicServicesInitialized)
+				goto Finished;
+
+			// Only the release that brings the count from one to zero disconnects the port.
+			// Earlier releases just drop a user.
+			_DynamicServiceRequests--;
 			
-			if(DynamicServicesInitialized)
-			{
-				// Only the release that brings the count from one to zero disconnects the port.
-				// Earlier releases just drop a user.
-				_DynamicServiceRequests--;
-				
-				// The dynamic services must be deinitialized before the communication manager's
-				// client for this port is released.
-				if (!DynamicServicesInitialized)
-				{
-					// dynamischer Dienst muss auch deinitialisiert sein
-					
-					Sequence_ReleaseDynamicServices(context.NewChild());
-					CoRoutine.YieldAndWaitForResponse(context);
-					
-					ManagerFactoryBase communicationManagerFactory = _DTMBusinessObjectFactory.CommunicationManager;
-					communicationManagerFactory.ReleaseRequiredClient("FDTCommunicationTranslationPort",typeof(IFdtCommunicationTranslationServer));
-				}
-			}
+			// The dynamic services must be deinitialized before the communication manager's
+			// client for this port is released.
+			if (DynamicServicesInitialized)
+				goto Finished;
+
+			// dynamischer Dienst muss auch deinitialisiert sein
+			Sequence_ReleaseDynamicServices(context.NewChild());
+			context.Yield();
+			if (context.WaitForResponse(1)) return;
+			context.BreakAfterYield = true;
+		AfterWaitingPosition1:
 			
+			ManagerFactoryBase communicationManagerFactory = _DTMBusinessObjectFactory.CommunicationManager;
+			communicationManagerFactory.ReleaseRequiredClient("FDTCommunicationTranslationPort",typeof(IFdtCommunicationTranslationServer));
+
+		Finished:
 			context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
 		}
 
@@ -558,11 +593,37 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module
 		/// </summary>
 		private void StatemachineContribution_ModuleDeactivateRequest(int RequestId) => Sequence_Deactivate(new SequenceContext(SequenceDomainShutdown), RequestId);
 		
-		[SynchronousExecutionAllowed]
-		[Sequence]
 		private void Sequence_Deactivate(SequenceContext context, int stateMachineDeactivationRequestId)
 		{
-			CoRoutine.BeginSequence(context);	
+			if (context == null)
+				context = new SequenceContext();
+			if (context.IsDisposed())
+				throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+			context.ContextInformation.SequenceFunction = Sequence_Deactivate_Proxy;
+			CoRoutine.ExecuteSequence(context, stateMachineDeactivationRequestId);
+		}
+
+		[SequenceImplementationFound]
+		[SynchronousExecutionAllowed]
+		private void Sequence_Deactivate_Proxy(SequenceContext context)
+		{
+			object[] parameters = context.SequenceParameters;
+			Sequence_Deactivate_Impl(context, (int)parameters[0]);
+		}
+
+		private void Sequence_Deactivate_Impl(SequenceContext context, int stateMachineDeactivationRequestId)
+		{
+			int managerIndex = 0;
+			ManagerFactoryBase managerFactory;
+
+			if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+			if (context.ExecutionPosition > 1) throw new ExecutionFinishedException();
+			if (context.ExecutionPosition == 1)
+			{
+				managerIndex = (int)context.PopObject();
+				goto AfterWaitingPosition1;
+			}
 
 			LogTrace.Method.Enter(this, nameof(Sequence_Deactivate),context,stateMachineDeactivationRequestId);
 			
@@ -572,27 +633,38 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module
 
 			// Managers are deactivated one at a time, in the order of ManagerFactories. Each must
 			// report completion before the next one starts.
-			var iterator = _DTMBusinessObjectFactory.ManagerFactories.GetEnumerator();
-			while (iterator.MoveNext())
+		NextManager:
+			if (managerIndex >= _DTMBusinessObjectFactory.ManagerFactories.Length)
+				goto AllDeactivated;
+			managerFactory = _DTMBusinessObjectFactory.ManagerFactories[managerIndex];
+			Log.Info(this, $"Start deactivate sequence of {managerFactory}.");
+			
+			// The handler is attached before the request, so that a manager that signals
+			// completion right away still resumes the sequence. It is detached after each
+			// manager, so a later event from a finished manager cannot resume the wrong step.
+			managerFactory.Deactivated += ManagerFactory_Deactivated;
+			managerFactory.DeactivateRequest();
+			
+			context.Yield();
+			if (context.WaitForResponse(1))
 			{
-				ManagerFactoryBase managerFactory = iterator.Current as ManagerFactoryBase;
-				Log.Info(this, $"Start deactivate sequence of {managerFactory}.");
-				
-				// The handler is attached before the request, so that a manager that signals
-				// completion right away still resumes the sequence. It is detached after each
-				// manager, so a later event from a finished manager cannot resume the wrong step.
-				managerFactory.Deactivated += ManagerFactory_Deactivated;
-				managerFactory.DeactivateRequest();
-				
-				CoRoutine.YieldAndWaitForResponse(context);
-				
-				// A failed deactivation of any manager breaks the contract, and the module
-				// deactivate response is then never sent from here.
-				DbC.AssertResponseSuccess(this, context, $"Cannot deactivate {managerFactory}.");
-				
-				managerFactory.Deactivated -= ManagerFactory_Deactivated;
+				context.PushObject(managerIndex);
+				((object[])context.SequenceParameters)[0] = stateMachineDeactivationRequestId;
+				return;
 			}
+			context.BreakAfterYield = true;
+		AfterWaitingPosition1:
+			managerFactory = _DTMBusinessObjectFactory.ManagerFactories[managerIndex];
+			
+			// A failed deactivation of any manager breaks the contract, and the module
+			// deactivate response is then never sent from here.
+			DbC.AssertResponseSuccess(this, context, $"Cannot deactivate {managerFactory}.");
+			
+			managerFactory.Deactivated -= ManagerFactory_Deactivated;
+			managerIndex++;
+			goto NextManager;
 
+		AllDeactivated:
 			StatemachineContribution.ModuleDeactivateResponse(stateMachineDeactivationRequestId,CoDIAException.Success);
 			context.ExecutionState = SequenceContext.SequenceExecutionState.Finished; 
 		}
@@ -639,22 +711,49 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module
 		/// </summary>
 		private void ReleaseDynamicServicesRequest(int releasePortRequestId) => Sequence_ReleaseDynamicServices(new SequenceContext(SequenceDomainShutdown), releasePortRequestId);
 
-		[SynchronousExecutionAllowed]
-		[Sequence]
 		private void Sequence_ReleaseDynamicServices(SequenceContext context, int releasePortRequestId)
 		{
-			CoRoutine.BeginSequence(context);
-			
-			if(DynamicServicesInitialized)
-			{
-				// This is a forced release on the state machine's port-release request. All
-				// outstanding users are dropped at once, so the count goes to zero and later
-				// starts connect again.
-				_DynamicServiceRequests = 0;
-				Sequence_ReleaseDynamicServices(context.NewChild());
-				CoRoutine.YieldAndWaitForResponse(context);
-			}
+			if (context == null)
+				context = new SequenceContext();
+			if (context.IsDisposed())
+				throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+			context.ContextInformation.SequenceFunction = Sequence_ReleaseDynamicServices_Proxy;
+			CoRoutine.ExecuteSequence(context, releasePortRequestId);
+		}
 
+		[SequenceImplementationFound]
+		[SynchronousExecutionAllowed]
+		private void Sequence_ReleaseDynamicServices_Proxy(SequenceContext context)
+		{
+			object[] parameters = context.SequenceParameters;
+			Sequence_ReleaseDynamicServices_Impl(context, (int)parameters[0]);
+		}
+
+		private void Sequence_ReleaseDynamicServices_Impl(SequenceContext context, int releasePortRequestId)
+		{
+			if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+			if (context.ExecutionPosition > 1) throw new ExecutionFinishedException();
+			if (context.ExecutionPosition == 1) goto AfterWaitingPosition1;
+
+			if(!DynamicServicesInitialized)
+				goto Respond;
+
+			// This is a forced release on the state machine's port-release request. All
+			// outstanding users are dropped at once, so the count goes to zero and later starts
+			// connect again.
+			_DynamicServiceRequests = 0;
+			Sequence_ReleaseDynamicServices(context.NewChild());
+			context.Yield();
+			if (context.WaitForResponse(1))
+			{
+				((object[])context.SequenceParameters)[0] = releasePortRequestId;
+				return;
+			}
+			context.BreakAfterYield = true;
+		AfterWaitingPosition1:
+
+		Respond:
 			StatemachineContribution.ModuleReleasePortsResponse(releasePortRequestId,CoDIAException.Success);
 			context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
 		}
@@ -671,33 +770,68 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module
 			CoRoutine.EndWait(waitHandler);
 		}
 
-		[SynchronousExecutionAllowed]
-		[Sequence]
 		private void Sequence_ReleaseManagers(SequenceContext context)
 		{
-			CoRoutine.BeginSequence(context);
+			if (context == null)
+				context = new SequenceContext();
+			if (context.IsDisposed())
+				throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+			context.ContextInformation.SequenceFunction = Sequence_ReleaseManagers_Proxy;
+			CoRoutine.ExecuteSequence(context);
+		}
+
+		[SequenceImplementationFound]
+		[SynchronousExecutionAllowed]
+		private void Sequence_ReleaseManagers_Proxy(SequenceContext context)
+		{
+			Sequence_ReleaseManagers_Impl(context);
+		}
+
+		private void Sequence_ReleaseManagers_Impl(SequenceContext context)
+		{
+			int managerIndex = 0;
+			ManagerFactoryBase managerFactory;
+
+			if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+			if (context.ExecutionPosition > 1) throw new ExecutionFinishedException();
+			if (context.ExecutionPosition == 1)
+			{
+				managerIndex = (int)context.PopObject();
+				goto AfterWaitingPosition1;
+			}
 			
 			// The id must be stored before the first ReleaseRequest, because
 			// ManagerFactory_Released resumes the sequence through it.
 			_ReleaseRequestId = context.RequestIdentifier;
-			var iterator = _DTMBusinessObjectFactory.ManagerFactories.GetEnumerator();
-			while (iterator.MoveNext())
+		NextManager:
+			if (managerIndex >= _DTMBusinessObjectFactory.ManagerFactories.Length)
+				goto AllReleased;
+			managerFactory = _DTMBusinessObjectFactory.ManagerFactories[managerIndex];
+			Log.Info(this, $"Start deactivate sequence of {managerFactory}.");
+			
+			// The pattern is the same as in deactivation: attach, request, wait, then detach, so
+			// that each Released event resumes exactly one step.
+			managerFactory.Released += ManagerFactory_Released;
+			managerFactory.ReleaseRequest();
+			
+			context.Yield();
+			if (context.WaitForResponse(1))
 			{
-				ManagerFactoryBase managerFactory = iterator.Current as ManagerFactoryBase;
-				Log.Info(this, $"Start deactivate sequence of {managerFactory}.");
-				
-				// The pattern is the same as in deactivation: attach, request, wait, then detach,
-				// so that each Released event resumes exactly one step.
-				managerFactory.Released += ManagerFactory_Released;
-				managerFactory.ReleaseRequest();
-				
-				CoRoutine.YieldAndWaitForResponse(context);
-				
-				DbC.AssertResponseSuccess(this, context, $"Cannot release {managerFactory}.");
-				
-				managerFactory.Released -= ManagerFactory_Released;
+				context.PushObject(managerIndex);
+				return;
 			}
+			context.BreakAfterYield = true;
+		AfterWaitingPosition1:
+			managerFactory = _DTMBusinessObjectFactory.ManagerFactories[managerIndex];
+			
+			DbC.AssertResponseSuccess(this, context, $"Cannot release {managerFactory}.");
+			
+			managerFactory.Released -= ManagerFactory_Released;
+			managerIndex++;
+			goto NextManager;
 
+		AllReleased:
 			context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
 		}
 		

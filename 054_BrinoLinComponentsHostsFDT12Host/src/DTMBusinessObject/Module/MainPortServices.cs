@@ -1,19 +1,8 @@
 using System;
-using BrinoLin.Frameworks.BasicBaseModules.Modules;
-using BrinoLin.Frameworks.BasicBaseModules.Modules.Gui;
 using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
-using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules.BasicGuiPorts;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
-using BrinoLin.Services.Products.DataAccess;
-using FDT = FDT12SimpleDataTypes;
-using FDTGroup = FDT12FDTGroup;
-using FDTList = FDT12FDTList;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configuration;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.DataAccess;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.DtmAggregation;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.EDDAccess;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.GuiHandling;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module
 {

@@ -16,6 +16,16 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types
         /// <summary>
         /// Is used for indicating a notification
         /// </summary>
-        AsynchronousNotification
+        AsynchronousNotification,
+        /// <summary>
+        /// The callers' names: events and notifications that get no response (NoAsynchronousCallType,
+        /// Notification) are notifications; the connect, disconnect and abort requests of child DTMs
+        /// (Normal, Default, Synchronous) are requests.
+        /// </summary>
+        NoAsynchronousCallType = AsynchronousNotification,
+        Notification = AsynchronousNotification,
+        Normal = AsynchronousRequest,
+        Default = AsynchronousRequest,
+        Synchronous = AsynchronousRequest
     }
 }

@@ -9,9 +9,7 @@ using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Interfaces;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Configuration;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Interfaces;
-using BrinoLin.Components.Hosts.FDT12Host.Configuration;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.Services;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types
 {
@@ -259,17 +257,17 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types
             initialize(sender, null, nestedHandleObject, attributes, dtmStateMachineSignal, destinationMethodParameters);
         }
 
-        public CallRuntimeInformation(Attribute[] attributes, HostSignal dtmStateMachineSignal, object[] destinationMethodParameters)
+        public CallRuntimeInformation(Attribute[] attributes, HostSignal dtmStateMachineSignal, params object[] destinationMethodParameters)
         {
             initialize(null, null, null, attributes, dtmStateMachineSignal, destinationMethodParameters);
         }
 
-        public CallRuntimeInformation(HostSignal dtmStateMachineSignal, object[] destinationMethodParameters)
+        public CallRuntimeInformation(HostSignal dtmStateMachineSignal, params object[] destinationMethodParameters)
         {
             initialize(null, null, null, null, dtmStateMachineSignal, destinationMethodParameters);
         }
         
-        internal CallRuntimeInformation(ISignalConnector sender, HostSignal dtmStateMachineSignal, object[] destinationMethodParameters)
+        internal CallRuntimeInformation(ISignalConnector sender, HostSignal dtmStateMachineSignal, params object[] destinationMethodParameters)
         {
             initialize(sender, null, null, null, dtmStateMachineSignal, destinationMethodParameters);
         }
@@ -636,7 +634,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types
             CallRuntimeInformation newCall = new CallRuntimeInformation(this);
 
             RequestSignal requestSignal = DTMStateMachineSignal as RequestSignal;
-            RequestSignal parentRequestSignal = requestSignal.Parent;
+            AsyncHostSignal parentRequestSignal = requestSignal.Parent;
             ResponseSignal responseSignal = parentRequestSignal.Response;
 
             newCall._DTMStateMachineSignal = responseSignal;

@@ -61,7 +61,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types
 
             // The original exception is kept as the inner exception.
             if (propagateException)
-                throw new Infrastructure.Exceptions.BrinoLinException("Exception occurred", ex);
+                throw new Infrastructure.Exceptions.CoDIAException("Exception occurred", ex);
         }
     }
 }

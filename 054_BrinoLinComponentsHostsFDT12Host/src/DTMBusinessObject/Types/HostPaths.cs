@@ -1,6 +1,5 @@
 using System.IO;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.ModuleFramework;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.Localization;
 

@@ -3,7 +3,6 @@ using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Sign
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Interfaces.Entry;
 using BrinoLin.Components.Hosts.FDT12Host.BaseFilter;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Frames;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types

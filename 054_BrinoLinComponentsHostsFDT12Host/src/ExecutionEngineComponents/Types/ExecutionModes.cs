@@ -20,6 +20,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types
         /// <summary>
         /// Used by calls to a loaded target
         /// </summary>
-        Outgoing
+        Outgoing,
+        /// <summary>
+        /// The callers' names of the default incoming mode: calls of the frame (Default, and the
+        /// channel parameter calls) and of child DTMs through a channel (External) are incoming
+        /// calls served with the parked thread manager.
+        /// </summary>
+        Default = IncomingUsedParkedThreadManager,
+        External = IncomingUsedParkedThreadManager,
+        UndefinedOrWhatever = IncomingUsedParkedThreadManager
     }
 }

@@ -23,6 +23,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types
         /// <summary>
         /// Target executes in a thread of the ThreadPool
         /// </summary>
-        ThreadPool
+        ThreadPool,
+        /// <summary>
+        /// No preference: the engine uses its default thread mode (see getAsynchronousMode).
+        /// </summary>
+        NoMatter = Default,
+        /// <summary>
+        /// A thread of its own for a long call (restoring persistent data): a thread of the pool.
+        /// </summary>
+        SeparateThread = ThreadPool
     }
 }

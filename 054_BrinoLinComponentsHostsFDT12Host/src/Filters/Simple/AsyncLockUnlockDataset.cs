@@ -1,6 +1,5 @@
 using BrinoLin.Components.Hosts.FDT12Host.BaseFilter;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Interfaces.CallCorrelation;
+using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
 using BrinoLin.Infrastructure.DesignByContract;

@@ -1,7 +1,6 @@
 using BrinoLin.Components.Hosts.FDT12Host.BaseFilter;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
-using BrinoLin.Infrastructure.DTMDesign;
 using BrinoLin.Infrastructure.Logging;
 namespace BrinoLin.Components.Hosts.FDT12Host.Filters.Simple
 {

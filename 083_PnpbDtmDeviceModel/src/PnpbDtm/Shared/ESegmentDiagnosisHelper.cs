@@ -15,14 +15,14 @@ namespace PnpbDtm.Shared
         {
             // Order matters: Fault outranks maintenance demanded, which outranks maintenance
             // required, so combined flags report the most severe status; with none set the result
-            // is Information.
+            // is Ok.
             if ((diag & ESegmentDiagnosis.SummaryStatusFault) != 0)
                 return ENamurStatus.Failure;
             if ((diag & ESegmentDiagnosis.SummaryStatusMaintenanceDemanded) != 0)
-                return ENamurStatus.Enforced;
+                return ENamurStatus.OutOfSpecification;
             if ((diag & ESegmentDiagnosis.SummaryStatusMaintenanceRequired) != 0)
-                return ENamurStatus.Request;
-            return ENamurStatus.Information;
+                return ENamurStatus.MaintenanceRequired;
+            return ENamurStatus.Ok;
         }
     }
 }

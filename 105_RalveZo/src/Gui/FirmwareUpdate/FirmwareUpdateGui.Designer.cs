@@ -30,7 +30,7 @@ namespace RalveZo.Gui.FirmwareUpdate
     {
       this.wizardFirmwareUpdate = new PrireLin.Frameworks.GUIBase.StandardControls.Wizard.Wizard();
       this.wizardpageFileSelection = new PrireLin.Frameworks.GUIBase.StandardControls.Wizard.DefaultWizardPage();
-      this.panelFileSelectionLayout = new PrireLin.Frameworks.GUIBase.StandardControls.DataPathPanel();
+      this.panelFileSelectionLayout = new PrireLin.Frameworks.GUIBase.DataPathPanel();
       this.sectionFileSelection = new PrireLin.Frameworks.GUIBase.StandardControls.ParameterSection();
       this.panelOpenFirmwarFile = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
       this.buttonOpenFirmwareFile = new PrireLin.Components.GUI.NativeControls.AdvancedButton();
@@ -81,7 +81,7 @@ namespace RalveZo.Gui.FirmwareUpdate
       // 
       // guiManager
       // 
-      this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.Online;
+      this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OnlineApplication;
       // 
       // panelIdentificationArea
       // 
@@ -127,9 +127,9 @@ namespace RalveZo.Gui.FirmwareUpdate
       this.wizardpageFileSelection.Location = new System.Drawing.Point(0, 0);
       this.wizardpageFileSelection.Name = "wizardpageFileSelection";
       this.wizardpageFileSelection.NextAction.CommandDataPath = new PrireLin.Frameworks.GUIBase.DataPath("FirmwareUpdate.CheckCyclicCommunication");
-      this.wizardpageFileSelection.NextAction.CommandExecution = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.CommandBehavior.ExecuteAndWait;
+      this.wizardpageFileSelection.NextAction.CommandExecution = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.CommandBehavior.ExecuteAndSwitchWhenFinished;
       this.wizardpageFileSelection.NextAction.Enabled = PrireLin.Components.GUI.NativeControls.BooleanSetting.Off;
-      this.wizardpageFileSelection.NextAction.SessionAction = PrireLin.Frameworks.GUIBase.SessionAction.Start;
+      this.wizardpageFileSelection.NextAction.SessionAction = PrireLin.Frameworks.GUIBase.SessionAction.Apply;
       this.wizardpageFileSelection.NextAction.CommandExecutionFinished += new PrireLin.Frameworks.GUIBase.StandardControls.Wizard.SwitchCommandExecutionFinishedEventHandler(this.wizardpageFileSelection_NextAction_CommandExecutionFinished);
       // 
       // wizardpageFileSelection.PanelContent
@@ -296,7 +296,7 @@ namespace RalveZo.Gui.FirmwareUpdate
       this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.wizardpageDxWarning, true);
       this.wizardpageDxWarning.BackAction.Enabled = PrireLin.Components.GUI.NativeControls.BooleanSetting.Off;
       this.wizardpageDxWarning.CancelAction.CommandDataPath = new PrireLin.Frameworks.GUIBase.DataPath("FirmwareUpdate.Cancel");
-      this.wizardpageDxWarning.CancelAction.CommandExecution = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.CommandBehavior.ExecuteAndWait;
+      this.wizardpageDxWarning.CancelAction.CommandExecution = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.CommandBehavior.ExecuteAndSwitchWhenFinished;
       this.wizardpageDxWarning.CancelAction.CommandExecutionFinished += new PrireLin.Frameworks.GUIBase.StandardControls.Wizard.SwitchCommandExecutionFinishedEventHandler(this.wizardpageDxWarning_CancelAction_CommandExecutionFinished);
       this.wizardpageDxWarning.Location = new System.Drawing.Point(0, 0);
       this.wizardpageDxWarning.Name = "wizardpageDxWarning";
@@ -335,7 +335,7 @@ namespace RalveZo.Gui.FirmwareUpdate
       this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.wizardpageDownload, true);
       this.wizardpageDownload.BackAction.Enabled = PrireLin.Components.GUI.NativeControls.BooleanSetting.Off;
       this.wizardpageDownload.CancelAction.CommandDataPath = new PrireLin.Frameworks.GUIBase.DataPath("FirmwareUpdate.Cancel");
-      this.wizardpageDownload.CancelAction.CommandExecution = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.CommandBehavior.ExecuteAsync;
+      this.wizardpageDownload.CancelAction.CommandExecution = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.CommandBehavior.ExecuteAndSwitchImmediately;
       this.wizardpageDownload.CancelAction.SessionAction = PrireLin.Frameworks.GUIBase.SessionAction.None;
       this.wizardpageDownload.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.None;
       this.wizardpageDownload.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("FirmwareUpdate.Progress");
@@ -377,7 +377,7 @@ namespace RalveZo.Gui.FirmwareUpdate
       this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.buttonRestartDevice, true);
       this.buttonRestartDevice.AutoSize = true;
       this.buttonRestartDevice.ButtonOptions.Size = new System.Drawing.Size(400, 6);
-      this.buttonRestartDevice.ButtonOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.Fixed;
+      this.buttonRestartDevice.ButtonOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.FixedText;
       this.buttonRestartDevice.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("PhysicalBlock.RestartDevice");
       this.buttonRestartDevice.Dock = System.Windows.Forms.DockStyle.Top;
       this.buttonRestartDevice.LabelSettings.Visible = false;
@@ -494,7 +494,7 @@ namespace RalveZo.Gui.FirmwareUpdate
     private RalveZo.Gui.Online.IdentificationAreaOnline identificationAreaOnline;
     private PrireLin.Frameworks.GUIBase.StandardControls.Wizard.Wizard wizardFirmwareUpdate;
     private PrireLin.Frameworks.GUIBase.StandardControls.Wizard.DefaultWizardPage wizardpageFileSelection;
-    private PrireLin.Frameworks.GUIBase.StandardControls.DataPathPanel panelFileSelectionLayout;
+    private PrireLin.Frameworks.GUIBase.DataPathPanel panelFileSelectionLayout;
     private PrireLin.Frameworks.GUIBase.StandardControls.ParameterSection sectionFileSelection;
     private PrireLin.Frameworks.GUIBase.StandardControls.ParameterSection sectionDeviceInformation;
     private PrireLin.Frameworks.GUIBase.StandardControls.Wizard.ProgressWizardPage wizardpageDownload;

@@ -5,21 +5,11 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 
-using CoDIA;
-using CoDIA.Classes;
-using CoDIA.Exceptions;
-using CoDIA.Interfaces.DataTypes;
 using BrinoLin.Infrastructure.Localization;
-using BrinoLin.Infrastructure.DeviceApplication;
 
 
 using PrireLin;
 using PrireLin.DataTypes;
-using PrireLin.DataAccess;
-using PrireLin.DataAccess.Principal;
-using PrireLin.DataAccess.Communicators;
-using PrireLin.Applications;
-using PrireLin.Context;
 
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.NativeControls.MessageArea;
@@ -45,7 +35,7 @@ namespace RalveZo.Gui.FirmwareUpdate
     #region Euce
     public FirmwareUpdateGui()
     {
-      // Force reference to PrireLin.Frameworks.GuiBaseModule
+      // Force reference to PrireLin.Frameworks.GUIBaseModule
       PrireLin.Frameworks.GUIBaseModule.GuiBaseControlPort.ForceRealReference();
 
       // Controls are created here, so every statement below that touches a control must stay after
@@ -146,7 +136,7 @@ namespace RalveZo.Gui.FirmwareUpdate
       // the state could not be read, so the wizard jumps straight to the error result. Succeeded
       // means exchange is off, so the warning page is skipped. Any other result leaves NewIndex
       // alone, so the wizard moves to the next page in order, which is the dx warning page.
-      if (e.CommandExecutionResult == ECommandState.SucceededWithErrors) // dx state cannot be read
+      if (e.CommandExecutionResult == ECommandState.Error) // dx state cannot be read
       {
         // show error page
         PrepareResultPageForError();
@@ -204,7 +194,7 @@ namespace RalveZo.Gui.FirmwareUpdate
         this.buttonRestartDevice.VisiblePreset = BooleanSetting.Undefined; // will set back to off automatically after button was pressed
         this.labelRestartHint.Visible = true;
       }
-      else if (this.wizardpageDownload.CommandResult == ECommandState.ErrorRetryNecessary) // cancel action
+      else if (this.wizardpageDownload.CommandResult == ECommandState.Canceled) // cancel action
       {
         // On a cancel, the generic "failed" headline is hidden, so only the detail message from
         // FirmwareUpdate.ResultMessage describes what happened.

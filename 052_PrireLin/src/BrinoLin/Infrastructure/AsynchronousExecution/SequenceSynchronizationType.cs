@@ -34,7 +34,7 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
 		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
 		AllowCallingCoDIAThread,
 
-		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
+		/// <summary>As Required: the sequence may be continued from other threads (the FDT 1.2 host's gateway answers on a module thread).</summary>
 		AsynchronousAllowed
 	}
 }

@@ -19,6 +19,12 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.
         {
         }
 
+        /// <summary>A signal whose method argument types are not declared.</summary>
+        internal HostFdtSignal(string signalName, Type signalInterface)
+            : this(signalName, signalInterface, null)
+        {
+        }
+
         /// <summary>
         /// Returns type of the signal
         /// </summary>
@@ -44,6 +50,12 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.
         /// <param name="methodArgumentsTypes"></param>
         internal HostCoDIASignal(string signalName, Type signalInterface, Type[] methodArgumentsTypes)
             : base(signalName, signalInterface, methodArgumentsTypes)
+        {
+        }
+
+        /// <summary>A signal whose method argument types are not declared.</summary>
+        internal HostCoDIASignal(string signalName, Type signalInterface)
+            : this(signalName, signalInterface, null)
         {
         }
 

@@ -26,7 +26,15 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.
         /// <summary>
         /// To be used exclusively by sub-state machines to activate the containing state machine
         /// </summary>
-        Managers
+        Managers,
+        /// <summary>
+        /// CoDIA under the framework's later name.
+        /// </summary>
+        BrinoLin = CoDIA,
+        /// <summary>
+        /// Informational signals, which get the default response; no signal of this host has this type.
+        /// </summary>
+        Info
     }
     #endregion
 }

@@ -1,4 +1,3 @@
-using BrinoLin.Infrastructure.Signals.Events;
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals
 {
     /// <summary>

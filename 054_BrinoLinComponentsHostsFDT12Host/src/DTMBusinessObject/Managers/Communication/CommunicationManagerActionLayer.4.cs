@@ -6,8 +6,6 @@ using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.StateMachine;
-using BrinoLin.Instrument.IEC61804.CommonDataTypes;
 using BrinoLin.Services.Application.Communication;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
@@ -18,15 +16,11 @@ using BrinoLin.Services.Implementation.Clients.Application.Communication.Communi
 using BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService;
 using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Communication.CommunicationManagementService;
 using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Communication.TransactionManagementService;
-using BrinoLin.Services.Implementation.Clients.Generic;
 using PrireLin.Services.Application.Communication.TransactionManagementService;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallAdapter;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Interfaces.InformationInterfaces.SignalParameter;
 using OnTransactionResponseSignal = BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.FDTSignals.IFdtCommunicationEventsDataContainer.Incoming.OnTransactionResponse;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallAdapter.ChannelManager;
 using TransactionRequestSignal = BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.FDTSignals.IFdtCommunicationDataContainer.Incoming.TransactionRequest;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.FDTSignals.IFdtCommunicationDataContainer.Incoming.OnTransactionResponse;
 using BrinoLin.Test.Unit.Components.Hosts.FDT12Host.FDT.DTMBusinessObject;
 
 
@@ -188,7 +182,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
               if (onTransactionRequestResult)
               {
                 LogTrace.Communication.Call(this, methodNameExecute, _commRefRecordCollectionChild[commRef].Handle, translationMessageResponse.Parameters.RequestParameters);
-                _transactionManagementClient.ExecuteTransactionsRequest(context.RequestIdentifier, _commRefRecordCollectionChild[commRef].Handle, String.Empty, (TransactionRequestBase)translationMessageResponse.Parameters.RequestParameters);
+                _transactionManagementClient.ExecuteTransactionsRequest(context.RequestIdentifier, _commRefRecordCollectionChild[commRef].Handle, String.Empty, new TransactionRequestBase[] { (TransactionRequestBase)translationMessageResponse.Parameters.RequestParameters });
                 // The pending count keeps the child record alive after an abort or close. At the
                 // end of the sequence a record is only removed once this count is back to zero.
                 _commRefRecordCollectionChild[commRef].ChildTransactionsCount++;

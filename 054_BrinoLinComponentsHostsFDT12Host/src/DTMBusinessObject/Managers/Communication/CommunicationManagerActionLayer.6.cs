@@ -50,7 +50,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
 		/// 1 pops the saved locals in reverse push order and finishes.
 		/// </summary>
 		[Sequence]
-		private void Sequence_OnOnlineStateChangedRequest(SequenceContext context, bool onlineState)
+		private void Sequence_OnOnlineStateChangedRequest_Impl(SequenceContext context, bool onlineState)
 		{
 			DtmReference dtmReference = null;
 			object[] logParameters = null;
@@ -105,7 +105,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
 		/// mark the context Ready.
 		/// </summary>
 		[Sequence]
-		private void Sequence_OnPreparedToReleaseCommunicationRequest(SequenceContext context, DtmReference dtmReference)
+		private void Sequence_OnPreparedToReleaseCommunicationRequest_Impl(SequenceContext context, DtmReference dtmReference)
 		{
 			object[] logParameters = null;
 			if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
@@ -146,7 +146,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
 		}
 
 		[Sequence]
-		private void Sequence_GetDtmType(SequenceContext context)
+		private void Sequence_GetDtmType_Impl(SequenceContext context)
 		{
 			if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
 			context.ExecutionState = SequenceContext.SequenceExecutionState.Running;

@@ -1,5 +1,4 @@
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.StateMachine;
 using BrinoLin.Services.AbstractService;
 using System;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module;

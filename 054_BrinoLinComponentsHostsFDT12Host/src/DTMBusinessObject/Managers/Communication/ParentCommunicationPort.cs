@@ -3,14 +3,13 @@ using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilde
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.DiagnosticLogging;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
+using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Configuration;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
-using BrinoLin.Services.Application.CommunicationRegistryService;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communication

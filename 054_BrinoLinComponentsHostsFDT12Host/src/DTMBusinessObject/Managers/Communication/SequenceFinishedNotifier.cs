@@ -18,7 +18,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
 		}
 
 		[Sequence]
-		public void Sequence_WaitUntilCloseSequenceComplete(SequenceContext context, SequenceContext contextToWaitFor)
+		private void Sequence_WaitUntilCloseSequenceComplete_Impl(SequenceContext context, SequenceContext contextToWaitFor)
 		{
 			bool alreadyFinished = false;
 			if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
@@ -56,6 +56,20 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
 				contextToWaitFor.OnExecutionFinished -= new SequenceContext.OnExecutionFinishedEventHandler(context_OnExecutionFinished);
 			}
 			context.ExecutionState = SequenceContext.SequenceExecutionState.Ready;
+		}
+
+		// The entry point of the processed body above: CoRoutine.ExecuteSequence runs it through the
+		// proxy, which takes the context to wait for back from the context's SequenceParameters.
+		[SequenceImplementationFound]
+		private void Sequence_WaitUntilCloseSequenceComplete_Proxy(SequenceContext context)
+		{
+			Sequence_WaitUntilCloseSequenceComplete_Impl(context, (SequenceContext)context.SequenceParameters[0]);
+		}
+
+		public void Sequence_WaitUntilCloseSequenceComplete(SequenceContext context, SequenceContext contextToWaitFor)
+		{
+			context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_WaitUntilCloseSequenceComplete_Proxy);
+			CoRoutine.ExecuteSequence(context, contextToWaitFor);
 		}
 	}
 }

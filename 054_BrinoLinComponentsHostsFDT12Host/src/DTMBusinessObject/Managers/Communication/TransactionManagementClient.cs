@@ -1,15 +1,11 @@
 using System;
 using System.Diagnostics;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
-using BrinoLin.Frameworks.InternalEventHandling;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
-using BrinoLin.Frameworks.SanfordStateMachine;
-using BrinoLin.Frameworks.SanfordStateMachine.EventInfo;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.DiagnosticLogging;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;

@@ -10,7 +10,6 @@ using BrinoLin.Services.Extension.Fdt.Topology;
 
 using PrireLin.Services.Extensions.Fdt;
 using PrireLin.Services.Extensions.Fdt.Helper;
-using PrireLin.Frameworks.BasicDataObjects.DataTypes;
 using PrireLin.DataTypes;
 
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;

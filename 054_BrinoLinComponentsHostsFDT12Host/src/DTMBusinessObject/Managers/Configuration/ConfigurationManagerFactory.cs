@@ -7,15 +7,13 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configu
 	using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallAdapter;
 	using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 	using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Interfaces;
-	using BrinoLin.Infrastructure.Dataset;
 	using BrinoLin.Services.AbstractService;
-	using BrinoLin.Services.Extension.Fdt.ComSTA;
 	using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Configuration;
 
 	/// <summary>
 	/// Factory of the configuration manager.
 	/// </summary>
-	internal class ConfigurationManagerFactory: ManagerFactoryBase
+	internal partial class ConfigurationManagerFactory: ManagerFactoryBase
 	{
 		/// <summary>
 		/// Created once in the constructor and kept for the life of the factory.

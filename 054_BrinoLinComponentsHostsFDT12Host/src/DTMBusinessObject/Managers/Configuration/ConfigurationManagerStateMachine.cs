@@ -1,4 +1,3 @@
-using BrinoLin.Infrastructure.ExceptionHandling;
 using BrinoLin.Infrastructure.Logging;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configuration

@@ -1,27 +1,13 @@
 #region Using Directives
 
 
-using PrireLin.Infrastructure.IO.Persistence;
 
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Frameworks.BasicDataObjects;
-using BrinoLin.Frameworks.BasicDataObjects.Basic;
-using BrinoLin.Infrastructure.Application.Statemachine;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Exceptions.DataBinding;
-using BrinoLin.Infrastructure.Exceptions.Persistence;
-using BrinoLin.Services.Application.Persistence.Element;
-using BrinoLin.Services.Application.Persistence.XPathQuery;
-using BrinoLin.Frameworks.BasicDataObjects.BasicProperties;
-using BrinoLin.Services.Application.Persistence.XPathQuery.Element;
-using BrinoLin.Services.Application.Persistence.Element.Statemachine;
-using BrinoLin.Services.Application.Persistence.Element.Datamodel.Property;
-using BrinoLin.Services.Application.Persistence.Element.Datamodel.Collection;
 
 using BrinoLin.Frameworks.DeviceApplicationModules;
 using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
-using BrinoLin.Frameworks.DeviceApplicationModules.DataObjectPersistence;
-using BrinoLin.Frameworks.DeviceApplicationModules.DataObjectPersistence.Element;
 
 #endregion
 
@@ -35,7 +21,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configu
 		/// <summary>
 		/// Creates a new instance of the DTMBusinessObjectDataset class.
 		/// </summary>
-		public DTMBusinessObjectDataset() : base(new RootDataObject()) { }
+		public DTMBusinessObjectDataset() : base(new RootDataObject(), 0) { }
 		#endregion Constructors 
 		#region Methods (1) 
 

@@ -1,12 +1,7 @@
 using System;
 
-using BrinoLin.Frameworks.BasicBaseModules.Modules;
 using System.Windows.Forms;
 using BrinoLin.Frameworks.BasicDataObjects;
-using BrinoLin.Services.Application.ApplicationReportAdministration.Report;
-using FDT = FDT12SimpleDataTypes;
-using FDTGroup = FDT12FDTGroup;
-using FDTList = FDT12FDTList;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configuration
 {

@@ -1,14 +1,9 @@
 using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
-using BrinoLin.Frameworks.BasicBaseModules.BasicServiceProcesses;
 
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 using BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
-using BrinoLin.Services.Application.DataAccess.Datasets;
-using BrinoLin.Services.Application.MenuAdministration.ToolbarProvider;
-using BrinoLin.Services.Application.MenuAdministration.MenuProvider;
-using BrinoLin.Services.Application.StatusAdministration.StatusService;
 
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configuration

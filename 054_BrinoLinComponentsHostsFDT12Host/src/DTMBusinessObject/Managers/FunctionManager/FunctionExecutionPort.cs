@@ -4,9 +4,7 @@ using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilde
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module;
-using BrinoLin.Infrastructure.Diagnostic.AutomaticChecks;
 using BrinoLin.Services.AbstractService;
-using BrinoLin.Services.Application.DeviceManagement;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.FunctionManager
 {

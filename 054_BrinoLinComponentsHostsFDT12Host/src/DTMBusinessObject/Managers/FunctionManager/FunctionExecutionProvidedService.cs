@@ -3,15 +3,13 @@ using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilde
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.SequenceImplementations;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Interfaces;
 using BrinoLin.Services.Extension.Fdt.Topology.TopologyManagementService;
 using BrinoLin.Services.Implementation;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configuration;
-using BrinoLin.Services.Application.DeviceManagement;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Services.Implementation.Clients.Application.UserInteraction.FunctionExecutionService.FunctionExecutionClientData;
+using static BrinoLin.Services.Implementation.Clients.Application.UserInteraction.FunctionExecutionService.FunctionExecutionClientData;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.Logging;
 using System.Diagnostics;

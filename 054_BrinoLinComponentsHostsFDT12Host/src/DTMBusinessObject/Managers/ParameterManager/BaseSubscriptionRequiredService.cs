@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
-using BrinoLin.Services.Application.Communication.RuntimeCallConnectorService;
 using BrinoLin.Services.Application.DataAccess;
 using BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
 using BrinoLin.BasicDataTypes;
@@ -54,7 +53,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
         }
 
         // signature: 33f5bd85e2919810775efe605ab82a9d
-        public void Sequence_Activate(SequenceContext context)
+        public void Sequence_Activate_Impl(SequenceContext context)
         {
             if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
             context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
@@ -99,8 +98,22 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
+        // The entry point of the processed body above: CoRoutine.ExecuteSequence runs it through the
+        // proxy, which takes the arguments back from the context's SequenceParameters.
+        [SequenceImplementationFound]
+        private void Sequence_Activate_Proxy(SequenceContext context)
+        {
+            Sequence_Activate_Impl(context);
+        }
+
+        public void Sequence_Activate(SequenceContext context)
+        {
+            context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_Activate_Proxy);
+            CoRoutine.ExecuteSequence(context);
+        }
+
         // signature: 1a13bff93c3760ec8d4f0bc8358fbc04
-        public void Sequence_Deactivate(SequenceContext context)
+        public void Sequence_Deactivate_Impl(SequenceContext context)
         {
             if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
             context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
@@ -128,6 +141,20 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
             DbC.AssertResponseSuccess(this, context, "Unable to unsubscribe");
             context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+        }
+
+        // The entry point of the processed body above: CoRoutine.ExecuteSequence runs it through the
+        // proxy, which takes the arguments back from the context's SequenceParameters.
+        [SequenceImplementationFound]
+        private void Sequence_Deactivate_Proxy(SequenceContext context)
+        {
+            Sequence_Deactivate_Impl(context);
+        }
+
+        public void Sequence_Deactivate(SequenceContext context)
+        {
+            context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_Deactivate_Proxy);
+            CoRoutine.ExecuteSequence(context);
         }
 
         public void Release()

@@ -1,6 +1,5 @@
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
-using BrinoLin.Services.Application.Communication.RuntimeCallConnectorService;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 using BrinoLin.Services.Implementation.Clients.Application.DataAccess.DataAccessService;
 using BrinoLin.Infrastructure.AsynchronousExecution;
@@ -54,7 +53,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
         /// <param name="callIdentifier">Unique identifier of the DTM call</param>
         /// <param name="responseSignal">Response signal</param>
         // signature: 7470a6b91cf8c33638b82b88ee1664c3
-        public void Sequence_WaitForResponse(SequenceContext context, int callIdentifier, HostSignal responseSignal)
+        public void Sequence_WaitForResponse_Impl(SequenceContext context, int callIdentifier, HostSignal responseSignal)
         {
             CallRuntimeInformation callInformation = null;
             object[] responseParameters = null;
@@ -92,6 +91,21 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             callInformation = new CallRuntimeInformation(responseSignal, responseParameters);
             _ParameterManagerConnector.Execute(callIdentifier, callInformation);
             context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+        }
+
+        // The entry point of the processed body above: CoRoutine.ExecuteSequence runs it through the
+        // proxy, which takes the arguments back from the context's SequenceParameters.
+        [SequenceImplementationFound]
+        private void Sequence_WaitForResponse_Proxy(SequenceContext context)
+        {
+            object[] parameters = context.SequenceParameters;
+            Sequence_WaitForResponse_Impl(context, (int)parameters[0], (HostSignal)parameters[1]);
+        }
+
+        public void Sequence_WaitForResponse(SequenceContext context, int callIdentifier, HostSignal responseSignal)
+        {
+            context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_WaitForResponse_Proxy);
+            CoRoutine.ExecuteSequence(context, callIdentifier, responseSignal);
         }
         #endregion
 

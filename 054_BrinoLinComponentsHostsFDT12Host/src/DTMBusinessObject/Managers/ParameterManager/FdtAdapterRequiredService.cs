@@ -1,7 +1,6 @@
 using BrinoLin.Services.Extension.Fdt.Application.DataAccess.FdtAdapterService;
 using BrinoLin.Services.Extension.Fdt.Implementation.Clients.Extension.Fdt.DataAccess.FdtAdapterService;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Diagnostics;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.ParameterManager
 {

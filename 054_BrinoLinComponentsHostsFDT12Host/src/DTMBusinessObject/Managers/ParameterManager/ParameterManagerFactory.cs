@@ -1,5 +1,5 @@
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals;
+using static BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.InternalSignals;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallAdapter;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configuration;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.ParameterManager.StateMachine;
@@ -127,9 +127,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 
 			// The three substates share the same action layer as the state machine, so all of them
 			// act on one set of services and one dataset.
-			_ParameterManagerConnector.SetStateMachine(_StateMachine, new LockingState(_ParameterManagerConnector, _ActionLayer, hostRuntimeInformation),
+			_ParameterManagerConnector.SetStateMachine(_StateMachine, new IManagerStateMachine[] { new LockingState(_ParameterManagerConnector, _ActionLayer, hostRuntimeInformation),
 																	  new DatasetState(_ActionLayer),
-																	  new StorageState(_ActionLayer, hostRuntimeInformation));
+																	  new StorageState(_ActionLayer, hostRuntimeInformation) });
 
 			// Server ids for provided services come from this factory, so they are unique only
 			// within this manager.

@@ -6,7 +6,6 @@ using System.Collections;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.Extension.Fdt.Topology;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Exceptions.Fdt.Topology;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
 
 #endregion

@@ -17,7 +17,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.UserInt
     using IHostSignal = BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.HostSignal;
     using IMessagingClient = BrinoLin.Services.Application.UserInteraction.MessagingService.IMessagingClient;
     using IMessagingServer = BrinoLin.Services.Application.UserInteraction.MessagingService.IMessagingServer;
-    using Log = CoDIA.Diagnostics.Log;
+    using Log = BrinoLin.Infrastructure.Logging.Log;
 
     /// <summary>
     /// Serves a plugin's messaging requests by running each as a resumable sequence that forwards

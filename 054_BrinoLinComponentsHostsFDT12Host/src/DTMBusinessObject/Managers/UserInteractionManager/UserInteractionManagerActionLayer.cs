@@ -4,17 +4,10 @@ using System.Diagnostics;
 using System.Text;
 using System.Xml;
 
-using PrireLin.Components.GUI.NativeControls.Win32.Wrapper;
-using PrireLin.Services.Extensions.Fdt.Callback.HostStopped;
 using PrireLin.Services.Extensions.Fdt.Communication;
-using PrireLin.Services.Extensions.Fdt.FdtServer;
 using PrireLin.Services.Extensions.Fdt.Helper;
-using PrireLin.Services.Extensions.Fdt.Response;
 
 using BrinoLin.BasicDataTypes;
-using BrinoLin.BasicDataTypes.Architecture;
-using CoDIA.Common;
-using CoDIA.Common.Diagnostic.Breakpoints;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallAdapter;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configuration;
@@ -28,7 +21,7 @@ using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Services.Application.UserInteraction.ProgressInformationService;
 using BrinoLin.Services.Extension.Fdt.Topology;
-using BrinoLin.Services.Implementation.Clients.Application.UserInteraction.MessagingService.MessagingClientData;
+using static BrinoLin.Services.Implementation.Clients.Application.UserInteraction.MessagingService.MessagingClientData;
 using BrinoLin.Services.Infrastructure.ApplicationService;
 using BrinoLin.Services.Infrastructure.Base.TimerService;
 using BrinoLin.Services.Application.UserInteraction.MessagingService;

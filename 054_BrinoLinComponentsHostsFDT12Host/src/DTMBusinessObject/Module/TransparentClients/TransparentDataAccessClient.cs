@@ -1,7 +1,6 @@
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.ModuleManager;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module.TransparentClients
 {
@@ -38,7 +37,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module.Transpare
 			_Client = client as IDataAccessClient;
 		}
 
-        public void SetAccessModeResponse(int requestId, BrinoLin.Infrastructure.Exceptions.BrinoLinException result)
+        public void SetAccessModeResponse(int requestId, BrinoLin.Infrastructure.Exceptions.CoDIAException result)
         {
             // Guards against responses that arrive before the real client is connected.
             DbC.RequireMemberNotNull(this, _Client);
@@ -49,7 +48,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module.Transpare
         /// <summary>
         /// The data objects array is passed through unchanged, whether it is empty or null.
         /// </summary>
-        public void ReadDataObjectsResponse(int requestId, BrinoLin.Infrastructure.Exceptions.BrinoLinException result, ReadResponseData[] dataObjects)
+        public void ReadDataObjectsResponse(int requestId, BrinoLin.Infrastructure.Exceptions.CoDIAException result, ReadResponseData[] dataObjects)
         {
             DbC.RequireMemberNotNull(this, _Client);
 
@@ -59,28 +58,28 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module.Transpare
         /// <summary>
         /// The client references are forwarded in their original order.
         /// </summary>
-        public void WriteDataObjectsResponse(int requestId, BrinoLin.Infrastructure.Exceptions.BrinoLinException result, int[] clientReferences)
+        public void WriteDataObjectsResponse(int requestId, BrinoLin.Infrastructure.Exceptions.CoDIAException result, int[] clientReferences)
         {
             DbC.RequireMemberNotNull(this, _Client);
 
             _Client.WriteDataObjectsResponse(requestId, result, clientReferences);
         }
 
-        public void CommitResponse(int requestId, BrinoLin.Infrastructure.Exceptions.BrinoLinException result)
+        public void CommitResponse(int requestId, BrinoLin.Infrastructure.Exceptions.CoDIAException result)
         {
             DbC.RequireMemberNotNull(this, _Client);
 
             _Client.CommitResponse(requestId, result);
         }
 
-        public void RollbackResponse(int requestId, BrinoLin.Infrastructure.Exceptions.BrinoLinException result)
+        public void RollbackResponse(int requestId, BrinoLin.Infrastructure.Exceptions.CoDIAException result)
         {
             DbC.RequireMemberNotNull(this, _Client);
 
             _Client.RollbackResponse(requestId, result);
         }
 
-        public void FreezeResponse(int requestId, BrinoLin.Infrastructure.Exceptions.BrinoLinException result)
+        public void FreezeResponse(int requestId, BrinoLin.Infrastructure.Exceptions.CoDIAException result)
         {
             DbC.RequireMemberNotNull(this, _Client);
 

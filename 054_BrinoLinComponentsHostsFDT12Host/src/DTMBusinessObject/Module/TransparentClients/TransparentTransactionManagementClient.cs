@@ -1,7 +1,6 @@
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.ModuleManager;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Application.Communication;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;

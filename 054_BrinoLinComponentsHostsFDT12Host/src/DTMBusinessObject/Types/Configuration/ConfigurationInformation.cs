@@ -11,7 +11,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Configurat
 	/// </summary>
 	public abstract class ConfigurationInformation
 	{        
-        protected void RaiseException(string attribute, string message, Exception innerException)
+        protected void RaiseException(string attribute, string message, Exception innerException = null)
         {
             DbC.Fail(this, attribute + ": " + message, innerException);
         }

@@ -20,6 +20,11 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Configurat
         /// <summary>
         /// If type is unknown
         /// </summary>
-        Unknown
+        Unknown,
+        /// <summary>
+        /// A host that only keeps the sub-registry of all nodes; it starts no dynamic services.
+        /// No device application of this version declares it.
+        /// </summary>
+        HostOnlySubregistryAllNodes
     }
 }

@@ -7,20 +7,13 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Security.Cryptography;
 
-using ComSTAHelperLib;
 
-using FDT12;
-using FDT12Interface;
-using JigFDT10.FDT12;
 
-using CoDIA;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Infrastructure.DesignByContract;
 
 using BrinoLin.Services.Extension.Fdt.Topology;
-using BrinoLin.Services.ModuleManager.FDT12Management;
-using BrinoLin.Services.ModuleManager.FDT12Management.Configuration;
 
 using PrireLin.Services.Extensions.Fdt;
 using PrireLin.Services.Extensions.Fdt.Helper;
@@ -364,13 +357,13 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Configurat
 				if (supportedProtocol.Category == Guid.Empty) continue;
 				DtmDeviceType.AppendBusCategory(busCategories,
 					supportedProtocol.Category.ToString(), supportedProtocol.Name,
-					"supported");
+					new string[] { "supported" });
 			}
 			foreach (BusCategory requiredProtocol in RequiredProtocol)
 			{
 				DtmDeviceType.AppendBusCategory(busCategories,
 					requiredProtocol.Category.ToString(), requiredProtocol.Name,
-					"required");
+					new string[] { "required" });
 			}
 			if (DeviceIcon != null)
 				DtmDeviceType.AppendDeviceIcon(deviceType, fdtVersion, null, DeviceIcon);

@@ -7,16 +7,13 @@ using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Framework;
 
 using BrinoLin.BasicDataTypes;
-using CoDIA.AdditionalDataTypes;
 
 using PrireLin.DataTypes;
 
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 
-using PrireLin.Infrastructure.Cloning;
 
-using RalveZo.DeviceModel.DataTypes;
 
 namespace PrireLin.Frameworks.DataObjects
 {

@@ -1,14 +1,6 @@
-using CoDIA.Foundation.RemoteServices;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
-using BrinoLin.Infrastructure.Helper.EngineeringUnits;
-using BrinoLin.Infrastructure.SessionModel.ChangeNotification;
 using PrireLin.Frameworks.BaseModules;
-using PrireLin.Frameworks.DataObjects.DataEntries;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.ValueArrays;
-using PrireLin.Frameworks.DataObjects.ValueTypes;
-using PrireLin.Frameworks.DataObjects.ValueTypes.HostTypes;
-using PrireLin.Frameworks.DataObjects.ValueTypes.VariableTypes;
 
 namespace PrireLin.Frameworks.DataObjects
 {

@@ -1,3 +1,6 @@
+using BrinoLin.BasicDataTypes;
+using BrinoLin.Infrastructure.Localization;
+using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 namespace PrireLin.Frameworks.DataObjects
 {
     /// <summary>
@@ -15,6 +18,23 @@ namespace PrireLin.Frameworks.DataObjects
         public override bool Calculatable()
         {
             return (true);
+        }
+
+        /// <summary>
+        /// Substitutes the argument's text (the channel's tag) into the dependent localized string; without a
+        /// text of its own the dependent object shows the tag as it stands. An empty tag leaves the name as it is.
+        /// </summary>
+        public override void Calculate(object sender)
+        {
+            string tag = (Argument1 != null) ? Argument1.Value : null;
+            if (string.IsNullOrEmpty(tag))
+                return;
+
+            LocalizedStringValue current = TargetObject.Value;
+            LocalizedStringValue value = (current == null || current.Value is UnlocalizedString || string.IsNullOrEmpty(current.DefaultText))
+                ? new LocalizedStringValue(new UnlocalizedString(tag))
+                : new LocalizedStringValue(current.ResourceNamespace, current.Id, current.Uuid, current.DefaultText, ".", tag);
+            TargetObject.SetVariantValueAndFlags(value, PrireLin.Frameworks.DataObjects.Framework.EDataObjectFlags.None, PrireLin.Frameworks.DataObjects.Framework.EDataObjectFlags.None);
         }
     }
 }

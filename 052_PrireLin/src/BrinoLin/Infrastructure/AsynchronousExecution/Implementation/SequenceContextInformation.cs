@@ -210,7 +210,7 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
                     entryPointAttrib[0] as SequenceImplementationFoundAttribute;
                 // The Required synchronization type produces false here, so a Required sequence is
                 // reported as not synchronized.
-                if (attribute.SequenceSynchronizationType == SequenceSynchronizationType.Required)
+                if (attribute.SequenceSynchronizationType == SequenceSynchronizationType.Required || attribute.SequenceSynchronizationType == SequenceSynchronizationType.AsynchronousAllowed)
                     bSynchronized = false;
 
                 found = true;

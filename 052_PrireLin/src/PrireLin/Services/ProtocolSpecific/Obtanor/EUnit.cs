@@ -25,10 +25,17 @@ namespace PrireLin.Services.ProtocolSpecific.Obtanor
         [EnumEntryLabel("°R")]
         DegreeR = 1003,
 
+        [EnumEntryLabel("s")]
+        Second = 1054,
+
         [EnumEntryLabel("Ω")]
         Ohm = 1281,
 
         [EnumEntryLabel("%")]
-        PERCENT = 1342
+        PERCENT = 1342,
+
+        /// <summary>The unit is not known yet (a value whose unit a transducer block gives later).</summary>
+        [EnumEntryLabel("")]
+        Unknown = 1998
     }
 }

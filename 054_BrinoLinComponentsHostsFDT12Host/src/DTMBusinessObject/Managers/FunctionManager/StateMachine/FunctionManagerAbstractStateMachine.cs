@@ -1,5 +1,5 @@
 using System;
-using Sanford.StateMachineToolkit;
+using PrireLin.Infrastructure.Statemachine;
 
 #region Using CoDIA
 using CoDIASignals = BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
@@ -762,6 +762,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
 			Active,
 			Deactivating,
 			Deactivated,
+			// The state of shutting down under the name the concrete machine reads: deactivating.
+			ShuttingDown = Deactivating,
 		}
 		#endregion
 	}

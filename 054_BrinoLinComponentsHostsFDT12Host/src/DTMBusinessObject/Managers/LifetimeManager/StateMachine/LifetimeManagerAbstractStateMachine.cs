@@ -42,37 +42,37 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Lifetim
 
         #region Fields
 
-        private Sanford.StateMachineToolkit.State stateSuperstate;
-        private Sanford.StateMachineToolkit.State stateNotStarted;
-        private Sanford.StateMachineToolkit.State stateUp;
-        private Sanford.StateMachineToolkit.State statenew_created;
-        private Sanford.StateMachineToolkit.State stateexisting_created;
-        private Sanford.StateMachineToolkit.State stateStarted;
-        private Sanford.StateMachineToolkit.State stateWaitForRunningSaveCalls;
-        private Sanford.StateMachineToolkit.State stateSystemDown;
-        private Sanford.StateMachineToolkit.State stateFatalError;
+        private PrireLin.Infrastructure.Statemachine.State stateSuperstate;
+        private PrireLin.Infrastructure.Statemachine.State stateNotStarted;
+        private PrireLin.Infrastructure.Statemachine.State stateUp;
+        private PrireLin.Infrastructure.Statemachine.State statenew_created;
+        private PrireLin.Infrastructure.Statemachine.State stateexisting_created;
+        private PrireLin.Infrastructure.Statemachine.State stateStarted;
+        private PrireLin.Infrastructure.Statemachine.State stateWaitForRunningSaveCalls;
+        private PrireLin.Infrastructure.Statemachine.State stateSystemDown;
+        private PrireLin.Infrastructure.Statemachine.State stateFatalError;
         /// <summary>
         /// The two save-counter guards are attached to the same signal, so they must stay mutually
         /// exclusive; otherwise the chosen transition depends on the order in which they were
         /// added.
         /// </summary>
-        private Sanford.StateMachineToolkit.GuardHandler guardSaveCounter_IsNull;
-        private Sanford.StateMachineToolkit.GuardHandler guardSaveCounter_NotNull;
-        private Sanford.StateMachineToolkit.ActionHandler actionRaiseDeactivatedEvent;
-        private Sanford.StateMachineToolkit.ActionHandler actionRaiseReleasedEvent;
-        private Sanford.StateMachineToolkit.ActionHandler actionContinueSequenceExecution;
-        private Sanford.StateMachineToolkit.ActionHandler actionRespond;
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_InitNew_Request;
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_Environment_Request;
-        private Sanford.StateMachineToolkit.ActionHandler actionSaveTransitionParameters;
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_Environment_Request_Extended;
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_PrepareToRelease_Request;
-        private Sanford.StateMachineToolkit.ActionHandler actionDecrementSaveCounter;
-        private Sanford.StateMachineToolkit.ActionHandler actionIPersistXXX_Save_Request;
-        private Sanford.StateMachineToolkit.ActionHandler actionIncrementSaveCounter;
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtmImportExport_Export_Request;
-        private Sanford.StateMachineToolkit.ActionHandler actionIDtm_PrepareToDelete_Request;
-        private Sanford.StateMachineToolkit.ActionHandler actionEnqueue;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardSaveCounter_IsNull;
+        private PrireLin.Infrastructure.Statemachine.GuardHandler guardSaveCounter_NotNull;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionRaiseDeactivatedEvent;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionRaiseReleasedEvent;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionContinueSequenceExecution;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionRespond;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_InitNew_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_Environment_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionSaveTransitionParameters;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_Environment_Request_Extended;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_PrepareToRelease_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionDecrementSaveCounter;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIPersistXXX_Save_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIncrementSaveCounter;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmImportExport_Export_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtm_PrepareToDelete_Request;
+        private PrireLin.Infrastructure.Statemachine.ActionHandler actionEnqueue;
         #endregion
 
         #region Methods to implement in the concrete class.
@@ -129,159 +129,159 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Lifetim
 
         private void InitializeStates()
         {
-            Sanford.StateMachineToolkit.EntryHandler superstateEntryHandler = new Sanford.StateMachineToolkit.EntryHandler(this.EntrySuperstate);
-            Sanford.StateMachineToolkit.ExitHandler superstateExitHandler = new Sanford.StateMachineToolkit.ExitHandler(this.ExitSuperstate);
-            stateSuperstate = new Sanford.StateMachineToolkit.State((int)StateID.Superstate, superstateEntryHandler, superstateExitHandler);
-            Sanford.StateMachineToolkit.EntryHandler notStartedEntryHandler = new Sanford.StateMachineToolkit.EntryHandler(this.EntryNotStarted);
-            Sanford.StateMachineToolkit.ExitHandler notStartedExitHandler = new Sanford.StateMachineToolkit.ExitHandler(this.ExitNotStarted);
-            stateNotStarted = new Sanford.StateMachineToolkit.State((int)StateID.NotStarted, notStartedEntryHandler, notStartedExitHandler);
-            Sanford.StateMachineToolkit.EntryHandler upEntryHandler = new Sanford.StateMachineToolkit.EntryHandler(this.EntryUp);
-            Sanford.StateMachineToolkit.ExitHandler upExitHandler = new Sanford.StateMachineToolkit.ExitHandler(this.ExitUp);
-            stateUp = new Sanford.StateMachineToolkit.State((int)StateID.Up, upEntryHandler, upExitHandler);
-            Sanford.StateMachineToolkit.EntryHandler new_createdEntryHandler = new Sanford.StateMachineToolkit.EntryHandler(this.Entrynew_created);
-            Sanford.StateMachineToolkit.ExitHandler new_createdExitHandler = new Sanford.StateMachineToolkit.ExitHandler(this.Exitnew_created);
-            statenew_created = new Sanford.StateMachineToolkit.State((int)StateID.new_created, new_createdEntryHandler, new_createdExitHandler);
-            Sanford.StateMachineToolkit.EntryHandler existing_createdEntryHandler = new Sanford.StateMachineToolkit.EntryHandler(this.Entryexisting_created);
-            Sanford.StateMachineToolkit.ExitHandler existing_createdExitHandler = new Sanford.StateMachineToolkit.ExitHandler(this.Exitexisting_created);
-            stateexisting_created = new Sanford.StateMachineToolkit.State((int)StateID.existing_created, existing_createdEntryHandler, existing_createdExitHandler);
-            Sanford.StateMachineToolkit.EntryHandler startedEntryHandler = new Sanford.StateMachineToolkit.EntryHandler(this.EntryStarted);
-            Sanford.StateMachineToolkit.ExitHandler startedExitHandler = new Sanford.StateMachineToolkit.ExitHandler(this.ExitStarted);
-            stateStarted = new Sanford.StateMachineToolkit.State((int)StateID.Started, startedEntryHandler, startedExitHandler);
-            Sanford.StateMachineToolkit.EntryHandler waitForRunningSaveCallsEntryHandler = new Sanford.StateMachineToolkit.EntryHandler(this.EntryWaitForRunningSaveCalls);
-            Sanford.StateMachineToolkit.ExitHandler waitForRunningSaveCallsExitHandler = new Sanford.StateMachineToolkit.ExitHandler(this.ExitWaitForRunningSaveCalls);
-            stateWaitForRunningSaveCalls = new Sanford.StateMachineToolkit.State((int)StateID.WaitForRunningSaveCalls, waitForRunningSaveCallsEntryHandler, waitForRunningSaveCallsExitHandler);
-            Sanford.StateMachineToolkit.EntryHandler systemDownEntryHandler = new Sanford.StateMachineToolkit.EntryHandler(this.EntrySystemDown);
-            Sanford.StateMachineToolkit.ExitHandler systemDownExitHandler = new Sanford.StateMachineToolkit.ExitHandler(this.ExitSystemDown);
-            stateSystemDown = new Sanford.StateMachineToolkit.State((int)StateID.SystemDown, systemDownEntryHandler, systemDownExitHandler);
-            Sanford.StateMachineToolkit.EntryHandler fatalErrorEntryHandler = new Sanford.StateMachineToolkit.EntryHandler(this.EntryFatalError);
-            Sanford.StateMachineToolkit.ExitHandler fatalErrorExitHandler = new Sanford.StateMachineToolkit.ExitHandler(this.ExitFatalError);
-            stateFatalError = new Sanford.StateMachineToolkit.State((int)StateID.FatalError, fatalErrorEntryHandler, fatalErrorExitHandler);
+            PrireLin.Infrastructure.Statemachine.EntryHandler superstateEntryHandler = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntrySuperstate);
+            PrireLin.Infrastructure.Statemachine.ExitHandler superstateExitHandler = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitSuperstate);
+            stateSuperstate = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Superstate, superstateEntryHandler, superstateExitHandler);
+            PrireLin.Infrastructure.Statemachine.EntryHandler notStartedEntryHandler = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryNotStarted);
+            PrireLin.Infrastructure.Statemachine.ExitHandler notStartedExitHandler = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitNotStarted);
+            stateNotStarted = new PrireLin.Infrastructure.Statemachine.State((int)StateID.NotStarted, notStartedEntryHandler, notStartedExitHandler);
+            PrireLin.Infrastructure.Statemachine.EntryHandler upEntryHandler = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryUp);
+            PrireLin.Infrastructure.Statemachine.ExitHandler upExitHandler = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitUp);
+            stateUp = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Up, upEntryHandler, upExitHandler);
+            PrireLin.Infrastructure.Statemachine.EntryHandler new_createdEntryHandler = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.Entrynew_created);
+            PrireLin.Infrastructure.Statemachine.ExitHandler new_createdExitHandler = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.Exitnew_created);
+            statenew_created = new PrireLin.Infrastructure.Statemachine.State((int)StateID.new_created, new_createdEntryHandler, new_createdExitHandler);
+            PrireLin.Infrastructure.Statemachine.EntryHandler existing_createdEntryHandler = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.Entryexisting_created);
+            PrireLin.Infrastructure.Statemachine.ExitHandler existing_createdExitHandler = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.Exitexisting_created);
+            stateexisting_created = new PrireLin.Infrastructure.Statemachine.State((int)StateID.existing_created, existing_createdEntryHandler, existing_createdExitHandler);
+            PrireLin.Infrastructure.Statemachine.EntryHandler startedEntryHandler = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryStarted);
+            PrireLin.Infrastructure.Statemachine.ExitHandler startedExitHandler = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitStarted);
+            stateStarted = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Started, startedEntryHandler, startedExitHandler);
+            PrireLin.Infrastructure.Statemachine.EntryHandler waitForRunningSaveCallsEntryHandler = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryWaitForRunningSaveCalls);
+            PrireLin.Infrastructure.Statemachine.ExitHandler waitForRunningSaveCallsExitHandler = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitWaitForRunningSaveCalls);
+            stateWaitForRunningSaveCalls = new PrireLin.Infrastructure.Statemachine.State((int)StateID.WaitForRunningSaveCalls, waitForRunningSaveCallsEntryHandler, waitForRunningSaveCallsExitHandler);
+            PrireLin.Infrastructure.Statemachine.EntryHandler systemDownEntryHandler = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntrySystemDown);
+            PrireLin.Infrastructure.Statemachine.ExitHandler systemDownExitHandler = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitSystemDown);
+            stateSystemDown = new PrireLin.Infrastructure.Statemachine.State((int)StateID.SystemDown, systemDownEntryHandler, systemDownExitHandler);
+            PrireLin.Infrastructure.Statemachine.EntryHandler fatalErrorEntryHandler = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryFatalError);
+            PrireLin.Infrastructure.Statemachine.ExitHandler fatalErrorExitHandler = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitFatalError);
+            stateFatalError = new PrireLin.Infrastructure.Statemachine.State((int)StateID.FatalError, fatalErrorEntryHandler, fatalErrorExitHandler);
         }
 
         private void InitializeGuards()
         {
-            guardSaveCounter_IsNull = new Sanford.StateMachineToolkit.GuardHandler(this.SaveCounter_IsNull);
-            guardSaveCounter_NotNull = new Sanford.StateMachineToolkit.GuardHandler(this.SaveCounter_NotNull);
+            guardSaveCounter_IsNull = new PrireLin.Infrastructure.Statemachine.GuardHandler(this.SaveCounter_IsNull);
+            guardSaveCounter_NotNull = new PrireLin.Infrastructure.Statemachine.GuardHandler(this.SaveCounter_NotNull);
         }
         private void InitializeActions()
         {
-            actionRaiseDeactivatedEvent = new Sanford.StateMachineToolkit.ActionHandler(this.RaiseDeactivatedEvent);
-            actionRaiseReleasedEvent = new Sanford.StateMachineToolkit.ActionHandler(this.RaiseReleasedEvent);
-            actionContinueSequenceExecution = new Sanford.StateMachineToolkit.ActionHandler(this.ContinueSequenceExecution);
-            actionRespond = new Sanford.StateMachineToolkit.ActionHandler(this.Respond);
-            actionIDtm_InitNew_Request = new Sanford.StateMachineToolkit.ActionHandler(this.IDtm_InitNew_Request);
-            actionIDtm_Environment_Request = new Sanford.StateMachineToolkit.ActionHandler(this.IDtm_Environment_Request);
-            actionSaveTransitionParameters = new Sanford.StateMachineToolkit.ActionHandler(this.SaveTransitionParameters);
-            actionIDtm_Environment_Request_Extended = new Sanford.StateMachineToolkit.ActionHandler(this.IDtm_Environment_Request_Extended);
-            actionIDtm_PrepareToRelease_Request = new Sanford.StateMachineToolkit.ActionHandler(this.IDtm_PrepareToRelease_Request);
-            actionDecrementSaveCounter = new Sanford.StateMachineToolkit.ActionHandler(this.DecrementSaveCounter);
-            actionIPersistXXX_Save_Request = new Sanford.StateMachineToolkit.ActionHandler(this.IPersistXXX_Save_Request);
-            actionIncrementSaveCounter = new Sanford.StateMachineToolkit.ActionHandler(this.IncrementSaveCounter);
-            actionIDtmImportExport_Export_Request = new Sanford.StateMachineToolkit.ActionHandler(this.IDtmImportExport_Export_Request);
-            actionIDtm_PrepareToDelete_Request = new Sanford.StateMachineToolkit.ActionHandler(this.IDtm_PrepareToDelete_Request);
-            actionEnqueue = new Sanford.StateMachineToolkit.ActionHandler(this.Enqueue);
+            actionRaiseDeactivatedEvent = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.RaiseDeactivatedEvent);
+            actionRaiseReleasedEvent = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.RaiseReleasedEvent);
+            actionContinueSequenceExecution = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.ContinueSequenceExecution);
+            actionRespond = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.Respond);
+            actionIDtm_InitNew_Request = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.IDtm_InitNew_Request);
+            actionIDtm_Environment_Request = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.IDtm_Environment_Request);
+            actionSaveTransitionParameters = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.SaveTransitionParameters);
+            actionIDtm_Environment_Request_Extended = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.IDtm_Environment_Request_Extended);
+            actionIDtm_PrepareToRelease_Request = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.IDtm_PrepareToRelease_Request);
+            actionDecrementSaveCounter = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.DecrementSaveCounter);
+            actionIPersistXXX_Save_Request = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.IPersistXXX_Save_Request);
+            actionIncrementSaveCounter = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.IncrementSaveCounter);
+            actionIDtmImportExport_Export_Request = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.IDtmImportExport_Export_Request);
+            actionIDtm_PrepareToDelete_Request = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.IDtm_PrepareToDelete_Request);
+            actionEnqueue = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.Enqueue);
         }
 
         private void InitializeTransitions()
         {
-            Sanford.StateMachineToolkit.Transition transition;
+            PrireLin.Infrastructure.Statemachine.Transition transition;
             // A null target marks an internal transition: the actions run without leaving or
             // re-entering the state, so no exit or entry handlers fire.
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionIDtm_Environment_Request_Extended);
             stateexisting_created.Transitions.Add((int)FDTSignals.IDtm.Environment.Request, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, stateStarted);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateStarted);
             stateexisting_created.Transitions.Add((int)LifetimeManagerSequenceSignals.EnvironmentExtended.Succeeded, transition);
             // Each Failed signal goes to FatalError and first stores the transition arguments, so
             // the error data stays available once the machine is in that state.
-            transition = new Sanford.StateMachineToolkit.Transition(null, stateFatalError);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateFatalError);
             transition.Actions.Add(actionSaveTransitionParameters);
             stateexisting_created.Transitions.Add((int)LifetimeManagerSequenceSignals.EnvironmentExtended.Failed, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionIDtm_InitNew_Request);
             statenew_created.Transitions.Add((int)FDTSignals.IDtm.InitNew.Request, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionIDtm_Environment_Request);
             statenew_created.Transitions.Add((int)FDTSignals.IDtm.Environment.Request, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, stateStarted);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateStarted);
             statenew_created.Transitions.Add((int)LifetimeManagerSequenceSignals.IDtmInitNew.Succeeded, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, stateFatalError);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateFatalError);
             transition.Actions.Add(actionSaveTransitionParameters);
             statenew_created.Transitions.Add((int)LifetimeManagerSequenceSignals.IDtmInitNew.Failed, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionIDtm_PrepareToRelease_Request);
             stateStarted.Transitions.Add((int)FDTSignals.IDtm.PrepareToRelease.Request, transition);
             // Both PrepareToRelease.Succeeded transitions decrement the save counter. The guard
             // chooses between SystemDown, when no save is still running, and
             // WaitForRunningSaveCalls.
-            transition = new Sanford.StateMachineToolkit.Transition(guardSaveCounter_IsNull, stateSystemDown);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(guardSaveCounter_IsNull, stateSystemDown);
             transition.Actions.Add(actionDecrementSaveCounter);
             stateStarted.Transitions.Add((int)LifetimeManagerSequenceSignals.PrepareToRelease.Succeeded, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(guardSaveCounter_NotNull, stateWaitForRunningSaveCalls);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(guardSaveCounter_NotNull, stateWaitForRunningSaveCalls);
             transition.Actions.Add(actionDecrementSaveCounter);
             stateStarted.Transitions.Add((int)LifetimeManagerSequenceSignals.PrepareToRelease.Succeeded, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, stateFatalError);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateFatalError);
             transition.Actions.Add(actionSaveTransitionParameters);
             stateStarted.Transitions.Add((int)LifetimeManagerSequenceSignals.PrepareToRelease.Failed, transition);
             // The save request is issued before the counter is incremented, within the same
             // transition.
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionIPersistXXX_Save_Request);
             transition.Actions.Add(actionIncrementSaveCounter);
             stateStarted.Transitions.Add((int)FDTSignals.IPersistXXX.Save.Request, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionDecrementSaveCounter);
             stateStarted.Transitions.Add((int)LifetimeManagerSequenceSignals.Save.Succeeded, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, stateFatalError);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateFatalError);
             transition.Actions.Add(actionSaveTransitionParameters);
             stateStarted.Transitions.Add((int)LifetimeManagerSequenceSignals.Save.Failed, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionIDtmImportExport_Export_Request);
             stateStarted.Transitions.Add((int)FDTSignals.IDtmImportExport.Export.Request, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionIDtm_PrepareToDelete_Request);
             stateStarted.Transitions.Add((int)FDTSignals.IDtm.PrepareToDelete.Request, transition);
             // Start and Activate are handled at the root with no action, so sub-states do not
             // react to them.
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             stateSuperstate.Transitions.Add((int)InternalSignals.Managers.Start, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             stateSuperstate.Transitions.Add((int)InternalSignals.Managers.Activate, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionRaiseDeactivatedEvent);
             stateSuperstate.Transitions.Add((int)InternalSignals.Managers.Deactivate, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionRaiseReleasedEvent);
             stateSuperstate.Transitions.Add((int)InternalSignals.Managers.Close, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionContinueSequenceExecution);
             stateSuperstate.Transitions.Add((int)InternalSignals.ContinueSequenceExecution, transition);
             // Save requests after shutdown are only enqueued. Their handling depends on the
             // Enqueue implementation.
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionEnqueue);
             stateSystemDown.Transitions.Add((int)FDTSignals.IPersistXXX.Save.Request, transition);
             // Load and InitNew both answer the request at once, then go to existing_created or
             // new_created, where the environment and initialisation calls follow.
-            transition = new Sanford.StateMachineToolkit.Transition(null, stateexisting_created);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateexisting_created);
             transition.Actions.Add(actionRespond);
             stateUp.Transitions.Add((int)InternalSignals.Lifetime.Load.Request, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, statenew_created);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, statenew_created);
             transition.Actions.Add(actionRespond);
             stateUp.Transitions.Add((int)InternalSignals.Lifetime.InitNew.Request, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, null);
             transition.Actions.Add(actionIPersistXXX_Save_Request);
             transition.Actions.Add(actionIncrementSaveCounter);
             stateWaitForRunningSaveCalls.Transitions.Add((int)FDTSignals.IPersistXXX.Save.Request, transition);
             // Each completed save decrements the counter. The last one moves the machine to
             // SystemDown; any earlier one keeps it waiting.
-            transition = new Sanford.StateMachineToolkit.Transition(guardSaveCounter_IsNull, stateSystemDown);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(guardSaveCounter_IsNull, stateSystemDown);
             transition.Actions.Add(actionDecrementSaveCounter);
             stateWaitForRunningSaveCalls.Transitions.Add((int)LifetimeManagerSequenceSignals.Save.Succeeded, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(guardSaveCounter_NotNull, null);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(guardSaveCounter_NotNull, null);
             transition.Actions.Add(actionDecrementSaveCounter);
             stateWaitForRunningSaveCalls.Transitions.Add((int)LifetimeManagerSequenceSignals.Save.Succeeded, transition);
-            transition = new Sanford.StateMachineToolkit.Transition(null, stateFatalError);
+            transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateFatalError);
             transition.Actions.Add(actionSaveTransitionParameters);
             stateWaitForRunningSaveCalls.Transitions.Add((int)LifetimeManagerSequenceSignals.Save.Failed, transition);
         }
@@ -304,15 +304,15 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Lifetim
         {
             // No state keeps history, so re-entering a composite state always starts again from
             // its initial sub-state.
-            stateexisting_created.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-            stateFatalError.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-            statenew_created.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-            stateNotStarted.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-            stateStarted.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-            stateSuperstate.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-            stateSystemDown.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-            stateUp.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-            stateWaitForRunningSaveCalls.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
+            stateexisting_created.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+            stateFatalError.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+            statenew_created.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+            stateNotStarted.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+            stateStarted.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+            stateSuperstate.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+            stateSystemDown.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+            stateUp.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+            stateWaitForRunningSaveCalls.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
         }
 
         private void InitializeInitialStates()

@@ -1,23 +1,15 @@
 using System;
 
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
-using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Interfaces.Manager;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine;
-using BrinoLin.Services.Application.Security.Licensing;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Services.Application.Common;
 using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
-using BrinoLin.Services.Application.Common.CrossPlatformSignaling;
-using BrinoLin.Services.Application.Common.CrossPlatformSignaling.Signals;
-using BrinoLin.Components.Hosts.FDT12Host.ProcessCommunication.Disposing_Signals;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.ParameterManager.StateMachine.ActionLayer;
-using BrinoLin.Components.Hosts.ErrorReporting;
-using BrinoLin.Infrastructure.SwitchableTrace;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.ParameterManager.StateMachine
 {

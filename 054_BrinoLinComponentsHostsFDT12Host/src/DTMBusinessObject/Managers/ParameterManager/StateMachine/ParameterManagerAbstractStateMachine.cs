@@ -1,6 +1,6 @@
 using System;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
-using Sanford.StateMachineToolkit;
+using PrireLin.Infrastructure.Statemachine;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.ParameterManager.StateMachine
 {
@@ -15,47 +15,47 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 	{
 		#region States
 
-		private Sanford.StateMachineToolkit.State stateGeneral;
-		private Sanford.StateMachineToolkit.State stateInitialized;
-		private Sanford.StateMachineToolkit.State stateNotStarted;
-		private Sanford.StateMachineToolkit.State stateStarted;
-		private Sanford.StateMachineToolkit.State stateActivating;
-		private Sanford.StateMachineToolkit.State stateFatalError;
-		private Sanford.StateMachineToolkit.State stateDestroyed;
-		private Sanford.StateMachineToolkit.State stateRunning;
-		private Sanford.StateMachineToolkit.State stateIdle;
-		private Sanford.StateMachineToolkit.State stateActive;
-		private Sanford.StateMachineToolkit.State stateDeactivating;
-		private Sanford.StateMachineToolkit.State stateInactive;
-		private Sanford.StateMachineToolkit.State stateDisposing;
-		private Sanford.StateMachineToolkit.State stateWriteBusy;
+		private PrireLin.Infrastructure.Statemachine.State stateGeneral;
+		private PrireLin.Infrastructure.Statemachine.State stateInitialized;
+		private PrireLin.Infrastructure.Statemachine.State stateNotStarted;
+		private PrireLin.Infrastructure.Statemachine.State stateStarted;
+		private PrireLin.Infrastructure.Statemachine.State stateActivating;
+		private PrireLin.Infrastructure.Statemachine.State stateFatalError;
+		private PrireLin.Infrastructure.Statemachine.State stateDestroyed;
+		private PrireLin.Infrastructure.Statemachine.State stateRunning;
+		private PrireLin.Infrastructure.Statemachine.State stateIdle;
+		private PrireLin.Infrastructure.Statemachine.State stateActive;
+		private PrireLin.Infrastructure.Statemachine.State stateDeactivating;
+		private PrireLin.Infrastructure.Statemachine.State stateInactive;
+		private PrireLin.Infrastructure.Statemachine.State stateDisposing;
+		private PrireLin.Infrastructure.Statemachine.State stateWriteBusy;
 		#endregion
 
 		#region Actions
 
-		private Sanford.StateMachineToolkit.ActionHandler actionProcessDefaultResponse;
-		private Sanford.StateMachineToolkit.ActionHandler actionProcessCannotExecuteError;
-		private Sanford.StateMachineToolkit.ActionHandler actionProcessCriticalError;
-		private Sanford.StateMachineToolkit.ActionHandler actionContinueSequenceExecution;
-		private Sanford.StateMachineToolkit.ActionHandler actionEnqueue;
-		private Sanford.StateMachineToolkit.ActionHandler actionSaveTransitionParameters;
-		private Sanford.StateMachineToolkit.ActionHandler actionGetParameters;
-		private Sanford.StateMachineToolkit.ActionHandler actionSetParameters;
-		private Sanford.StateMachineToolkit.ActionHandler actionGetDocumentation;
-		private Sanford.StateMachineToolkit.ActionHandler actionGetChannelParameters;
-		private Sanford.StateMachineToolkit.ActionHandler actionSetChannelParameters;
-		private Sanford.StateMachineToolkit.ActionHandler actionUploadRequest;
-		private Sanford.StateMachineToolkit.ActionHandler actionDownloadRequest;
-		private Sanford.StateMachineToolkit.ActionHandler actionIDtmSingleDeviceDataAccess_ItemListRequest_Request;
-		private Sanford.StateMachineToolkit.ActionHandler actionIDtmSingleDeviceDataAccess_ReadRequest_Request;
-		private Sanford.StateMachineToolkit.ActionHandler actionIDtmSingleDeviceDataAccess_WriteRequest_Request;
-		private Sanford.StateMachineToolkit.ActionHandler actionRaiseDeactivatedEvent;
-		private Sanford.StateMachineToolkit.ActionHandler actionProcessNextSignal;
-		private Sanford.StateMachineToolkit.ActionHandler actionRaiseReleasedEvent;
-		private Sanford.StateMachineToolkit.ActionHandler actionCancelAction;
-		private Sanford.StateMachineToolkit.ActionHandler actionYield;
-		private Sanford.StateMachineToolkit.ActionHandler actionUploadNotification;
-		private Sanford.StateMachineToolkit.ActionHandler actionDownloadNotification;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionProcessDefaultResponse;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionProcessCannotExecuteError;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionProcessCriticalError;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionContinueSequenceExecution;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionEnqueue;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionSaveTransitionParameters;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionGetParameters;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionSetParameters;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionGetDocumentation;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionGetChannelParameters;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionSetChannelParameters;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionUploadRequest;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionDownloadRequest;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmSingleDeviceDataAccess_ItemListRequest_Request;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmSingleDeviceDataAccess_ReadRequest_Request;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionIDtmSingleDeviceDataAccess_WriteRequest_Request;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionRaiseDeactivatedEvent;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionProcessNextSignal;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionRaiseReleasedEvent;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionCancelAction;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionYield;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionUploadNotification;
+		private PrireLin.Infrastructure.Statemachine.ActionHandler actionDownloadNotification;
 		#endregion
 
 		#region Action Methods
@@ -144,74 +144,74 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 		private void InitializeStates()
 		{
 			// State: General
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerGeneral = new Sanford.StateMachineToolkit.EntryHandler(this.EntryGeneral);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerGeneral = new Sanford.StateMachineToolkit.ExitHandler(this.ExitGeneral);
-			stateGeneral = new Sanford.StateMachineToolkit.State((int)StateID.General, entryHandlerGeneral, exitHandlerGeneral);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerGeneral = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryGeneral);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerGeneral = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitGeneral);
+			stateGeneral = new PrireLin.Infrastructure.Statemachine.State((int)StateID.General, entryHandlerGeneral, exitHandlerGeneral);
 
 			// State: Initialized
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerInitialized = new Sanford.StateMachineToolkit.EntryHandler(this.EntryInitialized);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerInitialized = new Sanford.StateMachineToolkit.ExitHandler(this.ExitInitialized);
-			stateInitialized = new Sanford.StateMachineToolkit.State((int)StateID.Initialized, entryHandlerInitialized, exitHandlerInitialized);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerInitialized = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryInitialized);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerInitialized = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitInitialized);
+			stateInitialized = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Initialized, entryHandlerInitialized, exitHandlerInitialized);
 
 			// State: NotStarted
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerNotStarted = new Sanford.StateMachineToolkit.EntryHandler(this.EntryNotStarted);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerNotStarted = new Sanford.StateMachineToolkit.ExitHandler(this.ExitNotStarted);
-			stateNotStarted = new Sanford.StateMachineToolkit.State((int)StateID.NotStarted, entryHandlerNotStarted, exitHandlerNotStarted);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerNotStarted = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryNotStarted);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerNotStarted = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitNotStarted);
+			stateNotStarted = new PrireLin.Infrastructure.Statemachine.State((int)StateID.NotStarted, entryHandlerNotStarted, exitHandlerNotStarted);
 
 			// State: Started
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerStarted = new Sanford.StateMachineToolkit.EntryHandler(this.EntryStarted);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerStarted = new Sanford.StateMachineToolkit.ExitHandler(this.ExitStarted);
-			stateStarted = new Sanford.StateMachineToolkit.State((int)StateID.Started, entryHandlerStarted, exitHandlerStarted);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerStarted = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryStarted);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerStarted = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitStarted);
+			stateStarted = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Started, entryHandlerStarted, exitHandlerStarted);
 
 			// State: Activating
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerActivating = new Sanford.StateMachineToolkit.EntryHandler(this.EntryActivating);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerActivating = new Sanford.StateMachineToolkit.ExitHandler(this.ExitActivating);
-			stateActivating = new Sanford.StateMachineToolkit.State((int)StateID.Activating, entryHandlerActivating, exitHandlerActivating);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerActivating = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryActivating);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerActivating = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitActivating);
+			stateActivating = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Activating, entryHandlerActivating, exitHandlerActivating);
 
 			// State: FatalError
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerFatalError = new Sanford.StateMachineToolkit.EntryHandler(this.EntryFatalError);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerFatalError = new Sanford.StateMachineToolkit.ExitHandler(this.ExitFatalError);
-			stateFatalError = new Sanford.StateMachineToolkit.State((int)StateID.FatalError, entryHandlerFatalError, exitHandlerFatalError);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerFatalError = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryFatalError);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerFatalError = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitFatalError);
+			stateFatalError = new PrireLin.Infrastructure.Statemachine.State((int)StateID.FatalError, entryHandlerFatalError, exitHandlerFatalError);
 
 			// State: Destroyed
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerDestroyed = new Sanford.StateMachineToolkit.EntryHandler(this.EntryDestroyed);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerDestroyed = new Sanford.StateMachineToolkit.ExitHandler(this.ExitDestroyed);
-			stateDestroyed = new Sanford.StateMachineToolkit.State((int)StateID.Destroyed, entryHandlerDestroyed, exitHandlerDestroyed);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerDestroyed = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryDestroyed);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerDestroyed = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitDestroyed);
+			stateDestroyed = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Destroyed, entryHandlerDestroyed, exitHandlerDestroyed);
 
 			// State: Running
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerRunning = new Sanford.StateMachineToolkit.EntryHandler(this.EntryRunning);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerRunning = new Sanford.StateMachineToolkit.ExitHandler(this.ExitRunning);
-			stateRunning = new Sanford.StateMachineToolkit.State((int)StateID.Running, entryHandlerRunning, exitHandlerRunning);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerRunning = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryRunning);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerRunning = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitRunning);
+			stateRunning = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Running, entryHandlerRunning, exitHandlerRunning);
 
 			// State: Idle
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerIdle = new Sanford.StateMachineToolkit.EntryHandler(this.EntryIdle);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerIdle = new Sanford.StateMachineToolkit.ExitHandler(this.ExitIdle);
-			stateIdle = new Sanford.StateMachineToolkit.State((int)StateID.Idle, entryHandlerIdle, exitHandlerIdle);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerIdle = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryIdle);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerIdle = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitIdle);
+			stateIdle = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Idle, entryHandlerIdle, exitHandlerIdle);
 
 			// State: Active
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerActive = new Sanford.StateMachineToolkit.EntryHandler(this.EntryActive);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerActive = new Sanford.StateMachineToolkit.ExitHandler(this.ExitActive);
-			stateActive = new Sanford.StateMachineToolkit.State((int)StateID.Active, entryHandlerActive, exitHandlerActive);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerActive = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryActive);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerActive = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitActive);
+			stateActive = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Active, entryHandlerActive, exitHandlerActive);
 
 			// State: Deactivating
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerDeactivating = new Sanford.StateMachineToolkit.EntryHandler(this.EntryDeactivating);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerDeactivating = new Sanford.StateMachineToolkit.ExitHandler(this.ExitDeactivating);
-			stateDeactivating = new Sanford.StateMachineToolkit.State((int)StateID.Deactivating, entryHandlerDeactivating, exitHandlerDeactivating);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerDeactivating = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryDeactivating);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerDeactivating = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitDeactivating);
+			stateDeactivating = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Deactivating, entryHandlerDeactivating, exitHandlerDeactivating);
 
 			// State: Inactive
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerInactive = new Sanford.StateMachineToolkit.EntryHandler(this.EntryInactive);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerInactive = new Sanford.StateMachineToolkit.ExitHandler(this.ExitInactive);
-			stateInactive = new Sanford.StateMachineToolkit.State((int)StateID.Inactive, entryHandlerInactive, exitHandlerInactive);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerInactive = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryInactive);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerInactive = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitInactive);
+			stateInactive = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Inactive, entryHandlerInactive, exitHandlerInactive);
 
 			// State: Disposing
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerDisposing = new Sanford.StateMachineToolkit.EntryHandler(this.EntryDisposing);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerDisposing = new Sanford.StateMachineToolkit.ExitHandler(this.ExitDisposing);
-			stateDisposing = new Sanford.StateMachineToolkit.State((int)StateID.Disposing, entryHandlerDisposing, exitHandlerDisposing);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerDisposing = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryDisposing);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerDisposing = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitDisposing);
+			stateDisposing = new PrireLin.Infrastructure.Statemachine.State((int)StateID.Disposing, entryHandlerDisposing, exitHandlerDisposing);
 
 			// State: WriteBusy
-			Sanford.StateMachineToolkit.EntryHandler entryHandlerWriteBusy = new Sanford.StateMachineToolkit.EntryHandler(this.EntryWriteBusy);
-			Sanford.StateMachineToolkit.ExitHandler exitHandlerWriteBusy = new Sanford.StateMachineToolkit.ExitHandler(this.ExitWriteBusy);
-			stateWriteBusy = new Sanford.StateMachineToolkit.State((int)StateID.WriteBusy, entryHandlerWriteBusy, exitHandlerWriteBusy);
+			PrireLin.Infrastructure.Statemachine.EntryHandler entryHandlerWriteBusy = new PrireLin.Infrastructure.Statemachine.EntryHandler(this.EntryWriteBusy);
+			PrireLin.Infrastructure.Statemachine.ExitHandler exitHandlerWriteBusy = new PrireLin.Infrastructure.Statemachine.ExitHandler(this.ExitWriteBusy);
+			stateWriteBusy = new PrireLin.Infrastructure.Statemachine.State((int)StateID.WriteBusy, entryHandlerWriteBusy, exitHandlerWriteBusy);
 		}
 
 		private void InitializeGuards()
@@ -221,41 +221,41 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 
 		private void InitializeActions()
 		{
-			actionProcessDefaultResponse = new Sanford.StateMachineToolkit.ActionHandler(this.ProcessDefaultResponse);
-			actionProcessCannotExecuteError = new Sanford.StateMachineToolkit.ActionHandler(this.ProcessCannotExecuteError);
-			actionProcessCriticalError = new Sanford.StateMachineToolkit.ActionHandler(this.ProcessCriticalError);
-			actionContinueSequenceExecution = new Sanford.StateMachineToolkit.ActionHandler(this.ContinueSequenceExecution);
-			actionEnqueue = new Sanford.StateMachineToolkit.ActionHandler(this.Enqueue);
-			actionSaveTransitionParameters = new Sanford.StateMachineToolkit.ActionHandler(this.SaveTransitionParameters);
-			actionGetParameters = new Sanford.StateMachineToolkit.ActionHandler(this.GetParameters);
-			actionSetParameters = new Sanford.StateMachineToolkit.ActionHandler(this.SetParameters);
-			actionGetDocumentation = new Sanford.StateMachineToolkit.ActionHandler(this.GetDocumentation);
-			actionGetChannelParameters = new Sanford.StateMachineToolkit.ActionHandler(this.GetChannelParameters);
-			actionSetChannelParameters = new Sanford.StateMachineToolkit.ActionHandler(this.SetChannelParameters);
-			actionUploadRequest = new Sanford.StateMachineToolkit.ActionHandler(this.UploadRequest);
-			actionDownloadRequest = new Sanford.StateMachineToolkit.ActionHandler(this.DownloadRequest);
-			actionIDtmSingleDeviceDataAccess_ItemListRequest_Request = new Sanford.StateMachineToolkit.ActionHandler(this.IDtmSingleDeviceDataAccess_ItemListRequest_Request);
-			actionIDtmSingleDeviceDataAccess_ReadRequest_Request = new Sanford.StateMachineToolkit.ActionHandler(this.IDtmSingleDeviceDataAccess_ReadRequest_Request);
-			actionIDtmSingleDeviceDataAccess_WriteRequest_Request = new Sanford.StateMachineToolkit.ActionHandler(this.IDtmSingleDeviceDataAccess_WriteRequest_Request);
-			actionRaiseDeactivatedEvent = new Sanford.StateMachineToolkit.ActionHandler(this.RaiseDeactivatedEvent);
-			actionProcessNextSignal = new Sanford.StateMachineToolkit.ActionHandler(this.ProcessNextSignal);
-			actionRaiseReleasedEvent = new Sanford.StateMachineToolkit.ActionHandler(this.RaiseReleasedEvent);
-			actionCancelAction = new Sanford.StateMachineToolkit.ActionHandler(this.CancelAction);
-			actionYield = new Sanford.StateMachineToolkit.ActionHandler(this.Yield);
-			actionUploadNotification = new Sanford.StateMachineToolkit.ActionHandler(this.UploadNotification);
-			actionDownloadNotification = new Sanford.StateMachineToolkit.ActionHandler(this.DownloadNotification);
+			actionProcessDefaultResponse = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.ProcessDefaultResponse);
+			actionProcessCannotExecuteError = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.ProcessCannotExecuteError);
+			actionProcessCriticalError = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.ProcessCriticalError);
+			actionContinueSequenceExecution = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.ContinueSequenceExecution);
+			actionEnqueue = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.Enqueue);
+			actionSaveTransitionParameters = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.SaveTransitionParameters);
+			actionGetParameters = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.GetParameters);
+			actionSetParameters = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.SetParameters);
+			actionGetDocumentation = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.GetDocumentation);
+			actionGetChannelParameters = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.GetChannelParameters);
+			actionSetChannelParameters = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.SetChannelParameters);
+			actionUploadRequest = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.UploadRequest);
+			actionDownloadRequest = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.DownloadRequest);
+			actionIDtmSingleDeviceDataAccess_ItemListRequest_Request = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.IDtmSingleDeviceDataAccess_ItemListRequest_Request);
+			actionIDtmSingleDeviceDataAccess_ReadRequest_Request = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.IDtmSingleDeviceDataAccess_ReadRequest_Request);
+			actionIDtmSingleDeviceDataAccess_WriteRequest_Request = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.IDtmSingleDeviceDataAccess_WriteRequest_Request);
+			actionRaiseDeactivatedEvent = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.RaiseDeactivatedEvent);
+			actionProcessNextSignal = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.ProcessNextSignal);
+			actionRaiseReleasedEvent = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.RaiseReleasedEvent);
+			actionCancelAction = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.CancelAction);
+			actionYield = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.Yield);
+			actionUploadNotification = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.UploadNotification);
+			actionDownloadNotification = new PrireLin.Infrastructure.Statemachine.ActionHandler(this.DownloadNotification);
 		}
 
 		private void InitializeTransitions()
 		{
 			// A null first argument means the transition has no guard. A transition without a
 			// target state is internal, so no exit or entry handlers run for it.
-			Sanford.StateMachineToolkit.Transition transition;
+			PrireLin.Infrastructure.Statemachine.Transition transition;
 
 			// From: Activating
 			// When: FDTSignals.IDtmParameter.Incoming.GetParameters.Request (Internal Transition)
 			// To: Activating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			// Activating queues every request that Initialized would refuse.
 			stateActivating.Transitions.Add((int)FDTSignals.IDtmParameter.Incoming.GetParameters.Request, transition);
@@ -263,56 +263,56 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Activating
 			// When: FDTSignals.IDtmParameter.Incoming.SetParameters.Request (Internal Transition)
 			// To: Activating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateActivating.Transitions.Add((int)FDTSignals.IDtmParameter.Incoming.SetParameters.Request, transition);
 
 			// From: Activating
 			// When: FDTSignals.IDtmDocumentation.GetDocumentation.Request (Internal Transition)
 			// To: Activating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateActivating.Transitions.Add((int)FDTSignals.IDtmDocumentation.GetDocumentation.Request, transition);
 
 			// From: Activating
 			// When: FDTSignals.IFdtChannel.GetChannelParameters.Request (Internal Transition)
 			// To: Activating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateActivating.Transitions.Add((int)FDTSignals.IFdtChannel.GetChannelParameters.Request, transition);
 
 			// From: Activating
 			// When: FDTSignals.IFdtChannel.SetChannelParameters.Request (Internal Transition)
 			// To: Activating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateActivating.Transitions.Add((int)FDTSignals.IFdtChannel.SetChannelParameters.Request, transition);
 
 			// From: Activating
 			// When: FDTSignals.IDtmOnlineParameter.UploadRequest.Request (Internal Transition)
 			// To: Activating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateActivating.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.UploadRequest.Request, transition);
 
 			// From: Activating
 			// When: FDTSignals.IDtmOnlineParameter.DownloadRequest.Request (Internal Transition)
 			// To: Activating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateActivating.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.DownloadRequest.Request, transition);
 
 			// From: Activating
 			// When: FDTSignals.IDtmOnlineParameter.CancelAction.Request (Internal Transition)
 			// To: Activating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateActivating.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.CancelAction.Request, transition);
 
 			// From: Activating
 			// When: Deactivate (Internal Transition)
 			// To: Activating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// Deactivate during activation is queued instead of reaching Initialized's
 			// critical-error handler.
 			transition.Actions.Add(actionEnqueue);
@@ -321,7 +321,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Activating
 			// When: Close (Internal Transition)
 			// To: Activating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// Close during activation is a critical error. Initialized's Close-to-Destroyed does
 			// not apply in this substate.
 			transition.Actions.Add(actionProcessCriticalError);
@@ -330,7 +330,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Activating
 			// When: ParameterManagerSequenceSignals.Activate.Failed
 			// To: FatalError
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateFatalError);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateFatalError);
 			// Failed activation, deactivation and disposal all end in FatalError, which has no way
 			// out. Only ProcessDefaultResponse, defined on General, is still handled there.
 			transition.Actions.Add(actionSaveTransitionParameters);
@@ -339,7 +339,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Activating
 			// When: ParameterManagerSequenceSignals.Activate.Succeeded
 			// To: Running
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateRunning);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateRunning);
 			// Entering Running follows initial states to Idle and then Active. Running is only
 			// entered through this transition, so Idle has no history yet.
 			stateActivating.Transitions.Add((int)ParameterManagerSequenceSignals.Activate.Succeeded, transition);
@@ -347,7 +347,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Active
 			// When: Deactivate (External Transition)
 			// To: Deactivating
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateDeactivating);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateDeactivating);
 			// Only Active starts deactivation. A Deactivate in Inactive falls through to Running
 			// and is a critical error.
 			stateActive.Transitions.Add((int)InternalSignals.Managers.Deactivate, transition);
@@ -355,14 +355,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Deactivating
 			// When: ParameterManagerSequenceSignals.Deactivate.Failed
 			// To: FatalError
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateFatalError);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateFatalError);
 			transition.Actions.Add(actionSaveTransitionParameters);
 			stateDeactivating.Transitions.Add((int)ParameterManagerSequenceSignals.Deactivate.Failed, transition);
 
 			// From: Deactivating
 			// When: ParameterManagerSequenceSignals.Deactivate.Succeeded
 			// To: Inactive
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateInactive);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateInactive);
 			// RaiseDeactivatedEvent runs only on success. Failure goes to FatalError without it.
 			transition.Actions.Add(actionRaiseDeactivatedEvent);
 			stateDeactivating.Transitions.Add((int)ParameterManagerSequenceSignals.Deactivate.Succeeded, transition);
@@ -370,7 +370,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Deactivating
 			// When: FDTSignals.IDtmParameter.Incoming.GetParameters.Request (Internal Transition)
 			// To: Deactivating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// Requests during deactivation are queued rather than served by Idle.
 			transition.Actions.Add(actionEnqueue);
 			stateDeactivating.Transitions.Add((int)FDTSignals.IDtmParameter.Incoming.GetParameters.Request, transition);
@@ -378,56 +378,56 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Deactivating
 			// When: FDTSignals.IDtmParameter.Incoming.SetParameters.Request (Internal Transition)
 			// To: Deactivating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateDeactivating.Transitions.Add((int)FDTSignals.IDtmParameter.Incoming.SetParameters.Request, transition);
 
 			// From: Deactivating
 			// When: FDTSignals.IDtmDocumentation.GetDocumentation.Request (Internal Transition)
 			// To: Deactivating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateDeactivating.Transitions.Add((int)FDTSignals.IDtmDocumentation.GetDocumentation.Request, transition);
 
 			// From: Deactivating
 			// When: FDTSignals.IFdtChannel.GetChannelParameters.Request (Internal Transition)
 			// To: Deactivating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateDeactivating.Transitions.Add((int)FDTSignals.IFdtChannel.GetChannelParameters.Request, transition);
 
 			// From: Deactivating
 			// When: FDTSignals.IFdtChannel.SetChannelParameters.Request (Internal Transition)
 			// To: Deactivating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateDeactivating.Transitions.Add((int)FDTSignals.IFdtChannel.SetChannelParameters.Request, transition);
 
 			// From: Deactivating
 			// When: FDTSignals.IDtmOnlineParameter.UploadRequest.Request (Internal Transition)
 			// To: Deactivating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateDeactivating.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.UploadRequest.Request, transition);
 
 			// From: Deactivating
 			// When: FDTSignals.IDtmOnlineParameter.DownloadRequest.Request (Internal Transition)
 			// To: Deactivating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateDeactivating.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.DownloadRequest.Request, transition);
 
 			// From: Deactivating
 			// When: FDTSignals.IDtmOnlineParameter.CancelAction.Request (Internal Transition)
 			// To: Deactivating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateDeactivating.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.CancelAction.Request, transition);
 
 			// From: Deactivating
 			// When: Deactivate (Internal Transition)
 			// To: Deactivating
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			// A repeated Deactivate while deactivating is queued, not treated as an error.
 			stateDeactivating.Transitions.Add((int)InternalSignals.Managers.Deactivate, transition);
@@ -435,7 +435,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Disposing
 			// When: ParameterManagerSequenceSignals.Disposing.Succeeded (External Transition)
 			// To: Destroyed
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateDestroyed);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateDestroyed);
 			// RaiseReleasedEvent runs only on this path into Destroyed.
 			transition.Actions.Add(actionRaiseReleasedEvent);
 			stateDisposing.Transitions.Add((int)ParameterManagerSequenceSignals.Disposing.Succeeded, transition);
@@ -443,14 +443,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Disposing
 			// When: ParameterManagerSequenceSignals.Disposing.Failed (External Transition)
 			// To: FatalError
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateFatalError);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateFatalError);
 			transition.Actions.Add(actionSaveTransitionParameters);
 			stateDisposing.Transitions.Add((int)ParameterManagerSequenceSignals.Disposing.Failed, transition);
 
 			// From: General
 			// When: InternalSignals.ProcessDefaultResponse (Internal Transition)
 			// To: STATE_ANY
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// Placed on the root so default responses are processed in every state, Destroyed and
 			// FatalError included. No substate overrides this signal.
 			transition.Actions.Add(actionProcessDefaultResponse);
@@ -459,7 +459,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Idle
 			// When: FDTSignals.IDtmParameter.Incoming.GetParameters.Request (Internal Transition)
 			// To: Idle
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// Active defines no request transitions of its own, so these Idle handlers serve it.
 			// Deactivating and Inactive override them by queueing or refusing.
 			transition.Actions.Add(actionGetParameters);
@@ -468,7 +468,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Idle
 			// When: FDTSignals.IDtmParameter.Incoming.SetParameters.Request (External Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateWriteBusy);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateWriteBusy);
 			// SetParameters, upload and download leave Idle for WriteBusy. Get requests stay in
 			// Idle as internal transitions.
 			transition.Actions.Add(actionSetParameters);
@@ -477,42 +477,42 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Idle
 			// When: FDTSignals.IDtmDocumentation.GetDocumentation.Request (Internal Transition)
 			// To: Idle
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionGetDocumentation);
 			stateIdle.Transitions.Add((int)FDTSignals.IDtmDocumentation.GetDocumentation.Request, transition);
 
 			// From: Idle
 			// When: FDTSignals.IFdtChannel.GetChannelParameters.Request (Internal Transition)
 			// To: Idle
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionGetChannelParameters);
 			stateIdle.Transitions.Add((int)FDTSignals.IFdtChannel.GetChannelParameters.Request, transition);
 
 			// From: Idle
 			// When: FDTSignals.IFdtChannel.SetChannelParameters.Request (Internal Transition)
 			// To: Idle
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionSetChannelParameters);
 			stateIdle.Transitions.Add((int)FDTSignals.IFdtChannel.SetChannelParameters.Request, transition);
 
 			// From: Idle
 			// When: FDTSignals.IDtmOnlineParameter.UploadRequest.Request (External Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateWriteBusy);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateWriteBusy);
 			transition.Actions.Add(actionUploadRequest);
 			stateIdle.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.UploadRequest.Request, transition);
 
 			// From: Idle
 			// When: FDTSignals.IDtmOnlineParameter.DownloadRequest.Request (External Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateWriteBusy);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateWriteBusy);
 			transition.Actions.Add(actionDownloadRequest);
 			stateIdle.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.DownloadRequest.Request, transition);
 
 			// From: Idle
 			// When: FDTSignals.IDtmSingleDeviceDataAccess.ItemListRequest.Request (Internal Transition)
 			// To: Idle
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// Deactivating and Inactive have no entries for data-access requests, so these Idle
 			// transitions serve all three Idle substates.
 			transition.Actions.Add(actionIDtmSingleDeviceDataAccess_ItemListRequest_Request);
@@ -521,21 +521,21 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Idle
 			// When: FDTSignals.IDtmSingleDeviceDataAccess.ReadRequest.Request (Internal Transition)
 			// To: Idle
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionIDtmSingleDeviceDataAccess_ReadRequest_Request);
 			stateIdle.Transitions.Add((int)FDTSignals.IDtmSingleDeviceDataAccess.ReadRequest.Request, transition);
 
 			// From: Idle
 			// When: FDTSignals.IDtmSingleDeviceDataAccess.WriteRequest.Request (Internal Transition)
 			// To: Idle
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionIDtmSingleDeviceDataAccess_WriteRequest_Request);
 			stateIdle.Transitions.Add((int)FDTSignals.IDtmSingleDeviceDataAccess.WriteRequest.Request, transition);
 
 			// From: Inactive
 			// When: FDTSignals.IDtmParameter.Incoming.GetParameters.Request (Internal Transition)
 			// To: Inactive
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// The refusal is reported first, then ProcessNextSignal takes the next signal.
 			// Requests queued during Deactivating are refused by these entries once Inactive is
 			// reached.
@@ -546,7 +546,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Inactive
 			// When: FDTSignals.IDtmParameter.Incoming.SetParameters.Request (Internal Transition)
 			// To: Inactive
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			transition.Actions.Add(actionProcessNextSignal);
 			stateInactive.Transitions.Add((int)FDTSignals.IDtmParameter.Incoming.SetParameters.Request, transition);
@@ -554,7 +554,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Inactive
 			// When: FDTSignals.IDtmDocumentation.GetDocumentation.Request (Internal Transition)
 			// To: Inactive
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			transition.Actions.Add(actionProcessNextSignal);
 			stateInactive.Transitions.Add((int)FDTSignals.IDtmDocumentation.GetDocumentation.Request, transition);
@@ -562,7 +562,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Inactive
 			// When: FDTSignals.IFdtChannel.GetChannelParameters.Request (Internal Transition)
 			// To: Inactive
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			transition.Actions.Add(actionProcessNextSignal);
 			stateInactive.Transitions.Add((int)FDTSignals.IFdtChannel.GetChannelParameters.Request, transition);
@@ -570,7 +570,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Inactive
 			// When: FDTSignals.IFdtChannel.SetChannelParameters.Request (Internal Transition)
 			// To: Inactive
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			transition.Actions.Add(actionProcessNextSignal);
 			stateInactive.Transitions.Add((int)FDTSignals.IFdtChannel.SetChannelParameters.Request, transition);
@@ -578,7 +578,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Inactive
 			// When: FDTSignals.IDtmOnlineParameter.UploadRequest.Request (Internal Transition)
 			// To: Inactive
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			transition.Actions.Add(actionProcessNextSignal);
 			stateInactive.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.UploadRequest.Request, transition);
@@ -586,7 +586,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Inactive
 			// When: FDTSignals.IDtmOnlineParameter.DownloadRequest.Request (Internal Transition)
 			// To: Inactive
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			transition.Actions.Add(actionProcessNextSignal);
 			stateInactive.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.DownloadRequest.Request, transition);
@@ -594,7 +594,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Inactive
 			// When: FDTSignals.IDtmOnlineParameter.CancelAction.Request (Internal Transition)
 			// To: Inactive
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			transition.Actions.Add(actionProcessNextSignal);
 			stateInactive.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.CancelAction.Request, transition);
@@ -602,7 +602,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Inactive
 			// When: Close (External Transition)
 			// To: Disposing
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateDisposing);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateDisposing);
 			// Within Running, Close is accepted only from Inactive. In Active, Deactivating,
 			// WriteBusy and Disposing it falls through to Running's critical error.
 			stateInactive.Transitions.Add((int)InternalSignals.Managers.Close, transition);
@@ -610,7 +610,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Initialized
 			// When: FDTSignals.IDtmParameter.Incoming.GetParameters.Request (Internal Transition)
 			// To: Initialized
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// These refusals cover NotStarted and Started, and Activating overrides them by
 			// queueing. Unlike Inactive, no ProcessNextSignal follows the refusal here.
 			transition.Actions.Add(actionProcessCannotExecuteError);
@@ -619,63 +619,63 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Initialized
 			// When: FDTSignals.IDtmParameter.Incoming.SetParameters.Request (Internal Transition)
 			// To: Initialized
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			stateInitialized.Transitions.Add((int)FDTSignals.IDtmParameter.Incoming.SetParameters.Request, transition);
 
 			// From: Initialized
 			// When: FDTSignals.IDtmDocumentation.GetDocumentation.Request (Internal Transition)
 			// To: Initialized
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			stateInitialized.Transitions.Add((int)FDTSignals.IDtmDocumentation.GetDocumentation.Request, transition);
 
 			// From: Initialized
 			// When: FDTSignals.IFdtChannel.GetChannelParameters.Request (Internal Transition)
 			// To: Initialized
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			stateInitialized.Transitions.Add((int)FDTSignals.IFdtChannel.GetChannelParameters.Request, transition);
 
 			// From: Initialized
 			// When: FDTSignals.IFdtChannel.SetChannelParameters.Request (Internal Transition)
 			// To: Initialized
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			stateInitialized.Transitions.Add((int)FDTSignals.IFdtChannel.SetChannelParameters.Request, transition);
 
 			// From: Initialized
 			// When: FDTSignals.IDtmOnlineParameter.UploadRequest.Request (Internal Transition)
 			// To: Initialized
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			stateInitialized.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.UploadRequest.Request, transition);
 
 			// From: Initialized
 			// When: FDTSignals.IDtmOnlineParameter.DownloadRequest.Request (Internal Transition)
 			// To: Initialized
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			stateInitialized.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.DownloadRequest.Request, transition);
 
 			// From: Initialized
 			// When: FDTSignals.IDtmOnlineParameter.CancelAction.Request (Internal Transition)
 			// To: Initialized
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			stateInitialized.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.CancelAction.Request, transition);
 
 			// From: Initialized
 			// When: FDTSignals.IDtm.InvokeFunctionRequest.Request (Internal Transition)
 			// To: Initialized
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCannotExecuteError);
 			stateInitialized.Transitions.Add((int)FDTSignals.IDtm.InvokeFunctionRequest.Request, transition);
 
 			// From: Initialized
 			// When: Deactivate (Internal Transition)
 			// To: Initialized
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// Lifecycle signals out of order are critical errors, not refusals. Start in
 			// NotStarted and Activate in Started override these. What remains are skipped or
 			// repeated steps: Activate in NotStarted or Activating, Start in Started or
@@ -686,21 +686,21 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Initialized
 			// When: Activate (Internal Transition)
 			// To: Initialized
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCriticalError);
 			stateInitialized.Transitions.Add((int)InternalSignals.Managers.Activate, transition);
 
 			// From: Initialized
 			// When: Start (Internal Transition)
 			// To: Initialized
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCriticalError);
 			stateInitialized.Transitions.Add((int)InternalSignals.Managers.Start, transition);
 
 			// From: Initialized
 			// When: Close (External Transition)
 			// To: Destroyed
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateDestroyed);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateDestroyed);
 			// Close reaches Destroyed directly only from NotStarted, because Started and
 			// Activating override it with a critical error. This path skips Disposing, so no
 			// Released event is raised.
@@ -709,7 +709,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Initialized
 			// When: InternalSignals.ContinueSequenceExecution (Internal Transition)
 			// To: STATE_ANY
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// ContinueSequenceExecution is handled only under Initialized and Running. General has
 			// no transition for it.
 			transition.Actions.Add(actionContinueSequenceExecution);
@@ -718,35 +718,35 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: NotStarted
 			// When: Start
 			// To: Started
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateStarted);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateStarted);
 			// The only way into Started.
 			stateNotStarted.Transitions.Add((int)InternalSignals.Managers.Start, transition);
 
 			// From: Running
 			// When: Deactivate (Internal Transition)
 			// To: Running
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCriticalError);
 			stateRunning.Transitions.Add((int)InternalSignals.Managers.Deactivate, transition);
 
 			// From: Running
 			// When: Activate (Internal Transition)
 			// To: Running
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCriticalError);
 			stateRunning.Transitions.Add((int)InternalSignals.Managers.Activate, transition);
 
 			// From: Running
 			// When: Start (Internal Transition)
 			// To: Running
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCriticalError);
 			stateRunning.Transitions.Add((int)InternalSignals.Managers.Start, transition);
 
 			// From: Running
 			// When: Close (Internal Transition)
 			// To: Running
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// Applies to every Running substate except Inactive, which overrides Close.
 			transition.Actions.Add(actionProcessCriticalError);
 			stateRunning.Transitions.Add((int)InternalSignals.Managers.Close, transition);
@@ -754,35 +754,35 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: Running
 			// When: InternalSignals.ContinueSequenceExecution (Internal Transition)
 			// To: STATE_ANY
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionContinueSequenceExecution);
 			stateRunning.Transitions.Add((int)InternalSignals.ContinueSequenceExecution, transition);
 
 			// From: Started
 			// When: Activate
 			// To: Activating
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateActivating);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateActivating);
 			// The only path from Initialized into Running is through Activating.
 			stateStarted.Transitions.Add((int)InternalSignals.Managers.Activate, transition);
 
 			// From: Started
 			// When: Close (Internal Transition)
 			// To: Started
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionProcessCriticalError);
 			stateStarted.Transitions.Add((int)InternalSignals.Managers.Close, transition);
 
 			// From: WriteBusy
 			// When: FDTSignals.IDtmParameter.Incoming.GetParameters.Request (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionGetParameters);
 			stateWriteBusy.Transitions.Add((int)FDTSignals.IDtmParameter.Incoming.GetParameters.Request, transition);
 
 			// From: WriteBusy
 			// When: FDTSignals.IDtmParameter.Incoming.SetParameters.Request (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// A second SetParameters, upload or download waits in the queue while one write is in
 			// progress. Reads, documentation and channel requests below are served in place
 			// meanwhile.
@@ -792,42 +792,42 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: WriteBusy
 			// When: FDTSignals.IDtmDocumentation.GetDocumentation.Request (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionGetDocumentation);
 			stateWriteBusy.Transitions.Add((int)FDTSignals.IDtmDocumentation.GetDocumentation.Request, transition);
 
 			// From: WriteBusy
 			// When: FDTSignals.IFdtChannel.GetChannelParameters.Request (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionGetChannelParameters);
 			stateWriteBusy.Transitions.Add((int)FDTSignals.IFdtChannel.GetChannelParameters.Request, transition);
 
 			// From: WriteBusy
 			// When: FDTSignals.IFdtChannel.SetChannelParameters.Request (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionSetChannelParameters);
 			stateWriteBusy.Transitions.Add((int)FDTSignals.IFdtChannel.SetChannelParameters.Request, transition);
 
 			// From: WriteBusy
 			// When: FDTSignals.IDtmOnlineParameter.UploadRequest.Request (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateWriteBusy.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.UploadRequest.Request, transition);
 
 			// From: WriteBusy
 			// When: FDTSignals.IDtmOnlineParameter.DownloadRequest.Request (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionEnqueue);
 			stateWriteBusy.Transitions.Add((int)FDTSignals.IDtmOnlineParameter.DownloadRequest.Request, transition);
 
 			// From: WriteBusy
 			// When: FDTSignals.IDtmOnlineParameter.CancelAction.Request (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// Only WriteBusy acts on a cancel request. Activating and Deactivating queue it, and
 			// Initialized and Inactive refuse it.
 			transition.Actions.Add(actionCancelAction);
@@ -836,7 +836,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: WriteBusy
 			// When: CoDIASignals.FDTParametersPort.UploadDownloadService.StartUpload.Response (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// Service responses to starting or cancelling a transfer are answered with Yield. They
 			// never change state.
 			transition.Actions.Add(actionYield);
@@ -845,21 +845,21 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: WriteBusy
 			// When: CoDIASignals.FDTParametersPort.UploadDownloadService.StartDownload.Response (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionYield);
 			stateWriteBusy.Transitions.Add((int)CoDIASignals.FDTParametersPort.UploadDownloadService.StartDownload.Response, transition);
 
 			// From: WriteBusy
 			// When: CoDIASignals.FDTParametersPort.UploadDownloadService.Cancel.Response (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionYield);
 			stateWriteBusy.Transitions.Add((int)CoDIASignals.FDTParametersPort.UploadDownloadService.Cancel.Response, transition);
 
 			// From: WriteBusy
 			// When: CoDIASignals.FDTParametersPort.UploadDownloadService.UploadFinishedNotification (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// Completion notice from the upload/download service. The host's OnUploadFinished
 			// response is handled separately by Yield.
 			transition.Actions.Add(actionUploadNotification);
@@ -868,28 +868,28 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: WriteBusy
 			// When: FDTSignals.IDtmEvents.OnUploadFinished.Response (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionYield);
 			stateWriteBusy.Transitions.Add((int)FDTSignals.IDtmEvents.OnUploadFinished.Response, transition);
 
 			// From: WriteBusy
 			// When: CoDIASignals.FDTParametersPort.UploadDownloadService.DownloadFinishedNotification (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionDownloadNotification);
 			stateWriteBusy.Transitions.Add((int)CoDIASignals.FDTParametersPort.UploadDownloadService.DownloadFinishedNotification, transition);
 
 			// From: WriteBusy
 			// When: FDTSignals.IDtmEvents.OnDownloadFinished.Response (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			transition.Actions.Add(actionYield);
 			stateWriteBusy.Transitions.Add((int)FDTSignals.IDtmEvents.OnDownloadFinished.Response, transition);
 
 			// From: WriteBusy
 			// When: Deactivate (Internal Transition)
 			// To: WriteBusy
-			transition = new Sanford.StateMachineToolkit.Transition(null);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null);
 			// Deactivate during a write is queued. If it fell through to Running it would be a
 			// critical error.
 			transition.Actions.Add(actionEnqueue);
@@ -898,7 +898,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: WriteBusy
 			// When: ParameterManagerSequenceSignals.SetParameters.Succeeded
 			// To: SubstateHistory(Idle)
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateIdle);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateIdle);
 			// Targets Idle, but through Idle's shallow history this lands back in the substate
 			// that was left when the write began. A failed write ends here too. Failed activation,
 			// deactivation or disposal goes to FatalError instead.
@@ -907,13 +907,13 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: WriteBusy
 			// When: ParameterManagerSequenceSignals.SetParameters.Failed
 			// To: SubstateHistory(Idle)
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateIdle);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateIdle);
 			stateWriteBusy.Transitions.Add((int)ParameterManagerSequenceSignals.SetParameters.Failed, transition);
 
 			// From: WriteBusy
 			// When: ParameterManagerSequenceSignals.UploadRequest
 			// To: SubstateHistory(Idle)
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateIdle);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateIdle);
 			// These sequence signals, not the service responses and notifications above, are what
 			// leave WriteBusy.
 			stateWriteBusy.Transitions.Add((int)ParameterManagerSequenceSignals.UploadRequest, transition);
@@ -921,7 +921,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 			// From: WriteBusy
 			// When: ParameterManagerSequenceSignals.DownloadRequest
 			// To: SubstateHistory(Idle)
-			transition = new Sanford.StateMachineToolkit.Transition(null, stateIdle);
+			transition = new PrireLin.Infrastructure.Statemachine.Transition(null, stateIdle);
 			stateWriteBusy.Transitions.Add((int)ParameterManagerSequenceSignals.DownloadRequest, transition);
 
 		}
@@ -969,24 +969,24 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 
 		private void InitializeHistoryTypes()
 		{
-			stateActivating.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-			stateActive.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-			stateDeactivating.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-			stateDestroyed.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-			stateDisposing.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-			stateFatalError.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-			stateGeneral.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
+			stateActivating.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+			stateActive.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+			stateDeactivating.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+			stateDestroyed.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+			stateDisposing.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+			stateFatalError.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+			stateGeneral.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
 			// Shallow history on Idle is what lets WriteBusy go back to the Idle substate it left.
 			// Upload, download and SetParameters only leave Idle from Active: Deactivating queues
 			// them and Inactive refuses them. Every other state has None, so re-entering it goes
 			// to its initial state.
-			stateIdle.HistoryType = Sanford.StateMachineToolkit.HistoryType.Shallow;
-			stateInactive.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-			stateInitialized.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-			stateNotStarted.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-			stateRunning.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-			stateStarted.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
-			stateWriteBusy.HistoryType = Sanford.StateMachineToolkit.HistoryType.None;
+			stateIdle.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.Shallow;
+			stateInactive.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+			stateInitialized.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+			stateNotStarted.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+			stateRunning.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+			stateStarted.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
+			stateWriteBusy.HistoryType = PrireLin.Infrastructure.Statemachine.HistoryType.None;
 
 		}
 

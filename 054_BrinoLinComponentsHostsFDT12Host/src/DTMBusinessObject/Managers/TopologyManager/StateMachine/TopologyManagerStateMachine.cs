@@ -4,8 +4,8 @@ using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.TypeExtensions;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine;
+using Signals = BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.TopologyManager.StateMachine
 {

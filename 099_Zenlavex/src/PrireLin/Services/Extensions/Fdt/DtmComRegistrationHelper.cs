@@ -39,7 +39,7 @@ namespace PrireLin.Services.Extensions.Fdt
 		{
 			// The GUID is formatted without braces, so they are added here; the trailing backslash
 			// lets subkey names be appended directly.
-			string path = String.Concat(@"\CLSID\{", t.GUID, "}\\");
+			string path = String.Concat(@"CLSID\{", t.GUID, "}\\");
 
 			// CreateSubKey opens the key if it exists, so calling this again for the same type
 			// adds nothing twice.
@@ -63,7 +63,7 @@ namespace PrireLin.Services.Extensions.Fdt
 			// The base DTM category and the threading model removal are applied first; this method
 			// only adds the communication category on top.
 			RegisterDtm(t);
-			string path = String.Concat(@"\CLSID\{", t.GUID, "}\\");
+			string path = String.Concat(@"CLSID\{", t.GUID, "}\\");
 			RegistryKey r = Registry.ClassesRoot.CreateSubKey(path + ImplementedCategoriesKey);
 			r.CreateSubKey(@"{036D1494-387B-11D4-86E1-00E0987270B9}").Close();
 			r.Close();
@@ -75,7 +75,7 @@ namespace PrireLin.Services.Extensions.Fdt
 		/// <param name="t">The type to unregister from COM usage.</param>
 		public static void UnregisterDtm(Type t)
 		{
-			string path = String.Concat(@"\CLSID\{", t.GUID, "}\\");
+			string path = String.Concat(@"CLSID\{", t.GUID, "}\\");
 			// Opening first avoids the exception DeleteSubKeyTree raises when the CLSID key does
 			// not exist, so unregistering twice is harmless.
 			RegistryKey s = Registry.ClassesRoot.OpenSubKey(path);
@@ -94,7 +94,7 @@ namespace PrireLin.Services.Extensions.Fdt
 		/// <param name="t">Type passed by the regasm COM registrar.</param>
 		public static void RegisterGui(Type t)
 		{
-			string path = string.Concat(@"\CLSID\{", t.GUID, "}\\");
+			string path = string.Concat(@"CLSID\{", t.GUID, "}\\");
 			RegistryKey r = Registry.ClassesRoot.CreateSubKey(path);
 			RegistryKey q = r.CreateSubKey(ImplementedCategoriesKey);
 			q.CreateSubKey(@"{036D1495-387B-11D4-86E1-00E0987270B9}").Close();
@@ -123,7 +123,7 @@ namespace PrireLin.Services.Extensions.Fdt
 			// server path is replaced.
 			RegisterGui(t);
 
-			string path = string.Concat(@"\CLSID\{", t.GUID, "}\\");
+			string path = string.Concat(@"CLSID\{", t.GUID, "}\\");
 			string s = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
 			RegistryKey r = Registry.ClassesRoot.OpenSubKey(path + InprocServer32Key, true);
@@ -139,7 +139,7 @@ namespace PrireLin.Services.Extensions.Fdt
 		/// <param name="t">The type to unregister from COM usage.</param>
 		public static void UnregisterGui(Type t)
 		{
-			string path = String.Concat(@"\CLSID\{", t.GUID, "}\\");
+			string path = String.Concat(@"CLSID\{", t.GUID, "}\\");
 			RegistryKey s = Registry.ClassesRoot.OpenSubKey(path, true);
 			if (s != null)
 			{

@@ -17,7 +17,7 @@ namespace PrireLin.Services.Extensions.Fdt
         {
             // Every method builds the same CLSID path from the type's Guid, wrapped in braces as
             // the registry expects.
-            String KeyNow = "\\CLSID\\{" + t.GUID.ToString() + "}\\";
+            String KeyNow = "CLSID\\{" + t.GUID.ToString() + "}\\";
             RegistryKey rk = Registry.ClassesRoot.CreateSubKey(KeyNow + ImplementedCategoriesKey);
             rk.CreateSubKey("{15E5ED7E-7D14-4E1C-9F83-C5C07730153F}").Close();
             rk.Close();
@@ -36,7 +36,7 @@ namespace PrireLin.Services.Extensions.Fdt
         public static void RegisterCommDtm(Type t)
         {
             RegisterDtm(t);
-            String KeyNow = "\\CLSID\\{" + t.GUID.ToString() + "}\\";
+            String KeyNow = "CLSID\\{" + t.GUID.ToString() + "}\\";
             RegistryKey rk =
             Registry.ClassesRoot.CreateSubKey(KeyNow + ImplementedCategoriesKey);
             rk.CreateSubKey("{036D1494-387B-11D4-86E1-00E0987270B9}").Close();
@@ -46,7 +46,7 @@ namespace PrireLin.Services.Extensions.Fdt
 
         public static void UnregisterDtm(Type t)
         {
-            String KeyNow = "\\CLSID\\{" + t.GUID.ToString() + "}\\";
+            String KeyNow = "CLSID\\{" + t.GUID.ToString() + "}\\";
             // Checks the key exists first so unregistering an unregistered type does nothing
             // instead of throwing.
             RegistryKey rk = Registry.ClassesRoot.OpenSubKey(KeyNow);
@@ -59,7 +59,7 @@ namespace PrireLin.Services.Extensions.Fdt
 
         public static void RegisterGui(Type t)
         {
-            String KeyNow = "\\CLSID\\{" + t.GUID.ToString() + "}\\";
+            String KeyNow = "CLSID\\{" + t.GUID.ToString() + "}\\";
             RegistryKey rk = Registry.ClassesRoot.CreateSubKey(KeyNow);
             rk.CreateSubKey(ImplementedCategoriesKey).CreateSubKey("{036D1495-387B-11D4-86E1-00E0987270B9}").Close();
             rk.CreateSubKey(ControlKey).Close();
@@ -76,7 +76,7 @@ namespace PrireLin.Services.Extensions.Fdt
         public static void RegisterWrappedGui(Type t)
         {
             RegisterGui(t);
-            String KeyNow = "\\CLSID\\{" + t.GUID.ToString() + "}\\";
+            String KeyNow = "CLSID\\{" + t.GUID.ToString() + "}\\";
             String strWrapperPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // Replaces the InprocServer32 default value so COM loads the wrapper beside this
             // assembly instead of the managed server; it must run after RegisterGui.
@@ -87,7 +87,7 @@ namespace PrireLin.Services.Extensions.Fdt
 
         public static void UnregisterGui(Type t)
         {
-            String KeyNow = "\\CLSID\\{" + t.GUID.ToString() + "}\\";
+            String KeyNow = "CLSID\\{" + t.GUID.ToString() + "}\\";
             RegistryKey rk = Registry.ClassesRoot.OpenSubKey(KeyNow, true);
             if (rk != null)
             {

@@ -3,13 +3,9 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Text;
 using System.Xml;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.FunctionManager.BusinessLayer;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.ParameterManager.BusinessLayer;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Infrastructure.Logging;
-using CoDIA.Interfaces.Hosts;
-using CoDIA.Interfaces.Hosts.FDT12;
 using PrireLin.DataTypes;
 using PrireLin.Infrastructure.Helper;
 

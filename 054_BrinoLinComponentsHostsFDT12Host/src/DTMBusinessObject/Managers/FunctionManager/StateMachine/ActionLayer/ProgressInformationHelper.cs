@@ -4,13 +4,10 @@ using BrinoLin.Infrastructure.Logging;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.UserInteraction.ProgressInformationService;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module;
-using BrinoLin.Services.Application.UserInteraction.ProgressInformationService.Responses;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Interfaces;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.Logging.Types;
-using BrinoLin.Infrastructure.Types.FormattedString;
 using BrinoLin.Services.Infrastructure.ApplicationService;
 using BrinoLin.Services.Infrastructure.Base.TimerService;
 

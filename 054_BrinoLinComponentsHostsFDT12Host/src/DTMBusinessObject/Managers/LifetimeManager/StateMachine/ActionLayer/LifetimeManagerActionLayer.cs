@@ -2,15 +2,12 @@ using System;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallAdapter;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configuration;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Function.ActionLayer;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.OutgoingMethodCallParameters;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Interfaces;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
-using BrinoLin.Infrastructure.Exceptions.Implementation;
 using BrinoLin.Infrastructure.Logging;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.LifetimeManager.StateMachine.ActionLayer

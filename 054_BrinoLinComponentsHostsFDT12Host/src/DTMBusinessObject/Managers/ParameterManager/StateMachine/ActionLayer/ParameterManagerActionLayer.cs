@@ -6,13 +6,12 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
   using System.Xml;
 
   using BasicDataTypes;
-  using FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.FDTSignals;
-  using FDT12Host.DTMBusinessObject.Managers.Configuration;
-  using FDT12Host.DTMBusinessObject.Types;
-  using FDT12Host.DTMBusinessObject.Types.Interfaces;
+  using DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.FDTSignals;
+  using DTMBusinessObject.Managers.Configuration;
+  using DTMBusinessObject.Types;
+  using DTMBusinessObject.Types.Interfaces;
   using Infrastructure.AsynchronousExecution;
   using Infrastructure.AsynchronousExecution.Implementation;
-  using Infrastructure.Communication;
   using Infrastructure.DesignByContract;
   using Infrastructure.Exceptions;
   using Infrastructure.Logging;
@@ -20,20 +19,17 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
   using Services.Application.DataAccess.DataSynchronizationService;
   using DTMBusinessObject.DTMStateMachine.Signals;
   using DTMBusinessObject.FDTOutgoingCallAdapter;
-  using DTMBusinessObject.Managers.ParameterManager.StateMachine.Connector;
-  using DTMBusinessObject.Managers.ServiceManager.StateMachine.Connector;
-  using DTMStateMachine.Signals.FDTSignals;
+  using static DTMStateMachine.Signals.FDTSignals;
   using PrireLin.DataTypes;
   using PrireLin.Infrastructure.Helper;
-  using PrireLin.Services.Extensions.Fdt.DataAccess;
   using PrireLin.Services.Extensions.Fdt.Helper;
   using Services.Application.UserInteraction.FunctionExecutionService;
   using Services.Extension.Fdt.Application.DataAccess.FdtAdapterService;
-  using Services.Extension.Fdt.Implementation.Clients.Extension.Fdt.DataAccess.FdtAdapterService.FdtAdapterClientData;
+  using static Services.Extension.Fdt.Implementation.Clients.Extension.Fdt.DataAccess.FdtAdapterService.FdtAdapterClientData;
   using Services.Extension.Fdt.Topology;
-  using Services.Implementation.Clients.Application.Communication.UploadDownloadService.UploadDownloadClientData;
+  using static Services.Implementation.Clients.Application.Communication.UploadDownloadService.UploadDownloadClientData;
 
-  using AutomaticBreakpoints = Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic.AutomaticBreakpoints;
+  using AutomaticBreakpoints = Infrastructure.AsynchronousExecution.AutomaticBreakpoints;
   using FDTParametersPort = DTMStateMachine.Signals.CoDIASignals.FDTParametersPort;
   using ParentCommunicationPort = DTMStateMachine.Signals.CoDIASignals.ParentCommunicationPort;
   using IDtmParameter = DTMStateMachine.Signals.FDTSignals.IDtmParameter;

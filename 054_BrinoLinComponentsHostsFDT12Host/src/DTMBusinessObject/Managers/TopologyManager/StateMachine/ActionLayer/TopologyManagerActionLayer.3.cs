@@ -9,7 +9,6 @@ using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Services.Extension.Fdt.Topology;
 using PrireLin.Services.Implementation.Clients.Extension.Fdt.Topology.Fdt121ScanningService;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.TopologyManager.BusinessLayer;
 using PrireLin.Services.Extensions.Fdt.Helper;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.TopologyManager.StateMachine.ActionLayer

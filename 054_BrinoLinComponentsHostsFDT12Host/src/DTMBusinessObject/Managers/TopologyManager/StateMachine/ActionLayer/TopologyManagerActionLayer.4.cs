@@ -12,32 +12,22 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 	using global::BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.TopologyManager.StateMachine.ActionLayer;
 
 	using global::PrireLin.Services.Extensions.Fdt.Helper;
-	using global::Jigfdt.EntityFactory;
 
 
 	using global::BrinoLin.Components.Hosts.FDT12Host;
-	using global::BrinoLin.Components.Hosts.FDT12Host.CommunicationLogging;
-	using global::BrinoLin.Components.Hosts.FDT12Host.DataPersistency;
 	using global::BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject;
     using global::BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine;
-    using global::BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Messages;
     using global::BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
-    using global::BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTEntityFactory;
-    using global::BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTHostContextProvider;
     using global::BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallAdapter;
     using global::BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 
-	using global::BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService.TopologyManagementClientData;
+	using static global::BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService.TopologyManagementClientData;
 	using global::BrinoLin.Services.Extension.Fdt.Topology;
-	using global::BrinoLin.Services.Extension.Fdt.DeviceTypeEngineeringService;
 
-	using global::CoDIA.EventBroker.Client;
 	using global::BrinoLin.Infrastructure.AsynchronousExecution;
-	using global::BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
 	using global::BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 	using global::BrinoLin.Infrastructure.DesignByContract;
 	using global::BrinoLin.Infrastructure.Logging;
-	using global::BrinoLin.Infrastructure.StateMachine;
 	using global::BrinoLin.Infrastructure.Exceptions;
 
     internal partial class TopologyManagerActionLayer

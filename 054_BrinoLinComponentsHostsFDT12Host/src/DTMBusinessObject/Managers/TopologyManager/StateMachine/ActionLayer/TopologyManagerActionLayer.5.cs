@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallAdapter;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Base.StateMachine;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
@@ -21,7 +20,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 
         public void Sequence_Action_ReleaseDtmForSystemTagResponse(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
         {
-            SequenceFunction sequence = Sequence_Action_ReleaseDtmForSystemTagResponse_Proxy;
+            SequenceFunction sequence = Sequence_Action_ReleaseDtmForSystemTagResponse_Proxy_98F85FC0;
             // A null context starts a new run. A disposed one cannot be reused, because its stack
             // and position belong to a finished run.
             if (context == null) context = new SequenceContext();

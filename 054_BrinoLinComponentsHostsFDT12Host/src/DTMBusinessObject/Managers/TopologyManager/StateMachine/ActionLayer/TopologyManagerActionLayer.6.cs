@@ -6,24 +6,17 @@ using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Services.Extension;
-using BrinoLin.Services.Extension.Ipc;
 using BrinoLin.Services.Extension.Fdt;
-using BrinoLin.Services.Extension.Fdt.Transceiver;
 using BrinoLin.Services.Extension.Fdt.Topology;
 using BrinoLin.Services.Extension.Fdt.Topology.TopologyManagementService;
-using BrinoLin.Services.Extension.Fdt.Device.DeviceAccessService;
-using BrinoLin.Services.Extension.Fdt.Device.Types;
 using BrinoLin.Services.Implementation;
-using BrinoLin.Services.Implementation.Agents;
 using BrinoLin.Services.Implementation.Clients;
-using BrinoLin.Services.Implementation.Servers;
 using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService;
-using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService.TopologyManagementClientData;
-using BrinoLin.Components.BasicFoundation.StateMachine.Future;
+using static BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService.TopologyManagementClientData;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
-using AutomaticBreakpoints = BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic.AutomaticBreakpoints;
+using AutomaticBreakpoints = BrinoLin.Infrastructure.AsynchronousExecution.AutomaticBreakpoints;
 
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.TopologyManager.StateMachine.ActionLayer
@@ -35,7 +28,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 	   /// call and asks the frame application for the driver, position 1 turns the outcome into an
 	   /// AllocateDtmInstanceResponse on the providing service.
 	   /// </summary>
-	   public void Sequence_Action_AllocateDtmInstanceRequest(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
+	   public void Sequence_Action_AllocateDtmInstanceRequest_Impl(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
 	   {
 	   		TopologyManagementProvidedService topologyManagementProvidedService = null;
 	   		DtmReference dtmReference = null;
@@ -132,12 +125,27 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 		   }
 	   }
 
+	   // The entry point of the processed body above: CoRoutine.ExecuteSequence runs it through the
+	   // proxy, which takes the arguments back from the context's SequenceParameters.
+	   [SequenceImplementationFound]
+	   private void Sequence_Action_AllocateDtmInstanceRequest_Proxy(SequenceContext context)
+	   {
+	   	object[] parameters = context.SequenceParameters;
+	   	Sequence_Action_AllocateDtmInstanceRequest_Impl(context, (int)parameters[0], (CallRuntimeInformation)parameters[1]);
+	   }
+
+	   public void Sequence_Action_AllocateDtmInstanceRequest(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
+	   {
+	   	context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_Action_AllocateDtmInstanceRequest_Proxy);
+	   	CoRoutine.ExecuteSequence(context, callIdentifier, call);
+	   }
+
        
 	   /// <summary>
 	   /// Forwards a GetDtmParameters request to the driver instance and answers the caller with
 	   /// the parameter string or an error, using the same two-position sequence.
 	   /// </summary>
-	   public void Sequence_Action_GetDtmParametersRequest(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
+	   public void Sequence_Action_GetDtmParametersRequest_Impl(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
 	   {
 	   		TopologyManagementProvidedService provisionedTopologyManagementService = null;
 	   		switch (context.ExecutionPosition)
@@ -215,11 +223,26 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 		   }
 	   }
 
+	   // The entry point of the processed body above: CoRoutine.ExecuteSequence runs it through the
+	   // proxy, which takes the arguments back from the context's SequenceParameters.
+	   [SequenceImplementationFound]
+	   private void Sequence_Action_GetDtmParametersRequest_Proxy(SequenceContext context)
+	   {
+	   	object[] parameters = context.SequenceParameters;
+	   	Sequence_Action_GetDtmParametersRequest_Impl(context, (int)parameters[0], (CallRuntimeInformation)parameters[1]);
+	   }
+
+	   public void Sequence_Action_GetDtmParametersRequest(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
+	   {
+	   	context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_Action_GetDtmParametersRequest_Proxy);
+	   	CoRoutine.ExecuteSequence(context, callIdentifier, call);
+	   }
+
 	   /// <summary>
 	   /// Forwards a SetDtmParameters request to the driver instance and reports the driver's own
 	   /// result code back to the caller.
 	   /// </summary>
-	   public void Sequence_Action_SetDtmParametersRequest(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
+	   public void Sequence_Action_SetDtmParametersRequest_Impl(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
 	   {
 	   		TopologyManagementProvidedService provisionedTopologyManagementService = null;
 	   		switch (context.ExecutionPosition)
@@ -302,6 +325,21 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 				   
 				   throw new ExecutionFinishedException();
 		   }
+	   }
+
+	   // The entry point of the processed body above: CoRoutine.ExecuteSequence runs it through the
+	   // proxy, which takes the arguments back from the context's SequenceParameters.
+	   [SequenceImplementationFound]
+	   private void Sequence_Action_SetDtmParametersRequest_Proxy(SequenceContext context)
+	   {
+	   	object[] parameters = context.SequenceParameters;
+	   	Sequence_Action_SetDtmParametersRequest_Impl(context, (int)parameters[0], (CallRuntimeInformation)parameters[1]);
+	   }
+
+	   public void Sequence_Action_SetDtmParametersRequest(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
+	   {
+	   	context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_Action_SetDtmParametersRequest_Proxy);
+	   	CoRoutine.ExecuteSequence(context, callIdentifier, call);
 	   }
 	}
 }

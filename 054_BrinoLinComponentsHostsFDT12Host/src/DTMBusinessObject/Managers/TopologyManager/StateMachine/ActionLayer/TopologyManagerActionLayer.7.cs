@@ -8,22 +8,19 @@ using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
 
 using BrinoLin.Services.Extension.Fdt.Topology;
 using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService;
-using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService.TopologyManagementClientData;
+using static BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService.TopologyManagementClientData;
 
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Interfaces;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.StateMachineBase.Component;
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.FDTOutgoingCallAdapter;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.StateMachineBase.Manager;
 
 using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.CoDIASignals;
-using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.CoDIASignals.FDTTopologyManagementPort;
+using static BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.CoDIASignals;
+using static BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.CoDIASignals.FDTTopologyManagementPort;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.TopologyManager.StateMachine.ActionLayer
 {

@@ -10,6 +10,8 @@ namespace PrireLin.Services.Extensions.Fdt.Helper
         {
             allAddresses,
             openGUI,
+            // A scan of one segment of the channel (the PnpbDtm FDT adapter, 085, handles it).
+            FromSegmentPlus1,
         }
 
         /// <summary>

@@ -1,0 +1,8 @@
+using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
+using PrireLin.Frameworks.GUIBaseModule;
+
+// The GUI module "Zenlavex.Components.FirmwareDownloadGui" that the function manager's function names: the screen,
+// connected through the GUI framework's control port.
+[assembly: ModuleDefinition(
+	Control = typeof(Zenlavex.Components.FirmwareDownloadGui.FirmwareDownloadGui),
+	ControlPort = typeof(GuiBaseControlPort))]

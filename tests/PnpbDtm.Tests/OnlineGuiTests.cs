@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using BrinoLin.BasicDataTypes;
+using PnpbDtm.DeviceModel.Structure;
+using PnpbDtm.Gui.Diagnosis;
+using PnpbDtm.Gui.Online;
+using PnpbDtm.Shared;
+using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
+using Xunit;
+
+namespace PnpbDtm.Tests
+{
+    public class OnlineGuiTests
+    {
+        /// <summary>
+        /// The live list record of a segment as the gateway sends it: four header bytes, then one little-endian
+        /// entry per bus address (ident number in the low word, state in the high word).
+        /// </summary>
+        private static byte[] LiveListRecord(params uint[] entries)
+        {
+            List<byte> bytes = new List<byte> { 0, 0, 0, 0 };
+            foreach (uint entry in entries)
+                bytes.AddRange(System.BitConverter.GetBytes(entry));
+            return bytes.ToArray();
+        }
+
+        private static SystemOnlineDeviceModel Device(byte[] segment1LiveList)
+        {
+            SystemOnlineDeviceModel device = new SystemOnlineDeviceModel();
+            device.InitializeFull("PnpbDtm", false);
+            // as the device model communication hands the read record to the live list's device filter
+            device.Fap[0].LiveList.DeviceValue = new ByteArrayValue(segment1LiveList);
+            return device;
+        }
+
+        private static SystemOnlineSession Session()
+        {
+            SystemOnlineSession session = new SystemOnlineSession();
+            session.InitializeFull("PnpbDtmSession", true);
+            session.UserInformation.UserCapabilities.Value = PrireLin.DataTypes.EUserCapabilities.Full;
+            return session;
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        [Fact]
+        public void LiveListFilterKeepsThePresentSlaves()
+        {
+            // address 0: nothing; 1: configured and active (ident 0x081A); 2: ident fault only; 3: active, not
+            // configured, with diagnosis
+            SystemOnlineDeviceModel device = Device(LiveListRecord(0x00000000u, 0x0003081Au, 0x01000999u, 0x00420555u));
+
+            LiveListItem[] items = device.Fap[0].LiveList.Value;
+            Assert.Equal(new ushort[] { 1, 2, 3 }, items.Select(i => i.Address).ToArray());
+            Assert.Equal(ECustomDeviceStatus.None, items[0].CustomDeviceStatus);
+            Assert.Equal(ECustomDeviceStatus.UnconfiguredActiveDevice, items[2].CustomDeviceStatus);
+            Assert.Equal(ECustomDeviceDiag.ProfinetConfigError, items[2].CustomDeviceDiag);
+        }
+
+        [Fact]
+        public void OnlineScreenShowsEachSegmentWithItsLiveList()
+        {
+            using (GuiHost<OnlineGui> host = new GuiHost<OnlineGui>(Device(LiveListRecord(0u, 0x0003081Au)), Session(), DataObjectSession.SessionType.Online))
+            {
+                Assert.Same(BrinoLin.Infrastructure.Exceptions.CoDIAException.Success, host.ActivationResult);
+                TabControl tabs = (TabControl)host.Field("tabcontrolOnline");
+                Assert.Equal(new[] { "tabpageGateway", "tabpageSegment1", "tabpageSegment2", "tabpageSegment3", "tabpageSegment4" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Name).ToArray());
+                // each segment page shows the live list of its own FAP slot of the online device model
+                for (int segment = 0; segment < PnpbConst.NumOfChannels; segment++)
+                {
+                    LiveListTable liveList = AllControls(tabs.TabPages[segment + 1]).OfType<LiveListTable>().Single();
+                    Assert.True(liveList.FullDataPathValid);
+                    Assert.Equal(string.Format("Fap[{0}].LiveList", segment), liveList.FullDataPath.ToString());
+                }
+            }
+        }
+
+        [Fact]
+        public void DiagnosisScreenIsReadOnly()
+        {
+            using (GuiHost<DiagnosisGui> host = new GuiHost<DiagnosisGui>(Device(LiveListRecord(0u)), Session(), DataObjectSession.SessionType.Online))
+            {
+                PrireLin.Frameworks.GUIBase.GuiManager guiManager = (PrireLin.Frameworks.GUIBase.GuiManager)host.Field("guiManager");
+                Assert.Equal(PrireLin.Frameworks.GUIBase.SessionState.LockedUser, guiManager.SessionState & PrireLin.Frameworks.GUIBase.SessionState.LockedUser);
+            }
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using System.Xml;
+using Jigfdt.Fdt100;
+using Xunit;
+
+namespace Zenlavex.Tests
+{
+    public class HostTests
+    {
+        [Fact]
+        public void DtmAnswersItsDeviceIdentificationForTheObtanorProtocolOnly()
+        {
+            var dtm = new Zenlavex.Hosts.Dtm.Zenlavex();
+            string identification = ((IDtmInformation2)dtm).GetDeviceIdentificationInformation(string.Empty, "036d1499-387b-11d4-86e1-00e0987270b9");
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(identification);
+            Assert.Equal("09A8", doc.SelectSingleNode("//@*[local-name()='identNumber']").Value);
+            Assert.Equal(string.Empty, ((IDtmInformation2)dtm).GetDeviceIdentificationInformation(string.Empty, "DFC98364-DAB8-493B-BB92-23B3F92FEBCD"));
+        }
+
+        private static Zenlavex.Hosts.Dtm.Zenlavex StartNew(TestFrame frame)
+        {
+            var dtm = new Zenlavex.Hosts.Dtm.Zenlavex();
+            XmlDocument information = new XmlDocument();
+            information.LoadXml(((IDtmInformation)dtm).GetInformation());
+            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
+            string init = "<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>";
+            Assert.True(((IDtm)dtm).InitNew(init));
+            Assert.True(((IDtm)dtm).Environment("Zenlavex1", frame));
+            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
+            return dtm;
+        }
+
+        /// <summary>
+        /// The frame saves a new DTM with its project and opens it again: the loaded DTM starts from
+        /// the saved data and gives the interface unit's slave bus parameter set back (ident number
+        /// 0x09A8).
+        /// </summary>
+        [Fact]
+        public void SavedDtmLoadsAgain()
+        {
+            var dtm = StartNew(new TestFrame());
+            PropertyBag bag = new PropertyBag();
+            ((Jigfdt.COMInterop.UCOMIPersistPropertyBag)dtm).Save(bag, true, true);
+            Assert.NotEmpty(bag.Values);
+
+            var loaded = new Zenlavex.Hosts.Dtm.Zenlavex();
+            ((Jigfdt.COMInterop.UCOMIPersistPropertyBag)loaded).Load(bag, null);
+            Assert.True(((IDtm)loaded).Environment("Zenlavex1", new TestFrame()));
+            Assert.True(((IDtm)loaded).Config(TestFrame.UserInfo("planningEngineer")));
+            XmlDocument reloaded = new XmlDocument();
+            reloaded.LoadXml(((IDtmParameter)loaded).GetParameters("FDT"));
+            XmlElement bus = (XmlElement)reloaded.SelectSingleNode("//*[local-name()='MasterSlaveBus']");
+            Assert.Contains("09A8", bus.GetAttribute("busMasterConfigurationPart"));
+        }
+
+        [Fact]
+        public void DtmStartsItsDeviceApplication()
+        {
+            var dtm = new Zenlavex.Hosts.Dtm.Zenlavex();
+            XmlDocument information = new XmlDocument();
+            information.LoadXml(((IDtmInformation)dtm).GetInformation());
+            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
+            Assert.NotNull(deviceType);
+            string init = "<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>";
+            Assert.True(((IDtm)dtm).InitNew(init));
+            TestFrame frame = new TestFrame();
+            Assert.True(((IDtm)dtm).Environment("Zenlavex1", frame));
+            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
+            Assert.Contains("OfflineGui", ((IDtm)dtm).GetFunctions(string.Empty));
+        }
+    }
+}
