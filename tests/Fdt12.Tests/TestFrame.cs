@@ -51,6 +51,17 @@ namespace Fdt12.Tests
         {
         }
 
+        public void OnApplicationClosed(string invokeId) { }
+        public void OnChannelFunctionChanged(string systemTag, string channelPath) { }
+        public void OnDownloadFinished(string invokeId, bool success) { }
+        public void OnErrorMessage(string systemTag, string errorMessage) { }
+        public void OnFunctionChanged(string systemTag) { }
+        public void OnInvokedFunctionFinished(string invokeId, bool success) { }
+        public void OnPrint(string systemTag, string functionCall) { }
+        public void OnProgress(string systemTag, string title, short percent, bool show) { }
+        public void OnScanResponse(string invokeId, string response) { }
+        public void OnUploadFinished(string invokeId, bool success) { }
+
         /// <summary>The FDT user information document that the frame passes to Config.</summary>
         public static string UserInfo(string userLevel) =>
             "<FDT xmlns=\"x-schema:FDTUserInformationSchema.xml\"><FDTUserInformation userName=\"test\" userLevel=\"" + userLevel + "\" administrator=\"0\" oemService=\"0\"/></FDT>";
