@@ -10,7 +10,7 @@ using PrireLin.Frameworks.GUIBase.StandardControls;
 namespace PnioComm.Shared.Controls;
 
 [ToolboxItem(true)]
-public class IdentificationAreaOffline : IdentificationAreaBase
+public partial class IdentificationAreaOffline : IdentificationAreaBase
 {
     #region Construction / Destruction
 

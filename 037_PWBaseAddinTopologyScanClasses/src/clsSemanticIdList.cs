@@ -536,8 +536,8 @@ namespace PWBaseAddin.TopologyScan.Classes
                         elem = doc.CreateElement("IdValue");
                         valueselement.AppendChild(elem);
 
-                        // Inside IdValue, protocolSpecificName carries SemanticName and ident:name
-                        // carries Name. This is the reverse of the top-level mapping.
+                        // Inside IdValue, protocolSpecificName carries Name and ident:name carries
+                        // SemanticName, as SetData(XmlElement) reads them back.
                         attr = doc.CreateAttribute("ident", "protocolSpecificName", "x-schema:DTMIdentSchema.xml");
                         if (semid.NotAppliccable)
                         {
@@ -545,12 +545,12 @@ namespace PWBaseAddin.TopologyScan.Classes
                         }
                         else
                         {
-                            attr.Value = semid.SemanticName;
+                            attr.Value = semid.Name;
                         }
                         elem.Attributes.Append(attr);
 
                         attr = doc.CreateAttribute("ident", "name", "x-schema:DTMIdentSchema.xml");
-                        attr.Value = semid.Name;
+                        attr.Value = semid.SemanticName;
                         elem.Attributes.Append(attr);
 
                         if (semid.RegExprFlag)

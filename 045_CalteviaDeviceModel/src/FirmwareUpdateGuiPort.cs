@@ -1,12 +1,8 @@
 using System;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
-using BrinoLin.Services.Foundation.ErrorReporting;
-using BrinoLin.Services.Application.DataAccess.DataSubscriptionService;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
-using PrireLin.ApplicationFramework.SdmGui;
-using CoDIA.Foundation.Core;
 using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.DataObjects;

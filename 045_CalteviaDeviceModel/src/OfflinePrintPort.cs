@@ -58,8 +58,8 @@ namespace Caltevia.DeviceModel
                 "OfflinePrint.DeviceNode.Caption", "9498953d-86ee-448b-96c9-04af078224f8", "Device", "."));
 
             //General subnode
-            AddSubNode(deviceNode.AddSubNode(resourceManager.GetString("Caltevia.DeviceModel.Strings", 
-                "OfflinePrint.DeviceNode.GeneralNode.Caption", "8b05daaf-d9f3-48a4-ba18-49b7d08ca444", "General", ".")),
+            AddSubNode(deviceNode, resourceManager.GetString("Caltevia.DeviceModel.Strings", 
+                "OfflinePrint.DeviceNode.GeneralNode.Caption", "8b05daaf-d9f3-48a4-ba18-49b7d08ca444", "General", "."),
                 sessionData.ObtanorAddress.Address, sessionData.PhysicalBlock.StdBlockParameters.TAG_DESC,
                 sessionData.PhysicalBlock.StdBlockParameters.STRATEGY,
                 sessionData.PhysicalBlock.StdBlockParameters.ALERT_KEY,
@@ -68,8 +68,8 @@ namespace Caltevia.DeviceModel
                 sessionData.PhysicalBlock.DEVICE_INSTAL_DATE);
             
             //Configuration subnode
-            AddSubNode(deviceNode.AddSubNode(resourceManager.GetString("Caltevia.DeviceModel.Strings",
-                "OfflinePrint.DeviceNode.ConfigurationNode.Caption", "d0f4aca9-cfe4-4a1c-a2d4-dcdc5b154b7e", "Configuration", ".")),
+            AddSubNode(deviceNode, resourceManager.GetString("Caltevia.DeviceModel.Strings",
+                "OfflinePrint.DeviceNode.ConfigurationNode.Caption", "d0f4aca9-cfe4-4a1c-a2d4-dcdc5b154b7e", "Configuration", "."),
                 sessionData.PhysicalBlock.CALTEVIA_MODE,
                 sessionData.PhysicalBlock.IDENT_NUMBER_SELECTOR,
                 sessionData.PhysicalBlock.COND_STATUS_DIAG);
@@ -248,10 +248,10 @@ namespace Caltevia.DeviceModel
                     {
                         printVisitor.AddDataObjectToTreenode(sessionData.DOFunctionBlock[bi].StdBlockParameters.TARGET_MODE);
                         // The DO-backed channel lists its process data according to the sensor
-                        // mode of its own transducer block k. INVERT appears only in Clocked mode.
+                        // mode of its own transducer block k. INVERT appears only in Binary mode.
                         // Fail-safe data is left out entirely in Counter mode. Frequency mode uses
                         // FSAFE_VAL, and every other non-counter mode uses FSAFE_VAL_D.
-                        if (sessionData.VCTransducerBlock[k].SENSOR_BI_MODE.Value == EBiMode.Clocked)
+                        if (sessionData.VCTransducerBlock[k].SENSOR_BI_MODE.Value == EBiMode.Binary)
                             printVisitor.AddDataObjectToTreenode(sessionData.DOFunctionBlock[bi].INVERT);
                         if (sessionData.VCTransducerBlock[k].SENSOR_BI_MODE.Value != EBiMode.Counter)
                         {

@@ -1,30 +1,18 @@
-using CoDIA;
-using CoDIA.Device;
-using BrinoLin.Frameworks.DeviceAnalysis;
-using BrinoLin.Frameworks.DeviceAnalysis.Framework;
-using BrinoLin.Services.DeviceFunctions;
-using BrinoLin.Services.DeviceFunctions.OnlineInteraction;
 using PrireLin.Frameworks.BaseModules;
 using PrireLin.Frameworks.DataObjects.DataObjects;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 using PrireLin.Services.Application.DataAccess;
 using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
-using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes.Modifiable;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure;
 using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
-using PrireLin.Services.Application.FunctionCaller;
 using Caltevia.DeviceModel.DataObjects;
 using Caltevia.DeviceModel.Structure;
-using PrireLin.Frameworks.DataObjects.DataObjects.ModificationState;
-using PrireLin.Frameworks.DataObjects.DataObjects.ModificationState.Dialog;
-using PrireLin.Frameworks.DataObjects.Enums.VALCPositionerFB;
 
 namespace Caltevia.DeviceModel
 {

@@ -6,10 +6,6 @@ using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
-using BrinoLin.Frameworks.DataObjects;
-using BrinoLin.Infrastructure.FrameworkSupport;
-using BrinoLin.Frameworks.DataObjects.ConfigurationDataObjects;
-using BrinoLin.Frameworks.DataObjects.RulesAndDependencies;
 using Caltevia.DeviceModel.Structure;
 
 namespace Caltevia.DeviceModel
@@ -63,8 +59,8 @@ namespace Caltevia.DeviceModel
             // breakpoint is set.
             if (BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context))
                 System.Diagnostics.Debugger.Break();
-            // Suspended after the only step tells the coroutine runner that this pass is over.
-            context.ExecutionState = BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext.SequenceExecutionState.Suspended;
+            // Finished after the only step tells the coroutine runner that the sequence is over.
+            context.ExecutionState = BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext.SequenceExecutionState.Finished;
             return;
         }
 
@@ -116,8 +112,8 @@ namespace Caltevia.DeviceModel
 
             if (BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context))
                 System.Diagnostics.Debugger.Break();
-            // Suspended marks the end of this single-step pass for the coroutine runner.
-            context.ExecutionState = BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext.SequenceExecutionState.Suspended;
+            // Finished marks the end of this single-step sequence for the coroutine runner.
+            context.ExecutionState = BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext.SequenceExecutionState.Finished;
             return;
         }
 

@@ -1,9 +1,10 @@
 using BrinoLin.BasicDataTypes;
-using CoDIA.DataTypes;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
-using BrinoLin.Frameworks.DeviceApplicationModules.DeviceModel;
+using System;
 using BrinoLin.Infrastructure.AsynchronousExecution;
+using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
+using DeviceModelCommunicationManager = PrireLin.Frameworks.BaseModules.DeviceModelCommunicationManager;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
@@ -169,9 +170,42 @@ namespace Caltevia.DeviceModel
         /// <param name="parameters">Additional parameters of the device identification</param>
         public override void Sequence_DeviceIdentification(SequenceContext context, IExplicitDataObjectCommunicationServer explicitComm, int numberOfOpenConnections, OpenRequestParameters parameters)
         {
+            if (context == null)
+                context = new SequenceContext();
+            if (context.IsDisposed())
+                throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_DeviceIdentification_Proxy);
+            CoRoutine.ExecuteSequence(context, new object[] { explicitComm, numberOfOpenConnections, parameters });
+        }
+
+        [SequenceImplementationFound]
+        private void Sequence_DeviceIdentification_Proxy(SequenceContext context)
+        {
+            object[] parameters = context.SequenceParameters;
+            Sequence_DeviceIdentification_Impl(context, (IExplicitDataObjectCommunicationServer)parameters[0], (int)parameters[1], (OpenRequestParameters)parameters[2]);
+        }
+
+        private void Sequence_DeviceIdentification_Impl(SequenceContext context, IExplicitDataObjectCommunicationServer explicitComm, int numberOfOpenConnections, OpenRequestParameters parameters)
+        {
+            CoDIAException result = null;
+            if (context.ExecutionPosition < 0)
+                throw new ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            if (context.ExecutionPosition > 3)
+                throw new ExecutionFinishedException();
+            // On every resume the result pushed before the yield is restored.
+            if (context.ExecutionPosition != 0)
+                result = (CoDIAException)context.PopObject();
+            if (context.ExecutionPosition == 1)
+                goto Position1;
+            if (context.ExecutionPosition == 2)
+                goto Position2;
+            if (context.ExecutionPosition == 3)
+                goto Position3;
+
             // Starts as a failure and is replaced only when the device ID matches, so a failed
             // read, a timeout or a mismatch all end the sequence as failed identification.
-            CoDIAException result = new DeviceModelCommunicationManager.DeviceIdentificationFailedException();
+            result = new DeviceModelCommunicationManager.DeviceIdentificationFailedException();
 
             // Get device ID to determine if device is supported by application
             explicitComm.Sequence_ReadMultipleDataObjectsRequest(context.NewChild(), 0, new IDataObjectBase[]
@@ -179,61 +213,69 @@ namespace Caltevia.DeviceModel
                 OnlineDeviceModel.PhysicalBlock.DEVICE_ID
             });
             context.Yield();
+            if (context.WaitForResponse(1))
+                goto SAVE_STATE;
+            context.BreakAfterYield = true;
 
-            // Handle the read result and exit the sequence if it fails
-            if (!context.WaitForResponse(1))
-                context.BreakAfterYield = true;
-
+            Position1:
             // Check if result of read device ID is successful
-            if (context.ExecutionResult.IsSuccessful())
+            if (!context.ExecutionResult.IsSuccessful())
+                goto END;
+
+            // The ID read from the device is compared with the ID fixed for this device type;
+            // any other value leaves the result as failure and goes to the mismatch message.
+            if (OnlineDeviceModel.PhysicalBlock.DEVICE_ID.Value == OnlineDeviceModel.PhysicalBlock.DeviceId_Static.Value)
             {
-                // The ID read from the device is compared with the ID fixed for this device type;
-                // any other value leaves the result as failure and goes to the mismatch message.
-                if (OnlineDeviceModel.PhysicalBlock.DEVICE_ID.Value == OnlineDeviceModel.PhysicalBlock.DeviceId_Static.Value)
+                result = CoDIAException.Success;   // Everything passed 
+
+                // Reset actual identification error
+                _lastDeviceIdentError = ELastDeviceIdentError.None;
+
+                // Operating mode and write lock are read only after the type check passed, so
+                // these values are never taken from an unsupported device.
+                explicitComm.Sequence_ReadMultipleDataObjectsRequest(context.NewChild(), 0, new IDataObjectBase[]
                 {
-                    result = CoDIAException.Success;   // Everything passed 
-
-                    // Reset actual identification error
-                    _lastDeviceIdentError = ELastDeviceIdentError.None;
-
-                    // Operating mode and write lock are read only after the type check passed, so
-                    // these values are never taken from an unsupported device.
-                    explicitComm.Sequence_ReadMultipleDataObjectsRequest(context.NewChild(), 0, new IDataObjectBase[]
-                    {
-                       OnlineDeviceModel.PhysicalBlock.CALTEVIA_MODE,
-                       OnlineDeviceModel.PhysicalBlock.TEMP_WRITE_LOCK
-                    });
-                    context.Yield();
-
-                    // Handle the read result and exit the sequence if it fails
-                    if (!context.WaitForResponse(2))
-                        context.BreakAfterYield = true;
-                }
-                else
-                {
-                    /* Do not show products with false product identifier */
-                    // Show error message only if the last one was not showing the same error
-                    if (_lastDeviceIdentError != ELastDeviceIdentError.DeviceType)
-                    {
-                        MessagingServer.ShowErrorMessageRequest(context.RequestIdentifier,
-                            new LocalizedStringValue("Caltevia.DeviceModel.Strings", "DeviceIdentification.Error.Messageboxtitle", "447895ec-b8df-4133-a2cc-e9cf6659429b",
-                                "Error identifying device", "Title of error message box stating that device identification failed (Device ID)"),
-                            new LocalizedStringValue("Caltevia.DeviceModel.Strings", "DeviceIdentification.Error.Messageboxtext", "00000000-0003-0000-0034-000000000001",
-                                "The detected product is not supported by this application: {0}", "Error message of device model when product code is incorrect during device identification",
-                                OnlineDeviceModel.PhysicalBlock.DEVICE_ID.Value));
-                        context.Yield();
-
-                        // Waits for the user to close the message box; on failure the sequence
-                        // stops after the yield, but the result stays failure.
-                        if (!context.WaitForResponse(3))
-                            context.BreakAfterYield = true;
-                    }
-                    // Set after the message request whether or not it succeeded, so a failed
-                    // message box still suppresses repeats of the same mismatch.
-                    _lastDeviceIdentError = ELastDeviceIdentError.DeviceType;   // Remember actual error
-                }
+                   OnlineDeviceModel.PhysicalBlock.CALTEVIA_MODE,
+                   OnlineDeviceModel.PhysicalBlock.TEMP_WRITE_LOCK
+                });
+                context.Yield();
+                if (context.WaitForResponse(2))
+                    goto SAVE_STATE;
+                context.BreakAfterYield = true;
+                goto Position2;
             }
+
+            /* Do not show products with false product identifier */
+            // Show error message only if the last one was not showing the same error
+            if (_lastDeviceIdentError != ELastDeviceIdentError.DeviceType)
+            {
+                MessagingServer.ShowErrorMessageRequest(context.RequestIdentifier,
+                    new LocalizedStringValue("Caltevia.DeviceModel.Strings", "DeviceIdentification.Error.Messageboxtitle", "447895ec-b8df-4133-a2cc-e9cf6659429b",
+                        "Error identifying device", "Title of error message box stating that device identification failed (Device ID)"),
+                    new LocalizedStringValue("Caltevia.DeviceModel.Strings", "DeviceIdentification.Error.Messageboxtext", "00000000-0003-0000-0034-000000000001",
+                        "The detected product is not supported by this application: {0}", "Error message of device model when product code is incorrect during device identification",
+                        OnlineDeviceModel.PhysicalBlock.DEVICE_ID.Value));
+                context.Yield();
+                // Waits for the user to close the message box; the result stays failure.
+                if (context.WaitForResponse(3))
+                    goto SAVE_STATE;
+                context.BreakAfterYield = true;
+            }
+
+            Position3:
+            // Set after the message request whether or not it succeeded, so a failed
+            // message box still suppresses repeats of the same mismatch.
+            _lastDeviceIdentError = ELastDeviceIdentError.DeviceType;   // Remember actual error
+            goto END;
+
+            Position2:
+            END:
             context.SetSequenceResult(result);
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+            return;
+
+            SAVE_STATE:
+            context.PushObject(result);
         }
         #endregion
         #endregion
@@ -267,45 +309,74 @@ namespace Caltevia.DeviceModel
         /// </summary>
         protected override void Sequence_IsDeviceDataChanged(SequenceContext context)
         {
+            if (context == null)
+                context = new SequenceContext();
+            if (context.IsDisposed())
+                throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_IsDeviceDataChanged_Proxy);
+            CoRoutine.ExecuteSequence(context, new object[0]);
+        }
+
+        [SequenceImplementationFound]
+        private void Sequence_IsDeviceDataChanged_Proxy(SequenceContext context)
+        {
+            Sequence_IsDeviceDataChanged_Impl(context);
+        }
+
+        private void Sequence_IsDeviceDataChanged_Impl(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0)
+                throw new ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            if (context.ExecutionPosition > 1)
+                throw new ExecutionFinishedException();
+            if (context.ExecutionPosition == 1)
+                goto Position1;
+
             // Without an open connection no device values can be read, so the state falls through
             // to unchanged.
-            if (Dataset.CommunicationInformation.ConnectionState.Value == EConnectionState.Open)
+            if (Dataset.CommunicationInformation.ConnectionState.Value != EConnectionState.Connected)
+                goto UNCHANGED;
+
+            // Check device version
+            base.ExplicitDataObjectCommunicationServer.Sequence_ReadDataObjectRequest(context.NewChild(), OnlineDeviceModel.PhysicalBlock.IM_REV);
+            context.Yield();
+            if (context.WaitForResponse(1))
+                return;
+            context.BreakAfterYield = true;
+
+            Position1:
+            // We only care for a reliable result when we already read the IM_REV
+            if (context.ExecutionResult.IsSuccessful())
             {
-                // Check device version
-                base.ExplicitDataObjectCommunicationServer.Sequence_ReadDataObjectRequest(context.NewChild(), OnlineDeviceModel.PhysicalBlock.IM_REV);
-                context.Yield();
-
-                if (!context.WaitForResponse(1))
-                    context.BreakAfterYield = true;
-
-                // We only care for a reliable result when we already read the IM_REV
-                if (context.ExecutionResult.IsSuccessful())
-                {
-                    // Case 1: Device version is not known in hostdata
-                    if (OnlineDeviceModel.PhysicalBlock.IM_REV.Value == 0)
-                        if (string.IsNullOrEmpty(Dataset.OnlineOfflineDatasetSync.LastUpDownloadSerial.Value) ||
-                            OnlineDeviceModel.PhysicalBlock.DEVICE_SER_NUM.Value != Dataset.OnlineOfflineDatasetSync.LastUpDownloadSerial.Value)
-                        {
-                            // Not downloaded or wrong serial number
-                            context.SetSequenceResult(CoDIAException.Success, EDeviceDataState.DifferentDevice);
-                            // Returns early so the revision check below cannot overwrite the
-                            // different-device result.
-                            return;
-                        }
-
-                    // Case 2: Device version is given
-                    if (OnlineDeviceModel.PhysicalBlock.IM_REV.Value != Dataset.OnlineOfflineDatasetSync.LastUpDownloadStRev.Value)
+                // Case 1: Device version is not known in hostdata
+                if (OnlineDeviceModel.PhysicalBlock.IM_REV.Value == 0)
+                    if (string.IsNullOrEmpty(Dataset.OnlineOfflineDatasetSync.LastUpDownloadSerial.Value) ||
+                        OnlineDeviceModel.PhysicalBlock.DEVICE_SER_NUM.Value != Dataset.OnlineOfflineDatasetSync.LastUpDownloadSerial.Value)
                     {
-                        // Different Device version
-                        context.SetSequenceResult(CoDIAException.Success, EDeviceDataState.DeviceDataOutdatedOrUnknown);
+                        // Not downloaded or wrong serial number
+                        context.SetSequenceResult(CoDIAException.Success, EDeviceDataState.DownloadRequired);
+                        context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+                        // Returns early so the revision check below cannot overwrite the
+                        // different-device result.
                         return;
                     }
+
+                // Case 2: Device version is given
+                if (OnlineDeviceModel.PhysicalBlock.IM_REV.Value != Dataset.OnlineOfflineDatasetSync.LastUpDownloadStRev.Value)
+                {
+                    // Different Device version
+                    context.SetSequenceResult(CoDIAException.Success, EDeviceDataState.UploadRequired);
+                    context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+                    return;
                 }
             }
 
+            UNCHANGED:
             // Also reached when the connection is not open or when the IM_REV read fails, so in
             // those cases the device data is reported as unchanged rather than as an error.
-            context.SetSequenceResult(CoDIAException.Success, EDeviceDataState.DeviceDataUnchanged);
+            context.SetSequenceResult(CoDIAException.Success, EDeviceDataState.Nothing);
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BrinoLin.Infrastructure.Logging.Interfaces;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 using PrireLin.DataTypes;

@@ -1,11 +1,9 @@
 using System;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
-using BrinoLin.Infrastructure.Logging.Interfaces;
 using BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 using BrinoLin.Services.Application.UserInteraction.MessagingService;
-using BrinoLin.Services.Foundation.DeviceCommunication.DeviceAgentManager;
 using PrireLin.DataTypes;
 using PrireLin.Frameworks.FunctionManager;
 

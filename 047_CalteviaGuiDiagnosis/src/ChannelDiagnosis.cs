@@ -233,7 +233,7 @@ namespace Caltevia.Gui.Diagnosis
             this.tooltipProxy.SetAdvancedTooltipProxyDetected(this.messageareaAdditionalInfos, true);
             this.messageareaAdditionalInfos.AutoSize = true;
             this.messageareaAdditionalInfos.AutoSizeDirection = AutoSizeDirection.Vertical;
-            this.messageareaAdditionalInfos.DefaultMessageLayout = MessageLayout.TextOnly;
+            this.messageareaAdditionalInfos.DefaultMessageLayout = MessageLayout.Horizontal;
             this.messageareaAdditionalInfos.Dock = System.Windows.Forms.DockStyle.Top;
             this.messageareaAdditionalInfos.Location = new System.Drawing.Point(64, 0);
             this.messageareaAdditionalInfos.Name = "messageareaAdditionalInfos";

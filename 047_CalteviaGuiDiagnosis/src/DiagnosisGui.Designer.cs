@@ -60,7 +60,7 @@ namespace Caltevia.Gui.Diagnosis
             // 
             // guiManager
             // 
-            this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.ModuleLightMode;
+            this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OnlineApplication;
             // 
             // interactionManager
             // 
@@ -104,7 +104,7 @@ namespace Caltevia.Gui.Diagnosis
             // 
             // actionArea
             // 
-            this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.Cancel;
+            this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.CloseOnly;
             this.actionArea.ButtonSize = new System.Drawing.Size(100, 23);
             this.actionArea.Dock = System.Windows.Forms.DockStyle.Top;
             this.actionArea.Location = new System.Drawing.Point(0, 0);

@@ -1,10 +1,7 @@
 using System.Windows.Forms;
 
-using PrireLin.Components.PAL;
 using PrireLin.Frameworks.GUIBase;
 
-using PrireLin.DDT.Components.DataAccess.PalParameter;
-using PrireLin.DDT.Components.DataAccess;
 
 
 namespace Caltevia.Gui.Diagnosis

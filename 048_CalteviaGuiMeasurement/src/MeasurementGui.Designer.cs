@@ -126,7 +126,7 @@ namespace Caltevia.Gui.Measurement
             // 
             // guiManager
             // 
-            this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.ControlDashboard;
+            this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OnlineApplication;
             // 
             // interactionManager
             // 
@@ -166,9 +166,9 @@ namespace Caltevia.Gui.Measurement
             // 
             // actionArea
             // 
-            this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.OkCancelHelp;
+            this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.OkCancel;
             this.actionArea.ButtonSize = new System.Drawing.Size(100, 23);
-            this.actionArea.DefaultButton = PrireLin.Frameworks.GUIBase.SessionAction.Help;
+            this.actionArea.DefaultButton = PrireLin.Frameworks.GUIBase.SessionAction.None;
             this.actionArea.Dock = System.Windows.Forms.DockStyle.Top;
             this.actionArea.Location = new System.Drawing.Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.actionArea, true);
@@ -201,7 +201,7 @@ namespace Caltevia.Gui.Measurement
             // 
             // splitterMain
             // 
-            this.splitterMain.BackgroundStyle = PrireLin.Components.GUI.NativeControls.CollapsibleSplitterBackground.SystemColors_Control;
+            this.splitterMain.BackgroundStyle = PrireLin.Components.GUI.NativeControls.CollapsibleSplitterBackground.None;
             this.splitterMain.Location = new System.Drawing.Point(191, 0);
             this.splitterMain.Name = "splitterMain";
             this.splitterMain.ShowArrows = true;
@@ -303,14 +303,14 @@ namespace Caltevia.Gui.Measurement
             this.pictureboxBiChProcessDataSimulateFEnabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("SIMULATE_F.IsActive");
             this.pictureboxBiChProcessDataSimulateFEnabled.DataPathValid = true;
             this.pictureboxBiChProcessDataSimulateFEnabled.Dock = System.Windows.Forms.DockStyle.Top;
-            this.pictureboxBiChProcessDataSimulateFEnabled.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Label;
+            this.pictureboxBiChProcessDataSimulateFEnabled.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Automatic;
             this.pictureboxBiChProcessDataSimulateFEnabled.LabelOptions.Visible = true;
             this.pictureboxBiChProcessDataSimulateFEnabled.LabelSettings.Visible = false;
             this.pictureboxBiChProcessDataSimulateFEnabled.Location = new System.Drawing.Point(182, 114);
             this.guiManager.SetManagedByGuiFramework(this.pictureboxBiChProcessDataSimulateFEnabled, true);
             this.pictureboxBiChProcessDataSimulateFEnabled.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.pictureboxBiChProcessDataSimulateFEnabled.Name = "pictureboxBiChProcessDataSimulateFEnabled";
-            this.pictureboxBiChProcessDataSimulateFEnabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.pictureboxBiChProcessDataSimulateFEnabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.pictureboxBiChProcessDataSimulateFEnabled.PictureboxOptions.Size = new System.Drawing.Size(16, 8);
             this.pictureboxBiChProcessDataSimulateFEnabled.RootPathProvider = this.sectionBiChGeneral;
             this.pictureboxBiChProcessDataSimulateFEnabled.Size = new System.Drawing.Size(386, 8);
@@ -326,14 +326,14 @@ namespace Caltevia.Gui.Measurement
             this.pictureboxBiChProcessDataSimulateDEnabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("SIMULATE_D.IsActive");
             this.pictureboxBiChProcessDataSimulateDEnabled.DataPathValid = true;
             this.pictureboxBiChProcessDataSimulateDEnabled.Dock = System.Windows.Forms.DockStyle.Top;
-            this.pictureboxBiChProcessDataSimulateDEnabled.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Label;
+            this.pictureboxBiChProcessDataSimulateDEnabled.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Automatic;
             this.pictureboxBiChProcessDataSimulateDEnabled.LabelOptions.Visible = true;
             this.pictureboxBiChProcessDataSimulateDEnabled.LabelSettings.Visible = false;
             this.pictureboxBiChProcessDataSimulateDEnabled.Location = new System.Drawing.Point(182, 102);
             this.guiManager.SetManagedByGuiFramework(this.pictureboxBiChProcessDataSimulateDEnabled, true);
             this.pictureboxBiChProcessDataSimulateDEnabled.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.pictureboxBiChProcessDataSimulateDEnabled.Name = "pictureboxBiChProcessDataSimulateDEnabled";
-            this.pictureboxBiChProcessDataSimulateDEnabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.pictureboxBiChProcessDataSimulateDEnabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.pictureboxBiChProcessDataSimulateDEnabled.PictureboxOptions.Size = new System.Drawing.Size(16, 8);
             this.pictureboxBiChProcessDataSimulateDEnabled.RootPathProvider = this.sectionBiChGeneral;
             this.pictureboxBiChProcessDataSimulateDEnabled.Size = new System.Drawing.Size(386, 8);
@@ -355,7 +355,7 @@ namespace Caltevia.Gui.Measurement
             this.guiManager.SetManagedByGuiFramework(this.labelBiChProcessDataOutFStatus, true);
             this.labelBiChProcessDataOutFStatus.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.labelBiChProcessDataOutFStatus.Name = "labelBiChProcessDataOutFStatus";
-            this.labelBiChProcessDataOutFStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.labelBiChProcessDataOutFStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBiChProcessDataOutFStatus.RootPathProvider = this.sectionBiChGeneral;
             this.labelBiChProcessDataOutFStatus.Size = new System.Drawing.Size(386, 13);
             this.labelBiChProcessDataOutFStatus.TabIndex = 5;
@@ -378,7 +378,7 @@ namespace Caltevia.Gui.Measurement
             this.guiManager.SetManagedByGuiFramework(this.labelBiChOutFValue, true);
             this.labelBiChOutFValue.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.labelBiChOutFValue.Name = "labelBiChOutFValue";
-            this.labelBiChOutFValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.labelBiChOutFValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBiChOutFValue.RootPathProvider = this.sectionBiChGeneral;
             this.labelBiChOutFValue.Size = new System.Drawing.Size(386, 13);
             this.labelBiChOutFValue.TabIndex = 2;
@@ -399,7 +399,7 @@ namespace Caltevia.Gui.Measurement
             this.guiManager.SetManagedByGuiFramework(this.labelBiChProcessDataOutCStatus, true);
             this.labelBiChProcessDataOutCStatus.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.labelBiChProcessDataOutCStatus.Name = "labelBiChProcessDataOutCStatus";
-            this.labelBiChProcessDataOutCStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.labelBiChProcessDataOutCStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBiChProcessDataOutCStatus.RootPathProvider = this.sectionBiChGeneral;
             this.labelBiChProcessDataOutCStatus.Size = new System.Drawing.Size(386, 13);
             this.labelBiChProcessDataOutCStatus.TabIndex = 4;
@@ -413,7 +413,7 @@ namespace Caltevia.Gui.Measurement
             this.labelBiChOutCValue.AutoSize = true;
             this.labelBiChOutCValue.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("OUT_C.Value");
             this.labelBiChOutCValue.DataPathValid = true;
-            this.labelBiChOutCValue.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer32;
+            this.labelBiChOutCValue.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             this.labelBiChOutCValue.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelBiChOutCValue.LabelOptions.Size = new System.Drawing.Size(386, 13);
             this.labelBiChOutCValue.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;
@@ -422,7 +422,7 @@ namespace Caltevia.Gui.Measurement
             this.guiManager.SetManagedByGuiFramework(this.labelBiChOutCValue, true);
             this.labelBiChOutCValue.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.labelBiChOutCValue.Name = "labelBiChOutCValue";
-            this.labelBiChOutCValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.labelBiChOutCValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBiChOutCValue.RootPathProvider = this.sectionBiChGeneral;
             this.labelBiChOutCValue.Size = new System.Drawing.Size(386, 13);
             this.labelBiChOutCValue.TabIndex = 1;
@@ -443,7 +443,7 @@ namespace Caltevia.Gui.Measurement
             this.guiManager.SetManagedByGuiFramework(this.labelBiChProcessDataOutDStatus, true);
             this.labelBiChProcessDataOutDStatus.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.labelBiChProcessDataOutDStatus.Name = "labelBiChProcessDataOutDStatus";
-            this.labelBiChProcessDataOutDStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.labelBiChProcessDataOutDStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBiChProcessDataOutDStatus.RootPathProvider = this.sectionBiChGeneral;
             this.labelBiChProcessDataOutDStatus.Size = new System.Drawing.Size(386, 13);
             this.labelBiChProcessDataOutDStatus.TabIndex = 3;
@@ -457,7 +457,7 @@ namespace Caltevia.Gui.Measurement
             this.labelBiChOutDValue.AutoSize = true;
             this.labelBiChOutDValue.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("OUT_D.Value");
             this.labelBiChOutDValue.DataPathValid = true;
-            this.labelBiChOutDValue.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer32;
+            this.labelBiChOutDValue.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             this.labelBiChOutDValue.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelBiChOutDValue.LabelOptions.Size = new System.Drawing.Size(386, 13);
             this.labelBiChOutDValue.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;
@@ -466,7 +466,7 @@ namespace Caltevia.Gui.Measurement
             this.guiManager.SetManagedByGuiFramework(this.labelBiChOutDValue, true);
             this.labelBiChOutDValue.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.labelBiChOutDValue.Name = "labelBiChOutDValue";
-            this.labelBiChOutDValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.labelBiChOutDValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBiChOutDValue.RootPathProvider = this.sectionBiChGeneral;
             this.labelBiChOutDValue.Size = new System.Drawing.Size(386, 13);
             this.labelBiChOutDValue.TabIndex = 0;
@@ -480,7 +480,7 @@ namespace Caltevia.Gui.Measurement
             this.labelBiChActualMode.AutoSize = true;
             this.labelBiChActualMode.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("StdBlockParameters.MODE_BLK.Actual");
             this.labelBiChActualMode.DataPathValid = true;
-            this.labelBiChActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Mode;
+            this.labelBiChActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
             this.labelBiChActualMode.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelBiChActualMode.LabelOptions.Size = new System.Drawing.Size(386, 13);
             this.labelBiChActualMode.Location = new System.Drawing.Point(16, 38);
@@ -647,13 +647,13 @@ namespace Caltevia.Gui.Measurement
             this.pictureboxVcChReadbackSensor2LB.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("READBACK_D.Sensor2LeadBreak");
             this.pictureboxVcChReadbackSensor2LB.DataPathValid = true;
             this.pictureboxVcChReadbackSensor2LB.Dock = System.Windows.Forms.DockStyle.Top;
-            this.pictureboxVcChReadbackSensor2LB.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Label;
+            this.pictureboxVcChReadbackSensor2LB.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Automatic;
             this.pictureboxVcChReadbackSensor2LB.LabelOptions.Visible = true;
             this.pictureboxVcChReadbackSensor2LB.LabelSettings.Visible = false;
             this.pictureboxVcChReadbackSensor2LB.Location = new System.Drawing.Point(182, 40);
             this.guiManager.SetManagedByGuiFramework(this.pictureboxVcChReadbackSensor2LB, true);
             this.pictureboxVcChReadbackSensor2LB.Name = "pictureboxVcChReadbackSensor2LB";
-            this.pictureboxVcChReadbackSensor2LB.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.pictureboxVcChReadbackSensor2LB.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.pictureboxVcChReadbackSensor2LB.RootPathProvider = this.sectionVcChReadBack;
             this.pictureboxVcChReadbackSensor2LB.Size = new System.Drawing.Size(378, 16);
             this.pictureboxVcChReadbackSensor2LB.TabIndex = 2;
@@ -668,14 +668,14 @@ namespace Caltevia.Gui.Measurement
             this.pictureboxVcChReadbackSensor2SC.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("READBACK_D.Sensor2ShortCircuit");
             this.pictureboxVcChReadbackSensor2SC.DataPathValid = true;
             this.pictureboxVcChReadbackSensor2SC.Dock = System.Windows.Forms.DockStyle.Top;
-            this.pictureboxVcChReadbackSensor2SC.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Label;
+            this.pictureboxVcChReadbackSensor2SC.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Automatic;
             this.pictureboxVcChReadbackSensor2SC.LabelOptions.Visible = true;
             this.pictureboxVcChReadbackSensor2SC.LabelSettings.Visible = false;
             this.pictureboxVcChReadbackSensor2SC.Location = new System.Drawing.Point(182, 20);
             this.guiManager.SetManagedByGuiFramework(this.pictureboxVcChReadbackSensor2SC, true);
             this.pictureboxVcChReadbackSensor2SC.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.pictureboxVcChReadbackSensor2SC.Name = "pictureboxVcChReadbackSensor2SC";
-            this.pictureboxVcChReadbackSensor2SC.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.pictureboxVcChReadbackSensor2SC.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.pictureboxVcChReadbackSensor2SC.RootPathProvider = this.sectionVcChReadBack;
             this.pictureboxVcChReadbackSensor2SC.Size = new System.Drawing.Size(378, 16);
             this.pictureboxVcChReadbackSensor2SC.TabIndex = 1;
@@ -690,14 +690,14 @@ namespace Caltevia.Gui.Measurement
             this.pictureboxVcChReadbackSensor2State.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("READBACK_D.Sensor2State");
             this.pictureboxVcChReadbackSensor2State.DataPathValid = true;
             this.pictureboxVcChReadbackSensor2State.Dock = System.Windows.Forms.DockStyle.Top;
-            this.pictureboxVcChReadbackSensor2State.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Label;
+            this.pictureboxVcChReadbackSensor2State.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Automatic;
             this.pictureboxVcChReadbackSensor2State.LabelOptions.Visible = true;
             this.pictureboxVcChReadbackSensor2State.LabelSettings.Visible = false;
             this.pictureboxVcChReadbackSensor2State.Location = new System.Drawing.Point(182, 0);
             this.guiManager.SetManagedByGuiFramework(this.pictureboxVcChReadbackSensor2State, true);
             this.pictureboxVcChReadbackSensor2State.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.pictureboxVcChReadbackSensor2State.Name = "pictureboxVcChReadbackSensor2State";
-            this.pictureboxVcChReadbackSensor2State.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.pictureboxVcChReadbackSensor2State.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.pictureboxVcChReadbackSensor2State.RootPathProvider = this.sectionVcChReadBack;
             this.pictureboxVcChReadbackSensor2State.Size = new System.Drawing.Size(378, 16);
             this.pictureboxVcChReadbackSensor2State.TabIndex = 0;
@@ -735,13 +735,13 @@ namespace Caltevia.Gui.Measurement
             this.pictureboxVcChReadbackSensor1LB.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("READBACK_D.Sensor1LeadBreak");
             this.pictureboxVcChReadbackSensor1LB.DataPathValid = true;
             this.pictureboxVcChReadbackSensor1LB.Dock = System.Windows.Forms.DockStyle.Top;
-            this.pictureboxVcChReadbackSensor1LB.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Label;
+            this.pictureboxVcChReadbackSensor1LB.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Automatic;
             this.pictureboxVcChReadbackSensor1LB.LabelOptions.Visible = true;
             this.pictureboxVcChReadbackSensor1LB.LabelSettings.Visible = false;
             this.pictureboxVcChReadbackSensor1LB.Location = new System.Drawing.Point(182, 40);
             this.guiManager.SetManagedByGuiFramework(this.pictureboxVcChReadbackSensor1LB, true);
             this.pictureboxVcChReadbackSensor1LB.Name = "pictureboxVcChReadbackSensor1LB";
-            this.pictureboxVcChReadbackSensor1LB.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.pictureboxVcChReadbackSensor1LB.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.pictureboxVcChReadbackSensor1LB.RootPathProvider = this.sectionVcChReadBack;
             this.pictureboxVcChReadbackSensor1LB.Size = new System.Drawing.Size(378, 16);
             this.pictureboxVcChReadbackSensor1LB.TabIndex = 2;
@@ -756,14 +756,14 @@ namespace Caltevia.Gui.Measurement
             this.pictureboxVcChReadbackSensor1SC.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("READBACK_D.Sensor1ShortCircuit");
             this.pictureboxVcChReadbackSensor1SC.DataPathValid = true;
             this.pictureboxVcChReadbackSensor1SC.Dock = System.Windows.Forms.DockStyle.Top;
-            this.pictureboxVcChReadbackSensor1SC.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Label;
+            this.pictureboxVcChReadbackSensor1SC.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Automatic;
             this.pictureboxVcChReadbackSensor1SC.LabelOptions.Visible = true;
             this.pictureboxVcChReadbackSensor1SC.LabelSettings.Visible = false;
             this.pictureboxVcChReadbackSensor1SC.Location = new System.Drawing.Point(182, 20);
             this.guiManager.SetManagedByGuiFramework(this.pictureboxVcChReadbackSensor1SC, true);
             this.pictureboxVcChReadbackSensor1SC.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.pictureboxVcChReadbackSensor1SC.Name = "pictureboxVcChReadbackSensor1SC";
-            this.pictureboxVcChReadbackSensor1SC.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.pictureboxVcChReadbackSensor1SC.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.pictureboxVcChReadbackSensor1SC.RootPathProvider = this.sectionVcChReadBack;
             this.pictureboxVcChReadbackSensor1SC.Size = new System.Drawing.Size(378, 16);
             this.pictureboxVcChReadbackSensor1SC.TabIndex = 1;
@@ -778,14 +778,14 @@ namespace Caltevia.Gui.Measurement
             this.pictureboxVcChReadbackSensor1State.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("READBACK_D.Sensor1State");
             this.pictureboxVcChReadbackSensor1State.DataPathValid = true;
             this.pictureboxVcChReadbackSensor1State.Dock = System.Windows.Forms.DockStyle.Top;
-            this.pictureboxVcChReadbackSensor1State.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Label;
+            this.pictureboxVcChReadbackSensor1State.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.Automatic;
             this.pictureboxVcChReadbackSensor1State.LabelOptions.Visible = true;
             this.pictureboxVcChReadbackSensor1State.LabelSettings.Visible = false;
             this.pictureboxVcChReadbackSensor1State.Location = new System.Drawing.Point(182, 0);
             this.guiManager.SetManagedByGuiFramework(this.pictureboxVcChReadbackSensor1State, true);
             this.pictureboxVcChReadbackSensor1State.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.pictureboxVcChReadbackSensor1State.Name = "pictureboxVcChReadbackSensor1State";
-            this.pictureboxVcChReadbackSensor1State.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.pictureboxVcChReadbackSensor1State.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.pictureboxVcChReadbackSensor1State.RootPathProvider = this.sectionVcChReadBack;
             this.pictureboxVcChReadbackSensor1State.Size = new System.Drawing.Size(378, 16);
             this.pictureboxVcChReadbackSensor1State.TabIndex = 0;
@@ -799,7 +799,7 @@ namespace Caltevia.Gui.Measurement
             this.labelVcChReadbackPosition.AutoSize = true;
             this.labelVcChReadbackPosition.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("READBACK_D.Position");
             this.labelVcChReadbackPosition.DataPathValid = true;
-            this.labelVcChReadbackPosition.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Mode;
+            this.labelVcChReadbackPosition.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
             this.labelVcChReadbackPosition.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelVcChReadbackPosition.LabelOptions.Size = new System.Drawing.Size(378, 13);
             this.labelVcChReadbackPosition.Location = new System.Drawing.Point(24, 10);
@@ -867,7 +867,7 @@ namespace Caltevia.Gui.Measurement
             this.labelVcChGeneralOutDStatus.Location = new System.Drawing.Point(182, 17);
             this.guiManager.SetManagedByGuiFramework(this.labelVcChGeneralOutDStatus, true);
             this.labelVcChGeneralOutDStatus.Name = "labelVcChGeneralOutDStatus";
-            this.labelVcChGeneralOutDStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.labelVcChGeneralOutDStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelVcChGeneralOutDStatus.RootPathProvider = this.sectionVcChGeneral;
             this.labelVcChGeneralOutDStatus.Size = new System.Drawing.Size(378, 13);
             this.labelVcChGeneralOutDStatus.TabIndex = 1;
@@ -881,7 +881,7 @@ namespace Caltevia.Gui.Measurement
             this.labelVcChGeneralOutDValue.AutoSize = true;
             this.labelVcChGeneralOutDValue.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("OUT_D.Value");
             this.labelVcChGeneralOutDValue.DataPathValid = true;
-            this.labelVcChGeneralOutDValue.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer32;
+            this.labelVcChGeneralOutDValue.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             this.labelVcChGeneralOutDValue.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelVcChGeneralOutDValue.LabelOptions.Size = new System.Drawing.Size(378, 13);
             this.labelVcChGeneralOutDValue.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;
@@ -890,7 +890,7 @@ namespace Caltevia.Gui.Measurement
             this.guiManager.SetManagedByGuiFramework(this.labelVcChGeneralOutDValue, true);
             this.labelVcChGeneralOutDValue.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.labelVcChGeneralOutDValue.Name = "labelVcChGeneralOutDValue";
-            this.labelVcChGeneralOutDValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Never;
+            this.labelVcChGeneralOutDValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelVcChGeneralOutDValue.RootPathProvider = this.sectionVcChGeneral;
             this.labelVcChGeneralOutDValue.Size = new System.Drawing.Size(378, 13);
             this.labelVcChGeneralOutDValue.TabIndex = 0;
@@ -904,7 +904,7 @@ namespace Caltevia.Gui.Measurement
             this.labelVcChGeneralActualMode.AutoSize = true;
             this.labelVcChGeneralActualMode.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("StdBlockParameters.MODE_BLK.Actual");
             this.labelVcChGeneralActualMode.DataPathValid = true;
-            this.labelVcChGeneralActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Mode;
+            this.labelVcChGeneralActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
             this.labelVcChGeneralActualMode.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelVcChGeneralActualMode.LabelOptions.Size = new System.Drawing.Size(378, 13);
             this.labelVcChGeneralActualMode.Location = new System.Drawing.Point(24, 38);

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 using PrireLin.Frameworks.GUIBase.StandardControls;
-using PrireLin.Frameworks.GuiBaseModule;
+using PrireLin.Frameworks.GUIBaseModule;
 using BrinoLin.Infrastructure.Localization;
 using Caltevia.Gui.Online;
 using PrireLin.Components.GUI.NativeControls.XPExplorerBar;

@@ -7,18 +7,11 @@ namespace Caltevia.Gui.Offline
     using System.Windows.Forms;
     
     using PrireLin;
-    using PrireLin.Autoproc;
-    using PrireLin.Autoproc.Data;
-    using PrireLin.Autoproc.Utilities;
-    using PrireLin.Autoproc.SCL;
-    using PrireLin.Autoproc.SCL.Dependencies;
     using PrireLin.Components;
     using PrireLin.Components.GUI;
     using PrireLin.Components.GUI.NativeControls;
-    using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
-    using PrireLin.Frameworks.CommunicationBase;
-    using PrireLin.Frameworks.DataAccessUtilities;
-    using PrireLin.Frameworks.GuiBaseModule;
+    using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
+    using PrireLin.Frameworks.GUIBaseModule;
     using PrireLin.Frameworks.GUIBase;
     using PrireLin.Frameworks.GUIBase.BaseControls;
     using PrireLin.Frameworks.GUIBase.StandardControls;

@@ -60,7 +60,7 @@ namespace Caltevia.Gui.Offline
             this.labelDeviceID.Location = new System.Drawing.Point(0, 0);
             this.labelDeviceID.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.labelDeviceID.Name = "labelDeviceID";
-            this.labelDeviceID.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.EnabledAndVisible;
+            this.labelDeviceID.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.labelDeviceID.Size = new System.Drawing.Size(520, 13);
             this.labelDeviceID.TabIndex = 0;
             // 
@@ -75,7 +75,7 @@ namespace Caltevia.Gui.Offline
             this.labelTag.LabelSettings.Width = 120;
             this.labelTag.Location = new System.Drawing.Point(0, 34);
             this.labelTag.Name = "labelTag";
-            this.labelTag.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.EnabledAndVisible;
+            this.labelTag.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.labelTag.Size = new System.Drawing.Size(520, 13);
             this.labelTag.TabIndex = 2;
             // 
@@ -91,7 +91,7 @@ namespace Caltevia.Gui.Offline
             this.labelDeviceDesription.Location = new System.Drawing.Point(0, 17);
             this.labelDeviceDesription.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.labelDeviceDesription.Name = "labelDeviceDesription";
-            this.labelDeviceDesription.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.EnabledAndVisible;
+            this.labelDeviceDesription.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.labelDeviceDesription.Size = new System.Drawing.Size(520, 13);
             this.labelDeviceDesription.TabIndex = 3;
             // 

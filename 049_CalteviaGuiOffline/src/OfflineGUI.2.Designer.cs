@@ -4,10 +4,9 @@ using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 using PrireLin.Frameworks.GUIBase.StandardControls;
 using PrireLin.Frameworks.GUIBase.StandardControls.Wizard;
-using PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
+using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 
 namespace Caltevia.Gui.Offline
 {
@@ -15,7 +14,7 @@ namespace Caltevia.Gui.Offline
     {
         private void InitializeComponentPart3()
         {
-            this.labelBasicSetupBiChannel5CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.labelBasicSetupBiChannel5CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel5CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
             this.labelBasicSetupBiChannel5CurrentConfigLabel.Size = new Size(200, 13);
             this.labelBasicSetupBiChannel5CurrentConfigLabel.TabIndex = 0;
@@ -36,7 +35,7 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupBiChannel3CurrentConfig.DataPathValid = true;
             this.labelBasicSetupBiChannel3CurrentConfig.Dock = DockStyle.Top;
             this.labelBasicSetupBiChannel3CurrentConfig.LabelOptions.Size = new Size(546, 13);
-            ((LabelOptions)(this.labelBasicSetupBiChannel3CurrentConfig.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.labelBasicSetupBiChannel3CurrentConfig.LabelSettings)).Visible = false;
             this.labelBasicSetupBiChannel3CurrentConfig.Location = new Point(208, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel3CurrentConfig, true);
             this.labelBasicSetupBiChannel3CurrentConfig.Margin = new Padding(208, 0, 0, 0);
@@ -49,11 +48,11 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupBiChannel3CurrentConfigLabel.DataPath = new DataPath("DIFB[2].TaggedChannelName");
             this.labelBasicSetupBiChannel3CurrentConfigLabel.DataPathValid = true;
             this.labelBasicSetupBiChannel3CurrentConfigLabel.LabelOptions.Size = new Size(200, 13);
-            ((LabelOptions)(this.labelBasicSetupBiChannel3CurrentConfigLabel.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.labelBasicSetupBiChannel3CurrentConfigLabel.LabelSettings)).Visible = false;
             this.labelBasicSetupBiChannel3CurrentConfigLabel.Location = new Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel3CurrentConfigLabel, true);
             this.labelBasicSetupBiChannel3CurrentConfigLabel.Name = "labelBasicSetupBiChannel3CurrentConfigLabel";
-            this.labelBasicSetupBiChannel3CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.labelBasicSetupBiChannel3CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel3CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
             this.labelBasicSetupBiChannel3CurrentConfigLabel.Size = new Size(200, 13);
             this.labelBasicSetupBiChannel3CurrentConfigLabel.TabIndex = 0;
@@ -74,7 +73,7 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupBiChannel2CurrentConfig.DataPathValid = true;
             this.labelBasicSetupBiChannel2CurrentConfig.Dock = DockStyle.Top;
             this.labelBasicSetupBiChannel2CurrentConfig.LabelOptions.Size = new Size(546, 13);
-            ((LabelOptions)(this.labelBasicSetupBiChannel2CurrentConfig.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.labelBasicSetupBiChannel2CurrentConfig.LabelSettings)).Visible = false;
             this.labelBasicSetupBiChannel2CurrentConfig.Location = new Point(208, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel2CurrentConfig, true);
             this.labelBasicSetupBiChannel2CurrentConfig.Margin = new Padding(208, 0, 0, 0);
@@ -87,11 +86,11 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupBiChannel2CurrentConfigLabel.DataPath = new DataPath("DIFB[1].TaggedChannelName");
             this.labelBasicSetupBiChannel2CurrentConfigLabel.DataPathValid = true;
             this.labelBasicSetupBiChannel2CurrentConfigLabel.LabelOptions.Size = new Size(200, 13);
-            ((LabelOptions)(this.labelBasicSetupBiChannel2CurrentConfigLabel.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.labelBasicSetupBiChannel2CurrentConfigLabel.LabelSettings)).Visible = false;
             this.labelBasicSetupBiChannel2CurrentConfigLabel.Location = new Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel2CurrentConfigLabel, true);
             this.labelBasicSetupBiChannel2CurrentConfigLabel.Name = "labelBasicSetupBiChannel2CurrentConfigLabel";
-            this.labelBasicSetupBiChannel2CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.labelBasicSetupBiChannel2CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel2CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
             this.labelBasicSetupBiChannel2CurrentConfigLabel.Size = new Size(200, 13);
             this.labelBasicSetupBiChannel2CurrentConfigLabel.TabIndex = 0;
@@ -126,7 +125,7 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupBiChannel10CurrentConfig.DataPathValid = true;
             this.labelBasicSetupBiChannel10CurrentConfig.Dock = DockStyle.Top;
             this.labelBasicSetupBiChannel10CurrentConfig.LabelOptions.Size = new Size(546, 13);
-            ((LabelOptions)(this.labelBasicSetupBiChannel10CurrentConfig.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.labelBasicSetupBiChannel10CurrentConfig.LabelSettings)).Visible = false;
             this.labelBasicSetupBiChannel10CurrentConfig.Location = new Point(208, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel10CurrentConfig, true);
             this.labelBasicSetupBiChannel10CurrentConfig.Margin = new Padding(208, 0, 0, 0);
@@ -139,11 +138,11 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupBiChannel10CurrentConfigLabel.DataPath = new DataPath("DIFB[9].TaggedChannelName");
             this.labelBasicSetupBiChannel10CurrentConfigLabel.DataPathValid = true;
             this.labelBasicSetupBiChannel10CurrentConfigLabel.LabelOptions.Size = new Size(200, 13);
-            ((LabelOptions)(this.labelBasicSetupBiChannel10CurrentConfigLabel.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.labelBasicSetupBiChannel10CurrentConfigLabel.LabelSettings)).Visible = false;
             this.labelBasicSetupBiChannel10CurrentConfigLabel.Location = new Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel10CurrentConfigLabel, true);
             this.labelBasicSetupBiChannel10CurrentConfigLabel.Name = "labelBasicSetupBiChannel10CurrentConfigLabel";
-            this.labelBasicSetupBiChannel10CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.labelBasicSetupBiChannel10CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel10CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
             this.labelBasicSetupBiChannel10CurrentConfigLabel.Size = new Size(200, 13);
             this.labelBasicSetupBiChannel10CurrentConfigLabel.TabIndex = 0;
@@ -164,7 +163,7 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupBiChannel7CurrentConfig.DataPathValid = true;
             this.labelBasicSetupBiChannel7CurrentConfig.Dock = DockStyle.Top;
             this.labelBasicSetupBiChannel7CurrentConfig.LabelOptions.Size = new Size(546, 13);
-            ((LabelOptions)(this.labelBasicSetupBiChannel7CurrentConfig.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.labelBasicSetupBiChannel7CurrentConfig.LabelSettings)).Visible = false;
             this.labelBasicSetupBiChannel7CurrentConfig.Location = new Point(208, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel7CurrentConfig, true);
             this.labelBasicSetupBiChannel7CurrentConfig.Margin = new Padding(208, 0, 0, 0);
@@ -177,11 +176,11 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupBiChannel7CurrentConfigLabel.DataPath = new DataPath("DIFB[6].TaggedChannelName");
             this.labelBasicSetupBiChannel7CurrentConfigLabel.DataPathValid = true;
             this.labelBasicSetupBiChannel7CurrentConfigLabel.LabelOptions.Size = new Size(200, 13);
-            ((LabelOptions)(this.labelBasicSetupBiChannel7CurrentConfigLabel.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.labelBasicSetupBiChannel7CurrentConfigLabel.LabelSettings)).Visible = false;
             this.labelBasicSetupBiChannel7CurrentConfigLabel.Location = new Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel7CurrentConfigLabel, true);
             this.labelBasicSetupBiChannel7CurrentConfigLabel.Name = "labelBasicSetupBiChannel7CurrentConfigLabel";
-            this.labelBasicSetupBiChannel7CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.labelBasicSetupBiChannel7CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel7CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
             this.labelBasicSetupBiChannel7CurrentConfigLabel.Size = new Size(200, 13);
             this.labelBasicSetupBiChannel7CurrentConfigLabel.TabIndex = 0;
@@ -202,7 +201,7 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupBiChannel4CurrentConfig.DataPathValid = true;
             this.labelBasicSetupBiChannel4CurrentConfig.Dock = DockStyle.Top;
             this.labelBasicSetupBiChannel4CurrentConfig.LabelOptions.Size = new Size(546, 13);
-            ((LabelOptions)(this.labelBasicSetupBiChannel4CurrentConfig.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.labelBasicSetupBiChannel4CurrentConfig.LabelSettings)).Visible = false;
             this.labelBasicSetupBiChannel4CurrentConfig.Location = new Point(208, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel4CurrentConfig, true);
             this.labelBasicSetupBiChannel4CurrentConfig.Margin = new Padding(208, 0, 0, 0);
@@ -215,11 +214,11 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupBiChannel4CurrentConfigLabel.DataPath = new DataPath("DIFB[3].TaggedChannelName");
             this.labelBasicSetupBiChannel4CurrentConfigLabel.DataPathValid = true;
             this.labelBasicSetupBiChannel4CurrentConfigLabel.LabelOptions.Size = new Size(200, 13);
-            ((LabelOptions)(this.labelBasicSetupBiChannel4CurrentConfigLabel.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.labelBasicSetupBiChannel4CurrentConfigLabel.LabelSettings)).Visible = false;
             this.labelBasicSetupBiChannel4CurrentConfigLabel.Location = new Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel4CurrentConfigLabel, true);
             this.labelBasicSetupBiChannel4CurrentConfigLabel.Name = "labelBasicSetupBiChannel4CurrentConfigLabel";
-            this.labelBasicSetupBiChannel4CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.labelBasicSetupBiChannel4CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel4CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
             this.labelBasicSetupBiChannel4CurrentConfigLabel.Size = new Size(200, 13);
             this.labelBasicSetupBiChannel4CurrentConfigLabel.TabIndex = 0;
@@ -240,7 +239,7 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupBiChannel1CurrentConfig.DataPathValid = true;
             this.labelBasicSetupBiChannel1CurrentConfig.Dock = DockStyle.Top;
             this.labelBasicSetupBiChannel1CurrentConfig.LabelOptions.Size = new Size(546, 13);
-            ((LabelOptions)(this.labelBasicSetupBiChannel1CurrentConfig.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.labelBasicSetupBiChannel1CurrentConfig.LabelSettings)).Visible = false;
             this.labelBasicSetupBiChannel1CurrentConfig.Location = new Point(208, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel1CurrentConfig, true);
             this.labelBasicSetupBiChannel1CurrentConfig.Margin = new Padding(208, 0, 0, 0);
@@ -253,11 +252,11 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupBiChannel1CurrentConfigLabel.DataPath = new DataPath("DIFB[0].TaggedChannelName");
             this.labelBasicSetupBiChannel1CurrentConfigLabel.DataPathValid = true;
             this.labelBasicSetupBiChannel1CurrentConfigLabel.LabelOptions.Size = new Size(200, 13);
-            ((LabelOptions)(this.labelBasicSetupBiChannel1CurrentConfigLabel.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.labelBasicSetupBiChannel1CurrentConfigLabel.LabelSettings)).Visible = false;
             this.labelBasicSetupBiChannel1CurrentConfigLabel.Location = new Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel1CurrentConfigLabel, true);
             this.labelBasicSetupBiChannel1CurrentConfigLabel.Name = "labelBasicSetupBiChannel1CurrentConfigLabel";
-            this.labelBasicSetupBiChannel1CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.labelBasicSetupBiChannel1CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel1CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
             this.labelBasicSetupBiChannel1CurrentConfigLabel.Size = new Size(200, 13);
             this.labelBasicSetupBiChannel1CurrentConfigLabel.TabIndex = 0;
@@ -279,7 +278,7 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupCurrentIdentNumber.AutoSize = true;
             this.labelBasicSetupCurrentIdentNumber.DataPath = new DataPath("PhysicalBlock.IDENT_NUMBER_SELECTOR");
             this.labelBasicSetupCurrentIdentNumber.DataPathValid = true;
-            this.labelBasicSetupCurrentIdentNumber.DataType = DataObjectType.Unsinged8;
+            this.labelBasicSetupCurrentIdentNumber.DataType = UniversalLabel.DataObjectType.Integer;
             this.labelBasicSetupCurrentIdentNumber.Dock = DockStyle.Top;
             this.labelBasicSetupCurrentIdentNumber.LabelOptions.Size = new Size(546, 13);
             this.labelBasicSetupCurrentIdentNumber.LabelSettings.Width = 200;
@@ -294,7 +293,7 @@ namespace Caltevia.Gui.Offline
             this.labelBasicSetupCurrentCalteviaMode.AutoSize = true;
             this.labelBasicSetupCurrentCalteviaMode.DataPath = new DataPath("PhysicalBlock.CALTEVIA_MODE");
             this.labelBasicSetupCurrentCalteviaMode.DataPathValid = true;
-            this.labelBasicSetupCurrentCalteviaMode.DataType = DataObjectType.Unsinged8;
+            this.labelBasicSetupCurrentCalteviaMode.DataType = UniversalLabel.DataObjectType.Integer;
             this.labelBasicSetupCurrentCalteviaMode.Dock = DockStyle.Top;
             this.labelBasicSetupCurrentCalteviaMode.LabelOptions.Size = new Size(546, 13);
             this.labelBasicSetupCurrentCalteviaMode.LabelSettings.Width = 200;
@@ -321,7 +320,7 @@ namespace Caltevia.Gui.Offline
             this.wizardpageReadConfig.PageEnter += new PageSwitchEventHandler(this.wizardpageReadConfig_PageEnter);
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.wizardpageDeviceMode, true);
             this.wizardpageDeviceMode.BackAction.Enabled = PrireLin.Components.GUI.NativeControls.BooleanSetting.False;
-            this.wizardpageDeviceMode.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.Current;
+            this.wizardpageDeviceMode.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.None;
             this.wizardpageDeviceMode.Location = new Point(0, 0);
             this.wizardpageDeviceMode.Name = "wizardpageDeviceMode";
             this.wizardpageDeviceMode.PanelContent.AutoScroll = true;
@@ -348,12 +347,12 @@ namespace Caltevia.Gui.Offline
             this.radiogroupBasicSetupIdentNumber.DataPathValid = true;
             this.radiogroupBasicSetupIdentNumber.Dock = DockStyle.Top;
             this.radiogroupBasicSetupIdentNumber.GroupOptions.ItemSpacing = 20;
-            ((LabelOptions)(this.radiogroupBasicSetupIdentNumber.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.radiogroupBasicSetupIdentNumber.LabelSettings)).Visible = false;
             this.radiogroupBasicSetupIdentNumber.Location = new Point(16, 21);
             this.guiManager.SetManagedByGuiFramework(this.radiogroupBasicSetupIdentNumber, true);
             this.radiogroupBasicSetupIdentNumber.MultiLineEntries = true;
             this.radiogroupBasicSetupIdentNumber.Name = "radiogroupBasicSetupIdentNumber";
-            this.radiogroupBasicSetupIdentNumber.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.radiogroupBasicSetupIdentNumber.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.radiogroupBasicSetupIdentNumber.RootPathProvider = this.dataPathProviderBasicDeviceSetupWizard;
             this.radiogroupBasicSetupIdentNumber.ShowHelpBelowEntry = true;
             this.radiogroupBasicSetupIdentNumber.Size = new Size(778, 0);
@@ -375,18 +374,18 @@ namespace Caltevia.Gui.Offline
             this.radiogroupBasicSetupDeviceMode.DataPathValid = true;
             this.radiogroupBasicSetupDeviceMode.Dock = DockStyle.Top;
             this.radiogroupBasicSetupDeviceMode.GroupOptions.ItemSpacing = 20;
-            ((LabelOptions)(this.radiogroupBasicSetupDeviceMode.LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(this.radiogroupBasicSetupDeviceMode.LabelSettings)).Visible = false;
             this.radiogroupBasicSetupDeviceMode.Location = new Point(16, 21);
             this.guiManager.SetManagedByGuiFramework(this.radiogroupBasicSetupDeviceMode, true);
             this.radiogroupBasicSetupDeviceMode.MultiLineEntries = true;
             this.radiogroupBasicSetupDeviceMode.Name = "radiogroupBasicSetupDeviceMode";
-            this.radiogroupBasicSetupDeviceMode.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Disabled;
+            this.radiogroupBasicSetupDeviceMode.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.radiogroupBasicSetupDeviceMode.RootPathProvider = this.dataPathProviderBasicDeviceSetupWizard;
             this.radiogroupBasicSetupDeviceMode.ShowHelpBelowEntry = true;
             this.radiogroupBasicSetupDeviceMode.Size = new Size(778, 0);
             this.radiogroupBasicSetupDeviceMode.TabIndex = 1;
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.wizardpageBiConfig1, true);
-            this.wizardpageBiConfig1.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.Current;
+            this.wizardpageBiConfig1.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.None;
             this.wizardpageBiConfig1.Location = new Point(0, 0);
             this.wizardpageBiConfig1.Name = "wizardpageBiConfig1";
             this.wizardpageBiConfig1.PanelContent.AutoScroll = true;

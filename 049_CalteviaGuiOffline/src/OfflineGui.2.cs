@@ -1,3 +1,4 @@
+using Caltevia.DeviceModel.DataObjects;
 using System;
 using PrireLin;
 using PrireLin.DataTypes;
@@ -9,7 +10,6 @@ using PrireLin.Frameworks.GUIBase.BaseControls;
 using PrireLin.Frameworks.GUIBase.StandardControls;
 using PrireLin.Frameworks.GUIBase.StandardControls.Wizard;
 using PrireLin.Frameworks.GUIBase.StandardControls.Components;
-using BrinoLin.Frameworks.DeviceApplicationModuleBuilder;
 using BrinoLin.Infrastructure.DesignByContract;
 
 
@@ -41,7 +41,7 @@ namespace Caltevia.Gui.Offline
 
             // Closing from outside is treated as session related while the wizard runs; the
             // failure page resets this to None.
-            wizardBasicDeviceSetup.ExternalCloseAction.SessionAction = SessionAction.ThrowSessionRelated;
+            wizardBasicDeviceSetup.ExternalCloseAction.SessionAction = SessionAction.Revert;
         }      
 
         private void wizardpageDeviceMode_Next(object sender, ExtActionPageSwitchEventArgs e)
@@ -57,7 +57,7 @@ namespace Caltevia.Gui.Offline
         {
             // On success the wizard goes on to the current configuration page; otherwise it stays
             // on the default next page with the first error detail shown, or an empty label.
-            if (wizardpageWriteConfig.CommandResult == ECommandState.Finished)
+            if (wizardpageWriteConfig.CommandResult == ECommandState.Success)
             {
                 e.NewIndex = wizardpageBasicSetupCurrentConfig.Index;
             }
@@ -171,8 +171,8 @@ namespace Caltevia.Gui.Offline
 
         private void comboboxVcChConfigurationSensorUsage_ValueChanged(object sender, EventArgs e)
         {
-            // Both hints apply only to the travel-time-and-counter usage.
-            bool showHint = (int) comboboxVcChConfigurationSensorUsage.Value == (int) EVcChConfigurationSensorUsage.TravelTimeAndCounter;
+            // Both hints apply only while no position detection is used (monitoring needs one).
+            bool showHint = (int) comboboxVcChConfigurationSensorUsage.Value == (int) ESensorUsage.NoPositionDetection;
             messageareaVcChMonitoringTravelCountHint.Visible = showHint;
             messageareaVcChMonitoringTravelTimesHint.Visible = showHint;
         }

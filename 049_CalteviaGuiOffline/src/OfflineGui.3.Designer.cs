@@ -287,7 +287,7 @@ namespace Caltevia.Gui.Offline
             // wizardpageBiConfig2
             // 
             codiaTooltip.SetAdvancedTooltipProxyDetected(wizardpageBiConfig2, true);
-            wizardpageBiConfig2.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.Previous;
+            wizardpageBiConfig2.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.PreviousPage;
             wizardpageBiConfig2.Location = new System.Drawing.Point(0, 0);
             wizardpageBiConfig2.Name = "wizardpageBiConfig2";
             wizardpageBiConfig2.PanelContent.AutoScroll = true;
@@ -389,7 +389,7 @@ namespace Caltevia.Gui.Offline
             codiaTooltip.SetAdvancedTooltipProxyDetected(checkboxBasicSetupBiChannel12Enabled, true);
             checkboxBasicSetupBiChannel12Enabled.AutoSize = true;
             checkboxBasicSetupBiChannel12Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-            checkboxBasicSetupBiChannel12Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.NoCaption;
+            checkboxBasicSetupBiChannel12Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.None;
             checkboxBasicSetupBiChannel12Enabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel12_Enabled");
             checkboxBasicSetupBiChannel12Enabled.DataPathValid = true;
             checkboxBasicSetupBiChannel12Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -398,7 +398,7 @@ namespace Caltevia.Gui.Offline
             guiManager.SetManagedByGuiFramework(checkboxBasicSetupBiChannel12Enabled, true);
             checkboxBasicSetupBiChannel12Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
             checkboxBasicSetupBiChannel12Enabled.Name = "checkboxBasicSetupBiChannel12Enabled";
-            checkboxBasicSetupBiChannel12Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.AlwaysHidden;
+            checkboxBasicSetupBiChannel12Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             checkboxBasicSetupBiChannel12Enabled.RootPathProvider = sectionBasicSetupBiChannels2356891112;
             checkboxBasicSetupBiChannel12Enabled.Size = new System.Drawing.Size(538, 17);
             checkboxBasicSetupBiChannel12Enabled.TabIndex = 1;
@@ -414,7 +414,7 @@ namespace Caltevia.Gui.Offline
             labelBasicSetupBiChannel12ConfigLabel.Location = new System.Drawing.Point(0, 0);
             guiManager.SetManagedByGuiFramework(labelBasicSetupBiChannel12ConfigLabel, true);
             labelBasicSetupBiChannel12ConfigLabel.Name = "labelBasicSetupBiChannel12ConfigLabel";
-            labelBasicSetupBiChannel12ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.AlwaysHidden;
+            labelBasicSetupBiChannel12ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             labelBasicSetupBiChannel12ConfigLabel.RootPathProvider = sectionBasicSetupBiChannels2356891112;
             labelBasicSetupBiChannel12ConfigLabel.Size = new System.Drawing.Size(200, 13);
             labelBasicSetupBiChannel12ConfigLabel.TabIndex = 0;
@@ -438,7 +438,7 @@ namespace Caltevia.Gui.Offline
             codiaTooltip.SetAdvancedTooltipProxyDetected(checkboxBasicSetupBiChannel11Enabled, true);
             checkboxBasicSetupBiChannel11Enabled.AutoSize = true;
             checkboxBasicSetupBiChannel11Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-            checkboxBasicSetupBiChannel11Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.NoCaption;
+            checkboxBasicSetupBiChannel11Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.None;
             checkboxBasicSetupBiChannel11Enabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel11_Enabled");
             checkboxBasicSetupBiChannel11Enabled.DataPathValid = true;
             checkboxBasicSetupBiChannel11Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -447,7 +447,7 @@ namespace Caltevia.Gui.Offline
             guiManager.SetManagedByGuiFramework(checkboxBasicSetupBiChannel11Enabled, true);
             checkboxBasicSetupBiChannel11Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
             checkboxBasicSetupBiChannel11Enabled.Name = "checkboxBasicSetupBiChannel11Enabled";
-            checkboxBasicSetupBiChannel11Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.AlwaysHidden;
+            checkboxBasicSetupBiChannel11Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             checkboxBasicSetupBiChannel11Enabled.RootPathProvider = sectionBasicSetupBiChannels2356891112;
             checkboxBasicSetupBiChannel11Enabled.Size = new System.Drawing.Size(538, 17);
             checkboxBasicSetupBiChannel11Enabled.TabIndex = 1;
@@ -463,7 +463,7 @@ namespace Caltevia.Gui.Offline
             labelBasicSetupBiChannel11ConfigLabel.Location = new System.Drawing.Point(0, 0);
             guiManager.SetManagedByGuiFramework(labelBasicSetupBiChannel11ConfigLabel, true);
             labelBasicSetupBiChannel11ConfigLabel.Name = "labelBasicSetupBiChannel11ConfigLabel";
-            labelBasicSetupBiChannel11ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.AlwaysHidden;
+            labelBasicSetupBiChannel11ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             labelBasicSetupBiChannel11ConfigLabel.RootPathProvider = sectionBasicSetupBiChannels2356891112;
             labelBasicSetupBiChannel11ConfigLabel.Size = new System.Drawing.Size(200, 13);
             labelBasicSetupBiChannel11ConfigLabel.TabIndex = 0;
@@ -487,7 +487,7 @@ namespace Caltevia.Gui.Offline
             codiaTooltip.SetAdvancedTooltipProxyDetected(checkboxBasicSetupBiChannel9Enabled, true);
             checkboxBasicSetupBiChannel9Enabled.AutoSize = true;
             checkboxBasicSetupBiChannel9Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-            checkboxBasicSetupBiChannel9Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.NoCaption;
+            checkboxBasicSetupBiChannel9Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.None;
             checkboxBasicSetupBiChannel9Enabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel9_Enabled");
             checkboxBasicSetupBiChannel9Enabled.DataPathValid = true;
             checkboxBasicSetupBiChannel9Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -496,7 +496,7 @@ namespace Caltevia.Gui.Offline
             guiManager.SetManagedByGuiFramework(checkboxBasicSetupBiChannel9Enabled, true);
             checkboxBasicSetupBiChannel9Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
             checkboxBasicSetupBiChannel9Enabled.Name = "checkboxBasicSetupBiChannel9Enabled";
-            checkboxBasicSetupBiChannel9Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.AlwaysHidden;
+            checkboxBasicSetupBiChannel9Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             checkboxBasicSetupBiChannel9Enabled.RootPathProvider = sectionBasicSetupBiChannels2356891112;
             checkboxBasicSetupBiChannel9Enabled.Size = new System.Drawing.Size(538, 17);
             checkboxBasicSetupBiChannel9Enabled.TabIndex = 1;

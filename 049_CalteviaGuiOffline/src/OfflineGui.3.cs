@@ -5,9 +5,8 @@ namespace Caltevia.Gui.Offline
     using PrireLin.Components.GUI.NativeControls;
     using PrireLin.Components.GUI.NativeControls.AdvancedTabControl;
     using PrireLin.Components.GUI.NativeControls.MessageArea;
-    using PrireLin.Components.GUI.NativeControls.Net2;
     using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
-    using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
+    using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
     using PrireLin.Frameworks.GUIBase.BaseControls;
     using PrireLin.Frameworks.GUIBase.StandardControls;
     using PrireLin.Frameworks.GUIBase.StandardControls.Components;

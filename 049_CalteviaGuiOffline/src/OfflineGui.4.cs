@@ -1,6 +1,6 @@
 using System.Drawing;
 using PrireLin.Components.GUI.NativeControls;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
+using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 using PrireLin.Frameworks.GUIBase.StandardControls.Wizard;
@@ -33,7 +33,7 @@ namespace Caltevia.Gui.Offline
 			this.labelBasicSetupBiChannel9ConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel9ConfigLabel, true);
 			this.labelBasicSetupBiChannel9ConfigLabel.Name = "labelBasicSetupBiChannel9ConfigLabel";
-			this.labelBasicSetupBiChannel9ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Auto;
+			this.labelBasicSetupBiChannel9ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel9ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
 			this.labelBasicSetupBiChannel9ConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel9ConfigLabel.TabIndex = 0;
@@ -51,7 +51,7 @@ namespace Caltevia.Gui.Offline
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel8Enabled, true);
 			this.checkboxBasicSetupBiChannel8Enabled.AutoSize = true;
 			this.checkboxBasicSetupBiChannel8Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-			this.checkboxBasicSetupBiChannel8Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.Center;
+			this.checkboxBasicSetupBiChannel8Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
 			this.checkboxBasicSetupBiChannel8Enabled.DataPath = ((PrireLin.Frameworks.GUIBase.DataPath)(new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel8_Enabled")));
 			this.checkboxBasicSetupBiChannel8Enabled.DataPathValid = true;
 			this.checkboxBasicSetupBiChannel8Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -60,7 +60,7 @@ namespace Caltevia.Gui.Offline
 			this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel8Enabled, true);
 			this.checkboxBasicSetupBiChannel8Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
 			this.checkboxBasicSetupBiChannel8Enabled.Name = "checkboxBasicSetupBiChannel8Enabled";
-			this.checkboxBasicSetupBiChannel8Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Auto;
+			this.checkboxBasicSetupBiChannel8Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.checkboxBasicSetupBiChannel8Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
 			this.checkboxBasicSetupBiChannel8Enabled.Size = new System.Drawing.Size(538, 17);
 			this.checkboxBasicSetupBiChannel8Enabled.TabIndex = 1;
@@ -73,7 +73,7 @@ namespace Caltevia.Gui.Offline
 			this.labelBasicSetupBiChannel8ConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel8ConfigLabel, true);
 			this.labelBasicSetupBiChannel8ConfigLabel.Name = "labelBasicSetupBiChannel8ConfigLabel";
-			this.labelBasicSetupBiChannel8ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Auto;
+			this.labelBasicSetupBiChannel8ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel8ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
 			this.labelBasicSetupBiChannel8ConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel8ConfigLabel.TabIndex = 0;
@@ -91,7 +91,7 @@ namespace Caltevia.Gui.Offline
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel6Enabled, true);
 			this.checkboxBasicSetupBiChannel6Enabled.AutoSize = true;
 			this.checkboxBasicSetupBiChannel6Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-			this.checkboxBasicSetupBiChannel6Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.Center;
+			this.checkboxBasicSetupBiChannel6Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
 			this.checkboxBasicSetupBiChannel6Enabled.DataPath = ((PrireLin.Frameworks.GUIBase.DataPath)(new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel6_Enabled")));
 			this.checkboxBasicSetupBiChannel6Enabled.DataPathValid = true;
 			this.checkboxBasicSetupBiChannel6Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -100,7 +100,7 @@ namespace Caltevia.Gui.Offline
 			this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel6Enabled, true);
 			this.checkboxBasicSetupBiChannel6Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
 			this.checkboxBasicSetupBiChannel6Enabled.Name = "checkboxBasicSetupBiChannel6Enabled";
-			this.checkboxBasicSetupBiChannel6Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Auto;
+			this.checkboxBasicSetupBiChannel6Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.checkboxBasicSetupBiChannel6Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
 			this.checkboxBasicSetupBiChannel6Enabled.Size = new System.Drawing.Size(538, 17);
 			this.checkboxBasicSetupBiChannel6Enabled.TabIndex = 1;
@@ -113,7 +113,7 @@ namespace Caltevia.Gui.Offline
 			this.labelBasicSetupBiChannel6ConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel6ConfigLabel, true);
 			this.labelBasicSetupBiChannel6ConfigLabel.Name = "labelBasicSetupBiChannel6ConfigLabel";
-			this.labelBasicSetupBiChannel6ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Auto;
+			this.labelBasicSetupBiChannel6ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel6ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
 			this.labelBasicSetupBiChannel6ConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel6ConfigLabel.TabIndex = 0;
@@ -131,7 +131,7 @@ namespace Caltevia.Gui.Offline
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel5Enabled, true);
 			this.checkboxBasicSetupBiChannel5Enabled.AutoSize = true;
 			this.checkboxBasicSetupBiChannel5Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-			this.checkboxBasicSetupBiChannel5Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.Center;
+			this.checkboxBasicSetupBiChannel5Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
 			this.checkboxBasicSetupBiChannel5Enabled.DataPath = ((PrireLin.Frameworks.GUIBase.DataPath)(new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel5_Enabled")));
 			this.checkboxBasicSetupBiChannel5Enabled.DataPathValid = true;
 			this.checkboxBasicSetupBiChannel5Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -140,7 +140,7 @@ namespace Caltevia.Gui.Offline
 			this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel5Enabled, true);
 			this.checkboxBasicSetupBiChannel5Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
 			this.checkboxBasicSetupBiChannel5Enabled.Name = "checkboxBasicSetupBiChannel5Enabled";
-			this.checkboxBasicSetupBiChannel5Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Auto;
+			this.checkboxBasicSetupBiChannel5Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.checkboxBasicSetupBiChannel5Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
 			this.checkboxBasicSetupBiChannel5Enabled.Size = new System.Drawing.Size(538, 17);
 			this.checkboxBasicSetupBiChannel5Enabled.TabIndex = 1;
@@ -153,7 +153,7 @@ namespace Caltevia.Gui.Offline
 			this.labelBasicSetupBiChannel5ConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel5ConfigLabel, true);
 			this.labelBasicSetupBiChannel5ConfigLabel.Name = "labelBasicSetupBiChannel5ConfigLabel";
-			this.labelBasicSetupBiChannel5ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Auto;
+			this.labelBasicSetupBiChannel5ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel5ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
 			this.labelBasicSetupBiChannel5ConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel5ConfigLabel.TabIndex = 0;
@@ -171,7 +171,7 @@ namespace Caltevia.Gui.Offline
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel3Enabled, true);
 			this.checkboxBasicSetupBiChannel3Enabled.AutoSize = true;
 			this.checkboxBasicSetupBiChannel3Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-			this.checkboxBasicSetupBiChannel3Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.Center;
+			this.checkboxBasicSetupBiChannel3Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
 			this.checkboxBasicSetupBiChannel3Enabled.DataPath = ((PrireLin.Frameworks.GUIBase.DataPath)(new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel3_Enabled")));
 			this.checkboxBasicSetupBiChannel3Enabled.DataPathValid = true;
 			this.checkboxBasicSetupBiChannel3Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -180,7 +180,7 @@ namespace Caltevia.Gui.Offline
 			this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel3Enabled, true);
 			this.checkboxBasicSetupBiChannel3Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
 			this.checkboxBasicSetupBiChannel3Enabled.Name = "checkboxBasicSetupBiChannel3Enabled";
-			this.checkboxBasicSetupBiChannel3Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Auto;
+			this.checkboxBasicSetupBiChannel3Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.checkboxBasicSetupBiChannel3Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
 			this.checkboxBasicSetupBiChannel3Enabled.Size = new System.Drawing.Size(538, 17);
 			this.checkboxBasicSetupBiChannel3Enabled.TabIndex = 1;
@@ -193,7 +193,7 @@ namespace Caltevia.Gui.Offline
 			this.labelBasicSetupBiChannel3ConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel3ConfigLabel, true);
 			this.labelBasicSetupBiChannel3ConfigLabel.Name = "labelBasicSetupBiChannel3ConfigLabel";
-			this.labelBasicSetupBiChannel3ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Auto;
+			this.labelBasicSetupBiChannel3ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel3ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
 			this.labelBasicSetupBiChannel3ConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel3ConfigLabel.TabIndex = 0;
@@ -211,7 +211,7 @@ namespace Caltevia.Gui.Offline
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel2Enabled, true);
 			this.checkboxBasicSetupBiChannel2Enabled.AutoSize = true;
 			this.checkboxBasicSetupBiChannel2Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-			this.checkboxBasicSetupBiChannel2Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.Center;
+			this.checkboxBasicSetupBiChannel2Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
 			this.checkboxBasicSetupBiChannel2Enabled.DataPath = ((PrireLin.Frameworks.GUIBase.DataPath)(new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel2_Enabled")));
 			this.checkboxBasicSetupBiChannel2Enabled.DataPathValid = true;
 			this.checkboxBasicSetupBiChannel2Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -220,7 +220,7 @@ namespace Caltevia.Gui.Offline
 			this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel2Enabled, true);
 			this.checkboxBasicSetupBiChannel2Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
 			this.checkboxBasicSetupBiChannel2Enabled.Name = "checkboxBasicSetupBiChannel2Enabled";
-			this.checkboxBasicSetupBiChannel2Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Auto;
+			this.checkboxBasicSetupBiChannel2Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.checkboxBasicSetupBiChannel2Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
 			this.checkboxBasicSetupBiChannel2Enabled.Size = new System.Drawing.Size(538, 17);
 			this.checkboxBasicSetupBiChannel2Enabled.TabIndex = 1;
@@ -233,7 +233,7 @@ namespace Caltevia.Gui.Offline
 			this.labelBasicSetupBiChannel2ConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel2ConfigLabel, true);
 			this.labelBasicSetupBiChannel2ConfigLabel.Name = "labelBasicSetupBiChannel2ConfigLabel";
-			this.labelBasicSetupBiChannel2ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Auto;
+			this.labelBasicSetupBiChannel2ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel2ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
 			this.labelBasicSetupBiChannel2ConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel2ConfigLabel.TabIndex = 0;

@@ -56,7 +56,7 @@ namespace Caltevia.Gui.Offline
             this.guiManager.SetManagedByGuiFramework(this.buttonChAsAutoAdjust, true);
             this.buttonChAsAutoAdjust.Name = "buttonChAsAutoAdjust";
             this.buttonChAsAutoAdjust.Padding = new Nat.Boundary(0, 0, 200, 0);
-            this.buttonChAsAutoAdjust.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.ReadOnly;
+            this.buttonChAsAutoAdjust.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.buttonChAsAutoAdjust.RootPathProvider = this.sectionChAsAutoConfig;
             this.buttonChAsAutoAdjust.Size = new System.Drawing.Size(568, 23);
             this.buttonChAsAutoAdjust.TabIndex = 7;

@@ -2,14 +2,11 @@ using System.Drawing;
 using PrireLin.Frameworks.GUIBase;
 using System.Windows.Forms;
 using PrireLin.Frameworks.GUIBase.BaseControls;
-using PrireLin.Frameworks.GuiBaseModule;
+using PrireLin.Frameworks.GUIBaseModule;
 using PrireLin.Components.GUI;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin;
-using Caltevia.Gui.Offline.Controls;
-using CALTEVIA;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
-using Caltevia.Gui.Offline.Controls.ActiveStatus;
+using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 
 namespace Caltevia.Gui.Offline
 {

@@ -7,8 +7,6 @@ namespace Caltevia.Gui.Offline
     using PrireLin.Frameworks.GUIBase;
     using PrireLin.Frameworks.GUIBase.BaseControls;
     using PrireLin.Frameworks.GUIBase.StandardControls;
-    using PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel;
-    using PrireLin.Frameworks.GUIBase.ManagedControls.ComboBox;
     
     public partial class OfflineGui : BaseForm
     {
@@ -244,8 +242,8 @@ namespace Caltevia.Gui.Offline
 			this.labelChAsConfigData.AutoSize = true;
 			this.labelChAsConfigData.DataPath = new DataPath("SlaveBusParameterSet");
 			this.labelChAsConfigData.DataPathValid = true;
-			this.labelChAsConfigData.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.Invalid;
-			this.labelChAsConfigData.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.enumcomboboxIndividual;
+			this.labelChAsConfigData.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.InvalidModified;
+			this.labelChAsConfigData.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
 			this.labelChAsConfigData.Dock = System.Windows.Forms.DockStyle.Top;
 			this.labelChAsConfigData.LabelOptions.MultiLine = true;
 			this.labelChAsConfigData.LabelOptions.Size = new System.Drawing.Size(568, 13);
@@ -534,7 +532,7 @@ namespace Caltevia.Gui.Offline
 			this.labelChAsIdentNo.AutoSize = true;
 			this.labelChAsIdentNo.DataPath = new DataPath("IdentNumberUI");
 			this.labelChAsIdentNo.DataPathValid = true;
-			this.labelChAsIdentNo.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.enumcomboboxList;
+			this.labelChAsIdentNo.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
 			this.labelChAsIdentNo.Dock = System.Windows.Forms.DockStyle.Top;
 			this.labelChAsIdentNo.LabelOptions.Size = new System.Drawing.Size(386, 13);
 			this.labelChAsIdentNo.Location = new System.Drawing.Point(16, 10);

@@ -5,18 +5,12 @@ using System.Drawing;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 using PrireLin.Frameworks.GUIBase.StandardControls;
 using PrireLin.Frameworks.GUIBase.StandardControls.Wizard;
-using PrireLin.Frameworks.GridBuilding;
-using PrireLin.Frameworks.GUIBase.StandardControls.Diagram;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
 using PrireLin.Components.GUI.NativeControls;
-using PrireLin.Components.GUI.NativeControls.TreeViewAdv;
 using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
-using PrireLin.Components.GUI.NativeControls.DivButton;
-using PrireLin.Components.GUI.NativeControls.Animation;
 
 using Caltevia.Gui.Online;
-using PrireLin.Frameworks.GUIBase.StandardControls.StandardDialogs;
 
 namespace Caltevia.Gui.Offline {
 	public partial class OfflineGui {
@@ -123,7 +117,7 @@ namespace Caltevia.Gui.Offline {
 			this.expandoMenu.Location = new System.Drawing.Point(12, 12);
 			this.expandoMenu.Name = "expandoMenu";
 			this.expandoMenu.Size = new System.Drawing.Size(167, 140);
-			this.expandoMenu.SizeMode = ExpandoSizeMode.SystemHeight;
+			this.expandoMenu.SizeMode = ExpandoSizeMode.FixedHeight;
 			this.expandoMenu.SpecialGroup = true;
 			this.expandoMenu.TabIndex = 0;
 			// 
@@ -162,7 +156,7 @@ namespace Caltevia.Gui.Offline {
 			// 
 			// splitterMain
 			// 
-			this.splitterMain.BackgroundStyle = CollapsibleSplitterBackground.Arrow;
+			this.splitterMain.BackgroundStyle = CollapsibleSplitterBackground.None;
 			this.splitterMain.Location = new System.Drawing.Point(191, 0);
 			this.splitterMain.Name = "splitterMain";
 			this.splitterMain.ShowArrows = true;

@@ -344,7 +344,7 @@ namespace Caltevia.Gui.Offline {
             // This cast assumes that every control in expandoMenu.Controls is a TaskItem.
             foreach (PrireLin.Components.GUI.NativeControls.XPExplorerBar.TaskItem taskitem in expandoMenu.Controls)
                 taskitem.Enabled = true;
-            wizardBasicDeviceSetup.ExternalCloseAction.SessionAction = PrireLin.Frameworks.GUIBase.SessionAction.Ignore;
+            wizardBasicDeviceSetup.ExternalCloseAction.SessionAction = PrireLin.Frameworks.GUIBase.SessionAction.NoChange;
         }
 
         private void wizardpageBasicSetupCurrentConfig_NextAction_AssignedControlStateChanged(object sender, System.EventArgs e) {

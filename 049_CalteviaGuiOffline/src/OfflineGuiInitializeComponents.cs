@@ -55,7 +55,7 @@ namespace Caltevia.Gui.Offline
             this.updownVcChMonitoringCyclicTestHours.Location = new System.Drawing.Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.updownVcChMonitoringCyclicTestHours, true);
             this.updownVcChMonitoringCyclicTestHours.Name = "updownVcChMonitoringCyclicTestHours";
-            this.updownVcChMonitoringCyclicTestHours.ParameterStateVisibility = global::PrireLin.Frameworks.GUIBase.ControlVisibility.ReadWrite;
+            this.updownVcChMonitoringCyclicTestHours.ParameterStateVisibility = global::PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.updownVcChMonitoringCyclicTestHours.RootPathProvider = this.sectionVcChMonitoringCyclicFunctionTest;
             this.updownVcChMonitoringCyclicTestHours.Size = new System.Drawing.Size(110, 20);
             this.updownVcChMonitoringCyclicTestHours.TabIndex = 0;
@@ -71,7 +71,7 @@ namespace Caltevia.Gui.Offline
             this.updownVcChMonitoringCyclicTestSeconds.Location = new System.Drawing.Point(258, 0);
             this.guiManager.SetManagedByGuiFramework(this.updownVcChMonitoringCyclicTestSeconds, true);
             this.updownVcChMonitoringCyclicTestSeconds.Name = "updownVcChMonitoringCyclicTestSeconds";
-            this.updownVcChMonitoringCyclicTestSeconds.ParameterStateVisibility = global::PrireLin.Frameworks.GUIBase.ControlVisibility.ReadWrite;
+            this.updownVcChMonitoringCyclicTestSeconds.ParameterStateVisibility = global::PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.updownVcChMonitoringCyclicTestSeconds.RootPathProvider = this.sectionVcChMonitoringCyclicFunctionTest;
             this.updownVcChMonitoringCyclicTestSeconds.Size = new System.Drawing.Size(120, 20);
             this.updownVcChMonitoringCyclicTestSeconds.TabIndex = 2;
@@ -87,7 +87,7 @@ namespace Caltevia.Gui.Offline
             this.updownVcChMonitoringCyclicTestMinutes.Location = new System.Drawing.Point(124, 0);
             this.guiManager.SetManagedByGuiFramework(this.updownVcChMonitoringCyclicTestMinutes, true);
             this.updownVcChMonitoringCyclicTestMinutes.Name = "updownVcChMonitoringCyclicTestMinutes";
-            this.updownVcChMonitoringCyclicTestMinutes.ParameterStateVisibility = global::PrireLin.Frameworks.GUIBase.ControlVisibility.ReadWrite;
+            this.updownVcChMonitoringCyclicTestMinutes.ParameterStateVisibility = global::PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.updownVcChMonitoringCyclicTestMinutes.RootPathProvider = this.sectionVcChMonitoringCyclicFunctionTest;
             this.updownVcChMonitoringCyclicTestMinutes.Size = new System.Drawing.Size(120, 20);
             this.updownVcChMonitoringCyclicTestMinutes.TabIndex = 1;

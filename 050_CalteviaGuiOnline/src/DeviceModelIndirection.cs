@@ -1,6 +1,5 @@
 using System;
 using PrireLin.Frameworks.GUIBase;
-using BrinoLin.Services.General.Trace;
 
 namespace Caltevia.Gui.Online
 {

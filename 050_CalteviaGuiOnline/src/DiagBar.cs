@@ -6,7 +6,6 @@ using PrireLin.Frameworks.GUIBase.BaseControls;
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Components.GUI.NativeControls;
-using PrireLin.Components.Common.Helpers;
 using BrinoLin.BasicDataTypes;
 
 namespace Caltevia.Gui.Online
@@ -34,7 +33,7 @@ namespace Caltevia.Gui.Online
 
 		protected override ParameterControlType GetEditControlType()
 		{
-			return ParameterControlType.ReadOnlyOption;
+			return ParameterControlType.ReadOnly;
 		}
 
 		protected override BrinoLin.BasicDataTypes.CoDIAValue  GetCurrentValue()

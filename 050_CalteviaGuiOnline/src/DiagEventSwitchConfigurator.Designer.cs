@@ -68,7 +68,7 @@ namespace Caltevia.Gui.Online
 			this.tooltipProxy.SetAdvancedTooltipProxyDetected(this.pictureboxDiagStatus, true);
 			this.pictureboxDiagStatus.AutoSize = true;
 			this.pictureboxDiagStatus.Dock = System.Windows.Forms.DockStyle.Top;
-			this.pictureboxDiagStatus.LabelSettings.Text = PrireLin.Frameworks.GUIBase.LabelText.Fixed;
+			this.pictureboxDiagStatus.LabelSettings.Text = PrireLin.Frameworks.GUIBase.LabelText.FixedText;
 			this.pictureboxDiagStatus.LabelSettings.Width = 180;
 			this.pictureboxDiagStatus.Location = new System.Drawing.Point(0, 0);
 			this.pictureboxDiagStatus.Name = "pictureboxDiagStatus";

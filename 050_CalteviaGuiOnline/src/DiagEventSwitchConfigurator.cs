@@ -8,7 +8,6 @@ using PrireLin.Frameworks.GUIBase.StandardControls;
 using PrireLin.Frameworks.GUIBase.DataTypeAdapters;
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
 using BrinoLin.BasicDataTypes;
-using PrireLin.Frameworks.GUIBase.Utility;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Services.Application.DataAccess;
 
@@ -32,9 +31,9 @@ namespace Caltevia.Gui.Online
 			// The container is the root path provider, so the adapter's relative data path
 			// resolves against the configurator like the child controls do.
 			labelAdapter.RootPathProvider = this;
-			labelAdapter.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.ReadOnly;
-			labelAdapter.DataSourcePreset = PrireLin.Frameworks.GUIBase.DataSourcePreset.DefaultSource;
-			labelAdapter.ControlType = PrireLin.Frameworks.GUIBase.AggregationClasses.ParameterControlType.ReadOnlyOption;
+			labelAdapter.DataStatePreset = PrireLin.Frameworks.GUIBase.DataStatePreset.NotModified;
+			labelAdapter.DataSourcePreset = PrireLin.Frameworks.GUIBase.DataSourcePreset.Automatic;
+			labelAdapter.ControlType = PrireLin.Frameworks.GUIBase.AggregationClasses.ParameterControlType.ReadOnly;
 			labelAdapter.ValueChanged += new EventHandler(labelAdapter_ValueChanged);
 		}
 

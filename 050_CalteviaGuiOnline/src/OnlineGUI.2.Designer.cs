@@ -15,7 +15,7 @@ namespace Caltevia.Gui.Online {
       //
       this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.wizardpageDeviceMode, true);
       this.wizardpageDeviceMode.BackAction.Enabled = PrireLin.Components.GUI.NativeControls.BooleanSetting.False;
-      this.wizardpageDeviceMode.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.Last;
+      this.wizardpageDeviceMode.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.LastPage;
       this.wizardpageDeviceMode.Location = new System.Drawing.Point(0, 0);
       this.wizardpageDeviceMode.Name = "wizardpageDeviceMode";
       this.wizardpageDeviceMode.PanelContent.AutoScroll = true;
@@ -109,7 +109,7 @@ namespace Caltevia.Gui.Online {
       // wizardpageBiConfig1
       //
       this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.wizardpageBiConfig1, true);
-      this.wizardpageBiConfig1.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.Last;
+      this.wizardpageBiConfig1.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.LastPage;
       this.wizardpageBiConfig1.Location = new System.Drawing.Point(0, 0);
       this.wizardpageBiConfig1.Name = "wizardpageBiConfig1";
       this.wizardpageBiConfig1.PanelContent.AutoScroll = true;
@@ -424,7 +424,7 @@ namespace Caltevia.Gui.Online {
       // wizardpageBiConfig2
       //
       this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.wizardpageBiConfig2, true);
-      this.wizardpageBiConfig2.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.Last;
+      this.wizardpageBiConfig2.CancelAction.SwitchTo = PrireLin.Frameworks.GUIBase.StandardControls.Wizard.PageSelection.LastPage;
       this.wizardpageBiConfig2.Location = new System.Drawing.Point(0, 0);
       this.wizardpageBiConfig2.Name = "wizardpageBiConfig2";
       this.wizardpageBiConfig2.PanelContent.AutoScroll = true;

@@ -36,7 +36,7 @@ namespace Caltevia.Gui.Online {
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel12Enabled, true);
             this.checkboxBasicSetupBiChannel12Enabled.AutoSize = true;
             this.checkboxBasicSetupBiChannel12Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-            this.checkboxBasicSetupBiChannel12Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.DescriptionAbove;
+            this.checkboxBasicSetupBiChannel12Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
             this.checkboxBasicSetupBiChannel12Enabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel12_Enabled");
             this.checkboxBasicSetupBiChannel12Enabled.DataPathValid = true;
             this.checkboxBasicSetupBiChannel12Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -45,7 +45,7 @@ namespace Caltevia.Gui.Online {
             this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel12Enabled, true);
             this.checkboxBasicSetupBiChannel12Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
             this.checkboxBasicSetupBiChannel12Enabled.Name = "checkboxBasicSetupBiChannel12Enabled";
-            this.checkboxBasicSetupBiChannel12Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.checkboxBasicSetupBiChannel12Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.checkboxBasicSetupBiChannel12Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.checkboxBasicSetupBiChannel12Enabled.Size = new System.Drawing.Size(538, 17);
             this.checkboxBasicSetupBiChannel12Enabled.TabIndex = 1;
@@ -61,7 +61,7 @@ namespace Caltevia.Gui.Online {
             this.labelBasicSetupBiChannel12ConfigLabel.Location = new System.Drawing.Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel12ConfigLabel, true);
             this.labelBasicSetupBiChannel12ConfigLabel.Name = "labelBasicSetupBiChannel12ConfigLabel";
-            this.labelBasicSetupBiChannel12ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.labelBasicSetupBiChannel12ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel12ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.labelBasicSetupBiChannel12ConfigLabel.Size = new System.Drawing.Size(200, 13);
             this.labelBasicSetupBiChannel12ConfigLabel.TabIndex = 0;
@@ -85,7 +85,7 @@ namespace Caltevia.Gui.Online {
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel11Enabled, true);
             this.checkboxBasicSetupBiChannel11Enabled.AutoSize = true;
             this.checkboxBasicSetupBiChannel11Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-            this.checkboxBasicSetupBiChannel11Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.DescriptionAbove;
+            this.checkboxBasicSetupBiChannel11Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
             this.checkboxBasicSetupBiChannel11Enabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel11_Enabled");
             this.checkboxBasicSetupBiChannel11Enabled.DataPathValid = true;
             this.checkboxBasicSetupBiChannel11Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -94,7 +94,7 @@ namespace Caltevia.Gui.Online {
             this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel11Enabled, true);
             this.checkboxBasicSetupBiChannel11Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
             this.checkboxBasicSetupBiChannel11Enabled.Name = "checkboxBasicSetupBiChannel11Enabled";
-            this.checkboxBasicSetupBiChannel11Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.checkboxBasicSetupBiChannel11Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.checkboxBasicSetupBiChannel11Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.checkboxBasicSetupBiChannel11Enabled.Size = new System.Drawing.Size(538, 17);
             this.checkboxBasicSetupBiChannel11Enabled.TabIndex = 1;
@@ -110,7 +110,7 @@ namespace Caltevia.Gui.Online {
             this.labelBasicSetupBiChannel11ConfigLabel.Location = new System.Drawing.Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel11ConfigLabel, true);
             this.labelBasicSetupBiChannel11ConfigLabel.Name = "labelBasicSetupBiChannel11ConfigLabel";
-            this.labelBasicSetupBiChannel11ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.labelBasicSetupBiChannel11ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel11ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.labelBasicSetupBiChannel11ConfigLabel.Size = new System.Drawing.Size(200, 13);
             this.labelBasicSetupBiChannel11ConfigLabel.TabIndex = 0;
@@ -134,7 +134,7 @@ namespace Caltevia.Gui.Online {
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel9Enabled, true);
             this.checkboxBasicSetupBiChannel9Enabled.AutoSize = true;
             this.checkboxBasicSetupBiChannel9Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-            this.checkboxBasicSetupBiChannel9Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.DescriptionAbove;
+            this.checkboxBasicSetupBiChannel9Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
             this.checkboxBasicSetupBiChannel9Enabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel9_Enabled");
             this.checkboxBasicSetupBiChannel9Enabled.DataPathValid = true;
             this.checkboxBasicSetupBiChannel9Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -143,7 +143,7 @@ namespace Caltevia.Gui.Online {
             this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel9Enabled, true);
             this.checkboxBasicSetupBiChannel9Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
             this.checkboxBasicSetupBiChannel9Enabled.Name = "checkboxBasicSetupBiChannel9Enabled";
-            this.checkboxBasicSetupBiChannel9Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.checkboxBasicSetupBiChannel9Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.checkboxBasicSetupBiChannel9Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.checkboxBasicSetupBiChannel9Enabled.Size = new System.Drawing.Size(538, 17);
             this.checkboxBasicSetupBiChannel9Enabled.TabIndex = 1;
@@ -159,7 +159,7 @@ namespace Caltevia.Gui.Online {
             this.labelBasicSetupBiChannel9ConfigLabel.Location = new System.Drawing.Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel9ConfigLabel, true);
             this.labelBasicSetupBiChannel9ConfigLabel.Name = "labelBasicSetupBiChannel9ConfigLabel";
-            this.labelBasicSetupBiChannel9ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.labelBasicSetupBiChannel9ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel9ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.labelBasicSetupBiChannel9ConfigLabel.Size = new System.Drawing.Size(200, 13);
             this.labelBasicSetupBiChannel9ConfigLabel.TabIndex = 0;
@@ -183,7 +183,7 @@ namespace Caltevia.Gui.Online {
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel8Enabled, true);
             this.checkboxBasicSetupBiChannel8Enabled.AutoSize = true;
             this.checkboxBasicSetupBiChannel8Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-            this.checkboxBasicSetupBiChannel8Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.DescriptionAbove;
+            this.checkboxBasicSetupBiChannel8Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
             this.checkboxBasicSetupBiChannel8Enabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel8_Enabled");
             this.checkboxBasicSetupBiChannel8Enabled.DataPathValid = true;
             this.checkboxBasicSetupBiChannel8Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -192,7 +192,7 @@ namespace Caltevia.Gui.Online {
             this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel8Enabled, true);
             this.checkboxBasicSetupBiChannel8Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
             this.checkboxBasicSetupBiChannel8Enabled.Name = "checkboxBasicSetupBiChannel8Enabled";
-            this.checkboxBasicSetupBiChannel8Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.checkboxBasicSetupBiChannel8Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.checkboxBasicSetupBiChannel8Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.checkboxBasicSetupBiChannel8Enabled.Size = new System.Drawing.Size(538, 17);
             this.checkboxBasicSetupBiChannel8Enabled.TabIndex = 1;
@@ -208,7 +208,7 @@ namespace Caltevia.Gui.Online {
             this.labelBasicSetupBiChannel8ConfigLabel.Location = new System.Drawing.Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel8ConfigLabel, true);
             this.labelBasicSetupBiChannel8ConfigLabel.Name = "labelBasicSetupBiChannel8ConfigLabel";
-            this.labelBasicSetupBiChannel8ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.labelBasicSetupBiChannel8ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel8ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.labelBasicSetupBiChannel8ConfigLabel.Size = new System.Drawing.Size(200, 13);
             this.labelBasicSetupBiChannel8ConfigLabel.TabIndex = 0;
@@ -232,7 +232,7 @@ namespace Caltevia.Gui.Online {
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel6Enabled, true);
             this.checkboxBasicSetupBiChannel6Enabled.AutoSize = true;
             this.checkboxBasicSetupBiChannel6Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-            this.checkboxBasicSetupBiChannel6Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.DescriptionAbove;
+            this.checkboxBasicSetupBiChannel6Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
             this.checkboxBasicSetupBiChannel6Enabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel6_Enabled");
             this.checkboxBasicSetupBiChannel6Enabled.DataPathValid = true;
             this.checkboxBasicSetupBiChannel6Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -241,7 +241,7 @@ namespace Caltevia.Gui.Online {
             this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel6Enabled, true);
             this.checkboxBasicSetupBiChannel6Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
             this.checkboxBasicSetupBiChannel6Enabled.Name = "checkboxBasicSetupBiChannel6Enabled";
-            this.checkboxBasicSetupBiChannel6Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.checkboxBasicSetupBiChannel6Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.checkboxBasicSetupBiChannel6Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.checkboxBasicSetupBiChannel6Enabled.Size = new System.Drawing.Size(538, 17);
             this.checkboxBasicSetupBiChannel6Enabled.TabIndex = 1;
@@ -257,7 +257,7 @@ namespace Caltevia.Gui.Online {
             this.labelBasicSetupBiChannel6ConfigLabel.Location = new System.Drawing.Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel6ConfigLabel, true);
             this.labelBasicSetupBiChannel6ConfigLabel.Name = "labelBasicSetupBiChannel6ConfigLabel";
-            this.labelBasicSetupBiChannel6ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.labelBasicSetupBiChannel6ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel6ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.labelBasicSetupBiChannel6ConfigLabel.Size = new System.Drawing.Size(200, 13);
             this.labelBasicSetupBiChannel6ConfigLabel.TabIndex = 0;
@@ -281,7 +281,7 @@ namespace Caltevia.Gui.Online {
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel5Enabled, true);
             this.checkboxBasicSetupBiChannel5Enabled.AutoSize = true;
             this.checkboxBasicSetupBiChannel5Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-            this.checkboxBasicSetupBiChannel5Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.DescriptionAbove;
+            this.checkboxBasicSetupBiChannel5Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
             this.checkboxBasicSetupBiChannel5Enabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel5_Enabled");
             this.checkboxBasicSetupBiChannel5Enabled.DataPathValid = true;
             this.checkboxBasicSetupBiChannel5Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -290,7 +290,7 @@ namespace Caltevia.Gui.Online {
             this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel5Enabled, true);
             this.checkboxBasicSetupBiChannel5Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
             this.checkboxBasicSetupBiChannel5Enabled.Name = "checkboxBasicSetupBiChannel5Enabled";
-            this.checkboxBasicSetupBiChannel5Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.checkboxBasicSetupBiChannel5Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.checkboxBasicSetupBiChannel5Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.checkboxBasicSetupBiChannel5Enabled.Size = new System.Drawing.Size(538, 17);
             this.checkboxBasicSetupBiChannel5Enabled.TabIndex = 1;
@@ -306,7 +306,7 @@ namespace Caltevia.Gui.Online {
             this.labelBasicSetupBiChannel5ConfigLabel.Location = new System.Drawing.Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel5ConfigLabel, true);
             this.labelBasicSetupBiChannel5ConfigLabel.Name = "labelBasicSetupBiChannel5ConfigLabel";
-            this.labelBasicSetupBiChannel5ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.labelBasicSetupBiChannel5ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel5ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.labelBasicSetupBiChannel5ConfigLabel.Size = new System.Drawing.Size(200, 13);
             this.labelBasicSetupBiChannel5ConfigLabel.TabIndex = 0;
@@ -330,7 +330,7 @@ namespace Caltevia.Gui.Online {
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel3Enabled, true);
             this.checkboxBasicSetupBiChannel3Enabled.AutoSize = true;
             this.checkboxBasicSetupBiChannel3Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-            this.checkboxBasicSetupBiChannel3Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.DescriptionAbove;
+            this.checkboxBasicSetupBiChannel3Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
             this.checkboxBasicSetupBiChannel3Enabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel3_Enabled");
             this.checkboxBasicSetupBiChannel3Enabled.DataPathValid = true;
             this.checkboxBasicSetupBiChannel3Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -339,7 +339,7 @@ namespace Caltevia.Gui.Online {
             this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel3Enabled, true);
             this.checkboxBasicSetupBiChannel3Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
             this.checkboxBasicSetupBiChannel3Enabled.Name = "checkboxBasicSetupBiChannel3Enabled";
-            this.checkboxBasicSetupBiChannel3Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.checkboxBasicSetupBiChannel3Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.checkboxBasicSetupBiChannel3Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.checkboxBasicSetupBiChannel3Enabled.Size = new System.Drawing.Size(538, 17);
             this.checkboxBasicSetupBiChannel3Enabled.TabIndex = 1;
@@ -355,7 +355,7 @@ namespace Caltevia.Gui.Online {
             this.labelBasicSetupBiChannel3ConfigLabel.Location = new System.Drawing.Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel3ConfigLabel, true);
             this.labelBasicSetupBiChannel3ConfigLabel.Name = "labelBasicSetupBiChannel3ConfigLabel";
-            this.labelBasicSetupBiChannel3ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.labelBasicSetupBiChannel3ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel3ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.labelBasicSetupBiChannel3ConfigLabel.Size = new System.Drawing.Size(200, 13);
             this.labelBasicSetupBiChannel3ConfigLabel.TabIndex = 0;
@@ -379,7 +379,7 @@ namespace Caltevia.Gui.Online {
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.checkboxBasicSetupBiChannel2Enabled, true);
             this.checkboxBasicSetupBiChannel2Enabled.AutoSize = true;
             this.checkboxBasicSetupBiChannel2Enabled.CheckboxOptions.Size = new System.Drawing.Size(538, 17);
-            this.checkboxBasicSetupBiChannel2Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.DescriptionAbove;
+            this.checkboxBasicSetupBiChannel2Enabled.CheckboxOptions.Text = PrireLin.Frameworks.GUIBase.CaptionStyle.ParameterLabel;
             this.checkboxBasicSetupBiChannel2Enabled.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BI_Channel2_Enabled");
             this.checkboxBasicSetupBiChannel2Enabled.DataPathValid = true;
             this.checkboxBasicSetupBiChannel2Enabled.Dock = System.Windows.Forms.DockStyle.Top;
@@ -388,7 +388,7 @@ namespace Caltevia.Gui.Online {
             this.guiManager.SetManagedByGuiFramework(this.checkboxBasicSetupBiChannel2Enabled, true);
             this.checkboxBasicSetupBiChannel2Enabled.Margin = new System.Windows.Forms.Padding(232, 0, 0, 0);
             this.checkboxBasicSetupBiChannel2Enabled.Name = "checkboxBasicSetupBiChannel2Enabled";
-            this.checkboxBasicSetupBiChannel2Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.checkboxBasicSetupBiChannel2Enabled.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.checkboxBasicSetupBiChannel2Enabled.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.checkboxBasicSetupBiChannel2Enabled.Size = new System.Drawing.Size(538, 17);
             this.checkboxBasicSetupBiChannel2Enabled.TabIndex = 1;
@@ -404,7 +404,7 @@ namespace Caltevia.Gui.Online {
             this.labelBasicSetupBiChannel2ConfigLabel.Location = new System.Drawing.Point(0, 0);
             this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel2ConfigLabel, true);
             this.labelBasicSetupBiChannel2ConfigLabel.Name = "labelBasicSetupBiChannel2ConfigLabel";
-            this.labelBasicSetupBiChannel2ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inactive;
+            this.labelBasicSetupBiChannel2ConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBasicSetupBiChannel2ConfigLabel.RootPathProvider = this.sectionBasicSetupBiChannels2356891112;
             this.labelBasicSetupBiChannel2ConfigLabel.Size = new System.Drawing.Size(200, 13);
             this.labelBasicSetupBiChannel2ConfigLabel.TabIndex = 0;

@@ -1,7 +1,7 @@
 namespace Caltevia.Gui.Online {
     using PrireLin.Frameworks.GUIBase.BaseControls;
     using PrireLin.Frameworks.GUIBase.StandardControls;
-    using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
+    using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
     using PrireLin.Components.GUI.NativeControls;
     using PrireLin.Components.GUI.NativeControls.AdvancedTooltip;
     using System.Windows.Forms;
@@ -24,7 +24,7 @@ namespace Caltevia.Gui.Online {
             this.guiManager.SetManagedByGuiFramework(this.textboxBiChProcessDataOutDValue, true);
             this.textboxBiChProcessDataOutDValue.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.textboxBiChProcessDataOutDValue.Name = "textboxBiChProcessDataOutDValue";
-            this.textboxBiChProcessDataOutDValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.HiddenWhenParameterIsInvalid;
+            this.textboxBiChProcessDataOutDValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.textboxBiChProcessDataOutDValue.RootPathProvider = this.sectionBiChProcessDataOut;
             this.textboxBiChProcessDataOutDValue.Size = new System.Drawing.Size(386, 20);
             this.textboxBiChProcessDataOutDValue.TabIndex = 0;
@@ -116,7 +116,7 @@ namespace Caltevia.Gui.Online {
             this.labelBiChProcessDataActualMode.AutoSize = true;
             this.labelBiChProcessDataActualMode.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("StdBlockParameters.MODE_BLK.Actual");
             this.labelBiChProcessDataActualMode.DataPathValid = true;
-            this.labelBiChProcessDataActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Parameter;
+            this.labelBiChProcessDataActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
             this.labelBiChProcessDataActualMode.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelBiChProcessDataActualMode.LabelOptions.Size = new System.Drawing.Size(386, 13);
             this.labelBiChProcessDataActualMode.Location = new System.Drawing.Point(16, 10);
@@ -239,7 +239,7 @@ namespace Caltevia.Gui.Online {
             this.labelBiChConfigurationSensorValueFStatus.Location = new System.Drawing.Point(182, 98);
             this.guiManager.SetManagedByGuiFramework(this.labelBiChConfigurationSensorValueFStatus, true);
             this.labelBiChConfigurationSensorValueFStatus.Name = "labelBiChConfigurationSensorValueFStatus";
-            this.labelBiChConfigurationSensorValueFStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.HiddenWhenParameterIsInvalid;
+            this.labelBiChConfigurationSensorValueFStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBiChConfigurationSensorValueFStatus.RootPathProvider = this.sectionBiChConfigurationSensor;
             this.labelBiChConfigurationSensorValueFStatus.Size = new System.Drawing.Size(386, 13);
             this.labelBiChConfigurationSensorValueFStatus.TabIndex = 5;
@@ -253,7 +253,7 @@ namespace Caltevia.Gui.Online {
             this.labelBiChConfigurationSensorValueCStatus.Location = new System.Drawing.Point(182, 85);
             this.guiManager.SetManagedByGuiFramework(this.labelBiChConfigurationSensorValueCStatus, true);
             this.labelBiChConfigurationSensorValueCStatus.Name = "labelBiChConfigurationSensorValueCStatus";
-            this.labelBiChConfigurationSensorValueCStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.HiddenWhenParameterIsInvalid;
+            this.labelBiChConfigurationSensorValueCStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBiChConfigurationSensorValueCStatus.RootPathProvider = this.sectionBiChConfigurationSensor;
             this.labelBiChConfigurationSensorValueCStatus.Size = new System.Drawing.Size(386, 13);
             this.labelBiChConfigurationSensorValueCStatus.TabIndex = 4;
@@ -267,7 +267,7 @@ namespace Caltevia.Gui.Online {
             this.labelBiChConfigurationSensorValueDStatus.Location = new System.Drawing.Point(182, 72);
             this.guiManager.SetManagedByGuiFramework(this.labelBiChConfigurationSensorValueDStatus, true);
             this.labelBiChConfigurationSensorValueDStatus.Name = "labelBiChConfigurationSensorValueDStatus";
-            this.labelBiChConfigurationSensorValueDStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.HiddenWhenParameterIsInvalid;
+            this.labelBiChConfigurationSensorValueDStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.labelBiChConfigurationSensorValueDStatus.RootPathProvider = this.sectionBiChConfigurationSensor;
             this.labelBiChConfigurationSensorValueDStatus.Size = new System.Drawing.Size(386, 13);
             this.labelBiChConfigurationSensorValueDStatus.TabIndex = 3;
@@ -281,7 +281,7 @@ namespace Caltevia.Gui.Online {
             this.guiManager.SetManagedByGuiFramework(this.textboxBiChConfigurationSensorValueF, true);
             this.textboxBiChConfigurationSensorValueF.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.textboxBiChConfigurationSensorValueF.Name = "textboxBiChConfigurationSensorValueF";
-            this.textboxBiChConfigurationSensorValueF.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.HiddenWhenParameterIsInvalid;
+            this.textboxBiChConfigurationSensorValueF.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.textboxBiChConfigurationSensorValueF.RootPathProvider = this.sectionBiChConfigurationSensor;
             this.textboxBiChConfigurationSensorValueF.Size = new System.Drawing.Size(386, 20);
             this.textboxBiChConfigurationSensorValueF.TabIndex = 2;
@@ -296,7 +296,7 @@ namespace Caltevia.Gui.Online {
             this.guiManager.SetManagedByGuiFramework(this.textboxBiChConfigurationSensorValueC, true);
             this.textboxBiChConfigurationSensorValueC.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.textboxBiChConfigurationSensorValueC.Name = "textboxBiChConfigurationSensorValueC";
-            this.textboxBiChConfigurationSensorValueC.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.HiddenWhenParameterIsInvalid;
+            this.textboxBiChConfigurationSensorValueC.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.textboxBiChConfigurationSensorValueC.RootPathProvider = this.sectionBiChConfigurationSensor;
             this.textboxBiChConfigurationSensorValueC.Size = new System.Drawing.Size(386, 20);
             this.textboxBiChConfigurationSensorValueC.TabIndex = 1;
@@ -311,7 +311,7 @@ namespace Caltevia.Gui.Online {
             this.guiManager.SetManagedByGuiFramework(this.textboxBiChConfigurationSensorValueD, true);
             this.textboxBiChConfigurationSensorValueD.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.textboxBiChConfigurationSensorValueD.Name = "textboxBiChConfigurationSensorValueD";
-            this.textboxBiChConfigurationSensorValueD.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.HiddenWhenParameterIsInvalid;
+            this.textboxBiChConfigurationSensorValueD.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
             this.textboxBiChConfigurationSensorValueD.RootPathProvider = this.sectionBiChConfigurationSensor;
             this.textboxBiChConfigurationSensorValueD.Size = new System.Drawing.Size(386, 20);
             this.textboxBiChConfigurationSensorValueD.TabIndex = 0;

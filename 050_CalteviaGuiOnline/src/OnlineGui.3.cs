@@ -204,7 +204,7 @@ namespace Caltevia.Gui.Online {
 			this.pictureboxBiChProcessDataSimulateFEnabled.DataPath = new FG.DataPath("SIMULATE_F.IsActive");
 			this.pictureboxBiChProcessDataSimulateFEnabled.DataPathValid = true;
 			this.pictureboxBiChProcessDataSimulateFEnabled.Dock = DockStyle.Top;
-			this.pictureboxBiChProcessDataSimulateFEnabled.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.HideAlways;
+			this.pictureboxBiChProcessDataSimulateFEnabled.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.FixedText;
 			this.pictureboxBiChProcessDataSimulateFEnabled.LabelOptions.Visible = true;
 			this.pictureboxBiChProcessDataSimulateFEnabled.LabelSettings.Visible = false;
 			this.pictureboxBiChProcessDataSimulateFEnabled.Location = new System.Drawing.Point(182, 305);
@@ -221,7 +221,7 @@ namespace Caltevia.Gui.Online {
 			this.pictureboxBiChProcessDataSimulateDEnabled.DataPath = new FG.DataPath("SIMULATE_D.IsActive");
 			this.pictureboxBiChProcessDataSimulateDEnabled.DataPathValid = true;
 			this.pictureboxBiChProcessDataSimulateDEnabled.Dock = DockStyle.Top;
-			this.pictureboxBiChProcessDataSimulateDEnabled.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.HideAlways;
+			this.pictureboxBiChProcessDataSimulateDEnabled.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.FixedText;
 			this.pictureboxBiChProcessDataSimulateDEnabled.LabelOptions.Visible = true;
 			this.pictureboxBiChProcessDataSimulateDEnabled.LabelSettings.Visible = false;
 			this.pictureboxBiChProcessDataSimulateDEnabled.Location = new System.Drawing.Point(182, 293);
@@ -238,7 +238,7 @@ namespace Caltevia.Gui.Online {
 			this.pictureboxBiChProcessDataOutInverted.DataPath = new FG.DataPath("OutInverted");
 			this.pictureboxBiChProcessDataOutInverted.DataPathValid = true;
 			this.pictureboxBiChProcessDataOutInverted.Dock = DockStyle.Top;
-			this.pictureboxBiChProcessDataOutInverted.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.HideAlways;
+			this.pictureboxBiChProcessDataOutInverted.LabelOptions.Text = PrireLin.Frameworks.GUIBase.LabelText.FixedText;
 			this.pictureboxBiChProcessDataOutInverted.LabelOptions.Visible = true;
 			this.pictureboxBiChProcessDataOutInverted.LabelSettings.Visible = false;
 			this.pictureboxBiChProcessDataOutInverted.Location = new System.Drawing.Point(182, 273);

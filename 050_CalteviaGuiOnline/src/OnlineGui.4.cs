@@ -1,7 +1,5 @@
 using BrinoLin.Infrastructure.Localization;
 using PrireLin.Components.GUI.NativeControls.MessageArea;
-using PrireLin.Components.GUI.NativeControls.Wizard;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder.DeviceFlags;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBaseModule;
 using System;
@@ -39,16 +37,16 @@ namespace Caltevia.Gui.Online
       // Each subscription pairs an integer tag with a device data path, and observer_Update is
       // handed that tag to tell which value changed, so every tag needs its own distinct number.
       this.observer = new Observer(this);
-      this.observer.AddSubscription((int)EntityTags.CalteviaMode, new DataPath("PhysicalBlock.CALTEVIA_MODE"));
-      this.observer.AddSubscription((int)EntityTags.WriteLocking, new DataPath("PhysicalBlock.WRITE_LOCKING"));
-      this.observer.AddSubscription((int)EntityTags.HardwareWriteProtection, new DataPath("PhysicalBlock.HW_WRITE_PROTECTION"));
-      this.observer.AddSubscription((int)EntityTags.Ne107Status, new DataPath("PhysicalBlock.NE107_STATUS_ARRAY.OverallStatus.EnumerationList"));
-      // This tag comes from BiChannelTags, not EntityTags, but it goes into the same observer; its
-      // integer value must not collide with any EntityTags value, or the update handler cannot
+      this.observer.AddSubscription((int)SubscriptionId.CalteviaMode, new DataPath("PhysicalBlock.CALTEVIA_MODE"));
+      this.observer.AddSubscription((int)SubscriptionId.WriteLocking, new DataPath("PhysicalBlock.WRITE_LOCKING"));
+      this.observer.AddSubscription((int)SubscriptionId.HwWriteProtection, new DataPath("PhysicalBlock.HW_WRITE_PROTECTION"));
+      this.observer.AddSubscription((int)SubscriptionId.DiagEnumeration, new DataPath("PhysicalBlock.NE107_STATUS_ARRAY.OverallStatus.EnumerationList"));
+      // This tag is the device diagnosis, not the overall status list, but it goes into the same observer; its
+      // integer value must not collide with any other SubscriptionId value, or the update handler cannot
       // tell the overall device status from this one.
-      this.observer.AddSubscription((int)BiChannelTags.Ne107Status, new DataPath("PhysicalBlock.NE107_STATUS_ARRAY.Device.OverallStatus"));
-      this.observer.AddSubscription((int)EntityTags.TempWriteLockData, new DataPath("PhysicalBlock.TEMP_WRITE_LOCK.DataExchange"));
-      this.observer.AddSubscription((int)EntityTags.TempWriteLockOldBiMode, new DataPath("PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode"));
+      this.observer.AddSubscription((int)SubscriptionId.DeviceDiag, new DataPath("PhysicalBlock.NE107_STATUS_ARRAY.Device.OverallStatus"));
+      this.observer.AddSubscription((int)SubscriptionId.TempWriteLockDx, new DataPath("PhysicalBlock.TEMP_WRITE_LOCK.DataExchange"));
+      this.observer.AddSubscription((int)SubscriptionId.TempWriteLockBi, new DataPath("PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode"));
       // The handler is attached before Enabled is set to true, so no change notification can
       // arrive without a handler.
       this.observer.Update += new ObserverUpdateEventHandler(observer_Update);
@@ -103,7 +101,7 @@ namespace Caltevia.Gui.Online
             "Hardware Write Lock Active!", "."),
           resManager.GetString("Caltevia.Gui.Online.Strings", "HeaderMessageArea.MsgHardwareWriteLockActive.Text", "70a2e64f-fce6-4512-85d7-f5938c97efe1",
             "Write protection switch set at device. Deactivate write protection to edit values.", "."),
-            MessageLayout.LegacyLayout, resManager.GetImage("Caltevia.Gui.Online.Images", "MessageArea.MessageSoftwareWriteLockActive.Image", "34aae95a-1330-4dbc-a2cd-f63df9b0c0f2")
+            MessageLayout.Horizontal, resManager.GetImage("Caltevia.Gui.Online.Images", "MessageArea.MessageSoftwareWriteLockActive.Image", "34aae95a-1330-4dbc-a2cd-f63df9b0c0f2")
           );
       this.msgTemplateWriteLock =
         new MessageTemplate(
@@ -111,7 +109,7 @@ namespace Caltevia.Gui.Online
             "Write Lock Active!", "."),
           resManager.GetString("Caltevia.Gui.Online.Strings", "HeaderMessageArea.MsgSoftwareWriteLockActive.Text", "630c4691-a996-4cf3-8b63-8dba2d764994",
             "Software Write Lock is activated in device.", "."),
-            MessageLayout.LegacyLayout, resManager.GetImage("Caltevia.Gui.Online.Images", "MessageArea.MessageSoftwareWriteLockActive.Image", "2e5bd441-f3df-4906-9a44-41f101372afc")
+            MessageLayout.Horizontal, resManager.GetImage("Caltevia.Gui.Online.Images", "MessageArea.MessageSoftwareWriteLockActive.Image", "2e5bd441-f3df-4906-9a44-41f101372afc")
           );
       // The unlock link does not run a command of its own; it passes itself to commandExecuter,
       // which looks up the device command registered for this control below.
@@ -125,7 +123,7 @@ namespace Caltevia.Gui.Online
       // Only the software write lock message has an unlock action; the hardware lock comes from a
       // switch on the device, so its message has no command.
       this.msgTemplateWriteLock.Commands.Add(msgTemplateWriteLockUnlockCmd);
-      this.msgTemplateWriteLock.AttractAttention = MessageAttractAttention.FlashAndColor;
+      this.msgTemplateWriteLock.AttractAttention = MessageAttractAttention.Blink;
       // Binds the unlock link to the device's DeactivateWriteLock command; without this
       // registration, ExecuteControlCommand has no command to run for the link.
       this.commandExecuter.AddCommandExecutionControl(this.msgTemplateWriteLockUnlockCmd,
@@ -136,7 +134,7 @@ namespace Caltevia.Gui.Online
         resManager.GetString("Caltevia.Gui.Online.Strings", "VcChannel.Monitoring.TravelTimesCountDisabledHint.Text", "32ed6b89-8fa7-40a9-a424-ba2704095893",
           "Adjust a proper 'Sensor usage' in order to be able to activate monitoring.",
         "Message shown above Travel times settings when Sensor usage is set to 'no position detection' and therefore the settings are disabled"),
-        MessageLayout.WithTitleImage,
+        MessageLayout.Horizontal,
         resManager.GetImage("Resources.PrireLin.CommonImages", "IconStyle.Information")
       );
 
@@ -152,7 +150,7 @@ namespace Caltevia.Gui.Online
         resManager.GetString("Caltevia.Gui.Online.Strings", "TempWriteLock.Bit1OldBiDataExchange.ControlsDisabledHint", "d1130b83-60d0-49d5-9afe-cf9cd23f5ab6",
           "These setting(s) cannot be changed while device is in DataExchange.",
         "Message shown at several places where controls are disabled device in DX with OLD BI ident"),
-        MessageLayout.WithTitleImage,
+        MessageLayout.Horizontal,
         resManager.GetImage("Resources.PrireLin.CommonImages", "IconStyle.Information"));
 
       // This hint belongs to the old BI mode case, so it goes to the BI configuration pages and
@@ -170,7 +168,7 @@ namespace Caltevia.Gui.Online
         resManager.GetString("Caltevia.Gui.Online.Strings", "TempWriteLock.Bit0DataExchange.ControlsDisabledHint", "d08ded4e-aeed-4c0b-bd10-bf53235cad29",
           "These setting(s) cannot be changed while device is in DataExchange.",
         "Message shown at several places where controls are disabled device in DX."),
-        MessageLayout.WithTitleImage,
+        MessageLayout.Horizontal,
         resManager.GetImage("Resources.PrireLin.CommonImages", "IconStyle.Information"));
 
       this.messageareaBasicSetupDeviceModeDisabledMsg.Messages.Add(commonMessageTemplate);

@@ -21,7 +21,7 @@ namespace Caltevia.Gui.Online
       this.labelVcChConfigurationSetPointStatus.Location = new System.Drawing.Point(182, 24);
       this.guiManager.SetManagedByGuiFramework((PrireLin.Frameworks.GUIBase.IManageableControl)this.labelVcChConfigurationSetPointStatus, true);
       this.labelVcChConfigurationSetPointStatus.Name = "labelVcChConfigurationSetPointStatus";
-      this.labelVcChConfigurationSetPointStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.AlwaysHidden;
+      this.labelVcChConfigurationSetPointStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
       this.labelVcChConfigurationSetPointStatus.RootPathProvider = this.sectionVcChProcessDataOut;
       this.labelVcChConfigurationSetPointStatus.Size = new System.Drawing.Size(378, 13);
       this.labelVcChConfigurationSetPointStatus.TabIndex = 1;
@@ -35,7 +35,7 @@ namespace Caltevia.Gui.Online
       this.guiManager.SetManagedByGuiFramework((PrireLin.Frameworks.GUIBase.IManageableControl)this.textboxVcChConfigurationSetPointValue, true);
       this.textboxVcChConfigurationSetPointValue.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
       this.textboxVcChConfigurationSetPointValue.Name = "textboxVcChConfigurationSetPointValue";
-      this.textboxVcChConfigurationSetPointValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.AlwaysHidden;
+      this.textboxVcChConfigurationSetPointValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
       this.textboxVcChConfigurationSetPointValue.RootPathProvider = this.sectionVcChProcessDataOut;
       this.textboxVcChConfigurationSetPointValue.Size = new System.Drawing.Size(378, 20);
       this.textboxVcChConfigurationSetPointValue.TabIndex = 0;
@@ -67,7 +67,7 @@ namespace Caltevia.Gui.Online
       this.labelVcChConfigurationRcasOutStatus.Location = new System.Drawing.Point(182, 24);
       this.guiManager.SetManagedByGuiFramework((PrireLin.Frameworks.GUIBase.IManageableControl)this.labelVcChConfigurationRcasOutStatus, true);
       this.labelVcChConfigurationRcasOutStatus.Name = "labelVcChConfigurationRcasOutStatus";
-      this.labelVcChConfigurationRcasOutStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.AlwaysHidden;
+      this.labelVcChConfigurationRcasOutStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
       this.labelVcChConfigurationRcasOutStatus.RootPathProvider = this.sectionVcChProcessDataOut;
       this.labelVcChConfigurationRcasOutStatus.Size = new System.Drawing.Size(378, 13);
       this.labelVcChConfigurationRcasOutStatus.TabIndex = 1;
@@ -81,7 +81,7 @@ namespace Caltevia.Gui.Online
       this.guiManager.SetManagedByGuiFramework((PrireLin.Frameworks.GUIBase.IManageableControl)this.textboxVcChConfigurationRcasOutValue, true);
       this.textboxVcChConfigurationRcasOutValue.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
       this.textboxVcChConfigurationRcasOutValue.Name = "textboxVcChConfigurationRcasOutValue";
-      this.textboxVcChConfigurationRcasOutValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.AlwaysHidden;
+      this.textboxVcChConfigurationRcasOutValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
       this.textboxVcChConfigurationRcasOutValue.RootPathProvider = this.sectionVcChProcessDataOut;
       this.textboxVcChConfigurationRcasOutValue.Size = new System.Drawing.Size(378, 20);
       this.textboxVcChConfigurationRcasOutValue.TabIndex = 0;
@@ -113,7 +113,7 @@ namespace Caltevia.Gui.Online
       this.labelVcChConfigurationRcasInStatus.Location = new System.Drawing.Point(182, 24);
       this.guiManager.SetManagedByGuiFramework((PrireLin.Frameworks.GUIBase.IManageableControl)this.labelVcChConfigurationRcasInStatus, true);
       this.labelVcChConfigurationRcasInStatus.Name = "labelVcChConfigurationRcasInStatus";
-      this.labelVcChConfigurationRcasInStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.AlwaysHidden;
+      this.labelVcChConfigurationRcasInStatus.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
       this.labelVcChConfigurationRcasInStatus.RootPathProvider = this.sectionVcChProcessDataOut;
       this.labelVcChConfigurationRcasInStatus.Size = new System.Drawing.Size(378, 13);
       this.labelVcChConfigurationRcasInStatus.TabIndex = 1;
@@ -127,7 +127,7 @@ namespace Caltevia.Gui.Online
       this.guiManager.SetManagedByGuiFramework((PrireLin.Frameworks.GUIBase.IManageableControl)this.textboxVcChConfigurationRcasInValue, true);
       this.textboxVcChConfigurationRcasInValue.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
       this.textboxVcChConfigurationRcasInValue.Name = "textboxVcChConfigurationRcasInValue";
-      this.textboxVcChConfigurationRcasInValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.AlwaysHidden;
+      this.textboxVcChConfigurationRcasInValue.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Hidden;
       this.textboxVcChConfigurationRcasInValue.RootPathProvider = this.sectionVcChProcessDataOut;
       this.textboxVcChConfigurationRcasInValue.Size = new System.Drawing.Size(378, 20);
       this.textboxVcChConfigurationRcasInValue.TabIndex = 0;
@@ -221,7 +221,7 @@ namespace Caltevia.Gui.Online
       this.labelVcChProcessDataActualMode.AutoSize = true;
       this.labelVcChProcessDataActualMode.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("StdBlockParameters.MODE_BLK.Actual");
       this.labelVcChProcessDataActualMode.DataPathValid = true;
-      this.labelVcChProcessDataActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.PARAMETER;
+      this.labelVcChProcessDataActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
       this.labelVcChProcessDataActualMode.Dock = System.Windows.Forms.DockStyle.Top;
       this.labelVcChProcessDataActualMode.LabelOptions.Size = new System.Drawing.Size(378, 13);
       this.labelVcChProcessDataActualMode.Location = new System.Drawing.Point(24, 10);
@@ -235,7 +235,7 @@ namespace Caltevia.Gui.Online
       this.labelVcChConfigurationSelfCalibStatus.AutoSize = true;
       this.labelVcChConfigurationSelfCalibStatus.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("SELF_CALIB_STATUS");
       this.labelVcChConfigurationSelfCalibStatus.DataPathValid = true;
-      this.labelVcChConfigurationSelfCalibStatus.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.PARAMETER;
+      this.labelVcChConfigurationSelfCalibStatus.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
       this.labelVcChConfigurationSelfCalibStatus.Dock = System.Windows.Forms.DockStyle.Top;
       this.labelVcChConfigurationSelfCalibStatus.LabelOptions.Size = new System.Drawing.Size(560, 13);
       this.labelVcChConfigurationSelfCalibStatus.LabelSettings.Visible = false;

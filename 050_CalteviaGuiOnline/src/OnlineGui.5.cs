@@ -212,7 +212,7 @@ namespace Caltevia.Gui.Online
 
         private void toolbutton_CommandPropertyChanged(Object commandObject, BaseSubscriptionID id, LocalizedStringValue value)
         {
-            if (id == BaseSubscriptionID.Description)
+            if (id == BaseSubscriptionID.Help)
             {
                 (commandObject as ToolStripItem).Text = resourceManagerProvider.ResourceManager.GetString(value.Value);
             }
@@ -255,10 +255,10 @@ namespace Caltevia.Gui.Online
         {
             // Both modified and invalid parameters block the action; the user is told to apply or
             // revert first and the action is dropped, not queued.
-            if ((guiManager.SessionState & (SessionStateEnum.Modified | SessionStateEnum.Invalid)) != 0)   //Download/Apply is not possible when one or more parameters are in modified/invalid mode
+            if ((guiManager.SessionState & (SessionState.ValidationOk | SessionState.ValidationFailed)) != 0)   //Download/Apply is not possible when one or more parameters are in modified/invalid mode
             {
                 interactionManager.ShowFdtMessageBox(new UnlocalizedString(caption),
-                    new LocalizedString("Caltevia.Gui.Online.Strings", "UnmodifiedSessionRequired.MessageboxText", "289b2950-a0a2-424e-aafb-c66c2955e83e", "One or more parameters are in changed state. Please Apply or Revert the parameters to execute the action.", "Text of messagebox shown when an action shall be executed that requires an unmodified session but the session is currently (invalid) modified (action is shown in msgbox title)"));
+                    new LocalizedString("Caltevia.Gui.Online.Strings", "UnmodifiedSessionRequired.MessageboxText", "289b2950-a0a2-424e-aafb-c66c2955e83e", "One or more parameters are in changed state. Please Apply or Revert the parameters to execute the action.", "Text of messagebox shown when an action shall be executed that requires an unmodified session but the session is currently (invalid) modified (action is shown in msgbox title)"), null);
                 return false;
             }
             return true;
@@ -316,7 +316,7 @@ namespace Caltevia.Gui.Online
             {
                 taskItem.Enabled = true;
             }
-            wizardBasicDeviceSetup.ExternalCloseAction.SessionAction = SessionAction.DoNothing;
+            wizardBasicDeviceSetup.ExternalCloseAction.SessionAction = SessionAction.None;
         }
 
         private void wizardpageBasicSetupCurrentConfig_NextAction_AssignedControlStateChanged(object sender, EventArgs e)
@@ -334,7 +334,7 @@ namespace Caltevia.Gui.Online
             {
                 taskItem.Enabled = taskItem == taskitemBasicDeviceSetup;
             }
-            wizardBasicDeviceSetup.ExternalCloseAction.SessionAction = SessionAction.RevertModifiedValues;
+            wizardBasicDeviceSetup.ExternalCloseAction.SessionAction = SessionAction.Revert;
         }
 
         private void wizardpageDeviceMode_Next(object sender, ExtActionPageSwitchEventArgs e)
@@ -374,7 +374,7 @@ namespace Caltevia.Gui.Online
             {
                 taskItem.Enabled = true;
             }
-            wizardBasicDeviceSetup.ExternalCloseAction.SessionAction = SessionAction.DoNothing;
+            wizardBasicDeviceSetup.ExternalCloseAction.SessionAction = SessionAction.None;
         }
 
         private void buttonBasicSetupChangeConfig_Click(object sender, EventArgs e)
@@ -401,7 +401,7 @@ namespace Caltevia.Gui.Online
             bool updateColumnBarChannel2356891112 = false;
 
             //general biChannelData
-            foreach (BaseSubscriptionService.SubscriptionData subscriptionData in e.Updates)
+            foreach (BrinoLin.Services.Application.DataAccess.BaseSubscriptionService.SubscriptionData subscriptionData in e.Updates)
             {
                 // Tag subscriptions use ids 100..111, one per BI channel, as registered in
                 // InitializeBasicSetupWizard.
@@ -426,7 +426,7 @@ namespace Caltevia.Gui.Online
                 }
             }
             //specific 
-            foreach (BaseSubscriptionService.SubscriptionData subscriptionData in e.Updates)
+            foreach (BrinoLin.Services.Application.DataAccess.BaseSubscriptionService.SubscriptionData subscriptionData in e.Updates)
             {
                 switch (subscriptionData.ClientReference)
                 {
@@ -443,7 +443,7 @@ namespace Caltevia.Gui.Online
                         {
                             if (messageareaDeviceSetupChannel4710DisabledHint.Messages.Count == 0)
                             {
-                                messageareaDeviceSetupChannel4710DisabledHint.Messages.Add(new MessageTemplate(null, resourceManagerProvider.ResourceManager.GetString(((LocalizedStringValue)subscriptionData.Value).Value), MessageLayout.Static, resourceManagerProvider.ResourceManager.GetImage("Resources.PrireLin.CommonImages", "IconStyle.Information")));
+                                messageareaDeviceSetupChannel4710DisabledHint.Messages.Add(new MessageTemplate(null, resourceManagerProvider.ResourceManager.GetString(((LocalizedStringValue)subscriptionData.Value).Value), MessageLayout.FixedLine, resourceManagerProvider.ResourceManager.GetImage("Resources.PrireLin.CommonImages", "IconStyle.Information")));
                                 messageareaDeviceSetupChannel4710DisabledHint.Visible = true;
                             }
                         }
@@ -571,14 +571,14 @@ namespace Caltevia.Gui.Online
         {
             // Only modified parameters block the run here; invalid ones are not checked.
             // Cancelling stops the command from executing.
-            if ((guiManager.SessionState & SessionStateEnum.Modified) !=0)
+            if ((guiManager.SessionState & SessionState.ValidationOk) !=0)
             {
                 e.Cancel = true;
                 
                 interactionManager.ShowFdtMessageBoxSure(new LocalizedString("Caltevia.Gui.Online.Strings", "SelfCalibration.ErrorMsg.NotAppliedValues.Caption", "d7a81b21-690a-4774-b5e8-6855521e0a35", 
                         "Initialization run cannot be started", "."), 
                     new LocalizedString("Caltevia.Gui.Online.Strings", "SelfCalibration.ErrorMsg.NotAppliedValues.Text", "e044f0e9-b68c-49e5-96fe-3d0cd478cab8", 
-                        "Please apply or revert all changed parameters before starting initialization run.", "Message shown when the GUI contains changed params while the Initialization run is tried to be started."));
+                        "Please apply or revert all changed parameters before starting initialization run.", "Message shown when the GUI contains changed params while the Initialization run is tried to be started."), null);
             }
         }
         #endregion ViartOnlineOnly

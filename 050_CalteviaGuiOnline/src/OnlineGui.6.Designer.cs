@@ -362,7 +362,7 @@ namespace Caltevia.Gui.Online
 			this.updownVcChMonitoringCyclicTestHours.Location = new global::System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.updownVcChMonitoringCyclicTestHours, true);
 			this.updownVcChMonitoringCyclicTestHours.Name = "updownVcChMonitoringCyclicTestHours";
-			this.updownVcChMonitoringCyclicTestHours.ParameterStateVisibility = global::PrireLin.Frameworks.GUIBase.ControlVisibility.CrossoutGray;
+			this.updownVcChMonitoringCyclicTestHours.ParameterStateVisibility = global::PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.updownVcChMonitoringCyclicTestHours.RootPathProvider = this.sectionVcChMonitoringCyclicFunctionTest;
 			this.updownVcChMonitoringCyclicTestHours.Size = new global::System.Drawing.Size(110, 20);
 			this.updownVcChMonitoringCyclicTestHours.TabIndex = 0;
@@ -375,7 +375,7 @@ namespace Caltevia.Gui.Online
 			this.updownVcChMonitoringCyclicTestSeconds.Location = new global::System.Drawing.Point(258, 0);
 			this.guiManager.SetManagedByGuiFramework(this.updownVcChMonitoringCyclicTestSeconds, true);
 			this.updownVcChMonitoringCyclicTestSeconds.Name = "updownVcChMonitoringCyclicTestSeconds";
-			this.updownVcChMonitoringCyclicTestSeconds.ParameterStateVisibility = global::PrireLin.Frameworks.GUIBase.ControlVisibility.CrossoutGray;
+			this.updownVcChMonitoringCyclicTestSeconds.ParameterStateVisibility = global::PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.updownVcChMonitoringCyclicTestSeconds.RootPathProvider = this.sectionVcChMonitoringCyclicFunctionTest;
 			this.updownVcChMonitoringCyclicTestSeconds.Size = new global::System.Drawing.Size(120, 20);
 			this.updownVcChMonitoringCyclicTestSeconds.TabIndex = 2;

@@ -10,7 +10,7 @@ namespace Caltevia.Gui.Online {
             ((System.Windows.Forms.Control)(this.updownVcChMonitoringCyclicTestMinutes)).Location = new System.Drawing.Point(124, 0);
             this.guiManager.SetManagedByGuiFramework(((PrireLin.Frameworks.GUIBase.IManageableControl)(this.updownVcChMonitoringCyclicTestMinutes)), true);
             ((System.Windows.Forms.Control)(this.updownVcChMonitoringCyclicTestMinutes)).Name = "updownVcChMonitoringCyclicTestMinutes";
-            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.updownVcChMonitoringCyclicTestMinutes)).ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Relevant;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.updownVcChMonitoringCyclicTestMinutes)).ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.updownVcChMonitoringCyclicTestMinutes)).RootPathProvider = ((PrireLin.Frameworks.GUIBase.IDataPathProvider)(this.sectionVcChMonitoringCyclicFunctionTest));
             ((System.Windows.Forms.Control)(this.updownVcChMonitoringCyclicTestMinutes)).Size = new System.Drawing.Size(120, 20);
             ((System.Windows.Forms.Control)(this.updownVcChMonitoringCyclicTestMinutes)).TabIndex = 1;
@@ -32,7 +32,7 @@ namespace Caltevia.Gui.Online {
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsTravelCount)).AutoSize = true;
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsTravelCount)).DataPath = new PrireLin.Frameworks.GUIBase.DataPath("TRAVEL_COUNT_RO");
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsTravelCount)).DataPathValid = true;
-            this.labelVcChDiagnosticsTravelCount.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Unsigned;
+            this.labelVcChDiagnosticsTravelCount.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsTravelCount)).Dock = System.Windows.Forms.DockStyle.Top;
             ((PrireLin.Components.GUI.NativeControls.ControlPropertyClass)(this.labelVcChDiagnosticsTravelCount.LabelOptions)).Size = new System.Drawing.Size(170, 13);
             ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsTravelCount)).LabelSettings)).Width = 300;
@@ -43,7 +43,7 @@ namespace Caltevia.Gui.Online {
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsTravelCount)).RootPathProvider = ((PrireLin.Frameworks.GUIBase.IDataPathProvider)(this.sectionVcChDiagnosticsMeasuredValues));
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsTravelCount)).Size = new System.Drawing.Size(560, 16);
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsTravelCount)).TabIndex = 9;
-            ((PrireLin.Components.GUI.NativeControls.LabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsTravelCount)).UnitSettings)).Visible = true;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsTravelCount)).UnitSettings)).Visible = true;
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(((System.ComponentModel.Component)(this.sectionVcChDiagnosticsMeasuredValues)), true);
             ((PrireLin.Components.GUI.NativeControls.GroupingSection)(this.sectionVcChDiagnosticsMeasuredValues)).AutoHide = true;
             ((System.Windows.Forms.Control)(this.sectionVcChDiagnosticsMeasuredValues)).AutoSize = true;
@@ -72,7 +72,7 @@ namespace Caltevia.Gui.Online {
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.barVcChDiagnosticsTravelCount)).DataPath = new PrireLin.Frameworks.GUIBase.DataPath("TravelCountBarValues");
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.barVcChDiagnosticsTravelCount)).DataPathValid = true;
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsTravelCount)).Dock = System.Windows.Forms.DockStyle.Top;
-            ((PrireLin.Components.GUI.NativeControls.LabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.barVcChDiagnosticsTravelCount)).LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.barVcChDiagnosticsTravelCount)).LabelSettings)).Visible = false;
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsTravelCount)).Location = new System.Drawing.Point(24, 234);
             this.guiManager.SetManagedByGuiFramework(((PrireLin.Frameworks.GUIBase.IManageableControl)(this.barVcChDiagnosticsTravelCount)), true);
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsTravelCount)).Name = "barVcChDiagnosticsTravelCount";
@@ -83,7 +83,7 @@ namespace Caltevia.Gui.Online {
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.barVcChDiagnosticsTravelTimeCloseOpen)).DataPath = new PrireLin.Frameworks.GUIBase.DataPath("TravelTimeCloseOpenBarValues");
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.barVcChDiagnosticsTravelTimeCloseOpen)).DataPathValid = true;
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsTravelTimeCloseOpen)).Dock = System.Windows.Forms.DockStyle.Top;
-            ((PrireLin.Components.GUI.NativeControls.LabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.barVcChDiagnosticsTravelTimeCloseOpen)).LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.barVcChDiagnosticsTravelTimeCloseOpen)).LabelSettings)).Visible = false;
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsTravelTimeCloseOpen)).Location = new System.Drawing.Point(24, 182);
             this.guiManager.SetManagedByGuiFramework(((PrireLin.Frameworks.GUIBase.IManageableControl)(this.barVcChDiagnosticsTravelTimeCloseOpen)), true);
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsTravelTimeCloseOpen)).Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
@@ -95,7 +95,7 @@ namespace Caltevia.Gui.Online {
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsTravelTimeCloseOpen)).AutoSize = true;
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsTravelTimeCloseOpen)).DataPath = new PrireLin.Frameworks.GUIBase.DataPath("TRAVEL_TIME_CLOSE_OPEN_ACT");
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsTravelTimeCloseOpen)).DataPathValid = true;
-            this.labelVcChDiagnosticsTravelTimeCloseOpen.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Unsigned;
+            this.labelVcChDiagnosticsTravelTimeCloseOpen.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsTravelTimeCloseOpen)).Dock = System.Windows.Forms.DockStyle.Top;
             ((PrireLin.Components.GUI.NativeControls.ControlPropertyClass)(this.labelVcChDiagnosticsTravelTimeCloseOpen.LabelOptions)).Size = new System.Drawing.Size(170, 13);
             ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsTravelTimeCloseOpen)).LabelSettings)).Width = 300;
@@ -106,12 +106,12 @@ namespace Caltevia.Gui.Online {
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsTravelTimeCloseOpen)).RootPathProvider = ((PrireLin.Frameworks.GUIBase.IDataPathProvider)(this.sectionVcChDiagnosticsMeasuredValues));
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsTravelTimeCloseOpen)).Size = new System.Drawing.Size(560, 16);
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsTravelTimeCloseOpen)).TabIndex = 7;
-            ((PrireLin.Components.GUI.NativeControls.LabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsTravelTimeCloseOpen)).UnitSettings)).Visible = true;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsTravelTimeCloseOpen)).UnitSettings)).Visible = true;
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(((System.ComponentModel.Component)(this.barVcChDiagnosticsTravelTimeOpenClose)), true);
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.barVcChDiagnosticsTravelTimeOpenClose)).DataPath = new PrireLin.Frameworks.GUIBase.DataPath("TravelTimeOpenCloseBarValues");
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.barVcChDiagnosticsTravelTimeOpenClose)).DataPathValid = true;
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsTravelTimeOpenClose)).Dock = System.Windows.Forms.DockStyle.Top;
-            ((PrireLin.Components.GUI.NativeControls.LabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.barVcChDiagnosticsTravelTimeOpenClose)).LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.barVcChDiagnosticsTravelTimeOpenClose)).LabelSettings)).Visible = false;
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsTravelTimeOpenClose)).Location = new System.Drawing.Point(24, 130);
             this.guiManager.SetManagedByGuiFramework(((PrireLin.Frameworks.GUIBase.IManageableControl)(this.barVcChDiagnosticsTravelTimeOpenClose)), true);
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsTravelTimeOpenClose)).Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
@@ -123,7 +123,7 @@ namespace Caltevia.Gui.Online {
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsTravelTimeOpenClose)).AutoSize = true;
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsTravelTimeOpenClose)).DataPath = new PrireLin.Frameworks.GUIBase.DataPath("TRAVEL_TIME_OPEN_CLOSE_ACT");
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsTravelTimeOpenClose)).DataPathValid = true;
-            this.labelVcChDiagnosticsTravelTimeOpenClose.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Unsigned;
+            this.labelVcChDiagnosticsTravelTimeOpenClose.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsTravelTimeOpenClose)).Dock = System.Windows.Forms.DockStyle.Top;
             ((PrireLin.Components.GUI.NativeControls.ControlPropertyClass)(this.labelVcChDiagnosticsTravelTimeOpenClose.LabelOptions)).Size = new System.Drawing.Size(170, 13);
             ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsTravelTimeOpenClose)).LabelSettings)).Width = 300;
@@ -134,12 +134,12 @@ namespace Caltevia.Gui.Online {
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsTravelTimeOpenClose)).RootPathProvider = ((PrireLin.Frameworks.GUIBase.IDataPathProvider)(this.sectionVcChDiagnosticsMeasuredValues));
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsTravelTimeOpenClose)).Size = new System.Drawing.Size(560, 16);
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsTravelTimeOpenClose)).TabIndex = 5;
-            ((PrireLin.Components.GUI.NativeControls.LabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsTravelTimeOpenClose)).UnitSettings)).Visible = true;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsTravelTimeOpenClose)).UnitSettings)).Visible = true;
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(((System.ComponentModel.Component)(this.barVcChDiagnosticsBreakTimeCloseOpen)), true);
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.barVcChDiagnosticsBreakTimeCloseOpen)).DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BreakTimeCloseOpenBarValues");
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.barVcChDiagnosticsBreakTimeCloseOpen)).DataPathValid = true;
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsBreakTimeCloseOpen)).Dock = System.Windows.Forms.DockStyle.Top;
-            ((PrireLin.Components.GUI.NativeControls.LabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.barVcChDiagnosticsBreakTimeCloseOpen)).LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.barVcChDiagnosticsBreakTimeCloseOpen)).LabelSettings)).Visible = false;
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsBreakTimeCloseOpen)).Location = new System.Drawing.Point(24, 78);
             this.guiManager.SetManagedByGuiFramework(((PrireLin.Frameworks.GUIBase.IManageableControl)(this.barVcChDiagnosticsBreakTimeCloseOpen)), true);
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsBreakTimeCloseOpen)).Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
@@ -151,7 +151,7 @@ namespace Caltevia.Gui.Online {
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsBreakTimeCloseOpen)).AutoSize = true;
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsBreakTimeCloseOpen)).DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BREAK_TIME_CLOSE_OPEN_ACT");
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsBreakTimeCloseOpen)).DataPathValid = true;
-            this.labelVcChDiagnosticsBreakTimeCloseOpen.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Unsigned;
+            this.labelVcChDiagnosticsBreakTimeCloseOpen.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsBreakTimeCloseOpen)).Dock = System.Windows.Forms.DockStyle.Top;
             ((PrireLin.Components.GUI.NativeControls.ControlPropertyClass)(this.labelVcChDiagnosticsBreakTimeCloseOpen.LabelOptions)).Size = new System.Drawing.Size(170, 13);
             ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsBreakTimeCloseOpen)).LabelSettings)).Width = 300;
@@ -162,12 +162,12 @@ namespace Caltevia.Gui.Online {
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsBreakTimeCloseOpen)).RootPathProvider = ((PrireLin.Frameworks.GUIBase.IDataPathProvider)(this.sectionVcChDiagnosticsMeasuredValues));
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsBreakTimeCloseOpen)).Size = new System.Drawing.Size(560, 16);
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsBreakTimeCloseOpen)).TabIndex = 3;
-            ((PrireLin.Components.GUI.NativeControls.LabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsBreakTimeCloseOpen)).UnitSettings)).Visible = true;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsBreakTimeCloseOpen)).UnitSettings)).Visible = true;
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(((System.ComponentModel.Component)(this.barVcChDiagnosticsBreakTimeOpenClose)), true);
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.barVcChDiagnosticsBreakTimeOpenClose)).DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BreakTimeOpenCloseBarValues");
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.barVcChDiagnosticsBreakTimeOpenClose)).DataPathValid = true;
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsBreakTimeOpenClose)).Dock = System.Windows.Forms.DockStyle.Top;
-            ((PrireLin.Components.GUI.NativeControls.LabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.barVcChDiagnosticsBreakTimeOpenClose)).LabelSettings)).Visible = false;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.barVcChDiagnosticsBreakTimeOpenClose)).LabelSettings)).Visible = false;
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsBreakTimeOpenClose)).Location = new System.Drawing.Point(24, 26);
             this.guiManager.SetManagedByGuiFramework(((PrireLin.Frameworks.GUIBase.IManageableControl)(this.barVcChDiagnosticsBreakTimeOpenClose)), true);
             ((System.Windows.Forms.Control)(this.barVcChDiagnosticsBreakTimeOpenClose)).Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
@@ -179,7 +179,7 @@ namespace Caltevia.Gui.Online {
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsBreakTimeOpenClose)).AutoSize = true;
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsBreakTimeOpenClose)).DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BREAK_TIME_OPEN_CLOSE_ACT");
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsBreakTimeOpenClose)).DataPathValid = true;
-            this.labelVcChDiagnosticsBreakTimeOpenClose.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Unsigned;
+            this.labelVcChDiagnosticsBreakTimeOpenClose.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsBreakTimeOpenClose)).Dock = System.Windows.Forms.DockStyle.Top;
             ((PrireLin.Components.GUI.NativeControls.ControlPropertyClass)(this.labelVcChDiagnosticsBreakTimeOpenClose.LabelOptions)).Size = new System.Drawing.Size(170, 13);
             ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsBreakTimeOpenClose)).LabelSettings)).Width = 300;
@@ -189,7 +189,7 @@ namespace Caltevia.Gui.Online {
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelVcChDiagnosticsBreakTimeOpenClose)).RootPathProvider = ((PrireLin.Frameworks.GUIBase.IDataPathProvider)(this.sectionVcChDiagnosticsMeasuredValues));
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsBreakTimeOpenClose)).Size = new System.Drawing.Size(560, 16);
             ((System.Windows.Forms.Control)(this.labelVcChDiagnosticsBreakTimeOpenClose)).TabIndex = 1;
-            ((PrireLin.Components.GUI.NativeControls.LabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsBreakTimeOpenClose)).UnitSettings)).Visible = true;
+            ((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlLabelOptions)(((PrireLin.Frameworks.GUIBase.BaseControls.StandardControlBase)(this.labelVcChDiagnosticsBreakTimeOpenClose)).UnitSettings)).Visible = true;
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(((System.ComponentModel.Component)(this.textboxDeviceInformationInstallDate)), true);
             ((System.Windows.Forms.Control)(this.textboxDeviceInformationInstallDate)).AutoSize = true;
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.textboxDeviceInformationInstallDate)).DataPath = new PrireLin.Frameworks.GUIBase.DataPath("DEVICE_INSTAL_DATE");
@@ -295,7 +295,7 @@ namespace Caltevia.Gui.Online {
             ((System.Windows.Forms.Control)(this.labelDeviceInformationPhybStRev)).AutoSize = true;
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelDeviceInformationPhybStRev)).DataPath = new PrireLin.Frameworks.GUIBase.DataPath("StdBlockParameters.ST_REV");
             ((PrireLin.Frameworks.GUIBase.BaseControls.ManagedStandardControlBase)(this.labelDeviceInformationPhybStRev)).DataPathValid = true;
-            this.labelDeviceInformationPhybStRev.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Unsigned;
+            this.labelDeviceInformationPhybStRev.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
             ((System.Windows.Forms.Control)(this.labelDeviceInformationPhybStRev)).Dock = System.Windows.Forms.DockStyle.Top;
             ((PrireLin.Components.GUI.NativeControls.ControlPropertyClass)(this.labelDeviceInformationPhybStRev.LabelOptions)).Size = new System.Drawing.Size(386, 13);
             this.labelDeviceInformationPhybStRev.LabelOptions.TextAlign = PrireLin.Frameworks.GUIBase.ExtendedHorizontalAlignment.Right;

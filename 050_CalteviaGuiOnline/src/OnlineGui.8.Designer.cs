@@ -1,9 +1,7 @@
 namespace Caltevia.Gui.Online
 {
     using PrireLin.Frameworks.GUIBase.BaseControls;
-    using PrireLin.Frameworks.GUIBase.Common;
     using PrireLin;
-    using PrireLin.Components.GUI.NativeControls.Net2;
     using System.Windows.Forms;
     
     

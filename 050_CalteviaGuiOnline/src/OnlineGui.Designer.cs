@@ -162,7 +162,7 @@ namespace Caltevia.Gui.Online
 			// 
 			// guiManager
 			// 
-			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.ApplicationTypeOnline;
+			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OnlineApplication;
 			// 
 			// interactionManager
 			// 
@@ -205,9 +205,9 @@ namespace Caltevia.Gui.Online
 			// 
 			// actionArea
 			// 
-			this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.ButtonSetStart;
+			this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.ApplyRevert;
 			this.actionArea.ButtonSize = new System.Drawing.Size(100, 23);
-			this.actionArea.DefaultButton = PrireLin.Frameworks.GUIBase.SessionAction.Continue;
+			this.actionArea.DefaultButton = PrireLin.Frameworks.GUIBase.SessionAction.Apply;
 			this.actionArea.Dock = System.Windows.Forms.DockStyle.Top;
 			this.actionArea.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.actionArea, true);
@@ -278,7 +278,7 @@ namespace Caltevia.Gui.Online
 			// 
 			// splitterMain
 			// 
-			this.splitterMain.BackgroundStyle = PrireLin.Components.GUI.NativeControls.CollapsibleSplitterBackground.Button;
+			this.splitterMain.BackgroundStyle = PrireLin.Components.GUI.NativeControls.CollapsibleSplitterBackground.Gradient;
 			this.splitterMain.Location = new System.Drawing.Point(191, 0);
 			this.splitterMain.Name = "splitterMain";
 			this.splitterMain.ShowArrows = true;

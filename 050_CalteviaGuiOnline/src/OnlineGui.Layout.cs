@@ -3,9 +3,8 @@ using System.Drawing;
 using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.BaseControls;
-using PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel;
 using PrireLin.Frameworks.GUIBase.StandardControls.Wizard;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
+using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 
 
 namespace Caltevia.Gui.Online
@@ -27,7 +26,7 @@ namespace Caltevia.Gui.Online
 			this.labelBasicSetupBiChannel8CurrentConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel8CurrentConfigLabel, true);
 			this.labelBasicSetupBiChannel8CurrentConfigLabel.Name = "labelBasicSetupBiChannel8CurrentConfigLabel";
-			this.labelBasicSetupBiChannel8CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inherited;
+			this.labelBasicSetupBiChannel8CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel8CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
 			this.labelBasicSetupBiChannel8CurrentConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel8CurrentConfigLabel.TabIndex = 0;
@@ -65,7 +64,7 @@ namespace Caltevia.Gui.Online
 			this.labelBasicSetupBiChannel6CurrentConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel6CurrentConfigLabel, true);
 			this.labelBasicSetupBiChannel6CurrentConfigLabel.Name = "labelBasicSetupBiChannel6CurrentConfigLabel";
-			this.labelBasicSetupBiChannel6CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inherited;
+			this.labelBasicSetupBiChannel6CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel6CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
 			this.labelBasicSetupBiChannel6CurrentConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel6CurrentConfigLabel.TabIndex = 0;
@@ -103,7 +102,7 @@ namespace Caltevia.Gui.Online
 			this.labelBasicSetupBiChannel5CurrentConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel5CurrentConfigLabel, true);
 			this.labelBasicSetupBiChannel5CurrentConfigLabel.Name = "labelBasicSetupBiChannel5CurrentConfigLabel";
-			this.labelBasicSetupBiChannel5CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inherited;
+			this.labelBasicSetupBiChannel5CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel5CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
 			this.labelBasicSetupBiChannel5CurrentConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel5CurrentConfigLabel.TabIndex = 0;
@@ -141,7 +140,7 @@ namespace Caltevia.Gui.Online
 			this.labelBasicSetupBiChannel3CurrentConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel3CurrentConfigLabel, true);
 			this.labelBasicSetupBiChannel3CurrentConfigLabel.Name = "labelBasicSetupBiChannel3CurrentConfigLabel";
-			this.labelBasicSetupBiChannel3CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inherited;
+			this.labelBasicSetupBiChannel3CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel3CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
 			this.labelBasicSetupBiChannel3CurrentConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel3CurrentConfigLabel.TabIndex = 0;
@@ -179,7 +178,7 @@ namespace Caltevia.Gui.Online
 			this.labelBasicSetupBiChannel2CurrentConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel2CurrentConfigLabel, true);
 			this.labelBasicSetupBiChannel2CurrentConfigLabel.Name = "labelBasicSetupBiChannel2CurrentConfigLabel";
-			this.labelBasicSetupBiChannel2CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inherited;
+			this.labelBasicSetupBiChannel2CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel2CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
 			this.labelBasicSetupBiChannel2CurrentConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel2CurrentConfigLabel.TabIndex = 0;
@@ -231,7 +230,7 @@ namespace Caltevia.Gui.Online
 			this.labelBasicSetupBiChannel10CurrentConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel10CurrentConfigLabel, true);
 			this.labelBasicSetupBiChannel10CurrentConfigLabel.Name = "labelBasicSetupBiChannel10CurrentConfigLabel";
-			this.labelBasicSetupBiChannel10CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inherited;
+			this.labelBasicSetupBiChannel10CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel10CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
 			this.labelBasicSetupBiChannel10CurrentConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel10CurrentConfigLabel.TabIndex = 0;
@@ -269,7 +268,7 @@ namespace Caltevia.Gui.Online
 			this.labelBasicSetupBiChannel7CurrentConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel7CurrentConfigLabel, true);
 			this.labelBasicSetupBiChannel7CurrentConfigLabel.Name = "labelBasicSetupBiChannel7CurrentConfigLabel";
-			this.labelBasicSetupBiChannel7CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inherited;
+			this.labelBasicSetupBiChannel7CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel7CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
 			this.labelBasicSetupBiChannel7CurrentConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel7CurrentConfigLabel.TabIndex = 0;
@@ -307,7 +306,7 @@ namespace Caltevia.Gui.Online
 			this.labelBasicSetupBiChannel4CurrentConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel4CurrentConfigLabel, true);
 			this.labelBasicSetupBiChannel4CurrentConfigLabel.Name = "labelBasicSetupBiChannel4CurrentConfigLabel";
-			this.labelBasicSetupBiChannel4CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inherited;
+			this.labelBasicSetupBiChannel4CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel4CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
 			this.labelBasicSetupBiChannel4CurrentConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel4CurrentConfigLabel.TabIndex = 0;
@@ -345,7 +344,7 @@ namespace Caltevia.Gui.Online
 			this.labelBasicSetupBiChannel1CurrentConfigLabel.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.labelBasicSetupBiChannel1CurrentConfigLabel, true);
 			this.labelBasicSetupBiChannel1CurrentConfigLabel.Name = "labelBasicSetupBiChannel1CurrentConfigLabel";
-			this.labelBasicSetupBiChannel1CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Inherited;
+			this.labelBasicSetupBiChannel1CurrentConfigLabel.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
 			this.labelBasicSetupBiChannel1CurrentConfigLabel.RootPathProvider = this.sectionBasicSetupCurrentBiChannelConfig;
 			this.labelBasicSetupBiChannel1CurrentConfigLabel.Size = new System.Drawing.Size(200, 13);
 			this.labelBasicSetupBiChannel1CurrentConfigLabel.TabIndex = 0;
@@ -367,7 +366,7 @@ namespace Caltevia.Gui.Online
 			this.labelBasicSetupCurrentIdentNumber.AutoSize = true;
 			this.labelBasicSetupCurrentIdentNumber.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("PhysicalBlock.IDENT_NUMBER_SELECTOR");
 			this.labelBasicSetupCurrentIdentNumber.DataPathValid = true;
-			this.labelBasicSetupCurrentIdentNumber.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.UnsignedInt8;
+			this.labelBasicSetupCurrentIdentNumber.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
 			this.labelBasicSetupCurrentIdentNumber.Dock = System.Windows.Forms.DockStyle.Top;
 			this.labelBasicSetupCurrentIdentNumber.LabelOptions.Size = new System.Drawing.Size(546, 13);
 			this.labelBasicSetupCurrentIdentNumber.LabelSettings.Width = 200;
@@ -382,7 +381,7 @@ namespace Caltevia.Gui.Online
 			this.labelBasicSetupCurrentCalteviaMode.AutoSize = true;
 			this.labelBasicSetupCurrentCalteviaMode.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("PhysicalBlock.CALTEVIA_MODE");
 			this.labelBasicSetupCurrentCalteviaMode.DataPathValid = true;
-			this.labelBasicSetupCurrentCalteviaMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.UnsignedInt8;
+			this.labelBasicSetupCurrentCalteviaMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Integer;
 			this.labelBasicSetupCurrentCalteviaMode.Dock = System.Windows.Forms.DockStyle.Top;
 			this.labelBasicSetupCurrentCalteviaMode.LabelOptions.Size = new System.Drawing.Size(546, 13);
 			this.labelBasicSetupCurrentCalteviaMode.LabelSettings.Width = 200;

@@ -9,27 +9,11 @@ using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
 using PrireLin.Components.GUI.NativeControls.AdvancedTabControl;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.BaseControls;
-using PrireLin.Frameworks.GUIBase.Dialogs;
 using PrireLin.Frameworks.GUIBase.StandardControls;
 using PrireLin.Frameworks.GUIBase.StandardControls.Wizard;
 using PrireLin.Frameworks.GUIBase.StandardControls.Components;
-using PrireLin.Frameworks.GUIBase.StandardControls.Events;
-using PrireLin.Frameworks.GUIBase.StandardControls.LedinView;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
-using PrireLin.Frameworks.ModuleBuilder;
+using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 
-using Caltevia.Types;
-using Caltevia.Frameworks.GUI;
-using Caltevia.Gui.Online.Bi14Dictionary;
-using Caltevia.Gui.Online.Bi2356891112Dictionary;
-using Caltevia.Gui.Online.ChGeneralDictionaryBi;
-using Caltevia.Gui.Online.ChProcessDataDictionaryBi;
-using Caltevia.Gui.Online.ChConfigurationDictionaryBi;
-using Caltevia.Gui.Online.ChGeneralDictionaryVc;
-using Caltevia.Gui.Online.ChProcessDataDictionaryVc;
-using Caltevia.Gui.Online.ChConfigurationDictionaryVc;
-using Caltevia.Gui.Online.ChMonitoringDictionaryVc;
-using Caltevia.Gui.Online.DeviceDictionary;
 
 
 

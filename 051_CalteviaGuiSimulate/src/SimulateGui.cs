@@ -77,13 +77,13 @@ namespace Caltevia.Gui.Simulate
             this.msgTemplateHwWriteProtection = new MessageTemplate(
                 resourceManager.GetString("Caltevia.Gui.Online.Strings", "HeaderMessageArea.MsgHardwareWriteLockActive.Caption", "095fc9f9-6987-4b52-8a56-62778246ee31", "Hardware Write Lock Active!", ".", new object[0]),
                 resourceManager.GetString("Caltevia.Gui.Online.Strings", "HeaderMessageArea.MsgHardwareWriteLockActive.Text", "597cf8bb-c232-4cca-b104-93975d4a7a20", "Write protection switch set at device. Deactivate write protection to edit values.", ".", new object[0]),
-                MessageLayout.Header,
+                MessageLayout.Horizontal,
                 resourceManager.GetImage("Caltevia.Gui.Online.Images", "MessageArea.MessageSoftwareWriteLockActive.Image", "679c7233-c1d5-45e7-8c52-8bde4dd0b59d"));
 
             this.msgTemplateWriteLock = new MessageTemplate(
                 resourceManager.GetString("Caltevia.Gui.Online.Strings", "HeaderMessageArea.MsgSoftwareWriteLockActive.Caption", "2d59ab7f-73b5-43c1-b467-4ee7a2e88727", "Write Lock Active!", ".", new object[0]),
                 resourceManager.GetString("Caltevia.Gui.Online.Strings", "HeaderMessageArea.MsgSoftwareWriteLockActive.Text", "7bd8376a-4853-465f-800f-e96c808be4e0", "Software Write Lock is activated in device.", ".", new object[0]),
-                MessageLayout.Header,
+                MessageLayout.Horizontal,
                 resourceManager.GetImage("Caltevia.Gui.Online.Images", "MessageArea.MessageSoftwareWriteLockActive.Image", "0c8658e6-a2f1-491d-893e-46f0df42954d"));
 
             this.msgTemplateWriteLockUnlockCmd = new MessageCommand(
@@ -447,7 +447,7 @@ namespace Caltevia.Gui.Simulate
             //
             // guiManager
             //
-            this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.Offline;
+            this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OfflineApplication;
             //
             // interactionManager
             //
@@ -487,7 +487,7 @@ namespace Caltevia.Gui.Simulate
             //
             // actionArea
             //
-            this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.OkApplyCancelHelp;
+            this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.OkCancelApply;
             this.actionArea.ButtonSize = new System.Drawing.Size(100, 23);
             this.actionArea.DefaultButton = PrireLin.Frameworks.GUIBase.SessionAction.Apply;
             this.actionArea.Dock = System.Windows.Forms.DockStyle.Top;
@@ -516,7 +516,7 @@ namespace Caltevia.Gui.Simulate
             this.expandoMenu.Location = new System.Drawing.Point(12, 12);
             this.expandoMenu.Name = "expandoMenu";
             this.expandoMenu.Size = new System.Drawing.Size(167, 44);
-            this.expandoMenu.SizeMode = PrireLin.Components.GUI.NativeControls.XPExplorerBar.ExpandoSizeMode.FitAll;
+            this.expandoMenu.SizeMode = PrireLin.Components.GUI.NativeControls.XPExplorerBar.ExpandoSizeMode.AutoSize;
             this.expandoMenu.SpecialGroup = true;
             this.expandoMenu.TabIndex = 0;
             //
@@ -987,7 +987,7 @@ namespace Caltevia.Gui.Simulate
             this.labelBiChTargetModeActualMode.AutoSize = true;
             this.labelBiChTargetModeActualMode.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("StdBlockParameters.MODE_BLK.Actual");
             this.labelBiChTargetModeActualMode.DataPathValid = true;
-            this.labelBiChTargetModeActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.CALTEVIA_ModeDeviceType;
+            this.labelBiChTargetModeActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
             this.labelBiChTargetModeActualMode.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelBiChTargetModeActualMode.LabelOptions.Size = new System.Drawing.Size(386, 13);
             this.labelBiChTargetModeActualMode.Location = new System.Drawing.Point(16, 35);
@@ -1128,7 +1128,7 @@ namespace Caltevia.Gui.Simulate
             this.guiManager.SetManagedByGuiFramework(this.checkboxVcChSimulationSensor2LeadBreak, true);
             this.checkboxVcChSimulationSensor2LeadBreak.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.checkboxVcChSimulationSensor2LeadBreak.Name = "checkboxVcChSimulationSensor2LeadBreak";
-            this.checkboxVcChSimulationSensor2LeadBreak.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.VisibleWhenDisabled;
+            this.checkboxVcChSimulationSensor2LeadBreak.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.checkboxVcChSimulationSensor2LeadBreak.RootPathProvider = this.sectionVcChSimulation;
             this.checkboxVcChSimulationSensor2LeadBreak.Size = new System.Drawing.Size(386, 17);
             this.checkboxVcChSimulationSensor2LeadBreak.TabIndex = 2;
@@ -1147,7 +1147,7 @@ namespace Caltevia.Gui.Simulate
             this.guiManager.SetManagedByGuiFramework(this.checkboxVcChSimulationSensor2ShortCircuit, true);
             this.checkboxVcChSimulationSensor2ShortCircuit.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.checkboxVcChSimulationSensor2ShortCircuit.Name = "checkboxVcChSimulationSensor2ShortCircuit";
-            this.checkboxVcChSimulationSensor2ShortCircuit.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.VisibleWhenDisabled;
+            this.checkboxVcChSimulationSensor2ShortCircuit.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.checkboxVcChSimulationSensor2ShortCircuit.RootPathProvider = this.sectionVcChSimulation;
             this.checkboxVcChSimulationSensor2ShortCircuit.Size = new System.Drawing.Size(386, 17);
             this.checkboxVcChSimulationSensor2ShortCircuit.TabIndex = 1;
@@ -1166,7 +1166,7 @@ namespace Caltevia.Gui.Simulate
             this.guiManager.SetManagedByGuiFramework(this.checkboxVcChSimulationSensor2State, true);
             this.checkboxVcChSimulationSensor2State.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.checkboxVcChSimulationSensor2State.Name = "checkboxVcChSimulationSensor2State";
-            this.checkboxVcChSimulationSensor2State.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.VisibleWhenDisabled;
+            this.checkboxVcChSimulationSensor2State.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.checkboxVcChSimulationSensor2State.RootPathProvider = this.sectionVcChSimulation;
             this.checkboxVcChSimulationSensor2State.Size = new System.Drawing.Size(386, 17);
             this.checkboxVcChSimulationSensor2State.TabIndex = 0;
@@ -1205,7 +1205,7 @@ namespace Caltevia.Gui.Simulate
             this.guiManager.SetManagedByGuiFramework(this.checkboxVcChSimulationSensor1LeadBreak, true);
             this.checkboxVcChSimulationSensor1LeadBreak.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.checkboxVcChSimulationSensor1LeadBreak.Name = "checkboxVcChSimulationSensor1LeadBreak";
-            this.checkboxVcChSimulationSensor1LeadBreak.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.VisibleWhenDisabled;
+            this.checkboxVcChSimulationSensor1LeadBreak.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.checkboxVcChSimulationSensor1LeadBreak.RootPathProvider = this.sectionVcChSimulation;
             this.checkboxVcChSimulationSensor1LeadBreak.Size = new System.Drawing.Size(386, 17);
             this.checkboxVcChSimulationSensor1LeadBreak.TabIndex = 2;
@@ -1224,7 +1224,7 @@ namespace Caltevia.Gui.Simulate
             this.guiManager.SetManagedByGuiFramework(this.checkboxVcChSimulationSensor1ShortCircuit, true);
             this.checkboxVcChSimulationSensor1ShortCircuit.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.checkboxVcChSimulationSensor1ShortCircuit.Name = "checkboxVcChSimulationSensor1ShortCircuit";
-            this.checkboxVcChSimulationSensor1ShortCircuit.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.VisibleWhenDisabled;
+            this.checkboxVcChSimulationSensor1ShortCircuit.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.checkboxVcChSimulationSensor1ShortCircuit.RootPathProvider = this.sectionVcChSimulation;
             this.checkboxVcChSimulationSensor1ShortCircuit.Size = new System.Drawing.Size(386, 17);
             this.checkboxVcChSimulationSensor1ShortCircuit.TabIndex = 1;
@@ -1243,7 +1243,7 @@ namespace Caltevia.Gui.Simulate
             this.guiManager.SetManagedByGuiFramework(this.checkboxVcChSimulationSensor1State, true);
             this.checkboxVcChSimulationSensor1State.Margin = new System.Windows.Forms.Padding(0, 0, 0, 4);
             this.checkboxVcChSimulationSensor1State.Name = "checkboxVcChSimulationSensor1State";
-            this.checkboxVcChSimulationSensor1State.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.VisibleWhenDisabled;
+            this.checkboxVcChSimulationSensor1State.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
             this.checkboxVcChSimulationSensor1State.RootPathProvider = this.sectionVcChSimulation;
             this.checkboxVcChSimulationSensor1State.Size = new System.Drawing.Size(386, 17);
             this.checkboxVcChSimulationSensor1State.TabIndex = 0;
@@ -1413,7 +1413,7 @@ namespace Caltevia.Gui.Simulate
             this.labelVcChTargetModeActualMode.AutoSize = true;
             this.labelVcChTargetModeActualMode.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("StdBlockParameters.MODE_BLK.Actual");
             this.labelVcChTargetModeActualMode.DataPathValid = true;
-            this.labelVcChTargetModeActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.CALTEVIA_ModeDeviceType;
+            this.labelVcChTargetModeActualMode.DataType = PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel.DataObjectType.Enumeration;
             this.labelVcChTargetModeActualMode.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelVcChTargetModeActualMode.LabelOptions.Size = new System.Drawing.Size(386, 13);
             this.labelVcChTargetModeActualMode.Location = new System.Drawing.Point(16, 35);

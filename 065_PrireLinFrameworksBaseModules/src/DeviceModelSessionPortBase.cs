@@ -167,6 +167,15 @@ namespace PrireLin.Frameworks.BaseModules
 
         #region Get Sevice Client
 
+        /// <summary>
+        /// The clients of a session port's required services come from <see cref="InternalGetServiceClient"/>,
+        /// which the derived ports override.
+        /// </summary>
+        public override IAbstractClient GetServiceClient (string portAliasName, Type requestedService)
+        {
+            return this.InternalGetServiceClient (portAliasName, requestedService);
+        }
+
         protected virtual IAbstractClient InternalGetServiceClient (string portAliasName, Type requestedService)
         {
             return base.GetServiceClient (portAliasName, requestedService);

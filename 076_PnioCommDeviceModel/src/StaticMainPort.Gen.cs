@@ -1,52 +1,23 @@
 using System;
-using CoDIA.AccessPath.DataObjectPath;
 using BrinoLin.BasicDataTypes;
-using CoDIA.Configuration.ValidationTool;
-using CoDIA.DataObjects.DataInstances;
-using CoDIA.DataObjects.DataTypeModel;
-using CoDIA.DataObjects.FullFeaturedPorts;
-using CoDIA.DataObjects.PortModel;
-using CoDIA.DataObjects.Member;
-using CoDIA.FDT.DataObjects;
-using CoDIA.FDT.DTM;
-using BrinoLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Communication;
 using BrinoLin.Frameworks.DeviceApplicationModules;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
-using BrinoLin.Frameworks.DeviceApplicationModules.MainDevice;
 using BrinoLin.Infrastructure;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.Diagnostic;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
-using BrinoLin.Infrastructure.Diagnostics;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.Infrastructure.Persistence;
-using BrinoLin.Infrastructure.UserInteraction;
 using BrinoLin.Services.AbstractService;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
-using BrinoLin.Services.Application.Communication.DebugService;
 using BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
-using BrinoLin.Services.Application.DataAccess.DatabaseService;
 using BrinoLin.Services.Application.DataAccess.DataAccessService;
 using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
-using BrinoLin.Services.Application.DataAccess.LogService;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 using BrinoLin.Services.Application.UserInteraction.MessagingService;
-using BrinoLin.Services.Application.UserInteraction.UserInformationService;
 using BrinoLin.Services.Extension.Fdt.Topology.TopologyManagementService;
-using BrinoLin.Services.Implementation.Application.Communication.CommunicationManagementService;
-using BrinoLin.Services.Implementation.Application.Communication.DebugService;
-using BrinoLin.Services.Implementation.Application.DataAccess.BaseSubscriptionService;
-using BrinoLin.Services.Implementation.Application.DataAccess.DatabaseService;
-using BrinoLin.Services.Implementation.Application.DataAccess.DataAccessService;
-using BrinoLin.Services.Implementation.Application.DataAccess.LogService;
-using BrinoLin.Services.Implementation.Application.UserInteraction.FunctionExecutionService;
-using BrinoLin.Services.Implementation.Application.UserInteraction.MessagingService;
-using BrinoLin.Services.Implementation.Application.UserInteraction.UserInformationService;
 using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService;
 using PrireLin.Frameworks.BaseModules;
-using CoDIA.DataObjects.Communication;
 using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
 using PrireLin.Services.Application.Licensing.LicensingService;
 using PrireLin.Services.Application.StartStopServerService;
@@ -54,7 +25,6 @@ using PrireLin.Services.Implementation.Application.Licensing.LicensingService;
 using PrireLin.Services.Implementation.Application.StartStopServerService;
 using PnioComm.DeviceModel.Structure;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
-using PrireLin.Frameworks.DataObjects.ParameterAdapter;
 
 namespace PnioComm.DeviceModel
 {
@@ -527,6 +497,14 @@ namespace PnioComm.DeviceModel
 
             #endregion
 
+            /// <summary>
+            /// The communication DTM has no online device model (the base gets none), so there are
+            /// no communication settings to copy.
+            /// </summary>
+            public override void CopyCommunicationSettingsFromOfflineToOnlineDeviceModel()
+            {
+            }
+
             #region Functions for Sequence_IsDeviceDataChanged
 
             #region Variable definition for Sequence_IsDeviceDataChanged
@@ -552,7 +530,7 @@ namespace PnioComm.DeviceModel
                 if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
                 // Always reports the device data as identical to the stored data, so callers never
                 // see a change from this module.
-                context.SetSequenceResult(CoDIAException.Success, EDeviceDataState.DeviceDataIdentical);
+                context.SetSequenceResult(CoDIAException.Success, EDeviceDataState.Nothing);
                 context.ExecutionState = SequenceContext.SequenceExecutionState.Ready;
                 return;
             }

@@ -6,7 +6,6 @@ using PrireLin.Services.Extension.Fdt.Topology;
 using BrinoLin.Infrastructure;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
-using PrireLin.Infrastructure.Ethernet;
 using PF.FT.Communication.Pfdcp;
 using PrireLin.Frameworks.FdtParametersAdapter.Fdt121Scanning;
 using PrireLin.Services.ProtocolSpecific.Profinet;
@@ -20,12 +19,9 @@ using BrinoLin.Infrastructure.DesignByContract;
 using System.Net.Sockets;
 using System.Net;
 using System.Net.NetworkInformation;
-using CoDIA.Model.Services.Basic.Logging;
-using BrinoLin.Services.Extension.Base.DtmCommunication;
-using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService.TopologyManagementClientData;
+using static BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService.TopologyManagementClientData;
 using BrinoLin.Services.Extension.Fdt.Topology;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
+using static BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 
 namespace PnioComm.FdtAdapter
 {
@@ -163,7 +159,7 @@ namespace PnioComm.FdtAdapter
 				// Synchronous
 				_client.ScanRequestResponse(requestId, CoDIAException.Success);
 
-				var scan = new ProfinetScanIdentifications("DFC98364-DAB8-493B-BB92-23B3F92FEBCD", ScanIdentifications.EResultState.SUCCEEDED);
+				var scan = new ProfinetScanIdentifications("DFC98364-DAB8-493B-BB92-23B3F92FEBCD", ScanIdentifications.EResultState.final);
 
 				#region EPM device scan
 				Log.Debug(this, "Scan for gateways via EPM");

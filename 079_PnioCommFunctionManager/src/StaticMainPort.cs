@@ -3,33 +3,11 @@
 using System.Collections.Generic;
 
 // Core
-using CoDIA.Core;
-using CoDIA.Core.BaseObjects;
-using CoDIA.Core.Data.Interfaces;
-using CoDIA.Core.Data.Internal;
-using CoDIA.Core.Data.Internal.DirectTypes;
-using CoDIA.Core.Data.Tags;
-using CoDIA.Core.Data;
-using CoDIA.Core.Exceptions;
-using CoDIA.Core.Filesystem;
-using CoDIA.Core.Localization;
-using CoDIA.Core.Logging;
-using CoDIA.Core.Security;
 // Infrastructure
-using BrinoLin.Infrastructure.AssemblyBootstrapper;
-using BrinoLin.Infrastructure.Data;
-using BrinoLin.Infrastructure.Data.Internal;
-using BrinoLin.Infrastructure.Data.Internal.AdvancedTypes;
-using BrinoLin.Infrastructure.EventDispatcher;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Infrastructure.Threading;
-using BrinoLin.Infrastructure.Xml;
 // Services
-using BrinoLin.Services.Application.DataAccess.AbstractSubscriptionService;
-using BrinoLin.Services.Application.DataAccess.SubscriptionClientService;
-using BrinoLin.Services.Application.DataAccess.SubscriptionServerService;
 using BrinoLin.Services.Application.DataAccess.BaseSubscriptionService;
-using BrinoLin.Services.Application.UserInteraction.DeviceHandlerService;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 using BrinoLin.Services.Application.UserInteraction.MessagingService;
 using BrinoLin.Services.Application.UserInteraction.ProgressInformationService;
@@ -37,8 +15,6 @@ using BrinoLin.Services.Application.UserInteraction.ProgressInformationService;
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 // FDT 2.0. and 1.2.x Compatibility
 using PrireLin.Frameworks.FunctionManager;
-using PrireLin.Services.FunctionManager.BusTopologyService;
-using PrireLin.Services.FunctionManager.FileReferenceService;
 
 #endregion
 

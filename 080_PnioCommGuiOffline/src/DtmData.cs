@@ -205,9 +205,9 @@ namespace PnioComm.Gui.Offline
 
             // A name that equals the original is accepted even if it no longer converts, so rows
             // that were already stored are not rejected on reopen.
-            var name = CurrentData.NameOfStation ?? "";
+            var name = CurrentData.NameOfStationUser ?? "";
             //Check whether original was also invalid, as profinethelper was updated in the past!
-            if (name != OriginalData.NameOfStation &&
+            if (name != OriginalData.NameOfStationUser &&
                 !ProfinetHelper.CanConvertNameOfStation_User2Protocol(name, false))
             {
                 isvalid = false;

@@ -61,7 +61,7 @@ namespace PnioComm.Gui.Offline
             // first update.
             this.currentValue = DefaultValue;
 
-            this.ControlType = ParameterControlType.ArrayOrList;
+            this.ControlType = ParameterControlType.UserChangeable;
         }
 
         public bool IsValid

@@ -13,16 +13,12 @@ using PrireLin.Frameworks.GUIBase.StandardControls.Wizard;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
-using BrinoLin.BasicDataTypes.MetaTypes;
-using BrinoLin.Frameworks.DeviceApplicationModuleBuilder.DataAccess.TypeConverter;
-using BrinoLin.Frameworks.DeviceApplicationModuleBuilder.DataAccess.EditorTypes.CollectionEditor;
-using BrinoLin.Frameworks.DeviceApplicationModuleBuilder.DataAccess.EditorTypes.FilenameEditor;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Services.Application.DataAccess;
 using PrireLin.Components.GUI.NativeControls;
+using PrireLin.Components.GUI.NativeControls.MessageArea;
 using PrireLin.DataTypes;
 using PnioComm.Shared;
-using PnioComm.Shared.DataTypes;
 
 namespace PnioComm.Gui.Topology
 {
@@ -170,7 +166,7 @@ namespace PnioComm.Gui.Topology
         private void wizardpageMergeView_Next(object sender, ExtActionPageSwitchEventArgs e)
         {
             // write back pre-selection
-            guiManager.PerformSessionAction(SessionAction.TransferDataFromClient);
+            guiManager.PerformSessionAction(SessionAction.Freeze);
 
             // iterate through all tree nodes to extract current pre-selection
             List<ConfiguredDtm> configuredDtms = new List<ConfiguredDtm>();

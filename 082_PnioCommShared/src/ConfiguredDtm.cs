@@ -199,7 +199,17 @@ namespace PnioComm.Shared
             None,
             Modified,
             Added,
-            Deleted
+            Deleted,
+            // Marked by the offline screen's status column; nothing in PnioComm sets it.
+            InitiallyInstantiated,
+            // The same states under the names the topology container uses.
+            DtmUnchanged = None,
+            DtmChanged = Modified,
+            DtmNew = Added,
+            DtmDeleted = Deleted,
+            // ... and the names the topology scan screen uses.
+            Equal = None,
+            Removed = Deleted
         }
     } // class ConfiguredDtm
 } // namespace PnioComm.Shared

@@ -122,7 +122,7 @@ namespace PWUpdateManager
                 if (typ == QuaneVelEnumUserinterfaceType.File)
                 {
                     guid = clsGuid.GetGuid();
-                    UIKernel.BeginShowModalWindow(guid, UIKernel, QuaneVelEnumUserinterfaceType.File);
+                    UIKernel.BeginShowModalWindow(guid, UIKernel, QuaneVelEnumUserinterfaceType.File, "", null, null, null);
                 }
 
                 PWDebug.TraceOut();
@@ -146,7 +146,7 @@ namespace PWUpdateManager
             string sRet = defvalue;
             if (fillitems != null)
             {
-                sRet = Language.FillString(sRet, fillitems);
+                sRet = IxmeLix.Language.Classes.Language.FillString(sRet, fillitems);
             }
 
             return sRet;

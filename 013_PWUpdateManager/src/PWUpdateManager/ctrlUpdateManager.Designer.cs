@@ -349,7 +349,7 @@ namespace PWUpdateManager
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.Controls.Add(this.gridData);
             this.Controls.Add(this.panelControl1);
-            this.Name = "ctrlUpdateManager";
+            ((System.Windows.Forms.Control)this).Name = "ctrlUpdateManager";
             this.Size = new System.Drawing.Size(1397, 357);
             ((System.ComponentModel.ISupportInitialize)(this.gridData)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridDataView)).EndInit();

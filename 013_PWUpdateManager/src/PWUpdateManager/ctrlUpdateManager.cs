@@ -246,7 +246,7 @@ namespace PWUpdateManager
                                     // Show a info about one link.
                                     if (IsWebLink(work.UpdatePackage.VersionLink))
                                     {
-                                        clsProcessTools.RunShellExecute(work.UpdatePackage.VersionLink);
+                                        SOLRIREL.UpdateManager.Classes.General.clsProcessTools.RunShellExecute(work.UpdatePackage.VersionLink);
                                     }
                                     break;
                             }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Xml;
 using System.Xml.Schema;
 
 namespace SOLRIREL.UpdateManager.Serializer.Classes.General
@@ -102,7 +103,8 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
     }
 
     /// <summary>
-    /// Returns setup problems as messages; xsdfile always comes out null and nsvalue is the type's
+    /// Returns setup problems as messages; xsdfile is the type's schema under Statics.XsdPath (null
+    /// when only the namespace is checked or the type names no schema) and nsvalue is the type's
     /// default namespace.
     /// </summary>
     private static List<string> CheckXsd<T>(T dataitem, bool onlynamespace, out string xsdfile, out string nsvalue) where T : clsDataFileBase
@@ -110,6 +112,12 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
       List<string> strList = new List<string>();
       xsdfile = (string) null;
       nsvalue = dataitem.DefaultNamespace;
+      if (!onlynamespace && !string.IsNullOrEmpty(dataitem.XsdFile))
+      {
+        xsdfile = Path.Combine(Statics.XsdPath ?? "", dataitem.XsdFile);
+        if (!File.Exists(xsdfile))
+          strList.Add("XSD-File not found (" + xsdfile + ").");
+      }
       return strList;
     }
 
@@ -125,9 +133,29 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
       this.m_MainElementName = mainelementname;
     }
 
+    /// <summary>
+    /// Checks the root element's name and namespace, and validates against the schema when there
+    /// is one.
+    /// </summary>
     private List<string> Validate(Stream rd)
     {
       this.m_ErrorList = new List<string>();
+      XmlReaderSettings settings = new XmlReaderSettings();
+      if (!string.IsNullOrEmpty(this.m_XsdFile))
+      {
+        settings.Schemas.Add(this.m_NamespaceName, this.m_XsdFile);
+        settings.ValidationType = ValidationType.Schema;
+        settings.ValidationEventHandler += new ValidationEventHandler(this.XsdValidationCallBack);
+      }
+      using (XmlReader reader = XmlReader.Create(rd, settings))
+      {
+        if (reader.MoveToContent() == XmlNodeType.Element && (reader.LocalName != this.m_MainElementName || reader.NamespaceURI != (this.m_NamespaceName ?? "")))
+          this.m_ErrorList.Add("Root element <" + reader.LocalName + "> (namespace " + reader.NamespaceURI + ") is not <" + this.m_MainElementName + "> (namespace " + this.m_NamespaceName + ").");
+        else
+          while (reader.Read())
+          {
+          }
+      }
       return this.m_ErrorList;
     }
 

@@ -10,7 +10,6 @@ using PrireLin.Services;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Services.Units;
 using PrireLin.Infrastructure.Helper;
-using PrireLin.Infrastructure.TypeList;
 
 
 namespace Caltevia.DeviceModel.DataObjects
@@ -38,7 +37,7 @@ namespace Caltevia.DeviceModel.DataObjects
                 }
                 else
                 {
-                    if ((int)Argument1.Value == (int)ENamurConfigData.Namur)
+                    if ((int)Argument1.Value == (int)EBiMode.Frequency)
                     {
 
                         // Namur mode appends the lowest frequency to each visible label: 1000 /
@@ -64,7 +63,7 @@ namespace Caltevia.DeviceModel.DataObjects
                         }
                         return;
                     }
-                    else if ((int)Argument1.Value == (int)ENamurConfigData.Ptb)
+                    else if ((int)Argument1.Value == (int)EBiMode.Counter)
                     {
                         TargetObject.EnumEntries =
                             new EnumerationListValue(EnumListGenerator.CreateEnumerationList(typeof(ESensorOnTime)));

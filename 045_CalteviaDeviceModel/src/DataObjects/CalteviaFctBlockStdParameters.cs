@@ -1,28 +1,12 @@
-using PrireLin.Common.Collections.Generic;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Filters;
 using PrireLin.Frameworks.BaseModules;
-using PrireLin.Frameworks.Services.Obtanor;
-using PrireLin.Frameworks.Services.Obtanor.Devices;
-using PrireLin.Frameworks.Application;
-using PrireLin.Frameworks.Services.Obtanor.SimenspACT30;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
-using PrireLin.Frameworks.Services.Obtanor.Utilities;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using BrinoLin.Infrastructure.ServiceLocator;
 using BrinoLin.Infrastructure.DesignByContract;
-using PrireLin.Frameworks.Services.Obtanor.Services.FieldBusDeviceClasses;
-using PrireLin.Common.Utilities.ReferenceHandling;
-using PrireLin.Frameworks.Services.Obtanor.DeviceApplicationModuleBuilder;
-using PrireLin.Frameworks.Services.Obtanor.Common;
-using PrireLin.Frameworks.Services.Obtanor.Device;
-using PrireLin.Frameworks.Services.Obtanor.Services;
-using PrireLin.Common.Utilities;
 using System.Windows;
-using PrireLin.Frameworks.Services.Obtanor.Services.Exceptions;
-using PrireLin.Common.Interfaces.BaseModules;
 using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Infrastructure.Exceptions;
 namespace Caltevia.DeviceModel.DataObjects
@@ -36,7 +20,7 @@ namespace Caltevia.DeviceModel.DataObjects
 	[ApplyTo("ALERT_KEY",		typeof(DAWritableAttribute))]
     [ApplyTo("TAG_DESC",		typeof(ConstantStringValidationRegexAttribute), "[ -~]*", 0, 32)]
 	[ApplyTo("STRATEGY",		typeof(DAWritableAttribute))]
-    [ApplyTo("TAG_DESC",		typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.ConstraintAttribute), typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.NewValue)]
+    [ApplyTo("TAG_DESC",		typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.ConstraintAttribute), typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.Both)]
     [ApplyTo("TAG_DESC",		typeof(DAWritableAttribute))]
     [ApplyTo("TARGET_MODE",     typeof(DAWritableAttribute))]
     public class CalteviaFctBlockStdParameters : StdBlockParameters

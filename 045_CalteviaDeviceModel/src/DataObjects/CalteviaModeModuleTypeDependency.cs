@@ -1,7 +1,4 @@
 namespace Caltevia.DeviceModel.DataObjects {
-	using Caltevia.Common;
-	using Caltevia.DeviceModel.DataObjects.Infrastructure;
-	using Caltevia.DeviceModel.DataObjects.Structures;
 
 	using PrireLin.DataTypes;
 	using PrireLin.Frameworks.DataObjects;
@@ -38,46 +35,46 @@ namespace Caltevia.DeviceModel.DataObjects {
 			uint slot = (TargetObject.Context["Slot"] as U32Value).Value;
 
 			// query CALTEVIA mode
-			if ( (int)Argument1.Value == (int)ECalteviaMode.CALTEVIA_SLOT ) {
+			if ( (int)Argument1.Value == (int)ECalteviaMode.VC ) {
 
 				// Determine list of module types depending on slot number
 				if ( slot <= 3 ) {
-					// In CALTEVIA slot mode, slots 0 to 3 offer the HART, adapter, fieldbus and filter
-					// modules; every higher slot offers only empty or analog input.
-					TargetObject.EnumEntries = new EnumerationListValue( EnumListGenerator.CreateEnumerationList( typeof( ESlotModule ),
-																													(int)ESlotModule.SLOT_EMPTY,
-																													(int)ESlotModule.CALTEVIA_HART_INPUT,
-																													(int)ESlotModule.CALTEVIA_HART_OUTPUT,
-																													(int)ESlotModule.CALTEVIA_ANALYZER_ADAPTER,
-																													(int)ESlotModule.CALTEVIA_FOUNDATION_FIELDBUS,
-																													(int)ESlotModule.CALTEVIA_OBTANOR_PA,
-																													(int)ESlotModule.CALTEVIA_HART_FILTER_ALL_POINTS,
-																													(int)ESlotModule.CALTEVIA_HART_FILTER_EXTENDED_SPAN ) );
+					// In valve-coupler mode, slots 0 to 3 offer the discrete output modules; every higher
+					// slot offers only empty or discrete input.
+					TargetObject.EnumEntries = new EnumerationListValue( EnumListGenerator.CreateEnumerationList( typeof( ESlotModule ), new int[] {
+																													(int)ESlotModule.EmptyModule,
+																													(int)ESlotModule.Do_Sp,
+																													(int)ESlotModule.Do_SpRb,
+																													(int)ESlotModule.Do_SpCb,
+																													(int)ESlotModule.Do_SpRbCb,
+																													(int)ESlotModule.Do_RinRout,
+																													(int)ESlotModule.Do_RinRoutCb,
+																													(int)ESlotModule.Do_SpRbRinRoutCb } ) );
 				}
 				else {
-					TargetObject.EnumEntries = new EnumerationListValue( EnumListGenerator.CreateEnumerationList( typeof( ESlotModule ),
-																													(int)ESlotModule.SLOT_EMPTY,
-																													(int)ESlotModule.ANALOG_INPUT ) );
+					TargetObject.EnumEntries = new EnumerationListValue( EnumListGenerator.CreateEnumerationList( typeof( ESlotModule ), new int[] {
+																													(int)ESlotModule.EmptyModule,
+																													(int)ESlotModule.Di } ) );
 				}
 			}
 			else {
 
 				// Determine list of module types depending on slot number
 				if ( slot == 0 ) {
-					// Outside CALTEVIA slot mode only slot 0 gets the full list; any other slot is
-					// limited to empty or analog input.
-					TargetObject.EnumEntries = new EnumerationListValue( EnumListGenerator.CreateEnumerationList( typeof( ESlotModule ),
-																													(int)ESlotModule.SLOT_EMPTY,
-																													(int)ESlotModule.ANALOG_INPUT,
-																													(int)ESlotModule.ANALOG_OUTPUT,
-																													(int)ESlotModule.PWM_OUTPUT,
-																													(int)ESlotModule.ANALYZER_ADAPTER,
-																													(int)ESlotModule.FOUNDATION_FIELDBUS ) );
+					// In sensor-input mode only slot 0 gets the full input list (counter and frequency
+					// included); any other slot is limited to empty or discrete input.
+					TargetObject.EnumEntries = new EnumerationListValue( EnumListGenerator.CreateEnumerationList( typeof( ESlotModule ), new int[] {
+																													(int)ESlotModule.EmptyModule,
+																													(int)ESlotModule.Di,
+																													(int)ESlotModule.Ai_Short,
+																													(int)ESlotModule.Ai_Long,
+																													(int)ESlotModule.Ci,
+																													(int)ESlotModule.Ci_Reset } ) );
 				}
 				else {
-					TargetObject.EnumEntries = new EnumerationListValue( EnumListGenerator.CreateEnumerationList( typeof( ESlotModule ),
-																													(int)ESlotModule.SLOT_EMPTY,
-																													(int)ESlotModule.ANALOG_INPUT ) );
+					TargetObject.EnumEntries = new EnumerationListValue( EnumListGenerator.CreateEnumerationList( typeof( ESlotModule ), new int[] {
+																													(int)ESlotModule.EmptyModule,
+																													(int)ESlotModule.Di } ) );
 				}
 			}
 
@@ -86,7 +83,7 @@ namespace Caltevia.DeviceModel.DataObjects {
 			// A value missing from the new list, or hidden in it, falls back to an empty slot, so
 			// a mode or slot change never leaves an unoffered module selected.
 			if ( item == null || item.Visible == false ) {
-				TargetObject.Value = (int)ESlotModule.SLOT_EMPTY;
+				TargetObject.Value = (int)ESlotModule.EmptyModule;
 			}
 		}
 		#endregion

@@ -10,10 +10,10 @@ namespace Caltevia.DeviceModel.DataObjects
     [DynamicEnumerationDefault(257)]
     [DynamicLabel("")]
     [ConstantHelp("Caltevia.DeviceModel.Strings", "ChannelAssignment.Module.Help", "3cb9fadc-0aad-4eb1-beb2-34a4e28044b0", "Module Type selection for cyclic communication", "Channel Assignment")]
-    [Dependency(typeof (CalteviaModeModuleTypeDependency), EConstraintDependencyUsage.DependOn, new string[] {"^.CalteviaMode"})]
+    [Dependency(typeof (CalteviaModeModuleTypeDependency), EConstraintDependencyUsage.Both, new string[] {"^.CalteviaMode"})]
     [DynamicEnumerationEnum(typeof (ESlotModule), new int[] {257})]
     [NoConstraints]
-    [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.DependOn, new string[] {"^.ProtectedByChannelAssignment", "^.^.CommunicationInformation.CommunicationEnabled"}, new object[] {(object) false, (object) false})]
+    [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, new string[] {"^.ProtectedByChannelAssignment", "^.^.CommunicationInformation.CommunicationEnabled"}, new object[] {(object) false, (object) false})]
     public NonExtendableEnumerationDataObject Module;
 
     /// <summary>

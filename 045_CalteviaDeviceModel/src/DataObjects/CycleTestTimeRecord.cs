@@ -1,14 +1,11 @@
 using System;
-using CoDIA;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.DataObjects.ConstraintsAndDependencies;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Protocol;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
-using PrireLin.Frameworks.DataObjects.ProtocolSpecific.SpecializedDataTypes;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 
 namespace Caltevia.DeviceModel.DataObjects
@@ -71,45 +68,45 @@ namespace Caltevia.DeviceModel.DataObjects
         }
 
 
-        [ConstantHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Seconds.Help", "ffabd9d7-8237-4372-9d85-1a1a40c932f9", "") ]
-        [ConstantLabel("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Seconds.Label", "093c2a50-2ae2-4482-8f38-967f7956aa5a", "secs.")]
-        [ConstantErrorHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.ErrorHelp", "72275da9-9189-4212-911e-2f9db1e3fa6b", "Test interval needs to be between 5 seconds and 18 hours, 12 minutes, 15 seconds.")]
-        [Constraint(typeof(MaxTimeConstraint), EConstraintDependencyUsage.U_IFMOD, "Hours", "Minutes", "Seconds")]
-        [Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.U_IFMOD)]
-        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.U_IFMOD, "^.CYCLE_TEST_CMD", true)]
+        [ConstantHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Seconds.Help", "ffabd9d7-8237-4372-9d85-1a1a40c932f9", "", ".")]
+        [ConstantLabel("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Seconds.Label", "093c2a50-2ae2-4482-8f38-967f7956aa5a", "secs.", ".")]
+        [ConstantErrorHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.ErrorHelp", "72275da9-9189-4212-911e-2f9db1e3fa6b", "Test interval needs to be between 5 seconds and 18 hours, 12 minutes, 15 seconds.", ".")]
+        [Constraint(typeof(MaxTimeConstraint), EConstraintDependencyUsage.Both, "Hours", "Minutes", "Seconds")]
+        [Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Both)]
+        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "^.CYCLE_TEST_CMD", true)]
         [Persistent]        
         [ConstantU8Max(59)]
         [ConstantU8Default(0)]
         public U8DataObject Seconds;
 
-        [ConstantHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Minutes.Help", "10598cda-1318-49eb-b341-1bc373b8b6d9", "")]
-        [ConstantLabel("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Minutes.Label", "09681b93-317f-46be-b46b-12ea1ed118cd", "mins.")]
-        [ConstantErrorHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.ErrorHelp", "8f92dd39-7ea0-48cf-8e1b-d62834d42aa4", "Test interval needs to be between 5 seconds and 18 hours, 12 minutes, 15 seconds.")]
-        [Constraint(typeof(MaxTimeConstraint), EConstraintDependencyUsage.U_IFMOD, "Hours", "Minutes", "Seconds")]
-        [Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.U_IFMOD)]
-        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.U_IFMOD, "^.CYCLE_TEST_CMD", true)]
+        [ConstantHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Minutes.Help", "10598cda-1318-49eb-b341-1bc373b8b6d9", "", ".")]
+        [ConstantLabel("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Minutes.Label", "09681b93-317f-46be-b46b-12ea1ed118cd", "mins.", ".")]
+        [ConstantErrorHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.ErrorHelp", "8f92dd39-7ea0-48cf-8e1b-d62834d42aa4", "Test interval needs to be between 5 seconds and 18 hours, 12 minutes, 15 seconds.", ".")]
+        [Constraint(typeof(MaxTimeConstraint), EConstraintDependencyUsage.Both, "Hours", "Minutes", "Seconds")]
+        [Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Both)]
+        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "^.CYCLE_TEST_CMD", true)]
         [Persistent]        
         [ConstantU8Max(59)]
         [ConstantU8Default(0)]
         public U8DataObject Minutes;
 
-        [ConstantHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Hours.Help", "be741b69-767c-4601-897d-9461cb704fac", "")]
-        [ConstantLabel("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Hours.Label", "1dd28e57-70fd-4cc4-b5e7-bd1715c534f0", "hrs.")]
-        [ConstantErrorHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.ErrorHelp", "4d0ab7af-fea7-4ae3-bc77-7ebd8ddb92e9", "Test interval needs to be between 5 seconds and 18 hours, 12 minutes, 15 seconds.")]
-        [Constraint(typeof(MaxTimeConstraint), EConstraintDependencyUsage.U_IFMOD, "Hours", "Minutes", "Seconds")]
-        [Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.U_IFMOD)]
-        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.U_IFMOD, "^.CYCLE_TEST_CMD", true)]
+        [ConstantHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Hours.Help", "be741b69-767c-4601-897d-9461cb704fac", "", ".")]
+        [ConstantLabel("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Hours.Label", "1dd28e57-70fd-4cc4-b5e7-bd1715c534f0", "hrs.", ".")]
+        [ConstantErrorHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.ErrorHelp", "4d0ab7af-fea7-4ae3-bc77-7ebd8ddb92e9", "Test interval needs to be between 5 seconds and 18 hours, 12 minutes, 15 seconds.", ".")]
+        [Constraint(typeof(MaxTimeConstraint), EConstraintDependencyUsage.Both, "Hours", "Minutes", "Seconds")]
+        [Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Both)]
+        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "^.CYCLE_TEST_CMD", true)]
         [Persistent]        
         [ConstantU8Max(18)]
         [ConstantU8Default(12)]
         public U8DataObject Hours;
 
-        [ConstantHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Help", "f8985226-bdce-4f3e-9040-1a1ea749b595", "Time between the single function test cycles.")]
-        [ConstantLabel("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Label", "6f9c082b-c393-419c-a66c-3bdd962cc963", "Test interval")]
+        [ConstantHelp("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Help", "f8985226-bdce-4f3e-9040-1a1ea749b595", "Time between the single function test cycles.", ".")]
+        [ConstantLabel("Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.Label", "6f9c082b-c393-419c-a66c-3bdd962cc963", "Test interval", ".")]
         // No constraints
         [NoConstraints]
         // Parameters
-        [ParameterDependency(typeof(StringFormatParameterDependency), "Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.FullTimeString.FormatString", "101c8457-87b3-4411-9e73-b88dd0f19621", "{0} hrs.; {1} mins.; {2} secs.", ".", "Hours", "Minutes", "Seconds")]
+        [ParameterDependency(typeof(StringFormatParameterDependency), new object[] { "Caltevia.DeviceModel.Strings", "CYCLE_TEST_TIME.FullTimeString.FormatString", "101c8457-87b3-4411-9e73-b88dd0f19621", "{0} hrs.; {1} mins.; {2} secs.", "." }, "Hours", "Minutes", "Seconds")]
         [SessionOnlyDataObject]
         public LocalizedStringDataObject TimeString;
 

@@ -1,8 +1,8 @@
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.ExpressionLanguage;
 using PrireLin.Frameworks.DataObjects.Filters;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 using PrireLin.Services.Implementation.Application.Communication;
+using DeviceModelCommunicationService = global::PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 
 namespace Caltevia.DeviceModel.DataObjects
@@ -64,7 +64,7 @@ namespace Caltevia.DeviceModel.DataObjects
         /// stays read-only even though it is still persisted.
         /// </summary>
         [DeviceParameterWritable]
-        [RulesAndDependencies.DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.OR, "FSAFE_TYPE", 0)]
+        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "FSAFE_TYPE", 0)]
         [ConstantLabel("Caltevia.DeviceModel.Strings", "DIFunctionBlock.FSAFE_VAL_D.Label", "35d13c6d-90b9-43ec-b26d-83f95c2a4a12", "Fail-safe value","Label of DI Function Block 'FSAFE_VAL_D' field")]
         [NoConstraints]
         [Persistent]
@@ -88,7 +88,7 @@ namespace Caltevia.DeviceModel.DataObjects
             // Runs after the base call so that this set of permitted modes (AUTO, MAN, OOS)
             // replaces anything the base decoration assigned; moving it above the base call would
             // let the base overwrite it.
-            StdBlockParameters.MODE_BLK.Permitted.Value = EBlockMode.AUTO | EBlockMode.MAN | EBlockMode.OOS;
+            StdBlockParameters.MODE_BLK.Permitted.Value = EBlockMode.Automatic | EBlockMode.Manual | EBlockMode.OutOfService;
         }
 
 	}

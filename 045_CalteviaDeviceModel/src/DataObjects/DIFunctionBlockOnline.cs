@@ -1,12 +1,8 @@
-using Caltevia.DeviceModel.Implementation.Communication;
-using Caltevia.DeviceModel.Implementation.Communication.Records.Custom;
-using Caltevia.DeviceModel.Strings;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.Base;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 using PrireLin.Services.Implementation.Application.Communication;
-using PrireLin.Services.Interfaces.Application.Communication;
+using DeviceModelCommunicationService = global::PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 
 namespace Caltevia.DeviceModel.DataObjects
 {
@@ -21,8 +17,8 @@ namespace Caltevia.DeviceModel.DataObjects
         /// and carries no constraints.
         /// </summary>
         [VirtualDeviceParameter]
-        [ConstantLabel(LocalizedStringResources.ResourceManager, DIFunctionBlock.CombinedStRev.Label)]
-        [ConstantHelp(LocalizedStringResources.ResourceManager, DIFunctionBlock.CombinedStRev.Help)]
+        [ConstantLabel("Caltevia.DeviceModel.Strings", "DIFunctionBlock.CombinedStRev.Label", "b330c877-97a2-4240-ba42-c1fcf8cadcdf", "Static revision", ".")]
+        [ConstantHelp("Caltevia.DeviceModel.Strings", "DIFunctionBlock.CombinedStRev.Help", "5458fb86-1fc0-4076-b874-10f71b39718f", "Shows the static revision of the transducer block as well as function block of this channel.", ".")]
         [Dependency(typeof(CombinedStRevDependency), "StdBlockParameters.ST_REV")]
         [NoConstraints]
         [NoRevert]
@@ -34,7 +30,7 @@ namespace Caltevia.DeviceModel.DataObjects
         #region Operation
 
         [DeviceParameterWritable]
-        [ConstantLabel(LocalizedStringResources.ResourceManager, DIFunctionBlock.OUT_D.Label)]
+        [ConstantLabel("Caltevia.DeviceModel.Strings", "DIFunctionBlock.OUT_D.Label", "", "Out", ".")]
         [ProcessClassAttributes]
         public DS_102_OUT_D OUT_D;
 
@@ -43,29 +39,29 @@ namespace Caltevia.DeviceModel.DataObjects
         /// Quality are applicable only when both equal 16. In any other mode the combined
         /// StatusAutoModeOnly text below is shown instead of the split fields.
         /// </summary>
-        [ApplyTo("Value", typeof(DynamicHelpAttribute), LocalizedStringResources.ResourceManager, DIFunctionBlock.OUT_D.Value.Help)]
+        [ApplyTo("Value", typeof(DynamicHelpAttribute), "Caltevia.DeviceModel.Strings", "DIFunctionBlock.OUT_D.Value.Help", "", "", ".")]
         [ApplyTo("Value", typeof(DynamicLabelAttribute),
-            LocalizedStringResources.ResourceManager, DIFunctionBlock.OUT_D.Value.Label)]
-        [ApplyTo("Value", typeof(DynamicIfArgumentsAndParametersAnyUnequalAttribute), EConstraintDependencyUsage.Validated,
+            "Caltevia.DeviceModel.Strings", "DIFunctionBlock.OUT_D.Value.Label", "", "Out", ".")]
+        [ApplyTo("Value", typeof(DynamicIfArgumentsAndParametersAnyUnequalAttribute), EConstraintDependencyUsage.Both,
             "^.StdBlockParameters.MODE_BLK.Actual",
             "^.StdBlockParameters.TARGET_MODE",
             16, 16)]
         [ApplyTo("Limits", typeof(DOFunctionBlockOnline.DynamicIfNotApplicableAttribute),
-            EConstraintDependencyUsage.Validated)]
-        [ApplyTo("Limits", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Validated,
+            EConstraintDependencyUsage.Both)]
+        [ApplyTo("Limits", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both,
             "^.StdBlockParameters.MODE_BLK.Actual",
             "^.StdBlockParameters.TARGET_MODE",
             16, 16)]
         [ApplyTo("Limits", typeof(DynamicLabelAttribute),
-            LocalizedStringResources.ResourceManager, DIFunctionBlock.OUT_D.Status.Label)]
+            "Caltevia.DeviceModel.Strings", "DIFunctionBlock.OUT_D.Status.Label", "", "Status", ".")]
         [ApplyTo("Limits", typeof(ApplicablePropagationInhibitedAttribute))]
 
         [ApplyTo("Quality", typeof(DOFunctionBlockOnline.DynamicIfNotApplicableAttribute),
-            EConstraintDependencyUsage.Validated)]
+            EConstraintDependencyUsage.Both)]
         [ApplyTo("Quality", typeof(DynamicLabelAttribute),
-            LocalizedStringResources.ResourceManager, DIFunctionBlock.OUT_D.Quality.Label)]
+            "Caltevia.DeviceModel.Strings", "DIFunctionBlock.OUT_D.Quality.Label", "", "Status", ".")]
         [ApplyTo("Quality", typeof(ApplicablePropagationInhibitedAttribute))]
-        [ApplyTo("Quality", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Validated,
+        [ApplyTo("Quality", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both,
             "^.StdBlockParameters.MODE_BLK.Actual",
             "^.StdBlockParameters.TARGET_MODE",
             16, 16)]
@@ -99,29 +95,29 @@ namespace Caltevia.DeviceModel.DataObjects
         /// Limits additionally require Enabled to be true, so a simulated value can only be entered
         /// after simulation is switched on in that mode.
         /// </summary>
-        [ApplyTo("Value", typeof(DynamicLabelAttribute), LocalizedStringResources.ResourceManager, DIFunctionBlock.SIMULATE_D.Value.Label)]
-        [ApplyTo("Limits", typeof(DynamicLabelAttribute), LocalizedStringResources.ResourceManager, DIFunctionBlock.SIMULATE_D.Limits.Label)]
-        [ApplyTo("Quality", typeof(DynamicLabelAttribute), LocalizedStringResources.ResourceManager, DIFunctionBlock.SIMULATE_D.Quality.Label)]
-        [ApplyTo("Enabled", typeof(DependencyAttribute), typeof(SimulationEnabledDependency), EConstraintDependencyUsage.Validated,
+        [ApplyTo("Value", typeof(DynamicLabelAttribute), "Caltevia.DeviceModel.Strings", "DIFunctionBlock.SIMULATE_D.Value.Label", "", "Value", ".")]
+        [ApplyTo("Limits", typeof(DynamicLabelAttribute), "Caltevia.DeviceModel.Strings", "DIFunctionBlock.SIMULATE_D.Limits.Label", "", "Limits", ".")]
+        [ApplyTo("Quality", typeof(DynamicLabelAttribute), "Caltevia.DeviceModel.Strings", "DIFunctionBlock.SIMULATE_D.Quality.Label", "", "Status", ".")]
+        [ApplyTo("Enabled", typeof(DependencyAttribute), typeof(SimulationEnabledDependency), EConstraintDependencyUsage.Both,
             "^.StdBlockParameters.MODE_BLK.Actual",
             "^.StdBlockParameters.TARGET_MODE")]
-        [ApplyTo("Value", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Validated,
+        [ApplyTo("Value", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both,
             "Enabled",
             "^.StdBlockParameters.MODE_BLK.Actual",
             "^.StdBlockParameters.TARGET_MODE",
             true,
             8, 8)]
-        [ApplyTo("Enabled", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Validated,
+        [ApplyTo("Enabled", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both,
             "^.StdBlockParameters.MODE_BLK.Actual",
             "^.StdBlockParameters.TARGET_MODE",
             8, 8)]
-        [ApplyTo("Quality", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Validated,
+        [ApplyTo("Quality", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both,
             "Enabled",
             "^.StdBlockParameters.MODE_BLK.Actual",
             "^.StdBlockParameters.TARGET_MODE",
             true,
             8, 8)]
-        [ApplyTo("Limits", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Validated,
+        [ApplyTo("Limits", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both,
             "Enabled",
             "^.StdBlockParameters.MODE_BLK.Actual",
             "^.StdBlockParameters.TARGET_MODE",
@@ -131,8 +127,8 @@ namespace Caltevia.DeviceModel.DataObjects
         {
             // Derived from Enabled and the actual mode rather than read from the device; it is
             // unvalidated and has no constraints, so it never blocks a write.
-            [ConstantLabel(LocalizedStringResources.ResourceManager, DIFunctionBlock.SIMULATE_D.Activated.Label)]
-            [Dependency(typeof(SimulationActiveDependency), EConstraintDependencyUsage.Unvalidated,
+            [ConstantLabel("Caltevia.DeviceModel.Strings", "DIFunctionBlock.SIMULATE_D.Activated.Label", "", "Simulation active", ".")]
+            [Dependency(typeof(SimulationActiveDependency), EConstraintDependencyUsage.Both,
                 "Enabled",
                 "^.StdBlockParameters.MODE_BLK.Actual")]
             [NoConstraints]
@@ -181,8 +177,8 @@ namespace Caltevia.DeviceModel.DataObjects
         /// block resources.
         /// </summary>
         [DeviceParameter]
-        [ConstantLabel(LocalizedStringResources.ResourceManager, DOFunctionBlock.OutInverted.Label)]
-        [ConstantHelp(LocalizedStringResources.ResourceManager, DOFunctionBlock.OutInverted.Help)]
+        [ConstantLabel("Caltevia.DeviceModel.Strings", "DOFunctionBlock.OutInverted.Label", "840c9dc8-ed8b-4a45-90fd-bbe9cc83c33b", "Inverted", ".")]
+        [ConstantHelp("Caltevia.DeviceModel.Strings", "DOFunctionBlock.OutInverted.Help", "2fb65e13-2d06-4bc2-a710-5d036041a40a", "Indicates whether the Setpoint is logically inverted before writing to Out in mode AUTO or RCAS.", ".")]
         [SessionOnlyDataObject]
         [NoConstraints]
         [SessionManagementBaseTarget("INVERT")]

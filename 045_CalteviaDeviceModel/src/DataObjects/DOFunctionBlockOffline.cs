@@ -5,17 +5,15 @@ using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.Constraints;
 using PrireLin.Frameworks.DataObjects.Filters;
 using EnumerationList = PrireLin.Frameworks.DataObjects.EnumerationListAttributeDataObject;
-using Helpers = PrireLin.Frameworks.DataObjects.RulesAndDependencies.HelperMethods;
 
 namespace Caltevia.DeviceModel.DataObjects
 {
   /// <summary>
   /// Represents a discrete output function block (offline part)
   /// </summary>
-  [TreenodeCommContext(typeof(AreaTypeEnum), (int)AreaTypeEnum.DOFunctionBlock)]
+  [TreenodeCommContext("Area", "DOFunctionBlock")]
   public class DOFunctionBlockOffline : DataObjectContainerBase
   {
     #region CyclicData_3500
@@ -33,7 +31,6 @@ namespace Caltevia.DeviceModel.DataObjects
     /// <summary>
     /// FB parameters: BATCH
     /// </summary>
-    [CommunicationObject(typeof(CommunicationServices.STDCommunicationContextAcyclic))]    
     [DeviceParameterWritable]
     public Caltevia_DS_67_DataRecord BATCH;
 
@@ -41,14 +38,13 @@ namespace Caltevia.DeviceModel.DataObjects
     /// Inverted output block value
     /// </summary>
     [
-      CommunicationObject(typeof(CommunicationServices.STDCommunicationContextAcyclic)),
-      Label(typeof(Strings), "DOFunctionBlock.INVERT.Label"),
-      Help(typeof(Strings), "DOFunctionBlock.INVERT.Help"),
+      ConstantLabel("Caltevia.DeviceModel.Strings", "DOFunctionBlock.INVERT.Label", "", "Invert Out", "."),
+      ConstantHelp("Caltevia.DeviceModel.Strings", "DOFunctionBlock.INVERT.Help", "", "Indicates whether the output value is logically inverted.", "."),
       NoConstraints,
       DeviceParameterWritable,
-      DeviceFilter(typeof(U8ToBoolean)),
+      ConstantDeviceFilter(typeof(U8ToBoolean)),
       DAWritable,
-      ApplicableIfArgumentsAndParametersAnyEqual(EConstraintDependencyUsage.Cycle, "^.PhysicalBlock.CALTEVIA_MODE", "^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 0, 0),
+      ApplicableIfArgumentsAndParametersAnyEqual(EConstraintDependencyUsage.Both, "^.PhysicalBlock.CALTEVIA_MODE", "^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 0, 0),
       ApplicablePropagationInhibited,
       Persistent
     ]
@@ -58,17 +54,16 @@ namespace Caltevia.DeviceModel.DataObjects
     /// Fail-safe time
     /// </summary>    
     [
-      CommunicationObject(typeof(CommunicationServices.STDCommunicationContextAcyclic)),
       DeviceParameterWritable, 
       DAWritable, 
-      Label(typeof(Strings), "DOFunctionBlock.FSAFE_TIME.Label"), 
-      Help(typeof(Strings), "DOFunctionBlock.FSAFE_TIME.Help"),
-      FloatMin(0),
-      FloatMax(2592000), 
-      FloatDefault(0),
+      ConstantLabel("Caltevia.DeviceModel.Strings", "DOFunctionBlock.FSAFE_TIME.Label", "", "Fail-safe time", "."), 
+      ConstantHelp("Caltevia.DeviceModel.Strings", "DOFunctionBlock.FSAFE_TIME.Help", "", "Fail-safe time", "."),
+      ConstantFloatMin(0),
+      ConstantFloatMax(2592000), 
+      ConstantFloatDefault(0),
       NoConstraints, 
-      Unit(PrireLin.Services.Units.UnitEnum.Second),
-      Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Cycle),
+      ConstantUnit(PrireLin.Services.Units.UnitEnum.Second),
+      Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Both),
       Persistent
     ]
     public FloatDataObject FSAFE_TIME;
@@ -77,17 +72,16 @@ namespace Caltevia.DeviceModel.DataObjects
     /// Switches between ASB and Set Default Value
     /// </summary>
     [
-      CommunicationObject(typeof(CommunicationServices.STDCommunicationContextAcyclic)),
       DeviceParameterWritable, 
       DAWritable, 
       DynamicEnumerationDefault(2), 
-      Label(typeof(Strings), "DOFunctionBlock.FSAFE_TYPE.Label"), 
-      Help(typeof(Strings), "DOFunctionBlock.FSAFE_TYPE.Help"),
+      ConstantLabel("Caltevia.DeviceModel.Strings", "DOFunctionBlock.FSAFE_TYPE.Label", "", "Fail-safe behavior", "."), 
+      ConstantHelp("Caltevia.DeviceModel.Strings", "DOFunctionBlock.FSAFE_TYPE.Help", "", "Defines reaction of the device, if a fault is detected.", "."),
       NoConstraints,
       DynamicEnumerationEnum(typeof(EFsafeTypeXOFB), typeof(EFsafeTypeXOFBOverride)),
       AttributeDependency("EnumerationList", typeof(FailSafeTypeEnumDependency), "^.PhysicalBlock.CALTEVIA_MODE"),
-      DeviceFilter(typeof(U8ToI32)),
-      ApplicableIfArgumentsAndParametersAnyUnequal(EConstraintDependencyUsage.Cycle, "^.PhysicalBlock.CALTEVIA_MODE", "^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 2),
+      ConstantDeviceFilter(typeof(U8ToI32)),
+      ApplicableIfArgumentsAndParametersAnyUnequal(EConstraintDependencyUsage.Both, "^.PhysicalBlock.CALTEVIA_MODE", "^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 2),
       ApplicablePropagationInhibited,
       Persistent
     ]    
@@ -97,13 +91,12 @@ namespace Caltevia.DeviceModel.DataObjects
     /// Default value for the OUT parameter, if the fail-safe type is fail-safe value (not for CALTEVIA-P)
     /// </summary>    
     [
-      CommunicationObject(typeof(CommunicationServices.STDCommunicationContextAcyclic)),
       DeviceParameterWritable, 
-      DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Cycle, "FSAFE_TYPE", 0), 
-      Label(typeof(Strings), "DOFunctionBlock.FSAFE_VAL_D.Label"), 
-      Help(typeof(Strings), "DOFunctionBlock.FSAFE_VAL_D.Help"),      
+      DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "FSAFE_TYPE", 0), 
+      ConstantLabel("Caltevia.DeviceModel.Strings", "DOFunctionBlock.FSAFE_VAL_D.Label", "", "Fail-safe value", "."), 
+      ConstantHelp("Caltevia.DeviceModel.Strings", "DOFunctionBlock.FSAFE_VAL_D.Help", "", "Default value for the OUT parameter, if the fail-safe type is fail-safe value.", "."),      
       NoConstraints,      
-      ApplicableIfArgumentsAndParametersAnyEqual(EConstraintDependencyUsage.Cycle, "^.PhysicalBlock.CALTEVIA_MODE", "^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 0, 0), 
+      ApplicableIfArgumentsAndParametersAnyEqual(EConstraintDependencyUsage.Both, "^.PhysicalBlock.CALTEVIA_MODE", "^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 0, 0), 
       ApplicablePropagationInhibited,      
       Persistent
       ]
@@ -114,16 +107,15 @@ namespace Caltevia.DeviceModel.DataObjects
     /// Default value for the OUT parameter, if the fail-safe type is fail-safe value (only CALTEVIA-P)
     /// </summary>    
     [
-      CommunicationObject(typeof(CommunicationServices.STDCommunicationContextAcyclic)),
       DeviceParameterWritable, 
-      DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Cycle, "FSAFE_TYPE", 0),
-      Label(typeof(Strings), "DOFunctionBlock.FSAFE_VAL.Label"), 
-      Help(typeof(Strings), "DOFunctionBlock.FSAFE_VAL.Help"), 
+      DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "FSAFE_TYPE", 0),
+      ConstantLabel("Caltevia.DeviceModel.Strings", "DOFunctionBlock.FSAFE_VAL.Label", "", "Fail-safe value", "."), 
+      ConstantHelp("Caltevia.DeviceModel.Strings", "DOFunctionBlock.FSAFE_VAL.Help", "", "Default value for the OUT parameter, if the fail-safe type is fail-safe value.", "."), 
       NoConstraints,      
-      Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Cycle),
-      FloatMin(0),
-      FloatDefault(0),
-      ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Cycle, "^.PhysicalBlock.CALTEVIA_MODE", "^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1),
+      Constraint(typeof(MinMaxConstraintIfModified), EConstraintDependencyUsage.Both),
+      ConstantFloatMin(0),
+      ConstantFloatDefault(0),
+      ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "^.PhysicalBlock.CALTEVIA_MODE", "^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1),
       ApplicablePropagationInhibited,      
       Persistent
     ]

@@ -6,6 +6,7 @@ namespace Caltevia.DeviceModel.DataObjects
     using global::PrireLin.Frameworks.DataObjects.RulesAndDependencies;
     using global::PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
     using global::PrireLin.Services.Implementation.Application.Communication;
+    using DeviceModelCommunicationService = global::PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
     using System;
 
     public class DOFunctionBlockOnline : DOFunctionBlockOffline
@@ -83,7 +84,7 @@ namespace Caltevia.DeviceModel.DataObjects
         /// </help>
         [DynamicLabel("Caltevia.DeviceModel.Strings", "DOFunctionBlock.CHECK_BACK.Label", "741b6a88-b1ba-46d4-82eb-73c87f986ea2", "Checkback", "Label of DO Function Block 'CHECK_BACK' field")]
         [NoConstraints]
-        [Dependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.EnumListTransformationMaskToVisibleDependency), EConstraintDependencyUsage.Write, "CHECK_BACK_MASK")]
+        [Dependency(typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.EnumListTransformationMaskToVisibleDependency), EConstraintDependencyUsage.Both, "CHECK_BACK_MASK")]
         [DeviceParameter]
         [ConstantDeviceFilter(typeof(PrireLin.Frameworks.DataObjects.Filters.ByteArrayToU32), 3)]
         [DynamicHelp("Caltevia.DeviceModel.Strings", "DOFunctionBlock.CHECK_BACK.Help", "203fe35e-f2eb-4271-9c54-1fc6cdf46b21", "Detailed information of the device, bitwise coded. More than one message is possible at once.", "Help for DO Function Block 'CHECK_BACK' field")]
@@ -134,7 +135,7 @@ namespace Caltevia.DeviceModel.DataObjects
         [NoConstraints]
         [DeviceParameter]
         [ConstantHelp("Caltevia.DeviceModel.Strings", "DOFunctionBlock.OutInverted.Help", "2fb65e13-2d06-4bc2-a710-5d036041a40a", "Indicates whether the Setpoint is logically inverted before writing to Out in mode AUTO or RCAS.", ".")]
-        [ApplicableIfArgumentsAndParametersAnyEqual(EConstraintDependencyUsage.Write, "^.PhysicalBlock.CALTEVIA_MODE", "^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 0, 0)]
+        [ApplicableIfArgumentsAndParametersAnyEqual(EConstraintDependencyUsage.Both, "^.PhysicalBlock.CALTEVIA_MODE", "^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 0, 0)]
         public PrireLin.Frameworks.DataObjects.BooleanDataObject OutInverted = null;
 
         /// <summary>
@@ -177,20 +178,20 @@ namespace Caltevia.DeviceModel.DataObjects
         /// Value is applicable when either CALTEVIA_MODE or SENSOR_BI_MODE equals 0.
         /// </summary>
         [ApplyTo("Quality", typeof(ApplicablePropagationInhibitedAttribute))]
-        [ApplyTo("Quality", typeof(DynamicIfNotApplicableAttribute), new object[] { EConstraintDependencyUsage.Write })]
-        [ApplyTo("Value", typeof(DynamicIfArgumentsAndParametersAnyUnequalAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", 16, 16 })]
+        [ApplyTo("Quality", typeof(DynamicIfNotApplicableAttribute), new object[] { EConstraintDependencyUsage.Both })]
+        [ApplyTo("Value", typeof(DynamicIfArgumentsAndParametersAnyUnequalAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", 16, 16 })]
         [ApplyTo("Status", typeof(SessionOnlyDataObjectAttribute))]
-        [ApplyTo("Quality", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, true, true, EBiMode.Binary })]
+        [ApplyTo("Quality", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, true, true, EBiMode.Binary })]
         [ApplyTo("Value", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.OUT_D.Value.Label", "0f4d7513-77c5-4bd2-9b97-f359d55796ea", "Out", "Label of DO Function Block 'OUT_D' field" })]
         [ApplyTo("Value", typeof(DynamicHelpAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.OUT_D.Value.Help", "0fe454d4-6a4c-48ed-81fb-7e8b1b5fa1b2", "This parameter is the process variable of the discrete output block in AUTO and RCAS mode and is the value specified by the operator/engineer in MAN and LO. In case of BAD status the valve goes to the position specified in ACTUATOR_ACTION.", "Help for DO Function Block 'OUT_D' field" })]
         [ApplyTo("Value", typeof(ApplicablePropagationInhibitedAttribute))]
-        [ApplyTo("Value", typeof(DependencyAttribute), new object[] { typeof(OutDTooltipDependency), EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE" })]
-        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersAnyEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 0, 0 })]
-        [ApplyTo("Limits", typeof(DynamicIfNotApplicableAttribute), new object[] { EConstraintDependencyUsage.Write })]
+        [ApplyTo("Value", typeof(DependencyAttribute), new object[] { typeof(OutDTooltipDependency), EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE" })]
+        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersAnyEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 0, 0 })]
+        [ApplyTo("Limits", typeof(DynamicIfNotApplicableAttribute), new object[] { EConstraintDependencyUsage.Both })]
         [ApplyTo("Limits", typeof(ApplicablePropagationInhibitedAttribute))]
         [ApplyTo("Limits", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.OUT_D.Limits.Label", "e7238ee5-2c87-49a0-927d-7a05f422fd5e", "Limits", "." })]
-        [ApplyTo("Status", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, true, EBiMode.Binary })]
-        [ApplyTo("Limits", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, true, true, EBiMode.Binary })]
+        [ApplyTo("Status", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, true, EBiMode.Binary })]
+        [ApplyTo("Limits", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, true, true, EBiMode.Binary })]
         [ApplyTo("Quality", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.OUT_D.Quality.Label", "4508c804-c491-4e08-8a43-6ec74e5bc5a8", "Status", "." })]
         public class DS_102_OUT_D : DS_102_St_DataRecord
         {
@@ -198,7 +199,7 @@ namespace Caltevia.DeviceModel.DataObjects
             // of true). So this status string and the editable Quality never apply at the same
             // time. It is rebuilt from Quality and Limits.
             [NoConstraints]
-            [Applicable(EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", false, true, true, EBiMode.Binary)]
+            [Applicable(EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", false, true, true, EBiMode.Binary)]
             [Dependency(typeof(StatusBuilderDependency), "Quality", "Limits")]
             [SessionOnlyDataObject]
             public LocalizedStringDataObject StatusAutoModeOnly = null;
@@ -209,8 +210,8 @@ namespace Caltevia.DeviceModel.DataObjects
         /// Combined modes with other bits set do not count.
         /// </summary>
         [ApplyTo("Status", typeof(SessionOnlyDataObjectAttribute))]
-        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", 2 })]
-        [ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", 2 })]
+        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", 2 })]
+        [ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", 2 })]
         [ApplyTo("Value", typeof(ApplicablePropagationInhibitedAttribute))]
         public class DS_102_RCAS_IN_D : DS_102_St_DataRecord
         {
@@ -220,8 +221,8 @@ namespace Caltevia.DeviceModel.DataObjects
         /// Same rule as RCAS_IN_D: applicable only while the actual block mode equals 2.
         /// </summary>
         [ApplyTo("Status", typeof(SessionOnlyDataObjectAttribute))]
-        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", 2 })]
-        [ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", 2 })]
+        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", 2 })]
+        [ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", 2 })]
         [ApplyTo("Value", typeof(ApplicablePropagationInhibitedAttribute))]
         public class DS_102_RCAS_OUT_D : DS_102_St_DataRecord
         {
@@ -262,20 +263,20 @@ namespace Caltevia.DeviceModel.DataObjects
         /// DA-writable only with Enabled true and both actual and target modes equal to 8. Enabled
         /// itself needs only the mode pair equal to 8.
         /// </summary>
-        [ApplyTo("Value", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
-        [ApplyTo("Quality", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 0 })]
-        [ApplyTo("Quality", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Value", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Quality", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 0 })]
+        [ApplyTo("Quality", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
         [ApplyTo("Quality", typeof(ApplicablePropagationInhibitedAttribute))]
         [ApplyTo("Limits", typeof(ApplicablePropagationInhibitedAttribute))]
-        [ApplyTo("Limits", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 0 })]
-        [ApplyTo("Enabled", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 0 })]
-        [ApplyTo("Enabled", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", 8, 8 })]
-        [ApplyTo("Enabled", typeof(DependencyAttribute), new object[] { typeof(SimulationEnabledDependency), EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE" })]
+        [ApplyTo("Limits", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 0 })]
+        [ApplyTo("Enabled", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 0 })]
+        [ApplyTo("Enabled", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", 8, 8 })]
+        [ApplyTo("Enabled", typeof(DependencyAttribute), new object[] { typeof(SimulationEnabledDependency), EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE" })]
         [ApplyTo("Value", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_D.Value.Label", "e39d1e25-8733-4dc3-9c92-dce052eabd55", "Value", "." })]
         [ApplyTo("Limits", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_D.Limits.Label", "f8a53ba4-f353-45d0-b929-ee45f67b1966", "Limits", "." })]
         [ApplyTo("Value", typeof(ApplicablePropagationInhibitedAttribute))]
-        [ApplyTo("Limits", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
-        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 0 })]
+        [ApplyTo("Limits", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 0 })]
         [ApplyTo("Enabled", typeof(ApplicablePropagationInhibitedAttribute))]
         [ApplyTo("Quality", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_D.Quality.Label", "96269f69-1690-42dc-be54-3e657681f205", "Status", "." })]
         public class DS_51_SIMULATE_D : DS_51_DataRecord
@@ -287,8 +288,8 @@ namespace Caltevia.DeviceModel.DataObjects
             /// </description>
             [NoConstraints]
             [ApplicablePropagationInhibited]
-            [ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 0)]
-            [Dependency(typeof(SimulationActiveDependency), EConstraintDependencyUsage.ReadWrite, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual")]
+            [ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 0)]
+            [Dependency(typeof(SimulationActiveDependency), EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual")]
             [ConstantLabel("Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_D.Activated.Label", "6bef4961-23b2-4452-924e-5b0ddfdc1cbb", "Simulation active", ".")]
             public BooleanDataObject IsActive = null;
         }
@@ -301,22 +302,22 @@ namespace Caltevia.DeviceModel.DataObjects
         [ApplyTo("Quality", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_FB.Quality.Label", "fec895ed-cef0-46d4-9c0f-19c758959a8f", "Status", "." })]
         [ApplyTo("Sensor1ShortCircuit", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_FB.Sensor1ShortCircuit.Label", "a9f6e911-d471-467e-b1f7-c1fd1fc223ea", "Lead short circuit", "." })]
         [ApplyTo("Sensor1LeadBreak", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_FB.Sensor1LeadBreak.Label", "6ed52431-d26a-4dd3-b749-861a446b6a99", "Lead breakage", "." })]
-        [ApplyTo("Sensor1LeadBreak", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Sensor1LeadBreak", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
         [ApplyTo("Sensor2State", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_FB.Sensor2State.Label", "d1f85285-b4b5-4d24-be5f-e4c223cf6cea", "State", "." })]
-        [ApplyTo("Sensor2State", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
-        [ApplyTo("Quality", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
-        [ApplyTo("Enabled", typeof(DependencyAttribute), new object[] { typeof(SimulationEnabledDependency), EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE" })]
+        [ApplyTo("Sensor2State", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Quality", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Enabled", typeof(DependencyAttribute), new object[] { typeof(SimulationEnabledDependency), EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE" })]
         [ApplyTo("Sensor2LeadBreak", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_FB.Sensor2LeadBreak.Label", "0ec0d48f-fd88-458c-a6d0-377f811b3c71", "Lead breakage", "." })]
-        [ApplyTo("Sensor2LeadBreak", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
-        [ApplyTo("Sensor1ShortCircuit", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
-        [ApplyTo("Sensor2ShortCircuit", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Sensor2LeadBreak", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Sensor1ShortCircuit", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Sensor2ShortCircuit", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
         [ApplyTo("Limits", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_FB.Limits.Label", "a7d8eae5-6ce4-468a-bed7-273d337ebe85", "Limits", "." })]
-        [ApplyTo("Limits", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
-        [ApplyTo("Enabled", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", 8, 8 })]
-        [ApplyTo("Position", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Limits", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Enabled", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", 8, 8 })]
+        [ApplyTo("Position", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
         [ApplyTo("Sensor2ShortCircuit", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_FB.Sensor2ShortCircuit.Label", "68e81c37-81bb-4974-a1f7-4753c23eb9cf", "Lead short circuit", "." })]
         [ApplyTo("Sensor1State", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_FB.Sensor1State.Label", "100a43ab-d91d-4842-8473-248cb7057566", "State", "." })]
-        [ApplyTo("Sensor1State", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Sensor1State", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
         public class DS_51FB_SIMULATE_FB : DS_51_Feedback_DataRecord
         {
             /// <label path="DI_FB_ADDITIONAL/SIMULATE_FB/Sensor1/Label" token="Sensor A">
@@ -346,7 +347,7 @@ namespace Caltevia.DeviceModel.DataObjects
             /// </description>
             [ConstantLabel("Caltevia.DeviceModel.Strings", "DIFunctionBlock.SIMULATE_FB.Activated.Label", "4343567f-5ea7-4460-bca6-01ab766e14ca", "Simulation active", ".")]
             [NoConstraints]
-            [Dependency(typeof(SimulationActiveDependency), EConstraintDependencyUsage.ReadWrite, "Enabled")]
+            [Dependency(typeof(SimulationActiveDependency), EConstraintDependencyUsage.Both, "Enabled")]
             public BooleanDataObject IsActive = null;
         }
 
@@ -357,25 +358,25 @@ namespace Caltevia.DeviceModel.DataObjects
         /// </summary>
         [ApplyTo("Value", typeof(ApplicablePropagationInhibitedAttribute))]
         [ApplyTo("Status", typeof(SessionOnlyDataObjectAttribute))]
-        [ApplyTo("Status", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", false, true, EBiMode.Frequency })]
+        [ApplyTo("Status", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", false, true, EBiMode.Frequency })]
         [ApplyTo("Value", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.OUT.Value.Label", "96306ee8-1c19-4539-ae14-3593892f85ca", "Out", "Label of CALTEVIA DO Function Block 'OUT' field" })]
         [ApplyTo("Value", typeof(DynamicHelpAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.OUT.Value.Help", "5015ef94-aab3-4d13-a821-e28071a0d573", "OUT is the output of the Function Block. The value is specified by the operator in MODE Man.", "Help for CALTEVIA DO Function Block 'OUT' field" })]
-        [ApplyTo("Quality", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, false, true, EBiMode.Frequency })]
-        [ApplyTo("Limits", typeof(DynamicIfNotApplicableAttribute), new object[] { EConstraintDependencyUsage.Write })]
-        [ApplyTo("Value", typeof(DynamicIfArgumentsAndParametersAnyUnequalAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", 16, 16 })]
+        [ApplyTo("Quality", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, false, true, EBiMode.Frequency })]
+        [ApplyTo("Limits", typeof(DynamicIfNotApplicableAttribute), new object[] { EConstraintDependencyUsage.Both })]
+        [ApplyTo("Value", typeof(DynamicIfArgumentsAndParametersAnyUnequalAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", 16, 16 })]
         [ApplyTo("Value", typeof(ConstantFloatMinAttribute), new object[] { 0f })]
         [ApplyTo("Quality", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.OUT.Quality.Label", "265d7c3c-88b8-4387-9555-cbb4c1741514", "Status", "." })]
         [ApplyTo("Quality", typeof(ApplicablePropagationInhibitedAttribute))]
-        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1 })]
-        [ApplyTo("Quality", typeof(DynamicIfNotApplicableAttribute), new object[] { EConstraintDependencyUsage.Write })]
+        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1 })]
+        [ApplyTo("Quality", typeof(DynamicIfNotApplicableAttribute), new object[] { EConstraintDependencyUsage.Both })]
         [ApplyTo("Limits", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.OUT.Limits.Label", "aab1696b-90bd-44c1-866a-59438544d8f9", "Limits", "." })]
         [ApplyTo("Limits", typeof(ApplicablePropagationInhibitedAttribute))]
-        [ApplyTo("Limits", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, false, true, EBiMode.Frequency })]
+        [ApplyTo("Limits", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, false, true, EBiMode.Frequency })]
         public class DS_101_OUT : DS_101_St_DataRecord
         {
             // Applies in Frequency mode only when manual mode is not selected, alternating with
             // the editable Quality and Limits.
-            [Applicable(EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", false, false, true, EBiMode.Frequency)]
+            [Applicable(EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", false, false, true, EBiMode.Frequency)]
             [SessionOnlyDataObject]
             [Dependency(typeof(StatusBuilderDependency), "Quality", "Limits")]
             [NoConstraints]
@@ -388,31 +389,31 @@ namespace Caltevia.DeviceModel.DataObjects
         /// 8. Value has a lower limit of 0.
         /// </summary>
         [ApplyTo("Limits", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_F.Limits.Label", "6ac27e50-9020-413c-9b47-72ad01d1f23f", "Limits", "." })]
-        [ApplyTo("Value", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
-        [ApplyTo("Limits", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1 })]
+        [ApplyTo("Value", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Limits", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1 })]
         [ApplyTo("Value", typeof(ConstantFloatMinAttribute), new object[] { 0f })]
-        [ApplyTo("Limits", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
-        [ApplyTo("Enabled", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", 8, 8 })]
-        [ApplyTo("Enabled", typeof(DependencyAttribute), new object[] { typeof(SimulationEnabledDependency), EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE" })]
+        [ApplyTo("Limits", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Enabled", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", 8, 8 })]
+        [ApplyTo("Enabled", typeof(DependencyAttribute), new object[] { typeof(SimulationEnabledDependency), EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE" })]
         [ApplyTo("Value", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_F.Value.Label", "9667832c-f8ae-457f-b3be-6ab1671bc828", "Value", "." })]
         [ApplyTo("Value", typeof(ApplicablePropagationInhibitedAttribute))]
         [ApplyTo("Limits", typeof(ApplicablePropagationInhibitedAttribute))]
         [ApplyTo("Enabled", typeof(ApplicablePropagationInhibitedAttribute))]
-        [ApplyTo("Enabled", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1 })]
+        [ApplyTo("Enabled", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1 })]
         [ApplyTo("Quality", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_F.Quality.Label", "06fa9508-e299-434e-a1a7-3385a7f49e90", "Status", "." })]
-        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1 })]
+        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1 })]
         [ApplyTo("Quality", typeof(ApplicablePropagationInhibitedAttribute))]
-        [ApplyTo("Quality", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1 })]
-        [ApplyTo("Quality", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
+        [ApplyTo("Quality", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1 })]
+        [ApplyTo("Quality", typeof(DAWritableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", true, 8, 8 })]
         public class DS_50_SIMULATE_F : DS_50_DataRecord
         {
             /// <label path="DI_FB_ADDITIONAL/SIMULATE_F/Activated/Label" token="Simulation active">
             /// Simulation active
             /// </label>
-            [ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1)]
+            [ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 1)]
             [ApplicablePropagationInhibited]
             [NoConstraints]
-            [Dependency(typeof(SimulationActiveDependency), EConstraintDependencyUsage.ReadWrite, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual")]
+            [Dependency(typeof(SimulationActiveDependency), EConstraintDependencyUsage.Both, "Enabled", "^.StdBlockParameters.MODE_BLK.Actual")]
             [ConstantLabel("Caltevia.DeviceModel.Strings", "DOFunctionBlock.SIMULATE_F.Activated.Label", "61910617-29d4-400e-8235-d052186592da", "Simulation active", ".")]
             public BooleanDataObject IsActive = null;
         }
@@ -421,27 +422,27 @@ namespace Caltevia.DeviceModel.DataObjects
         /// OUT_C follows the same scheme as OUT, but for BI Counter mode. Value applies when
         /// CALTEVIA_MODE equals 1 and SENSOR_BI_MODE equals 2.
         /// </summary>
-        [ApplyTo("Limits", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, false, true, EBiMode.Counter })]
+        [ApplyTo("Limits", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, false, true, EBiMode.Counter })]
         [ApplyTo("Status", typeof(SessionOnlyDataObjectAttribute))]
-        [ApplyTo("Status", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", false, true, EBiMode.Counter })]
+        [ApplyTo("Status", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", false, true, EBiMode.Counter })]
         [ApplyTo("Quality", typeof(ApplicablePropagationInhibitedAttribute))]
         [ApplyTo("Quality", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.OUT_C.Quality.Label", "e6898c20-2d88-4227-ab90-f819c17df796", "Status", "." })]
-        [ApplyTo("Value", typeof(DynamicIfArgumentsAndParametersAnyUnequalAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", 16, 16 })]
-        [ApplyTo("Quality", typeof(DynamicIfNotApplicableAttribute), new object[] { EConstraintDependencyUsage.Write })]
+        [ApplyTo("Value", typeof(DynamicIfArgumentsAndParametersAnyUnequalAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", 16, 16 })]
+        [ApplyTo("Quality", typeof(DynamicIfNotApplicableAttribute), new object[] { EConstraintDependencyUsage.Both })]
         [ApplyTo("Limits", typeof(ApplicablePropagationInhibitedAttribute))]
         [ApplyTo("Value", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.OUT_C.Value.Label", "11266313-833a-4d51-bb9f-6da4f5d5a18c", "Out", "Label of CALTEVIA DO Function Block 'OUT_C' field" })]
         [ApplyTo("Value", typeof(DynamicHelpAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.OUT_C.Value.Help", "04252666-6f87-48cc-94e5-c8881762cdec", "OUT is the output of the Function Block. The value is specified by the operator in MODE Man.", "Help for CALTEVIA DO Function Block 'OUT_C' field" })]
-        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Write, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 2 })]
+        [ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), new object[] { EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", 1, 2 })]
         [ApplyTo("Limits", typeof(DynamicLabelAttribute), new object[] { "Caltevia.DeviceModel.Strings", "DOFunctionBlock.OUT_C.Limits.Label", "893e98b7-f71d-4dcc-8d37-a0a5f29d71ca", "Limits", "." })]
         [ApplyTo("Value", typeof(ApplicablePropagationInhibitedAttribute))]
-        [ApplyTo("Quality", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, false, true, EBiMode.Counter })]
-        [ApplyTo("Limits", typeof(DynamicIfNotApplicableAttribute), new object[] { EConstraintDependencyUsage.Write })]
+        [ApplyTo("Quality", typeof(ApplicableAttribute), new object[] { EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", true, false, true, EBiMode.Counter })]
+        [ApplyTo("Limits", typeof(DynamicIfNotApplicableAttribute), new object[] { EConstraintDependencyUsage.Both })]
         public class DS_U32Status_OUT_C : DS_U32Status_St_DataRecord
         {
             // Applies in Counter mode only outside manual mode, so it never shows together with
             // the editable Quality.
             [NoConstraints]
-            [Applicable(EConstraintDependencyUsage.Write, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", false, false, true, EBiMode.Counter)]
+            [Applicable(EConstraintDependencyUsage.Both, "^.StdBlockParameters.MODE_BLK.Actual", "^.StdBlockParameters.TARGET_MODE", "^.^.PhysicalBlock.CALTEVIA_MODE", "^.^[i].VCTransducerBlock[i].SENSOR_BI_MODE", false, false, true, EBiMode.Counter)]
             [SessionOnlyDataObject]
             [Dependency(typeof(StatusBuilderDependency), "Quality", "Limits")]
             public LocalizedStringDataObject StatusAutoModeOnly;

@@ -13,7 +13,6 @@ using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 
 using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
-using PrireLin.Frameworks.DeviceApplicationModuleBuilder;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 
 namespace Caltevia.DeviceModel.DataObjects

@@ -1,15 +1,10 @@
 using System;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Framework;
-using CoDIA;
 using BrinoLin.BasicDataTypes;
-using CoDIA.TypesLibrary;
-using PrireLin.Alarms;
 using Caltevia.DeviceModel;
-using Caltevia.DeviceModel.Constraints;
 using Caltevia.DeviceModel.Structure;
-using PrireLin.Frameworks.DAL;
-using PrireLin.Mathematics;
+using PrireLin.Services.ProtocolSpecific.Obtanor;
 
 namespace Caltevia.DeviceModel.DataObjects {
     public class DeviceSetupContainerOffline : DeviceSetupContainer{
@@ -43,34 +38,34 @@ namespace Caltevia.DeviceModel.DataObjects {
             // Defaults are restored first so any field not loaded below keeps its default value.
             ResetValuesToDefaults();
 
-            // Each field takes the session value with no flags set and the default-severity status
-            // flag cleared, so it no longer shows as a default.
-            CALTEVIA_MODE.SetVariantValueAndFlags(new I32Value(systemSession.PhysicalBlock.CALTEVIA_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            IDENT_NUMBER_SELECTOR.SetVariantValueAndFlags(new I32Value(systemSession.PhysicalBlock.IDENT_NUMBER_SELECTOR.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
+            // Each field takes the session value with no flags set and the not-source-synchronized
+            // flag cleared, so it shows as in step with the session.
+            CALTEVIA_MODE.SetVariantValueAndFlags(new I32Value(systemSession.PhysicalBlock.CALTEVIA_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            IDENT_NUMBER_SELECTOR.SetVariantValueAndFlags(new I32Value(systemSession.PhysicalBlock.IDENT_NUMBER_SELECTOR.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
             // Channels map in groups of three to one transducer block: channel 3k+1 uses
             // SENSOR_MODE, 3k+2 uses SENSOR_A_MODE and 3k+3 uses SENSOR_B_MODE of block k. Channel
             // 8, for example, is SENSOR_A_MODE of block 2.
-            BI_Channel2_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[0].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel3_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[0].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel5_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[1].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel6_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[1].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel8_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[2].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel9_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[2].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel11_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[3].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel12_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[3].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
+            BI_Channel2_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[0].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel3_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[0].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel5_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[1].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel6_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[1].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel8_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[2].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel9_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[2].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel11_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[3].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel12_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[3].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
 
             // Only the first channel of each group of three has an on-time, taken from
             // SENSOR_ON_TIME of its block.
-            BI_Channel1_SensorOnTime.SetVariantValueAndFlags(new I32Value(systemSession.VCTransducerBlock[0].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel4_SensorOnTime.SetVariantValueAndFlags(new I32Value(systemSession.VCTransducerBlock[1].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel7_SensorOnTime.SetVariantValueAndFlags(new I32Value(systemSession.VCTransducerBlock[2].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel10_SensorOnTime.SetVariantValueAndFlags(new I32Value(systemSession.VCTransducerBlock[3].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
+            BI_Channel1_SensorOnTime.SetVariantValueAndFlags(new I32Value(systemSession.VCTransducerBlock[0].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel4_SensorOnTime.SetVariantValueAndFlags(new I32Value(systemSession.VCTransducerBlock[1].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel7_SensorOnTime.SetVariantValueAndFlags(new I32Value(systemSession.VCTransducerBlock[2].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel10_SensorOnTime.SetVariantValueAndFlags(new I32Value(systemSession.VCTransducerBlock[3].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
 
-            BI_Channel1_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[0].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel4_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[1].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel7_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[2].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel10_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[3].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
-            BI_Channel1_Mode.SetVariantValueAndFlags(new I32Value((int)systemSession.VCTransducerBlock[0].SENSOR_BI_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.IsDefaultSeverityStatus);
+            BI_Channel1_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[0].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel4_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[1].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel7_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[2].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel10_Enabled.SetVariantValueAndFlags(new BooleanValue(systemSession.VCTransducerBlock[3].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+            BI_Channel1_Mode.SetVariantValueAndFlags(new I32Value((int)systemSession.VCTransducerBlock[0].SENSOR_BI_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
 
 
 
@@ -88,10 +83,10 @@ namespace Caltevia.DeviceModel.DataObjects {
             systemSession.PhysicalBlock.CALTEVIA_MODE.Value = CALTEVIA_MODE.Value;
             systemSession.PhysicalBlock.IDENT_NUMBER_SELECTOR.Value = IDENT_NUMBER_SELECTOR.Value;
 
-            // Block and channel values are written back only in multi-duct mode; in any other mode
+            // Block and channel values are written back only in sensor-input mode; in any other mode
             // only the operating mode and ident selection reach the session, so edits to channel
             // fields are dropped.
-            if (CALTEVIA_MODE.Value == (int)ECalteviaMode.MultiDuctMode) {
+            if (CALTEVIA_MODE.Value == (int)ECalteviaMode.BI) {
                 systemSession.VCTransducerBlock[0].SENSOR_MODE.Value = BI_Channel1_Enabled.Value;
                 systemSession.VCTransducerBlock[0].SENSOR_A_MODE.Value = BI_Channel2_Enabled.Value;
                 systemSession.VCTransducerBlock[0].SENSOR_B_MODE.Value = BI_Channel3_Enabled.Value;
@@ -120,8 +115,8 @@ namespace Caltevia.DeviceModel.DataObjects {
                 // Any of the first four output blocks whose target mode is Auto is switched to out
                 // of service; blocks already in another target mode are left unchanged.
                 for (int i = 0; i < 4; i++)
-                    if (systemSession.DOFunctionBlock[i].StdBlockParameters.TARGET_MODE.Value == (int)EDOTargetMode.Auto)
-                        systemSession.DOFunctionBlock[i].StdBlockParameters.TARGET_MODE.Value = (int)EDOTargetMode.OOS;
+                    if (systemSession.DOFunctionBlock[i].StdBlockParameters.TARGET_MODE.Value == (int)EBlockMode.Automatic)
+                        systemSession.DOFunctionBlock[i].StdBlockParameters.TARGET_MODE.Value = (int)EBlockMode.OutOfService;
             }
             
             // Unfreezing before Apply lets the session commit the values written above.

@@ -5,21 +5,9 @@ using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Logging;
-using BrinoLin.Infrastructure.RoutedEvents;
 using PrireLin.Frameworks.BaseModules;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.Attributes;
-using PrireLin.Frameworks.DataObjects.CoDIARepresentation;
-using PrireLin.Frameworks.DataObjects.Communication.Sequences;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Groups.OnlineDevice;
-using PrireLin.Frameworks.DataObjects.Metadata;
-using PrireLin.Frameworks.DataObjects.MultiDataSetHandling;
-using PrireLin.Frameworks.DataObjects.Structural;
-using PrireLin.Frameworks.DataObjects.Validation;
-using PrireLin.Frameworks.Extensions;
-using PrireLin.Frameworks.ServiceBase;
-using Caltevia.DeviceModel.Sequences.Communication;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using Caltevia.DeviceModel.Structure;
 using System;
@@ -165,30 +153,30 @@ namespace Caltevia.DeviceModel.DataObjects
 			ResetValuesToDefaults();
 
 			// Set values to Session. The data will be read from device.
-			CALTEVIA_MODE.SetVariantValueAndFlags(new I32Value(((I32DataObject)dodaSession.PhysicalBlock.CALTEVIA_MODE).Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			IDENT_NUMBER_SELECTOR.SetVariantValueAndFlags(new I32Value(((I32DataObject)dodaSession.PhysicalBlock.IDENT_NUMBER_SELECTOR).Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
+			CALTEVIA_MODE.SetVariantValueAndFlags(new I32Value(((I32DataObject)dodaSession.PhysicalBlock.CALTEVIA_MODE).Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			IDENT_NUMBER_SELECTOR.SetVariantValueAndFlags(new I32Value(((I32DataObject)dodaSession.PhysicalBlock.IDENT_NUMBER_SELECTOR).Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
 			// Each transducer block n carries three channels: SENSOR_MODE is channel 3n+1,
 			// SENSOR_A_MODE is 3n+2 and SENSOR_B_MODE is 3n+3. For example, block 2 gives channels
 			// 7, 8 and 9. The write path uses the same mapping.
-			BI_Channel2_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[0].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel3_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[0].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel5_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[1].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel6_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[1].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel8_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[2].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel9_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[2].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel11_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[3].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel12_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[3].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel1_SensorOnTime.SetVariantValueAndFlags(new I32Value(dodaSession.VCTransducerBlock[0].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel4_SensorOnTime.SetVariantValueAndFlags(new I32Value(dodaSession.VCTransducerBlock[1].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel7_SensorOnTime.SetVariantValueAndFlags(new I32Value(dodaSession.VCTransducerBlock[2].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel10_SensorOnTime.SetVariantValueAndFlags(new I32Value(dodaSession.VCTransducerBlock[3].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel1_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[0].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel4_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[1].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel7_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[2].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
-			BI_Channel10_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[3].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
+			BI_Channel2_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[0].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel3_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[0].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel5_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[1].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel6_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[1].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel8_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[2].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel9_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[2].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel11_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[3].SENSOR_A_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel12_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[3].SENSOR_B_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel1_SensorOnTime.SetVariantValueAndFlags(new I32Value(dodaSession.VCTransducerBlock[0].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel4_SensorOnTime.SetVariantValueAndFlags(new I32Value(dodaSession.VCTransducerBlock[1].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel7_SensorOnTime.SetVariantValueAndFlags(new I32Value(dodaSession.VCTransducerBlock[2].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel10_SensorOnTime.SetVariantValueAndFlags(new I32Value(dodaSession.VCTransducerBlock[3].SENSOR_ON_TIME.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel1_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[0].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel4_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[1].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel7_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[2].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
+			BI_Channel10_Enabled.SetVariantValueAndFlags(new BooleanValue(dodaSession.VCTransducerBlock[3].SENSOR_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
 			// Only block 0 feeds a binary-input mode; the other blocks' SENSOR_BI_MODE values are
 			// read but not shown.
-			BI_Channel1_Mode.SetVariantValueAndFlags(new I32Value((int)dodaSession.VCTransducerBlock[0].SENSOR_BI_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.SourceOutSync);
+			BI_Channel1_Mode.SetVariantValueAndFlags(new I32Value((int)dodaSession.VCTransducerBlock[0].SENSOR_BI_MODE.Value), EDataObjectFlags.None, EDataObjectFlags.NotSourceSynchronized);
 
 			// Clears the modified state so values just loaded from the device do not count as user
 			// edits.

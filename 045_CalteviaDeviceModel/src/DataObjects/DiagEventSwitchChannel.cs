@@ -1,12 +1,8 @@
 using PrireLin.Frameworks.BaseModules;
-using PrireLin.DeviceModel.CParserSupport;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.ProtocolSpecific.IoLinkv11;
 using BrinoLin.BasicDataTypes;
-using CoDIA.Common;
 using BrinoLin.Infrastructure.DesignByContract;
-using PrireLin.DIA.DeviceDataObjects;
 
 namespace Caltevia.DeviceModel.DataObjects
 {
@@ -74,7 +70,7 @@ namespace Caltevia.DeviceModel.DataObjects
         /// Label is recalculated from CALTEVIA_MODE three levels up, since the wording changes between
         /// bi mode and single mode.
         /// </summary>
-        [ApplyTo("ContainerLabel", typeof(DependencyAttribute), typeof(SensorWireErrorContainerLabelDependencyA), EConstraintDependencyUsage.DataRef1, "^.^.^.CALTEVIA_MODE")]
+        [ApplyTo("ContainerLabel", typeof(DependencyAttribute), typeof(SensorWireErrorContainerLabelDependencyA), EConstraintDependencyUsage.Both, "^.^.^.CALTEVIA_MODE")]
         public class DIA_EXT_Cx_SENSOR_A_EL_ERROR_Templ
             : Diag_Status_Link_Template_Channel1
         {
@@ -88,7 +84,7 @@ namespace Caltevia.DeviceModel.DataObjects
         /// <summary>
         /// Label depends on CALTEVIA_MODE in the same way as sensor A.
         /// </summary>
-        [ApplyTo("ContainerLabel", typeof(DependencyAttribute), typeof(SensorWireErrorContainerLabelDependencyB), EConstraintDependencyUsage.DataRef1, "^.^.^.CALTEVIA_MODE")]
+        [ApplyTo("ContainerLabel", typeof(DependencyAttribute), typeof(SensorWireErrorContainerLabelDependencyB), EConstraintDependencyUsage.Both, "^.^.^.CALTEVIA_MODE")]
         public class DIA_EXT_Cx_SENSOR_B_EL_ERROR_Templ
             : Diag_Status_Link_Template_Channel1
         {

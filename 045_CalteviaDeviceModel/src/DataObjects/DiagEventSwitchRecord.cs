@@ -1,12 +1,8 @@
 using PrireLin.Frameworks.BaseModules;
-using PrireLin.DeviceModel.CParserSupport;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.ProtocolSpecific.IoLinkv11;
 using BrinoLin.BasicDataTypes;
-using CoDIA.Common;
 using BrinoLin.Infrastructure.DesignByContract;
-using PrireLin.DIA.DeviceDataObjects;
 
 namespace Caltevia.DeviceModel.DataObjects
 {

@@ -1,6 +1,5 @@
 using BrinoLin.Infrastructure.Localization;
 using PrireLin;
-using PrireLin.Infrastructure.Localization;
 using PrireLin.Infrastructure.Helper;
 
 namespace Caltevia.DeviceModel.DataObjects

@@ -1,7 +1,6 @@
 using System;
 using BrinoLin.Infrastructure.Localization;
 using PrireLin;
-using PrireLin.Infrastructure.Localization;
 using PrireLin.Infrastructure.Helper;
 
 namespace Caltevia.DeviceModel.DataObjects

@@ -1,7 +1,6 @@
 using BrinoLin.Infrastructure.Localization;
 using PrireLin;
 using PrireLin.Infrastructure.Helper;
-using PrireLin.Infrastructure.Localization;
 
 namespace Caltevia.DeviceModel.DataObjects
 {

@@ -1,5 +1,4 @@
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.Services.Obtanor.Services.FirmwareUpdate;
 
 namespace Caltevia.DeviceModel.DataObjects
 {

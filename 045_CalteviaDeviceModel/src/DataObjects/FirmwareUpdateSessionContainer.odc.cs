@@ -1,6 +1,5 @@
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
@@ -26,7 +25,7 @@ namespace Caltevia.DeviceModel.DataObjects {
 /// </summary>
 public class FirmwareUpdateSessionContainer : FirmwareUpdateContainer {
 
-    [PrireLin.Frameworks.DataObjects.ApplyTo("Status", typeof(PrireLin.Frameworks.DataObjects.ConstantLocalizedStringDefault), "Caltevia.DeviceModel.Strings", "FirmwareDownload.UpdateInProgress.Text", "25cda243-aeaf-4139-81d7-b0c3c57ca717", "Downloading firmware data to device...", ".")]
+    [PrireLin.Frameworks.DataObjects.ApplyTo("Status", typeof(PrireLin.Frameworks.DataObjects.ConstantLocalizedStringDefaultAttribute), "Caltevia.DeviceModel.Strings", "FirmwareDownload.UpdateInProgress.Text", "25cda243-aeaf-4139-81d7-b0c3c57ca717", "Downloading firmware data to device...", ".")]
     public class Progress_Templ : ProgessStatusCommandContainer{}
 
     private static readonly BrinoLin.BasicDataTypes.LocalizedStringValue CanceledMessage = new BrinoLin.BasicDataTypes.LocalizedStringValue("Caltevia.DeviceModel.Strings", "FirmwareDownload.Error.Canceled", "205e9a08-c6df-4955-815a-078efa87911d", "Firmware update canceled by user.", ".");
@@ -615,8 +614,8 @@ public class FirmwareUpdateSessionContainer : FirmwareUpdateContainer {
 
         // wait for download finished at device side
         Log.Debug(this, "Wait until update is finished");
-        // While finishing, only DL_ACTIVE is tolerated before DL_FINISHED.
-        Sequence_WaitForStatus(context.NewChild(), sender, CalteviaConst.FirmwareUpdateStatus.DL_FINISHED, new CalteviaConst.FirmwareUpdateStatus[] { CalteviaConst.FirmwareUpdateStatus.DL_ACTIVE }, 10);
+        // While finishing, only DL_ACTIVE is tolerated before DL_SUCCESSFUL.
+        Sequence_WaitForStatus(context.NewChild(), sender, CalteviaConst.FirmwareUpdateStatus.DL_SUCCESSFUL, new CalteviaConst.FirmwareUpdateStatus[] { CalteviaConst.FirmwareUpdateStatus.DL_ACTIVE }, 10);
         context.Yield();
         if (!context.WaitForResponse(8))
         {
@@ -1030,7 +1029,7 @@ public class FirmwareUpdateSessionContainer : FirmwareUpdateContainer {
                         ".");
             return true;
         }
-        else if (status == (byte)CalteviaConst.FirmwareUpdateStatus.FILE_ERROR)
+        else if (status == (byte)CalteviaConst.FirmwareUpdateStatus.FILE_TYPE_ERROR)
         {
             ResultMessage.Value =
                     new LocalizedStringValue(

@@ -26,35 +26,35 @@ namespace Caltevia.DeviceModel.DataObjects
 
         public override void Calculate(object sender)
         {
-            // Mode 0 offers ShortAddress, raw value 1, UseShortAdress and raw value 0.
+            // Mode 0 offers Automatic, raw value 1, FD0_VC and raw value 0.
             if (((I32DataObject)Argument1).Value == 0)
             {
                 TargetObject.EnumEntries =
                     new EnumerationListValue(
                         EnumListGenerator.SetEnumerationListVisibility(TargetObject.EnumEntries.Value,
-                                                                       new int[] { (int)ELongShortAddress.ShortAddress, 1, (int)ELongShortAddress.UseShortAdress, 0 }));
+                                                                       new int[] { (int)EIdentNumber.Automatic, 1, (int)EIdentNumber.FD0_VC, 0 }));
 
-                // A value outside the visible set falls back to ShortAddress so the target never
+                // A value outside the visible set falls back to Automatic so the target never
                 // holds a hidden option.
-                if (TargetObject.Value != (int)ELongShortAddress.ShortAddress && TargetObject.Value != (int)ELongShortAddress.UseShortAdress &&
+                if (TargetObject.Value != (int)EIdentNumber.Automatic && TargetObject.Value != (int)EIdentNumber.FD0_VC &&
                     TargetObject.Value != 1 && TargetObject.Value != 0)
                 {
-                    TargetObject.Value = (int)ELongShortAddress.ShortAddress;
+                    TargetObject.Value = (int)EIdentNumber.Automatic;
                 }
             }
             else if (((I32DataObject)Argument1).Value == 1)
             {
-                // Mode 1 swaps UseShortAdress and 0 for ShortIdent and AlternateShortIdent;
-                // ShortAddress and 1 stay available.
+                // Mode 1 swaps FD0_VC and 0 for FD0_BI and Profile_BI;
+                // Automatic and 1 stay available.
                 TargetObject.EnumEntries =
                     new EnumerationListValue(
                         EnumListGenerator.SetEnumerationListVisibility(TargetObject.EnumEntries.Value,
-                                                                       new int[] { (int)ELongShortAddress.ShortAddress, 1, (int)ELongShortAddress.ShortIdent, (int)ELongShortAddress.AlternateShortIdent }));
+                                                                       new int[] { (int)EIdentNumber.Automatic, 1, (int)EIdentNumber.FD0_BI, (int)EIdentNumber.Profile_BI }));
 
-                if (TargetObject.Value != (int)ELongShortAddress.ShortAddress && TargetObject.Value != (int)ELongShortAddress.ShortIdent &&
-                    TargetObject.Value != 1 && TargetObject.Value != (int)ELongShortAddress.AlternateShortIdent)
+                if (TargetObject.Value != (int)EIdentNumber.Automatic && TargetObject.Value != (int)EIdentNumber.FD0_BI &&
+                    TargetObject.Value != 1 && TargetObject.Value != (int)EIdentNumber.Profile_BI)
                 {
-                    TargetObject.Value = (int)ELongShortAddress.ShortAddress;
+                    TargetObject.Value = (int)EIdentNumber.Automatic;
                 }
             }
             else

@@ -1,21 +1,13 @@
 #region generated source code (do not edit)
 using System;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.SessionHandle;
 using PrireLin.Frameworks.DataObjects;
-using ObjectType = PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor.ObjectType;
-using ButtonType = PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor.ButtonType;
 using BrinoLin.BasicDataTypes;
 using PrireLin.Frameworks.DataObjects.Filters; 
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies; 
 using PrireLin.Frameworks.DataObjects.Communication;
-using PrireLin.Frameworks.DataObjects.RulesAndDependencies.ConstraintImplementations;
 using BrinoLin.Infrastructure.AsynchronousExecution;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
-using BrinoLin.Services.Application.UserInteraction.UserMessagingService;
-using BrinoLin.Services.Application.Communication.CommunicationContextService;
-using PrireLin.Frameworks.DataObjects.Localization;
 
 
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
@@ -38,7 +30,7 @@ namespace Caltevia.DeviceModel.DataObjects
         [ConstantContextEntry("RefreshType", PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType.Asynchronous)]
         [ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
         [ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 32)]
-        [Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.both)]
+        [Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.Both)]
         [DAWritable]
         [DeviceParameterWritable]
         [Persistent]
@@ -49,7 +41,7 @@ namespace Caltevia.DeviceModel.DataObjects
         [ConstantContextEntry("RefreshType", PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType.Asynchronous)]
         [ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
         [ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 32)]
-        [Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.both)]
+        [Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.Both)]
         [DAWritable]
         [DeviceParameterWritable]
         [Persistent]
@@ -60,7 +52,7 @@ namespace Caltevia.DeviceModel.DataObjects
         [ConstantContextEntry("RefreshType", PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType.Asynchronous)]
         [ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
         [ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
-        [Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.both)]
+        [Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), EConstraintDependencyUsage.Both)]
         [DAWritable]
         [DeviceParameterWritable]
         [Persistent]
@@ -71,7 +63,7 @@ namespace Caltevia.DeviceModel.DataObjects
         [ConstantLabel("Caltevia.DeviceModel.Strings", "PhysicalBlock.IDENT_NUMBER_SELECTOR.Label", "9d0a57e2-7dcc-43a3-8eb1-5b8dfb81afff", "Ident number", "Label of Physical Block 'IDENT_NUMBER_SELECTOR' field")]
         [ConstantContextEntry("RefreshType", PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType.Asynchronous)]
         [ConstantDeviceFilter(typeof(U8ToI32))]
-        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.both, "TEMP_WRITE_LOCK.DataExchange", false)]
+        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "TEMP_WRITE_LOCK.DataExchange", false)]
         [DeviceParameterWritable]
         [NoConstraints]
         [Persistent]
@@ -82,7 +74,7 @@ namespace Caltevia.DeviceModel.DataObjects
         [ConstantLabel("Caltevia.DeviceModel.Strings", "PhysicalBlock.COND_STATUS_DIAG.Label", "0a1540f0-82ca-46fa-8884-22718f0f1e8c", "Diagnostic mode", "Label of Physical Block 'COND_STATUS_DIAG' field")]
         [ConstantContextEntry("RefreshType", PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType.Asynchronous)]
         [ConstantDeviceFilter(typeof(U8ToI32))]
-        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.both, "TEMP_WRITE_LOCK.DataExchange", false)]
+        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "TEMP_WRITE_LOCK.DataExchange", false)]
         [DeviceParameterWritable]
         [NoConstraints]
         [Persistent]
@@ -183,7 +175,7 @@ namespace Caltevia.DeviceModel.DataObjects
         [ApplyTo("TAG_DESC", typeof(DAWritableAttribute))]
         [ApplyTo("TAG_DESC", typeof(ConstantDeviceFilterAttribute), (Int32) 0, typeof(PrireLin.Frameworks.DataObjects.Filters.ByteArrayToASCIIString))]
         [ApplyTo("TAG_DESC", typeof(ConstantDeviceFilterAttribute), 1, typeof(PrireLin.Frameworks.DataObjects.Filters.StringPadAndTrimRight), 32)]
-        [ApplyTo("TAG_DESC", typeof(ConstraintAttribute), typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.StringRegexValidationMatchWhenSessionModifiedConstraint), PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.both)]
+        [ApplyTo("TAG_DESC", typeof(ConstraintAttribute), typeof(PrireLin.Frameworks.DataObjects.RulesAndDependencies.StringRegexValidationMatchWhenSessionModifiedConstraint), PrireLin.Frameworks.DataObjects.RulesAndDependencies.EConstraintDependencyUsage.Both)]
         [ApplyTo("TAG_DESC", typeof(ConstantStringValidationRegexAttribute), "[ -~]*", 0, 32)]
         [ApplyTo("TAG_DESC", typeof(DynamicHelpAttribute), "Caltevia.DeviceModel.Strings", "PhysicalBlock.TAG_DESC.Help", "5db2f3a4-ced1-4ed7-b393-4effe08e7b8d", "Tag of the device", ".")]
         [ApplyTo("STRATEGY", typeof(DAWritableAttribute))]

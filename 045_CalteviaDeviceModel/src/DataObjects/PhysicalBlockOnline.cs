@@ -1,7 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Collections;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.Interception;
 using PrireLin.Frameworks.BaseModules;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.Communication;
@@ -9,13 +9,13 @@ using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 using BrinoLin.BasicDataTypes;
-using CoDIA.DeviceModel;
 using BrinoLin.Infrastructure.AsynchronousExecution;
+using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Frameworks.DataObjects.Filters;
-using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Execution;
 using Caltevia.DeviceModel.Structure;
 using Caltevia.DeviceModel;
+using DataAccessServiceProvider = PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
 using CommunicationContext = PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext;
 
 namespace Caltevia.DeviceModel.DataObjects
@@ -40,36 +40,36 @@ namespace Caltevia.DeviceModel.DataObjects
         public NonExtendableEnumerationDataObject FACTORY_RESET;
 
         /// <summary>
-        /// The lock commands can only run while the connection state is Ready; the same rule
+        /// The lock commands can only run while the connection state is Connected; the same rule
         /// applies to the device commands below.
         /// </summary>
-        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.ApplyToBothParameterAndArgumentContexts, "$.CommunicationInformation.ConnectionState", PrireLin.DataTypes.EConnectionState.Ready)]
+        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "$.CommunicationInformation.ConnectionState", PrireLin.DataTypes.EConnectionState.Connected)]
         [ConstantLabel("Caltevia.DeviceModel.Strings", "PhysicalBlock.ActivateWriteLock.Caption", "00c6c326-2bf0-48e2-91a1-1ae7810a3690", "Activate Write Lock", "Text shown on command button which activates the software write lock in device")]
         [ConstantHelp("Caltevia.DeviceModel.Strings", "PhysicalBlock.ActivateWriteLock.Help", "198629d4-606f-473b-a488-6d9ceab8f31b", "Activates the Write Lock in device", "Help shown for command button which activates the software write lock in device")]
         [SessionOnlyDataObject]
         [NoConstraints]
         public SessionFreezingCommandDataObject ActivateWriteLock;
 
-        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.ApplyToBothParameterAndArgumentContexts, "$.CommunicationInformation.ConnectionState", PrireLin.DataTypes.EConnectionState.Ready)]
+        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "$.CommunicationInformation.ConnectionState", PrireLin.DataTypes.EConnectionState.Connected)]
         [NoConstraints]
         [SessionOnlyDataObject]
         public SessionFreezingCommandDataObject DeactivateWriteLock;
 
         [ConstantHelp("Caltevia.DeviceModel.Strings", "PhysicalBlock.RestartDevice.Help", "66dd2cde-d9f1-4982-b090-1755cd0725c7", "Restarts the device", "Help shown for command button which restarts the device")]
         [ConstantLabel("Caltevia.DeviceModel.Strings", "PhysicalBlock.RestartDevice.Caption", "5ca568b4-9f65-4678-a221-13fda9b74d06", "Restart device", "Text shown on command button which restarts the device")]
-        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.ApplyToBothParameterAndArgumentContexts, "$.CommunicationInformation.ConnectionState", PrireLin.DataTypes.EConnectionState.Ready)]
+        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "$.CommunicationInformation.ConnectionState", PrireLin.DataTypes.EConnectionState.Connected)]
         [NoConstraints]
         public CommandDataObject RestartDevice;
 
         [ConstantHelp("Caltevia.DeviceModel.Strings", "PhysicalBlock.ResetToFactoryDefaults.Help", "bfa7df86-3bd5-434b-b07a-0919fb552998", "Resets to factory defaults", "Help shown for command button which resets the device to factory defaults")]
         [ConstantLabel("Caltevia.DeviceModel.Strings", "PhysicalBlock.ResetToFactoryDefaults.Caption", "0ab3b884-6d2a-4a20-a910-76651998c220", "Reset to factory defaults", "Text shown on command button which resets the device to factory defaults")]
-        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.ApplyToBothParameterAndArgumentContexts, "$.CommunicationInformation.ConnectionState", PrireLin.DataTypes.EConnectionState.Ready)]
+        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "$.CommunicationInformation.ConnectionState", PrireLin.DataTypes.EConnectionState.Connected)]
         [NoConstraints]
         public CommandDataObject ResetToFactoryDefaults;
 
         [ConstantHelp("Caltevia.DeviceModel.Strings", "PhysicalBlock.ResetBusAddress.Help", "b49c6b42-5a81-4a08-b664-63f75cccb707", "Reset bus address", "Help shown for command button which resets the bus address to defaults")]
         [ConstantLabel("Caltevia.DeviceModel.Strings", "PhysicalBlock.ResetBusAddress.Caption", "8f4d8e35-69b6-4655-bd83-30f37580aee9", "Reset bus address", "Text shown on command button which resets the bus address to defaults")]
-        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.ApplyToBothParameterAndArgumentContexts, "$.CommunicationInformation.ConnectionState", PrireLin.DataTypes.EConnectionState.Ready)]
+        [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "$.CommunicationInformation.ConnectionState", PrireLin.DataTypes.EConnectionState.Connected)]
         [NoConstraints]
         public CommandDataObject ResetBusAddress;
 
@@ -268,13 +268,47 @@ namespace Caltevia.DeviceModel.DataObjects
         /// <summary>
         /// Runs as a coroutine; all objects go in one multiple-read request on channel 0.
         /// </summary>
-        [CoRoutine()]
         public void Sequence_UpdateCyclicObjects(SequenceContext context, IDataObjectBase[] objectsToUpdate)
         {
+            if (context == null)
+                context = new SequenceContext();
+            if (context.IsDisposed())
+                throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_UpdateCyclicObjects_Proxy);
+            CoRoutine.ExecuteSequence(context, (Object)objectsToUpdate);
+        }
 
-            
-            _explicitCommServer.Sequence_ReadMultipleDataObjectsRequest(context, 0, objectsToUpdate);
+        [SequenceImplementationFound()]
+        private void Sequence_UpdateCyclicObjects_Proxy(SequenceContext context)
+        {
+            Sequence_UpdateCyclicObjects_Impl(context, (IDataObjectBase[])context.SequenceParameters[0]);
+        }
 
+        private void Sequence_UpdateCyclicObjects_Impl(SequenceContext context, IDataObjectBase[] objectsToUpdate)
+        {
+            if (context.ExecutionPosition < 0)
+                throw new ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            if (context.ExecutionPosition == 1)
+                goto Position1;
+            if (context.ExecutionPosition > 1)
+                throw new ExecutionFinishedException();
+
+            _explicitCommServer.Sequence_ReadMultipleDataObjectsRequest(context.NewChild(), 0, objectsToUpdate);
+            context.Yield();
+            if (!context.WaitForResponse(1))
+            {
+                context.BreakAfterYield = true;
+                goto Position1;
+            }
+            goto SAVE_STATE;
+
+            Position1:
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+            return;
+
+            SAVE_STATE:
+            context.SequenceParameters[0] = objectsToUpdate;
         }
         #endregion
 
@@ -380,27 +414,78 @@ namespace Caltevia.DeviceModel.DataObjects
             this.Sequence_ExecuteOnline(context, e.Command);
         }
 
-        [CoRoutine()]
         public void Sequence_ExecuteOnline(SequenceContext context, CommandDataObject command)
         {
+            if (context == null)
+                context = new SequenceContext();
+            if (context.IsDisposed())
+                throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_ExecuteOnline_Proxy);
+            CoRoutine.ExecuteSequence(context, (Object)command);
+        }
+
+        [SequenceImplementationFound()]
+        private void Sequence_ExecuteOnline_Proxy(SequenceContext context)
+        {
+            Sequence_ExecuteOnline_Impl(context, (CommandDataObject)context.SequenceParameters[0]);
+        }
+
+        private void Sequence_ExecuteOnline_Impl(SequenceContext context, CommandDataObject command)
+        {
+            if (context.ExecutionPosition < 0)
+                throw new ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            if (context.ExecutionPosition == 1)
+                goto Position1;
+            if (context.ExecutionPosition == 2)
+                goto Position2;
+            if (context.ExecutionPosition > 2)
+                throw new ExecutionFinishedException();
+
             // Reads the flag explicitly first so the decision uses the value returned by this
             // request rather than the last cyclic refresh.
-            this._explicitCommServer.Sequence_ReadDataObjectRequest(context, this.SET_ADDRESS_SUPPORTED);
+            this._explicitCommServer.Sequence_ReadDataObjectRequest(context.NewChild(), this.SET_ADDRESS_SUPPORTED);
+            context.Yield();
+            if (!context.WaitForResponse(1))
+            {
+                context.BreakAfterYield = true;
+                goto Position1;
+            }
+            goto SAVE_STATE;
+
+            Position1:
             DbC.AssertResponseType(typeof(PhysicalBlockOnline), context, typeof(ExplicitDataObjectCommunicationClientData.ReadDataObjectResponse));
 
             if (this.SET_ADDRESS_SUPPORTED.Value)
             {
                 // Writes the value straight to the device through FACTORY_RESET without assigning
                 // it to the data object, sent as a 16-bit value.
-                this._explicitCommServer.Sequence_WriteMultipleDataObjectValuesRequest(context, 0, new IDataObjectBase[] { this.FACTORY_RESET },
+                this._explicitCommServer.Sequence_WriteMultipleDataObjectValuesRequest(context.NewChild(), 0, new IDataObjectBase[] { this.FACTORY_RESET },
                                                                   new CoDIAValue[] { new U16Value((ushort)2712) });
-                DbC.AssertResponseType(typeof(PhysicalBlockOnline), context, typeof(ExplicitDataObjectCommunicationClientData.WriteMultipleDataObjectsResponse));
-                command.ExecutionFinishedWithSuccess();
+                context.Yield();
+                if (!context.WaitForResponse(2))
+                {
+                    context.BreakAfterYield = true;
+                    goto Position2;
+                }
+                goto SAVE_STATE;
             }
             else
             {
                 command.ExecutionFinishedWithError();
+                goto END;
             }
+
+            Position2:
+            DbC.AssertResponseType(typeof(PhysicalBlockOnline), context, typeof(ExplicitDataObjectCommunicationClientData.WriteMultipleDataObjectsResponse));
+            command.ExecutionFinishedWithSuccess();
+
+            END:
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+            return;
+
+            SAVE_STATE:
+            context.SequenceParameters[0] = command;
         }
 
         #endregion

@@ -1,9 +1,9 @@
 namespace Caltevia.DeviceModel.DataObjects {
 	using PrireLin.Frameworks.DataObjects;
 	using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
+	using PrireLin.Services.ProtocolSpecific.Obtanor;
 	using PrireLin.Infrastructure.Exceptions;
 
-	using Caltevia.Common;
 
 	using BrinoLin.BasicDataTypes;
 
@@ -41,8 +41,8 @@ namespace Caltevia.DeviceModel.DataObjects {
 				return;
 			}
 
-			// check if we are in filter mode
-			if ( argument1.Value && ( argument2.Value == (int)ECalteviaMode.HART_FILTER ) ) {
+			// check if the block is in Auto mode
+			if ( argument1.Value && ( argument2.Value == (int)EBlockMode.Automatic ) ) {
 
 				// if yes, the simulation is active
 				target.Value = true;

@@ -2,12 +2,9 @@ namespace Caltevia.DeviceModel.DataObjects {
 	using System;
 	using PrireLin.Frameworks.DataObjects;
 	using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
+	using PrireLin.Services.ProtocolSpecific.Obtanor;
 	using PrireLin.Infrastructure.Exceptions;
-	using PrireLin.Common.Localization.Interfaces;
 
-	using Caltevia.Common;
-	using Caltevia.Common.Localization;
-	using Caltevia.DeviceModel.DataObjects.Infrastructure;
 
 
 	/// <summary>
@@ -25,18 +22,18 @@ namespace Caltevia.DeviceModel.DataObjects {
 
 			// get some objects
 			NonExtendableEnumerationDataObject argument1 = Argument1;
-			// Argument1 and Argument2 both hold a mode; the check compares the old filter mode in
+			// Argument1 and Argument2 both hold a mode; the check compares the actual block mode in
 			// argument1 with a changed value in argument2.
 			NonExtendableEnumerationDataObject argument2 = Argument2;
-			// Simulation is switched off only when the mode leaves HART filter in this session;
+			// Simulation is switched off only when the target mode leaves Auto in this session;
 			// enabling it is never done here.
 			BooleanDataObject target = TargetObject;
 
 			// check if the operation mode has changed
-			// and is no longer in Hart Filter mode
-			if ( ( argument1.Value == (int)ECalteviaMode.HART_FILTER ) &&
+			// and is no longer Auto
+			if ( ( argument1.Value == (int)EBlockMode.Automatic ) &&
 				 ( argument2.IsSessionModified ) &&
-				 ( argument2.Value != (int)ECalteviaMode.HART_FILTER ) ) {
+				 ( argument2.Value != (int)EBlockMode.Automatic ) ) {
 
 				// if the simulation is active
 				if ( target.Value ) {

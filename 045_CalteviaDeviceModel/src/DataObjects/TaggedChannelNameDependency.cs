@@ -50,7 +50,7 @@ namespace Caltevia.DeviceModel.DataObjects
                             "c85bc83f-6e30-4f21-a152-848cce79affa",
                             "Channel {0}",
                             "The formatstring used for channel texts in navigation area, when no tag is defined yet (0=Ch.No).",
-                            channelNumber));
+                            channelNumber), EDataObjectFlags.None, EDataObjectFlags.None);
                 }
                 else
                 {
@@ -61,7 +61,7 @@ namespace Caltevia.DeviceModel.DataObjects
                             "{0} [{1}]",
                             "The formatstring used for channel texts in navigation area, when a tag is already defined. (0=tag, 1=Ch.No)",
                             tag,
-                            channelNumber));
+                            channelNumber), EDataObjectFlags.None, EDataObjectFlags.None);
                 }
             }
             else
@@ -102,7 +102,7 @@ namespace Caltevia.DeviceModel.DataObjects
                                 System.Environment.NewLine);
                     }
 
-                    this.TargetObject.SetVariantValueAndFlags(value);
+                    this.TargetObject.SetVariantValueAndFlags(value, EDataObjectFlags.None, EDataObjectFlags.None);
                 }
             }
         }

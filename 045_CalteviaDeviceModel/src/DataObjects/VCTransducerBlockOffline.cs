@@ -8,14 +8,10 @@ using BrinoLin.Infrastructure.Localization;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Services.Units;
-using PrireLin.Infrastructure.SafeFileAccessBase;
-using PrireLin.Infrastructure.Obtanor;
-using PrireLin.Infrastructure.PlugInFrameworkBase;
-using PrireLin.Services.Implementation.Application.DataObjects;
 using PrireLin.Infrastructure.Helper;
-using PrireLin.Frameworks.DataObjects.DataRecords;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Services.Implementation.Application.Communication;
+using DeviceModelCommunicationService = global::PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.DataTypes;
 using RulesAndDependencies = PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 
@@ -50,7 +46,7 @@ namespace Caltevia.DeviceModel.DataObjects
 				: base(
 					typeof(EValveMonitoring),
 					new ValveMonitoringWritableDependencyAttribute(
-						RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed,
+						RulesAndDependencies.EConstraintDependencyUsage.Both,
 						"^.SELF_CALIB_CMD",
 						"^.SENSOR_USAGE"),
 						new PersistentAttribute()
@@ -86,7 +82,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.VALVE_MAN.Label", "69eda044-4692-4316-94b9-7616c8b3a9a9", "Valve manufacturer", "Label of DVC Transducer Block 'VALVE_MAN' field")]
 		[DAWritable]
 		[ConstantStringValidationRegex(@"[ -~]*", 0, 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
 		[DeviceParameterWritable]
@@ -99,7 +95,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.ACTUATOR_MAN.Label", "61381d92-878a-4849-96c3-a5ae01eb4424", "Actuator manufacturer", "Label of DVC Transducer Block 'ACTUATOR_MAN' field")]
 		[DAWritable]
 		[ConstantStringValidationRegex(@"[ -~]*", 0, 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
 		[DeviceParameterWritable]
@@ -112,7 +108,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.VALVE_SER_NUM.Label", "e0d27719-cfbe-489d-b452-e6992e77a76b", "Valve serial number", "Label of DVC Transducer Block 'VALVE_SER_NUM' field")]
 		[DAWritable]
 		[ConstantStringValidationRegex(@"[ -~]*", 0, 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
 		[DeviceParameterWritable]
@@ -124,7 +120,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.ACTUATOR_SER_NUM.Label", "cce4e5df-18b9-4c39-90a1-d5caa45c34a6", "Actuator serial number", "Label of DVC Transducer Block 'ACTUATOR_SER_NUM' field")]
 		[DAWritable]
 		[ConstantStringValidationRegex(@"[ -~]*", 0, 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
 		[DeviceParameterWritable]
@@ -136,7 +132,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.VALVE_ID.Label", "75e96922-2506-4320-9810-c469aff592f8", "Valve identification", "Label of DVC Transducer Block 'VALVE_ID' field")]
 		[DAWritable]
 		[ConstantStringValidationRegex(@"[ -~]*", 0, 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
 		[DeviceParameterWritable]
@@ -149,7 +145,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.ACTUATOR_ID.Label", "6e076e5a-d4fd-4a13-a89d-b783d5e8b4fc", "Actuator identification", "Label of DVC Transducer Block 'ACTUATOR_ID' field")]
 		[DAWritable]
 		[ConstantStringValidationRegex(@"[ -~]*", 0, 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
 		[DeviceParameterWritable]
@@ -181,7 +177,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.TRAVEL_COUNT_LIM.Help", "b29e759b-f91a-4bd2-8295-d8bef764b7d0", "Maximum allowed value for stroke counter", "Help for DVC Transducer Block 'TRAVEL_COUNT_LIM' field")]
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.TRAVEL_COUNT_LIM.Label", "d301873a-5f90-4b29-a5ef-3fd0c51d655e", "Stroke count limit", "Label of DVC Transducer Block 'TRAVEL_COUNT_LIM' field")]
 		[DeviceParameterWritable]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "VALVE_MONITORING.TravelCount", true)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelCount", true)]
 		[NoConstraints]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[ConstantU32Default(50000)]
@@ -197,10 +193,10 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.BREAK_TIME_OPEN_CLOSE.Help", "1c3ee383-f812-4b8c-9d95-2e2ea002c0b6", "Setpoint for the time between setting 'Positioning value' to CLOSE and the indication that the valve leaves the state OPEN.", "Help for DVC Transducer Block 'BREAK_TIME_OPEN_CLOSE' field")]
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.BREAK_TIME_OPEN_CLOSE.Label", "92f4b015-2474-4ae5-9fd4-073880743f67", "Breakaway time, open to close", "Label of DVC Transducer Block 'BREAK_TIME_OPEN_CLOSE' field")]
 		[ConstantUnit(UnitEnum.s)]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
-		[AttributeDependency("Min", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "BREAK_TIME_OPEN_CLOSE_TOL")]
-		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[AttributeDependency("Min", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.Both, "BREAK_TIME_OPEN_CLOSE_TOL")]
+		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[DynamicU32Min(0)]
 		[ConstantU32Max(60000)]
 		[ConstantDeviceFilter(typeof(U16ToU32Scaled), 10)]
@@ -218,9 +214,9 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantUnit(UnitEnum.s)]
 		[DynamicU32Min(0)]
 		[ConstantU32Max(60000)]
-		[AttributeDependency("Min", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "BREAK_TIME_CLOSE_OPEN_TOL")]
-		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
+		[AttributeDependency("Min", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.Both, "BREAK_TIME_CLOSE_OPEN_TOL")]
+		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.Both)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[ConstantDeviceFilter(typeof(U16ToU32Scaled), 10)]
 		[DeviceParameterWritable]
@@ -235,17 +231,17 @@ namespace Caltevia.DeviceModel.DataObjects
 		/// </summary>
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.BREAK_TIME_OPEN_CLOSE_TOL.Help", "bc194322-a4b1-47c3-8078-3cbcca947e92", "Maximal allowed time difference between regular breakaway time and measured breakaway time (both open to close).", "Help for DVC Transducer Block 'BREAK_TIME_OPEN_CLOSE_TOL' field")]
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.BREAK_TIME_OPEN_CLOSE_TOL.Label", "219c489f-bc1f-4caf-8f2a-644e06c50a5d", "Breakaway time tolerance, open to close", "Label of DVC Transducer Block 'BREAK_TIME_OPEN_CLOSE_TOL' field")]
-		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantUnit(UnitEnum.s)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
 		[ConstantU32Min(0)]
 		[DynamicU32Max(60000)]
 		[ConstantDeviceFilter(typeof(U16ToU32Scaled), 10)]
 		[DeviceParameterWritable]
 		[Persistent]
 		[ConstantU32Default(150)]
-		[AttributeDependency("Max", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "BREAK_TIME_OPEN_CLOSE")]
+		[AttributeDependency("Max", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.Both, "BREAK_TIME_OPEN_CLOSE")]
 		public U32DataObject BREAK_TIME_OPEN_CLOSE_TOL;
 
 
@@ -255,9 +251,9 @@ namespace Caltevia.DeviceModel.DataObjects
 		/// </summary>
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.BREAK_TIME_CLOSE_OPEN_TOL.Help", "aec1d4da-1ec2-4d02-bdfb-68ce8a4a63a2", "Maximal allowed time difference between regular breakaway time and measured breakaway time (both close to open).", "Help for DVC Transducer Block 'BREAK_TIME_CLOSE_OPEN_TOL' field")]
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.BREAK_TIME_CLOSE_OPEN_TOL.Label", "2b8e0be4-15d6-4e23-b299-0932a794e63a", "Breakaway time tolerance, close to open", "Label of DVC Transducer Block 'BREAK_TIME_CLOSE_OPEN_TOL' field")]
-		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
 		[DynamicU32Max(60000)]
 		[ConstantU32Min(0)]
 		[ConstantUnit(UnitEnum.s)]
@@ -265,7 +261,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[DeviceParameterWritable]
 		[Persistent]
 		[ConstantU32Default(150)]
-		[AttributeDependency("Max", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "BREAK_TIME_CLOSE_OPEN")]
+		[AttributeDependency("Max", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.Both, "BREAK_TIME_CLOSE_OPEN")]
 		public U32DataObject BREAK_TIME_CLOSE_OPEN_TOL;
 
 
@@ -295,17 +291,17 @@ namespace Caltevia.DeviceModel.DataObjects
 		/// </summary>
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.TRAVEL_TIME_CLOSE_OPEN.Help", "4fa7fc59-3e27-4abd-94a6-a960cc015ce5", "Setpoint for the time between the changes of the state from CLOSE to OPEN.", "Help for DVC Transducer Block 'TRAVEL_TIME_CLOSE_OPEN' field")]
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.TRAVEL_TIME_CLOSE_OPEN.Label", "99319038-0e8b-4cba-96e9-272bcd7e1d6a", "Transit time, close to open", "Label of DVC Transducer Block 'TRAVEL_TIME_CLOSE_OPEN' field")]
-		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantUnit(UnitEnum.s)]
 		[ConstantDeviceFilter(typeof(U16ToU32Scaled), 10)]
 		[DeviceParameterWritable]
 		[Persistent]
 		[ConstantU32Default(2000)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
-		[AttributeDependency("Min", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "TRAVEL_TIME_CLOSE_OPEN_TOL")]
+		[AttributeDependency("Min", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.Both, "TRAVEL_TIME_CLOSE_OPEN_TOL")]
 		[DynamicU32Min(0)]
 		[ConstantU32Max(180000)]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
 		public U32DataObject TRAVEL_TIME_CLOSE_OPEN;
 
 		/// <summary>
@@ -314,12 +310,12 @@ namespace Caltevia.DeviceModel.DataObjects
 		/// </summary>
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.TRAVEL_TIME_OPEN_CLOSE.Help", "0cf87387-22b5-4e96-836c-ff9bcfdaba11", "Setpoint for the time between the changes of the state from OPEN to CLOSE.", "Help for DVC Transducer Block 'TRAVEL_TIME_OPEN_CLOSE' field")]
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.TRAVEL_TIME_OPEN_CLOSE.Label", "97f5e173-c832-48dc-bfbe-23a5be2162b6", "Transit time, open to close", "Label of DVC Transducer Block 'TRAVEL_TIME_OPEN_CLOSE' field")]
-		[AttributeDependency("Min", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "TRAVEL_TIME_OPEN_CLOSE_TOL")]
-		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[AttributeDependency("Min", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.Both, "TRAVEL_TIME_OPEN_CLOSE_TOL")]
+		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantU32Max(180000)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[ConstantUnit(UnitEnum.s)]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
 		[Persistent]
 		[DeviceParameterWritable]
 		[ConstantDeviceFilter(typeof(U16ToU32Scaled), 10)]
@@ -337,10 +333,10 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantUnit(UnitEnum.s)]
 		[DeviceParameterWritable]
 		[ConstantDeviceFilter(typeof(U16ToU32Scaled), 10)]
-		[AttributeDependency("Max", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "TRAVEL_TIME_CLOSE_OPEN")]
+		[AttributeDependency("Max", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.Both, "TRAVEL_TIME_CLOSE_OPEN")]
 		[Persistent]
-		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
+		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.Both)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[ConstantU32Default(600)]
 		[ConstantU32Min(0)]
@@ -354,11 +350,11 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.TRAVEL_TIME_OPEN_CLOSE_TOL.Help", "a6a73b69-1da3-48c6-ba3f-378fb217f1a7", "Maximal allowed time difference between regular transit time and measured transit time (both open to close).", "Help for DVC Transducer Block 'TRAVEL_TIME_OPEN_CLOSE_TOL' field")]
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.TRAVEL_TIME_OPEN_CLOSE_TOL.Label", "387b9279-e876-4a93-b794-6c52f31a3d03", "Transit time tolerance, open to close", "Label of DVC Transducer Block 'TRAVEL_TIME_OPEN_CLOSE_TOL' field")]
 		[ConstantUnit(UnitEnum.s)]
-		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
+		[Constraint(typeof(MinMaxConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.Both)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelTime", "SELF_CALIB_CMD", true, (byte)0)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[DynamicU32Max(180000)]
-		[AttributeDependency("Max", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "TRAVEL_TIME_OPEN_CLOSE")]
+		[AttributeDependency("Max", typeof(TimesConstraintDependency), RulesAndDependencies.EConstraintDependencyUsage.Both, "TRAVEL_TIME_OPEN_CLOSE")]
 		[Persistent]
 		[ConstantU32Default(600)]
 		[ConstantU32Min(0)]
@@ -416,7 +412,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantEnumerationEnum(typeof(ESensorUsage))]
 		[ConstantEnumerationDefault(4)]
 		[NoConstraints]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "SELF_CALIB_CMD", (byte)0)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "SELF_CALIB_CMD", (byte)0)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[Persistent]
 		[DeviceParameterWritable]
@@ -426,7 +422,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		/// This and the other sensor settings below are writable only while
 		/// TEMP_WRITE_LOCK.OldBIMode in the physical block is false.
 		/// </summary>
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[NoConstraints]
 		[ConstantBooleanDefault(true)]
@@ -442,7 +438,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[DeviceParameterWritable("BI_MODE")]
 		[ConstantDeviceFilter(typeof(U8ToI32))]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
 		[Persistent]
 		public GenericNonExtendableEnumerationDataObject<EBiMode> SENSOR_BI_MODE;
 
@@ -450,7 +446,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		/// Values outside 10 to 11000 fail the constraint, except 65535, which is allowed as an
 		/// extra value that the summary shows as constantly on.
 		/// </summary>
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
 		[DeviceParameterWritable]
 		[Persistent]
 		[ConstantU16Min(10)]
@@ -458,7 +454,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[ConstantU16Default(1000)]
 		[ConstantU16Max(11000)]
-		[ParameterConstraint(typeof(MinMaxExtConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, new object[] { (ushort)65535 }, new string[] { })]
+		[ParameterConstraint(typeof(MinMaxExtConstraintIfModified), RulesAndDependencies.EConstraintDependencyUsage.Both, new object[] { (ushort)65535 }, new string[] { })]
 		public U16DataObject SENSOR_ON_TIME;
 
 		/// <summary>
@@ -482,14 +478,14 @@ namespace Caltevia.DeviceModel.DataObjects
 		/// </summary>
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "VCTransducerBlock.SENSOR_WIRE_CHECK.Label", "c02efe62-3804-49c4-9afb-be0790dd06df", "Sensor wire check", "Label of CALTEVIA VCTB 'SENSOR_WIRE_CHECK' field")]
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "VCTransducerBlock.SENSOR_WIRE_CHECK.Help", "50fee81f-ae68-48e9-853f-cf814979b123", "Enabled state of the single wire checks", "Help for CALTEVIA VCTB 'SENSOR_WIRE_CHECK' field")]
-		[DependencyAttribute(typeof(SensorWireCheckBitEnumItemDependency), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "^.PhysicalBlock.CALTEVIA_MODE", "SENSOR_BI_MODE")]
+		[DependencyAttribute(typeof(SensorWireCheckBitEnumItemDependency), RulesAndDependencies.EConstraintDependencyUsage.Both, "^.PhysicalBlock.CALTEVIA_MODE", "SENSOR_BI_MODE")]
 		[ConstantDeviceFilter(typeof(U8ToU32))]
 		[NoConstraints]
 		[DeviceParameterWritable("SENSOR_WIRE_CHECK_2")]
 		[Persistent]
 		[ConstantBitEnumerationDefault(0)]
 		[DynamicBitEnumerationEnum(typeof(ESensorWireCheck))]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		public NonExtendableBitEnumerationDataObject SENSOR_WIRE_CHECK;
 
@@ -499,7 +495,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[DAWritable]
 		[Persistent]
 		[DeviceParameterWritable]
@@ -510,7 +506,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantStringValidationRegex(@"[ -~]*", 0, 16)]
 		[ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[DeviceParameterWritable]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[Persistent]
@@ -522,7 +518,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantStringValidationRegex(@"[ -~]*", 0, 16)]
 		[ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[DeviceParameterWritable]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[Persistent]
@@ -543,7 +539,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[NoConstraintsAttribute]
 		public LocalizedStringDataObject SENSOR_A_CONFIG;
 
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
 		[Persistent]
 		[DeviceParameterWritable]
 		[ConstantDeviceFilter(typeof(U8ToBoolean))]
@@ -575,7 +571,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		public U16DataObject SENSOR_A_ON_TIME;
 
 
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
 		[Persistent]
 		[DeviceParameterWritable]
 		[ConstantDeviceFilter(typeof(U8ToBoolean))]
@@ -621,7 +617,7 @@ namespace Caltevia.DeviceModel.DataObjects
 
 		[DAWritable]
 		[ConstantStringValidationRegex(@"[ -~]*", 0, 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
@@ -639,7 +635,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
 		[ConstantStringValidationRegex(@"[ -~]*", 0, 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "VCTransducerBlock.SENSOR_SER_NUM.Label", "e289db48-b3a7-48b3-8ce2-acaff90fdd8f", "Sensor serial number", ".")]
 		public StringDataObject SENSOR_B_SER_NUM;
 
@@ -651,7 +647,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "VCTransducerBlock.SENSOR_MAN.Help", "ed3ca0a4-b8d1-46b4-909a-a0664f02618f", "Sensor manufacturer", ".")]
 		[Persistent]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantDeviceFilter(0, typeof(ByteArrayToASCIIString))]
 		public StringDataObject SENSOR_B_MAN;
 
@@ -660,7 +656,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantDeviceFilter(typeof(U8ToU32))]
 		[NoConstraints]
 		[Persistent]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
 		[DeviceParameterWritable]
 		[ConstantBitEnumerationDefault(0)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
@@ -671,7 +667,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[DAWritable]
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "VCTransducerBlock.SENSOR_MAN.Help", "e032d045-0b9f-4260-bc22-74f26262da39", "Sensor manufacturer", ".")]
 		[ConstantStringValidationRegex(@"[ -~]*", 0, 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[DeviceParameterWritable]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[Persistent]
@@ -681,7 +677,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "VCTransducerBlock.SENSOR_SER_NUM.Label", "e13881da-038a-4d7b-b4c3-c4a3859dae43", "Sensor serial number", ".")]
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "VCTransducerBlock.SENSOR_SER_NUM.Help", "b786a67b-5a92-4e58-bd9b-7dd0e5b0a95a", "Sensor serial number", ".")]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[DeviceParameterWritable]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[Persistent]
@@ -695,7 +691,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[DAWritable]
 		[ConstantDeviceFilter(1, typeof(StringPadAndTrimRight), 16)]
 		[ConstantStringValidationRegex(@"[ -~]*", 0, 16)]
-		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed)]
+		[Constraint(typeof(StringRegexValidationMatchWhenSessionModifiedConstraint), RulesAndDependencies.EConstraintDependencyUsage.Both)]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[Persistent]
 		[DeviceParameterWritable]
@@ -705,7 +701,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[DeviceParameterWritable]
 		[ConstantContextEntry("RefreshType", DeviceModelCommunicationService.CommunicationContext.RefreshType.ExecutingSessionContext)]
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "VCTransducerBlock.SENSOR_A_WIRE_CHECK.Help", "458cc030-6fa8-41e5-9622-2622bbb1c281", "Enabled state of the single wire checks", "Help for CALTEVIA VCTB 'SENSOR_A_WIRE_CHECK' field")]
-		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.CalculationResultIsUsed, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
+		[DAWritableIfArgumentsAndParametersEqual(RulesAndDependencies.EConstraintDependencyUsage.Both, "^.PhysicalBlock.TEMP_WRITE_LOCK.OldBIMode", false)]
 		[Persistent]
 		[ConstantDeviceFilter(typeof(U8ToU32))]
 		[NoConstraints]
@@ -753,15 +749,15 @@ namespace Caltevia.DeviceModel.DataObjects
 				// SELF_CALIB_CMD = 1 gives read-only whatever the usage is.
 				bool writable = ((Argument1.Value == 0) ? true : false) && (Argument2.Value != 7);
 				// When SENSOR_USAGE is 7 and the bit is still set, the bit is forced to false and
-				// the IsFrozen flag is cleared instead of changing writability. In that branch
+				// the Freezable flag is cleared instead of changing writability. In that branch
 				// IsDAWritable keeps whatever it had before. The bit is set to false only while it
 				// is true, so the next calculation with the same inputs falls through to the else
 				// branch and makes the item read-only.
 				if (Argument2.Value == 7 && TargetObject.Value == true)
 				{
-					// The third argument clears IsFrozen, so the forced value is not held back by
+					// The third argument clears Freezable, so the forced value is not held back by
 					// the freeze that Create set up with FreezeBeforeWrite.
-					TargetObject.SetVariantValueAndFlags(new BooleanValue(false), EDataObjectFlags.None, EDataObjectFlags.IsFrozen);
+					TargetObject.SetVariantValueAndFlags(new BooleanValue(false), EDataObjectFlags.None, EDataObjectFlags.Freezable);
 				}
 				else
 				{

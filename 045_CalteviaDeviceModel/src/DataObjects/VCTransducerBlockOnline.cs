@@ -1,35 +1,22 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CoDIA;
-using CoDIA.Diagnostics;
 using BrinoLin.BasicDataTypes;
-using CoDIA.DataObjects;
-using CoDIA.Validation;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.Communication;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Validators;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Fieldbus;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
 using PrireLin.Frameworks.DataObjects.Filters;
-using PrireLin.Frameworks.DataObjects.MultipleObjectsRules;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure;
-using BrinoLin.Infrastructure.ConfigurableComponents;
 using PrireLin.Services.Units;
-using PrireLin.Common.DataObjects;
-using PrireLin.DataTypes.Diagnostics;
 using PrireLin.DataTypes;
 using PrireLin.Services.Infrastructure.ModuleTimerService;
 using PrireLin.Services.Implementation.Application.Communication;
-using PrireLin.Services.Infrastructure.FileSystemService;
-using Caltevia.DeviceModel.DataObjects.CalteviaHelpers;
-using Caltevia.DeviceModel.DataTypes;
-using Caltevia.DeviceModel.Common.DataObjects;
+using DeviceModelCommunicationService = global::PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 
 namespace Caltevia.DeviceModel.DataObjects
 {
@@ -55,8 +42,8 @@ namespace Caltevia.DeviceModel.DataObjects
 		/// the mode is shown.
 		/// </summary>
 		[ApplyTo("Status", typeof(SessionOnlyDataObjectAttribute))]
-		[ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersAnyEqualAttribute), EConstraintDependencyUsage.RangeOnly, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.SENSOR_BI_MODE", 0, 0)]
-		[ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersAnyEqualAttribute), EConstraintDependencyUsage.RangeOnly, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.SENSOR_BI_MODE", 0, 0)]
+		[ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersAnyEqualAttribute), EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.SENSOR_BI_MODE", 0, 0)]
+		[ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersAnyEqualAttribute), EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.SENSOR_BI_MODE", 0, 0)]
 		[ApplyTo("Value", typeof(ApplicablePropagationInhibitedAttribute))]
 		public class DS_102_SENSOR_VALUE_D : DS_102_St_DataRecord
 		{
@@ -65,11 +52,11 @@ namespace Caltevia.DeviceModel.DataObjects
 		/// <summary>
 		/// Frequency is applicable only when both parameters equal 1.
 		/// </summary>
-		[ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.RangeOnly, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.SENSOR_BI_MODE", 1, 1)]
+		[ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.SENSOR_BI_MODE", 1, 1)]
 		[ApplyTo("Value", typeof(ConstantHelpAttribute), "Caltevia.DeviceModel.Strings", "VCTransducerBlock.FREQUENCY_VALUE.Help", "dcefc7ff-c59c-4275-b4cc-fa93ba656a5b", "", "Help for CALTEVIA VCTB 'FREQUENCY_VALUE' field")]
 		[ApplyTo("Value", typeof(ConstantUnitAttribute), (object)(UnitEnum.FrequencyPerSecond))]
 		[ApplyTo("Value", typeof(ConstantLabelAttribute), "Caltevia.DeviceModel.Strings", "VCTransducerBlock.FREQUENCY_VALUE.Label", "67b29288-601d-4a0e-9863-3491207fb514", "Sensor value", "Label of CALTEVIA VCTB 'FREQUENCY_VALUE' field")]
-		[ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.RangeOnly, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.SENSOR_BI_MODE", 1, 1)]
+		[ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.SENSOR_BI_MODE", 1, 1)]
 		[ApplyTo("Value", typeof(ApplicablePropagationInhibitedAttribute))]
 		[ApplyTo("Status", typeof(SessionOnlyDataObjectAttribute))]
 		public class DS_101_SENSOR_VALUE_F : DS_101_St_DataRecord
@@ -81,9 +68,9 @@ namespace Caltevia.DeviceModel.DataObjects
 		/// uses 1 for both.
 		/// </summary>
 		[ApplyTo("Value", typeof(ConstantLabelAttribute), "Caltevia.DeviceModel.Strings", "VCTransducerBlock.COUNTER_VALUE.Label", "c12e7698-c95c-4fea-b295-2727ff5a3318", "Sensor value", "Label of CALTEVIA VCTB 'COUNTER_VALUE' field")]
-		[ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.RangeOnly, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.SENSOR_BI_MODE", 1, 2)]
+		[ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.SENSOR_BI_MODE", 1, 2)]
 		[ApplyTo("Value", typeof(ApplicablePropagationInhibitedAttribute))]
-		[ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.RangeOnly, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.SENSOR_BI_MODE", 1, 2)]
+		[ApplyTo("Value", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both, "^.^.PhysicalBlock.CALTEVIA_MODE", "^.SENSOR_BI_MODE", 1, 2)]
 		[ApplyTo("Value", typeof(ConstantHelpAttribute), "Caltevia.DeviceModel.Strings", "VCTransducerBlock.COUNTER_VALUE.Help", "7c684e46-d0e2-499d-a242-fbfe12c0fa24", "", "Help for CALTEVIA VCTB 'COUNTER_VALUE' field")]
 		[ApplyTo("Status", typeof(SessionOnlyDataObjectAttribute))]
 		public class DS_U32Status_SENSOR_VALUE_C : DS_U32Status_St_DataRecord
@@ -132,7 +119,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[ConstantU32Default(0)]
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.TRAVEL_COUNT.Help", "3ff0b236-c06b-49fe-a61b-6ceb073019e9", "Number of cycles from OPEN to CLOSE and CLOSE to OPEN (Sum of both)", "Help for DVC Transducer Block 'TRAVEL_COUNT' field")]
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.TRAVEL_COUNT.Label", "f38d9a9c-93d1-496e-95bb-826a062ad513", "Stroke count", "Label of DVC Transducer Block 'TRAVEL_COUNT' field")]
-		[DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.RangeOnly, "VALVE_MONITORING.TravelCount", true)]
+		[DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelCount", true)]
 		public U32DataObject TRAVEL_COUNT = new U32DataObject();
 
 		/// <summary>
@@ -140,7 +127,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		/// </summary>
 		[NoConstraints]
 		[ApplicablePropagationInhibited]
-		[ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.RangeOnly, "VALVE_MONITORING.TravelTime", true)]
+		[ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelTime", true)]
 		[DeviceParameter]
 		[ConstantDeviceFilter(typeof(U16ToU32Scaled), 10)]
 		[ConstantUnit(UnitEnum.Time)]
@@ -156,7 +143,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[DeviceParameter]
 		[ConstantDeviceFilter(typeof(U16ToU32Scaled), 10)]
 		[ConstantUnit(UnitEnum.Time)]
-		[ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.RangeOnly, "VALVE_MONITORING.TravelTime", true)]
+		[ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelTime", true)]
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.BREAK_TIME_CLOSE_OPEN_ACT.Help", "4f858125-79f8-42b8-9bed-8cc0fe404023", "Actual time between setting 'Positioning value' to OPEN and the indication that the valve leaves the state CLOSE.", "Help for DVC Transducer Block 'BREAK_TIME_CLOSE_OPEN_ACT' field")]
 		[ConstantLabel("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.BREAK_TIME_CLOSE_OPEN_ACT.Label", "b57af62f-65a2-4ad2-ac7c-69a00fedd8b4", "Measured breakaway time, close to open", "Label of DVC Transducer Block 'BREAK_TIME_CLOSE_OPEN_ACT' field")]
 		public U32DataObject BREAK_TIME_CLOSE_OPEN_ACT = new U32DataObject();
@@ -166,7 +153,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		/// </summary>
 		[NoConstraints]
 		[ApplicablePropagationInhibited]
-		[ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.RangeOnly, "VALVE_MONITORING.TravelTime", true)]
+		[ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelTime", true)]
 		[ConstantDeviceFilter(typeof(U16ToU32Scaled), 10)]
 		[DeviceParameter]
 		[ConstantUnit(UnitEnum.Time)]
@@ -180,7 +167,7 @@ namespace Caltevia.DeviceModel.DataObjects
 		[DeviceParameter]
 		[ApplicablePropagationInhibited]
 		[ConstantUnit(UnitEnum.Time)]
-		[ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.RangeOnly, "VALVE_MONITORING.TravelTime", true)]
+		[ApplicableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, "VALVE_MONITORING.TravelTime", true)]
 		[NoConstraints]
 		[ConstantDeviceFilter(typeof(U16ToU32Scaled), 10)]
 		[ConstantHelp("Caltevia.DeviceModel.Strings", "DVCTransducerBlock.TRAVEL_TIME_OPEN_CLOSE_ACT.Help", "83fdad01-33b5-4091-9a53-ba4a0879fa85", "The last transit time from open to close.", "Help for DVC Transducer Block 'TRAVEL_TIME_OPEN_CLOSE_ACT' field")]
@@ -713,7 +700,7 @@ namespace Caltevia.DeviceModel.DataObjects
                 SELF_CALIB_CMD.RemoveListeningSubscriber(this);
                 if (SELF_CALIB_CMD.Value != 0)
                 {
-                    SELF_CALIB_COMMAND.VariantValue = new CommandValue(ECommandState.ScheduledNotForced, new string[0]);
+                    SELF_CALIB_COMMAND.VariantValue = new CommandValue(ECommandState.Active, new string[0]);
                     SequenceContext _schedulerContext;
                     _schedulerContext = new SequenceContext(_sequenceDomain);
                     Sequence_WaitSelfCalibration(_schedulerContext, SELF_CALIB_COMMAND);

@@ -1,12 +1,8 @@
 using PrireLin.Frameworks.BaseModules;
-using PrireLin.DeviceModel.CParserSupport;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PrireLin.Frameworks.DataObjects.ProtocolSpecific.IoLinkv11;
 using BrinoLin.BasicDataTypes;
-using CoDIA.Common;
 using BrinoLin.Infrastructure.DesignByContract;
-using PrireLin.DIA.DeviceDataObjects;
 [assembly: System.CLSCompliant(false)]
 
 namespace Caltevia.DeviceModel.DataObjects
@@ -43,11 +39,11 @@ namespace Caltevia.DeviceModel.DataObjects
 
     /// <summary>
     /// Template base for diagnosis status entries that appear in the device settings in case diagnostic condensed is selected.    /// </summary>
-    [ApplyTo("SettingsDisabledHint", typeof(ApplicableIfArgumentsAndParametersUnequalAttribute), EConstraintDependencyUsage.DataRef1, "^.^.COND_STATUS_DIAG", 1)]
+    [ApplyTo("SettingsDisabledHint", typeof(ApplicableIfArgumentsAndParametersUnequalAttribute), EConstraintDependencyUsage.Both, "^.^.COND_STATUS_DIAG", 1)]
     [ApplyTo("Diagnosis", typeof(DynamicEnumerationDefaultAttribute), 3)]   // Diagnosis default is OFF
     [ApplyTo("Status", typeof(DynamicEnumerationDefaultAttribute), 4)]      // Status default is ON_APPLICATION_SPECIFIC
-    [ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.DataRef1, "^.^.COND_STATUS_DIAG", 1)]
-    [ApplyTo("Diagnosis", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.DataRef1, "^.^.COND_STATUS_DIAG", 1)]
+    [ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both, "^.^.COND_STATUS_DIAG", 1)]
+    [ApplyTo("Diagnosis", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both, "^.^.COND_STATUS_DIAG", 1)]
     public class Diag_Status_Link_Template_Dev : Diag_Status_Link_Template_Base
     {
     }
@@ -55,9 +51,9 @@ namespace Caltevia.DeviceModel.DataObjects
     /// <summary>
     /// Template base for diagnosis status entries that apply to channels and are depending on the module and mode (bi/single).
     /// </summary>
-    [ApplyTo("SettingsDisabledHint", typeof(ApplicableIfArgumentsAndParametersUnequalAttribute), EConstraintDependencyUsage.DataRef1, "^.^.^.COND_STATUS_DIAG", 1)]
-    [ApplyTo("Diagnosis", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.DataRef1, "^.^.^.COND_STATUS_DIAG", 1)]   // Diagnosis settings are only present in condensed mode
-    [ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.DataRef1, "^.^.^.COND_STATUS_DIAG", 1)]      // Status settings are only present in condensed mode
+    [ApplyTo("SettingsDisabledHint", typeof(ApplicableIfArgumentsAndParametersUnequalAttribute), EConstraintDependencyUsage.Both, "^.^.^.COND_STATUS_DIAG", 1)]
+    [ApplyTo("Diagnosis", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both, "^.^.^.COND_STATUS_DIAG", 1)]   // Diagnosis settings are only present in condensed mode
+    [ApplyTo("Status", typeof(ApplicableIfArgumentsAndParametersEqualAttribute), EConstraintDependencyUsage.Both, "^.^.^.COND_STATUS_DIAG", 1)]      // Status settings are only present in condensed mode
     public class Diag_Status_Link_Template_Channel : Diag_Status_Link_Template_Base
     {
     }
@@ -107,7 +103,7 @@ namespace Caltevia.DeviceModel.DataObjects
         {
             // Bi mode shares one wire-error entry per channel, so the label drops the sensor
             // letter; every other mode value, including unknown ones, gets the "Sensor A" label.
-            if (Argument1.Value == (int)CALTEVIA_MODE.CALTEVIA_MODE_BI)
+            if (Argument1.Value == (int)ECalteviaMode.BI)
             {
                 // Generic label used in bi mode.
                 TargetObject.Value = new LocalizedStringValue("Caltevia.DeviceModel.Strings", "PhysicalBlock.DIAG_EVENT_SWITCH.DIA_EXT_Cx_SENSOR_A_EL_ERROR.LabelBiMode", "4cf5f768-5f44-4d3d-a16f-77b0f8e9940d", "Sensor wire error", ".");

@@ -1,6 +1,4 @@
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
-using PrireLin.Frameworks.DataObjects.Frameworks.Pa;
-using BrinoLin.Infrastructure.IrtKernel.Types;
 using PrireLin.Frameworks.DataObjects;
 namespace Caltevia.DeviceModel.Structure
 {

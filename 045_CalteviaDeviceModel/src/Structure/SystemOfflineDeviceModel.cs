@@ -1,12 +1,14 @@
 #region generated source code (do not edit)
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Extensions;
 
 using PrireLin.Frameworks.DataObjects;
 
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
 
 using Caltevia.DeviceModel.DataObjects;
+using PhysicalBlockOffline = Caltevia.DeviceModel.DataObjects.PhysicalBlockOffline;
+using DIFunctionBlockOffline = Caltevia.DeviceModel.DataObjects.DIFunctionBlockOffline;
+using DOFunctionBlockOffline = Caltevia.DeviceModel.DataObjects.DOFunctionBlockOffline;
 
 
 

@@ -1,4 +1,7 @@
 using Caltevia.DeviceModel.DataObjects;
+using PhysicalBlockOffline = Caltevia.DeviceModel.DataObjects.PhysicalBlockOffline;
+using DIFunctionBlockOffline = Caltevia.DeviceModel.DataObjects.DIFunctionBlockOffline;
+using DOFunctionBlockOffline = Caltevia.DeviceModel.DataObjects.DOFunctionBlockOffline;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
 

@@ -1,15 +1,5 @@
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
-using PrireLin.Frameworks.DataObjects.Frameworks.ComIrt.Tmc;
-using PrireLin.Frameworks.DataObjects.Frameworks.ComIrt.Software;
-using PrireLin.Frameworks.DataObjects.Frameworks.ComIrt.Transducer;
-using BrinoLin.Infrastructure.IrtKernel.Types;
-using PrireLin.Frameworks.DataObjects.Frameworks.ComIrt.Function;
-using PrireLin.Frameworks.DataObjects.Frameworks.ComIrt.Base;
-using PrireLin.Frameworks.DataObjects.Frameworks.ComIrt.Hart;
-using PrireLin.Frameworks.DataObjects.Frameworks.Dr;
-using PrireLin.Frameworks.DataObjects.Frameworks.Pa;
-using PrireLin.Frameworks.DataObjects.Frameworks.Fo;
 namespace Caltevia.DeviceModel.Structure
 {
     /// <summary>

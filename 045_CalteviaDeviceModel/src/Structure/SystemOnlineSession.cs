@@ -1,18 +1,12 @@
 using BrinoLin.BasicDataTypes;
-using BrinoLin.Frameworks.DeviceAnalysis;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using PrireLin.Frameworks.DataObjects.DataObjects.ConstraintsAndDependencies;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.Function;
-using PrireLin.Frameworks.DataObjects.Protocol;
-using PrireLin.Frameworks.DataObjects.ProtocolSpecific.IO;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor;
-using PrireLin.Frameworks.DataObjects.ProtocolSpecific.SpecializedDataTypes;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
 
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.Initialization.Framework;
 using Caltevia.DeviceModel.DataObjects;
 
 namespace Caltevia.DeviceModel.Structure

@@ -1,13 +1,8 @@
 using System.CodeDom.Compiler;
-using PrireLin.Frameworks.Common;
-using PrireLin.Frameworks.CommonDataObjects.TopologyNodes.PropertyGroups;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.DataObjects.PropertyGroups;
-using PrireLin.Frameworks.DataObjects.Utilities;
 using PrireLin.Frameworks.DataObjects.RulesAndDependencies;
-using PnioComm.DeviceModel.Entities;
 
 
 namespace PnioComm.DeviceModel.Structure

@@ -40,6 +40,13 @@ namespace PnioComm.DeviceModel.Structure
 	/// </summary>
 	public class TopologyManagementContainer : DataObjectContainerBase
 	{
+		/// <summary>
+		/// The flags reset when the container publishes a list as its current, valid value: synchronized
+		/// with its source and not modified in the session (the GUI shows a modified value only in a frozen
+		/// session).
+		/// </summary>
+		private const EDataObjectFlags CurrentValueValid = EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified;
+
 		#region DataObject declarations
 		/// <summary>
 		/// The list of DTMs that outlines the current network topology.
@@ -309,7 +316,7 @@ namespace PnioComm.DeviceModel.Structure
 			List< ConfiguredDtm > list = new List< ConfiguredDtm >();
 			foreach( ConfiguredDtm dtm in ConfiguredDtmsShadow.Value )
 				list.Add( ConfiguredDtm.Clone( dtm ) );
-			ConfiguredDtms.SetVariantValueAndFlags( new GenericListValue< ConfiguredDtm >( list ), EDataObjectFlags.NONE, EDataObjectFlags.CURRENT_VALUE_VALID );
+			ConfiguredDtms.SetVariantValueAndFlags( new GenericListValue< ConfiguredDtm >( list ), EDataObjectFlags.None, CurrentValueValid );
 		}
 		#endregion
 
@@ -926,8 +933,8 @@ namespace PnioComm.DeviceModel.Structure
 				case StepPublishResult:
 					// Topology is applied, update merged list settings as new shadow
 					applyResult = new GenericListValue< ConfiguredDtm >( currentMergedConfiguration );
-					ConfiguredDtms.SetVariantValueAndFlags( applyResult, EDataObjectFlags.NONE, EDataObjectFlags.CURRENT_VALUE_VALID );
-					ConfiguredDtmsShadow.SetVariantValueAndFlags( applyResult.Clone() as GenericListValue< ConfiguredDtm >, EDataObjectFlags.NONE, EDataObjectFlags.CURRENT_VALUE_VALID );
+					ConfiguredDtms.SetVariantValueAndFlags( applyResult, EDataObjectFlags.None, CurrentValueValid );
+					ConfiguredDtmsShadow.SetVariantValueAndFlags( applyResult.Clone() as GenericListValue< ConfiguredDtm >, EDataObjectFlags.None, CurrentValueValid );
 
 					// Non-fatal errors still make the sequence result a failure whenever any
 					// message was recorded. The command is only finished when it is still
@@ -935,14 +942,14 @@ namespace PnioComm.DeviceModel.Structure
 					// running command.
 					if( _failureMessages.Count == 0 )
 					{
-						FailureMessages.SetVariantValueAndFlags( GenericListValue< LocalizedStringValue >.DefaultInstance, EDataObjectFlags.NONE, EDataObjectFlags.CURRENT_VALUE_VALID );
+						FailureMessages.SetVariantValueAndFlags( GenericListValue< LocalizedStringValue >.DefaultInstance, EDataObjectFlags.None, CurrentValueValid );
 						context.SetSequenceResult( CoDIAException.Success );
 						if( ApplyConfiguredDtms.State == ECommandState.EXECUTING )
 							ApplyConfiguredDtms.ExecutionFinishedWithSuccess();
 					}
 					else
 					{
-						FailureMessages.SetVariantValueAndFlags( new GenericListValue< LocalizedStringValue >( _failureMessages ), EDataObjectFlags.NONE, EDataObjectFlags.CURRENT_VALUE_VALID );
+						FailureMessages.SetVariantValueAndFlags( new GenericListValue< LocalizedStringValue >( _failureMessages ), EDataObjectFlags.None, CurrentValueValid );
 						context.SetSequenceResult( new CoDIAException() );
 						if( ApplyConfiguredDtms.State == ECommandState.EXECUTING )
 							ApplyConfiguredDtms.ExecutionFinishedWithError();
@@ -1812,7 +1819,7 @@ namespace PnioComm.DeviceModel.Structure
 					if( !frameEnumerator.MoveNext() )
 					{
 						// Set result and indicate command execution as finished
-						ScanMergedDtms.SetVariantValueAndFlags( new GenericListValue< ConfiguredDtm >( mergedConfiguration ), EDataObjectFlags.NONE, EDataObjectFlags.CURRENT_VALUE_VALID );
+						ScanMergedDtms.SetVariantValueAndFlags( new GenericListValue< ConfiguredDtm >( mergedConfiguration ), EDataObjectFlags.None, CurrentValueValid );
 						sender.ExecutionFinishedWithSuccess();
 						step = StepFinished;
 						break;
@@ -2033,7 +2040,7 @@ namespace PnioComm.DeviceModel.Structure
 			if( failureIsFatal )
 			{
 				context.SetSequenceResult( new FatalErrorException( context.ExecutionResult.ResponseCode ), null );
-				FailureMessages.SetVariantValueAndFlags( new GenericListValue< LocalizedStringValue >( _failureMessages ), EDataObjectFlags.NONE, EDataObjectFlags.CURRENT_VALUE_VALID );
+				FailureMessages.SetVariantValueAndFlags( new GenericListValue< LocalizedStringValue >( _failureMessages ), EDataObjectFlags.None, CurrentValueValid );
 				if( ApplyConfiguredDtms.State == ECommandState.EXECUTING )
 					ApplyConfiguredDtms.ExecutionFinishedWithError();
 			}
@@ -2060,7 +2067,7 @@ namespace PnioComm.DeviceModel.Structure
 			if( failureIsFatal )
 			{
 				context.SetSequenceResult( new FatalErrorException( context.ExecutionResult.ResponseCode ), null );
-				FailureMessages.SetVariantValueAndFlags( new GenericListValue< LocalizedStringValue >( _failureMessages ), EDataObjectFlags.NONE, EDataObjectFlags.CURRENT_VALUE_VALID );
+				FailureMessages.SetVariantValueAndFlags( new GenericListValue< LocalizedStringValue >( _failureMessages ), EDataObjectFlags.None, CurrentValueValid );
 				if( ApplyConfiguredDtms.State == ECommandState.EXECUTING )
 					ApplyConfiguredDtms.ExecutionFinishedWithError();
 			}

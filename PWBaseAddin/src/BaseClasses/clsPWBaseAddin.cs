@@ -69,6 +69,13 @@ namespace PWBaseAddin.BaseClasses
         }
 
         /// <summary>
+        /// The add-in's name and version as set by SetQuaneVelInformation/SetQuaneVelDescriptor.
+        /// </summary>
+        public string Name => m_Name;
+
+        public string Version => m_Version;
+
+        /// <summary>
         /// The frame's UI kernel, handed over by BeginInitialise.
         /// </summary>
         public IQuaneVelUIKernel2 UIKernel

@@ -88,6 +88,7 @@ namespace SOLRIREL.UpdateManager
             m_MainLanguage.SetLanguageLCID(m_SOLRIREL.UserInterface.Language);
             m_DlgtChangedEvent = new EventHandler<QuaneVelEventBaseArgs>(CatalogueItem_ChangedEvent);
             string LogFile = clsRegistry.GetRegValue(Microsoft.Win32.Registry.LocalMachine, m_SOLRIREL.UserInterface.SystemInformation.LocalMachineRegistryPath, "SOLRIREL", "UpdateManagerLogFile", "").ToString();
+            m_ServerAddress = clsRegistry.GetRegValue(Microsoft.Win32.Registry.LocalMachine, m_SOLRIREL.UserInterface.SystemInformation.LocalMachineRegistryPath, "SOLRIREL", "UpdateManagerServerAddress", m_ServerAddress).ToString();
             if(!string.IsNullOrEmpty(LogFile))
             {
                 clsLog.StartLog(LogFile);

@@ -356,7 +356,7 @@ namespace PWUpdateManager.Classes
 				if (Uri.TryCreate(this.UpdatePackage.VersionLink, UriKind.Absolute, out link)
 					&& (link.Scheme == Uri.UriSchemeHttp || link.Scheme == Uri.UriSchemeHttps))
 				{
-					clsProcessTools.RunShellExecute(link.AbsoluteUri);
+					SOLRIREL.UpdateManager.Classes.General.clsProcessTools.RunShellExecute(link.AbsoluteUri);
 				}
 
 				PWDebug.TraceOut();

@@ -1201,7 +1201,7 @@ namespace PWDiagnosisDeviceStateManager.Classes.ViewModel
                 else
                     if (String.IsNullOrEmpty (m_SearchText) && (m_ColumnFilterItemMatchList.Count == 0) && (m_ColumnSearchTextList.Count == 0))
                 {
-                    m_AdditionalInfo = GetString (enumLangItem.SearchNoFilterSet, m_NodeList.Count.ToString ());
+                    m_AdditionalInfo = GetString (enumLangItem.SearchItemsFound, m_NodeList.Count.ToString ());
                 }
                 else
                 {
@@ -1236,7 +1236,7 @@ namespace PWDiagnosisDeviceStateManager.Classes.ViewModel
 
                     // The joined filter description is wrapped together with the count shown and
                     // the total count.
-                    m_AdditionalInfo = GetString (enumLangItem.SearchInfo, m_NodeList.Count.ToString (), m_NodeListAll.Count.ToString (), m_AdditionalInfo);
+                    m_AdditionalInfo = GetString (enumLangItem.SearchSummary, m_NodeList.Count.ToString (), m_NodeListAll.Count.ToString (), m_AdditionalInfo);
                 }
 
                 // matchesfilter is only true when some filter is active. In that case the

@@ -1,4 +1,4 @@
-using PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorTypes;
+using static PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorTypes;
 
 namespace Caltevia.DeviceModel
 {
@@ -84,13 +84,13 @@ namespace Caltevia.DeviceModel
                     "OUTC_Value",
                     0,
                     32,
-                    PAFunctionBlock.DataType.fielddataUnsigned32
+                    PAFunctionBlock.DataType.Unsigned32
                 ),
                 new PAFunctionBlock.FunctionBlockField(
                     "OUTC_Status",
                     32,
                     8,
-                    PAFunctionBlock.DataType.fielddataDiscrete
+                    PAFunctionBlock.DataType.Unsigned8
                 )
             ),
             null
@@ -112,7 +112,7 @@ namespace Caltevia.DeviceModel
                     "Reset",
                     0,
                     8,
-                    PAFunctionBlock.DataType.fielddataDiscrete
+                    PAFunctionBlock.DataType.Unsigned8
                 )
             )
         );

@@ -16,7 +16,7 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
 		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
 		Synchronized,
 
-		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
+		/// <summary>As Required: a sequence a caller waits for while its answers come on a module thread (the FDT 1.2 host's sequences).</summary>
 		Synchronous,
 
 		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>

@@ -210,7 +210,8 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
                     entryPointAttrib[0] as SequenceImplementationFoundAttribute;
                 // The Required synchronization type produces false here, so a Required sequence is
                 // reported as not synchronized.
-                if (attribute.SequenceSynchronizationType == SequenceSynchronizationType.Required || attribute.SequenceSynchronizationType == SequenceSynchronizationType.AsynchronousAllowed)
+                if (attribute.SequenceSynchronizationType == SequenceSynchronizationType.Required || attribute.SequenceSynchronizationType == SequenceSynchronizationType.AsynchronousAllowed
+                    || attribute.SequenceSynchronizationType == SequenceSynchronizationType.Synchronous)
                     bSynchronized = false;
 
                 found = true;

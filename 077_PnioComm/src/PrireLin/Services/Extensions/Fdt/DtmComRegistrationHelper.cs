@@ -17,7 +17,7 @@ namespace PrireLin.Services.Extensions.Fdt
 
         public static void RegisterDtm(System.Type t)
         {
-            var classIdKeyName = @"\CLSID\{" + t.GUID + @"}\";
+            var classIdKeyName = @"CLSID\{" + t.GUID + @"}\";
             var classIdKeyDtm = Registry.ClassesRoot.CreateSubKey(classIdKeyName + ImplementedCategoriesKey);
             classIdKeyDtm.CreateSubKey("{15E5ED7E-7D14-4E1C-9F83-C5C07730153F}").Close();
             classIdKeyDtm.Close();
@@ -33,7 +33,7 @@ namespace PrireLin.Services.Extensions.Fdt
         {
             RegisterDtm(t);
 
-            var classIdKeyName = @"\CLSID\{" + t.GUID + @"}\";
+            var classIdKeyName = @"CLSID\{" + t.GUID + @"}\";
             var classIdKeyDtm = Registry.ClassesRoot.CreateSubKey(classIdKeyName + ImplementedCategoriesKey);
             classIdKeyDtm.CreateSubKey("{036D1494-387B-11D4-86E1-00E0987270B9}").Close();
             classIdKeyDtm.Close();
@@ -41,7 +41,7 @@ namespace PrireLin.Services.Extensions.Fdt
 
         public static void UnregisterDtm(System.Type t)
         {
-            var classIdKeyName = @"\CLSID\{" + t.GUID + @"}\";
+            var classIdKeyName = @"CLSID\{" + t.GUID + @"}\";
             // A missing class key means nothing to remove, so repeated unregistration is a no-op.
             var classIdKey = Registry.ClassesRoot.OpenSubKey(classIdKeyName);
             if (classIdKey != null)
@@ -55,7 +55,7 @@ namespace PrireLin.Services.Extensions.Fdt
 
         public static void RegisterGui(System.Type t)
         {
-            var classIdKeyName = @"\CLSID\{" + t.GUID + @"}\";
+            var classIdKeyName = @"CLSID\{" + t.GUID + @"}\";
 
             var classIdKey = Registry.ClassesRoot.CreateSubKey(classIdKeyName);
 
@@ -81,7 +81,7 @@ namespace PrireLin.Services.Extensions.Fdt
             // RegisterGui must run first so the InprocServer32 key exists for the write below.
             RegisterGui(t);
 
-            string classIdKeyName = @"\CLSID\{" + t.GUID + @"}\";
+            string classIdKeyName = @"CLSID\{" + t.GUID + @"}\";
             // The wrapper is expected beside this helper's own assembly, not beside the assembly
             // of t.
             string codeBase = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
@@ -95,7 +95,7 @@ namespace PrireLin.Services.Extensions.Fdt
 
         public static void UnregisterGui(System.Type t)
         {
-            string classIdKeyName = @"\CLSID\{" + t.GUID + @"}\";
+            string classIdKeyName = @"CLSID\{" + t.GUID + @"}\";
             // Opened writable only to test for existence; the handle is closed before the whole
             // class key tree is deleted.
             var classIdKey = Registry.ClassesRoot.OpenSubKey(classIdKeyName, true);
