@@ -700,8 +700,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host
         public object[] InitializeControlModule(string invokeId, string xmlFunctionInformation)
         {
             object[] result = (object[])ExecutionEngine.Execute(CallRuntimeInformation.CreateSynchronousIncoming(ExecutionModes.IncomingUsedParkedThreadManager, 
-                                                                                                                   InternalSignals.Controls.Initialize.Request, 
                                                                                                                    DefaultReturnValues.IDtmActiveXControl.InitializeControlModule, 
+                                                                                                                   InternalSignals.Controls.Initialize.Request, 
                                                                                                                    invokeId,
                                                                                                                    xmlFunctionInformation));
             object[] controlModuleInformation = null;

@@ -560,7 +560,6 @@ namespace BrinoLin.Components.Hosts.FDT12Host
 		}
 
 		[SequenceImplementationFound(SequenceSynchronizationType.Synchronous)]
-		[SynchronousExecutionAllowed] // the host queue's thread may answer before this thread has reached its Yield
 		private void Sequence_performSystemStartup_Proxy_8FA6B771(SequenceContext context)
 		{
 			object[] parameters = context.SequenceParameters;

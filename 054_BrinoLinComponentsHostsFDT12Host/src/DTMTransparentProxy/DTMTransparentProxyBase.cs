@@ -384,7 +384,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy
             LogEnter("IDtmActiveXInformation.GetActiveXGuid", functionCall);
             string result = null;
             if (_runtimeInformation.CheckFDTHost(true, true, false))
-                result = Host.GetActiveXGuid(functionCall);
+                result = _runtimeInformation.GUIProxyClassId.ToString("B"); // the DTM's GUI class, given to the constructor
             LogExit("IDtmActiveXInformation.GetActiveXGuid", result);
             return result;
         }
@@ -394,7 +394,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy
             LogEnter("IDtmActiveXInformation.GetActiveXProgId", functionCall);
             string result = null;
             if (_runtimeInformation.CheckFDTHost(true, true, false))
-                result = Host.GetActiveXProgId(functionCall);
+                result = _runtimeInformation.GUIProxyProgId; // the DTM's GUI class, given to the constructor
             LogExit("IDtmActiveXInformation.GetActiveXProgId", result);
             return result;
         }
