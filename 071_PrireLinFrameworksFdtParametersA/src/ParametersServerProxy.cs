@@ -96,69 +96,124 @@ namespace PrireLin.Frameworks.FdtParametersAdapter {
         }
 
         private void Sequence_SetParametersRequest(SequenceContext context, int requestId, string fdtDocument) {
+            if( context == null )
+                context = new SequenceContext();
+            if( context.IsDisposed() )
+                throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_SetParametersRequest_Proxy);
+            CoRoutine.ExecuteSequence(context, requestId, fdtDocument);
+        }
+
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+        private void Sequence_SetParametersRequest_Proxy(SequenceContext context) {
+            object[] parameters = context.SequenceParameters;
+            Sequence_SetParametersRequest_Impl(context, (int)parameters[0], (string)parameters[1]);
+        }
+
+        /// <summary>
+        /// Each step issues at most one asynchronous request and sets the position at which its
+        /// response is handled: 1 the lock, 2 the device model update, 3 the error message, 4 the unlock.
+        /// </summary>
+        private void Sequence_SetParametersRequest_Impl(SequenceContext context, int requestId, string fdtDocument) {
             string tag = String.Empty;
+            CoDIAException responseCode = null;
 
-            // The dataset lock is requested before the document is parsed, so a document that
-            // cannot be parsed still takes and releases the lock. The Yield suspends this sequence
-            // until the lock response arrives in context.ExecutionResult.
-            _dataSync.LockDatasetRequest(context.RequestIdentifier);
-            context.Yield();
+            int position = context.ExecutionPosition;
+            if( position < 0 )
+                throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+            if( position != 0 ) {
+                responseCode = (CoDIAException)context.PopObject();
+                tag = (string)context.PopObject();
+            }
+            if( position > 4 )
+                throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
 
-            DbC.AssertResponseType(this, context, typeof(DataSynchronizationClientData.LockDatasetResponse));
-            CoDIAException responseCode = context.ExecutionResult.ResponseCode;
-            // The unlock further down is only sent on this branch, so the dataset is released
-            // exactly when the lock was granted. Any early return added inside this block would
-            // leave the dataset locked.
-            if( responseCode.IsSuccess() ) {
-                XmlElement dtmParameterNode = null;
-                FdtXmlDocument parametersDoc = null;
-                try {
-                    parametersDoc = new FdtXmlDocument(fdtDocument, "x-schema:DTMParameterSchema.xml");
-                    dtmParameterNode = parametersDoc.SelectSingleNode("/default:FDT/default:DtmDevice") as XmlElement;
-                    // If the DtmDevice node is missing, dtmParameterNode is null and this line
-                    // throws. The catch below turns that into a failure response code, the same
-                    // way it handles a parse error.
-                    tag = dtmParameterNode.GetAttribute("tag", "x-schema:FDTDataTypesSchema.xml");
+            while( true ) {
+                switch( position ) {
+                    case 0:
+                        // The dataset lock is requested before the document is parsed, so a document that
+                        // cannot be parsed still takes and releases the lock. The sequence is suspended
+                        // until the lock response arrives in context.ExecutionResult.
+                        _dataSync.LockDatasetRequest(context.RequestIdentifier);
+                        position = 1;
+                        break;
 
-                    responseCode = _parametersAdapter.SetParameters(parametersDoc, tag);
-                } catch( Exception e ) {
-                    Log.Error(this, "Unable to parse SetParameters document: " + fdtDocument, e);
-                    responseCode = new CoDIAException("Unable to parse SetParameters document: " + ExceptionFormatter.FormatExceptionInformationSimple(e));
+                    case 1:
+                        DbC.AssertResponseType(this, context, typeof(DataSynchronizationClientData.LockDatasetResponse));
+                        responseCode = context.ExecutionResult.ResponseCode;
+                        // The unlock further down is only sent on this branch, so the dataset is released
+                        // exactly when the lock was granted.
+                        if( !responseCode.IsSuccess() ) {
+                            Log.Debug(this, "SetParameters(): " + responseCode);
+                            _client.SetParametersResponse(requestId, responseCode, tag);
+                            // Listeners are notified even when the lock was refused.
+                            _mainPort.OnParametersChanged();
+                            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+                            return;
+                        }
+                        XmlElement dtmParameterNode = null;
+                        FdtXmlDocument parametersDoc = null;
+                        try {
+                            parametersDoc = new FdtXmlDocument(fdtDocument, "x-schema:DTMParameterSchema.xml");
+                            dtmParameterNode = parametersDoc.SelectSingleNode("/default:FDT/default:DtmDevice") as XmlElement;
+                            // If the DtmDevice node is missing, dtmParameterNode is null and this line
+                            // throws. The catch below turns that into a failure response code, the same
+                            // way it handles a parse error.
+                            tag = dtmParameterNode.GetAttribute("tag", "x-schema:FDTDataTypesSchema.xml");
+
+                            responseCode = _parametersAdapter.SetParameters(parametersDoc, tag);
+                        } catch( Exception e ) {
+                            Log.Error(this, "Unable to parse SetParameters document: " + fdtDocument, e);
+                            responseCode = new CoDIAException("Unable to parse SetParameters document: " + ExceptionFormatter.FormatExceptionInformationSimple(e));
+                        }
+
+                        // The device model is only refreshed after a successful write. On failure the user
+                        // is shown the error instead, and the sequence waits for that message response
+                        // before it answers the client.
+                        if( responseCode.IsSuccess() ) {
+                            _mainPort.Sequence_UpdateDeviceModel(context.NewChild(), null);
+                            position = 2;
+                        }
+                        else {
+                            _messagingServer.ShowErrorMessageRequest(context.RequestIdentifier, new LocalizedStringValue("FdtParametersAdapter.Strings", "SetParameters.Failed.Title", "37f22c0c-b368-4c18-8e54-0c3ba8088da2", "SetParameters() failed", "Error message title shown when FDT SetParameters document cannot be parsed"),
+                                                                    new LocalizedStringValue("FdtParametersAdapter.Strings", "SetParameters.Failed.Message", "00000000-0003-0000-0017-000000000002", "FDT SetParameters document cannot be parsed. Details: {0}", "Error message shown when FDT SetParameters document cannot be parsed", ExceptionFormatter.FormatExceptionInformationSimple(responseCode)));
+                            position = 3;
+                        }
+                        break;
+
+                    case 2:
+                    case 3:
+                        if( position == 3 )
+                            DbC.AssertResponseType(this, context, typeof(MessagingClientData.ShowErrorMessageResponse));
+                        // The client gets its answer before the unlock is requested, so it is not kept
+                        // waiting on the unlock round trip. The tag sent back is empty when parsing failed
+                        // before the tag attribute was read.
+                        _client.SetParametersResponse(requestId, responseCode, tag);
+
+                        _dataSync.UnlockDatasetRequest(context.RequestIdentifier);
+                        position = 4;
+                        break;
+
+                    case 4:
+                        DbC.AssertResponseSuccess(this, context);
+                        DbC.AssertResponseType(this, context, typeof(DataSynchronizationClientData.UnlockDatasetResponse));
+                        // Listeners are notified whether the write succeeded or failed.
+                        _mainPort.OnParametersChanged();
+                        context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+                        return;
                 }
 
-                // The device model is only refreshed after a successful write. On failure the user
-                // is shown the error instead, and the sequence waits for that message response
-                // before it answers the client.
-                if( responseCode.IsSuccess() ) {
-                    _mainPort.Sequence_UpdateDeviceModel(context.NewChild(), null);
-                    context.Yield();
-                }
-                else {
-                    _messagingServer.ShowErrorMessageRequest(context.RequestIdentifier, new LocalizedStringValue("FdtParametersAdapter.Strings", "SetParameters.Failed.Title", "37f22c0c-b368-4c18-8e54-0c3ba8088da2", "SetParameters() failed", "Error message title shown when FDT SetParameters document cannot be parsed"),
-                                                            new LocalizedStringValue("FdtParametersAdapter.Strings", "SetParameters.Failed.Message", "00000000-0003-0000-0017-000000000002", "FDT SetParameters document cannot be parsed. Details: {0}", "Error message shown when FDT SetParameters document cannot be parsed", ExceptionFormatter.FormatExceptionInformationSimple(responseCode)));
-                    context.Yield();
-                    DbC.AssertResponseType(this, context, typeof(MessagingClientData.ShowErrorMessageResponse));
-                }
-
-                // The client gets its answer before the unlock is requested, so it is not kept
-                // waiting on the unlock round trip. The tag sent back is empty when parsing failed
-                // before the tag attribute was read.
-                _client.SetParametersResponse(requestId, responseCode, tag);
-
-                _dataSync.UnlockDatasetRequest(context.RequestIdentifier);
                 context.Yield();
-
-                DbC.AssertResponseSuccess(this, context);
-                DbC.AssertResponseType(this, context, typeof(DataSynchronizationClientData.UnlockDatasetResponse));
+                // When the response is still pending, the locals are saved and the method returns; the
+                // sequence engine calls the proxy again later with the stored position.
+                if( context.WaitForResponse(position) ) {
+                    context.PushObject(tag);
+                    context.PushObject(responseCode);
+                    return;
+                }
+                context.BreakAfterYield = true;
             }
-            else {
-                Log.Debug(this, "SetParameters(): " + responseCode);
-                _client.SetParametersResponse(requestId, responseCode, tag);
-            }
-
-            // This runs on both branches, so listeners are notified even when the lock was refused
-            // or the write failed.
-            _mainPort.OnParametersChanged();
         }
 
 

@@ -209,26 +209,46 @@ namespace PrireLin.Frameworks.FdtParametersAdapter
     public void Sequence_UpdateDeviceModel(SequenceContext   context,
                                            [Optional]IBasicObject[]    changedObjects)
     {
-      using (ExecutionGuard.Execute(context))
+      if (context == null)
+        context = new SequenceContext();
+      if (context.IsDisposed())
+        throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+      context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_UpdateDeviceModel_Proxy);
+      CoRoutine.ExecuteSequence(context, new object[] { changedObjects });
+    }
+
+    [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+    private void Sequence_UpdateDeviceModel_Proxy(SequenceContext context)
+    {
+      Sequence_UpdateDeviceModel_Impl(context, context.SequenceParameters[0] as IBasicObject[]);
+    }
+
+    private void Sequence_UpdateDeviceModel_Impl(SequenceContext context, IBasicObject[] changedObjects)
+    {
+      if (context.ExecutionPosition < 0)
+        throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
+      if (context.ExecutionPosition > 1)
+        throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+      context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+
+      #region 'Events/Properties, Output Parameters Results sequence call implementation and callback' Event Handling
+
+      if (context.ExecutionPosition == 0 && UpdateDeviceModelHandler != null)
       {
-        #region 'Events/Properties, Output Parameters Results sequence call implementation and callback' Event Handling
+        // The handler runs as a child sequence; the sequence ends when its response arrives
+        // (position 1), with the handler's result.
+        UpdateDeviceModelHandler(
+          context.NewChild(),
+          changedObjects);
 
-        if (UpdateDeviceModelHandler != null)
-        {
-          // The handler runs as a child sequence; after yielding, its single response may replace
-          // the changed objects, otherwise the sequence stops after the yield.
-          UpdateDeviceModelHandler(
-            context.NewChild(),
-            changedObjects);
+        context.Yield();
 
-          context.Yield();
-
-          if (context.WaitForResponse(1)) changedObjects = context.SequenceParameters[0] as IBasicObject[];
-          else                            context.BreakAfterYield = true;
-        }
-
-        #endregion
+        if (context.WaitForResponse(1)) return;
+        context.BreakAfterYield = true;
       }
+
+      #endregion
+      context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
     }
 
     #endregion

@@ -6,6 +6,7 @@ using Adm2.Services.Implementation.Application.Topology;
 
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
 using BrinoLin.Infrastructure.AsynchronousExecution;
+using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
@@ -68,44 +69,76 @@ namespace Zenlavex.Components.FdtAdapter
 		/// </summary>
 		private void Sequence_WriteAdmTags(SequenceContext context)
 		{
-			_topologyManagementServer.AllocateDtmInstanceRequest(context.RequestIdentifier, null, DtmReference.CurrentDtmReference);
-			context.Yield();
-			DbC.AssertResponseType(this, context, typeof(TopologyManagementClientData.AllocateDtmInstanceResponse));
-			TopologyManagementClientData.AllocateDtmInstanceResponse allocateResponse = context.ExecutionResult.Result as TopologyManagementClientData.AllocateDtmInstanceResponse;
-			if (!context.ExecutionResult.IsSuccessful())
+			Start(context, Sequence_WriteAdmTags_Proxy);
+		}
+
+		[SequenceImplementationFoundAttribute]
+		private void Sequence_WriteAdmTags_Proxy(SequenceContext context)
+		{
+			TopologyManagementClientData.AllocateDtmInstanceResponse allocateResponse = null;
+			TopologyManagementClientData.GetChildDtmsResponse childDtmsResponse = null;
+			int position = Resume(context, 5);
+			if (position != 0)
 			{
-				return;
+				childDtmsResponse = (TopologyManagementClientData.GetChildDtmsResponse)context.PopObject();
+				allocateResponse = (TopologyManagementClientData.AllocateDtmInstanceResponse)context.PopObject();
 			}
-
-			_topologyManagementServer.GetDtmChannelsRequest(context.RequestIdentifier, null, allocateResponse.DtmInstance);
-			context.Yield();
-			DbC.AssertResponseSuccess(this, context);
-			DbC.AssertResponseType(this, context, typeof(TopologyManagementClientData.GetDtmChannelsResponse));
-			TopologyManagementClientData.GetDtmChannelsResponse channelsResponse = context.ExecutionResult.Result as TopologyManagementClientData.GetDtmChannelsResponse;
-
-			// Only the children of the first channel are looked at.
-			_topologyManagementServer.GetChildDtmsRequest(context.RequestIdentifier, null, channelsResponse.Channels[0]);
-			context.Yield();
-			DbC.AssertResponseSuccess(this, context);
-			DbC.AssertResponseType(this, context, typeof(TopologyManagementClientData.GetChildDtmsResponse));
-			TopologyManagementClientData.GetChildDtmsResponse childDtmsResponse = context.ExecutionResult.Result as TopologyManagementClientData.GetChildDtmsResponse;
-
-			// The own instance is released before the child count is checked, so it is released
-			// whether or not tags are written.
-			_topologyManagementServer.ReleaseDtmInstanceRequest(context.RequestIdentifier, null, allocateResponse.DtmInstance);
-			context.Yield();
-			DbC.AssertResponseSuccess(this, context);
-			DbC.AssertResponseType(this, context, typeof(TopologyManagementClientData.ReleaseDtmInstanceResponse));
-
-			// With zero children or with several, no tags are written.
-			if (childDtmsResponse.ChildDtms.Length != 1)
+			while (true)
 			{
-				return;
+				switch (position)
+				{
+					case 0:
+						_topologyManagementServer.AllocateDtmInstanceRequest(context.RequestIdentifier, null, DtmReference.CurrentDtmReference);
+						position = 1;
+						break;
+					case 1:
+						DbC.AssertResponseType(this, context, typeof(TopologyManagementClientData.AllocateDtmInstanceResponse));
+						allocateResponse = context.ExecutionResult.Result as TopologyManagementClientData.AllocateDtmInstanceResponse;
+						if (!context.ExecutionResult.IsSuccessful())
+						{
+							context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+							return;
+						}
+						_topologyManagementServer.GetDtmChannelsRequest(context.RequestIdentifier, null, allocateResponse.DtmInstance);
+						position = 2;
+						break;
+					case 2:
+						DbC.AssertResponseSuccess(this, context);
+						DbC.AssertResponseType(this, context, typeof(TopologyManagementClientData.GetDtmChannelsResponse));
+						TopologyManagementClientData.GetDtmChannelsResponse channelsResponse = context.ExecutionResult.Result as TopologyManagementClientData.GetDtmChannelsResponse;
+						// Only the children of the first channel are looked at.
+						_topologyManagementServer.GetChildDtmsRequest(context.RequestIdentifier, null, channelsResponse.Channels[0]);
+						position = 3;
+						break;
+					case 3:
+						DbC.AssertResponseSuccess(this, context);
+						DbC.AssertResponseType(this, context, typeof(TopologyManagementClientData.GetChildDtmsResponse));
+						childDtmsResponse = context.ExecutionResult.Result as TopologyManagementClientData.GetChildDtmsResponse;
+						// The own instance is released before the child count is checked, so it is released
+						// whether or not tags are written.
+						_topologyManagementServer.ReleaseDtmInstanceRequest(context.RequestIdentifier, null, allocateResponse.DtmInstance);
+						position = 4;
+						break;
+					case 4:
+						DbC.AssertResponseSuccess(this, context);
+						DbC.AssertResponseType(this, context, typeof(TopologyManagementClientData.ReleaseDtmInstanceResponse));
+						// With zero children or with several, no tags are written.
+						if (childDtmsResponse.ChildDtms.Length != 1)
+						{
+							context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+							return;
+						}
+						// There is no enclosing framework request here, so the nested call handle is null.
+						Sequence_SetAdmTags(context.NewChild(), null, childDtmsResponse.ChildDtms[0], _dataset.AdmTag.Value, _dataset.Segment1Tag.Value, _dataset.Segment2Tag.Value, _dataset.Segment3Tag.Value, _dataset.Segment4Tag.Value);
+						position = 5;
+						break;
+					case 5:
+						context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+						return;
+				}
+				if (Suspend(context, position, allocateResponse, childDtmsResponse))
+					return;
 			}
-
-			// There is no enclosing framework request here, so the nested call handle is null.
-			Sequence_SetAdmTags(context.NewChild(), null, childDtmsResponse.ChildDtms[0], _dataset.AdmTag.Value, _dataset.Segment1Tag.Value, _dataset.Segment2Tag.Value, _dataset.Segment3Tag.Value, _dataset.Segment4Tag.Value);
-			context.Yield();
 		}
 
 		/// <summary>
@@ -115,54 +148,90 @@ namespace Zenlavex.Components.FdtAdapter
 		/// </summary>
 		public void Sequence_SetAdmTags(SequenceContext context, NestedCallHandle nestedCallHandle, DtmReference childAdm, string admTag, string seg1Tag, string seg2Tag, string seg3Tag, string seg4Tag)
 		{
+			Start(context, Sequence_SetAdmTags_Proxy, nestedCallHandle, childAdm, admTag, seg1Tag, seg2Tag, seg3Tag, seg4Tag);
+		}
+
+		[SequenceImplementationFoundAttribute]
+		private void Sequence_SetAdmTags_Proxy(SequenceContext context)
+		{
+			object[] parameters = context.SequenceParameters;
+			NestedCallHandle nestedCallHandle = (NestedCallHandle)parameters[0];
 			DtmInstance childInstance = null;
-
-			_topologyManagementServer.AllocateDtmInstanceRequest(context.RequestIdentifier, nestedCallHandle, childAdm);
-			context.Yield();
-			DbC.AssertResponseType(this, context, typeof(TopologyManagementClientData.AllocateDtmInstanceResponse));
-			TopologyManagementClientData.AllocateDtmInstanceResponse allocateResponse = context.ExecutionResult.Result as TopologyManagementClientData.AllocateDtmInstanceResponse;
-			if (!context.ExecutionResult.IsSuccessful())
+			IFcdParametersServer parametersServer = null;
+			int position = Resume(context, 4);
+			if (position != 0)
 			{
-				Log.Error(this, "Sequence_AddChildDtmRequest: AllocateDtmInstanceRequest failed - cannot set tags", null);
+				parametersServer = (IFcdParametersServer)context.PopObject();
+				childInstance = (DtmInstance)context.PopObject();
 			}
-			else
+			while (true)
 			{
-				childInstance = allocateResponse.DtmInstance;
-				IFcdParametersServer parametersServer = _directClientFactory.CreateServerProxy(typeof(IFcdParametersServer), new FcdParametersClient(), allocateResponse.DtmInstance, nestedCallHandle) as IFcdParametersServer;
-
-				parametersServer.GetPrivateParametersRequest(context.RequestIdentifier);
-				context.Yield();
-				DbC.AssertResponseType(this, context, typeof(FcdParametersClientData.GetPrivateParametersResponse));
-				// A failed read skips the write, but the child instance is still released.
-				if (!context.ExecutionResult.IsSuccessful())
+				bool release = false;
+				switch (position)
 				{
-					Log.Error(this, "Sequence_AddChildDtmRequest: GetPrivateParametersRequest failed", null);
+					case 0:
+						_topologyManagementServer.AllocateDtmInstanceRequest(context.RequestIdentifier, nestedCallHandle, (DtmReference)parameters[1]);
+						position = 1;
+						break;
+					case 1:
+						DbC.AssertResponseType(this, context, typeof(TopologyManagementClientData.AllocateDtmInstanceResponse));
+						TopologyManagementClientData.AllocateDtmInstanceResponse allocateResponse = context.ExecutionResult.Result as TopologyManagementClientData.AllocateDtmInstanceResponse;
+						if (!context.ExecutionResult.IsSuccessful())
+						{
+							Log.Error(this, "Sequence_AddChildDtmRequest: AllocateDtmInstanceRequest failed - cannot set tags", null);
+							release = true;
+							break;
+						}
+						childInstance = allocateResponse.DtmInstance;
+						parametersServer = _directClientFactory.CreateServerProxy(typeof(IFcdParametersServer), new FcdParametersClient(), allocateResponse.DtmInstance, nestedCallHandle) as IFcdParametersServer;
+						parametersServer.GetPrivateParametersRequest(context.RequestIdentifier);
+						position = 2;
+						break;
+					case 2:
+						DbC.AssertResponseType(this, context, typeof(FcdParametersClientData.GetPrivateParametersResponse));
+						// A failed read skips the write, but the child instance is still released.
+						if (!context.ExecutionResult.IsSuccessful())
+						{
+							Log.Error(this, "Sequence_AddChildDtmRequest: GetPrivateParametersRequest failed", null);
+							release = true;
+							break;
+						}
+						// The segment tags keep their order: seg1Tag to seg4Tag become array entries 0
+						// to 3.
+						FcdAdmParameters admParameters = new FcdAdmParameters(AdmBelowSk3Guid, (string)parameters[2], new string[] { (string)parameters[3], (string)parameters[4], (string)parameters[5], (string)parameters[6] });
+						parametersServer.SetPrivateParametersRequest(context.RequestIdentifier, admParameters);
+						position = 3;
+						break;
+					case 3:
+						DbC.AssertResponseType(this, context, typeof(FcdParametersClientData.SetPrivateParametersResponse));
+						FcdParametersClientData.SetPrivateParametersResponse setResponse = context.ExecutionResult.Result as FcdParametersClientData.SetPrivateParametersResponse;
+						// The write counts as successful only when both the execution result and the
+						// response code report success.
+						if (!context.ExecutionResult.IsSuccessful() || !setResponse.ResponseCode.IsSuccess())
+						{
+							Log.Error(this, "Sequence_AddChildDtmRequest: SetPrivateParametersRequest failed", null);
+						}
+						release = true;
+						break;
+					case 4:
+						DbC.AssertResponseType(this, context, typeof(TopologyManagementClientData.ReleaseDtmInstanceResponse));
+						context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+						return;
 				}
-				else
+				// This runs after any read or write failure too, so an allocated child instance is
+				// always released.
+				if (release)
 				{
-					// The segment tags keep their order: seg1Tag to seg4Tag become array entries 0
-					// to 3.
-					FcdAdmParameters admParameters = new FcdAdmParameters(AdmBelowSk3Guid, admTag, new string[] { seg1Tag, seg2Tag, seg3Tag, seg4Tag });
-					parametersServer.SetPrivateParametersRequest(context.RequestIdentifier, admParameters);
-					context.Yield();
-					DbC.AssertResponseType(this, context, typeof(FcdParametersClientData.SetPrivateParametersResponse));
-					FcdParametersClientData.SetPrivateParametersResponse setResponse = context.ExecutionResult.Result as FcdParametersClientData.SetPrivateParametersResponse;
-					// The write counts as successful only when both the execution result and the
-					// response code report success.
-					if (!context.ExecutionResult.IsSuccessful() || !setResponse.ResponseCode.IsSuccess())
+					if (childInstance == null)
 					{
-						Log.Error(this, "Sequence_AddChildDtmRequest: SetPrivateParametersRequest failed", null);
+						context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+						return;
 					}
+					_topologyManagementServer.ReleaseDtmInstanceRequest(context.RequestIdentifier, nestedCallHandle, childInstance);
+					position = 4;
 				}
-			}
-
-			// This runs after any read or write failure too, so an allocated child instance is
-			// always released.
-			if (childInstance != null)
-			{
-				_topologyManagementServer.ReleaseDtmInstanceRequest(context.RequestIdentifier, nestedCallHandle, childInstance);
-				context.Yield();
-				DbC.AssertResponseType(this, context, typeof(TopologyManagementClientData.ReleaseDtmInstanceResponse));
+				if (Suspend(context, position, childInstance, parametersServer))
+					return;
 			}
 		}
 
@@ -174,11 +243,61 @@ namespace Zenlavex.Components.FdtAdapter
 
 		private void Sequence_AddChildDtmRequest(SequenceContext context, int requestId, NestedCallHandle nestedCallHandle, DtmReference dtmReference)
 		{
-			Sequence_SetAdmTags(context.NewChild(), nestedCallHandle, dtmReference, _dataset.AdmTag.Value, _dataset.Segment1Tag.Value, _dataset.Segment2Tag.Value, _dataset.Segment3Tag.Value, _dataset.Segment4Tag.Value);
-			context.Yield();
+			Start(context, Sequence_AddChildDtmRequest_Proxy, requestId, nestedCallHandle, dtmReference);
+		}
+
+		[SequenceImplementationFoundAttribute]
+		private void Sequence_AddChildDtmRequest_Proxy(SequenceContext context)
+		{
+			object[] parameters = context.SequenceParameters;
+			if (Resume(context, 1) == 0)
+			{
+				Sequence_SetAdmTags(context.NewChild(), (NestedCallHandle)parameters[1], (DtmReference)parameters[2], _dataset.AdmTag.Value, _dataset.Segment1Tag.Value, _dataset.Segment2Tag.Value, _dataset.Segment3Tag.Value, _dataset.Segment4Tag.Value);
+				if (Suspend(context, 1))
+					return;
+			}
 			// This is sent only after the tag sequence has finished. It always reports success,
 			// even when writing the tags failed.
-			_topologyEventsClient.AddChildDtmResponse(requestId, CoDIAException.Success);
+			_topologyEventsClient.AddChildDtmResponse((int)parameters[0], CoDIAException.Success);
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+		}
+
+		/// <summary>Sets the sequence function on the context and runs it with the parameters.</summary>
+		private static void Start(SequenceContext context, SequenceFunction function, params object[] parameters)
+		{
+			if (context.IsDisposed())
+				throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+			context.ContextInformation.SequenceFunction = function;
+			CoRoutine.ExecuteSequence(context, parameters);
+		}
+
+		/// <summary>Enters a step of a sequence function: the position to go on at.</summary>
+		private static int Resume(SequenceContext context, int lastPosition)
+		{
+			int position = context.ExecutionPosition;
+			if (position < 0)
+				throw new ExecutionNotStartedException();
+			if (position > lastPosition)
+				throw new ExecutionFinishedException();
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+			return position;
+		}
+
+		/// <summary>
+		/// Waits for the response of the request just sent: true when it is pending (the locals are
+		/// saved and the sequence function must return), false when it is already there.
+		/// </summary>
+		private static bool Suspend(SequenceContext context, int position, params object[] locals)
+		{
+			context.Yield();
+			if (context.WaitForResponse(position))
+			{
+				foreach (object local in locals)
+					context.PushObject(local);
+				return true;
+			}
+			context.BreakAfterYield = true;
+			return false;
 		}
 	}
 	

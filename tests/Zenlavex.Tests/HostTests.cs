@@ -1,4 +1,5 @@
 using System.Xml;
+using FDT12Host.Tests;
 using Jigfdt.Fdt100;
 using Xunit;
 
