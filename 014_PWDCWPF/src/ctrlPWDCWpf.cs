@@ -444,7 +444,7 @@ namespace PWDCWPF
       // 
       this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-      this.Name = "ctrlPWDCWpf";
+      ((System.Windows.Forms.Control)this).Name = "ctrlPWDCWpf";
       this.Size = new System.Drawing.Size(741, 494);
       this.ResumeLayout(false);
     }

@@ -4,13 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using PWBaseAddin;
 using PWBaseAddin.BaseClasses;
-using PWBaseAddin.BaseClasses.ConstDefinitions;
-using PWBaseAddin.BaseClasses.FactoryFunctions;
-using PWBaseAddin.BaseClasses.Functions;
-using PWBaseAddin.BaseClasses.HelperClasses;
-using PWBaseAddin.BaseClasses.Helpers.WinFormHost;
-using PWBaseAddin.BaseClasses.Properties;
-using PWBaseAddin.BaseClasses.States;
 using PWDCWPF.Classes.Data.DataItem;
 using IxmeLix5;
 

@@ -22,7 +22,7 @@ namespace PWDCWPF.Classes
 	/// bridge and device project nodes, the scan engines, the saved-scan templates and the user
 	/// settings. Each change to the project runs through StartAction.
 	/// </summary>
-	public class clsModel : clsBaseClass
+	public class clsModel : clsPWBaseClass
 	{
 		/// <summary>
 		/// True only when the host reports an edit user interface of a type other than None for the

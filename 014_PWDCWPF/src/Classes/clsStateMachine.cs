@@ -17,7 +17,7 @@ using System.Threading;
 
 namespace PWDCWPF.Classes
 {
-    public class clsStateMachine : PWBaseAddin.BaseClasses.clsBaseClass, ICatalogueItemUI
+    public class clsStateMachine : PWBaseAddin.BaseClasses.clsPWBaseClass, ICatalogueItemUI
     {
         private clsPWAddin m_Addin;
 

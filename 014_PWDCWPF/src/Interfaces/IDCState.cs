@@ -1,7 +1,6 @@
 using PWID.Enumerations;
 using PWID.Interfaces;
 using PWDCWPF.Classes.States;
-using IxmeLix.WPF.Helper;
 using System.Runtime.CompilerServices;
 
 namespace PWDCWPF.Interfaces

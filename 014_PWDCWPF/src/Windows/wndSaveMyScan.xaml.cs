@@ -6,6 +6,7 @@ using IxmeLix.Language.Classes;
 using IxmeLix.WPF.Classes.General;
 using PWDCWPF.Classes;
 using PWDCWPF.Classes.Data;
+using DataFile = PWDCWPF.Classes.Data.DataFile;
 using IxmeLix.WPF.Interfaces;
 
 namespace PWDCWPF.Windows

@@ -8,7 +8,7 @@ namespace PWDCWPF.Classes.CommandLine;
 /// Named command-line switches, either "-name value", "/name value" or "-name=value". Quoted values
 /// may contain spaces. A later duplicate replaces an earlier one, compared case-insensitively.
 /// </summary>
-public class clsCmdLine : clsBaseClass
+public class clsCmdLine : clsPWBaseClass
 {
 	private List<clsCmdLineEntry> m_List;
 

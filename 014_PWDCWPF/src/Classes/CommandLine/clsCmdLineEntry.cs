@@ -5,7 +5,7 @@ namespace PWDCWPF.Classes.CommandLine;
 /// <summary>
 /// An immutable name/value pair for one switch; the value is empty for a bare flag.
 /// </summary>
-public class clsCmdLineEntry : clsBaseClass
+public class clsCmdLineEntry : clsPWBaseClass
 {
 	private string m_Name = "";
 

@@ -9,8 +9,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Threading;
 using System.Xml;
 using Microsoft.Win32;
-using PWDCWPF.Classes.Device;
-using PWDCWPF.Device.DescGateway;
 
 namespace PWDCWPF.Classes.General;
 

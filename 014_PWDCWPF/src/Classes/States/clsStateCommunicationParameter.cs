@@ -1,7 +1,6 @@
-using PWBaseAddin.Classes;
 using PWDCWPF.Classes.Actions;
 using PWDCWPF.Classes.Data;
-using PWDCWPF.Classes.Function;
+using DataFile = PWDCWPF.Classes.Data.DataFile;
 using PWDCWPF.Controls.States;
 using PWID.Classes;
 using IxmeLix5;

@@ -1,11 +1,9 @@
-using PWBaseAddin.Classes;
 using PWDCWPF.Classes.States;
 using PWDCWPF.Controls.States;
 using PWID.Interfaces;
 using IxmeLix.WPF.Classes.Action;
 using IxmeLix.WPF.Classes.Data;
 using IxmeLix.WPF.Classes.GridControl;
-using IxmeLix.WPF.Classes.Help;
 using IxmeLix.WPF.Classes.ViewModel;
 using IxmeLix.WPF.Interfaces;
 using IxmeLix5;
@@ -18,12 +16,9 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using PWDCWPF.Classes.Actions;
 using System.Windows.Input;
-using PWDCWPF.Controls.AddinDialog;
-using IxmeLix.WPF.Classes.ViewModel.Menu;
 using IxmeLix.WPF.Classes.General;
 using PWBaseAddin.TopologyScan.Classes;
 using System.Windows.Threading;
-using IxmeLix.WPF.Classes.UserNotification;
 using PWDCWPF.Classes.Data;
 
 namespace PWDCWPF.Classes.States
@@ -75,7 +70,7 @@ namespace PWDCWPF.Classes.States
             this.AddinActionList = clsQuaneVelFunctionHelper.GetDeviceCatalogueAdminFunctionList(this.StateMachine.Addin.UIKernel);
             if (this.AddinActionList != null && this.AddinActionList.Count > 0)
             {
-                lclsAction = new clsPWDCAction(statemachine, "btActions", "Additional functions", action: CommandAddinActionMenu_Action);
+                lclsAction = new clsPWDCAction(statemachine, "btActions", "Additional functions", actionparameter: CommandAddinActionMenu_Action);
                 this.AddAction(lclsAction);
             }
 

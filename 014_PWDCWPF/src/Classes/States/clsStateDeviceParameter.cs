@@ -1,9 +1,7 @@
 using PWDCWPF.Classes.Actions;
 using PWDCWPF.Classes.Data;
-using PWDCWPF.Classes.Function;
 using PWDCWPF.Controls.States;
 using IxmeLix.WPF.Classes.General;
-using IxmeLix.WPF.Classes.Help;
 using IxmeLix5;
 using System;
 

@@ -3,7 +3,6 @@ using PWDCWPF.Classes.Data;
 using PWDCWPF.Controls.States;
 using IxmeLix.WPF.Classes.Action;
 using IxmeLix.WPF.Classes.General;
-using IxmeLix.WPF.Classes.Help;
 using IxmeLix.WPF.Interfaces;
 using System;
 using System.Collections.Generic;

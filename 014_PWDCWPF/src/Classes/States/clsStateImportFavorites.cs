@@ -4,21 +4,10 @@ using System.Drawing;
 using PWBaseAddin;
 using PWBaseAddin.ActionClasses;
 using PWBaseAddin.BaseClasses;
-using PWBaseAddin.NodeClasses;
-using PWBaseAddin.SharedClasses;
-using PWBaseAddin.TablesClasses;
 using PWDCWPF.Classes.Actions;
 using PWDCWPF.Classes.Data.DataFile;
 using PWDCWPF.Classes.ViewModel;
-using PWDCWPF.Controls.Dashboard;
-using PWDCWPF.Controls.HistoryEvents;
-using PWDCWPF.Controls.Input;
-using PWDCWPF.Controls.Properties;
-using PWDCWPF.Controls.Services;
 using PWDCWPF.Controls.States;
-using PWDCWPF.Controls.Tabs;
-using PWDCWPF.Controls.View;
-using PWDCWPF.Device.DescGateway;
 using IxmeLix.Language;
 using IxmeLix.Language.Classes;
 using IxmeLix.WPF.Classes.General;
@@ -60,7 +49,7 @@ namespace PWDCWPF.Classes.States
 			m_ActionImport = new clsPWDCAction(statemachine, "btImport", "Import", (Bitmap)null, Import_Click);
 			m_ActionImport.EnabledFlag = false;
 			AddAction(m_ActionImport);
-			m_ActionCancel = new clsPWDCAction(statemachine, "btCancel", "Cancel", (Bitmap)null, delegate
+			m_ActionCancel = new clsPWDCAction(statemachine, "btCancel", "Cancel", (Bitmap)null, delegate ()
 			{
 				statemachine.SetState(enumState.Favorites);
 			});

@@ -3,30 +3,13 @@ using System.Collections.Generic;
 using PWBaseAddin;
 using PWBaseAddin.ActionClasses;
 using PWBaseAddin.BaseClasses;
-using PWBaseAddin.Interfaces;
-using PWBaseAddin.LoadFileClasses;
-using PWBaseAddin.NodeClasses;
-using PWBaseAddin.SharedClasses;
-using PWBaseAddin.TablesClasses;
 using PWDCWPF.Classes.Actions;
 using PWDCWPF.Classes.CommandLine;
 using PWDCWPF.Classes.Data.DataFile;
-using PWDCWPF.Classes.Data.IDBase;
-using PWDCWPF.Classes.Device;
 using PWDCWPF.Classes.General;
-using PWDCWPF.Classes.Language;
+using IxmeLix.WPF.Classes.Helper;
 using PWDCWPF.Classes.ViewModel;
-using PWDCWPF.Controls.Dashboard;
-using PWDCWPF.Controls.Favorites;
-using PWDCWPF.Controls.HistoryEvents;
-using PWDCWPF.Controls.Input;
-using PWDCWPF.Controls.Properties;
-using PWDCWPF.Controls.Services;
 using PWDCWPF.Controls.States;
-using PWDCWPF.Controls.Tabs;
-using PWDCWPF.Controls.View;
-using PWDCWPF.Device.DescGateway;
-using PWDCWPF.Device.Hart;
 using IxmeLix.Language;
 using IxmeLix.Language.Classes;
 using IxmeLix.WPF.Classes.General;
@@ -112,7 +95,7 @@ namespace PWDCWPF.Classes.States
 				// The actions are disposed whatever the outcome, including after an error.
 				foreach (clsBaseAction item in list)
 				{
-					((clsBaseClass)item).Dispose();
+					((clsPWBaseClass)item).Dispose();
 				}
 			}
 		}

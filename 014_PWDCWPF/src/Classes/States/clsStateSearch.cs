@@ -1,12 +1,9 @@
-using PWBaseAddin.Classes;
 using PWBaseAddin.TopologyScan.Classes;
 using PWDCWPF.Classes.Data;
 using PWDCWPF.Controls.States;
 using IxmeLix.WPF.Classes.Action;
-using IxmeLix.WPF.Classes.Help;
 using IxmeLix.WPF.Classes.ViewModel;
 using IxmeLix.WPF.Interfaces;
-using IxmeLix.WPF.Tools.Converter;
 using System.Collections.Generic;
 
 namespace PWDCWPF.Classes.States

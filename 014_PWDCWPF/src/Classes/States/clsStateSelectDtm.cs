@@ -3,7 +3,6 @@ using PWDCWPF.Controls.States;
 using IxmeLix5;
 using System;
 using System.Collections.Generic;
-using IxmeLix.WPF.Classes.Help;
 using PWBaseAddin.TopologyScan.Classes;
 
 namespace PWDCWPF.Classes.States
@@ -166,7 +165,7 @@ namespace PWDCWPF.Classes.States
             base.SetLanguage();
             if (!this.Model.CommunicationItem.Scanable)
             {
-                this.ShortInfoText = Addin.GetText("State_SelectDtm_NoScanSupport_ShortInfo");
+                this.ShortInfoText = Addin.GetText("State_SelectDtm_NoScanSupport_ShortInfo", "");
             }
             else
             {

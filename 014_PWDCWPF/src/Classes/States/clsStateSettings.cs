@@ -1,4 +1,5 @@
 using System;
+using IxmeLix5;
 using System.Collections.Generic;
 using System.Linq;
 using PWDCWPF.Classes.Actions;

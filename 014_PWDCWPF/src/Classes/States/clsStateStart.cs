@@ -1,9 +1,7 @@
 using PWDCWPF.Classes.Data;
-using PWDCWPF.Classes.Function;
 using PWDCWPF.Controls.States;
 using IxmeLix.WPF.Classes.Data;
 using IxmeLix.WPF.Classes.GridControl;
-using IxmeLix.WPF.Classes.Help;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -10,6 +10,7 @@ namespace PWDCWPF.Classes.States
         /// </summary>
         Failed = 0,
         SuccessStateChanged = 1,
-        Success = 2
+        Success = 2,
+        InProgress = 3
     }
 }

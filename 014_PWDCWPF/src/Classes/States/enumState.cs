@@ -1,12 +1,5 @@
 using PWBaseAddin;
 using PWBaseAddin.BaseClasses;
-using PWBaseAddin.BaseClasses.ConstDefinitions;
-using PWBaseAddin.BaseClasses.FactoryFunctions;
-using PWBaseAddin.BaseClasses.Functions;
-using PWBaseAddin.BaseClasses.HelperClasses;
-using PWBaseAddin.BaseClasses.Helpers.WinFormHost;
-using PWBaseAddin.BaseClasses.Properties;
-using PWBaseAddin.BaseClasses.States;
 using System.ComponentModel;
 
 namespace PWDCWPF.Classes.States

@@ -2,7 +2,6 @@ using PWDCWPF.Classes.Actions;
 using PWDCWPF.Classes.Data;
 using PWDCWPF.Classes.Functions;
 using PWDCWPF.Classes.General;
-using PWDCWPF.Classes.Model;
 using PWDCWPF.Classes.States;
 using PWID.Enumerations;
 using PWID.EventArgs;
@@ -341,8 +340,9 @@ namespace PWDCWPF.Classes.ViewModel {
 				var settingButtonState = enumButtonState.Enabled;
 				if (m_SelectedState != null) {
 					switch (m_SelectedState.State) {
-						case enumState.CommunicationInitializing:
-						case enumState.CommunicationInitialized:
+						case enumState.Favorites:
+						case enumState.EditFavorites:
+						case enumState.ImportFavorites:
 							favoritesButtonState = enumButtonState.Active;
 							break;
 						case enumState.Settings:
@@ -424,7 +424,7 @@ namespace PWDCWPF.Classes.ViewModel {
 							// the state's own row, is reselected; when neither exists the default
 							// DTM UI is shown.
 							if (state.RestartOnSelect) {
-								m_StateMachine.SetState(state);
+								m_StateMachine.SetState(state, false);
 							}
 							else {
 								// The field is written directly, so no notification is raised

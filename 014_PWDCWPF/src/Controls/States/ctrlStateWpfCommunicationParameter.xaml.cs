@@ -4,7 +4,6 @@ using PWDCWPF.Interfaces;
 using PWID.Interfaces;
 using System.Windows;
 using System.Windows.Controls;
-using static PWDCWPF.GlobDefines;
 
 namespace PWDCWPF.Controls.States
 {

@@ -57,7 +57,7 @@ namespace PWDCWPF.Controls.States
                 var src = sender as DataGrid;
                 if (src != null)
                 {
-                    var row = src.GetSelectedRow(e);
+                    var row = IxmeLix.WPF.Classes.GridControl.DataGridUtil.GetSelectedRow(src, e);
                     if (row != null)
                     {
                         // Ctrl plus left click toggles the check mark instead of selecting;

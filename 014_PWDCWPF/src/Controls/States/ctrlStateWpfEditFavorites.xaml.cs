@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using PWDCWPF.Classes;
 using PWDCWPF.Classes.States;
 using PWDCWPF.Classes.Data;
-using static PWDCWPF.GlobDefines;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 

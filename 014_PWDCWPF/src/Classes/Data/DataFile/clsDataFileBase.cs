@@ -17,7 +17,7 @@ using IxmeLix5;
 /// <summary>
 /// classe for define pwdc settings
 /// </summary>
-public abstract class clsDataFileBase : clsBaseClass
+public abstract class clsDataFileBase : clsPWBaseClass
 {
     /// <summary>
     /// These names define the file layout that Save writes and LoadData reads. The PWDC root holds

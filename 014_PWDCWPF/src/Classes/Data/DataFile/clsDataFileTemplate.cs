@@ -8,13 +8,6 @@ using System.Xml;
 
 using PWBaseAddin;
 using PWBaseAddin.BaseClasses;
-using PWBaseAddin.BaseClasses.ConstDefinitions;
-using PWBaseAddin.BaseClasses.FactoryFunctions;
-using PWBaseAddin.BaseClasses.Functions;
-using PWBaseAddin.BaseClasses.HelperClasses;
-using PWBaseAddin.BaseClasses.Helpers.WinFormHost;
-using PWBaseAddin.BaseClasses.Properties;
-using PWBaseAddin.BaseClasses.States;
 
 using PWDCWPF.Classes.Data.DataItem;
 
