@@ -54,6 +54,33 @@ namespace Zenlavex.Tests
             Assert.Contains("09A8", bus.GetAttribute("busMasterConfigurationPart"));
         }
 
+        /// <summary>
+        /// The frame sets the DTM's FDT parameters (a new tag): the DTM answers, and the saved DTM
+        /// loads with the new tag.
+        /// </summary>
+        [Fact]
+        public void ParametersSetFromTheFrameAreSavedAndLoadedBack()
+        {
+            PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
+            var dtm = StartNew(new TestFrame());
+            XmlDocument parameters = new XmlDocument();
+            parameters.LoadXml(((IDtmParameter)dtm).GetParameters("FDT"));
+            XmlElement device = (XmlElement)parameters.SelectSingleNode("//*[local-name()='DtmDevice']");
+            device.SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", "PIC-0815");
+            Assert.True(((IDtmParameter)dtm).SetParameters("FDT", parameters.OuterXml));
+
+            PropertyBag bag = new PropertyBag();
+            ((Jigfdt.COMInterop.UCOMIPersistPropertyBag)dtm).Save(bag, true, true);
+            var loaded = new Zenlavex.Hosts.Dtm.Zenlavex();
+            ((Jigfdt.COMInterop.UCOMIPersistPropertyBag)loaded).Load(bag, null);
+            Assert.True(((IDtm)loaded).Environment("Zenlavex1", new TestFrame()));
+            Assert.True(((IDtm)loaded).Config(TestFrame.UserInfo("planningEngineer")));
+            XmlDocument reloaded = new XmlDocument();
+            reloaded.LoadXml(((IDtmParameter)loaded).GetParameters("FDT"));
+            XmlElement reloadedDevice = (XmlElement)reloaded.SelectSingleNode("//*[local-name()='DtmDevice']");
+            Assert.Equal("PIC-0815", reloadedDevice.GetAttribute("tag", "x-schema:FDTDataTypesSchema.xml"));
+        }
+
         [Fact]
         public void DtmStartsItsDeviceApplication()
         {

@@ -24,7 +24,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 		partial class TopologyManagerActionLayer
     {
 	   /// <summary>
-	   /// Runs the allocate-instance request as a resumable sequence: position -1 validates the
+	   /// Runs the allocate-instance request as a resumable sequence: position 0 validates the
 	   /// call and asks the frame application for the driver, position 1 turns the outcome into an
 	   /// AllocateDtmInstanceResponse on the providing service.
 	   /// </summary>
@@ -33,9 +33,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 	   		TopologyManagementProvidedService topologyManagementProvidedService = null;
 	   		DtmReference dtmReference = null;
 	   		bool dtmAllocated = false;
+	   		if (context.ExecutionPosition == 1)
+	   		{
+	   			dtmReference = (DtmReference) context.PopObject();
+	   			topologyManagementProvidedService = (TopologyManagementProvidedService) context.PopObject();
+	   		}
 	   		switch (context.ExecutionPosition)
 		   {
-			   case -1:
+			   case 0:
 				   if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
 				   
 				   DbC.RequireParameterNotNull(this, call);
@@ -61,19 +66,16 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 					   // Yield before waiting so the sequence can be suspended here;
 					   // WaitForResponse(1) decides whether the answer is already available.
 					   context.Yield();
-					   // If the answer is already there, the result is handled in this same
-					   // invocation instead of waiting for the next one.
+					   // While the response is pending the locals are saved and the sequence is
+					   // resumed later at position 1; otherwise the result is handled right away.
 					   if(context.WaitForResponse(1))
 					   {
-						   goto case 1;
+						   context.PushObject(topologyManagementProvidedService);
+						   context.PushObject(dtmReference);
+						   return;
 					   }
-					   else
-					   {
-						   // Otherwise the sequence stops after the yield and is resumed later at
-						   // position 1, when the response has arrived.
-						   context.BreakAfterYield = true;
-					   }
-					   break;
+					   context.BreakAfterYield = true;
+					   goto case 1;
 				   }
 				   else
 				   {
@@ -118,7 +120,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 				   context.ExecutionState = SequenceContext.SequenceExecutionState.Finishing;
 				   break;
 			   default:
-				   // Positions below -1 mean the sequence never started, and positions above 1
+				   // Positions below 0 mean the sequence never started, and positions above 1
 				   // mean it has already run to the end.
 				   if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
 				   throw new ExecutionFinishedException();
@@ -148,9 +150,10 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 	   public void Sequence_Action_GetDtmParametersRequest_Impl(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
 	   {
 	   		TopologyManagementProvidedService provisionedTopologyManagementService = null;
+	   		if (context.ExecutionPosition == 1) provisionedTopologyManagementService = (TopologyManagementProvidedService) context.PopObject();
 	   		switch (context.ExecutionPosition)
 		   {
-			   case -1:
+			   case 0:
 				   if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) 
 				   {
 				   		System.Diagnostics.Debugger.Break();
@@ -178,17 +181,15 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 				   
 				   _FdtOutgoingCallAdapter.DtmCallbacks.GetDtmParametersRequest(nestedHandleObject, context.RequestIdentifier, setDtmInstance, valueFormatSettings);
 				   context.Yield();
-					// A response that is already available is processed immediately; otherwise the
-					// sequence resumes at position 1.
+					// While the response is pending the service is saved and the sequence resumes
+					// at position 1; otherwise the result is processed immediately.
 					if(context.WaitForResponse(1))
 					{
-						goto case 1;
+						context.PushObject(provisionedTopologyManagementService);
+						return;
 					}
-					else
-					{
-						context.BreakAfterYield = true;
-						break;
-					}
+					context.BreakAfterYield = true;
+					goto case 1;
 			   case 1:
 				   if(AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
 				   bool getDtmParametersDone = context.ExecutionResult.IsSuccessful();
@@ -245,9 +246,10 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 	   public void Sequence_Action_SetDtmParametersRequest_Impl(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
 	   {
 	   		TopologyManagementProvidedService provisionedTopologyManagementService = null;
+	   		if (context.ExecutionPosition == 1) provisionedTopologyManagementService = (TopologyManagementProvidedService) context.PopObject();
 	   		switch (context.ExecutionPosition)
 		   {
-			   case -1:
+			   case 0:
 				   if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
 				   
 				   DbC.RequireParameterNotNull(this, call);
@@ -275,13 +277,11 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 				   context.Yield();
 					if(context.WaitForResponse(1))
 					{
-						goto case 1;
+						context.PushObject(provisionedTopologyManagementService);
+						return;
 					}
-					else
-					{
-						context.BreakAfterYield = true;
-						break;
-					}
+					context.BreakAfterYield = true;
+					goto case 1;
 			   case 1:
 				   if(AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
 				   // A successful transport result only means the driver answered; whether the
