@@ -748,7 +748,7 @@ namespace PrireLin.Frameworks.BaseModules
 			if (suspended) {
 				// Push order must mirror the pop order at the start of this method. serviceIndex
 				// goes last so it comes out first.
-				context.PushObject((object)dynamicServices);
+				context.PushObject(dynamicServices);
 				context.PushObject(requiredServices);
 				context.PushObject(dynamicService);
 				context.PushObject(openPortResponse);

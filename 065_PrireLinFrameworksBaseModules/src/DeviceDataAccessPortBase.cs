@@ -305,9 +305,9 @@ namespace PrireLin.Frameworks.BaseModules
                 context.PushObject(data);
                 context.PushObject(ddr2);
                 context.PushObject(attribute2);
-                context.PushObject((object)temp3_1_array);
+                context.PushObject(temp3_1_array);
                 context.PushObject(temp4);
-                context.PushObject((object)temp2_1_array);
+                context.PushObject(temp2_1_array);
                 context.PushObject(temp3);
                 context.SequenceParameters[0] = parameters;
                 return;

@@ -1640,7 +1640,7 @@ namespace PrireLin.Frameworks.BaseModules
             context.PushObject(loader);
             context.PushObject(duplicateSessionInitData);
             context.PushObject(requiredServices);
-            context.PushObject((object)serviceNames);
+            context.PushObject(serviceNames);
             ((object[])(context.SequenceParameters))[0] = port;
         }
 
@@ -1790,7 +1790,7 @@ namespace PrireLin.Frameworks.BaseModules
             return;
 
         ResumeStateMachine:
-            context.PushObject((object)serviceNames);
+            context.PushObject(serviceNames);
             ((object[])(context.SequenceParameters))[0] = port;
         }
 
@@ -2322,7 +2322,7 @@ namespace PrireLin.Frameworks.BaseModules
 
         ResumeStateMachine:
             context.PushObject(requiredServices);
-            context.PushObject((object)serviceNames);
+            context.PushObject(serviceNames);
         }
 
 
@@ -2407,7 +2407,7 @@ namespace PrireLin.Frameworks.BaseModules
             return;
 
         ResumeStateMachine:
-            context.PushObject((object)serviceNames);
+            context.PushObject(serviceNames);
         }
 
 
@@ -2521,7 +2521,7 @@ namespace PrireLin.Frameworks.BaseModules
             context.PushObject(handle);
             context.PushObject(openResponse);
             context.PushObject(ondemand);
-            context.PushObject((object)localParameters);
+            context.PushObject(localParameters);
         }
 
         [SequenceImplementationFound()]

@@ -409,7 +409,7 @@ namespace PrireLin.Frameworks.BaseModules
         PostCall0:
             context.PushObject(errorEncountered);
             context.PushObject(postHookArgs);
-            context.PushObject((object)deviceDataObjects);
+            context.PushObject(deviceDataObjects);
             context.PushObject(fileDataObject);
             context.PushObject(writeDataResult);
             context.PushObject(touchedParameters);
@@ -421,11 +421,11 @@ namespace PrireLin.Frameworks.BaseModules
             context.PushObject(message1);
             context.PushObject(title2);
             context.PushObject(message2);
-            context.PushObject((object)GEN30);
+            context.PushObject(GEN30);
             context.PushObject(GEN31);
-            context.PushObject((object)GEN32);
+            context.PushObject(GEN32);
             context.PushObject(GEN33);
-            context.PushObject((object)RetVal);
+            context.PushObject(RetVal);
 
             return;
         }

@@ -365,7 +365,7 @@ namespace PrireLin.Frameworks.BaseModules
             {
                 context.PushObject(communicationError);
                 context.PushObject(args);
-                context.PushObject((object)dataObjects);
+                context.PushObject(dataObjects);
                 return true;
             }
             context.BreakAfterYield = true;

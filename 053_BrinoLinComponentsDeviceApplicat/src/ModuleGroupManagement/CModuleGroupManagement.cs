@@ -272,7 +272,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleGroupManagement
 							context.Yield();
 							if(context.WaitForResponse(1))
 							{
-								context.PushObject((object)moduleGroup);
+								context.PushObject(moduleGroup);
 								context.PushObject(moduleNotAliveF);
 								return;
 							}
@@ -393,7 +393,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleGroupManagement
 
 			// Saved on every suspend from positions 2 to 6 as well; the values are only used again
 			// at position 1.
-			context.PushObject((object)moduleGroup);
+			context.PushObject(moduleGroup);
 			context.PushObject(moduleNotAliveF);
 		}
 

@@ -307,7 +307,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleInformation
 			                {
 			                    // Save parameters to context on wait
 			                    context.PushObject(modRevision);
-			                    context.PushObject((object)aModuleNames);
+			                    context.PushObject(aModuleNames);
 			                    context.PushObject(i);
 			                    context.PushObject(ModuleName);
 			                    context.PushObject(moduleLifetimeClient);

@@ -1194,7 +1194,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			_2:
 
 			// pack stack variables 
-			context.PushObject((object)parameters);
+			context.PushObject(parameters);
 
 			context.SequenceParameters[0] = SingleStep;
 
@@ -1367,8 +1367,8 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			context.PushObject(oldState);
 			context.PushObject(success);
 			context.PushObject(ModInfo_1_Value);
-			context.PushObject((object)parameters);
-			context.PushObject((object)parameters2);
+			context.PushObject(parameters);
+			context.PushObject(parameters2);
 
 			context.SequenceParameters[0] = SingleStep;
 
@@ -1532,8 +1532,8 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			context.PushObject(oldState);
 			context.PushObject(success);
 			context.PushObject(ModInfo_1_Value);
-			context.PushObject((object)parameters);
-			context.PushObject((object)parameters2);
+			context.PushObject(parameters);
+			context.PushObject(parameters2);
 
 			context.SequenceParameters[0] = SingleStep;
 
@@ -1694,8 +1694,8 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			context.PushObject(oldState);
 			context.PushObject(success);
 			context.PushObject(ModInfo_1_Value);
-			context.PushObject((object)parameters);
-			context.PushObject((object)parameters2);
+			context.PushObject(parameters);
+			context.PushObject(parameters2);
 
 			context.SequenceParameters[0] = SingleStep;
 
@@ -1858,8 +1858,8 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			context.PushObject(oldState);
 			context.PushObject(success);
 			context.PushObject(ModInfo_1_Value);
-			context.PushObject((object)parameters);
-			context.PushObject((object)parameters2);
+			context.PushObject(parameters);
+			context.PushObject(parameters2);
 
 			context.SequenceParameters[0] = SingleStep;
 
@@ -2018,7 +2018,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			context.PushObject(oldState);
 			context.PushObject(success);
 			context.PushObject(ModInfo_1_Value);
-			context.PushObject((object)parameters);
+			context.PushObject(parameters);
 
 			context.SequenceParameters[0] = SingleStep;
 
@@ -2212,7 +2212,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			context.PushObject(oldState);
 			context.PushObject(success);
 			context.PushObject(ModInfo_1_Value);
-			context.PushObject((object)parameters);
+			context.PushObject(parameters);
 
 			context.SequenceParameters[0] = SingleStep;
 

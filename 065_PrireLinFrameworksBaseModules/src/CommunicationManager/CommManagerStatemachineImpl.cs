@@ -453,7 +453,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
           Sequence_WaitForPendingTransactionResponses(context.NewChild(), pendingHandles[pendingIndex]);
           if (Suspend(context, 1))
           {
-            context.PushObject((object)pendingHandles);
+            context.PushObject(pendingHandles);
             context.PushObject(pendingIndex);
             return;
           }

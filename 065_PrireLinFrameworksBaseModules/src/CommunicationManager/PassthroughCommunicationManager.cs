@@ -101,7 +101,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
                     // The state is saved before returning so that the re-entry call sees the same
                     // client, handle, lock key and transactions. The slot order must match this
                     // method's parameter order after the context.
-                    context.PushObject((object)transformedTransactions);
+                    context.PushObject(transformedTransactions);
                     context.SequenceParameters[0] = client;
                     context.SequenceParameters[1] = handle;
                     context.SequenceParameters[2] = lockKey;
@@ -316,7 +316,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
                 {
                     // The push happens only on the suspending path, which matches the pop done on
                     // re-entry at position 1.
-                    context.PushObject((object)transformedDeviceParameters);
+                    context.PushObject(transformedDeviceParameters);
                     context.SequenceParameters[0] = client;
                     context.SequenceParameters[1] = handle;
                     context.SequenceParameters[2] = clientRef;
@@ -357,7 +357,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
                 context.Yield();
                 if (context.WaitForResponse(1))
                 {
-                    context.PushObject((object)transformedDeviceParameters);
+                    context.PushObject(transformedDeviceParameters);
                     context.SequenceParameters[0] = client;
                     context.SequenceParameters[1] = handle;
                     context.SequenceParameters[2] = clientRef;

@@ -616,7 +616,7 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
               if (context.WaitForResponse(1))
               {
                  // Store the local variables back to context
-                 context.PushObject((object) clientRefs);
+                 context.PushObject(clientRefs);
                  // Store the parameters back to context
                  context.SequenceParameters[0] = clientRefList;
                  return;

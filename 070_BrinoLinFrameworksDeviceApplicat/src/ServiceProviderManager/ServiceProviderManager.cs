@@ -231,12 +231,12 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 context.PushObject(packed);
                 context.PushObject(mainId);
                 context.PushObject(profileName);
-                context.PushObject((object)reqServices);
+                context.PushObject(reqServices);
                 context.PushObject(reqServicesData);
                 context.PushObject(wasInitialized);
                 context.PushObject(portIsActivated);
-                context.PushObject((object)debugObjArray);
-                context.PushObject((object)debugObjArray1);
+                context.PushObject(debugObjArray);
+                context.PushObject(debugObjArray1);
             }
 
             // Execute Sequence from current position
@@ -478,10 +478,10 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
 
             void SaveExecutionState()
             {
-                context.PushObject((object)codiaPorts);
+                context.PushObject(codiaPorts);
                 context.PushObject(i);
                 context.PushObject(codiaPort);
-                context.PushObject((object)reqServices);
+                context.PushObject(reqServices);
                 context.PushObject(openPortIds);
                 context.PushObject(j);
                 context.PushObject(portId);
@@ -592,7 +592,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
 
             void SaveExecutionState()
             {
-                context.PushObject((object)codiaPorts);
+                context.PushObject(codiaPorts);
                 context.PushObject(i);
                 context.PushObject(codiaPort);
                 context.PushObject(openPortIds);
@@ -601,8 +601,8 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 context.PushObject(portConnectServer);
                 context.PushObject(wasInitialized);
                 context.PushObject(portIsActivated);
-                context.PushObject((object)debugObjArray);
-                context.PushObject((object)debugObjArray1);
+                context.PushObject(debugObjArray);
+                context.PushObject(debugObjArray1);
             }
 
             // Execute Sequence from current position
@@ -722,7 +722,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
 
             void SaveExecutionState()
             {
-                context.PushObject((object)codiaPorts);
+                context.PushObject(codiaPorts);
                 context.PushObject(i);
                 context.PushObject(codiaPort);
                 context.PushObject(openPortIds);
@@ -732,8 +732,8 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 context.PushObject(wasInitialized);
                 context.PushObject(portIsActivated);
                 context.PushObject(isDeactivating);
-                context.PushObject((object)debugObjArray);
-                context.PushObject((object)debugObjArray1);
+                context.PushObject(debugObjArray);
+                context.PushObject(debugObjArray1);
             }
 
             // Execute Sequence from current position
@@ -1054,9 +1054,9 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 context.PushObject(getServiceResponse);
                 context.PushObject(abstractServer);
                 context.PushObject(serviceClient);
-                context.PushObject((object)debugObjArray);
-                context.PushObject((object)debugObjArray2);
-                context.PushObject((object)debugObjArray1);
+                context.PushObject(debugObjArray);
+                context.PushObject(debugObjArray2);
+                context.PushObject(debugObjArray1);
                 context.SequenceParameters[0] = ReqServices;
                 context.SequenceParameters[1] = PortConnectServer;
                 context.SequenceParameters[2] = ThisPortProvidedPortId;
@@ -1263,8 +1263,8 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 context.PushObject(i);
                 context.PushObject(closePortResponse);
                 context.PushObject(serviceClient);
-                context.PushObject((object)debugObjArray);
-                context.PushObject((object)debugObjArray1);
+                context.PushObject(debugObjArray);
+                context.PushObject(debugObjArray1);
                 context.PushObject(clientIter);
                 context.PushObject(deltaEnum);
                 context.SequenceParameters[0] = ReqServices;
@@ -1454,13 +1454,13 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 context.PushObject(connectMainPort);
                 context.PushObject(resourceManager);
                 context.PushObject(profileName);
-                context.PushObject((object)reqServices);
+                context.PushObject(reqServices);
                 context.PushObject(reqServicesData);
                 context.PushObject(wasInitialized);
                 context.PushObject(portIsActivated);
-                context.PushObject((object)debugObjArray);
-                context.PushObject((object)debugObjArray1);
-                context.PushObject((object)debugObjArray2);
+                context.PushObject(debugObjArray);
+                context.PushObject(debugObjArray1);
+                context.PushObject(debugObjArray2);
                 context.SequenceParameters[0] = RequesterModuleId;
                 context.SequenceParameters[1] = PortName;
                 context.SequenceParameters[2] = portInitData;
@@ -1647,13 +1647,13 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 context.PushObject(connectMainPortClient);
                 context.PushObject(resourceManager);
                 context.PushObject(profileName);
-                context.PushObject((object)reqServices);
+                context.PushObject(reqServices);
                 context.PushObject(reqServicesData);
                 context.PushObject(wasInitialized);
                 context.PushObject(portIsActivated);
-                context.PushObject((object)debugObjArray);
-                context.PushObject((object)debugObjArray_1);
-                context.PushObject((object)debugObjArray1);
+                context.PushObject(debugObjArray);
+                context.PushObject(debugObjArray_1);
+                context.PushObject(debugObjArray1);
                 context.SequenceParameters[0] = RequesterModuleId;
                 context.SequenceParameters[1] = ProviderPortName;
                 context.SequenceParameters[2] = PortInit;
@@ -1817,9 +1817,9 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 context.PushObject(wasInitialized);
                 context.PushObject(portIsActivated);
                 context.PushObject(portConnectServer);
-                context.PushObject((object)reqServices);
-                context.PushObject((object)debugObjArray);
-                context.PushObject((object)debugObjArray1);
+                context.PushObject(reqServices);
+                context.PushObject(debugObjArray);
+                context.PushObject(debugObjArray1);
                 context.SequenceParameters[0] = PortId;
             }
 

@@ -300,7 +300,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemac
 			  context.Yield();
 			  if (context.WaitForResponse(1)) {
 			    context.PushObject(e);
-			    context.PushObject((object)args);
+			    context.PushObject(args);
 			    return;
 			  }
 			  context.BreakAfterYield=true;
@@ -361,7 +361,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemac
 			  context.Yield();
 			  if (context.WaitForResponse(1)) {
 			    context.PushObject(e);
-			    context.PushObject((object)args);
+			    context.PushObject(args);
 			    ((object[])context.SequenceParameters)[0]=requestId;
 			    return;
 			  }

@@ -524,7 +524,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.Persistence
 			context.PushObject(data);
 			context.PushObject(stream);
 			context.PushObject(xw);
-			context.PushObject((object)moduleNames);
+			context.PushObject(moduleNames);
 			context.PushObject(i);
 			context.PushObject(moduleName);
 			context.PushObject(dataVersion);
@@ -533,7 +533,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.Persistence
 			context.PushObject(encoding);
 			context.PushObject(size);
 			context.PushObject(enc);
-			context.PushObject((object)collectedResults);
+			context.PushObject(collectedResults);
 		}
 
 		[SequenceImplementationFound]private void Sequence_GetPersistentData_Proxy_F181B96B(SequenceContext context) {

@@ -890,8 +890,8 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
             // on resume.
             if( suspended )
             {
-                context.PushObject( (object) writeObjects );
-                context.PushObject( (object) parameters );
+                context.PushObject(writeObjects );
+                context.PushObject(parameters );
                 context.PushObject( paramsIndex );
                 context.PushObject( writeObject );
                 context.PushObject( deviceValue );
@@ -901,7 +901,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 context.PushObject( paramCount );
                 context.PushObject( devReq );
                 context.PushObject( desc );
-                context.PushObject( (object) devDescriptions );
+                context.PushObject(devDescriptions );
                 context.PushObject( resultCount );
                 context.PushObject( dataObject );
                 context.SequenceParameters[ 0 ] = dataObjects;
@@ -1215,7 +1215,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 context.Yield();
                 if( context.WaitForResponse(1) )
                 {
-                    context.PushObject( (object) dataObjects );
+                    context.PushObject(dataObjects );
                     context.SequenceParameters[ 0 ] = dataObject;
                     return;
                 }
@@ -1321,7 +1321,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 context.Yield();
                 if( context.WaitForResponse(1) )
                 {
-                    context.PushObject((object) dataObjects);
+                    context.PushObject(dataObjects);
                     context.SequenceParameters[ 0 ] = dataObject;
                     return;
                 }
@@ -1378,7 +1378,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 context.Yield();
                 if( context.WaitForResponse(1) )
                 {
-                    context.PushObject( (object) dataObjects );
+                    context.PushObject(dataObjects );
                     context.SequenceParameters[ 0 ] = dataObject;
                     return;
                 }
@@ -1438,7 +1438,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 context.Yield();
                 if( context.WaitForResponse(1) )
                 {
-                    context.PushObject( (object) objects );
+                    context.PushObject(objects );
                     context.SequenceParameters[ 0 ] = clientRef;
                     context.SequenceParameters[ 1 ] = dataObjects;
                     return;
@@ -1779,8 +1779,8 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                     if( context.WaitForResponse(1) )
                     {
                         context.PushObject(result);
-                        context.PushObject((object) dataObjectValues);
-                        context.PushObject((object) devParams);
+                        context.PushObject(dataObjectValues);
+                        context.PushObject(devParams);
                         context.PushObject(clientIdStart);
                         context.PushObject(paramIndex);
                         context.PushObject(dataObject);
@@ -2105,9 +2105,9 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
             if (suspended)
             {
                 context.PushObject(result);
-                context.PushObject((object) dataObjectsToDo);
+                context.PushObject(dataObjectsToDo);
                 context.PushObject(clientIdStart);
-                context.PushObject((object) devParams);
+                context.PushObject(devParams);
                 context.PushObject(paramIndex);
                 context.PushObject(dataObject);
                 context.PushObject(value);
@@ -2117,7 +2117,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 context.PushObject(devReq);
                 context.PushObject(desc);
                 context.PushObject(dataObject2);
-                context.PushObject((object) objects);
+                context.PushObject(objects);
                 context.PushObject(resultCount);
                 context.SequenceParameters[ 0 ] = clientRef;
                 context.SequenceParameters[ 1 ] = dataObjects;
@@ -2243,7 +2243,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                     context.PushObject(deviceParameters);
                     context.PushObject(dataObject);
                     context.PushObject(dataObjectDescription);
-                    context.PushObject((object) dataObjList);
+                    context.PushObject(dataObjList);
                     context.PushObject(dataObject2);
                     context.PushObject(dataObjectDescription2);
                     context.SequenceParameters[ 0 ] = dataObjects;

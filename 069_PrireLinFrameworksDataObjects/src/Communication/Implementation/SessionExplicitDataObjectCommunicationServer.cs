@@ -133,8 +133,8 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 			// popped last.
 			if (waitingForResponse)
 			{
-				context.PushObject((object) checkedObjects);
-				context.PushObject((object) requestObjects);
+				context.PushObject(checkedObjects);
+				context.PushObject(requestObjects);
 				context.SequenceParameters[0] = dataObject;
 				return;
 			}
@@ -213,8 +213,8 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 
 			if (waitingForResponse)
 			{
-				context.PushObject((object) checkedObjects);
-				context.PushObject((object) requestObjects);
+				context.PushObject(checkedObjects);
+				context.PushObject(requestObjects);
 				context.SequenceParameters[0] = dataObject;
 				return;
 			}
@@ -297,9 +297,9 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 
 			if (waitingForResponse)
 			{
-				context.PushObject((object) checkedObjects);
-				context.PushObject((object) requestObjects);
-				context.PushObject((object) sessionObject);
+				context.PushObject(checkedObjects);
+				context.PushObject(requestObjects);
+				context.PushObject(sessionObject);
 				context.SequenceParameters[0] = dataObject;
 				return;
 			}
@@ -527,19 +527,19 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 			if (waitingForResponse)
 			{
 				context.PushObject(responseCode);
-				context.PushObject((object) values);
-				context.PushObject((object) masterObjects);
+				context.PushObject(values);
+				context.PushObject(masterObjects);
 				context.PushObject(i);
 				context.PushObject(sessionObject);
 				context.PushObject(masterObject);
-				context.PushObject((object) responseValues);
+				context.PushObject(responseValues);
 				context.PushObject(response);
 				context.PushObject(j);
 				context.PushObject(resValue);
 				context.PushObject(resNewdataObject);
 				context.PushObject(resNewvalue);
 				context.PushObject(resValues);
-				context.PushObject((object) resResponses);
+				context.PushObject(resResponses);
 				context.SequenceParameters[0] = clientRef;
 				context.SequenceParameters[1] = sessionObjects;
 				context.SequenceParameters[2] = multiple;
@@ -690,7 +690,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 			if (waitingForResponse)
 			{
 				context.PushObject(responseCode);
-				context.PushObject((object) masterObjects);
+				context.PushObject(masterObjects);
 				context.PushObject(i);
 				context.PushObject(sessionObject);
 				context.PushObject(dataObjectReferenceValue);
@@ -772,7 +772,7 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 
 			if (waitingForResponse)
 			{
-				context.PushObject((object) masterObjects);
+				context.PushObject(masterObjects);
 				context.PushObject(i);
 				context.PushObject(sessionObject);
 				context.PushObject(objectName);

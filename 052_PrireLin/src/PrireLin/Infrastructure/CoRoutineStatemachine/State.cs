@@ -349,7 +349,7 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 				context.PushObject(result);
 				context.PushObject(enumerator);
 				context.PushObject(transition);
-				context.PushObject((object)resultArgs);
+				context.PushObject(resultArgs);
 
 				context.SequenceParameters[0] = origin;
 				context.SequenceParameters[1] = eventID;
@@ -587,7 +587,7 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 					if ( context.WaitForResponse(waitPosition) )
 					{
 						// Wait for execution of a sequence
-						context.PushObject((object)result);
+						context.PushObject(result);
 						return;
 					}
 					context.BreakAfterYield = true;
@@ -651,7 +651,7 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 				{
 					// The result is still null here, but it is pushed anyway so the pop at the top
 					// of any resumed run always has one object to take.
-					context.PushObject((object)result);
+					context.PushObject(result);
 					return;
 				}
 				context.BreakAfterYield = true;
@@ -674,7 +674,7 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 
 					if ( context.WaitForResponse(2) )
 					{
-						context.PushObject((object)result);
+						context.PushObject(result);
 						return;
 					}
 					context.BreakAfterYield = true;
@@ -736,7 +736,7 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 
 				if ( context.WaitForResponse(1) )
 				{
-					context.PushObject((object)result);
+					context.PushObject(result);
 					return;
 				}
 				context.BreakAfterYield = true;
@@ -759,7 +759,7 @@ namespace PrireLin.Infrastructure.CoRoutineStatemachine
 
 					if ( context.WaitForResponse(2) )
 					{
-						context.PushObject((object)result);
+						context.PushObject(result);
 						return;
 					}
 					context.BreakAfterYield = true;
