@@ -11,7 +11,6 @@ using IxmeLix5;
 
 using PWID.Interfaces;
 using PWBaseAddin.BaseControls;
-using PWBaseAddin.Enumerations;
 using PWBaseAddin.TopologyScan.Classes;
 using PWBaseAddin.TopologyScan.Classes.Issues;
 using PWTopologyScan.Controls;
@@ -319,7 +318,7 @@ namespace PWTopologyScan
             // ctrlTopologyScan
             // 
             this.Controls.Add(this.splitContainer);
-            this.Name = "ctrlTopologyScan";
+            ((System.Windows.Forms.Control)this).Name = "ctrlTopologyScan";
             this.Size = new System.Drawing.Size(589, 491);
             this.splitContainer.Panel1.ResumeLayout(false);
             this.splitContainer.Panel2.ResumeLayout(false);

@@ -101,6 +101,8 @@ namespace PWTopologyScan.Controls
 			int count;
 
 
+			// A resize from the base's layout comes before this control's own InitializeComponent.
+			if (lblScanPath == null) return;
 			path = m_ScanPath;
 			// Paths of 8 characters or fewer are shown unchanged.
 			if (path.Length > 8)

@@ -12,7 +12,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using IxmeLix.GridControl.Controls.Grid;
 using IxmeLix.GridControl.Classes;
-using IxmeLix.GridControl.Classes.Value;
 
 
 

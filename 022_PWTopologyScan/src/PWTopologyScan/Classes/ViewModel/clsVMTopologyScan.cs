@@ -13,7 +13,6 @@ using PWBaseAddin.TopologyScan.ComDtm;
 using PWID.Enumerations;
 using PWID.EventArgs;
 using PWID.Interfaces;
-using PWTopologyScan.Classes.Stream;
 using IxmeLix.Language.Classes;
 using IxmeLix.WPF.Classes.Action;
 using IxmeLix.WPF.Classes.Data;
@@ -857,7 +856,7 @@ namespace PWTopologyScan.Classes.ViewModel
                 {
                   // State filters list every node state except ScanActive. A state without a
                   // matching language item falls back to NodeStateScanActive's text.
-                  enumLangItem langitem = ("NodeState" + state.ToString()).ParseEnum<enumLangItem>(enumLangItem.NodeStateScanActive);
+                  enumLangItem langitem = ToolFunctions.ParseEnum("NodeState" + state.ToString(), enumLangItem.NodeStateScanActive);
                   filterlist.Add(
                     langitem.ToString(),
                     new clsColumnFilterItem(
@@ -1074,7 +1073,7 @@ namespace PWTopologyScan.Classes.ViewModel
           }
           if (wndGetSearchText.FactoryShowDialog(
             Window.GetWindow(element),
-            GetString(("Column" + columnindex.ToString()).ParseEnum(enumLangItem.ColumnAddress)),
+            GetString(ToolFunctions.ParseEnum("Column" + columnindex.ToString(), enumLangItem.ColumnAddress)),
             ref searchtext)
           )
           {
