@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using Jigfdt.Fdt100;
+
+namespace PnioComm.Tests
+{
+    /// <summary>
+    /// The frame's container as the communication DTM sees it, with the project's topology: the child
+    /// DTMs below its channel, by system tag. It grants every lock and records the events.
+    /// </summary>
+    internal sealed class ProjectFrame : IFdtContainer, IDtmEvents, IFdtTopology, IDtmScanEvents
+    {
+        public readonly List<string> Events = new List<string>();
+        public readonly Dictionary<string, IDtm> Children = new Dictionary<string, IDtm>();
+
+        public string GetXmlSchemaPath() => string.Empty;
+        public bool LockDataSet(string systemTag) { Events.Add("Lock"); return true; }
+        public bool UnlockDataSet(string systemTag) { Events.Add("Unlock"); return true; }
+        public bool SaveRequest(string systemTag) { Events.Add("Save"); return true; }
+
+        public void OnOnlineStateChanged(string systemTag, bool onlineState) => Events.Add("Online " + onlineState);
+        public void OnParameterChanged(string systemTag, string parameter) => Events.Add("ParameterChanged");
+        public void OnPreparedToRelease(string systemTag) => Events.Add("PreparedToRelease");
+        public void OnPreparedToReleaseCommunication(string systemTag) => Events.Add("PreparedToReleaseCommunication");
+        public void OnApplicationClosed(string invokeId) => Events.Add("ApplicationClosed");
+        public void OnChannelFunctionChanged(string systemTag, string channelPath) => Events.Add("ChannelFunctionChanged");
+        public void OnDownloadFinished(string invokeId, bool success) => Events.Add("DownloadFinished " + success);
+        public void OnErrorMessage(string systemTag, string errorMessage) => Events.Add("Error " + errorMessage);
+        public void OnFunctionChanged(string systemTag) => Events.Add("FunctionChanged");
+        public void OnInvokedFunctionFinished(string invokeId, bool success) => Events.Add("InvokedFunctionFinished " + success);
+        public void OnPrint(string systemTag, string functionCall) => Events.Add("Print " + functionCall);
+        public void OnProgress(string systemTag, string title, short percent, bool show) => Events.Add("Progress");
+        public void OnScanResponse(string invokeId, string response) => Events.Add("ScanResponse " + response);
+        public void OnUploadFinished(string invokeId, bool success) => Events.Add("UploadFinished " + success);
+        public void OnScanHardwareResponse(string invokeId, string response) => Events.Add("ScanHardwareResponse " + response);
+
+        public string GetChildNodes(string parentSystemTag, string channelPath)
+        {
+            string tags = string.Empty;
+            foreach (string tag in Children.Keys)
+                tags += "<DtmSystemTag systemTag=\"" + tag + "\"/>";
+            return "<FDT xmlns=\"x-schema:DTMSystemTagListSchema.xml\"><DtmSystemTags>" + tags + "</DtmSystemTags></FDT>";
+        }
+
+        public string GetParentNodes(string childSystemTag) => "<FDT xmlns=\"x-schema:DTMSystemTagListSchema.xml\"><DtmSystemTags/></FDT>";
+        public string GetDtmInfoList() => "<FDT xmlns=\"x-schema:DTMInfoListSchema.xml\"><DtmInfoList/></FDT>";
+
+        public IDtm GetDtmForSystemTag(string systemTag)
+        {
+            Events.Add("GetDtm " + systemTag);
+            IDtm dtm;
+            return Children.TryGetValue(systemTag, out dtm) ? dtm : null;
+        }
+
+        public bool ReleaseDtmForSystemTag(string systemTag) { Events.Add("ReleaseDtm " + systemTag); return true; }
+        public string CreateChild(string deviceType, string channelPath) { Events.Add("CreateChild " + deviceType); return null; }
+        public bool DeleteChild(string systemTag, string channelPath) { Events.Add("DeleteChild " + systemTag); return true; }
+    }
+}
