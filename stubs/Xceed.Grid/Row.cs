@@ -210,11 +210,32 @@ namespace Xceed.Grid
 						foreach (Cell candidate in template.cells)
 							if (candidate.FieldName != null && candidate.FieldName == column.FieldName)
 								templateCell = candidate;
-					cell = templateCell != null ? templateCell.CloneFor(this, column) : CreateCell(column);
+					cell = templateCell != null ? templateCell.CloneFor(this, column) : template != null ? template.CreateCell(column).CloneFor(this, column) : CreateCell(column);
 					cell.Attach(this, column);
 				}
 				cell.SetGridControl(grid);
 				cells.Items.Add(cell);
+			}
+		}
+
+		/// <summary>
+		/// Binds the cells of a template row (which stays outside the grid) to the grid's columns of their field
+		/// names, as the designer's cells are bound when the grid's initialization ends.
+		/// </summary>
+		internal void BindTemplateCells(ColumnList columns)
+		{
+			foreach (Cell cell in cells)
+			{
+				if (cell.ParentColumn != null || cell.FieldName == null)
+					continue;
+				foreach (Column column in columns)
+				{
+					if (column.FieldName == cell.FieldName)
+					{
+						cell.Attach(this, column);
+						break;
+					}
+				}
 			}
 		}
 

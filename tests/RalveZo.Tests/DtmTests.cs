@@ -7,7 +7,7 @@ namespace RalveZo.Tests
 {
     public class DtmTests
     {
-        private static RalveZo.Dtm.RalveZo StartNew(TestFrame frame = null)
+        internal static RalveZo.Dtm.RalveZo StartNew(TestFrame frame = null)
         {
             RalveZo.Dtm.RalveZo dtm = new RalveZo.Dtm.RalveZo();
             XmlDocument information = new XmlDocument();
@@ -54,7 +54,7 @@ namespace RalveZo.Tests
             XmlElement device = (XmlElement)parameters.SelectSingleNode("//*[local-name()='DtmDevice']");
             device.SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", "TIC-4711");
             Assert.True(((IDtmParameter)dtm).SetParameters("FDT", parameters.OuterXml));
-            Assert.Contains("Lock", frame.Events);
+            Assert.Contains("Lock", frame.Events.ToArray()); // a copy: the host's threads may still add events
 
             PropertyBag bag = new PropertyBag();
             ((Jigfdt.COMInterop.UCOMIPersistPropertyBag)dtm).Save(bag, true, true);

@@ -29,21 +29,33 @@ namespace RalveZo.Tests
     /// </summary>
     public sealed class GuiHost<TGui> : IDisposable where TGui : BaseForm, new()
     {
-        public readonly SystemOfflineDeviceModel Device;
-        public readonly SystemOfflineSession Session;
+        public readonly PrireLin.Frameworks.DataObjects.DefaultTrees.OfflineDeviceModelBase Device;
+        public readonly PrireLin.Frameworks.DataObjects.DefaultTrees.OfflineSessionBase Session;
         public readonly TGui Gui;
         public readonly Form Form;
         public CoDIAException ActivationResult;
         public readonly System.Collections.Generic.List<Exception> ControlExceptions = new System.Collections.Generic.List<Exception>();
 
         public GuiHost(Action<SystemOfflineSession> fill)
+            : this(new SystemOfflineDeviceModel(), new SystemOfflineSession(), DataObjectSession.SessionType.Offline, s => fill((SystemOfflineSession)s))
         {
-            Device = new SystemOfflineDeviceModel();
+        }
+
+        /// <summary>A screen of the online GUI port: the online session (or the firmware session) on the online device model.</summary>
+        public static GuiHost<TGui> Online(SystemOnlineSession sessionContainer, Action<SystemOnlineSession> fill)
+        {
+            return new GuiHost<TGui>(new SystemOnlineDeviceModel(), sessionContainer, DataObjectSession.SessionType.Online, s => fill((SystemOnlineSession)s));
+        }
+
+        private GuiHost(PrireLin.Frameworks.DataObjects.DefaultTrees.OfflineDeviceModelBase device, PrireLin.Frameworks.DataObjects.DefaultTrees.OfflineSessionBase sessionContainer,
+            DataObjectSession.SessionType type, Action<PrireLin.Frameworks.DataObjects.DefaultTrees.OfflineSessionBase> fill)
+        {
+            Device = device;
             Device.InitializeFull("RalveZo", false);
             Device.UserInformation.UserCapabilities.Value = PrireLin.DataTypes.EUserCapabilities.Full;
-            Session = new SystemOfflineSession();
+            Session = sessionContainer;
             Session.InitializeFull("RalveZoSession", true);
-            DataObjectSession session = new DataObjectSession(DataObjectSession.SessionType.Offline, Session.ToplevelTreenode);
+            DataObjectSession session = new DataObjectSession(type, Session.ToplevelTreenode);
             session.Connect(Device.ToplevelTreenode);
             Session.EnvironmentInformation.ModalDialogSetting.Value = PrireLin.DataTypes.EPrivateDialogSetting.UseFakeModal;
             fill(Session);

@@ -1,0 +1,81 @@
+using System.Reflection;
+using System.Windows.Forms;
+using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
+using PrireLin.Frameworks.GUIBase.BaseControls;
+using RalveZo.DeviceModel.Structure;
+using Xunit;
+
+namespace RalveZo.Tests
+{
+    /// <summary>The online screens on the online GUI port's sessions (the online session, the firmware session).</summary>
+    public class OnlineGuiTests
+    {
+        private static void AssertActivated<T>(GuiHost<T> host) where T : BaseForm, new()
+        {
+            Assert.True(host.ActivationResult == null || host.ActivationResult.IsSuccess());
+            Assert.False(host.Gui.IsDisposed);
+        }
+
+        private static object Member(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        /// <summary>The online screen activates and its navigation shows each channel by its tag.</summary>
+        [Fact]
+        public void OnlineScreenShowsTheChannelTags()
+        {
+            using (var host = GuiHost<RalveZo.Gui.Online.OnlineGui>.Online(new SystemOnlineSession(), s =>
+                s.AIFunctionBlock[2].StdBlockParameters.TAG_DESC.Value = "TT-103"))
+            {
+                AssertActivated(host);
+                Assert.Equal("TT-103", ((TaskItem)host.Field("taskitemChannel3")).Text);
+            }
+        }
+
+        /// <summary>The diagnosis screen's channel sections are bound per channel: channel 3's header is its tag.</summary>
+        [Fact]
+        public void DiagnosisScreenNamesEachChannelSection()
+        {
+            using (var host = GuiHost<RalveZo.Gui.Diagnosis.DiagnosisGui>.Online(new SystemOnlineSession(), s =>
+                s.AIFunctionBlock[2].StdBlockParameters.TAG_DESC.Value = "TT-103"))
+            {
+                AssertActivated(host);
+                object section = Member(host.Field("diagnosisChannel3"), "sectionChannel");
+                Assert.Equal("TT-103", ((dynamic)section).HeaderCaption.Text);
+                Assert.NotEqual("TT-103", ((dynamic)Member(host.Field("diagnosisChannel1"), "sectionChannel")).HeaderCaption.Text);
+            }
+        }
+
+        /// <summary>The measurement screen (its channel overview grid with a row per channel) activates on the online session.</summary>
+        [Fact]
+        public void MeasurementScreenActivates()
+        {
+            using (var host = GuiHost<RalveZo.Gui.Measurement.MeasurementGui>.Online(new SystemOnlineSession(), s => { }))
+            {
+                AssertActivated(host);
+            }
+        }
+
+        /// <summary>The simulation screen activates on the online session with its first channel's block.</summary>
+        [Fact]
+        public void SimulationScreenActivates()
+        {
+            using (var host = GuiHost<RalveZo.Gui.Simulate.SimulateGui>.Online(new SystemOnlineSession(), s => { }))
+            {
+                AssertActivated(host);
+                Assert.Equal("AIFunctionBlock[0]", ((dynamic)host.Field("panelSimulation")).DataPath.ToString());
+            }
+        }
+
+        /// <summary>The firmware update wizard activates on the firmware session.</summary>
+        [Fact]
+        public void FirmwareUpdateScreenActivates()
+        {
+            using (var host = GuiHost<RalveZo.Gui.FirmwareUpdate.FirmwareUpdateGui>.Online(new FirmwareSession(), s => { }))
+            {
+                AssertActivated(host);
+            }
+        }
+    }
+}
