@@ -48,17 +48,16 @@ namespace PrireLin.DataTypes
 			DIAGNOSIS = Diagnosis,
 			DiagnosisView = Diagnosis,
 			Measurement,
-			MeasurementView = Measurement,
 			Simulation,
-			SimulateView = Simulation,
 			Observe,
 			Force,
 			Configuration,
-			FirmwareUpdate,
-			PNPB_ONLINE,
-			PNPB_OFFLINE,
 			RALVEZO_Offline,
-			OTHERS,
+			// The PnpbDtm function manager's (086): its offline and online screens are FDT's offline and online
+			// parameterization, its topology scan and device commands no FDT standard function.
+			PNPB_ONLINE = OnlineParameterize,
+			PNPB_OFFLINE = OfflineParameterize,
+			OTHERS = Undefined,
 			// The Zenlavex function manager's (097) names for its diagnosis, offline and online screens.
 			AssetManagement = Diagnosis,
 			OfflineTool = OfflineParameterize,
@@ -66,7 +65,12 @@ namespace PrireLin.DataTypes
 			// The PnioComm function manager's (079): its offline screen is the offline parameterization, its
 			// topology scan no FDT standard function.
 			Offline_Frame = OfflineParameterize,
-			DTM_Frame = Undefined
+			DTM_Frame = Undefined,
+			// The Caltevia function manager's (046): its measurement and simulation screens are FDT's observe and
+			// force, its firmware update no FDT standard function.
+			MeasurementView = Observe,
+			SimulateView = Force,
+			FirmwareUpdate = Undefined
 		}
 
 		public readonly string InternalName;

@@ -1,0 +1,8 @@
+using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
+using PrireLin.Frameworks.GUIBaseModule;
+
+// The GUI module "Caltevia.Gui.Diagnosis" that the function manager's function names: the screen, connected through the GUI
+// framework's control port.
+[assembly: ModuleDefinition(
+	Control = typeof(Caltevia.Gui.Diagnosis.DiagnosisGui),
+	ControlPort = typeof(GuiBaseControlPort))]

@@ -1,0 +1,8 @@
+using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
+using PrireLin.Frameworks.GUIBaseModule;
+
+// The GUI module "Caltevia.Gui.Simulate" that the function manager's function names: the screen, connected through the GUI
+// framework's control port.
+[assembly: ModuleDefinition(
+	Control = typeof(Caltevia.Gui.Simulate.SimulateGui),
+	ControlPort = typeof(GuiBaseControlPort))]
