@@ -294,9 +294,10 @@ namespace Xceed.Grid
 				return string.Empty;
 			string format = parentColumn != null ? parentColumn.FormatSpecifier : null;
 			IFormattable formattable = value as IFormattable;
-			if (formattable != null && !string.IsNullOrEmpty(format))
-				return formattable.ToString(format, null);
-			return value.ToString();
+			string text = formattable != null && !string.IsNullOrEmpty(format) ? formattable.ToString(format, null) : value.ToString();
+			if (CellViewerManager != null)
+				CellViewerManager.QueryDisplayText(this, ref text);
+			return text;
 		}
 	}
 
@@ -359,6 +360,7 @@ namespace Xceed.Grid
 		private SortDirection sortDirection = SortDirection.None;
 		private CellViewerManager cellViewerManager;
 		private CellEditorManager cellEditorManager;
+		private bool cellEditorManagerSet;
 
 		public Column()
 		{
@@ -383,6 +385,7 @@ namespace Xceed.Grid
 			width = template.width;
 			cellViewerManager = template.cellViewerManager;
 			cellEditorManager = template.cellEditorManager;
+			cellEditorManagerSet = template.cellEditorManagerSet;
 		}
 
 		/// <summary>Sets the column's field name and data type (as the designer does).</summary>
@@ -505,10 +508,29 @@ namespace Xceed.Grid
 			}
 		}
 
+		/// <summary>
+		/// The editor of the column's cells; unless one is set, the editor of the column's data type (a text
+		/// editor, a check box for bool, none for images), made when first asked for.
+		/// </summary>
 		public CellEditorManager CellEditorManager
 		{
-			get { return cellEditorManager; }
-			set { cellEditorManager = value; }
+			get
+			{
+				if (!cellEditorManagerSet)
+				{
+					if (dataType == typeof(bool))
+						cellEditorManager = new CheckBoxEditor();
+					else if (!typeof(Image).IsAssignableFrom(dataType))
+						cellEditorManager = new TextEditor();
+					cellEditorManagerSet = true;
+				}
+				return cellEditorManager;
+			}
+			set
+			{
+				cellEditorManager = value;
+				cellEditorManagerSet = true;
+			}
 		}
 	}
 }

@@ -401,7 +401,11 @@ namespace Xceed.Grid
 		public DataRow DataRowTemplate
 		{
 			get { return dataRowTemplate; }
-			set { dataRowTemplate = value ?? new DataRow(); }
+			set
+			{
+				dataRowTemplate = value ?? new DataRow();
+				dataRowTemplate.BindTemplateCells(columns);
+			}
 		}
 
 		[DefaultValue(UIVirtualizationMode.Rows)]
@@ -481,7 +485,10 @@ namespace Xceed.Grid
 			if (batchInitialization > 0)
 				batchInitialization--;
 			if (batchInitialization == 0)
+			{
+				dataRowTemplate.BindTemplateCells(columns);
 				UpdateView();
+			}
 		}
 
 		/// <summary>Takes out every column, row and group.</summary>
@@ -561,6 +568,7 @@ namespace Xceed.Grid
 		internal void AttachColumn(Column column, int index)
 		{
 			column.SetGridControl(this);
+			dataRowTemplate.BindTemplateCells(columns);
 			OnColumnAdded(new ColumnAddedEventArgs(column));
 			UpdateView();
 		}

@@ -13,6 +13,20 @@ namespace Xceed.Grid.Viewers
 	/// </summary>
 	public class CellViewerManager
 	{
+		/// <summary>Lets the owner give the text shown for a cell's value.</summary>
+		public event QueryViewerTextEventHandler QueryText;
+
+		internal bool QueryDisplayText(Cell cell, ref string text)
+		{
+			QueryViewerTextEventHandler handler = QueryText;
+			if (handler == null)
+				return false;
+			QueryViewerTextEventArgs e = new QueryViewerTextEventArgs(cell.Value, text);
+			handler(cell, e);
+			text = e.Text;
+			return true;
+		}
+
 		private readonly Control control;
 		private readonly string propertyName;
 		private Hashtable properties;
@@ -242,4 +256,23 @@ namespace Xceed.Grid.Viewers
 			handled = true;
 		}
 	}
+}
+
+namespace Xceed.Grid.Viewers
+{
+	/// <summary>The value a viewer shows and the text to show for it.</summary>
+	public class QueryViewerTextEventArgs : EventArgs
+	{
+		public QueryViewerTextEventArgs(object value, string text)
+		{
+			Value = value;
+			Text = text;
+		}
+
+		public object Value { get; private set; }
+
+		public string Text { get; set; }
+	}
+
+	public delegate void QueryViewerTextEventHandler(object sender, QueryViewerTextEventArgs e);
 }

@@ -28,10 +28,10 @@ namespace PrireLin.Services.Extensions.Fdt
         /// <param name="t">The to-be-registered DTM class type</param>
         public static void RegisterDtm(Type t)
         {
-            // The path starts with a backslash and the GUID is wrapped in braces because
+            // The path is relative to HKCR (no leading backslash) and the GUID is wrapped in braces because
             // Guid.ToString() gives the bare "D" format; the same string is rebuilt in each
             // method, so all of them must agree on it.
-            string subkeyname = @"\CLSID\{" + t.GUID + @"}\";
+            string subkeyname = @"CLSID\{" + t.GUID + @"}\";
 
             //Implemented Categories - FDT DTM
             Microsoft.Win32.RegistryKey rg = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(subkeyname + ImplementedCategoriesKey);
@@ -64,7 +64,7 @@ namespace PrireLin.Services.Extensions.Fdt
             // Runs first so a communication DTM carries the plain DTM category and the
             // ThreadingModel removal in addition to its own category.
             DtmComRegistrationHelper.RegisterDtm(t);
-            string subkeyname = @"\CLSID\{" + t.GUID + @"}\";
+            string subkeyname = @"CLSID\{" + t.GUID + @"}\";
             //Implemented Categories - FDT communication
             Microsoft.Win32.RegistryKey rg = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(subkeyname + ImplementedCategoriesKey);
             // Adds the FDT communication category alongside the DTM category, so the key ends up
@@ -85,7 +85,7 @@ namespace PrireLin.Services.Extensions.Fdt
         /// <param name="t">The to-be-unregistered DTM class type</param>
         public static void UnregisterDtm(Type t)
         {
-            string subkeyname = @"\CLSID\{" + t.GUID + @"}\";
+            string subkeyname = @"CLSID\{" + t.GUID + @"}\";
 
             // Opened read-only only to test for existence; a missing key makes unregistration a
             // no-op instead of throwing from DeleteSubKeyTree.
@@ -114,7 +114,7 @@ namespace PrireLin.Services.Extensions.Fdt
         /// <param name="t">The to-be-registered DTM GUI class type</param>
         public static void RegisterGui(Type t)
         {
-            string subkeyname = @"\CLSID\{" + t.GUID + @"}\";
+            string subkeyname = @"CLSID\{" + t.GUID + @"}\";
 
             Microsoft.Win32.RegistryKey rg = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(subkeyname);
             // Marks the class as an FDT DTM GUI; the intermediate key returned by the first
@@ -169,7 +169,7 @@ namespace PrireLin.Services.Extensions.Fdt
             // reused; only the server path is replaced afterwards.
             RegisterGui(t);
 
-            string subkeyname = @"\CLSID\{" + t.GUID + @"}\";
+            string subkeyname = @"CLSID\{" + t.GUID + @"}\";
             string sDtmGuiRegistrationFolderPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
             Microsoft.Win32.RegistryKey rg = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(subkeyname + InprocServer32Key, true);
@@ -193,7 +193,7 @@ namespace PrireLin.Services.Extensions.Fdt
         /// <param name="t">The to-be-unregistered DTM GUI class type</param>
         public static void UnregisterGui(Type t)
         {
-            string subkeyname = @"\CLSID\{" + t.GUID + @"}\";
+            string subkeyname = @"CLSID\{" + t.GUID + @"}\";
 
             Microsoft.Win32.RegistryKey rg = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(subkeyname, true);
             if (rg != null)

@@ -1,0 +1,9 @@
+using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
+using PnpbDtm.FunctionManager;
+using PrireLin.Frameworks.FunctionManager;
+
+// The function manager module of the PnpbDtm DTM: its main port (the DTM's functions and menus) and
+// the framework's function execution port.
+[assembly: ModuleDefinition(
+	typeof(FunctionExecutionServerPort),
+	StaticMainPort = typeof(StaticMainPort))]

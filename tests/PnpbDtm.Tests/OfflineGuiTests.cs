@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using System.Linq;
+using BrinoLin.BasicDataTypes;
+using PnpbDtm.DeviceModel.Structure;
+using PnpbDtm.Gui.Offline;
+using PnpbDtm.Shared;
+using PrireLin.Frameworks.DataObjects;
+using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
+using Xunit;
+
+namespace PnpbDtm.Tests
+{
+    public class OfflineGuiTests
+    {
+        private static SystemOfflineSession Session(params ConfiguredDtm[] children)
+        {
+            SystemOfflineSession session = new SystemOfflineSession();
+            session.InitializeFull("PnpbDtmSession", true);
+            session.UserInformation.UserCapabilities.Value = PrireLin.DataTypes.EUserCapabilities.Full;
+            // the configured child DTMs, as the topology management hands them to the session
+            session.TopologyManagement.ConfiguredDtms.SetVariantValueAndFlags(new GenericListValue<ConfiguredDtm>(children.ToList()), PrireLin.Frameworks.DataObjects.Framework.EDataObjectFlags.None, PrireLin.Frameworks.DataObjects.Framework.EDataObjectFlags.Final);
+            return session;
+        }
+
+        private static SystemOfflineDeviceModel Device()
+        {
+            SystemOfflineDeviceModel device = new SystemOfflineDeviceModel();
+            device.InitializeFull("PnpbDtm", false);
+            return device;
+        }
+
+        /// <summary>
+        /// The offline screen builds on the Xceed grid (the designer's template cells bound to their columns, the
+        /// address and tag cells with their editors) and activates on the offline session.
+        /// </summary>
+        [Fact]
+        public void OfflineScreenBuildsItsChildDtmGridAndActivates()
+        {
+            SystemOfflineSession session = Session(new ConfiguredDtm("child1", "Segment1", 5u, "PT-101"));
+            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(Device(), session, DataObjectSession.SessionType.Offline))
+            {
+                Assert.Same(BrinoLin.Infrastructure.Exceptions.CoDIAException.Success, host.ActivationResult);
+                Xceed.Grid.DataRow template = (Xceed.Grid.DataRow)host.Field("dataRowTemplateDtmList");
+                Xceed.Grid.Column address = (Xceed.Grid.Column)host.Field("columnDtmAddress");
+                Xceed.Grid.Cell addressCell = template.Cells[address.Index];
+                Assert.Same(address, addressCell.ParentColumn);
+                Assert.NotNull(addressCell.CellEditorManager);
+            }
+        }
+    }
+}
