@@ -6,7 +6,7 @@ namespace WELMELOR.Classes
     /// The FDT 1.2 container that PWDO hands to a DTM (IDTMCallbackInterceptor.GetEnvironment): it
     /// wraps the runtime's container of that DTM and keeps the observers registered for it.
     /// </summary>
-    internal class clsFDTContainer : Jigfdt.Fdt100.IFdtContainer, System.IDisposable
+    internal partial class clsFDTContainer : Jigfdt.Fdt100.IFdtContainer, System.IDisposable
     {
         private readonly string m_DtmId;
         private readonly clsPWDO m_PWDO;

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Security;
+using System.Xml;
 using Jigfdt.Fdt100;
 
 namespace PWBaseAddin.TopologyScan.ComDtm
@@ -35,6 +37,55 @@ namespace PWBaseAddin.TopologyScan.ComDtm
 				}
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// The FDT topology scan request of a channel (FDTTopologyScanRequestSchema: a scan of all addresses on the
+		/// channel's bus category): the bus category is the first one the channel names in its supported protocols
+		/// or its channel parameters, else the protocol id given (the node's protocol).
+		/// </summary>
+		public static string GetScanRequest(IFdtChannelScan channel, string protocolid)
+		{
+			string buscategory = GetBusCategory((channel as IFdtCommunication)?.GetSupportedProtocols());
+			if (buscategory == "")
+			{
+				buscategory = GetBusCategory((channel as IFdtChannel)?.GetChannelParameters("", ""));
+			}
+			if (buscategory == "")
+			{
+				buscategory = (protocolid ?? "").Trim('{', '}');
+			}
+			return "<FDT xmlns=\"x-schema:FDTTopologyScanRequestSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">"
+				+ "<ScanMode scanMode=\"allAddresses\" fdt:busCategory=\"" + SecurityElement.Escape(buscategory) + "\"/></FDT>";
+		}
+
+		/// <summary>The first busCategory attribute of the document; "" when there is none or no document.</summary>
+		private static string GetBusCategory(string xml)
+		{
+			if (string.IsNullOrEmpty(xml))
+			{
+				return "";
+			}
+			var doc = new XmlDocument();
+			try
+			{
+				doc.LoadXml(xml);
+			}
+			catch (XmlException)
+			{
+				return "";
+			}
+			foreach (XmlElement element in doc.GetElementsByTagName("*"))
+			{
+				foreach (XmlAttribute attribute in element.Attributes)
+				{
+					if (attribute.LocalName == "busCategory" && attribute.Value != "")
+					{
+						return attribute.Value.Trim('{', '}');
+					}
+				}
+			}
+			return "";
 		}
 	}
 }

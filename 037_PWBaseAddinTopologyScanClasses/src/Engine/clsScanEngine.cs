@@ -428,11 +428,33 @@ namespace PWBaseAddin.TopologyScan.Classes
 			}
 
 			var responses = new List<string>();
+			string protocolid = projectnode.CatalogueObject != null && projectnode.CatalogueObject.SupportedProtocols.Count > 0 ? projectnode.CatalogueObject.SupportedProtocols[0].Id : "";
+			// The DTM answers its container; the node hands the answers on to the observers registered with it.
+			projectnode.EndAddObjectCallbackObserver(projectnode.BeginAddObjectCallbackObserver(clsGuid.GetGuid(false), m_ScanEvents, null, null));
+			try
+			{
+				ScanChannels(node, channels, protocolid, responses);
+			}
+			finally
+			{
+				projectnode.EndRemoveObjectCallbackObserver(projectnode.BeginRemoveObjectCallbackObserver(clsGuid.GetGuid(false), m_ScanEvents, null, null));
+			}
+			if (responses.Count == 0)
+			{
+				node.ScanState = enumTopologyNodeScanState.ScanFailed;
+				return;
+			}
+			ProcessScanResult(node, responses);
+		}
+
+		/// <summary>Asks each scan channel for its devices and collects the answers.</summary>
+		private void ScanChannels(clsTopologyNode node, List<Jigfdt.Fdt100.IFdtChannelScan> channels, string protocolid, List<string> responses)
+		{
 			for (int i = 0; i < channels.Count; i++)
 			{
 				string invokeid = clsGuid.GetGuid(false);
 				m_ScanEvents.Register(invokeid);
-				if (!channels[i].ScanRequest(invokeid, ""))
+				if (!channels[i].ScanRequest(invokeid, clsComDtm.GetScanRequest(channels[i], protocolid)))
 				{
 					node.AddErrorLog(enumErrorLogClass.Error, GetString(enumLanguageId.NoScanResponse));
 					continue;
@@ -449,12 +471,6 @@ namespace PWBaseAddin.TopologyScan.Classes
 				}
 				node.RaiseScanProgress((i + 1) * 100 / channels.Count, node.DeviceName);
 			}
-			if (responses.Count == 0)
-			{
-				node.ScanState = enumTopologyNodeScanState.ScanFailed;
-				return;
-			}
-			ProcessScanResult(node, responses);
 		}
 
 		/// <summary>
@@ -478,8 +494,7 @@ namespace PWBaseAddin.TopologyScan.Classes
 				{
 					continue;
 				}
-				var doc = new XmlDocument();
-				doc.LoadXml(response);
+				XmlDocument doc = GetScanIdentification(response, protocol);
 				foreach (XmlNode ident in doc.GetElementsByTagName("*"))
 				{
 					if (ident is XmlElement element && element.LocalName == "DeviceIdentification")
@@ -539,6 +554,40 @@ namespace PWBaseAddin.TopologyScan.Classes
 				node.AddIssue(issue);
 			}
 			node.ScanState = node.IssueList.Count == 0 ? enumTopologyNodeScanState.Finished : enumTopologyNodeScanState.Error;
+		}
+
+		/// <summary>
+		/// The scan answer as FDT scan identification: an answer in a protocol-specific form (FDT 1.2.1, without
+		/// DeviceIdentification elements) goes through the transformation of its protocol (the node's, else the bus
+		/// category the answer names) when the program has one.
+		/// </summary>
+		private XmlDocument GetScanIdentification(string response, QuaneVelProtocol protocol)
+		{
+			var doc = new XmlDocument();
+			doc.LoadXml(response);
+			if (doc.GetElementsByTagName("DeviceIdentification", "*").Count > 0)
+			{
+				return doc;
+			}
+			IQuaneVelSystemInformation system = m_Addin.UIKernel.SystemInformation;
+			string xsl = protocol != null ? clsActionScanFDT121.GetFDT121XslTransformationFile(protocol.Id, system) : "";
+			if (xsl == "")
+			{
+				XmlNode category = doc.SelectSingleNode("//@*[local-name()='busCategory']");
+				xsl = category != null ? clsActionScanFDT121.GetFDT121XslTransformationFile(category.Value, system) : "";
+			}
+			if (xsl == "")
+			{
+				return doc;
+			}
+			var transform = new System.Xml.Xsl.XslCompiledTransform();
+			transform.Load(xsl);
+			var result = new XmlDocument();
+			using (XmlWriter writer = result.CreateNavigator().AppendChild())
+			{
+				transform.Transform(doc, writer);
+			}
+			return result;
 		}
 
 		/// <summary>Adds the DTM of a full match for a found device to the project below the scanned node.</summary>
