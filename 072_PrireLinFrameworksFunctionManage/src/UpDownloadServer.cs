@@ -146,8 +146,24 @@ namespace PrireLin.Frameworks.FunctionManager
     }
 
     /// <summary/>
-    [Sequence]
     private void Sequence_StartUploadRequest(SequenceContext context, int requestId)
+    {
+      if (context == null)
+        context = new SequenceContext();
+      if (context.IsDisposed())
+        throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+      context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_StartUploadRequest_Proxy);
+      CoRoutine.ExecuteSequence(context, requestId);
+    }
+
+    [SequenceImplementationFound]
+    private void Sequence_StartUploadRequest_Proxy(SequenceContext context)
+    {
+      object[] parameters = context.SequenceParameters;
+      Sequence_StartUploadRequest_Impl(context, (int)parameters[0]);
+    }
+
+    private void Sequence_StartUploadRequest_Impl(SequenceContext context, int requestId)
     {
       FunctionExecutionClientData.InvokeFunctionResponse response = null;
       PrireLinUploadDownloadHandle upDownloadHandle = null;
@@ -234,8 +250,24 @@ namespace PrireLin.Frameworks.FunctionManager
     }
 
     /// <summary/>
-    [Sequence]
     private void Sequence_StartDownloadRequest(SequenceContext context, int requestId)
+    {
+      if (context == null)
+        context = new SequenceContext();
+      if (context.IsDisposed())
+        throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+      context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_StartDownloadRequest_Proxy);
+      CoRoutine.ExecuteSequence(context, requestId);
+    }
+
+    [SequenceImplementationFound]
+    private void Sequence_StartDownloadRequest_Proxy(SequenceContext context)
+    {
+      object[] parameters = context.SequenceParameters;
+      Sequence_StartDownloadRequest_Impl(context, (int)parameters[0]);
+    }
+
+    private void Sequence_StartDownloadRequest_Impl(SequenceContext context, int requestId)
     {
       FunctionExecutionClientData.InvokeFunctionResponse response = null;
       PrireLinUploadDownloadHandle upDownloadHandle = null;
@@ -310,8 +342,24 @@ namespace PrireLin.Frameworks.FunctionManager
     }
 
     /// <summary/>
-    [Sequence]
     private void Sequence_CancelRequest(SequenceContext context, int requestId, UploadDownloadHandle handle)
+    {
+      if (context == null)
+        context = new SequenceContext();
+      if (context.IsDisposed())
+        throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+      context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_CancelRequest_Proxy);
+      CoRoutine.ExecuteSequence(context, requestId, handle);
+    }
+
+    [SequenceImplementationFound]
+    private void Sequence_CancelRequest_Proxy(SequenceContext context)
+    {
+      object[] parameters = context.SequenceParameters;
+      Sequence_CancelRequest_Impl(context, (int)parameters[0], (UploadDownloadHandle)parameters[1]);
+    }
+
+    private void Sequence_CancelRequest_Impl(SequenceContext context, int requestId, UploadDownloadHandle handle)
     {
       PrireLinUploadDownloadHandle pfUpDownloadHandle = null;
       FunctionExecutionClientData.CancelResponse response = null;
