@@ -375,6 +375,12 @@ namespace PrireLin.Frameworks.BaseModules
         /// take the mutex yields, and it is resumed when the holder releases it.
         /// </summary>
         private CoRoutineMutex _coMutex;
+
+        /// <summary>True while a port being added fetches and starts the parameters adapter.</summary>
+        private bool _gettingParametersAdapter;
+
+        /// <summary>The offline ports added without the mutex while the parameters adapter was fetched.</summary>
+        private readonly System.Collections.Generic.List<DeviceModelDynamicPortBase> _portsAddedDuringAdapterFetch = new System.Collections.Generic.List<DeviceModelDynamicPortBase>();
         private DataObjectsMirror _offlineHostDataMirror;
         private DataObjectsMirror _onlineHostDataMirror;
         private DataObjectsMirror _offlineLicensingDataMirror;
@@ -2096,6 +2102,14 @@ namespace PrireLin.Frameworks.BaseModules
             Label0:
             if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context)) { Debugger.Break(); }
 
+            // A session that the parameters adapter opens while a port being added holds the
+            // mutex and fetches that adapter (the print port's first session, say) belongs to that
+            // addition: waiting for the mutex would wait for itself.
+            if (this._gettingParametersAdapter)
+            {
+                this._portsAddedDuringAdapterFetch.Add(port);
+                goto MutexAcquired;
+            }
             if (this._coMutex.WaitOne(context.RequestIdentifier) == false) goto MutexAcquired;
             context.Yield(); if (context.WaitForResponse(SequenceExecution.Position.Execution1)) goto ResumeStateMachine; else context.BreakAfterYield = true;
 
@@ -2129,7 +2143,7 @@ namespace PrireLin.Frameworks.BaseModules
             DbC.Require(this, !this._offlinePortInstances.Contains(port), "Port already added");
             this._offlinePortInstances.Add(port);
 
-            this._coMutex.ReleaseMutex();
+            if (!this._portsAddedDuringAdapterFetch.Remove(port)) this._coMutex.ReleaseMutex();
             context.ExecutionState = SequenceContext.SequenceExecutionState.Success;
             return;
 
@@ -2286,9 +2300,12 @@ namespace PrireLin.Frameworks.BaseModules
 
             // This runs before the new port is added to its list. Both lists being empty therefore
             // means this is the first offline or communication port.
-            if (this._offlinePortInstances.Count != 0 || this._communicationPortInstances.Count != 0) goto Finished;
+            // While the adapter is being fetched, the sessions it opens on this device model add
+            // their ports here too: they must not fetch it again.
+            if (this._offlinePortInstances.Count != 0 || this._communicationPortInstances.Count != 0 || this._gettingParametersAdapter) goto Finished;
 
             Log.Debug(this, "The first Online/Offline port - get parameters adapter");
+            this._gettingParametersAdapter = true;
 
             Sequence_GetDynamicServices(context.NewChild(), new ArrayList(serviceNames = new string[] { ParametersAdapterPortAlias }));
 
@@ -2303,7 +2320,7 @@ namespace PrireLin.Frameworks.BaseModules
             // The adapter is optional (trailing true). When it is missing, no start request is
             // sent and the step simply succeeds.
             this._parameterAdapter = requiredServices.GetService(ParametersAdapterPortAlias, typeof(IStartStopServerServer), true) as IStartStopServerServer;
-            if (this._parameterAdapter == null) goto Finished;
+            if (this._parameterAdapter == null) goto AdapterFetched;
 
             // The adapter must answer with a start-server response; any other type or a failure
             // fails the contract.
@@ -2315,6 +2332,9 @@ namespace PrireLin.Frameworks.BaseModules
 
             DbC.AssertResponseType(this, context, typeof(StartStopServerClientData.StartServerResponse));
             DbC.AssertResponseSuccess(this, context);
+
+        AdapterFetched:
+            this._gettingParametersAdapter = false;
 
         Finished:
             context.ExecutionState = SequenceContext.SequenceExecutionState.Success;

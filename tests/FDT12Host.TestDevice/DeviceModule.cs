@@ -13,9 +13,9 @@ using BrinoLin.Services.Implementation;
 using BrinoLin.Services.Infrastructure.ApplicationService;
 
 // This assembly is the module "FDT12Host.TestDevice": a main port, the dynamic port "ParameterPort"
-// that provides IFdtAdapterServer, and a dataset holding the device's parameters (the DtmDevice
+// that provides IFdtAdapterServer, the dynamic port "CommunicationPort" (CommunicationPort.cs), and a dataset holding the device's parameters (the DtmDevice
 // content of the last SetParameters document).
-[assembly: ModuleDefinition(typeof(FDT12Host.TestDevice.ParameterPort), StaticMainPort = typeof(FDT12Host.TestDevice.DeviceMainPort),
+[assembly: ModuleDefinition(typeof(FDT12Host.TestDevice.ParameterPort), typeof(FDT12Host.TestDevice.CommunicationPort), StaticMainPort = typeof(FDT12Host.TestDevice.DeviceMainPort),
     Dataset = typeof(FDT12Host.TestDevice.DeviceDataset))]
 
 namespace FDT12Host.TestDevice
@@ -113,10 +113,13 @@ namespace FDT12Host.TestDevice
         {
             PortConnectClient.PortActivateRequest += id => PortConnectClient.PortActivateResponse(id, CoDIAException.Success);
             PortConnectClient.PortDeactivateRequest += id => PortConnectClient.PortDeactivateResponse(id, CoDIAException.Success);
+            OnRequiredServices(RequiredServices);
             PortConnectClient.PortInitializeResponse(RequestId, CoDIAException.Success);
         }
 
-        public IAbstractClient GetServiceClient(string PortAliasName, Type RequestedService) { return null; }
+        protected virtual void OnRequiredServices(RequiredServices requiredServices) { }
+
+        public virtual IAbstractClient GetServiceClient(string PortAliasName, Type RequestedService) { return null; }
 
         public virtual IAbstractServer GetService(Type service, IAbstractClient client) { return null; }
 
@@ -124,8 +127,6 @@ namespace FDT12Host.TestDevice
 
         public void Dispose() { }
     }
-
-    public class DeviceMainPort : DevicePortBase { }
 
     public class ParameterPort : DevicePortBase
     {

@@ -51,5 +51,27 @@ namespace FDT12Host.Tests
             Assert.True(((IDtm)loaded).Config(TestFrame.UserInfo("planningEngineer")));
             Assert.Contains("value=\"42\"", ((IDtmParameter)loaded).GetParameters("FDT"));
         }
+    
+        /// <summary>
+        /// The frame hands the DTM its parent channel's communication; the device opens a connection
+        /// and runs a transaction: both go to the parent channel, and the channel's answer comes back
+        /// to the device through the host's translation.
+        /// </summary>
+        [Fact]
+        public void CommunicationRequestGoesToTheParentChannelAndItsResponseComesBack()
+        {
+            TestDtm dtm = StartNew(new TestFrame());
+            TestParentChannel channel = new TestParentChannel(
+                "<FDT><ConnectResponse communicationReference=\"C1\"/></FDT>",
+                request => request.Replace("Request", "Response").Replace("?", "21.5"));
+            Assert.True(((IDtm)dtm).SetCommunication(channel));
+
+            string answer = FDT12Host.TestDevice.DeviceMainPort.Current.Exchange("{d4a1b5e0-0054-4bd1-a7a2-4e1c0b0c0054}",
+                "<FDT><ConnectRequest address=\"3\"/></FDT>", "<FDT><ReadRequest value=\"?\"/></FDT>", System.TimeSpan.FromSeconds(20));
+
+            Assert.Equal("<FDT><ReadResponse value=\"21.5\" /></FDT>", answer);
+            Assert.Equal(new[] { "Connect {d4a1b5e0-0054-4bd1-a7a2-4e1c0b0c0054} <FDT><ConnectRequest address=\"3\"/></FDT>",
+                "Transaction <FDT><ReadRequest value=\"?\"/></FDT>" }, channel.Requests);
+        }
     }
 }

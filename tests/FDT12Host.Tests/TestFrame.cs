@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Threading;
 using Jigfdt.COMInterop;
 using Jigfdt.Fdt100;
 
@@ -48,5 +50,53 @@ namespace FDT12Host.Tests
         {
             Values[pszPropName] = pVar;
         }
+    }
+
+    /// <summary>
+    /// The communication of a parent DTM's channel as the frame hands it to a child DTM
+    /// (IDtm.SetCommunication): it records each request and answers it afterwards on another
+    /// thread, as a channel does, through the callback of the connect request. The connect answer
+    /// and each transaction's answer come from the test.
+    /// </summary>
+    internal sealed class TestParentChannel : IFdtCommunication
+    {
+        public readonly List<string> Requests = new List<string>();
+        private readonly string _connectAnswer;
+        private readonly Func<string, string> _transactionAnswer;
+        private IFdtCommunicationEvents _callBack;
+
+        public TestParentChannel(string connectAnswer, Func<string, string> transactionAnswer)
+        {
+            _connectAnswer = connectAnswer;
+            _transactionAnswer = transactionAnswer;
+        }
+
+        public bool ConnectRequest(IFdtCommunicationEvents callBack, string invokeId, string protocolId, string fieldbusFrame)
+        {
+            lock (Requests) Requests.Add("Connect " + protocolId + " " + fieldbusFrame);
+            _callBack = callBack;
+            ThreadPool.QueueUserWorkItem(state => callBack.OnConnectResponse(invokeId, _connectAnswer));
+            return true;
+        }
+
+        public bool TransactionRequest(string invokeId, string fieldbusFrame)
+        {
+            lock (Requests) Requests.Add("Transaction " + fieldbusFrame);
+            ThreadPool.QueueUserWorkItem(state => _callBack.OnTransactionResponse(invokeId, _transactionAnswer(fieldbusFrame)));
+            return true;
+        }
+
+        public bool DisconnectRequest(string invokeId, string fieldbusFrame)
+        {
+            lock (Requests) Requests.Add("Disconnect " + fieldbusFrame);
+            ThreadPool.QueueUserWorkItem(state => _callBack.OnDisconnectResponse(invokeId, fieldbusFrame));
+            return true;
+        }
+
+        public void Abort(string communicationReference) { lock (Requests) Requests.Add("Abort " + communicationReference); }
+        public string GetSupportedProtocols() => string.Empty;
+        public bool SequenceBegin(string fieldbusFrame) => false;
+        public bool SequenceEnd(string fieldbusFrame) => false;
+        public bool SequenceStart(string fieldbusFrame) => false;
     }
 }

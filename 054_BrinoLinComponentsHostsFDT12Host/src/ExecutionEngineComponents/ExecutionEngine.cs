@@ -419,23 +419,23 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 
 			DbC.Assert(this, methodInfo != null, "Information about the method that has thown the exception is missing.");
 
-			// The caller always holds the engine lock, and it is released around the error
-			// handler. The handler may show a message or call back into the engine. The lock is
-			// taken again before returning, because the caller expects to still hold it.
+			// The lock is released around the error handler, which may show a message or call back
+			// into the engine. An exception thrown while the lock was already let go (waiting for a
+			// parked thread, sending over the gateway) leaves nothing to release. The lock is taken
+			// before returning in both cases, because the caller releases it.
+			if (_mutex.HeldByCurrentThread)
+				_mutex.ReleaseMutex();
 			if (call.DefaultValue != null)
 			{
-				_mutex.ReleaseMutex();
 				_errorHandler(methodInfo, ex, showMessageIfDefaultResultExist, false);
-				_mutex.WaitOne();
 			}
 			else
 			{
 				// A call with no default value has no fallback result, so the handler is always
 				// told to report it.
-				_mutex.ReleaseMutex();
 				_errorHandler(methodInfo, ex, true, true);
-				_mutex.WaitOne();
 			}
+			_mutex.WaitOne();
 		}
 
 		/// <summary>

@@ -22,6 +22,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
         public readonly ExecutionResult ExecutionResult;
         public readonly ISyncCallContainer CallRuntimeInformation;
 
+        private readonly bool _isGuiThread;
         private bool _isExecutionFinished;
         private bool _isOutgoingCallActive;
         private OutgoingCall _outgoingCall;
@@ -35,6 +36,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
             // Captured at construction, so the object must be created on the thread that will
             // wait.
             ThreadIdentifier = System.Threading.Thread.CurrentThread.ManagedThreadId;
+            _isGuiThread = GuiThreadInformation.CurrentThreadIsGuiThread;
             CallRuntimeInformation = callContainer;
             _isExecutionFinished = false;
             _isOutgoingCallActive = false;
@@ -45,12 +47,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
         }
 
         /// <summary>
-        /// Returns true, if the call is executed in the context of the GUI thread
+        /// Returns true, if the call is executed in the context of the GUI thread. The parked
+        /// thread is the one that created this object; before a DTM screen has registered the GUI
+        /// thread (a frame calling without any screen open) no thread is the GUI thread.
         /// </summary>
         /// <returns></returns>
         public bool IsGUIThread()
         {
-            return ThreadIdentifier == GuiThreadInformation.GuiThreadId;
+            return _isGuiThread;
         }
 
         /// <summary>

@@ -151,21 +151,23 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
             Add(stateNormalOperation, FDTSignals.IFdtCommunicationEvents.Incoming.OnTransactionResponse.Request, null, null, new ActionHandler(OnTransactionResponseRequest));
             Add(stateNormalOperation, FDTSignals.IFdtCommunicationEvents.Incoming.OnAbort.Request, null, null, new ActionHandler(OnAbortRequest));
 
-            // The child DTMs' requests to this DTM's channels.
-            Add(stateNormalOperation, FDTSignals.IFdtCommunication.Incoming.ConnectRequest.Request, null, null, new ActionHandler(ConnectRequestRequest));
-            Add(stateNormalOperation, FDTSignals.IFdtCommunication.Incoming.DisconnectRequest.Request, null, null, new ActionHandler(DisconnectRequestRequest));
-            Add(stateNormalOperation, FDTSignals.IFdtCommunication.Incoming.TransactionRequest.Request, null, null, new ActionHandler(TransactionRequestRequest));
-            Add(stateNormalOperation, FDTSignals.IFdtCommunication.Incoming.Abort.Request, null, null, new ActionHandler(AbortRequestRequest));
+            // The child DTMs' requests to this DTM's channels. The actions are named after the call
+            // they make: a child's FDT connect opens a connection of the DTM's own communication.
+            Add(stateNormalOperation, FDTSignals.IFdtCommunication.Incoming.ConnectRequest.Request, null, null, new ActionHandler(OpenConnectionRequest));
+            Add(stateNormalOperation, FDTSignals.IFdtCommunication.Incoming.DisconnectRequest.Request, null, null, new ActionHandler(CloseConnectionRequest));
+            Add(stateNormalOperation, FDTSignals.IFdtCommunication.Incoming.TransactionRequest.Request, null, null, new ActionHandler(ExecuteTransactionsRequest));
+            Add(stateNormalOperation, FDTSignals.IFdtCommunication.Incoming.Abort.Request, null, null, new ActionHandler(AbortConnectionRequest));
             Add(stateNormalOperation, CoDIASignals.MainPort.CommunicationManagementService.ConnectionAbortedNotification.Request, null, null, new ActionHandler(ConnectionAbortedNotification));
 
-            // The connection requests of the DTM's own modules.
-            Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.OpenConnection.Request, deviceOrGateway, null, new ActionHandler(OpenConnectionRequest));
+            // The connection requests of the DTM's own modules: a device or gateway DTM makes the
+            // FDT calls (connect, disconnect, transaction, abort) on its parent's channel.
+            Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.OpenConnection.Request, deviceOrGateway, null, new ActionHandler(ConnectRequestRequest));
             Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.OpenConnection.Request, communicationDtm, null, new ActionHandler(OpenConnectionResponse));
-            Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.CloseConnection.Request, deviceOrGateway, null, new ActionHandler(CloseConnectionRequest));
+            Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.CloseConnection.Request, deviceOrGateway, null, new ActionHandler(DisconnectRequestRequest));
             Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.CloseConnection.Request, communicationDtm, null, new ActionHandler(CloseConnectionResponse));
-            Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.ExecuteTransactions.Request, deviceOrGateway, null, new ActionHandler(ExecuteTransactionsRequest));
+            Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.ExecuteTransactions.Request, deviceOrGateway, null, new ActionHandler(TransactionRequestRequest));
             Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.ExecuteTransactions.Request, communicationDtm, null, new ActionHandler(ExecuteTransactionResponse));
-            Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.AbortConnection.Request, deviceOrGateway, null, new ActionHandler(AbortConnectionRequest));
+            Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.AbortConnection.Request, deviceOrGateway, null, new ActionHandler(AbortRequestRequest));
             Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.AbortConnection.Request, communicationDtm, null, new ActionHandler(AbortConnectionResponse));
             Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.ProtectConnection.Request, null, null, new ActionHandler(ProtectConnectionResponseFailed));
             Add(stateNormalOperation, CoDIASignals.ParentCommunicationPort.CommunicationManagementService.UnprotectConnection.Request, null, null, new ActionHandler(UnprotectConnectionResponseFailed));
