@@ -1,7 +1,6 @@
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.BaseModules;
 using Calveto.Dortador.DeviceModel.Structure;
-using PrireLin.Frameworks.DataObjects.Framework.Studio;
 
 namespace Calveto.Dortador.DeviceModel {
     public class Dataset : DataObjectContainerDatasetBase {

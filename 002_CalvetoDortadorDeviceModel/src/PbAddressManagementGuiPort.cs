@@ -1,38 +1,24 @@
 using System;
 using System.Collections.Generic;
-using PrireLin.Frameworks.AdvancedCommunication;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.Clients.DataAccess;
 using PrireLin.Frameworks.BaseModules;
-using PrireLin.Services.Extension.Obtanor.DeviceAddressing;
-using PrireLin.Services.Application.Platform.ModelDataObjectRepositoryService;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 
 namespace Calveto.Dortador.DeviceModel
 {
     using System.Collections;
     using Structure;
-    using CoDIA;
     using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
+    using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
     using BrinoLin.Infrastructure.AsynchronousExecution;
-    using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
     using BrinoLin.Infrastructure.Logging;
-    using BrinoLin.Services.Application.Communication.CommunicationPortInformationService;
     using BrinoLin.Services.Application.Communication.TransactionManagementService;
     using BrinoLin.Services.Application.DataAccess.DataAccessService;
     using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
     using BrinoLin.Services.Extension.Fdt.Topology.TopologyManagementService;
     using PrireLin.Frameworks.DataObjects.ProtocolSpecific;
     using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
-    using PrireLin.Services.Application.DeviceInformation.EquipmentIdentificationService;
-    using PrireLin.Services.Application.DeviceInformation.GsdManagementService;
-    using PrireLin.Services.Application.DeviceInformation.PredefinedChannelInformationService;
-    using PrireLin.Services.Application.Modeling.ExtendedModelingService;
-    using PrireLin.Services.Extension.Flowmeter.FlowAveragingService;
-    using PrireLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
     using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet;
-    using PrireLin.Services.Application.CommunicationSystemInformation.ModuleEnumerationService;
-    using PrireLin.Services.Application.CommunicationSystemInformation.CommunicationSystemInformationService;
 
     /// <summary>
     /// GUI port for Obtanor address management; it needs the topology and data synchronization
@@ -75,7 +61,7 @@ namespace Calveto.Dortador.DeviceModel
 		/// </summary>
 		protected PbAddressManagementSession SessionDataObjectContainer
 		{
-			get { return base.SessionDataObjectContainer; }
+			get { return (PbAddressManagementSession)base.SessionDataObjectContainer; }
 		}
 		/// <summary>
 		/// Only the topology alias together with the topology server type gets a new

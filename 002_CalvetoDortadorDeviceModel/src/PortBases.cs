@@ -1,18 +1,14 @@
 using System;
 using PrireLin.Frameworks.BaseModules;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet;
-using PrireLin.Services.Application.CommunicationSystemInformation.ModuleEnumerationService;
-using PrireLin.Services.Application.DeviceInformation.EquipmentIdentificationService;
 
 namespace Calveto.Dortador.DeviceModel
 {
     using Structure;
-    using CoDIA;
     using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
+    using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
     using BrinoLin.Infrastructure.AsynchronousExecution;
-    using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
     using BrinoLin.Infrastructure.Logging;
-    using BrinoLin.Services.Application.Communication.CommunicationPortInformationService;
     using BrinoLin.Services.Application.Communication.TransactionManagementService;
     using BrinoLin.Services.Application.DataAccess.DataAccessService;
     using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
@@ -20,13 +16,6 @@ namespace Calveto.Dortador.DeviceModel
     using PrireLin.Frameworks.DataObjects;
     using PrireLin.Frameworks.DataObjects.DefaultTrees;
     using PrireLin.Frameworks.DataObjects.ProtocolSpecific;
-    using PrireLin.Services.Application.DeviceInformation.GsdManagementService;
-    using PrireLin.Services.Application.DeviceInformation.PredefinedChannelInformationService;
-    using PrireLin.Services.Application.Modeling.ExtendedModelingService;
-    using PrireLin.Services.Extension.Flowmeter.FlowAveragingService;
-    using PrireLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
-    using PrireLin.Services.Application.CommunicationSystemInformation.CommunicationSystemInformationService;
-    using PrireLin.Services.Application.Platform.ModelDataObjectRepositoryService;
 
     /// <summary>
     /// Offline port that hands transaction management requests on to the Profinet bridge owned by
@@ -86,18 +75,48 @@ namespace Calveto.Dortador.DeviceModel
 
         /// <summary>
         /// The base port is activated before the port registers with the main port, so the main
-        /// port only ever sees a port that is already active.
+        /// port only ever sees a port that is already active. Each step starts a child sequence
+        /// and resumes at the next position when it answers.
         /// </summary>
         protected override void Sequence_ActivatePort(SequenceContext context)
         {
-            Log.Debug(this, "Sequence_ActivatePort");
-            base.Sequence_ActivatePort(context.NewChild());
-            // Each Yield lets the child sequence started just before it run to completion before
-            // the next step begins.
-            context.Yield();
+            if (context == null) { context = new SequenceContext(); }
+            if (context.IsDisposed()) { throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again."); }
+            context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_ActivatePort_Proxy_Pn);
+            CoRoutine.ExecuteSequence(context, new object[0]);
+        }
 
-            MainPort.Sequence_AddCommunicationPort(context.NewChild(), this);
-            context.Yield();
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+        private void Sequence_ActivatePort_Proxy_Pn(SequenceContext context)
+        {
+            Sequence_ActivatePort_Impl_Pn(context);
+        }
+
+        private void Sequence_ActivatePort_Impl_Pn(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException(); }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            switch (context.ExecutionPosition)
+            {
+                case 0:
+                    Log.Debug(this, "Sequence_ActivatePort");
+                    base.Sequence_ActivatePort(context.NewChild());
+                    context.Yield();
+                    if (context.WaitForResponse(1)) { return; }
+                    context.BreakAfterYield = true;
+                    goto case 1;
+                case 1:
+                    MainPort.Sequence_AddCommunicationPort(context.NewChild(), this);
+                    context.Yield();
+                    if (context.WaitForResponse(2)) { return; }
+                    context.BreakAfterYield = true;
+                    goto case 2;
+                case 2:
+                    break;
+                default:
+                    throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+            }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
         /// <summary>
@@ -106,23 +125,52 @@ namespace Calveto.Dortador.DeviceModel
         /// </summary>
         protected override void Sequence_DeactivatePort(SequenceContext context)
         {
-            Log.Debug(this, "Sequence_DeactivatePort");
-            MainPort.Sequence_RemoveCommunicationPort(context.NewChild(), this);
-            context.Yield();
+            if (context == null) { context = new SequenceContext(); }
+            if (context.IsDisposed()) { throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again."); }
+            context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_DeactivatePort_Proxy_Pn);
+            CoRoutine.ExecuteSequence(context, new object[0]);
+        }
 
-            base.Sequence_DeactivatePort(context.NewChild());
-            context.Yield();
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+        private void Sequence_DeactivatePort_Proxy_Pn(SequenceContext context)
+        {
+            Sequence_DeactivatePort_Impl_Pn(context);
+        }
+
+        private void Sequence_DeactivatePort_Impl_Pn(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException(); }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            switch (context.ExecutionPosition)
+            {
+                case 0:
+                    Log.Debug(this, "Sequence_DeactivatePort");
+                    MainPort.Sequence_RemoveCommunicationPort(context.NewChild(), this);
+                    context.Yield();
+                    if (context.WaitForResponse(1)) { return; }
+                    context.BreakAfterYield = true;
+                    goto case 1;
+                case 1:
+                    base.Sequence_DeactivatePort(context.NewChild());
+                    context.Yield();
+                    if (context.WaitForResponse(2)) { return; }
+                    context.BreakAfterYield = true;
+                    goto case 2;
+                case 2:
+                    break;
+                default:
+                    throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+            }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
     }
 }
 namespace Calveto.Dortador.DeviceModel {
     using Structure;
-    using CoDIA;
     using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
+    using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
     using BrinoLin.Infrastructure.AsynchronousExecution;
-    using BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic;
     using BrinoLin.Infrastructure.Logging;
-    using BrinoLin.Services.Application.Communication.CommunicationPortInformationService;
     using BrinoLin.Services.Application.Communication.TransactionManagementService;
     using BrinoLin.Services.Application.DataAccess.DataAccessService;
     using BrinoLin.Services.Application.DataAccess.DataSynchronizationService;
@@ -130,16 +178,7 @@ namespace Calveto.Dortador.DeviceModel {
     using PrireLin.Frameworks.DataObjects;
     using PrireLin.Frameworks.DataObjects.DefaultTrees;
     using PrireLin.Frameworks.DataObjects.ProtocolSpecific;
-    using PrireLin.Services.Application.DeviceInformation.EquipmentIdentificationService;
-    using PrireLin.Services.Application.DeviceInformation.GsdManagementService;
-    using PrireLin.Services.Application.DeviceInformation.PredefinedChannelInformationService;
-    using PrireLin.Services.Application.Modeling.ExtendedModelingService;
-    using PrireLin.Services.Extension.Flowmeter.FlowAveragingService;
-    using PrireLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder;
-    using PrireLin.Services.Application.Platform.ModelDataObjectRepositoryService;
     using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet;
-    using PrireLin.Services.Application.CommunicationSystemInformation.ModuleEnumerationService;
-    using PrireLin.Services.Application.CommunicationSystemInformation.CommunicationSystemInformationService;
 
     /// <summary>
     /// Same as ProfinetBridgePort, except that transactions go to the Obtanor bridge; it still
@@ -186,12 +225,43 @@ namespace Calveto.Dortador.DeviceModel {
         /// </summary>
         protected override void Sequence_ActivatePort(SequenceContext context)
         {
-            Log.Debug(this, "Sequence_ActivatePort");
-            base.Sequence_ActivatePort(context.NewChild());
-            context.Yield();
+            if (context == null) { context = new SequenceContext(); }
+            if (context.IsDisposed()) { throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again."); }
+            context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_ActivatePort_Proxy_Ob);
+            CoRoutine.ExecuteSequence(context, new object[0]);
+        }
 
-            MainPort.Sequence_AddCommunicationPort(context.NewChild(), this);
-            context.Yield();
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+        private void Sequence_ActivatePort_Proxy_Ob(SequenceContext context)
+        {
+            Sequence_ActivatePort_Impl_Ob(context);
+        }
+
+        private void Sequence_ActivatePort_Impl_Ob(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException(); }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            switch (context.ExecutionPosition)
+            {
+                case 0:
+                    Log.Debug(this, "Sequence_ActivatePort");
+                    base.Sequence_ActivatePort(context.NewChild());
+                    context.Yield();
+                    if (context.WaitForResponse(1)) { return; }
+                    context.BreakAfterYield = true;
+                    goto case 1;
+                case 1:
+                    MainPort.Sequence_AddCommunicationPort(context.NewChild(), this);
+                    context.Yield();
+                    if (context.WaitForResponse(2)) { return; }
+                    context.BreakAfterYield = true;
+                    goto case 2;
+                case 2:
+                    break;
+                default:
+                    throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+            }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
         /// <summary>
@@ -200,12 +270,43 @@ namespace Calveto.Dortador.DeviceModel {
         /// </summary>
         protected override void Sequence_DeactivatePort(SequenceContext context)
         {
-            Log.Debug(this, "Sequence_DeactivatePort");
-            MainPort.Sequence_RemoveCommunicationPort(context.NewChild(), this);
-            context.Yield();
+            if (context == null) { context = new SequenceContext(); }
+            if (context.IsDisposed()) { throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again."); }
+            context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_DeactivatePort_Proxy_Ob);
+            CoRoutine.ExecuteSequence(context, new object[0]);
+        }
 
-            base.Sequence_DeactivatePort(context.NewChild());
-            context.Yield();
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+        private void Sequence_DeactivatePort_Proxy_Ob(SequenceContext context)
+        {
+            Sequence_DeactivatePort_Impl_Ob(context);
+        }
+
+        private void Sequence_DeactivatePort_Impl_Ob(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException(); }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            switch (context.ExecutionPosition)
+            {
+                case 0:
+                    Log.Debug(this, "Sequence_DeactivatePort");
+                    MainPort.Sequence_RemoveCommunicationPort(context.NewChild(), this);
+                    context.Yield();
+                    if (context.WaitForResponse(1)) { return; }
+                    context.BreakAfterYield = true;
+                    goto case 1;
+                case 1:
+                    base.Sequence_DeactivatePort(context.NewChild());
+                    context.Yield();
+                    if (context.WaitForResponse(2)) { return; }
+                    context.BreakAfterYield = true;
+                    goto case 2;
+                case 2:
+                    break;
+                default:
+                    throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+            }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
     }
 }

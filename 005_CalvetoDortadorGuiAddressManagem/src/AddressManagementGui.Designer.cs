@@ -34,7 +34,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
         private System.Windows.Forms.ToolStripButton toolbuttonUpdateDeviceList;
         private PrireLin.Components.GUI.NativeControls.GroupingSection sectionLog;
         private PrireLin.Components.GUI.NativeControls.AdvancedTextBox textboxLog;
-        private PrireLin.Components.GUI.NativeControls.Splitter splitter1;
+        private System.Windows.Forms.Splitter splitter1;
 
 		/// <summary> 
 		/// Clean up any resources being used.
@@ -87,7 +87,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
             this.toolbuttonUpdateDeviceList = new System.Windows.Forms.ToolStripButton();
             this.sectionLog = new PrireLin.Components.GUI.NativeControls.GroupingSection();
             this.textboxLog = new PrireLin.Components.GUI.NativeControls.AdvancedTextBox();
-            this.splitter1 = new PrireLin.Components.GUI.NativeControls.Splitter();
+            this.splitter1 = new System.Windows.Forms.Splitter();
             this.panelIdentificationArea.SuspendLayout();
             this.panelUserToolbar.SuspendLayout();
             this.panelContent.SuspendLayout();
@@ -105,7 +105,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
 			// 
 			// guiManager
 			// 
-			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.StandaloneGui;
+			this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OnlineApplication;
 			// 
 			// interactionManager
 			// 
@@ -148,10 +148,10 @@ namespace Calveto.Dortador.Gui.AddressManagement
 			// 
 			// actionArea
 			// 
-			this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.AcceptCancel;
+			this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.ApplyRevertClose;
 			this.actionArea.ButtonSize = new System.Drawing.Size(100, 23);
 			this.actionArea.CancelButton = PrireLin.Frameworks.GUIBase.SessionAction.Close;
-			this.actionArea.DefaultButton = PrireLin.Frameworks.GUIBase.SessionAction.Save;
+			this.actionArea.DefaultButton = PrireLin.Frameworks.GUIBase.SessionAction.Apply;
 			this.actionArea.Dock = System.Windows.Forms.DockStyle.Top;
 			this.actionArea.Location = new System.Drawing.Point(0, 0);
 			this.guiManager.SetManagedByGuiFramework(this.actionArea, true);
@@ -330,7 +330,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
 			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionMain, true);
 			this.sectionMain.Controls.Add(this.panelDtmList);
 			this.sectionMain.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.sectionMain.HeaderType = PrireLin.Components.GUI.NativeControls.GroupingSectionHeaderType.Independent;
+			this.sectionMain.HeaderType = PrireLin.Components.GUI.NativeControls.GroupingSectionHeaderType.Standard;
 			this.sectionMain.Location = new System.Drawing.Point(3, 3);
 			this.sectionMain.Name = "sectionMain";
 			this.sectionMain.PaddingInner = new System.Windows.Forms.Padding(8);
@@ -366,10 +366,10 @@ namespace Calveto.Dortador.Gui.AddressManagement
             // sectionLog
             // 
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionLog, true);
-            this.sectionLog.CollapseType = PrireLin.Components.GUI.NativeControls.GroupingSectionCollapseType.Horizontal;
+            this.sectionLog.CollapseType = PrireLin.Components.GUI.NativeControls.GroupingSectionCollapseType.CollapseToBottom;
             this.sectionLog.Controls.Add(this.textboxLog);
             this.sectionLog.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.sectionLog.HeaderType = PrireLin.Components.GUI.NativeControls.GroupingSectionHeaderType.Independent;
+            this.sectionLog.HeaderType = PrireLin.Components.GUI.NativeControls.GroupingSectionHeaderType.Standard;
             this.sectionLog.Location = new System.Drawing.Point(3, 360);
             this.sectionLog.Name = "sectionLog";
             this.sectionLog.PaddingInner = new System.Windows.Forms.Padding(8, 8, 8, 0);

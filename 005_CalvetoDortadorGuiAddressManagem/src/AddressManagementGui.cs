@@ -137,7 +137,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
 
             // Sizes the ident column to fit the visible cells.
             gridDeviceList.AutoSizeColumn = columnDeviceIdent;
-            gridDeviceList.AutoSizeColumnMode = ColumnAutoSizeMode.VisibleCells;
+            gridDeviceList.AutoSizeColumnMode = ColumnAutoSizeMode.Always;
 
 			#region Assign Grid event Handlers
 
@@ -180,7 +180,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
 
         void guiManager_SessionStateChanged(object sender, SessionStateChangedEventArgs e)
         {
-            if (e.SessionState == SessionState.Released)
+            if (e.SessionState == SessionState.Uninitialized)
             {
                 // Stops the animation timer so ImageChanged no longer touches the grid after the
                 // session is released.
@@ -332,7 +332,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
         {
             // Any validation-status bit set in the session state means the table holds unsaved
             // changes, which a refresh would overwrite, so the refresh is refused with a message.
-            if ((guiManager.SessionState & SessionState.MaskValidationStatus) != 0)
+            if ((guiManager.SessionState & (SessionState.ValidationOk | SessionState.ValidationFailed)) != 0)
             {
                 var msgCaption = new LocalizedString("Calveto.Dortador.Gui.AddressManagement.Strings", "RefreshDeviceListOnModifiedTable.Title",
                     "3f58602f-b4cf-4753-901b-4696bdd03f1b", "Refresh currently not possible",
@@ -341,7 +341,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
                     "0f7d3c60-5eeb-4939-814f-9472e940201b", "The device list contains changes. Please Apply or Revert the changes before refreshing the list.",
                     "messagebox shown when the user tries to refresh the device list while it contains (address) modifications which would be lost");
 
-                interactionManager.ShowFdtMessageBoxSure(msgCaption, msgBody);
+                interactionManager.ShowFdtMessageBoxSure(msgCaption, msgBody, null);
             }
             else
             {
@@ -401,7 +401,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
 						"d6382884-70dd-4817-a64c-3c91c88a09e2",
 						"Entered value is not a valid address! Please enter a number between {0} and {1} (except 1 which is reserved for PA master).",
 						"Text of message box shown when the user enters an invalid address ({0}=allowed min address;{1}=allowed max address)",
-						0, 125)); // reflect allowed address values in UI; out-of-bound values will trigger dialog
+						0, 125), null); // reflect allowed address values in UI; out-of-bound values will trigger dialog
 
 					return;
 				}
@@ -487,12 +487,12 @@ namespace Calveto.Dortador.Gui.AddressManagement
 
 		void UpdateDeviceList_CommandPropertyChanged(object commandObject, BaseSubscriptionID id, LocalizedStringValue value)
 		{
-			if (id == (int)BaseSubscriptionIDs.Caption)
+			if (id == BaseSubscriptionID.Label)
 			{
 				toolbuttonUpdateDeviceList.Text = resourceManagerProvider.ResourceManager.GetString(
 					value.Value);
 			}
-			else if (id == (int)BaseSubscriptionIDs.ToolTipText)
+			else if (id == BaseSubscriptionID.Help)
 			{
                 toolbuttonUpdateDeviceList.ToolTipText = resourceManagerProvider.ResourceManager.GetString(value.Value);
 			}

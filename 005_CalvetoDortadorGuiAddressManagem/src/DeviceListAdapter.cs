@@ -31,7 +31,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
             base(ownerDataPathProvider, ownerDataStateProvider)
         {
             this.currentValue = DefaultValue;
-            this.ControlType = ParameterControlType.Output;
+            this.ControlType = ParameterControlType.UserChangeable;
         }
 
         private bool isValid = true;

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BrinoLin.BasicDataTypes;
-using BrinoLin.BasicDataTypes.Enumerations.ObjectModel;
 using BrinoLin.Infrastructure.DesignByContract;
-using CoDIA.ProcessEngine.CommandCenter.Contracts.Requests;
 using BrinoLin.Services.Application.DataAccess;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.AggregationClasses;
@@ -38,7 +36,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
         {
             // Starts with an empty list so currentValue is not null before the first update.
             this.currentValue = this.DefaultValue;
-            base.ControlType = ParameterControlType.List;
+            base.ControlType = ParameterControlType.ReadOnly;
         }
         #endregion
 
@@ -78,16 +76,16 @@ namespace Calveto.Dortador.Gui.AddressManagement
 			this.parameterObserver.Clear();
 			// The subscription is keyed by the Value client reference, and ObserverValueChanged
 			// only processes updates carrying that same reference.
-			this.parameterObserver.AddSubscription((int)ObserverClientReference.Value, base.FullDataPath);
+			this.parameterObserver.AddSubscription((int)BaseSubscriptionID.Value, base.FullDataPath);
 		}
 
-        protected override bool ObserverValueChanged(BaseSubscriptionService.SubscriptionData updateEvent,
+        protected override bool ObserverValueChanged(BrinoLin.Services.Application.DataAccess.BaseSubscriptionService.SubscriptionData updateEvent,
             out bool validationParamaterChanged)
 		{
 			validationParamaterChanged = false;
 
             DataContainer dataContainer = updateEvent;
-			if (dataContainer.ClientReference == (int)ObserverClientReference.Value)
+			if (dataContainer.ClientReference == (int)BaseSubscriptionID.Value)
 			{
                 GenericListValue<LocalizedStringValue> value = dataContainer.Value as GenericListValue<LocalizedStringValue>;
                 // A value of any other type is reported through DbC.Fail with both the expected

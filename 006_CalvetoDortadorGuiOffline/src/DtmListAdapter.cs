@@ -48,7 +48,7 @@ namespace Calveto.Dortador.Gui.Offline
             // Starts with an empty list. The Value getter still returns null until the state is
             // initialized.
             currentValue = DefaultValue;
-            base.ControlType = PrireLin.Frameworks.GUIBase.AggregationClasses.ParameterControlType.GenericListCtrl;
+            base.ControlType = PrireLin.Frameworks.GUIBase.AggregationClasses.ParameterControlType.UserChangeable;
         }
 
         /// <summary>

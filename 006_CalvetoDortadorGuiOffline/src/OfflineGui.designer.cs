@@ -9,7 +9,6 @@ using Calveto.Dortador.Shared;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Localization;
 using PrireLin.Frameworks.GUIBase;
-using PrireLin.Frameworks.GUIBase.TypeLibrary;
 using PrireLin.Frameworks.GUIBaseModule;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
@@ -192,7 +191,7 @@ namespace Calveto.Dortador.Gui.Offline
             GuiBaseControlPort.ForceRealReference();
 
             gridDtmList.AutoSizeColumn = columnDtmTag;
-            gridDtmList.AutoSizeColumnMode = ColumnAutoSizeMode.FillWithWeightRatio;
+            gridDtmList.AutoSizeColumnMode = ColumnAutoSizeMode.Always;
 
             // (1) catch editing 'start' to be able t customize our failure hints
             // (2) catch value changes to be able to detect modified/erroneous states
@@ -601,7 +600,7 @@ namespace Calveto.Dortador.Gui.Offline
             // 
             // actionArea
             // 
-            this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.PositiveAndNegative;
+            this.actionArea.ButtonSet = PrireLin.Frameworks.GUIBase.StandardControls.ButtonSet.OkCancelApply;
             this.actionArea.ButtonSize = new System.Drawing.Size(100, 23);
             this.actionArea.CancelButton = PrireLin.Frameworks.GUIBase.SessionAction.Cancel;
             this.actionArea.DefaultButton = PrireLin.Frameworks.GUIBase.SessionAction.Apply;
@@ -764,7 +763,7 @@ namespace Calveto.Dortador.Gui.Offline
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionMain, true);
             this.sectionMain.Controls.Add(this.panelDtmList);
             this.sectionMain.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.sectionMain.HeaderType = PrireLin.Components.GUI.NativeControls.GroupingSectionHeaderType.Category;
+            this.sectionMain.HeaderType = PrireLin.Components.GUI.NativeControls.GroupingSectionHeaderType.Standard;
             this.sectionMain.Location = new System.Drawing.Point(3, 3);
             this.sectionMain.Name = "sectionMain";
             this.sectionMain.PaddingInner = new System.Windows.Forms.Padding(8);

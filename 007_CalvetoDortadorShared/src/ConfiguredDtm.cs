@@ -23,7 +23,10 @@ namespace Calveto.Dortador.Shared
             None = 0,
             Modified = 1,
             Added = 2,
-            Deleted = 3
+            Deleted = 3,
+            // The device model and the offline screen name the unchanged and deleted states so.
+            Unchanged = None,
+            Removed = Deleted
         }
 
         public readonly string Channel;

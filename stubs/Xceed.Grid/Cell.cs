@@ -359,6 +359,7 @@ namespace Xceed.Grid
 		private int visibleIndex = -1;
 		private SortDirection sortDirection = SortDirection.None;
 		private CellViewerManager cellViewerManager;
+		private bool cellViewerManagerSet;
 		private CellEditorManager cellEditorManager;
 		private bool cellEditorManagerSet;
 
@@ -384,6 +385,7 @@ namespace Xceed.Grid
 			dataType = template.dataType;
 			width = template.width;
 			cellViewerManager = template.cellViewerManager;
+			cellViewerManagerSet = template.cellViewerManagerSet;
 			cellEditorManager = template.cellEditorManager;
 			cellEditorManagerSet = template.cellEditorManagerSet;
 		}
@@ -498,12 +500,26 @@ namespace Xceed.Grid
 			}
 		}
 
+		/// <summary>
+		/// The viewer of the column's cells; unless one is set, a text viewer (none for bool and images), made
+		/// when first asked for, so that the cells' text can be queried (QueryText).
+		/// </summary>
 		public CellViewerManager CellViewerManager
 		{
-			get { return cellViewerManager; }
+			get
+			{
+				if (!cellViewerManagerSet)
+				{
+					if (dataType != typeof(bool) && !typeof(Image).IsAssignableFrom(dataType))
+						cellViewerManager = new TextViewer();
+					cellViewerManagerSet = true;
+				}
+				return cellViewerManager;
+			}
 			set
 			{
 				cellViewerManager = value;
+				cellViewerManagerSet = true;
 				Invalidate();
 			}
 		}

@@ -21,11 +21,11 @@ namespace Calveto.Dortador.DeviceModel.Structure
 
         /// <summary>
         /// Virtual parameter with no record of its own: its value is forwarded from
-        /// IaM.IaM0.OrderId, and the NoCleanNoDirty flag keeps the forwarding from changing the
-        /// clean/dirty state.
+        /// IaM.IaM0.OrderId; without forward flags the forwarder only clears SessionModified, so
+        /// the forwarding does not mark the value as changed by the user.
         /// </summary>
         [VirtualDeviceParameter]
-        [ParameterDependency(typeof(VariantValueAndFlagsForwarder), new object[] { VariantValueAndFlagsForwarder.ForwardFlags.NoCleanNoDirty }, new String[] { "IaM.IaM0.OrderId", })]
+        [ParameterDependency(typeof(VariantValueAndFlagsForwarder), new object[] { VariantValueAndFlagsForwarder.ForwardFlags.None }, new String[] { "IaM.IaM0.OrderId", })]
         [ConstantLabel("Calveto.Dortador.DeviceModel.Strings", "Dap.DeviceType.Label", "637cd67a-5688-4178-a909-751d095e1dfe", "Device ID", "n.a.")]
         [NoConstraints]
         public StringDataObject DeviceType;

@@ -156,8 +156,8 @@ namespace Calveto.Dortador.DeviceModel.Structure
         
         private void ClearDeviceList()
         {
-            this.ObtanorDevices.SetVariantValueAndFlags(new GenericListValue<ObtanorDevice>(new List<ObtanorDevice>()), EDataObjectFlags.None, EDataObjectFlags.CommittedData);
-            this.ObtanorDevicesShadow.SetVariantValueAndFlags(new GenericListValue<ObtanorDevice>(new List<ObtanorDevice>()), EDataObjectFlags.None, EDataObjectFlags.CommittedData);
+            this.ObtanorDevices.SetVariantValueAndFlags(new GenericListValue<ObtanorDevice>(new List<ObtanorDevice>()), EDataObjectFlags.None, (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
+            this.ObtanorDevicesShadow.SetVariantValueAndFlags(new GenericListValue<ObtanorDevice>(new List<ObtanorDevice>()), EDataObjectFlags.None, (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
         }
         
         #endregion
@@ -168,7 +168,7 @@ namespace Calveto.Dortador.DeviceModel.Structure
         {
             // Address setting is started on apply only while it is not already running, and only
             // if at least one edited device has a new address that differs from its current one.
-            if (this.SetDeviceAddresses.State != ECommandState.Halted)
+            if (this.SetDeviceAddresses.State != ECommandState.Active)
             {
                 bool changed = false;
                 foreach (Calveto.Dortador.Shared.ObtanorDevice device in this.ObtanorDevices.Value)
@@ -195,7 +195,7 @@ namespace Calveto.Dortador.DeviceModel.Structure
             {
                 pbDevices.Add(Calveto.Dortador.Shared.ObtanorDevice.Clone(device));
             }
-            this.ObtanorDevices.SetVariantValueAndFlags(new GenericListValue<ObtanorDevice>(pbDevices), EDataObjectFlags.None, EDataObjectFlags.CommittedData);
+            this.ObtanorDevices.SetVariantValueAndFlags(new GenericListValue<ObtanorDevice>(pbDevices), EDataObjectFlags.None, (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
         }
 
         private void CancelCommands_ExecuteCommandEvent(object sender, CommandExecutionEventArgs e)
@@ -375,11 +375,11 @@ namespace Calveto.Dortador.DeviceModel.Structure
                 // Log reset and command completion happen only when this sequence runs as the
                 // UpdateDeviceList command. Run as a child of address setting, it leaves the
                 // address log and the cancel flag to the parent.
-                if ((this.UpdateDeviceList.State == ECommandState.Halted))
+                if ((this.UpdateDeviceList.State == ECommandState.Active))
                 {
                     this._isCanceled = false;
                     this._logMessages.Clear();
-                    this.SetDeviceAddressesLog.SetVariantValueAndFlags(new GenericListValue<LocalizedStringValue>(new List<LocalizedStringValue>()), EDataObjectFlags.None, EDataObjectFlags.CommittedData);
+                    this.SetDeviceAddressesLog.SetVariantValueAndFlags(new GenericListValue<LocalizedStringValue>(new List<LocalizedStringValue>()), EDataObjectFlags.None, (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
                 }
                 
                 helper = new ScanHelper();
@@ -414,7 +414,7 @@ namespace Calveto.Dortador.DeviceModel.Structure
                     if (this._isCanceled)
                     {
                         this.HandleError(context, true, FailureType.Canceled, null, "Sequence_ScanObtanorChannel: canceled");
-                        if ((this.UpdateDeviceList.State == ECommandState.Halted))
+                        if ((this.UpdateDeviceList.State == ECommandState.Active))
                         {
                             this.UpdateDeviceList.ExecutionFinishedWithError();
                         }
@@ -425,7 +425,7 @@ namespace Calveto.Dortador.DeviceModel.Structure
                     if (!(this._isConnected))
                     {
                         this.HandleError(context, true, FailureType.LossOfCommunication, null, "Sequence_ScanObtanorChannel: loss of communication");
-                        if ((this.UpdateDeviceList.State == ECommandState.Halted))
+                        if ((this.UpdateDeviceList.State == ECommandState.Active))
                         {
                             this.UpdateDeviceList.ExecutionFinishedWithError();
                         }
@@ -482,8 +482,8 @@ namespace Calveto.Dortador.DeviceModel.Structure
             
             // The shadow gets its own clone, so edits to ObtanorDevices do not change the
             // snapshot that a revert restores.
-            this.ObtanorDevices.SetVariantValueAndFlags(pbDevicesValue, EDataObjectFlags.None, EDataObjectFlags.CommittedData);
-            this.ObtanorDevicesShadow.SetVariantValueAndFlags(((GenericListValue<ObtanorDevice>)(pbDevicesValue.Clone())), EDataObjectFlags.None, EDataObjectFlags.CommittedData);
+            this.ObtanorDevices.SetVariantValueAndFlags(pbDevicesValue, EDataObjectFlags.None, (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
+            this.ObtanorDevicesShadow.SetVariantValueAndFlags(((GenericListValue<ObtanorDevice>)(pbDevicesValue.Clone())), EDataObjectFlags.None, (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
             
             // One failed channel is enough to make the sequence result an error, even though the
             // list was updated.
@@ -492,7 +492,7 @@ namespace Calveto.Dortador.DeviceModel.Structure
                 context.SetSequenceResult(new CoDIAException("Obtanor scan on at least one channel failed."));
             }
             
-            if ((this.UpdateDeviceList.State == ECommandState.Halted))
+            if ((this.UpdateDeviceList.State == ECommandState.Active))
             {
                 if ((failureCounter > 0))
                 {
@@ -1168,7 +1168,7 @@ namespace Calveto.Dortador.DeviceModel.Structure
         private void AddLogMessage(LocalizedStringValue message)
         {
             this._logMessages.Add(message);
-            this.SetDeviceAddressesLog.SetVariantValueAndFlags(new GenericListValue<LocalizedStringValue>(new List<LocalizedStringValue>(this._logMessages)), EDataObjectFlags.None, EDataObjectFlags.CommittedData);
+            this.SetDeviceAddressesLog.SetVariantValueAndFlags(new GenericListValue<LocalizedStringValue>(new List<LocalizedStringValue>(this._logMessages)), EDataObjectFlags.None, (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
         }
         
         /// <summary>

@@ -1,7 +1,4 @@
-using CoDIA;
-using CoDIA.Base.Toolkit;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Services.Extension.Fdt.Topology.TopologyManagementService;
 
 namespace Calveto.Dortador.DeviceModel.Structure
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.BasicTargets;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.BasicDataTypes;

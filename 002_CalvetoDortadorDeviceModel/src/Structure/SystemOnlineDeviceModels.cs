@@ -1,8 +1,5 @@
-using CoDIA;
-using CoDIA.Base.Toolkit;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet;
-using PrireLin.Frameworks.DataObjects.ProtocolSpecific.PA;
 
 namespace Calveto.Dortador.DeviceModel.Structure
 {

@@ -1,4 +1,3 @@
-using PrireLin.Frameworks.DataObjects.Framework.Studio;
 using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet;
 using PrireLin.Frameworks.BaseModules;

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Xml;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.BasicDataTypes;
-using CoDIA.DataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Logging;
@@ -14,12 +13,10 @@ using BrinoLin.Services;
 using BrinoLin.Services.Extension.Fdt.Topology;
 using PrireLin;
 using PrireLin.DataTypes;
-using PrireLin.Frameworks.BaseModules.Logging;
 using PrireLin.Frameworks.Communication;
 using PrireLin.Frameworks.DataObjects;
 using PrireLin.Frameworks.DataObjects.DefaultTrees;
 using PrireLin.Frameworks.DataObjects.Framework;
-using PrireLin.Frameworks.Communication.FrameworkEnvironment.Attributes;
 using PrireLin.Services;
 using PrireLin.Services.Extensions.Fdt.Helper;
 using BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService;
@@ -119,13 +116,40 @@ namespace Calveto.Dortador.DeviceModel.Structure
             _topologyManagementServer = topologyManagementServer;
         }
 
-        [Sequence]
         public void Sequence_Activate(SequenceContext context)
         {
-            // Activation runs one reconciliation as a child sequence, so the planned list is
-            // brought in line with the topology as soon as the container becomes active.
-            Sequence_ApplyConfiguredDtms(context.NewChild());
-            context.Yield();
+            if (context == null) { context = new SequenceContext(); }
+            if (context.IsDisposed()) { throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again."); }
+            context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_Activate_Proxy);
+            CoRoutine.ExecuteSequence(context, new object[0]);
+        }
+
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+        private void Sequence_Activate_Proxy(SequenceContext context)
+        {
+            Sequence_Activate_Impl(context);
+        }
+
+        private void Sequence_Activate_Impl(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException(); }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            switch (context.ExecutionPosition)
+            {
+                case 0:
+                    // Activation runs one reconciliation as a child sequence, so the planned list is
+                    // brought in line with the topology as soon as the container becomes active.
+                    Sequence_ApplyConfiguredDtms(context.NewChild());
+                    context.Yield();
+                    if (context.WaitForResponse(1)) { return; }
+                    context.BreakAfterYield = true;
+                    break;
+                case 1:
+                    break;
+                default:
+                    throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+            }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
         #endregion
@@ -141,7 +165,7 @@ namespace Calveto.Dortador.DeviceModel.Structure
             _sequenceDomain = initData["SequenceDomain"] as string;
             DbC.RequireMemberNotNull(this, _sequenceDomain);
             _sessionManager =
-                (initData["SessionManager"] as DataAccessServiceProvider.IDatasetSessionManager).SessionManager;
+                (initData["SessionManager"] as PrireLin.Frameworks.DataObjects.DataAccessServiceProvider.IDatasetSessionManager).SessionManager;
             DbC.RequireMemberNotNull(this, _sessionManager);
             _sessionManager.PostApplyEvent += SessionManager_PostApplyEvent;
             _sessionManager.PostRevertEvent += SessionManager_PostRevertEvent;
@@ -163,396 +187,478 @@ namespace Calveto.Dortador.DeviceModel.Structure
 
         #region Private Methods
 
-        [Sequence]
         protected void Sequence_ApplyConfiguredDtms(SequenceContext context)
         {
-            // Messages from an earlier run are cleared so that the count checked at the end
-            // reflects this run only. The result starts as Success and is overwritten only on a
-            // fatal error or at the end.
-            _failureMessages.Clear();
-            context.SetSequenceResult(CoDIAException.Success, new object[0]);
-            _topologyManagementServer.GetDtmChannelsRequest(context.RequestIdentifier, null,
-                DtmInstance.CurrentDtm);
-            context.Yield();
-            if (!context.ExecutionResult.IsSuccessful())
-            {
-                // Without the channel list nothing can be reconciled, so this failure is fatal. It
-                // finishes the command with an error and leaves ConfiguredDtms untouched.
-                HandleSequenceError(context, true, FailureType.FdtGetChannels, null as object, "Fdt.GetDtmChannelsRequest",
-                    new object[0]);
-                return;
-            }
+            if (context == null) { context = new SequenceContext(); }
+            if (context.IsDisposed()) { throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again."); }
+            context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_ApplyConfiguredDtms_Proxy);
+            CoRoutine.ExecuteSequence(context, new object[0]);
+        }
 
-            TopologyManagementClientData.GetDtmChannelsResponse response =
-                context.GetResult<TopologyManagementClientData.GetDtmChannelsResponse>();
-            List<DtmReferenceWithChannel> dtmList = new List<DtmReferenceWithChannel>();
-            foreach (DtmChannel dtmChannel in response.Channels)
-            {
-                _topologyManagementServer.GetChildDtmsRequest(context.RequestIdentifier, null, dtmChannel);
-                context.Yield();
-                if (!context.ExecutionResult.IsSuccessful())
-                {
-                    HandleSequenceError(context, true, FailureType.FdtGetChildDtms,
-                        null as object, "Fdt.GetChildDtmsRequest on channel '{0}'",
-                        new object[]
-                            {
-                                dtmChannel.Identifier
-                            });
-                    return;
-                }
-                foreach (DtmReference childDtm in
-                    context.GetResult<TopologyManagementClientData.GetChildDtmsResponse>().ChildDtms)
-                {
-                    dtmList.Add(new DtmReferenceWithChannel(dtmChannel, childDtm));
-                }
-            }
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+        private void Sequence_ApplyConfiguredDtms_Proxy(SequenceContext context)
+        {
+            Sequence_ApplyConfiguredDtms_Impl(context);
+        }
 
-            // The reconciliation below works on a copy of ConfiguredDtms.Value. The list written
-            // back at the end is built only from updatedConfiguredDtms, so an entry that is never
-            // added there disappears from ConfiguredDtms: deleted entries, entries whose update
-            // failed, and entries whose data could not be read.
-            List<ConfiguredDtm> configuredDtms = new List<ConfiguredDtm>(ConfiguredDtms.Value);
-            List<ConfiguredDtm> updatedConfiguredDtms = new List<ConfiguredDtm>();
-            foreach (DtmReferenceWithChannel dtmEntry in dtmList)
+        /// <summary>
+        /// The reconciliation, resumed by position: 1 channels read, 2 children of a channel read, 3-5
+        /// an existing DTM read back (allocate, parameters, release), 6 a modified one updated, 7 a
+        /// deleted one removed, 8 the DTM types read, 9 a planned DTM created, 10 it updated. The
+        /// cases above 10 are loop steps reached only within one call. The locals survive a
+        /// suspension on the context's object stack (popped in the reverse order of the pushes).
+        /// </summary>
+        private void Sequence_ApplyConfiguredDtms_Impl(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException(); }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            TopologyManagementClientData.GetDtmChannelsResponse response = null;
+            List<DtmReferenceWithChannel> dtmList = null;
+            DtmChannel[] channels = null;
+            int channelIndex = 0;
+            List<ConfiguredDtm> configuredDtms = null;
+            List<ConfiguredDtm> updatedConfiguredDtms = null;
+            int dtmIndex = 0;
+            ConfiguredDtm foundDtm = null;
+            DtmInstance dtmInstance = null;
+            DtmType[] allDtmTypes = null;
+            int configuredIndex = 0;
+            DtmType dtmType = null;
+            DtmChannel channel = null;
+            DtmReference newDtmReference = null;
+            bool suspended = false;
+            if (context.ExecutionPosition != 0)
             {
-                ConfiguredDtm foundDtm = null;
-                foreach (ConfiguredDtm foundConfiguredDtm in configuredDtms)
-                {
-                    // DTMs are matched to plan entries by SystemTag alone. A DTM that has moved to
-                    // another channel is treated as a broken rule, and the code does not try to
-                    // relocate it.
-                    if (foundConfiguredDtm.SystemTag == dtmEntry.DtmReference.SystemTag)
+                newDtmReference = (DtmReference)context.PopObject();
+                channel = (DtmChannel)context.PopObject();
+                dtmType = (DtmType)context.PopObject();
+                configuredIndex = (int)context.PopObject();
+                allDtmTypes = (DtmType[])context.PopObject();
+                dtmInstance = (DtmInstance)context.PopObject();
+                foundDtm = (ConfiguredDtm)context.PopObject();
+                dtmIndex = (int)context.PopObject();
+                updatedConfiguredDtms = (List<ConfiguredDtm>)context.PopObject();
+                configuredDtms = (List<ConfiguredDtm>)context.PopObject();
+                channelIndex = (int)context.PopObject();
+                channels = (DtmChannel[])context.PopObject();
+                dtmList = (List<DtmReferenceWithChannel>)context.PopObject();
+                response = (TopologyManagementClientData.GetDtmChannelsResponse)context.PopObject();
+            }
+            if (context.ExecutionPosition > 10) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException(); }
+            DtmReferenceWithChannel dtmEntry;
+            ConfiguredDtm configuredDtm;
+            switch (context.ExecutionPosition)
+            {
+                case 0:
+                    // Messages from an earlier run are cleared so that the count checked at the end
+                    // reflects this run only. The result starts as Success and is overwritten only on
+                    // a fatal error or at the end.
+                    _failureMessages.Clear();
+                    context.SetSequenceResult(CoDIAException.Success, new object[0]);
+                    _topologyManagementServer.GetDtmChannelsRequest(context.RequestIdentifier, null, DtmInstance.CurrentDtm);
+                    context.Yield();
+                    if (context.WaitForResponse(1)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 1;
+                case 1:
+                    if (!context.ExecutionResult.IsSuccessful())
                     {
-                        DbC.Assert(this,
-                            foundConfiguredDtm.Channel == dtmEntry.DtmChannel.Identifier,
-                            "Channel must not be changed");
-                        foundDtm = foundConfiguredDtm;
+                        // Without the channel list nothing can be reconciled, so this failure is
+                        // fatal. It finishes the command with an error and leaves ConfiguredDtms
+                        // untouched.
+                        HandleSequenceError(context, true, FailureType.FdtGetChannels, null as object, "Fdt.GetDtmChannelsRequest", new object[0]);
                         break;
                     }
-                }
-
-                // A DTM that exists in the topology but has no configured entry, or whose entry is
-                // Unchanged, is read back from its parameters. This rebuilds the configured entry
-                // from the driver's actual tag and bus address rather than trusting the stored
-                // copy.
-                if (foundDtm == null || foundDtm.State == ConfiguredDtm.DtmState.Unchanged)
-                {
-                    _topologyManagementServer.AllocateDtmInstanceRequest(context.RequestIdentifier, null,
-                        dtmEntry.DtmReference);
-                    context.Yield();
-                    if (!context.ExecutionResult.IsSuccessful())
+                    response = context.GetResult<TopologyManagementClientData.GetDtmChannelsResponse>();
+                    dtmList = new List<DtmReferenceWithChannel>();
+                    channels = response.Channels;
+                    channelIndex = 0;
+                    goto case 11;
+                case 11:
+                    if (channelIndex < channels.Length)
                     {
-                        // A read failure is not fatal. The loop moves on to the next DTM, and this
-                        // one is left out of the result list. The failure message names the
-                        // configured tag when one exists and falls back to the SystemTag
-                        // otherwise.
-                        HandleSequenceError(context, false, FailureType.ReadChildDtm,
-                            (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
-                                ? dtmEntry.DtmReference.SystemTag
-                                : foundDtm.Tag,
-                            "Fdt.AllocateDtmInstanceRequest for DTM with SystemTag '{0}'",
-                            new object[]
-                                {
-                                    dtmEntry.DtmReference.SystemTag
-                                });
-                        // The instance was never allocated, so there is nothing to release;
-                        // skipping ahead avoids the release call below.
-                        continue;
+                        _topologyManagementServer.GetChildDtmsRequest(context.RequestIdentifier, null, channels[channelIndex]);
+                        context.Yield();
+                        if (context.WaitForResponse(2)) { suspended = true; break; }
+                        context.BreakAfterYield = true;
+                        goto case 2;
                     }
-
-                    DtmInstance dtmInstance =
-                        context.GetResult<TopologyManagementClientData.AllocateDtmInstanceResponse>().DtmInstance;
-                    _topologyManagementServer.GetDtmParametersRequest(context.RequestIdentifier, null,
-                        dtmInstance, "FDT");
-                    context.Yield();
+                    // The reconciliation below works on a copy of ConfiguredDtms.Value. The list
+                    // written back at the end is built only from updatedConfiguredDtms, so an entry
+                    // that is never added there disappears from ConfiguredDtms: deleted entries,
+                    // entries whose update failed, and entries whose data could not be read.
+                    configuredDtms = new List<ConfiguredDtm>(ConfiguredDtms.Value);
+                    updatedConfiguredDtms = new List<ConfiguredDtm>();
+                    dtmIndex = -1;
+                    goto case 12;
+                case 2:
                     if (!context.ExecutionResult.IsSuccessful())
                     {
-                        HandleSequenceError(context, false, FailureType.ReadChildDtm,
-                            (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
-                                ? dtmEntry.DtmReference.SystemTag
-                                : foundDtm.Tag,
-                            "Fdt.GetDtmParametersRequest for DTM with SystemTag '{0}'",
-                            new object[]
-                                {
-                                    dtmEntry.DtmReference.SystemTag
-                                });
+                        HandleSequenceError(context, true, FailureType.FdtGetChildDtms, null as object, "Fdt.GetChildDtmsRequest on channel '{0}'", new object[] { channels[channelIndex].Identifier });
+                        break;
+                    }
+                    foreach (DtmReference childDtm in context.GetResult<TopologyManagementClientData.GetChildDtmsResponse>().ChildDtms)
+                    {
+                        dtmList.Add(new DtmReferenceWithChannel(channels[channelIndex], childDtm));
+                    }
+                    channelIndex++;
+                    goto case 11;
+                case 12:
+                    dtmIndex++;
+                    if (dtmIndex >= dtmList.Count)
+                    {
+                        configuredIndex = -1;
+                        goto case 13;
+                    }
+                    dtmEntry = dtmList[dtmIndex];
+                    foundDtm = null;
+                    foreach (ConfiguredDtm foundConfiguredDtm in configuredDtms)
+                    {
+                        // DTMs are matched to plan entries by SystemTag alone. A DTM that has moved
+                        // to another channel is treated as a broken rule, and the code does not try
+                        // to relocate it.
+                        if (foundConfiguredDtm.SystemTag == dtmEntry.DtmReference.SystemTag)
+                        {
+                            DbC.Assert(this, foundConfiguredDtm.Channel == dtmEntry.DtmChannel.Identifier, "Channel must not be changed");
+                            foundDtm = foundConfiguredDtm;
+                            break;
+                        }
+                    }
+                    // A DTM that exists in the topology but has no configured entry, or whose entry
+                    // is Unchanged, is read back from its parameters. This rebuilds the configured
+                    // entry from the driver's actual tag and bus address rather than trusting the
+                    // stored copy.
+                    if (foundDtm == null || foundDtm.State == ConfiguredDtm.DtmState.Unchanged)
+                    {
+                        _topologyManagementServer.AllocateDtmInstanceRequest(context.RequestIdentifier, null, dtmEntry.DtmReference);
+                        context.Yield();
+                        if (context.WaitForResponse(3)) { suspended = true; break; }
+                        context.BreakAfterYield = true;
+                        goto case 3;
+                    }
+                    // A Modified entry is written into the existing DTM and then stored as
+                    // Unchanged. If the update fails, the entry is left out of the result. A Deleted
+                    // entry is removed from the topology and is never carried forward. Any other
+                    // state, such as Added with a matching SystemTag, also disappears from the list.
+                    if (foundDtm.State == ConfiguredDtm.DtmState.Modified)
+                    {
+                        Sequence_UpdateDtmParameters(context.NewChild(), dtmEntry.DtmReference, dtmEntry.DtmChannel, foundDtm);
+                        context.Yield();
+                        if (context.WaitForResponse(6)) { suspended = true; break; }
+                        context.BreakAfterYield = true;
+                        goto case 6;
+                    }
+                    if (foundDtm.State == ConfiguredDtm.DtmState.Deleted)
+                    {
+                        Sequence_DeleteDtmRecursive(context.NewChild(), dtmEntry.DtmReference, dtmEntry.DtmChannel);
+                        context.Yield();
+                        if (context.WaitForResponse(7)) { suspended = true; break; }
+                        context.BreakAfterYield = true;
+                        goto case 7;
+                    }
+                    goto case 12;
+                case 3:
+                    dtmEntry = dtmList[dtmIndex];
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        // A read failure is not fatal: the loop moves on to the next DTM, and this
+                        // one is left out of the result list. The instance was never allocated, so
+                        // there is nothing to release.
+                        HandleSequenceError(context, false, FailureType.ReadChildDtm, FailureTag(foundDtm, dtmEntry),
+                            "Fdt.AllocateDtmInstanceRequest for DTM with SystemTag '{0}'", new object[] { dtmEntry.DtmReference.SystemTag });
+                        goto case 12;
+                    }
+                    dtmInstance = context.GetResult<TopologyManagementClientData.AllocateDtmInstanceResponse>().DtmInstance;
+                    _topologyManagementServer.GetDtmParametersRequest(context.RequestIdentifier, null, dtmInstance, "FDT");
+                    context.Yield();
+                    if (context.WaitForResponse(4)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 4;
+                case 4:
+                    dtmEntry = dtmList[dtmIndex];
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        HandleSequenceError(context, false, FailureType.ReadChildDtm, FailureTag(foundDtm, dtmEntry),
+                            "Fdt.GetDtmParametersRequest for DTM with SystemTag '{0}'", new object[] { dtmEntry.DtmReference.SystemTag });
                     }
                     else
                     {
-                        string fdtDtmParametersResponse =
-                            context.GetResult<TopologyManagementClientData.GetDtmParametersResponse>()
-                                .FdtDtmParametersDocument;
-                        FdtXmlDocument xmlDoc = new FdtXmlDocument(fdtDtmParametersResponse,
-                            "x-schema:DTMParameterSchema.xml");
-                        if (!xmlDoc.Valid)
+                        ConfiguredDtm readDtm = ReadConfiguredDtm(context, dtmEntry, foundDtm,
+                            context.GetResult<TopologyManagementClientData.GetDtmParametersResponse>().FdtDtmParametersDocument);
+                        if (readDtm != null)
+                            updatedConfiguredDtms.Add(readDtm);
+                    }
+                    // The release runs on every path after a successful allocation, including
+                    // invalid XML and missing nodes, so the instance is never left allocated.
+                    _topologyManagementServer.ReleaseDtmInstanceRequest(context.RequestIdentifier, null, dtmInstance);
+                    context.Yield();
+                    if (context.WaitForResponse(5)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 5;
+                case 5:
+                    dtmEntry = dtmList[dtmIndex];
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        HandleSequenceError(context, false, FailureType.ReadChildDtm, FailureTag(foundDtm, dtmEntry),
+                            "Fdt.ReleaseDtmInstanceRequest for DTM with SystemTag '{0}'", new object[] { dtmEntry.DtmReference.SystemTag });
+                    }
+                    goto case 12;
+                case 6:
+                    if (context.ExecutionResult.IsSuccessful())
+                    {
+                        updatedConfiguredDtms.Add(ConfiguredDtm.Clone(foundDtm, ConfiguredDtm.DtmState.Unchanged));
+                    }
+                    goto case 12;
+                case 7:
+                    goto case 12;
+                case 13:
+                    // The second pass creates the DTMs that are in the plan but not yet in the
+                    // topology. Entries marked as not available are skipped and are therefore also
+                    // dropped from the result.
+                    configuredIndex++;
+                    if (configuredIndex >= configuredDtms.Count)
+                        goto case 14;
+                    configuredDtm = configuredDtms[configuredIndex];
+                    if (configuredDtm.State != ConfiguredDtm.DtmState.Added || !configuredDtm.DtmAvailable)
+                        goto case 13;
+                    // The registered DTM types are fetched lazily, at most once per run, and only
+                    // when at least one DTM has to be created.
+                    if (allDtmTypes == null)
+                    {
+                        _topologyManagementServer.GetDtmTypesRequest(context.RequestIdentifier, null as NestedCallHandle);
+                        context.Yield();
+                        if (context.WaitForResponse(8)) { suspended = true; break; }
+                        context.BreakAfterYield = true;
+                        goto case 8;
+                    }
+                    goto case 15;
+                case 8:
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        // If fetching fails, the loop stops: every remaining Added entry is skipped
+                        // and leaves the list.
+                        HandleSequenceError(context, false, FailureType.FdtGetDtmTypes, null as object, "Fdt.GetDtmTypesRequest", new object[0]);
+                        goto case 14;
+                    }
+                    allDtmTypes = context.GetResult<TopologyManagementClientData.GetDtmTypesResponse>().DtmTypes;
+                    goto case 15;
+                case 15:
+                    configuredDtm = configuredDtms[configuredIndex];
+                    dtmType = GetDtmTypeForDevice(allDtmTypes, DortadorConst.Fdt.ChannelIdent2ChannelNo(configuredDtm.Channel), configuredDtm.IdentNo, context);
+                    if (null == dtmType)
+                    {
+                        HandleError(context, false, FailureType.ResolveDtmType, configuredDtm.Tag,
+                            "Unable to resolve DTM for device with IdentNo '{0}' on channel '{1}'", new object[] { configuredDtm.IdentNo, configuredDtm.Channel });
+                        goto case 13;
+                    }
+                    // The channel is looked up in the response from the first step, so a new DTM
+                    // can only be placed on a channel that existed when this run started.
+                    channel = response.GetChannel(configuredDtm.Channel);
+                    DbC.Assert(this, null != channel, "Channel for new DTM is invalid: " + configuredDtm.Channel, null as Exception);
+                    _topologyManagementServer.CreateChildDtmRequest(context.RequestIdentifier, null, channel, dtmType);
+                    context.Yield();
+                    if (context.WaitForResponse(9)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 9;
+                case 9:
+                    configuredDtm = configuredDtms[configuredIndex];
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        HandleSequenceError(context, false, FailureType.AddChildDtm, configuredDtm.Tag,
+                            "Fdt.CreateChildDtmRequest: Vendor='{0}'; Name='{1}'; Version='{2}'", new object[] { dtmType.Vendor, dtmType.Name, dtmType.Version });
+                        goto case 13;
+                    }
+                    newDtmReference = context.GetResult<TopologyManagementClientData.CreateChildDtmResponse>().DtmReference;
+                    Sequence_UpdateDtmParameters(context.NewChild(), newDtmReference, channel, configuredDtm);
+                    context.Yield();
+                    if (context.WaitForResponse(10)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 10;
+                case 10:
+                    configuredDtm = configuredDtms[configuredIndex];
+                    if (context.ExecutionResult.IsSuccessful())
+                    {
+                        // The new entry stores the SystemTag that the freshly created DTM was given.
+                        // The ident number goes into the third constructor argument, which holds the
+                        // address when a DTM is read back above.
+                        ConfiguredDtm newUpdatedConfiguredDtm = new ConfiguredDtm(newDtmReference.SystemTag, configuredDtm.Channel, configuredDtm.IdentNo, configuredDtm.Tag);
+                        newUpdatedConfiguredDtm.SetDtmInfoParams(DtmParameters.ReadDeviceParamsFromFdtXml(dtmType.DtmInformationXmlDocument));
+                        updatedConfiguredDtms.Add(newUpdatedConfiguredDtm);
+                    }
+                    goto case 13;
+                case 14:
+                    // The result is written to both the live list and the shadow. The shadow is what
+                    // a later revert restores, so after this point a revert returns to the
+                    // reconciled state, not to the user's edits.
+                    GenericListValue<ConfiguredDtm> newConfiguredDtms = new GenericListValue<ConfiguredDtm>(updatedConfiguredDtms);
+                    ConfiguredDtms.SetVariantValueAndFlags(newConfiguredDtms, EDataObjectFlags.None,
+                        (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
+                    ConfiguredDtmsShadow.SetVariantValueAndFlags((GenericListValue<ConfiguredDtm>)newConfiguredDtms.Clone(), EDataObjectFlags.None,
+                        (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
+                    // Overall success depends only on whether any failure message was collected.
+                    if (0 == _failureMessages.Count)
+                    {
+                        context.SetSequenceResult(CoDIAException.Success, new object[0]);
+                        FailureMessages.SetVariantValueAndFlags(GenericListValue<LocalizedStringValue>.DefaultInstance, EDataObjectFlags.None,
+                            (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
+                        // The command is completed only if it is still Busy. A fatal error may
+                        // already have finished it, and a run started by the session apply event may
+                        // not have a running command at all.
+                        if (ApplyConfiguredDtms.State == ECommandState.Busy)
+                            ApplyConfiguredDtms.ExecutionFinishedWithSuccess(new string[0]);
+                    }
+                    else
+                    {
+                        context.SetSequenceResult(new CoDIAException(), new object[0]);
+                        FailureMessages.SetVariantValueAndFlags(new GenericListValue<LocalizedStringValue>(_failureMessages), EDataObjectFlags.None,
+                            (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
+                        if (ApplyConfiguredDtms.State == ECommandState.Busy)
+                            ApplyConfiguredDtms.ExecutionFinishedWithError(new string[0]);
+                    }
+                    break;
+            }
+            if (suspended)
+            {
+                context.PushObject(response);
+                context.PushObject(dtmList);
+                context.PushObject(channels);
+                context.PushObject(channelIndex);
+                context.PushObject(configuredDtms);
+                context.PushObject(updatedConfiguredDtms);
+                context.PushObject(dtmIndex);
+                context.PushObject(foundDtm);
+                context.PushObject(dtmInstance);
+                context.PushObject(allDtmTypes);
+                context.PushObject(configuredIndex);
+                context.PushObject(dtmType);
+                context.PushObject(channel);
+                context.PushObject(newDtmReference);
+                return;
+            }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+        }
+
+        /// <summary>
+        /// The name a read failure names: the configured tag when one exists, else the SystemTag.
+        /// </summary>
+        private static string FailureTag(ConfiguredDtm foundDtm, DtmReferenceWithChannel dtmEntry)
+        {
+            return (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag)) ? dtmEntry.DtmReference.SystemTag : foundDtm.Tag;
+        }
+
+        /// <summary>
+        /// Reads a child DTM's configured entry (tag and bus address) back from its FDT parameter
+        /// document; null (the failure recorded) when the document lacks either.
+        /// </summary>
+        private ConfiguredDtm ReadConfiguredDtm(SequenceContext context, DtmReferenceWithChannel dtmEntry, ConfiguredDtm foundDtm,
+                                                string fdtDtmParametersResponse)
+        {
+            FdtXmlDocument xmlDoc = new FdtXmlDocument(fdtDtmParametersResponse,
+                "x-schema:DTMParameterSchema.xml");
+            if (!xmlDoc.Valid)
+            {
+                HandleError(context, false, FailureType.ReadChildDtm,
+                    (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
+                        ? dtmEntry.DtmReference.SystemTag
+                        : foundDtm.Tag,
+                    "Fdt.GetDtmParametersRequest returned invalid XML", new object[0]);
+                Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
+            }
+            else
+            {
+                string tag = null;
+                uint? address = null;
+                XmlElement dtmDeviceElem = DtmParameters.GetDtmDeviceElement(xmlDoc);
+                if (dtmDeviceElem == null)
+                {
+                    HandleError(context, false, FailureType.ReadChildDtm,
+                        (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
+                            ? dtmEntry.DtmReference.SystemTag
+                            : foundDtm.Tag,
+                        "'DtmDevice' node is missing in DtmParameters XML", new object[0]);
+                    Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
+                }
+                else
+                {
+                    XmlAttribute tagAttribute =
+                        dtmDeviceElem.Attributes[
+                            DtmParameters.XmlAttributes.FDT_DtmDevice_tag,
+                            "x-schema:FDTDataTypesSchema.xml"];
+                    if (tagAttribute == null)
+                    {
+                        HandleError(context, false, FailureType.ReadChildDtm,
+                            (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
+                                ? dtmEntry.DtmReference.SystemTag
+                                : foundDtm.Tag,
+                            "'fdt:tag' attribute missing on 'DtmDevice' node in DtmParameters XML",
+                            new object[0]);
+                        Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
+                    }
+                    else
+                        tag = tagAttribute.Value;
+                    string addressString = null;
+                    XmlElement masterSlaveElem = DtmParameters.GetMasterSlaveBusElement(xmlDoc);
+                    if (masterSlaveElem == null)
+                    {
+                        HandleError(context, false, FailureType.ReadChildDtm,
+                            (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
+                                ? dtmEntry.DtmReference.SystemTag
+                                : foundDtm.Tag,
+                            "'MasterSlaveBus' node is missing in DtmParameters XML",
+                            new object[0]);
+                        Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
+                    }
+                    else
+                    {
+                        XmlAttribute addressAttribute =
+                            masterSlaveElem.Attributes[
+                                DtmParameters.XmlAttributes.
+                                    FDT_DtmDevice_BusInformation_MasterSlaveBus_busAddress];
+                        if (addressAttribute == null)
                         {
                             HandleError(context, false, FailureType.ReadChildDtm,
                                 (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
                                     ? dtmEntry.DtmReference.SystemTag
                                     : foundDtm.Tag,
-                                "Fdt.GetDtmParametersRequest returned invalid XML", new object[0]);
+                                "'busAddress' attribute missing on 'MasterSlaveBus' node in DtmParameters XML",
+                                new object[0]);
                             Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
                         }
                         else
+                            addressString = addressAttribute.Value;
+                    }
+                    if (null != addressString)
+                    {
+                        uint parsedAddress;
+                        if (
+                            uint.TryParse(addressString, out parsedAddress))
+                            address = parsedAddress;
+                        else
                         {
-                            string tag = null;
-                            uint? address = null;
-                            XmlElement dtmDeviceElem = DtmParameters.GetDtmDeviceElement(xmlDoc);
-                            if (dtmDeviceElem == null)
-                            {
-                                HandleError(context, false, FailureType.ReadChildDtm,
-                                    (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
-                                        ? dtmEntry.DtmReference.SystemTag
-                                        : foundDtm.Tag,
-                                    "'DtmDevice' node is missing in DtmParameters XML", new object[0]);
-                                Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
-                            }
-                            else
-                            {
-                                XmlAttribute tagAttribute =
-                                    dtmDeviceElem.Attributes[
-                                        DtmParameters.XmlAttributes.FDT_DtmDevice_tag,
-                                        "x-schema:FDTDataTypesSchema.xml"];
-                                if (tagAttribute == null)
-                                {
-                                    HandleError(context, false, FailureType.ReadChildDtm,
-                                        (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
-                                            ? dtmEntry.DtmReference.SystemTag
-                                            : foundDtm.Tag,
-                                        "'fdt:tag' attribute missing on 'DtmDevice' node in DtmParameters XML",
-                                        new object[0]);
-                                    Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
-                                }
-                                else
-                                    tag = tagAttribute.Value;
-                                string addressString = null;
-                                XmlElement masterSlaveElem = DtmParameters.GetMasterSlaveBusElement(xmlDoc);
-                                if (masterSlaveElem == null)
-                                {
-                                    HandleError(context, false, FailureType.ReadChildDtm,
-                                        (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
-                                            ? dtmEntry.DtmReference.SystemTag
-                                            : foundDtm.Tag,
-                                        "'MasterSlaveBus' node is missing in DtmParameters XML",
-                                        new object[0]);
-                                    Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
-                                }
-                                else
-                                {
-                                    XmlAttribute addressAttribute =
-                                        masterSlaveElem.Attributes[
-                                            DtmParameters.XmlAttributes.
-                                                FDT_DtmDevice_BusInformation_MasterSlaveBus_busAddress];
-                                    if (addressAttribute == null)
-                                    {
-                                        HandleError(context, false, FailureType.ReadChildDtm,
-                                            (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
-                                                ? dtmEntry.DtmReference.SystemTag
-                                                : foundDtm.Tag,
-                                            "'busAddress' attribute missing on 'MasterSlaveBus' node in DtmParameters XML",
-                                            new object[0]);
-                                        Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
-                                    }
-                                    else
-                                        addressString = addressAttribute.Value;
-                                }
-                                if (null != addressString)
-                                {
-                                    uint parsedAddress;
-                                    if (
-                                        uint.TryParse(addressString, out parsedAddress))
-                                        address = parsedAddress;
-                                    else
-                                    {
-                                        HandleError(context, false, FailureType.ReadChildDtm,
-                                            (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
-                                                ? dtmEntry.DtmReference.SystemTag
-                                                : foundDtm.Tag,
-                                            "Address value cannot be parsed in DtmParameters XML",
-                                            new object[0]);
-                                        Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
-                                    }
-                                }
-                                // An entry is rebuilt only when both the tag and a parsable
-                                // address were found. If either is missing, the DTM is dropped
-                                // from the configured list, but the error has already been
-                                // recorded above.
-                                if (((null != tag) && address.HasValue))
-                                {
-                                    ConfiguredDtm newConfiguredDtm = new ConfiguredDtm(dtmEntry.DtmReference.SystemTag,
-                                        dtmEntry.DtmChannel.Identifier, address.Value, tag);
-                                    newConfiguredDtm.SetDtmInfoParams(
-                                        DtmParameters.ReadDeviceParamsFromFdtXml(xmlDoc));
-                                    updatedConfiguredDtms.Add(newConfiguredDtm);
-                                }
-                            }
+                            HandleError(context, false, FailureType.ReadChildDtm,
+                                (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
+                                    ? dtmEntry.DtmReference.SystemTag
+                                    : foundDtm.Tag,
+                                "Address value cannot be parsed in DtmParameters XML",
+                                new object[0]);
+                            Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
                         }
                     }
-                    // The release runs on every path after a successful allocation, including
-                    // invalid XML and missing nodes, so the instance is never left allocated.
-                    _topologyManagementServer.ReleaseDtmInstanceRequest(context.RequestIdentifier, null,
-                        dtmInstance);
-                    context.Yield();
-                    if (!context.ExecutionResult.IsSuccessful())
+                    // An entry is rebuilt only when both the tag and a parsable
+                    // address were found. If either is missing, the DTM is dropped
+                    // from the configured list, but the error has already been
+                    // recorded above.
+                    if (((null != tag) && address.HasValue))
                     {
-                        HandleSequenceError(context, false, FailureType.ReadChildDtm,
-                            (foundDtm == null || string.IsNullOrEmpty(foundDtm.Tag))
-                                ? dtmEntry.DtmReference.SystemTag
-                                : foundDtm.Tag,
-                            "Fdt.ReleaseDtmInstanceRequest for DTM with SystemTag '{0}'",
-                            new object[]
-                                {
-                                    dtmEntry.DtmReference.SystemTag
-                                });
-                    }
-                }
-                else
-                {
-                    // A Modified entry is written into the existing DTM and then stored as
-                    // Unchanged. If the update fails, the entry is left out of the result. A
-                    // Deleted entry is removed from the topology and is never carried forward. Any
-                    // other state, such as Added with a matching SystemTag, falls through and also
-                    // disappears from the list.
-                    if (foundDtm.State == ConfiguredDtm.DtmState.Modified)
-                    {
-                        Sequence_UpdateDtmParameters(context.NewChild(), dtmEntry.DtmReference,
-                            dtmEntry.DtmChannel, foundDtm);
-                        context.Yield();
-                        if (context.ExecutionResult.IsSuccessful())
-                        {
-                            updatedConfiguredDtms.Add(ConfiguredDtm.Clone(foundDtm,
-                                ConfiguredDtm.DtmState.Unchanged));
-                        }
-                    }
-                    else
-                    {
-                        if (foundDtm.State == ConfiguredDtm.DtmState.Deleted)
-                        {
-                            Sequence_DeleteDtmRecursive(context.NewChild(),
-                                dtmEntry.DtmReference, dtmEntry.DtmChannel);
-                            context.Yield();
-                        }
+                        ConfiguredDtm newConfiguredDtm = new ConfiguredDtm(dtmEntry.DtmReference.SystemTag,
+                            dtmEntry.DtmChannel.Identifier, address.Value, tag);
+                        newConfiguredDtm.SetDtmInfoParams(
+                            DtmParameters.ReadDeviceParamsFromFdtXml(xmlDoc));
+                        return newConfiguredDtm;
                     }
                 }
             }
-
-            DtmType[] allDtmTypes = null;
-            // The second pass creates the DTMs that are in the plan but not yet in the topology.
-            // Entries marked as not available are skipped and are therefore also dropped from the
-            // result.
-            foreach (ConfiguredDtm configuredDtm in configuredDtms)
-            {
-                if (configuredDtm.State != ConfiguredDtm.DtmState.Added
-                    || !configuredDtm.DtmAvailable)
-                    continue;
-
-                // The registered DTM types are fetched lazily, at most once per run, and only when
-                // at least one DTM has to be created. If fetching fails, the loop stops: every
-                // remaining Added entry is skipped and leaves the list.
-                if (allDtmTypes == null)
-                {
-                    _topologyManagementServer.GetDtmTypesRequest(context.RequestIdentifier, null as NestedCallHandle);
-                    context.Yield();
-                    if (!context.ExecutionResult.IsSuccessful())
-                    {
-                        HandleSequenceError(context, false, FailureType.FdtGetDtmTypes,
-                            null as object, "Fdt.GetDtmTypesRequest", new object[0]);
-                        break;
-                    }
-                    allDtmTypes = context.GetResult<TopologyManagementClientData.GetDtmTypesResponse>().DtmTypes;
-                }
-                DtmType dtmType = GetDtmTypeForDevice(allDtmTypes,
-                    DortadorConst.Fdt.ChannelIdent2ChannelNo(configuredDtm.Channel),
-                    configuredDtm.IdentNo, context);
-                if (null == dtmType)
-                {
-                    HandleError(context, false, FailureType.ResolveDtmType,
-                        configuredDtm.Tag,
-                        "Unable to resolve DTM for device with IdentNo '{0}' on channel '{1}'",
-                        new object[]
-                            {
-                                configuredDtm.IdentNo,
-                                configuredDtm.Channel
-                            });
-                    continue;
-                }
-
-                // The channel is looked up in the response from the first step, so a new DTM can
-                // only be placed on a channel that existed when this run started.
-                DtmChannel channel = response.GetChannel(configuredDtm.Channel);
-                DbC.Assert(this, null != channel,
-                    "Channel for new DTM is invalid: " +
-                    configuredDtm.Channel, null as Exception);
-                _topologyManagementServer.CreateChildDtmRequest(context.RequestIdentifier, null, channel,
-                    dtmType);
-                context.Yield();
-                if (!context.ExecutionResult.IsSuccessful())
-                {
-                    HandleSequenceError(context, false, FailureType.AddChildDtm,
-                        configuredDtm.Tag,
-                        "Fdt.CreateChildDtmRequest: Vendor='{0}'; Name='{1}'; Version='{2}'",
-                        new object[]
-                            {
-                                dtmType.Vendor, dtmType.Name,
-                                dtmType.Version
-                            });
-                    continue;
-                }
-
-                DtmReference newDtmReference =
-                    context.GetResult<TopologyManagementClientData.CreateChildDtmResponse>().DtmReference;
-                Sequence_UpdateDtmParameters(context.NewChild(), newDtmReference,
-                    channel, configuredDtm);
-                context.Yield();
-                if (context.ExecutionResult.IsSuccessful())
-                {
-                    // The new entry stores the SystemTag that the freshly created DTM was given.
-                    // The plan entry's own SystemTag is not used. The ident number goes into the
-                    // third constructor argument, which holds the address when a DTM is read back
-                    // above.
-                    ConfiguredDtm newUpdatedConfiguredDtm = new ConfiguredDtm(newDtmReference.SystemTag,
-                        configuredDtm.Channel,
-                        configuredDtm.IdentNo,
-                        configuredDtm.Tag);
-                    newUpdatedConfiguredDtm.SetDtmInfoParams(
-                        DtmParameters.ReadDeviceParamsFromFdtXml(
-                            dtmType.DtmInformationXmlDocument));
-                    updatedConfiguredDtms.Add(newUpdatedConfiguredDtm);
-                }
-            }
-
-            // The result is written to both the live list and the shadow. The shadow is what a
-            // later revert restores, so after this point a revert returns to the reconciled state,
-            // not to the user's edits.
-            GenericListValue<ConfiguredDtm> newConfiguredDtms = new GenericListValue<ConfiguredDtm>(updatedConfiguredDtms);
-            ConfiguredDtms.SetVariantValueAndFlags(newConfiguredDtms, EDataObjectFlags.None,
-                EDataObjectFlags.ShadowValid);
-            ConfiguredDtmsShadow.SetVariantValueAndFlags(
-                (GenericListValue<ConfiguredDtm>) newConfiguredDtms.Clone(), EDataObjectFlags.None,
-                EDataObjectFlags.ShadowValid);
-            // Overall success depends only on whether any failure message was collected. A failure
-            // whose type resolves to no message, such as InternalOnly, would not turn the result
-            // into an error.
-            if (0 == _failureMessages.Count)
-            {
-                context.SetSequenceResult(CoDIAException.Success, new object[0]);
-                FailureMessages.SetVariantValueAndFlags(GenericListValue<LocalizedStringValue>.DefaultInstance,
-                    EDataObjectFlags.None,
-                    EDataObjectFlags.ShadowValid);
-                // The command is completed only if it is still Busy. A fatal error in
-                // HandleSequenceError may already have finished it, and a run started by the
-                // session apply event may not have a running command at all.
-                if (ApplyConfiguredDtms.State == ECommandState.Busy)
-                    ApplyConfiguredDtms.ExecutionFinishedWithSuccess(new string[0]);
-            }
-            else
-            {
-                context.SetSequenceResult(new CoDIAException(), new object[0]);
-                FailureMessages.SetVariantValueAndFlags(new GenericListValue<LocalizedStringValue>(_failureMessages),
-                    EDataObjectFlags.None, EDataObjectFlags.ShadowValid);
-                if (ApplyConfiguredDtms.State == ECommandState.Busy)
-                    ApplyConfiguredDtms.ExecutionFinishedWithError(new string[0]);
-            }
+            return null;
         }
 
         /// <summary>
@@ -560,119 +666,163 @@ namespace Calveto.Dortador.DeviceModel.Structure
         /// through SetDtmParameters. Failures are recorded as UpdateChildDtm and are never fatal.
         /// The caller checks ExecutionResult to decide whether the entry is kept.
         /// </summary>
-        [Sequence]
         private void Sequence_UpdateDtmParameters(SequenceContext context, DtmReference dtmReference,
                                                   DtmChannel dtmChannel, ConfiguredDtm dtmData)
         {
-            _topologyManagementServer.AllocateDtmInstanceRequest(context.RequestIdentifier, null, dtmReference);
-            context.Yield();
-            if (!context.ExecutionResult.IsSuccessful())
+            if (context == null) { context = new SequenceContext(); }
+            if (context.IsDisposed()) { throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again."); }
+            context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_UpdateDtmParameters_Proxy);
+            CoRoutine.ExecuteSequence(context, new object[] { dtmReference, dtmChannel, dtmData });
+        }
+
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+        private void Sequence_UpdateDtmParameters_Proxy(SequenceContext context)
+        {
+            object[] parameters = context.SequenceParameters;
+            Sequence_UpdateDtmParameters_Impl(context, (DtmReference)parameters[0], (DtmChannel)parameters[1], (ConfiguredDtm)parameters[2]);
+        }
+
+        /// <summary>
+        /// Positions: 1 allocated, 2 parameters read, 3 parameters set, 4 released; 11 (within one
+        /// call) releases the instance.
+        /// </summary>
+        private void Sequence_UpdateDtmParameters_Impl(SequenceContext context, DtmReference dtmReference,
+                                                       DtmChannel dtmChannel, ConfiguredDtm dtmData)
+        {
+            if (context.ExecutionPosition < 0) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException(); }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            DtmInstance dtmInstance = null;
+            bool suspended = false;
+            if (context.ExecutionPosition != 0)
+                dtmInstance = (DtmInstance)context.PopObject();
+            if (context.ExecutionPosition > 4) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException(); }
+            switch (context.ExecutionPosition)
             {
-                HandleSequenceError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
-                                    "Fdt.AllocateDtmInstanceRequest for DTM with SystemTag '{0}'", new object[]
-                                        {
-                                            dtmReference.SystemTag
-                                        });
+                case 0:
+                    _topologyManagementServer.AllocateDtmInstanceRequest(context.RequestIdentifier, null, dtmReference);
+                    context.Yield();
+                    if (context.WaitForResponse(1)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 1;
+                case 1:
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        HandleSequenceError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
+                                            "Fdt.AllocateDtmInstanceRequest for DTM with SystemTag '{0}'", new object[] { dtmReference.SystemTag });
+                        break;
+                    }
+                    dtmInstance = context.GetResult<TopologyManagementClientData.AllocateDtmInstanceResponse>().DtmInstance;
+                    _topologyManagementServer.GetDtmParametersRequest(context.RequestIdentifier, null, dtmInstance, "FDT");
+                    context.Yield();
+                    if (context.WaitForResponse(2)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 2;
+                case 2:
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        HandleSequenceError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
+                                            "Fdt.GetDtmParametersRequest for DTM with SystemTag '{0}'", new object[] { dtmReference.SystemTag });
+                        goto case 11;
+                    }
+                    string parametersDocument = WriteDtmParameters(context, dtmData,
+                        context.GetResult<TopologyManagementClientData.GetDtmParametersResponse>().FdtDtmParametersDocument);
+                    if (parametersDocument == null)
+                        goto case 11;
+                    _topologyManagementServer.SetDtmParametersRequest(context.RequestIdentifier, null, dtmInstance, parametersDocument);
+                    context.Yield();
+                    if (context.WaitForResponse(3)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 3;
+                case 3:
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        HandleSequenceError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
+                                            "Fdt.SetDtmParametersRequest for DTM with SystemTag '{0}'", new object[] { dtmReference.SystemTag });
+                    }
+                    goto case 11;
+                case 11:
+                    // The instance is always released once it has been allocated, whether or not
+                    // setting the parameters succeeded.
+                    _topologyManagementServer.ReleaseDtmInstanceRequest(context.RequestIdentifier, null, dtmInstance);
+                    context.Yield();
+                    if (context.WaitForResponse(4)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 4;
+                case 4:
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        HandleSequenceError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
+                                            "Fdt.ReleaseDtmInstanceRequest for DTM with SystemTag '{0}'", new object[] { dtmReference.SystemTag });
+                    }
+                    break;
+            }
+            if (suspended)
+            {
+                context.PushObject(dtmInstance);
                 return;
             }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+        }
 
-            DtmInstance dtmInstance =
-                context.GetResult<TopologyManagementClientData.AllocateDtmInstanceResponse>().DtmInstance;
-            _topologyManagementServer.GetDtmParametersRequest(context.RequestIdentifier, null, dtmInstance, "FDT");
-            context.Yield();
-            if (!context.ExecutionResult.IsSuccessful())
+        /// <summary>
+        /// Writes the planned tag and bus address into a child DTM's FDT parameter document; null
+        /// (the failure recorded) when the document is invalid or lacks a node.
+        /// </summary>
+        private string WriteDtmParameters(SequenceContext context, ConfiguredDtm dtmData, string fdtDtmParametersResponse)
+        {
+            FdtXmlDocument xmlDoc = new FdtXmlDocument(fdtDtmParametersResponse,
+                                                       "x-schema:DTMParameterSchema.xml");
+            if (!xmlDoc.Valid)
             {
-                HandleSequenceError(context, false, FailureType.UpdateChildDtm,
-                                    dtmData.Tag,
-                                    "Fdt.GetDtmParametersRequest for DTM with SystemTag '{0}'",
-                                    new object[]
-                                        {
-                                            dtmReference.SystemTag
-                                        });
+                HandleError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
+                            "Fdt.GetDtmParametersRequest returned invalid XML", new object[0]);
+                Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
             }
             else
             {
-                string fdtDtmParametersResponse =
-                    context.GetResult<TopologyManagementClientData.GetDtmParametersResponse>().FdtDtmParametersDocument;
-                FdtXmlDocument xmlDoc = new FdtXmlDocument(fdtDtmParametersResponse,
-                                                           "x-schema:DTMParameterSchema.xml");
-                if (!xmlDoc.Valid)
+                // Both the tag and the address are patched before anything is sent. Parameters
+                // are written only if both the DtmDevice and MasterSlaveBus nodes were found,
+                // so a half-updated document is never stored.
+                bool documentIsValid = true;
+                XmlElement dtmDeviceElem = DtmParameters.GetDtmDeviceElement(xmlDoc);
+                if (dtmDeviceElem == null)
                 {
                     HandleError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
-                                "Fdt.GetDtmParametersRequest returned invalid XML", new object[0]);
+                                "'DtmDevice' node is missing in DtmParameters XML", new object[0]);
                     Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
+                    documentIsValid = false;
                 }
                 else
                 {
-                    // Both the tag and the address are patched before anything is sent. Parameters
-                    // are written only if both the DtmDevice and MasterSlaveBus nodes were found,
-                    // so a half-updated document is never stored.
-                    bool documentIsValid = true;
-                    XmlElement dtmDeviceElem = DtmParameters.GetDtmDeviceElement(xmlDoc);
-                    if (dtmDeviceElem == null)
-                    {
-                        HandleError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
-                                    "'DtmDevice' node is missing in DtmParameters XML", new object[0]);
-                        Log.Warn(this, fdtDtmParametersResponse, (Exception) null);
-                        documentIsValid = false;
-                    }
-                    else
-                    {
-                        Log.Debug(this, "Obtanor: Set tag to " + dtmData.Tag, (Exception) null);
-                        dtmDeviceElem.SetAttribute(DtmParameters.XmlAttributes.FDT_DtmDevice_tag,
-                                                   "x-schema:FDTDataTypesSchema.xml",
-                                                   dtmData.Tag);
-                    }
-                    XmlElement masterSlaveElem = DtmParameters.GetMasterSlaveBusElement(xmlDoc);
-                    if (masterSlaveElem == null)
-                    {
-                        HandleError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
-                                    "'MasterSlaveBus' node is missing in DtmParameters XML:{0}{1}", new object[]
-                                        {
-                                            Environment.NewLine,
-                                            fdtDtmParametersResponse
-                                        });
-                        documentIsValid = false;
-                    }
-                    else
-                    {
-                        // The address is formatted with the invariant culture so the XML value
-                        // stays plain digits whatever the user's locale; for example, 12 is
-                        // written as "12".
-                        Log.Debug(this, "Obtanor: Set address to " + dtmData.Address.ToString(CultureInfo.InvariantCulture), (Exception) null);
-                        masterSlaveElem.SetAttribute(
-                            DtmParameters.XmlAttributes.FDT_DtmDevice_BusInformation_MasterSlaveBus_busAddress,
-                            dtmData.Address.ToString(CultureInfo.InvariantCulture));
-                    }
-                    if (documentIsValid)
-                    {
-                        _topologyManagementServer.SetDtmParametersRequest(context.RequestIdentifier, null,
-                                                                          dtmInstance, xmlDoc.OuterXml);
-                        context.Yield();
-                        if (!context.ExecutionResult.IsSuccessful())
-                        {
-                            HandleSequenceError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
-                                                "Fdt.SetDtmParametersRequest for DTM with SystemTag '{0}'", new object[]
-                                                    {
-                                                        dtmReference.SystemTag
-                                                    });
-                        }
-                    }
+                    Log.Debug(this, "Obtanor: Set tag to " + dtmData.Tag, (Exception) null);
+                    dtmDeviceElem.SetAttribute(DtmParameters.XmlAttributes.FDT_DtmDevice_tag,
+                                               "x-schema:FDTDataTypesSchema.xml",
+                                               dtmData.Tag);
                 }
+                XmlElement masterSlaveElem = DtmParameters.GetMasterSlaveBusElement(xmlDoc);
+                if (masterSlaveElem == null)
+                {
+                    HandleError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
+                                "'MasterSlaveBus' node is missing in DtmParameters XML:{0}{1}", new object[]
+                                    {
+                                        Environment.NewLine,
+                                        fdtDtmParametersResponse
+                                    });
+                    documentIsValid = false;
+                }
+                else
+                {
+                    // The address is formatted with the invariant culture so the XML value
+                    // stays plain digits whatever the user's locale; for example, 12 is
+                    // written as "12".
+                    Log.Debug(this, "Obtanor: Set address to " + dtmData.Address.ToString(CultureInfo.InvariantCulture), (Exception) null);
+                    masterSlaveElem.SetAttribute(
+                        DtmParameters.XmlAttributes.FDT_DtmDevice_BusInformation_MasterSlaveBus_busAddress,
+                        dtmData.Address.ToString(CultureInfo.InvariantCulture));
+                }
+                return documentIsValid ? xmlDoc.OuterXml : null;
             }
-
-            // The instance is always released once it has been allocated, whether or not setting
-            // the parameters succeeded.
-            _topologyManagementServer.ReleaseDtmInstanceRequest(context.RequestIdentifier, null, dtmInstance);
-            context.Yield();
-            if (!context.ExecutionResult.IsSuccessful())
-            {
-                HandleSequenceError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
-                                    "Fdt.ReleaseDtmInstanceRequest for DTM with SystemTag '{0}'", new object[]
-                                        {
-                                            dtmReference.SystemTag
-                                        });
-            }
+            return null;
         }
 
         /// <summary>
@@ -680,55 +830,137 @@ namespace Calveto.Dortador.DeviceModel.Structure
         /// first. Failures while walking the children are ignored. The only failure recorded is one
         /// from the delete itself, so a DTM whose children cannot be listed is still deleted.
         /// </summary>
-        [Sequence]
         private void Sequence_DeleteDtmRecursive(SequenceContext context, DtmReference dtmReference,
                                                  DtmChannel parentDtmChannel)
         {
-            // The result is set to Success up front, because the child walk below can end with a
-            // failed call that is deliberately not reported.
-            context.SetSequenceResult(CoDIAException.Success, new object[0]);
-            _topologyManagementServer.AllocateDtmInstanceRequest(context.RequestIdentifier, null, dtmReference);
-            context.Yield();
-            if (context.ExecutionResult.IsSuccessful())
-            {
-                DtmInstance dtmInstance =
-                    context.GetResult<TopologyManagementClientData.AllocateDtmInstanceResponse>().DtmInstance;
-                _topologyManagementServer.GetDtmChannelsRequest(context.RequestIdentifier, null, dtmInstance);
-                context.Yield();
-                if (context.ExecutionResult.IsSuccessful())
-                {
-                    foreach (DtmChannel dtmChannel in
-                        context.GetResult<TopologyManagementClientData.GetDtmChannelsResponse>().Channels)
-                    {
-                        _topologyManagementServer.GetChildDtmsRequest(context.RequestIdentifier, null, dtmChannel);
-                        context.Yield();
-                        if (!context.ExecutionResult.IsSuccessful())
-                            continue;
-                        foreach (DtmReference childDtm in
-                            context.GetResult<TopologyManagementClientData.GetChildDtmsResponse>().ChildDtms)
-                        {
-                            Sequence_DeleteDtmRecursive(context.NewChild(), childDtm, dtmChannel);
-                            context.Yield();
-                        }
-                    }
-                }
-                _topologyManagementServer.ReleaseDtmInstanceRequest(context.RequestIdentifier, null, dtmInstance);
-                context.Yield();
-            }
+            if (context == null) { context = new SequenceContext(); }
+            if (context.IsDisposed()) { throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again."); }
+            context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_DeleteDtmRecursive_Proxy);
+            CoRoutine.ExecuteSequence(context, new object[] { dtmReference, parentDtmChannel });
+        }
 
-            _topologyManagementServer.DeleteChildDtmRequest(context.RequestIdentifier, null, dtmReference,
-                                                            parentDtmChannel);
-            context.Yield();
-            if (!context.ExecutionResult.IsSuccessful())
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+        private void Sequence_DeleteDtmRecursive_Proxy(SequenceContext context)
+        {
+            object[] parameters = context.SequenceParameters;
+            Sequence_DeleteDtmRecursive_Impl(context, (DtmReference)parameters[0], (DtmChannel)parameters[1]);
+        }
+
+        /// <summary>
+        /// Positions: 1 allocated, 2 channels read, 3 children of a channel read, 4 a child deleted,
+        /// 5 released, 6 deleted; 11 and 12 (within one call) are the channel and child loops, 13 the
+        /// release and 14 the delete.
+        /// </summary>
+        private void Sequence_DeleteDtmRecursive_Impl(SequenceContext context, DtmReference dtmReference,
+                                                      DtmChannel parentDtmChannel)
+        {
+            if (context.ExecutionPosition < 0) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException(); }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            DtmInstance dtmInstance = null;
+            DtmChannel[] channels = null;
+            int channelIndex = 0;
+            DtmReference[] childDtms = null;
+            int childIndex = 0;
+            bool suspended = false;
+            if (context.ExecutionPosition != 0)
             {
-                HandleSequenceError(context, false, FailureType.DeleteChildDtm, dtmReference.SystemTag,
-                                    "Fdt.DeleteChildDtmRequest for DTM with SystemTag '{0}' on Channel '{1}'",
-                                    new object[]
-                                        {
-                                            dtmReference.SystemTag,
-                                            parentDtmChannel.Identifier
-                                        });
+                childIndex = (int)context.PopObject();
+                childDtms = (DtmReference[])context.PopObject();
+                channelIndex = (int)context.PopObject();
+                channels = (DtmChannel[])context.PopObject();
+                dtmInstance = (DtmInstance)context.PopObject();
             }
+            if (context.ExecutionPosition > 6) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException(); }
+            switch (context.ExecutionPosition)
+            {
+                case 0:
+                    // The result is set to Success up front, because the child walk below can end
+                    // with a failed call that is deliberately not reported.
+                    context.SetSequenceResult(CoDIAException.Success, new object[0]);
+                    _topologyManagementServer.AllocateDtmInstanceRequest(context.RequestIdentifier, null, dtmReference);
+                    context.Yield();
+                    if (context.WaitForResponse(1)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 1;
+                case 1:
+                    if (!context.ExecutionResult.IsSuccessful())
+                        goto case 14;
+                    dtmInstance = context.GetResult<TopologyManagementClientData.AllocateDtmInstanceResponse>().DtmInstance;
+                    _topologyManagementServer.GetDtmChannelsRequest(context.RequestIdentifier, null, dtmInstance);
+                    context.Yield();
+                    if (context.WaitForResponse(2)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 2;
+                case 2:
+                    if (!context.ExecutionResult.IsSuccessful())
+                        goto case 13;
+                    channels = context.GetResult<TopologyManagementClientData.GetDtmChannelsResponse>().Channels;
+                    channelIndex = 0;
+                    goto case 11;
+                case 11:
+                    if (channelIndex >= channels.Length)
+                        goto case 13;
+                    _topologyManagementServer.GetChildDtmsRequest(context.RequestIdentifier, null, channels[channelIndex]);
+                    context.Yield();
+                    if (context.WaitForResponse(3)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 3;
+                case 3:
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        channelIndex++;
+                        goto case 11;
+                    }
+                    childDtms = context.GetResult<TopologyManagementClientData.GetChildDtmsResponse>().ChildDtms;
+                    childIndex = 0;
+                    goto case 12;
+                case 12:
+                    if (childIndex >= childDtms.Length)
+                    {
+                        channelIndex++;
+                        goto case 11;
+                    }
+                    Sequence_DeleteDtmRecursive(context.NewChild(), childDtms[childIndex], channels[channelIndex]);
+                    context.Yield();
+                    if (context.WaitForResponse(4)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 4;
+                case 4:
+                    childIndex++;
+                    goto case 12;
+                case 13:
+                    _topologyManagementServer.ReleaseDtmInstanceRequest(context.RequestIdentifier, null, dtmInstance);
+                    context.Yield();
+                    if (context.WaitForResponse(5)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 5;
+                case 5:
+                    goto case 14;
+                case 14:
+                    _topologyManagementServer.DeleteChildDtmRequest(context.RequestIdentifier, null, dtmReference, parentDtmChannel);
+                    context.Yield();
+                    if (context.WaitForResponse(6)) { suspended = true; break; }
+                    context.BreakAfterYield = true;
+                    goto case 6;
+                case 6:
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        HandleSequenceError(context, false, FailureType.DeleteChildDtm, dtmReference.SystemTag,
+                                            "Fdt.DeleteChildDtmRequest for DTM with SystemTag '{0}' on Channel '{1}'",
+                                            new object[] { dtmReference.SystemTag, parentDtmChannel.Identifier });
+                    }
+                    break;
+            }
+            if (suspended)
+            {
+                context.PushObject(dtmInstance);
+                context.PushObject(channels);
+                context.PushObject(channelIndex);
+                context.PushObject(childDtms);
+                context.PushObject(childIndex);
+                return;
+            }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
         /// <summary>
@@ -753,7 +985,7 @@ namespace Calveto.Dortador.DeviceModel.Structure
                 shadowValue.Add(ConfiguredDtm.Clone(configuredDtm));
             }
             ConfiguredDtms.SetVariantValueAndFlags(new GenericListValue<ConfiguredDtm>(shadowValue),
-                EDataObjectFlags.None, EDataObjectFlags.ShadowValid);
+                EDataObjectFlags.None, (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
         }
 
 
@@ -838,7 +1070,7 @@ namespace Calveto.Dortador.DeviceModel.Structure
                 context.SetSequenceResult(new FatalErrorException(context.ExecutionResult.ResponseCode), null);
                 FailureMessages.SetVariantValueAndFlags(new GenericListValue<LocalizedStringValue>(_failureMessages),
                                                         EDataObjectFlags.None,
-                                                        EDataObjectFlags.ShadowValid);
+                                                        (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
                 if (ApplyConfiguredDtms.State == ECommandState.Busy)
                     ApplyConfiguredDtms.ExecutionFinishedWithError(new string[0]);
             }
@@ -864,7 +1096,7 @@ namespace Calveto.Dortador.DeviceModel.Structure
             if (failureIsFatal)
             {
                 context.SetSequenceResult(new FatalErrorException(context.ExecutionResult.ResponseCode), null);
-                FailureMessages.SetVariantValueAndFlags(new GenericListValue<LocalizedStringValue>(_failureMessages), EDataObjectFlags.None, EDataObjectFlags.ShadowValid);
+                FailureMessages.SetVariantValueAndFlags(new GenericListValue<LocalizedStringValue>(_failureMessages), EDataObjectFlags.None, (EDataObjectFlags.NotSourceSynchronized | EDataObjectFlags.SessionModified));
                 if (ApplyConfiguredDtms.State == ECommandState.Busy)
                     ApplyConfiguredDtms.ExecutionFinishedWithError(new string[0]);
             }

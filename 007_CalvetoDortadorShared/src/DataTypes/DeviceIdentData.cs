@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using PrireLin.Infrastructure.Helper;
-using PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorIamSupport;
+using static PrireLin.Services.ProtocolSpecific.Obtanor.ObtanorIamSupport;
 
 namespace Calveto.Dortador.Shared.DataTypes
 {

@@ -77,6 +77,9 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
             get { return this.enabled && !this.readOnly && this.currentValue.IsReady; }
         }
 
+        /// <summary>The command's current state (the address management GUI, 005, reads it).</summary>
+        public ECommandState CommandState { get { return this.currentValue.State; } }
+
         /// <summary>
         /// The number of command objects bound to this command.
         /// </summary>

@@ -121,8 +121,7 @@ namespace PrireLin.Frameworks.Communication.Profinet
                  Sequence_OnConnectionAborted(new SequenceContext(_sequenceDomain));
         }
 
-        [Sequence]
-        private void Sequence_OnConnectionAborted(SequenceContext context)
+        private void Sequence_OnConnectionAborted_Impl(SequenceContext context)
         {
             if (context.ExecutionPosition < 0)
                 throw new ExecutionNotStartedException();
@@ -179,8 +178,7 @@ namespace PrireLin.Frameworks.Communication.Profinet
             context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
-        [Sequence]
-        public void Sequence_OpenConnectionRequest(SequenceContext context,
+        private void Sequence_OpenConnectionRequest_Impl(SequenceContext context,
             ICommunicationManagementClient client, int clientReference, string connectionName, OpenRequestParameters parameters)
         {
             ProfinetOpenRequestParameters openRequest = null;
@@ -321,8 +319,7 @@ namespace PrireLin.Frameworks.Communication.Profinet
 
         #region Close communication
 
-        [Sequence]
-        public void Sequence_CloseConnectionRequest(SequenceContext context, ICommunicationManagementClient client, ConnectionHandle handle, CloseRequestParameters parameters)
+        private void Sequence_CloseConnectionRequest_Impl(SequenceContext context, ICommunicationManagementClient client, ConnectionHandle handle, CloseRequestParameters parameters)
         {
             // Backup local data
             Action backupLocalData = delegate
@@ -406,8 +403,7 @@ namespace PrireLin.Frameworks.Communication.Profinet
             context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
-        [Sequence]
-        public void Sequence_AbortConnectionRequest(SequenceContext context, ICommunicationManagementClient client, ConnectionHandle handle, AbortRequestParameters parameters)
+        private void Sequence_AbortConnectionRequest_Impl(SequenceContext context, ICommunicationManagementClient client, ConnectionHandle handle, AbortRequestParameters parameters)
         {
             // Backup local data
             Action backupLocalData = delegate
@@ -495,8 +491,7 @@ namespace PrireLin.Frameworks.Communication.Profinet
 
         #region Transaction Management
 
-        [Sequence]
-        public void Sequence_ExecuteTransactionsRequest(SequenceContext context, ITransactionManagementClient client, ConnectionHandle handle, string lockKey, TransactionRequestBase[] transactions)
+        private void Sequence_ExecuteTransactionsRequest_Impl(SequenceContext context, ITransactionManagementClient client, ConnectionHandle handle, string lockKey, TransactionRequestBase[] transactions)
         {
             CoDIAException exception = null;
             List<TransactionResponseBase> responses = null;
@@ -670,8 +665,7 @@ namespace PrireLin.Frameworks.Communication.Profinet
             context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
-        [Sequence]
-        private void Sequence_CheckCloseParentConnection(SequenceContext context)
+        private void Sequence_CheckCloseParentConnection_Impl(SequenceContext context)
         {
             if (context.ExecutionPosition < 0)
                 throw new ExecutionNotStartedException();

@@ -1,0 +1,14 @@
+using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
+using Calveto.Dortador.FdtAdapter;
+using PrireLin.Frameworks.FdtParametersAdapter;
+
+// The FDT adapter module of the Calveto (Dortador) DTM: its main port and dataset, the framework's
+// ports towards the host (FDT parameters) and the device model (parameters adapter), and the spurs'
+// scanning and topology events ports.
+[assembly: ModuleDefinition(
+	typeof(HostPort),
+	typeof(DeviceModelPort),
+	typeof(ScanningPort),
+	typeof(TopologyEventsServerPort),
+	StaticMainPort = typeof(StaticMainPort),
+	Dataset = typeof(DortadorDataset))]
