@@ -18,7 +18,8 @@ namespace PnpbDtm.Tests
             session.InitializeFull("PnpbDtmSession", true);
             session.UserInformation.UserCapabilities.Value = PrireLin.DataTypes.EUserCapabilities.Full;
             // the configured child DTMs, as the topology management hands them to the session
-            session.TopologyManagement.ConfiguredDtms.SetVariantValueAndFlags(new GenericListValue<ConfiguredDtm>(children.ToList()), PrireLin.Frameworks.DataObjects.Framework.EDataObjectFlags.None, PrireLin.Frameworks.DataObjects.Framework.EDataObjectFlags.Final);
+            session.TopologyManagement.ConfiguredDtms.SetVariantValueAndFlags(new GenericListValue<ConfiguredDtm>(children.ToList()), PrireLin.Frameworks.DataObjects.Framework.EDataObjectFlags.None,
+                PrireLin.Frameworks.DataObjects.Framework.EDataObjectFlags.NotSourceSynchronized | PrireLin.Frameworks.DataObjects.Framework.EDataObjectFlags.SessionModified);
             return session;
         }
 
@@ -45,6 +46,21 @@ namespace PnpbDtm.Tests
                 Xceed.Grid.Cell addressCell = template.Cells[address.Index];
                 Assert.Same(address, addressCell.ParentColumn);
                 Assert.NotNull(addressCell.CellEditorManager);
+            }
+        }
+
+        /// <summary>The configured child DTMs of the session are the grid's rows (tag, address, segment).</summary>
+        [Fact]
+        public void OfflineScreenListsTheConfiguredChildDtms()
+        {
+            SystemOfflineSession session = Session(new ConfiguredDtm("child1", "Segment1", 5u, "PT-101"), new ConfiguredDtm("child2", "Segment3", 7u, "TT-102"));
+            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(Device(), session, DataObjectSession.SessionType.Offline))
+            {
+                Xceed.Grid.GridControl grid = (Xceed.Grid.GridControl)host.Field("gridDtmList");
+                Xceed.Grid.Column tag = (Xceed.Grid.Column)host.Field("columnDtmTag");
+                Assert.Equal(2, grid.DataRows.Count);
+                Assert.Equal("PT-101", grid.DataRows[0].Cells[tag.Index].Value);
+                Assert.Equal("TT-102", grid.DataRows[1].Cells[tag.Index].Value);
             }
         }
     }

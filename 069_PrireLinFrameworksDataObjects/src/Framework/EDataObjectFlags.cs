@@ -58,13 +58,14 @@ namespace PrireLin.Frameworks.DataObjects.Framework
 
 		ApplicablePropagationInhibited	= 1 << 28,
 
-		// Named by the PnpbDtm device model (083): the value was marked final (reset when a list is
-		// taken over) and a device value outside the visible value range.
-		Final							= 1 << 29,
+		// Named by the PnpbDtm device model (083) as the flags to clear when it takes over a list: the value
+		// is final, neither unsynchronized nor modified in the session. And a device value outside the
+		// visible value range.
 		VIS_NOT_IN_VALUE_RANGE			= 1 << 30,
 
 		// The flags that an object without consistency faults has unset (the static main port lists
 		// the inconsistent objects of a dataset with them, as DataObjectSession.Apply does).
-		ConsistencyAll					= NotSourceSynchronized | ConstraintsSatisfied | NotApplicable | ConstraintsNotCalculatable
+		ConsistencyAll					= NotSourceSynchronized | ConstraintsSatisfied | NotApplicable | ConstraintsNotCalculatable,
+		Final							= NotSourceSynchronized | SessionModified
 	}
 }
