@@ -1,9 +1,11 @@
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
+using PrireLin.Frameworks.BaseModules;
 using Caltevia.DeviceModel;
 
 // The device model module of the Caltevia DTM (the device application server loads it by this assembly's
 // name): the Obtanor main port with its offline dataset, the offline, online and firmware update GUI ports,
-// the print port, and the upload and download ports.
+// the print port, the upload and download ports, and the FDT adapter's port on the offline dataset (065's
+// ParametersPort: the frame's parameters written straight into the dataset).
 [assembly: ModuleDefinition(
 	typeof(OfflineGuiPort),
 	typeof(OnlineGuiPort),
@@ -11,5 +13,6 @@ using Caltevia.DeviceModel;
 	typeof(OfflinePrintPort),
 	typeof(UploadPort),
 	typeof(DownloadPort),
+	typeof(ParametersPort),
 	StaticMainPort = typeof(StaticMainPort),
 	Dataset = typeof(Dataset))]

@@ -59,6 +59,7 @@ namespace Caltevia.DeviceModel
         /// <param name="context">Context is only needed for internal SequenceProcessing</param>		
         protected override void Sequence_ActivateOnlinePort(SequenceContext context)
         {
+            SingleStepSequence.Execute(context, c => { });
         }
 
         /// <summary>
@@ -67,6 +68,11 @@ namespace Caltevia.DeviceModel
         /// </summary>
         /// <param name="context">Context is only needed for internal SequenceProcessing</param>		
         protected override void Sequence_DeactivateOnlinePort(SequenceContext context)
+        {
+            SingleStepSequence.Execute(context, c => DeactivateOnlinePort());
+        }
+
+        private void DeactivateOnlinePort()
         {
             // MainPort must be a StaticMainPort. Otherwise the as-cast yields null and this access
             // throws.

@@ -103,6 +103,7 @@ namespace Caltevia.DeviceModel
         /// </summary>
         protected override void Sequence_ActivateModule(SequenceContext context)
         {
+            SingleStepSequence.Execute(context, c => { });
         }
         #endregion
 
@@ -113,6 +114,7 @@ namespace Caltevia.DeviceModel
         /// </summary>
         protected override void Sequence_DeactivateModule(SequenceContext context)
         {
+            SingleStepSequence.Execute(context, c => { });
         }
         #endregion
         #endregion
@@ -126,6 +128,7 @@ namespace Caltevia.DeviceModel
         /// </summary>
         protected override void Sequence_ActivateOnlineServices(SequenceContext context)
         {
+            SingleStepSequence.Execute(context, c => { });
         }
         #endregion
 
@@ -136,6 +139,7 @@ namespace Caltevia.DeviceModel
         /// </summary>
         protected override void Sequence_DeactivateOnlineServices(SequenceContext context)
         {
+            SingleStepSequence.Execute(context, c => { });
         }
         #endregion
 
@@ -146,6 +150,7 @@ namespace Caltevia.DeviceModel
         /// </summary>
         protected override void Sequence_ActivateOfflineServices(SequenceContext context)
         {
+            SingleStepSequence.Execute(context, c => { });
         }
         #endregion
 
@@ -156,6 +161,7 @@ namespace Caltevia.DeviceModel
         /// </summary>
         protected override void Sequence_DeactivateOfflineServices(SequenceContext context)
         {
+            SingleStepSequence.Execute(context, c => { });
         }
         #endregion
 

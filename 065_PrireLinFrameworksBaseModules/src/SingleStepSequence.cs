@@ -6,9 +6,10 @@ namespace PrireLin.Frameworks.BaseModules
 {
     /// <summary>
     /// Runs a sequence function of a single step, one that starts nothing it waits for, as the
-    /// sequence of the given context (the form the CoRoutine compiler gives such a function).
+    /// sequence of the given context (the form the CoRoutine compiler gives such a function), so
+    /// that the caller waiting on the context sees it finish.
     /// </summary>
-    internal sealed class SingleStepSequence
+    public sealed class SingleStepSequence
     {
         private readonly Action<SequenceContext> _step;
 

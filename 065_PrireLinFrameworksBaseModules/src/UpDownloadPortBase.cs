@@ -78,13 +78,15 @@ namespace PrireLin.Frameworks.BaseModules
         }
 
         /// <summary>
-        /// Creates the offline session as a second instance of the dataset's type.
+        /// Creates the offline session as a second instance of the dataset's type, decorated as the
+        /// device model it is (no session-only objects, which only the session types' trees can
+        /// satisfy); connecting it to the dataset makes its objects session objects.
         /// </summary>
         protected internal override void InitializeInternal()
         {
             base.InitializeInternal();
             _offlineSession = (IDataObjectContainer)Activator.CreateInstance(Dataset.GetType());
-            _offlineSession.InitializeFull(ModuleName.Replace('.', '_') + "-" + PortInstanceName.Replace('.', '_') + "-Offline", true, ModuleConfig);
+            _offlineSession.InitializeFull(ModuleName.Replace('.', '_') + "-" + PortInstanceName.Replace('.', '_') + "-Offline", false, ModuleConfig);
             _offlineSessionManager = new DatasetSessionManager(DataObjectSession.SessionType.Offline, _offlineSession.ToplevelTreenode);
         }
 

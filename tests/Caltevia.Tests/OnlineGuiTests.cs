@@ -26,5 +26,48 @@ namespace Caltevia.Tests
                 Assert.Equal(0, vc.Count(item => item.Visible));
             }
         }
+
+        /// <summary>
+        /// The diagnosis screen on the online session: the device mode it receives through its subscription shows
+        /// the four valve channels' sections in valve-coupler mode and hides the eight others.
+        /// </summary>
+        [Fact]
+        public void DiagnosisScreenShowsTheChannelsOfTheDeviceMode()
+        {
+            using (var host = new GuiHost<Caltevia.Gui.Diagnosis.DiagnosisGui, SystemOnlineDeviceModel, SystemOnlineSession>(session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.VC))
+            {
+                GuiHost<Caltevia.Gui.Diagnosis.DiagnosisGui, SystemOnlineDeviceModel, SystemOnlineSession>.Pump();
+
+                Assert.True(host.ActivationResult == null || host.ActivationResult.IsSuccess());
+                int[] shown = Enumerable.Range(1, 12).Where(i => ((System.Windows.Forms.Control)host.Field("diagnosisChannel" + i)).Visible).ToArray();
+                Assert.Equal(new[] { 1, 2, 3, 4 }, shown);
+            }
+        }
+
+        /// <summary>The measurement screen on the online session offers the twelve binary-input channels in sensor-input mode.</summary>
+        [Fact]
+        public void MeasurementScreenOffersTheChannelsOfTheDeviceMode()
+        {
+            using (var host = new GuiHost<Caltevia.Gui.Measurement.MeasurementGui, SystemOnlineDeviceModel, SystemOnlineSession>(session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.BI))
+            {
+                GuiHost<Caltevia.Gui.Measurement.MeasurementGui, SystemOnlineDeviceModel, SystemOnlineSession>.Pump();
+
+                Assert.Equal(12, ((TaskItem[])host.Field("biChTaskItems")).Count(item => item.Visible));
+                Assert.Equal(0, ((TaskItem[])host.Field("vcChTaskItems")).Count(item => item.Visible));
+            }
+        }
+
+        /// <summary>The simulation screen on the online session offers the four valve channels in valve-coupler mode.</summary>
+        [Fact]
+        public void SimulationScreenOffersTheChannelsOfTheDeviceMode()
+        {
+            using (var host = new GuiHost<Caltevia.Gui.Simulate.SimulateGui, SystemOnlineDeviceModel, SystemOnlineSession>(session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.VC))
+            {
+                GuiHost<Caltevia.Gui.Simulate.SimulateGui, SystemOnlineDeviceModel, SystemOnlineSession>.Pump();
+
+                Assert.Equal(4, ((TaskItem[])host.Field("vcChTaskItems")).Count(item => item.Visible));
+                Assert.Equal(0, ((TaskItem[])host.Field("biChTaskItems")).Count(item => item.Visible));
+            }
+        }
     }
 }

@@ -56,7 +56,7 @@ namespace Caltevia.Tests
         /// reads the records through the parent channel (the physical block in slot 0 from index 16 on) and the
         /// upload is reported finished.
         /// </summary>
-        [Fact(Skip = "The upload port's offline session (065 UpDownloadPortBase.InitializeInternal: a session of the dataset's type SystemOfflineDeviceModel) has no DeviceSetup, which PhysicalBlock's session-only cycle-time strings name: the DbC assertion kills the device model module")]
+        [Fact(Skip = "The upload starts and opens the connection, which stops in the Obtanor communication module (062): CommunicationManagementServer.Sequence_OpenConnectionRequest gets an AsyncResult where it expects an OpenConnectionResponse, and the DbC assertion kills that module")]
         public void UploadReadsTheDeviceThroughTheParentChannel()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
