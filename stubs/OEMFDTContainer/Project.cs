@@ -68,6 +68,16 @@ namespace OEMFDTContainer.Runtime
 
         internal void OnRemoved(object sender, string dtmId) => DTMRemoved?.Invoke(sender, dtmId);
         internal void OnStateChanged(object sender, string dtmId, DTMStateEnum state) => DTMStateChanged?.Invoke(sender, dtmId, state, null);
+        internal void OnFunctionChanged(object sender, string dtmId) => DTMFunctionChanged?.Invoke(sender, dtmId);
+        internal void OnUiFunctionOpened(object sender, string dtmId, string invokeId) => DTMUiFunctionOpened?.Invoke(sender, dtmId, invokeId);
+        internal void OnUiFunctionClosed(object sender, string dtmId, string invokeId) => DTMUiFunctionClosed?.Invoke(sender, dtmId, invokeId);
+        internal void OnFunctionFinished(object sender, string dtmId, string functionId, bool success) => DTMFunctionFinished?.Invoke(sender, dtmId, functionId, success, null);
+        internal void OnError(object sender, string dtmId, string message) => DTMError?.Invoke(sender, dtmId, message);
+        internal void OnParameterChanged(object sender, string dtmId) => DTMParameterChanged?.Invoke(sender, dtmId);
+        internal void OnProgress(object sender, string dtmId, int progress, string message, bool show) => DTMProgress?.Invoke(sender, dtmId, progress, message, show);
+        internal void OnPrint(object sender, string dtmId, string functionId) => DTMPrint?.Invoke(sender, dtmId, functionId);
+        internal void OnDownloadFinished(object sender, string dtmId, bool success) => DTMDownloadFinished?.Invoke(sender, dtmId, success);
+        internal void OnUploadFinished(object sender, string dtmId, bool success) => DTMUploadFinished?.Invoke(sender, dtmId, success);
     }
 
     /// <summary>Events of the topology of a project.</summary>
@@ -270,6 +280,15 @@ namespace OEMFDTContainer.Runtime
     {
         object FDTDTM { get; }
         BusAddress[] BusAddress { get; set; }
+        /// <summary>The DTM's functions (IDtm.GetFunctions) for the frame's menus.</summary>
+        List<DtmFunction> GetFunctions();
+        /// <summary>Starts a function of the DTM; its invoke id, null when the DTM refuses it.</summary>
+        string InvokeFunction(int functionId);
+        /// <summary>Starts the DTM's upload (IDtmOnlineParameter); false when the DTM has none or refuses it.
+        /// The end is reported by DTMListEvents.DTMUploadFinished.</summary>
+        bool Upload();
+        /// <summary>Starts the DTM's download; the end is reported by DTMListEvents.DTMDownloadFinished.</summary>
+        bool Download();
     }
 
     /// <summary>The online operations of an FDT 2/3 DTM (null when it has none).</summary>
@@ -388,10 +407,11 @@ namespace OEMFDTContainer.Runtime
         void DisposeRequest(bool force);
     }
 
-    internal class DTMListItem : IDTMListItem
+    internal partial class DTMListItem : IDTMListItem
     {
-        internal DTMListItem(string id, IDeviceTypeInfoEntry entry)
+        internal DTMListItem(FrameProject project, string id, IDeviceTypeInfoEntry entry)
         {
+            this.Project = project;
             this.DTMID = id;
             this.Entry = entry;
             this.DTMTypeInfo = new DTMTypeInfo
@@ -420,9 +440,16 @@ namespace OEMFDTContainer.Runtime
 
         public IDTMProxy OpenDTM()
         {
-            if (this.DtmObject == null && this.DTMTypeInfo.SupportedFDTVersion == FDTVersion.FdtVersion1)
+            lock (this)
             {
-                this.DtmObject = CreateFdt1Dtm(this.Entry.Id);
+                if (this.DtmObject == null && this.DTMTypeInfo.SupportedFDTVersion == FDTVersion.FdtVersion1)
+                {
+                    this.DtmObject = CreateFdt1Dtm(this.Entry.Id);
+                    if (this.DtmObject != null)
+                    {
+                        Start();
+                    }
+                }
             }
             return new DTMProxy(this);
         }
@@ -461,9 +488,16 @@ namespace OEMFDTContainer.Runtime
 
         public string TAG => m_Item.Tag;
 
-        /// <summary>The channels of the DTM: they come from its FDT channel interface, which a DTM
-        /// object here does not offer yet, so the list is empty.</summary>
-        public List<CommChannelInfo> CommChannelInfos => new List<CommChannelInfo>();
+        /// <summary>The channels of the DTM, from its FDT channel collection (IDtmChannel).</summary>
+        public List<CommChannelInfo> CommChannelInfos => m_Item.GetCommChannelInfos();
+
+        public List<DtmFunction> GetFunctions() => m_Item.GetFunctions();
+
+        public string InvokeFunction(int functionId) => m_Item.InvokeFunction(functionId);
+
+        public bool Upload() => m_Item.StartOnlineParameter(true);
+
+        public bool Download() => m_Item.StartOnlineParameter(false);
 
         public object FDTDTM => m_Item.DtmObject;
 
@@ -523,7 +557,7 @@ namespace OEMFDTContainer.Runtime
 
         internal DTMListItem Add(string id, IDeviceTypeInfoEntry entry)
         {
-            var item = new DTMListItem(id, entry);
+            var item = new DTMListItem(m_Project, id, entry);
             lock (m_Items)
             {
                 m_Items.Add(item);
@@ -574,12 +608,14 @@ namespace OEMFDTContainer.Runtime
 
         public void DisposeDTM(string dtmId, bool force)
         {
-            bool removed;
+            List<DTMListItem> removedItems;
             lock (m_Items)
             {
-                removed = m_Items.RemoveAll(i => i.DTMID == dtmId) > 0;
+                removedItems = m_Items.FindAll(i => i.DTMID == dtmId);
+                m_Items.RemoveAll(i => i.DTMID == dtmId);
             }
-            if (removed)
+            removedItems.ForEach(i => i.Release());
+            if (removedItems.Count > 0)
             {
                 m_Events.OnRemoved(m_Project, dtmId);
             }
@@ -654,6 +690,7 @@ namespace OEMFDTContainer.Runtime
             {
                 m_Nodes.Add(node);
             }
+            m_Project.DTMList.Items.ToList().Find(i => i.DTMID == dtmId)?.SetParentCommunication();
             m_Events.OnNodeAdded(m_Project, dtmId, parentId);
             return node;
         }
@@ -703,6 +740,14 @@ namespace OEMFDTContainer.Runtime
 
         internal CultureInfo Culture { get; private set; }
 
+        internal RuntimeFrame Frame => m_Frame;
+
+        internal IEnvironment Environment => m_Environment;
+
+        internal Topology TopologyNodes => m_Topology;
+
+        internal bool ReadOnly => m_Mode != DataAccessModeEnum.ReadWrite;
+
         public IDTMList DTMs => m_Disposed ? null : m_DTMs;
 
         public ITopology Topology => m_Disposed ? null : m_Topology;
@@ -737,6 +782,7 @@ namespace OEMFDTContainer.Runtime
             var index = new StringBuilder();
             foreach (DTMListItem item in m_DTMs.Items.ToList())
             {
+                item.SaveData();
                 index.Append("DTM\t").Append(item.DTMID).Append('\t').Append(item.Entry.CustomAttributes["CATID"] ?? item.Entry.Id.ToString())
                      .Append('\t').Append(item.Entry.ProgId ?? "").Append('\t').Append(item.Tag).Append('\t').Append(item.BusAddress).Append('\n');
                 if (item.Data != null)

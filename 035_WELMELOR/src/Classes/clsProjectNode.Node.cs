@@ -618,11 +618,36 @@ namespace WELMELOR.Classes
 
         IAsyncResult IQuaneVelProjectNode.BeginGetMenu(QuaneVelEnumMenuTyp type, AsyncCallback callback, object state)
         {
+            if (type == QuaneVelEnumMenuTyp.PWID_MENU_ADVANCED && !m_IsChannel && m_CCDtmListItem != null)
+            {
+                return Complete(callback, state, GetFunctionMenu);
+            }
             IAsyncResult inner = ((IQuaneVelDevice)m_PWDOInt).BeginGetMenu(type, this, null, null);
             return Complete(callback, state, () => ((IQuaneVelDevice)m_PWDOInt).EndGetMenu(inner));
         }
 
         ReadOnlyCollection<QuaneVelMenuItem> IQuaneVelProjectNode.EndGetMenu(IAsyncResult asyncResult) => End<ReadOnlyCollection<QuaneVelMenuItem>>(asyncResult);
+
+        private const string CFUNCTIONID = "FUNCTIONID=";
+
+        /// <summary>The DTM's functions as the node's function menu: a standard function by its UI type, the
+        /// others device defined, each started by its function id (BeginStartApplication).</summary>
+        private ReadOnlyCollection<QuaneVelMenuItem> GetFunctionMenu()
+        {
+            var list = new List<QuaneVelMenuItem>();
+            using (clsCCProxyWrapper wrapper = GetProxyWrapper())
+            {
+                IFDT12xDTMProxy proxy = wrapper.GetProxy() as IFDT12xDTMProxy;
+                foreach (DtmFunction function in proxy != null ? proxy.GetFunctions() : new List<DtmFunction>())
+                {
+                    QuaneVelEnumUserinterfaceType uityp = string.IsNullOrEmpty(function.ApplicationId)
+                        ? QuaneVelEnumUserinterfaceType.PW_FRM_DEVICEDEFINED : clsFdtHelpers.GetUserInterfaceType(function.ApplicationId);
+                    list.Add(new clsFunctionMenuItem(function.HasGui, function.Separator ? "-" : function.Label, false, function.Enabled, null, null,
+                                                     uityp, CFUNCTIONID + function.FunctionId, function.FunctionId));
+                }
+            }
+            return list.AsReadOnly();
+        }
 
         IAsyncResult IQuaneVelProjectNode.BeginGetObjectPointer(string invokeid, AsyncCallback callback, object state)
         {
@@ -898,6 +923,7 @@ namespace WELMELOR.Classes
             {
                 m_DownloadResult = result;
             }
+            StartOnlineParameter(false, result);
             return result;
         }
 
@@ -993,6 +1019,17 @@ namespace WELMELOR.Classes
 
         IAsyncResult IQuaneVelProjectNodeInt.BeginStartApplication(QuaneVelEnumUserinterfaceType typ, string typinfo, AsyncCallback callback, object state)
         {
+            int functionid;
+            if (m_CCDtmListItem != null && typinfo != null && typinfo.StartsWith(CFUNCTIONID) && int.TryParse(typinfo.Substring(CFUNCTIONID.Length), out functionid))
+            {
+                return Complete(callback, state, () =>
+                {
+                    using (clsCCProxyWrapper wrapper = GetProxyWrapper())
+                    {
+                        return (wrapper.GetProxy() as IFDT12xDTMProxy)?.InvokeFunction(functionid) ?? "";
+                    }
+                });
+            }
             IAsyncResult inner = ((IQuaneVelDevice)m_PWDOInt).BeginStartApplication(typ, typinfo, null, null);
             return Complete(callback, state, () => ((IQuaneVelDevice)m_PWDOInt).EndStartApplication(inner));
         }
@@ -1014,6 +1051,7 @@ namespace WELMELOR.Classes
             {
                 m_UploadResult = result;
             }
+            StartOnlineParameter(true, result);
             return result;
         }
 
@@ -1034,6 +1072,43 @@ namespace WELMELOR.Classes
         }
 
         IQuaneVelDeviceInt IQuaneVelProjectNodeInt.DeviceObject => m_PWDOInt;
+
+        /// <summary>Starts the DTM's upload or download; where the DTM has none or refuses it, the result completes with false.</summary>
+        private void StartOnlineParameter(bool upload, AsyncResult<bool> result)
+        {
+            bool started = false;
+            try
+            {
+                using (clsCCProxyWrapper wrapper = GetProxyWrapper())
+                {
+                    IFDT12xDTMProxy proxy = wrapper.GetProxy() as IFDT12xDTMProxy;
+                    started = proxy != null && (upload ? proxy.Upload() : proxy.Download());
+                }
+            }
+            catch (Exception ex)
+            {
+                PWDebug.ShowData(this, 1, (upload ? "Upload" : "Download") + " failed: " + ex.Message);
+            }
+            if (!started)
+            {
+                lock (this)
+                {
+                    if (upload ? m_UploadResult != result : m_DownloadResult != result)
+                    {
+                        return;
+                    }
+                    if (upload)
+                    {
+                        m_UploadResult = null;
+                    }
+                    else
+                    {
+                        m_DownloadResult = null;
+                    }
+                }
+                result.SetAsCompleted(false, true);
+            }
+        }
 
         /*****************************************************************
                 IQuaneVelControlInformation(1)

@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using Jigfdt.Fdt100;
+using Moq;
+using PWID.Classes;
+using PWID.Enumerations;
+using PWID.EventArgs;
+using PWID.Interfaces;
+using PWID.Intern.Interfaces;
+using WELMELOR.Tests;
+using Xunit;
+
+namespace Container.Tests
+{
+    public class DtmLifecycleTests
+    {
+        private const string DataTypes = "x-schema:FDTDataTypesSchema.xml";
+
+        private static XmlDocument Parameters(IDtmParameter dtm)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(dtm.GetParameters("FDT"));
+            return doc;
+        }
+
+        private static XmlElement Device(XmlDocument parameters) => (XmlElement)parameters.SelectSingleNode("//*[local-name()='DtmDevice']");
+
+        private static object DtmOf(IQuaneVelProjectNode node) => node.EndGetObjectPointer(node.BeginGetObjectPointer("1", null, null));
+
+        /// <summary>
+        /// Through PWDO as the kernel loads it: the registered RalveZo DTM added from the catalogue is started by the
+        /// container (InitNew, its container, the user), its function menu lists its functions, and a parameter
+        /// set through it is saved with the project and found back when a new PWDO loads the project.
+        /// </summary>
+        [Fact]
+        public void DtmAddedThroughPwdoStartsListsItsFunctionsAndKeepsItsParametersOverSaveAndReload()
+        {
+            var nodes = new Dictionary<string, IQuaneVelProjectNode>();
+            using (var env = new PwdoEnvironment(false))
+            {
+                RegAsm.Registration.Register(typeof(RalveZo.Dtm.RalveZo).Assembly, true);
+                // the frame's GUI thread, as the DTM's GUI class registers it
+                PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
+                var project = new Mock<IQuaneVelProject>();
+                project.Setup(p => p.GetProjectNode(It.IsAny<string>())).Returns((string id) => nodes.TryGetValue(id, out var n) ? n : null);
+                env.Kernel.SetupGet(k => k.Project).Returns(project.Object);
+
+                IQuaneVelDeviceInt device = env.StartDevice();
+                IQuaneVelCatalogueNode catnode = Assert.Single(PwdoEnvironment.ScanCatalogue(device));
+                IQuaneVelProjectNode node = device.EndCreateNode(device.BeginCreateNode(null, catnode, false, null, null));
+                nodes[node.Id] = node;
+
+                // started: the function menu has the DTM's functions
+                List<QuaneVelMenuItem> menu = node.EndGetMenu(node.BeginGetMenu(QuaneVelEnumMenuTyp.PWID_MENU_ADVANCED, null, null)).ToList();
+                Assert.Contains(menu, m => m.Caption == "Online Parameterization" && m.HasUi);
+                Assert.Contains(menu, m => m.UiTyp == QuaneVelEnumUserinterfaceType.PW_FRM_DIAGNOSIS);
+
+                var dtm = (IDtmParameter)DtmOf(node);
+                XmlDocument parameters = Parameters(dtm);
+                Device(parameters).SetAttribute("tag", DataTypes, "TIC-4711");
+                Assert.True(dtm.SetParameters("FDT", parameters.OuterXml));
+
+                // the kernel saves the project: the container's project (the DTM's data) and the node's item
+                env.Database.Raise(d => d.BeforeSaveEvent += null, new QuaneVelEventBaseArgs());
+                var nodeint = (IQuaneVelProjectNodeInt)node;
+                IQuaneVelPersistentDataItem item = nodeint.EndGetPersistentData(nodeint.BeginGetPersistentData(true, null, null));
+
+                // a new PWDO loads the project; its DTM is loaded from the stored data
+                IQuaneVelDeviceInt reloaded = env.StartDevice();
+                var catalogue = new Mock<IQuaneVelCatalogue>();
+                catalogue.SetupGet(c => c.Collection).Returns(PwdoEnvironment.ScanCatalogue(reloaded));
+                env.Kernel.SetupGet(k => k.Catalogue).Returns(catalogue.Object);
+                IQuaneVelProjectNode loaded = reloaded.EndCreateNodeFromBlob(reloaded.BeginCreateNodeFromBlob(null, item, null, null));
+                nodes[loaded.Id] = loaded;
+                env.Database.Raise(d => d.UpdatedEvent += null, new QuaneVelEventActionProjectArgs("1", true, null, "Project"));
+
+                Assert.Equal("TIC-4711", Device(Parameters((IDtmParameter)DtmOf(loaded))).GetAttribute("tag", DataTypes));
+            }
+        }
+    }
+}
