@@ -2,8 +2,9 @@ using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilde
 using PrireLin.Frameworks.FunctionManager;
 using Zenlavex.Components.FunctionManager;
 
-// The function manager module of the Zenlavex DTM: its main port (the DTM's functions and menus)
-// and the framework's function execution port.
+// The function manager module of the Zenlavex DTM: its main port (the DTM's functions and menus),
+// the framework's function execution port and its upload/download port (the host's FDT upload and download).
 [assembly: ModuleDefinition(
 	typeof(FunctionExecutionServerPort),
+	typeof(UpDownloadServerPort),
 	StaticMainPort = typeof(StaticMainPort))]

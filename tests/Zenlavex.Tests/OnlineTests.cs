@@ -71,7 +71,7 @@ namespace Zenlavex.Tests
         /// The frame uploads the DTM's parameters: the DTM connects through its parent channel, reads the
         /// interface unit's records from the device stand-in and reports the upload finished.
         /// </summary>
-        [Fact(Skip = "The FDT 1.2 host (054) answers IDtm.SetCommunication with false (SignalSplitter's SetCommunication sequence); the parent-channel sequences are being made to run there")]
+        [Fact(Skip = "The upload opens the device model's upload port, which starts the FDT adapter's device-model port on the model's ParametersPort: 071's WriteCacheToDeviceModel freezes without setting an access mode, which 069's DataAccessServer refuses in its default mode (Direct, the zero value of 052's DataAccessMode: 'Direct mode sessions can never be frozen'). Past that (checked with the server starting in Administration): 068's CommunicationRequest.Execute calls its sequence directly ('The execution of sequence cannot be started in this way'), and past that 054's CommunicationManagerActionLayer.2.cs Sequence_ConnectRequestRequest throws InvalidCastException on the open request")]
         public void UploadReadsTheDeviceThroughTheParentChannel()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);

@@ -6,6 +6,12 @@ namespace BrinoLin.Services.Application.DataAccess.DataAccessService
     public enum DataAccessMode
     {
         /// <summary>
+        /// Administrative access: neither mode's rules. The zero value, so a data access server has it
+        /// until a client sets Direct or Block (069's DataAccessServer says so).
+        /// </summary>
+        Administration,
+
+        /// <summary>
         /// Each write takes effect at once.
         /// </summary>
         Direct,
@@ -13,11 +19,6 @@ namespace BrinoLin.Services.Application.DataAccess.DataAccessService
         /// <summary>
         /// Writes are collected and take effect on commit (or are dropped on rollback).
         /// </summary>
-        Block,
-
-        /// <summary>
-        /// Administrative access.
-        /// </summary>
-        Administration
+        Block
     }
 }
