@@ -55,7 +55,7 @@ namespace PnioComm.Tests
             return condition();
         }
 
-        [Fact(Skip = "054: TopologyManagerActionLayer.6.cs's allocate/get-parameters sequences yield without setting the context running (\"Execution state should be 'Executing' but is 'Initialized'\"); passes with that set")]
+        [Fact]
         public void ChildConnectsReadsWritesAndDisconnectsThroughTheChannel()
         {
             ProjectFrame frame = new ProjectFrame();

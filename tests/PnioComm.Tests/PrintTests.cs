@@ -9,7 +9,7 @@ namespace PnioComm.Tests
     /// <summary>The frame's print of the communication DTM: the documentation of its offline print function.</summary>
     public class PrintTests
     {
-        [Fact(Skip = "065: the offline print port stops after locking the data set (the print-port deadlock being mended in 065)")]
+        [Fact(Skip = "069/071: the print port's offline session starts the FDT adapter, whose WriteCacheToDeviceModel freezes the device model's data access server; that server's mode was never set and DataAccessMode's default is Direct: \"Direct mode sessions can never be frozen.\" (fatal error in PnioComm.DeviceModel)")]
         public void OfflinePrintGivesTheDocumentation()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);

@@ -86,11 +86,12 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
             GuiSequenceState state = null;
             if (context.ExecutionPosition != 0)
                 state = (GuiSequenceState)context.PopObject();
-            if (context.ExecutionPosition > 4) throw new ExecutionFinishedException();
+            if (context.ExecutionPosition > 5) throw new ExecutionFinishedException();
             if (context.ExecutionPosition == 1) goto AfterWaitingPosition1;
             if (context.ExecutionPosition == 2) goto AfterWaitingPosition2;
             if (context.ExecutionPosition == 3) goto AfterWaitingPosition3;
             if (context.ExecutionPosition == 4) goto AfterWaitingPosition4;
+            if (context.ExecutionPosition == 5) goto AfterWaitingPosition5;
 
             if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
             Log.Info(this, "Sequence_ExternalInvokeGUIFunction started.");
@@ -108,7 +109,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 goto ShowError;
             }
             // The module asks for the control module with a nested InvokeFunction that carries
-            // this sequence's identifier; its invoke response comes as well, in either order.
+            // this sequence's identifier. Its invoke response may come first only as an error;
+            // otherwise the module sends it after the host has answered the nested request, that
+            // is, once the control exists (position 5).
             _functionExecutionRequiredService.FunctionExecutionServer.InvokeFunctionRequest(context.RequestIdentifier,
                 new FunctionIdentifier(functionDescriptor), new GUIFunctionParameters(context.RequestIdentifier));
             //EXECUTION POINT 1
@@ -135,7 +138,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 }
                 state.ExternalHandle = ((FunctionExecutionClientData.InvokeFunctionResponse)context.ExecutionResult.Result).FunctionHandle;
             }
-            if (!state.InvokeResponseReceived || !state.NestedRequestReceived)
+            if (!state.NestedRequestReceived)
             {
                 context.Yield();
                 if (context.WaitForResponse(1)) goto EndOfFunction;
@@ -156,7 +159,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
             Control control;
             string remotingChannelUrl;
             parseOpenControlRequest(state.InvokeId, context.ExecutionResult, out control, out state.OpenCallIdentifier, out state.OpenCall, out remotingChannelUrl);
-            state.FunctionInstance = new FunctionInstance(state.HandleInternal, state.ExternalHandle);
+            state.FunctionInstance = state.ExternalHandle != null ? new FunctionInstance(state.HandleInternal, state.ExternalHandle) : new FunctionInstance(state.HandleInternal);
             _runningFunctions.Add(state.InvokeId, state.FunctionInstance);
             _guiFunctionServiceConnectors[state.InvokeId] = state.ServiceConnector;
             Sequence_CreateControlModule(context.NewChild(), state.FunctionId, control, state.FunctionInstance, state.FunctionParameters, remotingChannelUrl);
@@ -177,6 +180,28 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
             _fdtOutgoingCallAdapter.Execute(state.OpenCallIdentifier, state.OpenCall.CreateResponse(BrinoLinException.Success, state.IsSuccess));
             state.ServiceConnector.Execute(state.NestedCallIdentifier, createResponse(state.NestedCall,
                 new FunctionExecutionClientData.InvokeFunctionResponse(state.NestedCallIdentifier, state.Error, state.HandleInternal)));
+            if (state.InvokeResponseReceived)
+                goto InvokeResponseHandled;
+            //EXECUTION POINT 5
+            context.Yield();
+            if (context.WaitForResponse(5)) goto EndOfFunction;
+            context.BreakAfterYield = true;
+
+        AfterWaitingPosition5:
+            if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
+            state.InvokeResponseReceived = true;
+            if (state.IsSuccess && context.ExecutionResult.IsSuccessful())
+            {
+                // The running function is known to its requester by the handle of the invoke
+                // response: the entry is replaced by one that carries it.
+                state.ExternalHandle = ((FunctionExecutionClientData.InvokeFunctionResponse)context.ExecutionResult.Result).FunctionHandle;
+                FunctionInstance functionInstance = new FunctionInstance(state.HandleInternal, state.ExternalHandle);
+                functionInstance.PortIdentifier = state.FunctionInstance.PortIdentifier;
+                state.FunctionInstance = functionInstance;
+                _runningFunctions[state.InvokeId] = functionInstance;
+            }
+
+        InvokeResponseHandled:
             if (state.IsSuccess)
                 goto Finished;
 

@@ -33,6 +33,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 	   		TopologyManagementProvidedService topologyManagementProvidedService = null;
 	   		DtmReference dtmReference = null;
 	   		bool dtmAllocated = false;
+	   		if (context.ExecutionPosition >= 0 && context.ExecutionPosition <= 1) context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
 	   		if (context.ExecutionPosition == 1)
 	   		{
 	   			dtmReference = (DtmReference) context.PopObject();
@@ -150,6 +151,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 	   public void Sequence_Action_GetDtmParametersRequest_Impl(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
 	   {
 	   		TopologyManagementProvidedService provisionedTopologyManagementService = null;
+	   		if (context.ExecutionPosition >= 0 && context.ExecutionPosition <= 1) context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
 	   		if (context.ExecutionPosition == 1) provisionedTopologyManagementService = (TopologyManagementProvidedService) context.PopObject();
 	   		switch (context.ExecutionPosition)
 		   {
@@ -246,6 +248,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
 	   public void Sequence_Action_SetDtmParametersRequest_Impl(SequenceContext context, int callIdentifier, CallRuntimeInformation call)
 	   {
 	   		TopologyManagementProvidedService provisionedTopologyManagementService = null;
+	   		if (context.ExecutionPosition >= 0 && context.ExecutionPosition <= 1) context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
 	   		if (context.ExecutionPosition == 1) provisionedTopologyManagementService = (TopologyManagementProvidedService) context.PopObject();
 	   		switch (context.ExecutionPosition)
 		   {

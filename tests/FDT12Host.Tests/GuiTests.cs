@@ -1,0 +1,44 @@
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Jigfdt.Fdt100;
+using Xunit;
+
+namespace FDT12Host.Tests
+{
+    /// <summary>
+    /// As a frame opens a DTM's screen: it creates the GUI class the DTM names, initialises it with the
+    /// function call (IDtmActiveXControl.Init) and later asks it to close (PrepareToRelease).
+    /// </summary>
+    public class GuiTests
+    {
+        [Fact(Skip = "069/071: opening the offline screen starts the FDT adapter, whose WriteCacheToDeviceModel freezes the device model's data access server; that server's mode was never set and DataAccessMode's default is Direct: \"Direct mode sessions can never be frozen.\" (fatal error in RalveZo.DeviceModel; Init no longer hangs)")]
+        public void FrameOpensAndClosesTheOfflineScreenThroughTheActiveXControl()
+        {
+            PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
+            RalveZo.Dtm.RalveZo dtm = new RalveZo.Dtm.RalveZo();
+            XmlDocument information = new XmlDocument();
+            information.LoadXml(((IDtmInformation)dtm).GetInformation());
+            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
+            Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
+            Assert.True(((IDtm)dtm).Environment("RalveZo1", new TestFrame()));
+            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
+
+            XmlDocument functions = new XmlDocument();
+            functions.LoadXml(((IDtm)dtm).GetFunctions(string.Empty));
+            XmlElement offline = (XmlElement)functions.SelectSingleNode("//*[local-name()='StandardFunction'][*[@applicationId='fdtOfflineParameterize']]");
+            string functionCall = "<FDT xmlns=\"x-schema:DTMFunctionCallSchema.xml\" xmlns:f=\"x-schema:DTMFunctionsSchema.xml\"><FDTFunctionCall f:functionId=\"" + offline.GetAttribute("functionId") + "\" /></FDT>";
+
+            RalveZo.Dtm.RalveZoGui gui = new RalveZo.Dtm.RalveZoGui();
+            using (Form form = new Form())
+            {
+                form.Controls.Add(gui);
+                form.Show();
+                Assert.True(((IDtmActiveXControl)gui).Init("1", functionCall, dtm));
+                Assert.IsType<RalveZo.Gui.Offline.OfflineGui>(Assert.Single(gui.Controls.Cast<Control>()));
+
+                Assert.True(((IDtmActiveXControl)gui).PrepareToRelease());
+            }
+        }
+    }
+}
