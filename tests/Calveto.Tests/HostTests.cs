@@ -58,5 +58,36 @@ namespace Calveto.Tests
             Assert.Contains("fdtOfflineParameterize", functions);
             Assert.Contains("Address Management", functions);
         }
+
+        /// <summary>
+        /// The frame sets the switch's Profinet address (its FDT parameters' pnio:Network, written by the FDT adapter
+        /// into the offline dataset through the device model's parameters port) and reads it back.
+        /// </summary>
+        [Fact]
+        public void FrameSetsTheSwitchsProfinetAddress()
+        {
+            Calveto.Dortador.Dtm.Dtm dtm = new Calveto.Dortador.Dtm.Dtm();
+            XmlDocument information = new XmlDocument();
+            information.LoadXml(((IDtmInformation)dtm).GetInformation());
+            XmlElement deviceType = information.SelectNodes("//*[local-name()='DtmDeviceType']").Cast<XmlElement>()
+                .Single(e => e.GetAttribute("subDeviceType") == "Dortador-IA08");
+            Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
+            Assert.True(((IDtm)dtm).Environment("Switch1", new TestFrame()));
+            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
+
+            XmlDocument parameters = new XmlDocument();
+            parameters.LoadXml(((IDtmParameter)dtm).GetParameters("FDT"));
+            XmlElement network = (XmlElement)parameters.SelectSingleNode("//*[local-name()='Network']");
+            network.SetAttribute("nameOfStation", "switch-1");
+            network.SetAttribute("dynIpAddress", "0");
+            network.SetAttribute("ipAddress", "127.0.0.74");
+            Assert.True(((IDtmParameter)dtm).SetParameters("FDT", parameters.OuterXml));
+
+            XmlDocument read = new XmlDocument();
+            read.LoadXml(((IDtmParameter)dtm).GetParameters("FDT"));
+            XmlElement readNetwork = (XmlElement)read.SelectSingleNode("//*[local-name()='Network']");
+            Assert.Equal("switch-1", readNetwork.GetAttribute("nameOfStation"));
+            Assert.Equal("127.0.0.74", readNetwork.GetAttribute("ipAddress"));
+        }
     }
 }
