@@ -12,7 +12,7 @@ namespace FDT12Host.Tests
     /// </summary>
     public class GuiTests
     {
-        [Fact(Skip = "069/071: opening the offline screen starts the FDT adapter, whose WriteCacheToDeviceModel freezes the device model's data access server; that server's mode was never set and DataAccessMode's default is Direct: \"Direct mode sessions can never be frozen.\" (fatal error in RalveZo.DeviceModel; Init no longer hangs)")]
+        [Fact(Skip = "054/073: the offline screen's module is activated inside CreateControlModule, which the GUI thread (the frame's Init) waits on in the parked-thread wait without pumping messages; BaseForm.ActivateServices, called from the module thread, posts itself to that GUI thread (Control.BeginInvoke), so the activation, the port's open response and Init wait on each other")]
         public void FrameOpensAndClosesTheOfflineScreenThroughTheActiveXControl()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);

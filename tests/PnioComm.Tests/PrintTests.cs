@@ -9,7 +9,7 @@ namespace PnioComm.Tests
     /// <summary>The frame's print of the communication DTM: the documentation of its offline print function.</summary>
     public class PrintTests
     {
-        [Fact(Skip = "069/071: the print port's offline session starts the FDT adapter, whose WriteCacheToDeviceModel freezes the device model's data access server; that server's mode was never set and DataAccessMode's default is Direct: \"Direct mode sessions can never be frozen.\" (fatal error in PnioComm.DeviceModel)")]
+        [Fact(Skip = "054/077: the print function reaches the device model's OfflinePrintPort (065's OfflinePrintPortBase), which finishes with a PrintFunctionResult (a print tree); the host's GetDocumentation asserts an FDTPrintFunctionResult (what 071's FdtPrint.OfflinePrintPort makes from the print server), and no module of the PnioComm application hosts that port: \"Assertion failed: Wrong parameter type.\" in Sequence_GetDocumentation")]
         public void OfflinePrintGivesTheDocumentation()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
@@ -24,7 +24,7 @@ namespace PnioComm.Tests
             Assert.True(ChannelTests.WaitFor(() => doc.IsCompleted, 20000), "no documentation; " + string.Join(" | ", frame.Events));
             XmlDocument documentation = new XmlDocument();
             documentation.LoadXml(doc.Result);
-            Assert.NotEqual("Default response", documentation.DocumentElement.GetAttribute("title"));
+            Assert.True(documentation.DocumentElement.GetAttribute("title") != "Default response", string.Join(" | ", frame.Events));
             Assert.Contains("DTM address assignment", doc.Result);
         }
     }

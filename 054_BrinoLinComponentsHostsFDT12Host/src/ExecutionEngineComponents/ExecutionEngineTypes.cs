@@ -59,14 +59,12 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 
         /// <summary>
         /// Marks finished first so that no new outgoing call can begin, then wakes the sleeper with
-        /// a fatal error before releasing handles.
+        /// a fatal error; the waiter releases the handles (Dispose) once it has woken.
         /// </summary>
         public void Abort()
         {
             _isExecutionFinished = true;
             ExecutionResult.WakeUp(ExecutionInterruptionReason.FatalError);
-            ExecutionResult.Close();
-            _mutex.Dispose();
         }
 
         /// <summary>

@@ -15,6 +15,7 @@ namespace PnioComm.DeviceModel.Structure
         /// </summary>
         [ConstantLabel("PnioComm.DeviceModel.Strings", "Tag.Label", "4696f4f3-9ca2-4456-9c32-7546b5c7b799", "DTM tag", "na")]
         [NoConstraints()]
+        [DAWritable]
         public StringDataObject Tag;
 
         [ConstantLabel("PnioComm.DeviceModel.Strings", "DeviceType.Label", "535ce95f-b45b-469b-852d-152976a1e27b", "DTM type", "n.a.")]
@@ -26,6 +27,13 @@ namespace PnioComm.DeviceModel.Structure
         [Dependency(typeof(VariantValueForwarder), new string[] { "DeviceTypeInformation.Description" })]
         [NoConstraints()]
         public LocalizedStringDataObject DeviceDescription;
+
+        /// <summary>
+        /// The change counter of the child topology, which the FDT adapter writes with its mapped parameters.
+        /// </summary>
+        [NoConstraints()]
+        [DAWritable]
+        public U32DataObject TopologyChanged;
 
         public TopologyManagementContainer TopologyManagement;
 

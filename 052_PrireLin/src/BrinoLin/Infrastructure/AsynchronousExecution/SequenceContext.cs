@@ -908,12 +908,12 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
             {
                 returnValue = ContextInformation.SequenceFunction.Method.Name;
                 // The name is cut at the second-to-last "_", dropping the last two segments. For
-                // example, "Run_A_B" becomes "Run". The method name must contain at least two "_"
-                // characters, or Substring fails.
+                // example, "Run_A_B" becomes "Run". A name with fewer than two "_" stays whole.
                 int index = returnValue.LastIndexOf(FunctionNameSeparator, StringComparison.Ordinal);
-                index = returnValue.LastIndexOf(FunctionNameSeparator,
-                                                index - 1, StringComparison.Ordinal);
-                returnValue = returnValue.Substring(0, index) + " [" + RequestIdentifier + "]";
+                if (index > 0)
+                    index = returnValue.LastIndexOf(FunctionNameSeparator,
+                                                    index - 1, StringComparison.Ordinal);
+                returnValue = (index > 0 ? returnValue.Substring(0, index) : returnValue) + " [" + RequestIdentifier + "]";
             }
             else if (_Disposed)
             {
