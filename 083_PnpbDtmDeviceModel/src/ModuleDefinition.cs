@@ -4,12 +4,14 @@ using PnpbDtm.DeviceModel;
 // The device model module of the PnpbDtm DTM (the device application server loads it by this
 // assembly's name): the Profinet main port with its offline dataset, the offline, online and topology
 // GUI ports, the device command port and the port that takes the PA children's transactions through
-// the gateway (Obtanor bridge).
+// the gateway (Obtanor bridge), and 065's ParametersPort: the FDT adapter's parameters written straight into
+// the dataset, whatever a session's writability.
 [assembly: ModuleDefinition(
 	typeof(OfflineGuiPort),
 	typeof(OnlineGuiPort),
 	typeof(TopologyGuiPort),
 	typeof(CommandsPort),
 	typeof(ObtanorBridgePort),
+	typeof(PrireLin.Frameworks.BaseModules.ParametersPort),
 	StaticMainPort = typeof(StaticMainPort),
 	Dataset = typeof(Dataset))]

@@ -84,6 +84,32 @@ namespace PnpbDtm.Tests
             }
         }
 
+        /// <summary>
+        /// A segment page lists the live list's devices; selecting one binds the details below to that slave of the
+        /// segment's FAP slot, and no selection leaves them unbound. (PA masters, whose details the screen shows
+        /// without a background read of the slave.)
+        /// </summary>
+        [Fact]
+        public void SelectingALiveListDeviceShowsItsDetails()
+        {
+            using (GuiHost<OnlineGui> host = new GuiHost<OnlineGui>(Device(LiveListRecord(0u, 0x01030001u, 0u, 0x01030003u)), Session(), DataObjectSession.SessionType.Online))
+            {
+                TabControl tabs = (TabControl)host.Field("tabcontrolOnline");
+                LiveListTable liveList = AllControls(tabs.TabPages[1]).OfType<LiveListTable>().Single();
+                SlaveDiagnosisContainer details = AllControls(tabs.TabPages[1]).OfType<SlaveDiagnosisContainer>().Single();
+                Xceed.Grid.GridControl grid = ((PrireLin.Frameworks.GUIBase.StandardControls.Grid.CodiaGrid)typeof(LiveListTable)
+                    .GetField("gridLiveList", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(liveList)).InnerGridControl;
+                Assert.Equal(new ushort[] { 1, 3 }, grid.DataRows.Cast<Xceed.Grid.DataRow>().Select(r => (ushort)r.Cells[1].Value).ToArray());
+
+                grid.CurrentRow = grid.DataRows[1];
+                Assert.True(details.DataPathValid);
+                Assert.Equal("Fap[0].Slaves[3]", details.DataPath.ToString());
+
+                grid.CurrentRow = null;
+                Assert.False(details.DataPathValid);
+            }
+        }
+
         [Fact]
         public void DiagnosisScreenIsReadOnly()
         {

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
+using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Localization;
 using BrinoLin.Services.Application.Communication;
@@ -362,20 +363,69 @@ namespace PnpbDtm.DeviceModel.Structure
     /// <param name="startIndex">slot number from which to start at (if no device in this slot, it iterates through the whole slave array)</param>
     private void Sequence_ReadSlaveData(SequenceContext context, int startIndex)
     {
-      // startIndex must be a valid slot index. The do-while visits startIndex first.
-      DbC.Require(this, startIndex >= 0 && startIndex < this.Slaves.Length, ""); //note that index 0 is not used in our EDD, but nulls there won't get here (we require notsync)
+      SequenceFunction sequenceFunction = Sequence_ReadSlaveData_Proxy;
+      if (context == null)
+        context = new SequenceContext();
+      if (context.IsDisposed())
+        throw new System.ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+      context.ContextInformation.SequenceFunction = sequenceFunction;
+      CoRoutine.ExecuteSequence(context, new object[] { startIndex });
+    }
 
-      PAScanningSupport paSupport = new PAScanningSupport();
+    [SequenceImplementationFound]
+    private void Sequence_ReadSlaveData_Proxy(SequenceContext context)
+    {
+      Sequence_ReadSlaveData_Impl(context, (int)((object[])context.SequenceParameters)[0]);
+    }
 
-      //Get the communication channel to use for this instance
-      ushort channelNumber = (ushort)((ushort)(base.Context["ProfinetSlot"]) - 1);
-      //stard with the device it at least one known device has been found (syncronized address)
-      int slaveIndex = startIndex;
-      //until we iterate over EDD objects to the start object
-      do
+    /// <summary>
+    /// Position 0 starts at startIndex, position 1 resumes after a slave's scan (Sequence_ScanDevice) has
+    /// answered; the locals are kept on the context across the wait.
+    /// </summary>
+    private void Sequence_ReadSlaveData_Impl(SequenceContext context, int startIndex)
+    {
+      if (context.ExecutionPosition < 0)
+        throw new ExecutionNotStartedException();
+      if (context.ExecutionPosition > 1)
+        throw new ExecutionFinishedException();
+      context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+
+      PAScanningSupport paSupport;
+      ushort channelNumber;
+      int slaveIndex;
+      bool resumed = context.ExecutionPosition == 1;
+      if (resumed)
       {
+        slaveIndex = (int)context.PopObject();
+        startIndex = (int)context.PopObject();
+        channelNumber = (ushort)context.PopObject();
+        paSupport = (PAScanningSupport)context.PopObject();
+      }
+      else
+      {
+        // startIndex must be a valid slot index. The first pass visits startIndex first.
+        DbC.Require(this, startIndex >= 0 && startIndex < this.Slaves.Length, ""); //note that index 0 is not used in our EDD, but nulls there won't get here (we require notsync)
+
+        paSupport = new PAScanningSupport();
+
+        //Get the communication channel to use for this instance
+        channelNumber = (ushort)((ushort)(base.Context["ProfinetSlot"]) - 1);
+        //stard with the device it at least one known device has been found (syncronized address)
+        slaveIndex = startIndex;
+      }
+
+      //until we iterate over EDD objects to the start object
+      while (true)
+      {
+        if (resumed)
+        {
+          resumed = false;
+          ProcessSlaveData(context, slaveIndex);
+          //the last scanned device becomes the new point where the iteration ends
+          startIndex = slaveIndex;
+        }
         //check if slot at current index has a known address but no details yet
-        if (Slaves[slaveIndex].Address.IsSourceSynchronized && !Slaves[slaveIndex].Tag.IsSourceSynchronized)
+        else if (Slaves[slaveIndex].Address.IsSourceSynchronized && !Slaves[slaveIndex].Tag.IsSourceSynchronized)
         {
           //slot is valid, try to investigate info.
           paSupport.Sequence_ScanDevice(context.NewChild(), _dmCommServer, _pbComm, _mainPort.DeviceModelCommunicationManager.ConnectionHandle, PnpbDtm.Shared.PnpbConst.Fdt.ChannelNo2ChannelIdent(channelNumber),
@@ -385,64 +435,16 @@ namespace PnpbDtm.DeviceModel.Structure
           // When this returns true the method leaves without clearing _readingSlaveData, so no new
           // scan starts until this one runs through to its end.
           if (context.WaitForResponse(1))
+          {
+            context.PushObject(paSupport);
+            context.PushObject(channelNumber);
+            context.PushObject(startIndex);
+            context.PushObject(slaveIndex);
             return;
+          }
           // Set after the first wait, so the sequence breaks after later yields.
           context.BreakAfterYield = true;
-          //process result of the sequence by turn:
-          //first condition: on successful completion, get the new tag
-          bool hasTag = false;
-          //second conditiom: on successful completion, get new info record
-          bool hasInfo = false;
-          //thierd condition: on successful completion, get new manufacturer identification
-          bool hasManufId = false;
-          // On failure all three flags stay false, and the three fields below get "unknown".
-          if (context.ExecutionResult.IsSuccessful())
-          {
-            // A successful Sequence_ScanDevice must answer with exactly one ScanResultBase.
-            DbC.Assert(this, ((object[])(context.ExecutionResult.ResponseParameters)).Length == 1, "Expected exactly one object as successful result of Sequence_ScanDevice!");
-            PAScanningSupport.ScanResultBase scanResultBase = ((object[])(context.ExecutionResult.ResponseParameters))[0] as PAScanningSupport.ScanResultBase;
-            //Tag was requested, so should be valid (or empty if not supported by some vendors) and not null
-            if (scanResultBase.Tag != null)
-            {
-              //Set the read tag value into the signal
-              Slaves[slaveIndex].Tag.DeviceValue = new LocalizedStringValue(new UnlocalizedString(scanResultBase.Tag));
-              // A null Tag means no tag was delivered. An empty tag is still shown as read.
-              hasTag = true;
-            }
-            if (scanResultBase.DeviceIdOrOrderId != null)
-            {
-              //set the read device ID or order ID into the signal
-              Slaves[slaveIndex].DeviceIdOrderId.DeviceValue = new LocalizedStringValue(new UnlocalizedString(scanResultBase.DeviceIdOrOrderId));
-              hasInfo = true;
-            }
-            if (scanResultBase.ManufacturerId != null)
-            {
-              //decode the manufacturer number
-              ObtanorHelper.ManufacturerInfo manufacturer = ObtanorHelper.GetManufacturerInfo((uint)scanResultBase.ManufacturerId);
-              //when information about manufacturer is unknown, it uses the following template for displaying its ID
-              if (manufacturer == null || String.IsNullOrEmpty(manufacturer.Name))
-                Slaves[slaveIndex].Manufacturer.DeviceValue = new LocalizedStringValue("PnpbDtm.DeviceModel.Strings", "Fap.SlaveDetails.Manufacturer.UnknownManufacturerID",
-                            "37783686-4115-475c-b219-44da3005ca0c", "{{Manufacturer ID: {0}}}", "FAP parameter; {0} is replaced by ManufacturerID", scanResultBase.ManufacturerId);
-              //know name is shown withtout any additional formatting
-              else Slaves[slaveIndex].Manufacturer.DeviceValue = new LocalizedStringValue(new UnlocalizedString(manufacturer.Name));
-              // The raw ID is shown when the helper returns no entry or an empty name.
-              hasManufId = true;
-            }
-          }
-          //whatever could not be read is displayed as unknown
-          if (!hasTag)
-            Slaves[slaveIndex].Tag.DeviceValue = new LocalizedStringValue("PnpbDtm.DeviceModel.Strings", "Fap.SlaveDetails.Tag.NoTag",
-                       "f6a7796b-6abe-46c1-bb86-8d552572216e", "{unknown}", "FAP parameter; Text is shown when reading of Tag failed and as result no information is available");
-          // Failed or missing order information still gets a display value, so the field is not
-          // left empty.
-          if (!hasInfo)
-            Slaves[slaveIndex].DeviceIdOrderId.DeviceValue = new LocalizedStringValue("PnpbDtm.DeviceModel.Strings", "Fap.SlaveDetails.OrderID.NoOrderID",
-                        "00dab9d2-f29f-4612-9120-3cca48b6cb28", "{unknown}", "FAP parameter; Text is shown when reading of DeviceIdOrOrderId failed and as result no information is available");
-          // Failed or missing manufacturer information still gets a display value, so the field is
-          // not left empty.
-          if (!hasManufId)
-            Slaves[slaveIndex].Manufacturer.DeviceValue = new LocalizedStringValue("PnpbDtm.DeviceModel.Strings", "Fap.SlaveDetails.Manufacturer.NoManufacturerID",
-                        "7e6bd8e7-214f-40fd-ad0f-d579ec266694", "{unknown}", "FAP parameter; Text is shown when reading of ManufacturerID failed and as result no information is available");
+          ProcessSlaveData(context, slaveIndex);
           //the last scanned device becomes the new point where the iteration ends
           startIndex = slaveIndex;
         }
@@ -453,7 +455,9 @@ namespace PnpbDtm.DeviceModel.Structure
         if (slaveIndex >= this.Slaves.Length)
           slaveIndex = 0;
         //repeat until the last scanned device is reached again or the connection is lost
-      } while (slaveIndex != startIndex && !(context.ExecutionResult.ResponseCode is PAScanningSupport.NoConnectionException));
+        if (slaveIndex == startIndex || context.ExecutionResult.ResponseCode is PAScanningSupport.NoConnectionException)
+          break;
+      }
 
       // Cleared only here. The next live list change with a changed device may then start a new
       // scan.
@@ -461,6 +465,69 @@ namespace PnpbDtm.DeviceModel.Structure
       // The sequence is reported as finished successfully even when it stops on a lost connection
       // or after failed reads.
       context.ExecutionState = SequenceContext.SequenceExecutionState.FinishedSuccessfully;
+    }
+
+    /// <summary>
+    /// Takes a slave's scan result (the context's execution result) into its tag, order id and manufacturer;
+    /// what could not be read is shown as unknown.
+    /// </summary>
+    private void ProcessSlaveData(SequenceContext context, int slaveIndex)
+    {
+      //process result of the sequence by turn:
+      //first condition: on successful completion, get the new tag
+      bool hasTag = false;
+      //second conditiom: on successful completion, get new info record
+      bool hasInfo = false;
+      //thierd condition: on successful completion, get new manufacturer identification
+      bool hasManufId = false;
+      // On failure all three flags stay false, and the three fields below get "unknown".
+      if (context.ExecutionResult.IsSuccessful())
+      {
+        // A successful Sequence_ScanDevice must answer with exactly one ScanResultBase.
+        DbC.Assert(this, ((object[])(context.ExecutionResult.ResponseParameters)).Length == 1, "Expected exactly one object as successful result of Sequence_ScanDevice!");
+        PAScanningSupport.ScanResultBase scanResultBase = ((object[])(context.ExecutionResult.ResponseParameters))[0] as PAScanningSupport.ScanResultBase;
+        //Tag was requested, so should be valid (or empty if not supported by some vendors) and not null
+        if (scanResultBase.Tag != null)
+        {
+          //Set the read tag value into the signal
+          Slaves[slaveIndex].Tag.DeviceValue = new LocalizedStringValue(new UnlocalizedString(scanResultBase.Tag));
+          // A null Tag means no tag was delivered. An empty tag is still shown as read.
+          hasTag = true;
+        }
+        if (scanResultBase.DeviceIdOrOrderId != null)
+        {
+          //set the read device ID or order ID into the signal
+          Slaves[slaveIndex].DeviceIdOrderId.DeviceValue = new LocalizedStringValue(new UnlocalizedString(scanResultBase.DeviceIdOrOrderId));
+          hasInfo = true;
+        }
+        if (scanResultBase.ManufacturerId != null)
+        {
+          //decode the manufacturer number
+          ObtanorHelper.ManufacturerInfo manufacturer = ObtanorHelper.GetManufacturerInfo((uint)scanResultBase.ManufacturerId);
+          //when information about manufacturer is unknown, it uses the following template for displaying its ID
+          if (manufacturer == null || String.IsNullOrEmpty(manufacturer.Name))
+            Slaves[slaveIndex].Manufacturer.DeviceValue = new LocalizedStringValue("PnpbDtm.DeviceModel.Strings", "Fap.SlaveDetails.Manufacturer.UnknownManufacturerID",
+                        "37783686-4115-475c-b219-44da3005ca0c", "{{Manufacturer ID: {0}}}", "FAP parameter; {0} is replaced by ManufacturerID", scanResultBase.ManufacturerId);
+          //know name is shown withtout any additional formatting
+          else Slaves[slaveIndex].Manufacturer.DeviceValue = new LocalizedStringValue(new UnlocalizedString(manufacturer.Name));
+          // The raw ID is shown when the helper returns no entry or an empty name.
+          hasManufId = true;
+        }
+      }
+      //whatever could not be read is displayed as unknown
+      if (!hasTag)
+        Slaves[slaveIndex].Tag.DeviceValue = new LocalizedStringValue("PnpbDtm.DeviceModel.Strings", "Fap.SlaveDetails.Tag.NoTag",
+                   "f6a7796b-6abe-46c1-bb86-8d552572216e", "{unknown}", "FAP parameter; Text is shown when reading of Tag failed and as result no information is available");
+      // Failed or missing order information still gets a display value, so the field is not
+      // left empty.
+      if (!hasInfo)
+        Slaves[slaveIndex].DeviceIdOrderId.DeviceValue = new LocalizedStringValue("PnpbDtm.DeviceModel.Strings", "Fap.SlaveDetails.OrderID.NoOrderID",
+                    "00dab9d2-f29f-4612-9120-3cca48b6cb28", "{unknown}", "FAP parameter; Text is shown when reading of DeviceIdOrOrderId failed and as result no information is available");
+      // Failed or missing manufacturer information still gets a display value, so the field is
+      // not left empty.
+      if (!hasManufId)
+        Slaves[slaveIndex].Manufacturer.DeviceValue = new LocalizedStringValue("PnpbDtm.DeviceModel.Strings", "Fap.SlaveDetails.Manufacturer.NoManufacturerID",
+                    "7e6bd8e7-214f-40fd-ad0f-d579ec266694", "{unknown}", "FAP parameter; Text is shown when reading of ManufacturerID failed and as result no information is available");
     }
   }
 }
