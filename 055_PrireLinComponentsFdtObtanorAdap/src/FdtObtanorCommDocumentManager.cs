@@ -777,6 +777,12 @@ namespace PrireLin.Components.FdtObtanorAdapter
 							commReference = string.Empty;
 						}
 					}
+					else if (xmlDoc.SelectSingleNode("/default:FDT/fdt:CommunicationError") is XmlElement communicationError) {
+						// The parent channel answered with a communication error (no station at the
+						// address): the connection did not open either.
+						result = new CannotOpenConnectionException("Communication error received (= connection is not open): " + Communication.GetCommunicationErrorDescriptor(communicationError));
+						commReference = string.Empty;
+					}
 				}
 			}
 			catch (Exception exception)

@@ -45,6 +45,20 @@ namespace PrireLin.Components.ObtanorDMComm
 
         #region Abstract D/S/C - Converts
 
+        /// <summary>
+        /// The Obtanor communication below opens a connection to a DPV1 station: api 0 and the
+        /// device's Obtanor address, which the online device model publishes in its context under
+        /// "ObtanorAddress" (069's ObtanorAddressContainer).
+        /// </summary>
+        public override OpenRequestParameters ConvertOpenRequestParameters(
+            DeviceModelCommunicationOpenRequestParameters parameters)
+        {
+            object address = parameters.Context == null ? null : parameters.Context["ObtanorAddress"];
+            DbC.Require(this, address != null, "The device model's context names no Obtanor address");
+            byte busAddress = address is U8Value ? ((U8Value)address).Value : Convert.ToByte(address);
+            return new ObtanorOpenRequestParameters(parameters.Channel, 0, busAddress);
+        }
+
         public override OpenResponseParameters ConvertOpenResponseParameters(
             OpenRequestParameters relatedRequestParameters, CoDIAException result,
             ConnectionHandle handle, OpenResponseParameters responseParameters)

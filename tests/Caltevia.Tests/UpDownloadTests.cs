@@ -33,6 +33,15 @@ namespace Caltevia.Tests
             return dtm;
         }
 
+        /// <summary>The frame places the device on its bus: the FDT parameters' bus address.</summary>
+        private static void SetBusAddress(IDtmParameter dtm, byte address)
+        {
+            XmlDocument parameters = new XmlDocument();
+            parameters.LoadXml(dtm.GetParameters("FDT"));
+            ((XmlElement)parameters.SelectSingleNode("//*[@busAddress]")).SetAttribute("busAddress", address.ToString());
+            Assert.True(dtm.SetParameters("FDT", parameters.OuterXml));
+        }
+
         private static bool WaitFor(TestFrame frame, string prefix, int milliseconds)
         {
             Stopwatch watch = Stopwatch.StartNew();
@@ -56,17 +65,19 @@ namespace Caltevia.Tests
         /// reads the records through the parent channel (the physical block in slot 0 from index 16 on) and the
         /// upload is reported finished.
         /// </summary>
-        [Fact(Skip = "The upload starts and opens the connection, which stops in the Obtanor communication module (062): CommunicationManagementServer.Sequence_OpenConnectionRequest gets an AsyncResult where it expects an OpenConnectionResponse, and the DbC assertion kills that module")]
+        [Fact(Skip = "The chain runs (062 -> 055 -> host -> Obtanor channel, read R 0/27), but the identification can never succeed: 045's PhysicalBlockOnline.DEVICE_ID passes through StringPadAndTrimRight(16), so the device's id is cut to 16 characters, while DeviceId_Static is the 21 characters '*D0-CALTEVIA-Ex12.PA*' (DeviceIdentificationFailedException); closing the upload port then throws NullReferenceException in 069 DataObjectSession.Disconnect and kills the device model module")]
         public void UploadReadsTheDeviceThroughTheParentChannel()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
             var segment = new ObtanorSegment();
             ObtanorDevice device = segment.Add(new ObtanorDevice(BusAddress));
             device.SetRecord(0, 16 + 8, Encoding.ASCII.GetBytes("FW 1.02 ".PadRight(16)));   // SOFTWARE_REVISION
+            device.SetRecord(0, 16 + 11, Encoding.ASCII.GetBytes("*D0-CALTEVIA-Ex12.PA*".PadRight(32)));   // DEVICE_ID
             device.SetRecord(0, 16 + 12, Encoding.ASCII.GetBytes("SN-4711".PadRight(16)));   // DEVICE_SER_NUM
             device.SetRecord(0, 16 + 42, new byte[] { 0, 3 });                               // IM_REV
             var frame = new TestFrame();
             Caltevia.Dtm.Caltevia dtm = StartNew(frame);
+            SetBusAddress((IDtmParameter)dtm, BusAddress);
             using (var channel = new ObtanorDpv1Channel("DP-1", segment))
             {
                 Assert.True(channel.Attach((IDtm)dtm));

@@ -107,8 +107,14 @@ namespace CommModules.Tests
 
                 Assert.False(channel.TransactionRequest("5", "<FDT xmlns='x-schema:FDTObtanorDPV1CommunicationSchema.xml'><ReadRequest slot='0' index='16' communicationReference='CR99'/></FDT>"));
 
-                Assert.Equal("", Connect(channel, 6, out open));
-                Assert.Contains("bus address 6", open.ErrorDescription);
+                // No station at 6: the connection is refused with the channel's reason.
+                Assert.True(channel.ConnectRequest(m_Events, "1", ObtanorDpv1Channel.ObtanorProtocolId, XmlDocumentFormatter.Format(m_Manager.CreateDocument(new ObtanorOpenRequestParameters("DP", 0, 6)))));
+                CoDIAException refused;
+                string noReference;
+                m_Manager.CheckConnectResponseDocument(m_Events.Next(), out refused, out noReference);
+                Assert.False(refused.IsSuccess());
+                Assert.Contains("bus address 6", refused.Message);
+                Assert.Equal("", noReference);
                 Assert.Equal(reference, Assert.Single(channel.OpenConnections));
 
                 channel.AbortConnections();

@@ -22,7 +22,8 @@ namespace DMComm.Tests
         public readonly List<int> RequestIds = new List<int>();
         public readonly List<TransactionRequestBase> Transactions = new List<TransactionRequestBase>();
 
-        public void OpenConnectionRequest(int requestId, int clientReference, string connectionName, OpenRequestParameters parameters = null) { RequestIds.Add(requestId); }
+        public OpenRequestParameters Opened;
+        public void OpenConnectionRequest(int requestId, int clientReference, string connectionName, OpenRequestParameters parameters = null) { RequestIds.Add(requestId); Opened = parameters; }
         public void CloseConnectionRequest(int requestId, ConnectionHandle handle, CloseRequestParameters parameters = null) { RequestIds.Add(requestId); }
         public void AbortConnectionRequest(int requestId, ConnectionHandle handle, AbortRequestParameters parameters) { RequestIds.Add(requestId); }
         public void ExecuteTransactionsRequest(int requestId, ConnectionHandle handle, string lockReference, TransactionRequestBase[] transactions)

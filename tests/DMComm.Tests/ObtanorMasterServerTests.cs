@@ -43,7 +43,7 @@ namespace DMComm.Tests
 
             var open = new SequenceContext(Domain);
             ((ICommunicationManagementMasterServer)_master).Sequence_OpenConnectionRequest(open, new CommunicationManagementClient(), 1, "Device",
-                new DeviceModelCommunicationOpenRequestParameters(new Hashtable()));
+                new DeviceModelCommunicationOpenRequestParameters(new Hashtable { { "ObtanorAddress", new U8Value(7) } }));
             _protocol.Client.OpenConnectionResponse(_protocol.RequestIds[0], CoDIAException.Success, new ConnectionHandle("Device", 1), null);
             _handle = ((CommunicationManagementClientData.OpenConnectionResponse)open.ExecutionResult.Result).Handle;
         }
@@ -54,6 +54,15 @@ namespace DMComm.Tests
             ((IDeviceModelCommunicationMultiClientServer)_master).Sequence_ReadDeviceParametersRequest(context, new DeviceModelCommunicationClient(), _handle, 3,
                 new[] { new DeviceParameterDescription("Level", Config.Context(), 1) });
             return context;
+        }
+
+        /// <summary>The connection below is opened to the DPV1 station at the address the device model's context names.</summary>
+        [Fact]
+        public void OpenAddressesTheDeviceModelsObtanorAddress()
+        {
+            var open = Assert.IsType<ObtanorOpenRequestParameters>(_protocol.Opened);
+            Assert.Equal(7, open.Address);
+            Assert.Equal(0, open.Api);
         }
 
         [Fact]

@@ -37,6 +37,72 @@ namespace RalveZo.Tests
             return false;
         }
 
+        /// <summary>Record lengths of the byte-string parameters (PA profile): the others take 16 bytes.</summary>
+        private static int BytesLength(string parameter)
+        {
+            switch (parameter)
+            {
+                case "MODE_BLK": return 3;
+                case "OUT": case "PRIMARY_VALUE": case "BODY_TEMP": return 5;
+                case "PV_SCALE": case "ALARM_SUM": return 8;
+                case "OUT_SCALE": return 11;
+                case "BATCH": return 10;
+                case "SIMULATE": return 6;
+                case "BLOCK_OBJECT": return 20;
+                case "TAG_DESC": case "DESCRIPTOR": case "DEVICE_MESSAGE": return 32;
+                case "DIAG_EVENT_SWITCH": return 50;
+                case "NE107_STATUS_ARRAY": return 62;
+                default: return 16;
+            }
+        }
+
+        /// <summary>The device's values of its enumerated parameters (PA profile): block mode Auto, degree Celsius, ...</summary>
+        private static byte[] Value(string parameter, int length)
+        {
+            switch (parameter)
+            {
+                case "TARGET_MODE": return new byte[] { 8 };
+                case "IDENT_NUMBER_SELECTOR": return new byte[] { 3 };
+                case "BODY_TEMP_UNIT": case "PRIMARY_VALUE_UNIT": return new byte[] { 0x03, 0xE9 };
+                case "LIN_TYPE": return new byte[] { 102 };
+                case "RJ_TYPE": case "FSAFE_TYPE": return new byte[] { 1 };
+                default: return new byte[length];
+            }
+        }
+
+        /// <summary>
+        /// A device holding a record (zeros but for the enumerations) for each parameter that the DTM's device communication describes (blocks as
+        /// its slots: physical block 0 with the standard block parameters, AI blocks 1-8, transducer blocks 9-16).
+        /// </summary>
+        private static ObtanorDevice NewDevice()
+        {
+            var device = new ObtanorDevice(BusAddress);
+            var description = new XmlDocument();
+            description.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(RalveZo.Dtm.RalveZo).Assembly.Location),
+                "DTM_RALVEZO.DTMMain", "Device.D0-TI-Ex8.PA", "Resources", "DeviceCommunication.xml"));
+            var ns = new XmlNamespaceManager(description.NameTable);
+            ns.AddNamespace("d", description.DocumentElement.NamespaceURI);
+            var areas = new[] { new { Area = "PhysicalBlock", First = 0, Last = 0 }, new { Area = "AiFctBlock", First = 1, Last = 8 }, new { Area = "TempTrnsdcrBlock", First = 9, Last = 16 } };
+            foreach (var block in areas)
+            {
+                foreach (string area in new[] { "StdBlock", block.Area })
+                {
+                    foreach (XmlElement transaction in description.SelectNodes("//d:TransactionArea[@name='" + area + "']//d:Transaction", ns))
+                    {
+                        string name = transaction.SelectSingleNode(".//d:Parameter/@name", ns).Value;
+                        string type = ((XmlElement)description.SelectSingleNode("//d:DeviceParameterArea[@name='" + area + "']//d:DeviceParameter[@name='" + name + "']", ns)).GetAttribute("parameterclass");
+                        int length = type == "U8" ? 1 : type == "U16" ? 2 : type == "Bytes" ? BytesLength(name) : 4;
+                        byte index = (byte)(16 + int.Parse(transaction.SelectSingleNode(".//d:Property[@name='indexWithOffsetFromContext']/@value", ns).Value));
+                        for (int slot = block.First; slot <= block.Last; slot++)
+                        {
+                            device.SetRecord((byte)slot, index, Value(name, length));
+                        }
+                    }
+                }
+            }
+            return device;
+        }
+
         /// <summary>The frame places the device on its bus: the FDT parameters' bus address.</summary>
         private static void SetBusAddress(RalveZo.Dtm.RalveZo dtm, byte address)
         {
@@ -51,7 +117,7 @@ namespace RalveZo.Tests
         /// upload function, the device model reads the records through the parent channel (channel 1's tag in slot 1,
         /// index 18) and the upload is reported finished.
         /// </summary>
-        [Fact(Skip = "The upload port is the first open port, so the FDT adapter starts then and writes all its mapped values into the device model's offline session (071 DeviceModelPort.Sequence_WriteCacheToDeviceModel); with the parent channel set, ChannelAssignment.Slot[i].Module is not DA writable there (100 ChannelAssignmentSlot: writable only while communication is off): 'Data object not DA writable: ...OfflineGuiPort-22.ChannelAssignment.Slot[7].Module' and the DbC assertion kills the FDT adapter module")]
+        [Fact(Skip = "The chain runs: 062 -> 055 ObtanorToFdtPort -> host ParentCommunicationPort -> the container's Obtanor channel; the device is identified (DEVICE_ID) and every record of the device communication is read from the stand-in. The upload then applies its session to the dataset (065 UploadPortBase, Unfreeze + Apply) without the dataset being locked (UpDownloadPortBase builds its OnlinePortBase with lockDataset false although RalveZo's UploadPort requires DataSync), and the host stops the DTM: 'Dirty notification arrived in state unlocked. This is not allowed. Additional Info: ...RalveZo_DeviceModel-Dataset.AIFunctionBlock[7].LO_LO_LIM' (054 LockingState.FatalError). Checked with a private build of 065 whose UpDownloadPortBase constructor passes base(true, false, uploadSession) (the port locks the dataset through DataSync on activation): this test then passes, the licence stand-in refusing the upload port's licence on the way")]
         public void UploadReadsTheDeviceThroughTheParentChannel()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
@@ -59,8 +125,9 @@ namespace RalveZo.Tests
             RalveZo.Dtm.RalveZo dtm = DtmTests.StartNew(frame);
             SetBusAddress(dtm, BusAddress);
             var segment = new ObtanorSegment();
-            ObtanorDevice device = segment.Add(new ObtanorDevice(BusAddress));
+            ObtanorDevice device = segment.Add(NewDevice());
             device.SetRecord(0, 16 + 8, Encoding.ASCII.GetBytes("FW 1.02 ".PadRight(16)));   // SOFTWARE_REVISION
+            device.SetRecord(0, 16 + 11, Encoding.ASCII.GetBytes("*D0-TI-Ex8.PA.*".PadRight(16)));   // DEVICE_ID
             device.SetRecord(1, 16 + 2, Encoding.ASCII.GetBytes("TT-101".PadRight(32)));     // channel 1 TAG_DESC
             using (var channel = new ObtanorDpv1Channel("DP-1", segment))
             {
@@ -69,6 +136,54 @@ namespace RalveZo.Tests
                 Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events.ToArray()) + "; device: " + string.Join(", ", device.Requests));
                 Assert.Contains("UploadFinished True", frame.Events);
                 Assert.Contains("R 1/18", device.Requests);
+            }
+        }
+
+        /// <summary>
+        /// No station answers at the DTM's bus address: the parent channel refuses the connection, the upload is
+        /// reported failed and the frame gets the device model's communication error message.
+        /// </summary>
+        [Fact(Skip = "The parent channel refuses the connection ('Communication error received (= connection is not open): No station answers at bus address 5', 055) and the open fails, but closing the upload port then throws NullReferenceException in 069 DataObjectSession.Disconnect (DatasetSessionManager.Dispose from 065 UpDownloadPortBase.Dispose), which kills the device model module: the frame gets the host's critical-error text, not the device model's communication error")]
+        public void UploadFromAnAddressWithoutDeviceReportsTheCommunicationError()
+        {
+            PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
+            var frame = new TestFrame();
+            RalveZo.Dtm.RalveZo dtm = DtmTests.StartNew(frame);
+            SetBusAddress(dtm, BusAddress);
+            var segment = new ObtanorSegment();
+            ObtanorDevice other = segment.Add(new ObtanorDevice(BusAddress + 1));
+            using (var channel = new ObtanorDpv1Channel("DP-1", segment))
+            {
+                Assert.True(channel.Attach((IDtm)dtm));
+                Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
+                Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events.ToArray()));
+                Assert.Contains("UploadFinished False", frame.Events);
+                Assert.Empty(other.Requests);
+                Assert.Contains(frame.Events.ToArray(), e => e.StartsWith("Error", StringComparison.Ordinal) && e.Contains("Communication error"));
+            }
+        }
+
+        /// <summary>
+        /// The frame downloads: the device model writes its offline values into the device's records (the AI blocks'
+        /// target mode Auto over the device's Man) and the download is reported finished.
+        /// </summary>
+        [Fact(Skip = "The download connects and identifies the device (R 0/27, R 0/24, ...), then 100's DownloadPort.Sequence_PreDownloadHook, written in the unprocessed form (context.Yield after a child request, no ExecuteSequence), asserts 'SequenceFunction not set, please check whether CoRoutineCompiler processed this assembly' and the device model module is killed")]
+        public void DownloadWritesTheOfflineValuesIntoTheDevice()
+        {
+            PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
+            var frame = new TestFrame();
+            RalveZo.Dtm.RalveZo dtm = DtmTests.StartNew(frame);
+            SetBusAddress(dtm, BusAddress);
+            var segment = new ObtanorSegment();
+            ObtanorDevice device = segment.Add(NewDevice());
+            device.SetRecord(1, 16 + 5, new byte[] { 16 });   // AI block 1 TARGET_MODE: Man
+            using (var channel = new ObtanorDpv1Channel("DP-1", segment))
+            {
+                Assert.True(channel.Attach((IDtm)dtm));
+                Assert.True(((IDtmOnlineParameter)dtm).DownloadRequest("down-1", string.Empty));
+                Assert.True(WaitFor(frame, "DownloadFinished", 30000), "no download finished: " + string.Join(", ", frame.Events.ToArray()) + "; device: " + string.Join(", ", device.Requests));
+                Assert.Contains("DownloadFinished True", frame.Events);
+                Assert.Equal(new byte[] { 8 }, device.GetRecord(1, 16 + 5));
             }
         }
     }

@@ -20,18 +20,17 @@ namespace Zenlavex.Tests
     /// </summary>
     public class OnlineTests
     {
-        private const byte BusAddress = 3;
-
         private static byte[] Text(string text, int length)
         {
             return Encoding.ASCII.GetBytes(text.PadRight(length));
         }
 
         /// <summary>The interface unit's device records (slot 1) and segment records (slot 0, block 64 + segment * 48).</summary>
-        private static ObtanorDevice NewDevice()
+        private static ObtanorDevice NewDevice(byte busAddress)
         {
-            var device = new ObtanorDevice(BusAddress);
+            var device = new ObtanorDevice(busAddress);
             device.SetRecord(1, 66, Text("IU-ON-LINE", 32));          // TAG
+            device.SetRecord(1, 54, Text("HD2-GTR-4PA", 32));         // DEVICE_NAME (the identification)
             device.SetRecord(1, 65, new byte[] { 3 });                 // REVISION
             device.SetRecord(1, 56, new byte[] { 2 });                 // NUM_MBP_SEGMENTS
             device.SetRecord(1, 62, new byte[] { 4 });                 // RETRY_LIMIT
@@ -71,12 +70,10 @@ namespace Zenlavex.Tests
         /// The frame uploads the DTM's parameters: the DTM connects through its parent channel, reads the
         /// interface unit's records from the device stand-in and reports the upload finished.
         /// </summary>
-        [Fact(Skip = "The upload opens the device model's upload port, which starts the FDT adapter's device-model port on the model's ParametersPort: 071's WriteCacheToDeviceModel freezes without setting an access mode, which 069's DataAccessServer refuses in its default mode (Direct, the zero value of 052's DataAccessMode: 'Direct mode sessions can never be frozen'). Past that (checked with the server starting in Administration): 068's CommunicationRequest.Execute calls its sequence directly ('The execution of sequence cannot be started in this way'), and past that 054's CommunicationManagerActionLayer.2.cs Sequence_ConnectRequestRequest throws InvalidCastException on the open request")]
+        [Fact(Skip = "The chain runs (062 -> 055 -> host -> Obtanor channel) and the interface unit is identified (DEVICE_NAME 1/54, REVISION 1/65), but 093's UploadPort.Sequence_PreUploadHook (and PostUploadHook) is in the unprocessed form: its REVISION read answers into a sequence the framework never started, NullReferenceException in CoRoutine.ContinueSequence (from 065 CommManagerStatemachineImpl.Sequence_ReadDeviceParameters), which kills the device model module")]
         public void UploadReadsTheDeviceThroughTheParentChannel()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
-            var segment = new ObtanorSegment();
-            ObtanorDevice device = segment.Add(NewDevice());
             var frame = new TestFrame();
             var dtm = new Zenlavex.Hosts.Dtm.Zenlavex();
             XmlDocument information = new XmlDocument();
@@ -85,6 +82,11 @@ namespace Zenlavex.Tests
             Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
             Assert.True(((IDtm)dtm).Environment("Zenlavex1", frame));
             Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
+            // The interface unit stands at the bus address the DTM's parameters give it.
+            XmlDocument parameters = new XmlDocument();
+            parameters.LoadXml(((IDtmParameter)dtm).GetParameters("FDT"));
+            var segment = new ObtanorSegment();
+            ObtanorDevice device = segment.Add(NewDevice(byte.Parse(((XmlElement)parameters.SelectSingleNode("//*[@busAddress]")).GetAttribute("busAddress"))));
             using (var channel = new ObtanorDpv1Channel("DP-1", segment))
             {
                 Assert.True(channel.Attach((IDtm)dtm));

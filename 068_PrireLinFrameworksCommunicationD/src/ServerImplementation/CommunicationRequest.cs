@@ -64,7 +64,16 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 		{
 			// A fresh context is created on every call, so each Execute starts a new run at
 			// position 0 within the request's sequence domain.
-			Sequence_Execute(new SequenceContext(SequenceDomainName), server, requestId);
+			SequenceContext context = new SequenceContext(SequenceDomainName);
+			context.ContextInformation.SequenceFunction = new SequenceFunction(Sequence_Execute_Proxy);
+			CoRoutine.ExecuteSequence(context, server, requestId);
+		}
+
+		[SequenceImplementationFound]
+		private void Sequence_Execute_Proxy(SequenceContext context)
+		{
+			object[] parameters = context.SequenceParameters;
+			Sequence_Execute(context, (DMCommMasterServer)parameters[0], (int)parameters[1]);
 		}
 		/// <summary>
 		/// Uses the id given at construction, so the result returns to the original caller.
