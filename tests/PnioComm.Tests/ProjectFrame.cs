@@ -11,6 +11,9 @@ namespace PnioComm.Tests
     {
         public readonly List<string> Events = new List<string>();
         public readonly Dictionary<string, IDtm> Children = new Dictionary<string, IDtm>();
+        /// <summary>The catalogue's device types (DtmInfo elements) and how the project creates a child of one.</summary>
+        public string DtmInfos = string.Empty;
+        public System.Func<string, IDtm> NewChild;
 
         public string GetXmlSchemaPath() => string.Empty;
         public bool LockDataSet(string systemTag) { Events.Add("Lock"); return true; }
@@ -42,7 +45,7 @@ namespace PnioComm.Tests
         }
 
         public string GetParentNodes(string childSystemTag) => "<FDT xmlns=\"x-schema:DTMSystemTagListSchema.xml\"><DtmSystemTags/></FDT>";
-        public string GetDtmInfoList() => "<FDT xmlns=\"x-schema:DTMInfoListSchema.xml\"><DtmInfoList/></FDT>";
+        public string GetDtmInfoList() => "<FDT xmlns=\"x-schema:DTMInfoListSchema.xml\" xmlns:dtmi=\"x-schema:DTMInformationSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><DtmInfoList>" + DtmInfos + "</DtmInfoList></FDT>";
 
         public IDtm GetDtmForSystemTag(string systemTag)
         {
@@ -52,7 +55,15 @@ namespace PnioComm.Tests
         }
 
         public bool ReleaseDtmForSystemTag(string systemTag) { Events.Add("ReleaseDtm " + systemTag); return true; }
-        public string CreateChild(string deviceType, string channelPath) { Events.Add("CreateChild " + deviceType); return null; }
+        public string CreateChild(string deviceType, string channelPath)
+        {
+            Events.Add("CreateChild " + deviceType);
+            if (NewChild == null)
+                return null;
+            string tag = "Child" + (Children.Count + 1);
+            Children[tag] = NewChild(deviceType);
+            return tag;
+        }
         public bool DeleteChild(string systemTag, string channelPath) { Events.Add("DeleteChild " + systemTag); return true; }
     }
 }

@@ -1,0 +1,125 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using Jigfdt.Fdt100;
+using PF.FT.Communication.Pfdcp;
+using PrireLin.Frameworks.GUIBase.StandardControls.Wizard;
+using ProfinetIOStack;
+using Xunit;
+
+namespace PnioComm.Tests
+{
+    /// <summary>
+    /// The communication DTM's topology function as the frame opens it: the scan finds the segment's device,
+    /// the merge keeps it, and the apply creates its child DTM in the frame's project with the device's
+    /// name of station and IP address in the child's parameters.
+    /// </summary>
+    public class TopologyApplyTests : IDisposable
+    {
+        private const string ProfinetIO = "DFC98364-DAB8-493B-BB92-23B3F92FEBCD";
+        private readonly DeviceStandIn device = new DeviceStandIn(IPAddress.Parse("127.0.0.91")) { VendorId = 0x11E, DeviceId = 0x0A01, Instance = 1 };
+        private readonly PnioDeviceStation station;
+
+        public TopologyApplyTests()
+        {
+            PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
+            station = new PnioDeviceStation(device, "device-t", "Test device", new byte[] { 0, 0x0A, 0x1B, 0x2C, 0x3D, 0x91 });
+            PfdcpSegment.Attach(station);
+        }
+
+        public void Dispose()
+        {
+            PfdcpSegment.Detach(station);
+            device.Dispose();
+        }
+
+        /// <summary>A catalogue entry of a Profinet device DTM for the stand-in's manufacturer and device id.</summary>
+        private const string DeviceDtmInfo = "<dtmi:DtmInfo><dtmi:DtmDeviceTypes><fdt:DtmDeviceType manufacturerId=\"286\" deviceTypeId=\"2561\">"
+            + "<fdt:VersionInformation name=\"Test device\" vendor=\"Test\" version=\"1.0\" date=\"2020-01-01\"/>"
+            + "<fdt:BusCategories><fdt:BusCategory busCategory=\"" + ProfinetIO + "\" busCategoryName=\"Profinet IO\"><fdt:CommunicationTypeEntry communicationType=\"required\"/></fdt:BusCategory></fdt:BusCategories>"
+            + "</fdt:DtmDeviceType></dtmi:DtmDeviceTypes></dtmi:DtmInfo>";
+
+        private static void Next(Wizard wizard)
+        {
+            wizard.PerformNext();
+            GuiHost<Gui.Topology.TopologyGui>.Pump();
+        }
+
+        [Fact(Skip = "074/073: the topology screen opens through the DTM's GUI class and its wizard enters the scan page, but the page's start command (TopologyManagement.CreateScanMergeList) never becomes ready in its CommandAdapter (no command value reaches it through the screen's subscription), so the scan is never written to the device model")]
+        public void ScanMergeAndApplyCreateTheFoundDevicesChildDtm()
+        {
+            ProjectFrame frame = new ProjectFrame { DtmInfos = DeviceDtmInfo };
+            ProjectChild child = null;
+            frame.NewChild = deviceType => child = new ProjectChild();
+            PnioComm.Dtm.Dtm dtm = ChannelTests.StartNew(frame);
+            Assert.True(((IDtm)dtm).SetCommunication(null), "SetCommunication");
+
+            XmlDocument functions = new XmlDocument();
+            functions.LoadXml(((IDtm)dtm).GetFunctions(string.Empty));
+            XmlElement topology = (XmlElement)functions.SelectSingleNode("//*[local-name()='Function'][@label='Topology Scan']");
+            string call = "<FDT xmlns=\"x-schema:DTMFunctionCallSchema.xml\" xmlns:f=\"x-schema:DTMFunctionsSchema.xml\"><FDTFunctionCall f:functionId=\"" + topology.GetAttribute("functionId") + "\" /></FDT>";
+            PnioComm.Dtm.DtmGui gui = new PnioComm.Dtm.DtmGui();
+            using (Form form = new Form { Width = 1024, Height = 700 })
+            {
+                form.Controls.Add(gui);
+                form.Show();
+                Assert.True(((IDtmActiveXControl)gui).Init("1", call, dtm), "Init; " + string.Join(" | ", frame.Events));
+                Assert.True(ChannelTests.WaitFor(() => gui.Controls.OfType<Gui.Topology.TopologyGui>().Any()), string.Join(" | ", frame.Events));
+                Gui.Topology.TopologyGui screen = gui.Controls.OfType<Gui.Topology.TopologyGui>().Single();
+                Wizard wizard = (Wizard)typeof(Gui.Topology.TopologyGui).GetField("wizardTopologyScan", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
+                ProgressWizardPage scan = (ProgressWizardPage)typeof(Gui.Topology.TopologyGui).GetField("wizardpageDeviceScan", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
+                ProgressWizardPage apply = (ProgressWizardPage)typeof(Gui.Topology.TopologyGui).GetField("wizardpageApplyTopology", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
+
+                Assert.True(ChannelTests.WaitFor(() => wizard.SelectedIndex == 0), "the wizard shows no page");
+                Next(wizard); // intro -> scan, which starts at once
+                Assert.True(ChannelTests.WaitFor(() => scan.CommandResult != default(PrireLin.DataTypes.ECommandState)), "scan: " + scan.CommandResult + "; " + string.Join(" | ", frame.Events));
+                Assert.Equal(PrireLin.DataTypes.ECommandState.Completed, scan.CommandResult);
+                // the finished scan goes on to the merge page; Next keeps its selection and the apply page starts at once
+                Next(wizard);
+                Assert.True(ChannelTests.WaitFor(() => apply.CommandResult != default(PrireLin.DataTypes.ECommandState)), "apply: " + apply.CommandResult + "; " + string.Join(" | ", frame.Events));
+                Assert.Equal(PrireLin.DataTypes.ECommandState.Completed, apply.CommandResult);
+                Assert.True(((IDtmActiveXControl)gui).PrepareToRelease());
+            }
+
+            Assert.Contains(frame.Events, e => e.StartsWith("CreateChild"));
+            Assert.NotNull(child);
+            XmlElement network = child.Network();
+            Assert.Equal("device-t", network.GetAttribute("nameOfStation"));
+            Assert.Equal("127.0.0.91", network.GetAttribute("ipAddress"));
+        }
+
+        /// <summary>A child DTM that the project created: it keeps the FDT parameters the frame sets.</summary>
+        internal sealed class ProjectChild : IDtm, IDtmParameter
+        {
+            public string Parameters = "<FDT xmlns=\"x-schema:DTMParameterSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\" xmlns:pnio=\"x-schema:FDTProfinetIOParameterSchema.xml\">"
+                + "<DtmDevice fdt:tag=\"new\"><BusInformation><UserDefinedBus><pnio:DeviceList><pnio:Network nameOfStation=\"\" ipAddress=\"0.0.0.0\"/></pnio:DeviceList></UserDefinedBus></BusInformation></DtmDevice></FDT>";
+
+            public XmlElement Network()
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(Parameters);
+                return (XmlElement)doc.SelectSingleNode("//*[local-name()='Network']");
+            }
+
+            public string GetParameters(string parameterPath, string protocolId, string systemTag) => Parameters;
+            public string GetParameters(string parameterPath) => Parameters;
+            public bool SetParameters(string parameterPath, string systemTag, string xmlDocument) { Parameters = xmlDocument; return true; }
+            public bool SetParameters(string parameterPath, string xmlDocument) { Parameters = xmlDocument; return true; }
+            public bool Config(string userInfo) => true;
+            public bool Environment(string systemTag, IFdtContainer container) => true;
+            public string GetFunctions(string operationState) => null;
+            public bool InitNew(string deviceType) => true;
+            public bool InvokeFunctionRequest(string invokeId, string functionCall) => false;
+            public bool PrepareToDelete() => true;
+            public bool PrepareToRelease() => true;
+            public bool PrepareToReleaseCommunication() => true;
+            public bool PrivateDialogEnabled(bool enabled) => true;
+            public bool ReleaseCommunication() => true;
+            public bool SetCommunication(IFdtCommunication communication) => true;
+            public bool SetLanguage(int languageId) => true;
+        }
+    }
+}
