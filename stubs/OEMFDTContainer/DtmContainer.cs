@@ -1,13 +1,18 @@
 // Stand-in for the FDT container runtime (OEMFDTContainer): the FDT 1.2 container that the runtime hands to a DTM
 // (IDtm.Environment). Its container calls (lock, save, schema path) go to the frame's container of that DTM where
 // the frame intercepts them (IDTMCallbackInterceptor.GetEnvironment), which in turn calls the runtime's own data set;
-// the DTM's events (IDtmEvents) become the project's DTMListEvents, scan answers go to the frame's container.
+// the DTM's events (IDtmEvents) become the project's DTMListEvents, scan answers go to the frame's container; its
+// topology calls (IFdtTopology) read and change the project's topology and DTM list.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security;
+using System.Xml;
 using Jigfdt.Fdt100;
 
 namespace OEMFDTContainer.Runtime
 {
-    internal sealed class DtmContainer : IFdtContainer, IDtmEvents, IDtmEvents2, IDtmScanEvents, IDisposable
+    internal sealed class DtmContainer : IFdtContainer, IDtmEvents, IDtmEvents2, IDtmScanEvents, IFdtTopology, IDisposable
     {
         private DTMListItem m_Item;
 
@@ -131,6 +136,126 @@ namespace OEMFDTContainer.Runtime
         public void OnStateChanged(string systemTag, string xmlDocument)
         {
             this.Project?.Frame.Log(LogEventTypeEnum.Debug, this.DtmId, "State " + xmlDocument);
+        }
+
+        /// <summary>The children below a channel of a DTM (all its children where no channel is named).</summary>
+        public string GetChildNodes(string parentSystemTag, string channelPath)
+        {
+            IEnumerable<string> tags = this.Project?.TopologyNodes.Nodes.ToList()
+                .Where(n => n.ParentId == parentSystemTag && (string.IsNullOrEmpty(channelPath) || n.ChannelId == channelPath))
+                .Select(n => n.Id);
+            return "<FDT xmlns=\"x-schema:DTMSystemTagListSchema.xml\"><DtmChildList>" + SystemTagList(tags) + "</DtmChildList></FDT>";
+        }
+
+        /// <summary>The parents of a DTM, the first one as its primary parent.</summary>
+        public string GetParentNodes(string childSystemTag)
+        {
+            List<string> parents = (this.Project?.TopologyNodes.Nodes.ToList() ?? new List<TopologyNode>())
+                .Where(n => n.Id == childSystemTag && !string.IsNullOrEmpty(n.ParentId)).Select(n => n.ParentId).Distinct().ToList();
+            string primary = parents.Count == 0 ? "" : "<DtmPrimaryParentSystemTag systemTag=\"" + SecurityElement.Escape(parents[0]) + "\"/>";
+            return "<FDT xmlns=\"x-schema:DTMSystemTagListSchema.xml\"><DtmParentList>" + primary + SystemTagList(parents.Skip(1)) + "</DtmParentList></FDT>";
+        }
+
+        private static string SystemTagList(IEnumerable<string> tags)
+        {
+            return "<DtmSystemTagList>" + string.Concat((tags ?? new string[0]).Select(t => "<DtmSystemTag systemTag=\"" + SecurityElement.Escape(t) + "\"/>")) + "</DtmSystemTagList>";
+        }
+
+        /// <summary>The DTM types of the catalogue: each installed FDT 1.2 DTM's information (DtmInfo).</summary>
+        public string GetDtmInfoList()
+        {
+            var list = new XmlDocument();
+            list.LoadXml("<FDT xmlns=\"x-schema:DTMInfoListSchema.xml\"><DtmInfoList/></FDT>");
+            XmlNode infos = list.DocumentElement.FirstChild;
+            foreach (XmlElement info in CatalogueInformation().Values)
+            {
+                infos.AppendChild(list.ImportNode(info, true));
+            }
+            return list.OuterXml;
+        }
+
+        /// <summary>The DtmInfo element of each FDT 1.2 DTM of the catalogue, by its device type entry.</summary>
+        private Dictionary<IDeviceTypeInfoEntry, XmlElement> CatalogueInformation()
+        {
+            var result = new Dictionary<IDeviceTypeInfoEntry, XmlElement>();
+            using (var catalog = new DTMCatalog(this.Project.Frame, DataAccessModeEnum.Read))
+            {
+                foreach (IDeviceTypeInfoEntry entry in catalog.DTMTypeQuery("", "").SelectMany(d => d.DeviceTypes))
+                {
+                    string information = entry.FdtVersion != null && entry.FdtVersion.Major < 3 ? DTMListItem.Information(entry.Id) : null;
+                    if (string.IsNullOrEmpty(information))
+                    {
+                        continue;
+                    }
+                    var doc = new XmlDocument();
+                    doc.LoadXml(information);
+                    if (doc.SelectSingleNode("//*[local-name()='DtmInfo']") is XmlElement info)
+                    {
+                        result[entry] = info;
+                    }
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Creates a child below the DTM's channel from the catalogue entry whose information lists the device type
+        /// (DTMInitSchema document), starts it with that device type and answers its system tag (null: no such type).
+        /// </summary>
+        public string CreateChild(string deviceType, string channelPath)
+        {
+            FrameProject project = this.Project;
+            if (project == null || project.ReadOnly)
+            {
+                return null;
+            }
+            var doc = new XmlDocument();
+            doc.LoadXml(deviceType);
+            XmlElement version = doc.SelectSingleNode("//*[local-name()='DtmDeviceType']/*[local-name()='VersionInformation']") as XmlElement;
+            if (version == null)
+            {
+                return null;
+            }
+            IDeviceTypeInfoEntry entry = CatalogueInformation().Where(e => e.Value.SelectNodes(".//*[local-name()='DtmDeviceType']/*[local-name()='VersionInformation']").Cast<XmlElement>()
+                    .Any(v => v.GetAttribute("name") == version.GetAttribute("name") && v.GetAttribute("vendor") == version.GetAttribute("vendor")
+                           && v.GetAttribute("version") == version.GetAttribute("version")))
+                .Select(e => e.Key).FirstOrDefault();
+            if (entry == null)
+            {
+                project.Frame.Log(LogEventTypeEnum.Warning, this.DtmId, "No DTM of the catalogue offers the device type " + version.GetAttribute("name"));
+                return null;
+            }
+            var child = (DTMListItem)project.DTMList.AddDtm(new TypeInfoProviderFdt1(entry));
+            child.InitDeviceType = deviceType;
+            project.TopologyNodes.AddDTM(child.DTMID, this.DtmId, channelPath, true);
+            child.OpenDTM();
+            return child.DTMID;
+        }
+
+        /// <summary>Removes a child from below the DTM's channel and from the project.</summary>
+        public bool DeleteChild(string systemTag, string channelPath)
+        {
+            FrameProject project = this.Project;
+            if (project == null || project.ReadOnly || !project.TopologyNodes.Nodes.ToList().Any(n => n.Id == systemTag && n.ParentId == this.DtmId))
+            {
+                return false;
+            }
+            project.TopologyNodes.RemoveDTM(systemTag, this.DtmId, true, true);
+            return true;
+        }
+
+        /// <summary>The started DTM of a system tag of the project (null when there is none).</summary>
+        public IDtm GetDtmForSystemTag(string systemTag)
+        {
+            DTMListItem item = this.Project?.DTMList.Items.ToList().Find(i => i.DTMID == systemTag);
+            item?.OpenDTM();
+            return item?.DtmObject as IDtm;
+        }
+
+        /// <summary>The DTM stays open in the project: nothing to release but the answer.</summary>
+        public bool ReleaseDtmForSystemTag(string systemTag)
+        {
+            return this.Project?.DTMList.Contains(systemTag) ?? false;
         }
 
         public void Dispose()

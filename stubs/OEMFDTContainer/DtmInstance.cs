@@ -91,7 +91,7 @@ namespace OEMFDTContainer.Runtime
                 }
                 else
                 {
-                    string deviceType = DeviceTypeDocument();
+                    string deviceType = this.InitDeviceType ?? DeviceTypeDocument();
                     if (deviceType == null)
                     {
                         Fail("The DTM offers no device type " + this.Entry.Name);

@@ -434,6 +434,8 @@ namespace OEMFDTContainer.Runtime
         internal string Tag { get; set; }
         internal string BusAddress { get; set; }
         internal object DtmObject { get; set; }
+        /// <summary>The DTMInitSchema document of the device type a parent DTM created this child with (else null).</summary>
+        internal string InitDeviceType { get; set; }
 
         public string DTMID { get; private set; }
         public DTMTypeInfo DTMTypeInfo { get; private set; }
@@ -454,8 +456,32 @@ namespace OEMFDTContainer.Runtime
             return new DTMProxy(this);
         }
 
+        private static readonly Dictionary<Guid, string> s_Information = new Dictionary<Guid, string>();
+
+        /// <summary>The information (IDtmInformation.GetInformation) of a registered DTM class, read once from an object of it.</summary>
+        internal static string Information(Guid clsid)
+        {
+            lock (s_Information)
+            {
+                string information;
+                if (!s_Information.TryGetValue(clsid, out information))
+                {
+                    try
+                    {
+                        information = (CreateFdt1Dtm(clsid) as Jigfdt.Fdt100.IDtmInformation)?.GetInformation();
+                    }
+                    catch (Exception)
+                    {
+                        information = null;
+                    }
+                    s_Information[clsid] = information;
+                }
+                return information;
+            }
+        }
+
         /// <summary>Creates the DTM class that the registration names (no COM: by reflection).</summary>
-        private static object CreateFdt1Dtm(Guid clsid)
+        internal static object CreateFdt1Dtm(Guid clsid)
         {
             using (RegistryKey server = Registry.ClassesRoot.OpenSubKey(@"CLSID\{" + clsid.ToString().ToUpper() + @"}\InprocServer32"))
             {

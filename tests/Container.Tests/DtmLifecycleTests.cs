@@ -76,6 +76,7 @@ namespace Container.Tests
                 env.Database.Raise(d => d.UpdatedEvent += null, new QuaneVelEventActionProjectArgs("1", true, null, "Project"));
 
                 Assert.Equal("TIC-4711", Device(Parameters((IDtmParameter)DtmOf(loaded))).GetAttribute("tag", DataTypes));
+                RegAsm.Registration.Unregister(typeof(RalveZo.Dtm.RalveZo).Assembly);
             }
         }
     }
