@@ -46,6 +46,42 @@ namespace PrireLin.Components.ProfinetDMComm
         #region Abstract D/S/C - Converts
 
         /// <summary>
+        /// The Profinet communication below opens a connection to a station by its identity, which
+        /// the online device model publishes in its context (069's ProfinetAddressContainer).
+        /// </summary>
+        /// <param name="parameters">Device Model Communication OpenRequestParameters</param>
+        /// <returns>ProfinetOpenRequestParameters</returns>
+        public override OpenRequestParameters ConvertOpenRequestParameters(
+            DeviceModelCommunicationOpenRequestParameters parameters)
+        {
+            DbC.Require(this, parameters.Context != null, "The device model's open request carries no context");
+            return new ProfinetOpenRequestParameters(string.Empty,
+                ContextString(parameters, "ProfinetNameOfStation"),
+                ContextU16(parameters, "ProfinetManufacturerId"),
+                ContextU16(parameters, "ProfinetDeviceTypeId"),
+                ContextU16(parameters, "ProfinetLocalIndex"),
+                ContextString(parameters, "ProfinetSystemTag"));
+        }
+
+        private static object ContextValue(DeviceModelCommunicationOpenRequestParameters parameters, string key)
+        {
+            object value = parameters.Context[key];
+            return value is CoDIAValue ? ((CoDIAValue)value).BoxedValue : value;
+        }
+
+        private static string ContextString(DeviceModelCommunicationOpenRequestParameters parameters, string key)
+        {
+            object value = ContextValue(parameters, key);
+            return value == null ? string.Empty : value.ToString();
+        }
+
+        private static ushort ContextU16(DeviceModelCommunicationOpenRequestParameters parameters, string key)
+        {
+            object value = ContextValue(parameters, key);
+            return value == null ? (ushort)0 : Convert.ToUInt16(value);
+        }
+
+        /// <summary>
         /// Converts the OpenResponseParameters
         /// </summary>
         /// <param name="relatedRequestParameters">CoDIA RequestParameters </param>

@@ -140,7 +140,7 @@ namespace Calveto.Tests
             return gui;
         }
 
-        [Fact(Skip = "068: CommunicationRequest.Execute calls Sequence_Execute with a bare new SequenceContext (not through CoRoutine.ExecuteSequence), so the device model's OpenConnectionRequest throws ExecutionNotStartedException in OpenRequest.Sequence_Execute and the switch never connects")]
+        [Fact(Skip = "005: AddressManagementGui.OnResourceManagerProviderInitialization fails 'Buffer cannot be null' (GetImage of Calveto.Dortador.Gui.AddressManagement.Images/Refresh: no image resource), so the screen does not open; its connection (now through 056's Profinet-to-FDT port) would stop as PnpbDtm's: 054 starts a new DTM's application with the system tag '<no system tag yet>', so the PNIO channel finds no child and no address")]
         public void AddressManagementListsTheSpursDevicesThroughTheParentChannel()
         {
             ProjectFrame frame = new ProjectFrame();

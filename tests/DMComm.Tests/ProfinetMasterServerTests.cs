@@ -43,7 +43,11 @@ namespace DMComm.Tests
 
             var open = new SequenceContext(Domain);
             ((ICommunicationManagementMasterServer)_master).Sequence_OpenConnectionRequest(open, new CommunicationManagementClient(), 1, "Device",
-                new DeviceModelCommunicationOpenRequestParameters(new Hashtable()));
+                new DeviceModelCommunicationOpenRequestParameters(new Hashtable
+                {
+                    { "ProfinetNameOfStation", new StringValue("gateway-1") }, { "ProfinetManufacturerId", new U16Value(0x5D) },
+                    { "ProfinetDeviceTypeId", new U16Value(0x2000) }, { "ProfinetLocalIndex", new U16Value(1) }, { "ProfinetSystemTag", new StringValue("Gateway1") },
+                }));
             _protocol.Client.OpenConnectionResponse(_protocol.RequestIds[0], CoDIAException.Success, new ConnectionHandle("Device", 1), null);
             _handle = ((CommunicationManagementClientData.OpenConnectionResponse)open.ExecutionResult.Result).Handle;
         }
@@ -54,6 +58,18 @@ namespace DMComm.Tests
             ((IDeviceModelCommunicationMultiClientServer)_master).Sequence_ReadDeviceParametersRequest(context, new DeviceModelCommunicationClient(), _handle, 3,
                 new[] { new DeviceParameterDescription("Level", Config.Context(), 1) });
             return context;
+        }
+
+        /// <summary>The connection below is opened to the Profinet station that the device model's context names.</summary>
+        [Fact]
+        public void ConnectionIsOpenedToTheStationThatTheDeviceModelsContextNames()
+        {
+            var open = Assert.IsType<ProfinetOpenRequestParameters>(_protocol.Opened);
+            Assert.Equal("gateway-1", open.NameOfStation);
+            Assert.Equal(0x5D, open.ManufacturerId);
+            Assert.Equal(0x2000, open.DeviceTypeId);
+            Assert.Equal(1, open.LocalIndex);
+            Assert.Equal("Gateway1", open.SystemTag);
         }
 
         [Fact]

@@ -147,7 +147,7 @@ namespace PnpbDtm.Tests
         /// The online screen connects through the channel: it reads the gateway's identification and each segment's
         /// live list from the device, and the background read of the listed PA slave brings its tag.
         /// </summary>
-        [Fact(Skip = "064: ProfinetDMCommMasterServer does not override ConvertOpenRequestParameters, so the device model's open request reaches 056's Profinet-to-FDT port as DeviceModelCommunicationOpenRequestParameters and FdtProfinetCommDocumentManager.CreateDocument fails 'Parameters are NULL or of incorrect type' (ProfinetOpenRequestParameters expected); the FDT Profinet adapter module fails (fatal error) and the online screen is not created")]
+        [Fact(Skip = "054: a new DTM (InitNew before Environment) starts its device application with the system tag '<no system tag yet>', which the FDT adapter's FdtSystemTag and the device model's ProfinetSystemTag carry, so the PNIO channel's GetDtmForSystemTag finds no child, reads no address and fails 'Unable to find device gateway-1 via scanning'; past that (child found under the placeholder) 052's DeviceParameterMonitoringMultiClientServerWrapper.Sequence_MonitorDeviceParametersRequest is in the unprocessed form and fails 'SequenceFunction not set' in 064's module, so no segment record is read")]
         public void OnlineScreenReadsTheGatewayAndItsSegmentsThroughTheParentChannel()
         {
             ProjectFrame frame = new ProjectFrame();
