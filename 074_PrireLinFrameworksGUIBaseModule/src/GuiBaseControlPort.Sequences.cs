@@ -14,6 +14,9 @@ using BrinoLin.Infrastructure.Logging;
 using BrinoLin.Services.Application.UserInteraction.FunctionExecutionService;
 using PrireLin.Services.Implementation.Application.UserInteraction.FunctionExecutionService;
 using PrireLin.Frameworks.GUIBase.ServiceSupport;
+using BrinoLin.Services.Application.UserInteraction.MessagingService;
+using BrinoLin.Services.Application.DataAccess.DataAccessService;
+using PrireLin.Services.Application.DataAccess.ExtendedBaseSubscriptionService;
 
 #endregion
 
@@ -34,6 +37,10 @@ namespace PrireLin.Frameworks.GUIBaseModule
 
             _functionExecutionServer = requiredServices.GetService("FunctionManager", typeof(IFunctionExecutionServer)) as IFunctionExecutionServer;
             _guiInitData = requiredServices.GetPortInitializationData() as GUIFunctionInitializationData;
+            // the GUI's managers take their servers on the GUI thread, in order before the activation
+            BeginInvoke(new InitializeServiceDelegate(Control.GuiMessagingClient.InitializeService), new object[] { requiredServices.GetService("Messaging", typeof(IMessagingServer)) });
+            BeginInvoke(new InitializeDataAccessServiceDelegate(Control.GuiDataAccessClient.InitializeService), new object[] { null, requiredServices.GetService(DefaultDataAccessPortName, typeof(IDataAccessServer)) });
+            BeginInvoke(new InitializeBaseSubscriptionServiceDelegate(Control.GuiBaseSubscriptionClient.InitializeService), new object[] { null, requiredServices.GetService(DefaultDataAccessPortName, typeof(IExtendedBaseSubscriptionServer)) });
 
             PortConnectClient.PortActivateRequest += new StateChangeRequestDelegate(Port_ActivateRequest);
             PortConnectClient.PortDeactivateRequest += new StateChangeRequestDelegate(Port_DeactivateRequest);
@@ -57,29 +64,31 @@ namespace PrireLin.Frameworks.GUIBaseModule
         }
 
         /// <summary>
-        /// Position 0 hands the services to the GUI and waits until it calls ActivateServiceFinished;
-        /// position 1 answers the activation with the GUI's result.
+        /// Position 0 hands the services to the GUI (on the GUI thread) and waits until it calls
+        /// ActivateServiceFinished; position 1 goes back to the module's thread, which the GUI's call left;
+        /// position 2 answers the activation with the GUI's result.
         /// </summary>
         private void Sequence_Port_ActivateRequest_Impl_F66D5412(SequenceContext context, int requestId)
         {
             if (context.ExecutionPosition < 0)
                 throw new ExecutionNotStartedException();
             context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
-            if (context.ExecutionPosition > 1)
+            if (context.ExecutionPosition > 2)
                 throw new ExecutionFinishedException();
+            CoDIAException result = context.ExecutionPosition == 2 ? (CoDIAException)context.PopObject() : null;
 
             if (context.ExecutionPosition == 0)
             {
                 if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context))
                     Debugger.Break();
                 Log.Debug(this, "Sequence_Port_ActivateRequest", null);
-                Control.ActivateServices(ResourceManager,
+                BeginInvoke(new ActivateServicesDelegate(Control.ActivateServices), new object[] { ResourceManager,
                                          new Hashtable(ModuleConfig),
                                          _dtmFamilySettings,
                                          GetFunctionOpenParams(),
                                          new CloseControlRequestDelegate(CloseControlRequest),
                                          new DeactivateServiceFinishedDelegate(ActivateServiceFinished),
-                                         null);
+                                         null });
                 context.Yield();
                 if (context.WaitForResponse(1))
                 {
@@ -89,9 +98,22 @@ namespace PrireLin.Frameworks.GUIBaseModule
                 context.BreakAfterYield = true;
             }
 
+            if (context.ExecutionPosition < 2)
+            {
+                result = context.ExecutionResult.ResponseCode ?? CoDIAException.Success;
+                Sequence_SynchronizeToCoDIAThread(context.NewChild());
+                context.Yield();
+                if (context.WaitForResponse(2))
+                {
+                    context.PushObject(result);
+                    context.SequenceParameters[0] = requestId;
+                    return;
+                }
+                context.BreakAfterYield = true;
+            }
+
             if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context))
                 Debugger.Break();
-            CoDIAException result = context.ExecutionResult.ResponseCode ?? CoDIAException.Success;
             PortConnectClient.PortActivateResponse(requestId, result);
             context.ExecutionState = SequenceContext.SequenceExecutionState.FinishedOk;
         }

@@ -10,5 +10,6 @@ using PrireLin.Frameworks.FdtParametersAdapter;
 	typeof(DeviceModelPort),
 	typeof(ScanningPort),
 	typeof(TopologyEventsServerPort),
+	typeof(PrireLin.Frameworks.FdtParametersAdapter.FdtPrint.OfflinePrintPort),
 	StaticMainPort = typeof(StaticMainPort),
 	Dataset = typeof(Dataset))]

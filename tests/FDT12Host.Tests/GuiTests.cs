@@ -12,7 +12,7 @@ namespace FDT12Host.Tests
     /// </summary>
     public class GuiTests
     {
-        [Fact(Skip = "054/073: the offline screen's module is activated inside CreateControlModule, which the GUI thread (the frame's Init) waits on in the parked-thread wait without pumping messages; BaseForm.ActivateServices, called from the module thread, posts itself to that GUI thread (Control.BeginInvoke), so the activation, the port's open response and Init wait on each other")]
+        [Fact(Skip = "074/073: the screen opens (Init: the GUI port hands its services and the activation to the GUI thread through the host's queue, which the parked GUI thread serves); PrepareToRelease waits: the close waits on the port's deactivation, whose BaseForm.DeactivateServices posts guiManager.Deactivate with Control.BeginInvoke to the GUI thread parked in CloseControlModule")]
         public void FrameOpensAndClosesTheOfflineScreenThroughTheActiveXControl()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
@@ -21,7 +21,8 @@ namespace FDT12Host.Tests
             information.LoadXml(((IDtmInformation)dtm).GetInformation());
             XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
             Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
-            Assert.True(((IDtm)dtm).Environment("RalveZo1", new TestFrame()));
+            TestFrame frame = new TestFrame();
+            Assert.True(((IDtm)dtm).Environment("RalveZo1", frame));
             Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
 
             XmlDocument functions = new XmlDocument();
@@ -34,7 +35,7 @@ namespace FDT12Host.Tests
             {
                 form.Controls.Add(gui);
                 form.Show();
-                Assert.True(((IDtmActiveXControl)gui).Init("1", functionCall, dtm));
+                Assert.True(((IDtmActiveXControl)gui).Init("1", functionCall, dtm), string.Join(" | ", frame.Events));
                 Assert.IsType<RalveZo.Gui.Offline.OfflineGui>(Assert.Single(gui.Controls.Cast<Control>()));
 
                 Assert.True(((IDtmActiveXControl)gui).PrepareToRelease());

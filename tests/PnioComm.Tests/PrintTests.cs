@@ -9,7 +9,7 @@ namespace PnioComm.Tests
     /// <summary>The frame's print of the communication DTM: the documentation of its offline print function.</summary>
     public class PrintTests
     {
-        [Fact(Skip = "054/077: the print function reaches the device model's OfflinePrintPort (065's OfflinePrintPortBase), which finishes with a PrintFunctionResult (a print tree); the host's GetDocumentation asserts an FDTPrintFunctionResult (what 071's FdtPrint.OfflinePrintPort makes from the print server), and no module of the PnioComm application hosts that port: \"Assertion failed: Wrong parameter type.\" in Sequence_GetDocumentation")]
+        [Fact]
         public void OfflinePrintGivesTheDocumentation()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);

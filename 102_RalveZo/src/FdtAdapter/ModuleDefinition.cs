@@ -7,5 +7,6 @@ using RalveZo.FdtAdapter;
 [assembly: ModuleDefinition(
 	typeof(HostPort),
 	typeof(DeviceModelPort),
+	typeof(PrireLin.Frameworks.FdtParametersAdapter.FdtPrint.OfflinePrintPort),
 	StaticMainPort = typeof(StaticMainPort),
 	Dataset = typeof(Dataset))]
