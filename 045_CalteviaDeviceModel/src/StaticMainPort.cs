@@ -229,8 +229,9 @@ namespace Caltevia.DeviceModel
                 goto END;
 
             // The ID read from the device is compared with the ID fixed for this device type;
-            // any other value leaves the result as failure and goes to the mismatch message.
-            if (OnlineDeviceModel.PhysicalBlock.DEVICE_ID.Value == OnlineDeviceModel.PhysicalBlock.DeviceId_Static.Value)
+            // any other value leaves the result as failure and goes to the mismatch message. The device's record holds
+            // 16 characters (DEVICE_ID's device filter), so the fixed ID is compared cut to them.
+            if (OnlineDeviceModel.PhysicalBlock.DEVICE_ID.Value == OnlineDeviceModel.PhysicalBlock.DeviceId_Static.Value.Substring(0, System.Math.Min(16, OnlineDeviceModel.PhysicalBlock.DeviceId_Static.Value.Length)))
             {
                 result = CoDIAException.Success;   // Everything passed 
 

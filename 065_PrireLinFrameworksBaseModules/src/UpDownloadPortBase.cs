@@ -33,9 +33,9 @@ namespace PrireLin.Frameworks.BaseModules
         private IDatasetSessionManager _offlineSessionManager;
 
         /// <summary>
-        /// Creates the port with the online session that its hooks work on.
+        /// Creates the port with the online session that its hooks work on; the port locks the dataset (DataSync) while active.
         /// </summary>
-        protected UpDownloadPortBase(OnlineSessionBase uploadSession) : base(uploadSession)
+        protected UpDownloadPortBase(OnlineSessionBase uploadSession) : base(true, false, uploadSession)
         {
         }
 
@@ -80,13 +80,14 @@ namespace PrireLin.Frameworks.BaseModules
         /// <summary>
         /// Creates the offline session as a second instance of the dataset's type, decorated as the
         /// device model it is (no session-only objects, which only the session types' trees can
-        /// satisfy); connecting it to the dataset makes its objects session objects.
+        /// satisfy), with the device as its device parameters' storage target, since they are read from and
+        /// written to the device; connecting it to the dataset makes its objects session objects.
         /// </summary>
         protected internal override void InitializeInternal()
         {
             base.InitializeInternal();
             _offlineSession = (IDataObjectContainer)Activator.CreateInstance(Dataset.GetType());
-            _offlineSession.InitializeFull(ModuleName.Replace('.', '_') + "-" + PortInstanceName.Replace('.', '_') + "-Offline", false, ModuleConfig);
+            _offlineSession.InitializeFullOnline(ModuleName.Replace('.', '_') + "-" + PortInstanceName.Replace('.', '_') + "-Offline", false, ModuleConfig);
             _offlineSessionManager = new DatasetSessionManager(DataObjectSession.SessionType.Offline, _offlineSession.ToplevelTreenode);
         }
 

@@ -92,10 +92,48 @@ namespace RalveZo.DeviceModel
         #region PreDownload
 
         /// <summary>
-        /// Hook called before the values are transferred to the device
+        /// Hook called before the values are transferred to the device (the processed form of the sequence: each
+        /// request yields, and the hook resumes at the position after it).
         /// </summary>
         protected override void Sequence_PreDownloadHook(SequenceContext context, HookArgs args)
         {
+            if (context == null) context = new SequenceContext();
+            if (context.IsDisposed()) throw new System.ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_PreDownloadHook_Proxy);
+            CoRoutine.ExecuteSequence(context, new object[] { args });
+        }
+
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+        private void Sequence_PreDownloadHook_Proxy(SequenceContext context)
+        {
+            Sequence_PreDownloadHook_Impl(context, (HookArgs)context.SequenceParameters[0]);
+        }
+
+        /// <summary>
+        /// Positions: 1 after the read of the lock parameters, 2/3/6 after the hardware lock, software lock and data
+        /// exchange messages, 4 after the DX_ACTIVE read, 5 after the COND_STATUS_DIAG probe, 7 after the write of the
+        /// AI blocks' target modes, 8 after its failure message.
+        /// </summary>
+        private void Sequence_PreDownloadHook_Impl(SequenceContext context, HookArgs args)
+        {
+            if (context.ExecutionPosition < 0) throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+            // Starts as true so that a failed or unsupported check counts as data exchange, which
+            // can only block the download.
+            bool dxActive = true;
+            switch (context.ExecutionPosition)
+            {
+                case 0: goto ExecPos0;
+                case 1: goto ExecPos1;
+                case 2: case 3: case 6: goto ExecPosLocked;
+                case 4: goto ExecPos4;
+                case 5: goto ExecPos5;
+                case 7: goto ExecPos7;
+                case 8: goto ExecPos8;
+            }
+            throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+
+        ExecPos0:
             //check whether write locking is enabled
             IDataObjectBase[] dobjs = new IDataObjectBase[] 
             {
@@ -108,10 +146,13 @@ namespace RalveZo.DeviceModel
             // live values and would otherwise use stale cache.
             base.ExplicitDataObjectCommunicationServer.Sequence_ReadMultipleDataObjectsRequest(context.NewChild(), 0, dobjs);
             context.Yield();
+            if (context.WaitForResponse(1)) return;
+            context.BreakAfterYield = true;
+        ExecPos1:
             // If the read fails the hook returns with the failed result still on the context, so
             // the download stops without a dialog.
             if (!context.ExecutionResult.IsSuccessful())
-                return;
+                goto Finished;
 
             // Any nonzero value counts as locked, so new protection codes also block the download.
             if (SessionDataObjectContainer.PhysicalBlock.HW_WRITE_PROTECTION.Value != 0)
@@ -129,12 +170,9 @@ namespace RalveZo.DeviceModel
                     );
                 // The yield waits for the user to close the dialog before the sequence is failed.
                 context.Yield();
-
-                // A sequence error plus ErrorHandled stops the download without the framework
-                // showing a second, generic error.
-                context.SetSequenceResult(new BrinoLin.Infrastructure.Exceptions.CoDIAException());
-                args.ErrorHandled = true;
-                return;
+                if (context.WaitForResponse(2)) return;
+                context.BreakAfterYield = true;
+                goto ExecPosLocked;
             }
 
             // Checked after the hardware lock, so when both are active only the hardware message
@@ -153,15 +191,11 @@ namespace RalveZo.DeviceModel
                                             "Message shown when download could not be started because of enabled software write lock")
                     );
                 context.Yield();
-
-                context.SetSequenceResult(new BrinoLin.Infrastructure.Exceptions.CoDIAException());
-                args.ErrorHandled = true;
-                return;
+                if (context.WaitForResponse(3)) return;
+                context.BreakAfterYield = true;
+                goto ExecPosLocked;
             }
 
-            // Starts as true so that a failed or unsupported check counts as data exchange, which
-            // can only block the download.
-            bool dxActive = true;
             //check whether DX-part of RALVEZO is active
             if (SessionDataObjectContainer.PhysicalBlock.CommandRevision.Value >= RalveZoConst.VirtualCommandRevision.VCR1)
             {
@@ -170,29 +204,32 @@ namespace RalveZo.DeviceModel
                 // A failed DX_ACTIVE read leaves dxActive true, and the download is refused only
                 // if locked values differ.
                 context.Yield();
-
-                if (context.ExecutionResult.IsSuccessful())
-                    dxActive = SessionDataObjectContainer.PhysicalBlock.DX_ACTIVE.Value;
+                if (context.WaitForResponse(4)) return;
+                context.BreakAfterYield = true;
+                goto ExecPos4;
             }
-            else
-            {
-                //DX active attribute in physical block not supported -> use old method
-                base.DirectExplicitDataObjectCommunicationServer.Sequence_WriteMultipleDataObjectValuesRequest(context.NewChild(), 0, 
-                    new IDataObjectBase[] { OfflineSessionDataObjectContainer.PhysicalBlock.COND_STATUS_DIAG }, 
-                    new CoDIAValue[]
-                        {
-                            new U8Value(SessionDataObjectContainer.PhysicalBlock.COND_STATUS_DIAG.Value == ECondensedStatusDiag.DefaultDiagnosis ? (byte)0 : (byte)1)
-                        });
-                // The probe writes the device's current COND_STATUS_DIAG back as a raw byte, 0 for
-                // Positive and 1 otherwise, so on success nothing changes and only the device's
-                // acceptance is measured.
-                context.Yield();
-
-                //changing COND_STATUS_DIAG is accepted only when the device is not in data exchange
-                if (context.ExecutionResult.IsSuccessful())
-                    dxActive = false;
-            }
-
+            //DX active attribute in physical block not supported -> use old method
+            base.DirectExplicitDataObjectCommunicationServer.Sequence_WriteMultipleDataObjectValuesRequest(context.NewChild(), 0, 
+                new IDataObjectBase[] { OfflineSessionDataObjectContainer.PhysicalBlock.COND_STATUS_DIAG }, 
+                new CoDIAValue[]
+                    {
+                        new U8Value(SessionDataObjectContainer.PhysicalBlock.COND_STATUS_DIAG.Value == ECondensedStatusDiag.DefaultDiagnosis ? (byte)0 : (byte)1)
+                    });
+            // The probe writes the device's current COND_STATUS_DIAG back as a raw byte, 0 for
+            // Positive and 1 otherwise, so on success nothing changes and only the device's
+            // acceptance is measured.
+            context.Yield();
+            if (context.WaitForResponse(5)) return;
+            context.BreakAfterYield = true;
+        ExecPos5:
+            //changing COND_STATUS_DIAG is accepted only when the device is not in data exchange
+            if (context.ExecutionResult.IsSuccessful())
+                dxActive = false;
+            goto CheckDx;
+        ExecPos4:
+            if (context.ExecutionResult.IsSuccessful())
+                dxActive = SessionDataObjectContainer.PhysicalBlock.DX_ACTIVE.Value;
+        CheckDx:
             // Even in data exchange the download continues as long as COND_STATUS_DIAG and
             // IDENT_NUMBER_SELECTOR match the offline dataset.
             if (dxActive
@@ -213,10 +250,9 @@ namespace RalveZo.DeviceModel
                     "Download not started because device is currently in DataExchange and some of the values to write would interrupt the DataExchange!",
                     "Message shown when it is tried to start download when device is in DX and one of the locked parameters would be changed during DX"));
                 context.Yield();
-
-                context.SetSequenceResult(new BrinoLin.Infrastructure.Exceptions.CoDIAException());
-                args.ErrorHandled = true;
-                return;
+                if (context.WaitForResponse(6)) return;
+                context.BreakAfterYield = true;
+                goto ExecPosLocked;
             }
 
             //set all AI fbs to OOS
@@ -250,7 +286,9 @@ namespace RalveZo.DeviceModel
                 targetModeDobjs,
                 targetModeValues);
             context.Yield();
-
+            if (context.WaitForResponse(7)) return;
+            context.BreakAfterYield = true;
+        ExecPos7:
             // After this failure the hook returns without setting a sequence error or
             // ErrorHandled, so only the message is shown here.
             if (!context.ExecutionResult.IsSuccessful())
@@ -265,7 +303,19 @@ namespace RalveZo.DeviceModel
                     "Failed to set AI Function Blocks to OOS in order to download parameters!",
                     "Message shown when writing AIFBs to OOS failed"));
                 context.Yield();
+                if (context.WaitForResponse(8)) return;
+                context.BreakAfterYield = true;
             }
+        ExecPos8:
+            goto Finished;
+
+        ExecPosLocked:
+            // A sequence error plus ErrorHandled stops the download without the framework
+            // showing a second, generic error.
+            context.SetSequenceResult(new BrinoLin.Infrastructure.Exceptions.CoDIAException());
+            args.ErrorHandled = true;
+        Finished:
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
         #endregion
@@ -273,17 +323,40 @@ namespace RalveZo.DeviceModel
         #region PostDownload
 
         /// <summary>
-        /// Hook called after all written values are transfered into offline dataset
+        /// Hook called after all written values are transfered into offline dataset (the processed form of the
+        /// sequence: position 1 resumes after the read).
         /// </summary>
         protected override void Sequence_PostDownloadHook(SequenceContext context)
         {
-            //read digital parameters necessary to update surrogate dataset for later idle check
-            base.ExplicitDataObjectCommunicationServer.Sequence_ReadMultipleDataObjectsRequest(context.NewChild(), 0,
-                new IDataObjectBase[] { SessionDataObjectContainer.PhysicalBlock.IM_STATIC_REVISION,
-                    SessionDataObjectContainer.PhysicalBlock.DEVICE_SER_NUM });
+            if (context == null) context = new SequenceContext();
+            if (context.IsDisposed()) throw new System.ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_PostDownloadHook_Proxy);
+            CoRoutine.ExecuteSequence(context, new object[0]);
+        }
 
-            // On a failed read the stored revision and serial stay as they were.
-            context.Yield();
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+        private void Sequence_PostDownloadHook_Proxy(SequenceContext context)
+        {
+            Sequence_PostDownloadHook_Impl(context);
+        }
+
+        private void Sequence_PostDownloadHook_Impl(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0) throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+            if (context.ExecutionPosition > 1) throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+            if (context.ExecutionPosition == 0)
+            {
+                //read digital parameters necessary to update surrogate dataset for later idle check
+                base.ExplicitDataObjectCommunicationServer.Sequence_ReadMultipleDataObjectsRequest(context.NewChild(), 0,
+                    new IDataObjectBase[] { SessionDataObjectContainer.PhysicalBlock.IM_STATIC_REVISION,
+                        SessionDataObjectContainer.PhysicalBlock.DEVICE_SER_NUM });
+
+                // On a failed read the stored revision and serial stay as they were.
+                context.Yield();
+                if (context.WaitForResponse(1)) return;
+                context.BreakAfterYield = true;
+            }
 
             if (context.ExecutionResult.IsSuccessful())
             {
@@ -293,6 +366,7 @@ namespace RalveZo.DeviceModel
                 // against one matching revision and serial pair.
                 this.Dataset.OnlineOfflineDatasetSync.LastUpDownloadSerial.Value = SessionDataObjectContainer.PhysicalBlock.DEVICE_SER_NUM.Value;
             }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
         #endregion

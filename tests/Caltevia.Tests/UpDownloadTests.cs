@@ -60,19 +60,70 @@ namespace Caltevia.Tests
             return false;
         }
 
+        /// <summary>Record lengths of the byte-string parameters (PA profile): the others take 16 bytes.</summary>
+        private static int BytesLength(string parameter)
+        {
+            switch (parameter)
+            {
+                case "MODE_BLK": case "CHECK_BACK": case "CHECK_BACK_MASK": case "SIMULATE_D": return 3;
+                case "OUT_D": case "SP_D": case "READBACK_D": case "RCAS_IN_D": case "RCAS_OUT_D": case "SENSOR_VALUE_D": case "SENSOR_A_VALUE_D": case "SENSOR_B_VALUE_D": return 2;
+                case "DIAGNOSIS": case "DIAGNOSIS_MASK": return 4;
+                case "DIAGNOSIS_EXTENSION": case "DIAGNOSIS_MASK_EXTENSION": case "SIMULATE_F": return 6;
+                case "ALARM_SUM": case "FEATURE": return 8;
+                case "BATCH": return 10;
+                case "BLOCK_OBJECT": return 20;
+                case "TAG_DESC": case "DESCRIPTOR": case "DEVICE_MESSAGE": case "DEVICE_CERTIFICATION": return 32;
+                case "DIAG_EVENT_SWITCH": return 50;
+                default: return 16;
+            }
+        }
+
+        /// <summary>
+        /// A device holding a record (zeros) for each parameter that the DTM's device communication describes, in the
+        /// slots of its blocks: physical block 0, DO function blocks 1-4, DI function blocks 5-12, VC transducer blocks 13-16.
+        /// </summary>
+        private static ObtanorDevice NewDevice()
+        {
+            var device = new ObtanorDevice(BusAddress);
+            var description = new XmlDocument();
+            description.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Caltevia.Dtm.Caltevia).Assembly.Location),
+                "DTM_CALTEVIA.DTMMain", "Device.D0-CALTEVIA-Ex12.PA", "Resources", "DeviceCommunication.xml"));
+            var ns = new XmlNamespaceManager(description.NameTable);
+            ns.AddNamespace("d", description.DocumentElement.NamespaceURI);
+            var areas = new[] { new { Area = "PhysicalBlock", First = 0, Last = 0 }, new { Area = "DOFunctionBlock", First = 1, Last = 4 }, new { Area = "DIFunctionBlock", First = 5, Last = 12 }, new { Area = "VCTransducerBlock", First = 13, Last = 16 } };
+            foreach (var block in areas)
+            {
+                foreach (string area in new[] { "StdBlock", block.Area })
+                {
+                    foreach (XmlElement transaction in description.SelectNodes("//d:TransactionArea[@name='" + area + "']//d:Transaction", ns))
+                    {
+                        string name = transaction.SelectSingleNode(".//d:Parameter/@name", ns).Value;
+                        string type = ((XmlElement)description.SelectSingleNode("//d:DeviceParameterArea[@name='" + area + "']//d:DeviceParameter[@name='" + name + "']", ns)).GetAttribute("parameterclass");
+                        int length = type == "U8" ? 1 : type == "U16" ? 2 : type == "Bytes" ? BytesLength(name) : 4;
+                        byte index = (byte)(16 + int.Parse(transaction.SelectSingleNode(".//d:Property[@name='indexWithOffsetFromContext']/@value", ns).Value));
+                        for (int slot = block.First; slot <= block.Last; slot++)
+                        {
+                            device.SetRecord((byte)slot, index, new byte[length]);
+                        }
+                    }
+                }
+            }
+            return device;
+        }
+
         /// <summary>
         /// The frame uploads the DTM's parameters: the function manager runs its upload function, the device model
         /// reads the records through the parent channel (the physical block in slot 0 from index 16 on) and the
         /// upload is reported finished.
         /// </summary>
-        [Fact(Skip = "The chain runs (062 -> 055 -> host -> Obtanor channel, read R 0/27), but the identification can never succeed: 045's PhysicalBlockOnline.DEVICE_ID passes through StringPadAndTrimRight(16), so the device's id is cut to 16 characters, while DeviceId_Static is the 21 characters '*D0-CALTEVIA-Ex12.PA*' (DeviceIdentificationFailedException); closing the upload port then throws NullReferenceException in 069 DataObjectSession.Disconnect and kills the device model module")]
+        [Fact(Skip = "The device is identified (its 16-character DEVICE_ID; CALTEVIA_MODE and TEMP_WRITE_LOCK are read after the match) and the upload reads the records, then the monitoring request reaches 068 DMCommMasterServer.AddMonitoredParameters with a parameter whose refresh type is neither OneShot nor Cyclic, which goes to AddMonitorCyclicParameter and asserts 'AddMonitoredParameter must not be called for oneshot': the host stops the DTM")]
         public void UploadReadsTheDeviceThroughTheParentChannel()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
             var segment = new ObtanorSegment();
-            ObtanorDevice device = segment.Add(new ObtanorDevice(BusAddress));
+            ObtanorDevice device = segment.Add(NewDevice());
             device.SetRecord(0, 16 + 8, Encoding.ASCII.GetBytes("FW 1.02 ".PadRight(16)));   // SOFTWARE_REVISION
-            device.SetRecord(0, 16 + 11, Encoding.ASCII.GetBytes("*D0-CALTEVIA-Ex12.PA*".PadRight(32)));   // DEVICE_ID
+            device.SetRecord(0, 16 + 11, Encoding.ASCII.GetBytes("*D0-CALTEVIA-Ex12.PA*".Substring(0, 16)));   // DEVICE_ID (16 characters, PA profile)
             device.SetRecord(0, 16 + 12, Encoding.ASCII.GetBytes("SN-4711".PadRight(16)));   // DEVICE_SER_NUM
             device.SetRecord(0, 16 + 42, new byte[] { 0, 3 });                               // IM_REV
             var frame = new TestFrame();

@@ -56,7 +56,7 @@ namespace RalveZo.Tests
             }
         }
 
-        /// <summary>The device's values of its enumerated parameters (PA profile): block mode Auto, degree Celsius, ...</summary>
+        /// <summary>The device's values of its enumerated parameters (PA profile): block mode Auto, degree Celsius, write locking off, ...</summary>
         private static byte[] Value(string parameter, int length)
         {
             switch (parameter)
@@ -65,6 +65,7 @@ namespace RalveZo.Tests
                 case "IDENT_NUMBER_SELECTOR": return new byte[] { 3 };
                 case "BODY_TEMP_UNIT": case "PRIMARY_VALUE_UNIT": return new byte[] { 0x03, 0xE9 };
                 case "LIN_TYPE": return new byte[] { 102 };
+                case "WRITE_LOCKING": return new byte[] { 0x09, 0x99 };   // 2457: writing allowed
                 case "RJ_TYPE": case "FSAFE_TYPE": return new byte[] { 1 };
                 default: return new byte[length];
             }
@@ -100,6 +101,8 @@ namespace RalveZo.Tests
                     }
                 }
             }
+            device.SetRecord(0, 16 + 8, Encoding.ASCII.GetBytes("FW 1.02 ".PadRight(16)));   // SOFTWARE_REVISION
+            device.SetRecord(0, 16 + 11, Encoding.ASCII.GetBytes("*D0-TI-Ex8.PA.*".PadRight(16)));   // DEVICE_ID
             return device;
         }
 
@@ -117,7 +120,7 @@ namespace RalveZo.Tests
         /// upload function, the device model reads the records through the parent channel (channel 1's tag in slot 1,
         /// index 18) and the upload is reported finished.
         /// </summary>
-        [Fact(Skip = "The chain runs: 062 -> 055 ObtanorToFdtPort -> host ParentCommunicationPort -> the container's Obtanor channel; the device is identified (DEVICE_ID) and every record of the device communication is read from the stand-in. The upload then applies its session to the dataset (065 UploadPortBase, Unfreeze + Apply) without the dataset being locked (UpDownloadPortBase builds its OnlinePortBase with lockDataset false although RalveZo's UploadPort requires DataSync), and the host stops the DTM: 'Dirty notification arrived in state unlocked. This is not allowed. Additional Info: ...RalveZo_DeviceModel-Dataset.AIFunctionBlock[7].LO_LO_LIM' (054 LockingState.FatalError). Checked with a private build of 065 whose UpDownloadPortBase constructor passes base(true, false, uploadSession) (the port locks the dataset through DataSync on activation): this test then passes, the licence stand-in refusing the upload port's licence on the way")]
+        [Fact]
         public void UploadReadsTheDeviceThroughTheParentChannel()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
@@ -126,8 +129,6 @@ namespace RalveZo.Tests
             SetBusAddress(dtm, BusAddress);
             var segment = new ObtanorSegment();
             ObtanorDevice device = segment.Add(NewDevice());
-            device.SetRecord(0, 16 + 8, Encoding.ASCII.GetBytes("FW 1.02 ".PadRight(16)));   // SOFTWARE_REVISION
-            device.SetRecord(0, 16 + 11, Encoding.ASCII.GetBytes("*D0-TI-Ex8.PA.*".PadRight(16)));   // DEVICE_ID
             device.SetRecord(1, 16 + 2, Encoding.ASCII.GetBytes("TT-101".PadRight(32)));     // channel 1 TAG_DESC
             using (var channel = new ObtanorDpv1Channel("DP-1", segment))
             {
@@ -141,9 +142,9 @@ namespace RalveZo.Tests
 
         /// <summary>
         /// No station answers at the DTM's bus address: the parent channel refuses the connection, the upload is
-        /// reported failed and the frame gets the device model's communication error message.
+        /// reported failed and the frame gets the Obtanor device-model communication's message (062).
         /// </summary>
-        [Fact(Skip = "The parent channel refuses the connection ('Communication error received (= connection is not open): No station answers at bus address 5', 055) and the open fails, but closing the upload port then throws NullReferenceException in 069 DataObjectSession.Disconnect (DatasetSessionManager.Dispose from 065 UpDownloadPortBase.Dispose), which kills the device model module: the frame gets the host's critical-error text, not the device model's communication error")]
+        [Fact]
         public void UploadFromAnAddressWithoutDeviceReportsTheCommunicationError()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
@@ -159,7 +160,7 @@ namespace RalveZo.Tests
                 Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events.ToArray()));
                 Assert.Contains("UploadFinished False", frame.Events);
                 Assert.Empty(other.Requests);
-                Assert.Contains(frame.Events.ToArray(), e => e.StartsWith("Error", StringComparison.Ordinal) && e.Contains("Communication error"));
+                Assert.Contains(frame.Events.ToArray(), e => e.StartsWith("Error", StringComparison.Ordinal) && e.Contains("Unable to open connection") && e.Contains("No station answers at bus address 5"));
             }
         }
 
@@ -167,7 +168,7 @@ namespace RalveZo.Tests
         /// The frame downloads: the device model writes its offline values into the device's records (the AI blocks'
         /// target mode Auto over the device's Man) and the download is reported finished.
         /// </summary>
-        [Fact(Skip = "The download connects and identifies the device (R 0/27, R 0/24, ...), then 100's DownloadPort.Sequence_PreDownloadHook, written in the unprocessed form (context.Yield after a child request, no ExecuteSequence), asserts 'SequenceFunction not set, please check whether CoRoutineCompiler processed this assembly' and the device model module is killed")]
+        [Fact]
         public void DownloadWritesTheOfflineValuesIntoTheDevice()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
@@ -182,7 +183,7 @@ namespace RalveZo.Tests
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).DownloadRequest("down-1", string.Empty));
                 Assert.True(WaitFor(frame, "DownloadFinished", 30000), "no download finished: " + string.Join(", ", frame.Events.ToArray()) + "; device: " + string.Join(", ", device.Requests));
-                Assert.Contains("DownloadFinished True", frame.Events);
+                Assert.True(frame.Events.Contains("DownloadFinished True"), string.Join(", ", frame.Events.ToArray()) + "; device: " + string.Join(", ", device.Requests));
                 Assert.Equal(new byte[] { 8 }, device.GetRecord(1, 16 + 5));
             }
         }

@@ -767,7 +767,9 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
       // A second Dispose does nothing, because _disposed is already set after the first.
       if( disposing && !_disposed )
       {
-        Disconnect();
+        // A session that was never connected has no master and nothing to disconnect.
+        if( _master != null )
+          Disconnect();
         _master = null;
         _session = null;
         _masterObserver = null;

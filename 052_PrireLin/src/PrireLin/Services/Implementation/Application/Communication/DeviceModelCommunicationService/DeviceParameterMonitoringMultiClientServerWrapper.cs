@@ -114,51 +114,81 @@ namespace PrireLin.Services.Implementation.Application.Communication.DeviceModel
 			DbC.Assert(this, _master != null, "I have no master to call!", null);
 			// The co-routine client, not the original client, is given to the master, so the reply
 			// resumes this sequence rather than going straight to the caller.
-			_master.Sequence_MonitorDeviceParametersRequest(context.NewChild(), _myCoRoutineClient, handle, deviceParameters);
-			// Execution suspends here; the lines below run only after the master's response
-			// resumes the context.
-			context.Yield();
-
-			// Guards the cast below: a result of another type would make the cast return null and
-			// fail on the response fields.
-			DbC.AssertResponseType(this, context, typeof(DeviceParameterMonitoringClientData.MonitorDeviceParametersResponse));
-			DeviceParameterMonitoringClientData.MonitorDeviceParametersResponse response = context.ExecutionResult.Result as DeviceParameterMonitoringClientData.MonitorDeviceParametersResponse;
-			// The caller's request id is used for the reply, and the response code and handle are
-			// taken from the master's answer.
-			_originalClient.MonitorDeviceParametersResponse(requestId, response.ResponseCode, response.Handle);
+			Sequence_ForwardToMaster(context, delegate(SequenceContext child) { _master.Sequence_MonitorDeviceParametersRequest(child, _myCoRoutineClient, handle, deviceParameters); }, delegate
+			{
+				// Guards the cast below: a result of another type would make the cast return null and
+				// fail on the response fields.
+				DbC.AssertResponseType(this, context, typeof(DeviceParameterMonitoringClientData.MonitorDeviceParametersResponse));
+				DeviceParameterMonitoringClientData.MonitorDeviceParametersResponse response = context.ExecutionResult.Result as DeviceParameterMonitoringClientData.MonitorDeviceParametersResponse;
+				// The caller's request id is used for the reply, and the response code and handle are
+				// taken from the master's answer.
+				_originalClient.MonitorDeviceParametersResponse(requestId, response.ResponseCode, response.Handle);
+			});
 		}
 
 		private void Sequence_UnmonitorDeviceParametersRequest(SequenceContext context, int requestId, ConnectionHandle handle, DeviceParameterDescription[] deviceParameters)
 		{
 			DbC.Assert(this, _master != null, "I have no master to call!", null);
-			_master.Sequence_UnmonitorDeviceParametersRequest(context.NewChild(), _myCoRoutineClient, handle, deviceParameters);
-			context.Yield();
-
-			DbC.AssertResponseType(this, context, typeof(DeviceParameterMonitoringClientData.UnmonitorDeviceParametersResponse));
-			DeviceParameterMonitoringClientData.UnmonitorDeviceParametersResponse response = context.ExecutionResult.Result as DeviceParameterMonitoringClientData.UnmonitorDeviceParametersResponse;
-			_originalClient.UnmonitorDeviceParametersResponse(requestId, response.ResponseCode, response.Handle);
+			Sequence_ForwardToMaster(context, delegate(SequenceContext child) { _master.Sequence_UnmonitorDeviceParametersRequest(child, _myCoRoutineClient, handle, deviceParameters); }, delegate
+			{
+				DbC.AssertResponseType(this, context, typeof(DeviceParameterMonitoringClientData.UnmonitorDeviceParametersResponse));
+				DeviceParameterMonitoringClientData.UnmonitorDeviceParametersResponse response = context.ExecutionResult.Result as DeviceParameterMonitoringClientData.UnmonitorDeviceParametersResponse;
+				_originalClient.UnmonitorDeviceParametersResponse(requestId, response.ResponseCode, response.Handle);
+			});
 		}
 
 		private void Sequence_MonitoredDeviceParametersInvalidRequest(SequenceContext context, int requestId, ConnectionHandle handle, DeviceParameterDescription[] deviceParameters)
 		{
 			DbC.Assert(this, _master != null, "I have no master to call!", null);
-			_master.Sequence_MonitoredDeviceParametersInvalidRequest(context.NewChild(), _myCoRoutineClient, handle, deviceParameters);
-			context.Yield();
-
-			DbC.AssertResponseType(this, context, typeof(DeviceParameterMonitoringClientData.MonitoredDeviceParametersInvalidResponse));
-			DeviceParameterMonitoringClientData.MonitoredDeviceParametersInvalidResponse response = context.ExecutionResult.Result as DeviceParameterMonitoringClientData.MonitoredDeviceParametersInvalidResponse;
-			_originalClient.MonitoredDeviceParametersInvalidResponse(requestId, response.ResponseCode, response.Handle);
+			Sequence_ForwardToMaster(context, delegate(SequenceContext child) { _master.Sequence_MonitoredDeviceParametersInvalidRequest(child, _myCoRoutineClient, handle, deviceParameters); }, delegate
+			{
+				DbC.AssertResponseType(this, context, typeof(DeviceParameterMonitoringClientData.MonitoredDeviceParametersInvalidResponse));
+				DeviceParameterMonitoringClientData.MonitoredDeviceParametersInvalidResponse response = context.ExecutionResult.Result as DeviceParameterMonitoringClientData.MonitoredDeviceParametersInvalidResponse;
+				_originalClient.MonitoredDeviceParametersInvalidResponse(requestId, response.ResponseCode, response.Handle);
+			});
 		}
 
 		private void Sequence_MonitoredDeviceParametersContextChangedRequest(SequenceContext context, int requestId, ConnectionHandle handle, DeviceParameterDescription[] oldDeviceParameters, DeviceParameterDescription[] newDeviceParameters)
 		{
 			DbC.Assert(this, _master != null, "I have no master to call!", null);
-			_master.Sequence_MonitoredDeviceParametersContextChangedRequest(context.NewChild(), _myCoRoutineClient, handle, oldDeviceParameters, newDeviceParameters);
-			context.Yield();
+			Sequence_ForwardToMaster(context, delegate(SequenceContext child) { _master.Sequence_MonitoredDeviceParametersContextChangedRequest(child, _myCoRoutineClient, handle, oldDeviceParameters, newDeviceParameters); }, delegate
+			{
+				DbC.AssertResponseType(this, context, typeof(DeviceParameterMonitoringClientData.MonitoredDeviceParametersContextChangedResponse));
+				DeviceParameterMonitoringClientData.MonitoredDeviceParametersContextChangedResponse response = context.ExecutionResult.Result as DeviceParameterMonitoringClientData.MonitoredDeviceParametersContextChangedResponse;
+				_originalClient.MonitoredDeviceParametersContextChangedResponse(requestId, response.ResponseCode, response.Handle);
+			});
+		}
 
-			DbC.AssertResponseType(this, context, typeof(DeviceParameterMonitoringClientData.MonitoredDeviceParametersContextChangedResponse));
-			DeviceParameterMonitoringClientData.MonitoredDeviceParametersContextChangedResponse response = context.ExecutionResult.Result as DeviceParameterMonitoringClientData.MonitoredDeviceParametersContextChangedResponse;
-			_originalClient.MonitoredDeviceParametersContextChangedResponse(requestId, response.ResponseCode, response.Handle);
+		/// <summary>
+		/// The sequence of each request, in the processed form that the framework runs: forward to the master on a
+		/// child context (position 0), then, once the co-routine client's reply resumed it (position 1), pass the reply on.
+		/// </summary>
+		private void Sequence_ForwardToMaster(SequenceContext context, Action<SequenceContext> forward, Action reply)
+		{
+			context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_ForwardToMaster_Proxy);
+			CoRoutine.ExecuteSequence(context, forward, reply);
+		}
+
+		[BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
+		private static void Sequence_ForwardToMaster_Proxy(SequenceContext context)
+		{
+			Sequence_ForwardToMaster_Impl(context, (Action<SequenceContext>)context.SequenceParameters[0], (Action)context.SequenceParameters[1]);
+		}
+
+		private static void Sequence_ForwardToMaster_Impl(SequenceContext context, Action<SequenceContext> forward, Action reply)
+		{
+			if (context.ExecutionPosition < 0) throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+			if (context.ExecutionPosition > 1) throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+			if (context.ExecutionPosition == 0)
+			{
+				forward(context.NewChild());
+				context.Yield();
+				if (context.WaitForResponse(1)) return;
+				context.BreakAfterYield = true;
+			}
+			reply();
+			context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
 		}
 	}
 }
