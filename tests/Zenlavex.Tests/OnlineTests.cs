@@ -41,6 +41,15 @@ namespace Zenlavex.Tests
             device.SetRecord(1, 60, new byte[] { 1 });                 // MASTER_ADDRESS
             device.SetRecord(1, 63, new byte[] { 3 });                 // DIAGBRIDGE_RETRIES
             device.SetRecord(1, 64, new byte[] { 0 });                 // DMA_OBSERVER_ENABLE
+            device.SetRecord(1, 46, new byte[4]);                      // DIAGNOSIS: no fault
+            device.SetRecord(1, 47, Text("SIG", 54));                  // SIGNATURE
+            device.SetRecord(1, 48, Text("2024-05-01", 16));           // INSTALL_DATE
+            device.SetRecord(1, 49, Text("Hall 2", 22));               // LOCATION
+            device.SetRecord(1, 50, Text("Interface unit", 54));       // DESCRIPTOR
+            device.SetRecord(1, 51, new byte[] { 0, 7 });              // ST_REV
+            device.SetRecord(1, 52, Text("1.02", 16));                 // SOFTWARE_REVISION
+            device.SetRecord(1, 53, Text("SN-0001", 16));              // SERIAL_NUMBER
+            device.SetRecord(1, 55, Text("HD2-GTR-4PA", 20));          // ORDER_ID
             for (int segment = 0; segment < 4; segment++)
             {
                 device.SetRecord(0, (byte)(64 + segment * 48), Text("Seg-" + (segment + 1), 32));
@@ -66,15 +75,10 @@ namespace Zenlavex.Tests
             return false;
         }
 
-        /// <summary>
-        /// The frame uploads the DTM's parameters: the DTM connects through its parent channel, reads the
-        /// interface unit's records from the device stand-in and reports the upload finished.
-        /// </summary>
-        [Fact(Skip = "The chain runs (062 -> 055 -> host -> Obtanor channel) and the interface unit is identified (DEVICE_NAME 1/54, REVISION 1/65), but 093's UploadPort.Sequence_PreUploadHook (and PostUploadHook) is in the unprocessed form: its REVISION read answers into a sequence the framework never started, NullReferenceException in CoRoutine.ContinueSequence (from 065 CommManagerStatemachineImpl.Sequence_ReadDeviceParameters), which kills the device model module")]
-        public void UploadReadsTheDeviceThroughTheParentChannel()
+        /// <summary>The DTM started as the frame starts it, its interface unit moved to another bus address through the frame's parameters.</summary>
+        private static Zenlavex.Hosts.Dtm.Zenlavex Start(TestFrame frame, out byte busAddress)
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
-            var frame = new TestFrame();
             var dtm = new Zenlavex.Hosts.Dtm.Zenlavex();
             XmlDocument information = new XmlDocument();
             information.LoadXml(((IDtmInformation)dtm).GetInformation());
@@ -82,19 +86,82 @@ namespace Zenlavex.Tests
             Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
             Assert.True(((IDtm)dtm).Environment("Zenlavex1", frame));
             Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
-            // The interface unit stands at the bus address the DTM's parameters give it.
             XmlDocument parameters = new XmlDocument();
             parameters.LoadXml(((IDtmParameter)dtm).GetParameters("FDT"));
+            XmlElement address = (XmlElement)parameters.SelectSingleNode("//*[@busAddress]");
+            busAddress = (byte)(byte.Parse(address.GetAttribute("busAddress")) + 7);
+            address.SetAttribute("busAddress", busAddress.ToString());
+            Assert.True(((IDtmParameter)dtm).SetParameters("FDT", parameters.OuterXml));
+            return dtm;
+        }
+
+        private static XmlElement DtmDevice(XmlDocument parameters)
+        {
+            return (XmlElement)parameters.SelectSingleNode("//*[local-name()='DtmDevice']");
+        }
+
+        /// <summary>
+        /// The frame uploads the DTM's parameters: the DTM connects through its parent channel at the bus
+        /// address the frame gave it, reads the interface unit's records from the device stand-in and
+        /// reports the upload finished; the device's tag is the DTM's tag.
+        /// </summary>
+        [Fact]
+        public void UploadReadsTheDeviceThroughTheParentChannel()
+        {
+            var frame = new TestFrame();
+            var dtm = Start(frame, out byte busAddress);
             var segment = new ObtanorSegment();
-            ObtanorDevice device = segment.Add(NewDevice(byte.Parse(((XmlElement)parameters.SelectSingleNode("//*[@busAddress]")).GetAttribute("busAddress"))));
+            ObtanorDevice device = segment.Add(NewDevice(busAddress));
             using (var channel = new ObtanorDpv1Channel("DP-1", segment))
             {
                 Assert.True(channel.Attach((IDtm)dtm));
-
                 Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
                 Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
                 Assert.Contains("UploadFinished True", frame.Events);
                 Assert.Contains("R 1/66", device.Requests);
+                XmlDocument parameters = new XmlDocument();
+                parameters.LoadXml(((IDtmParameter)dtm).GetParameters("FDT"));
+                Assert.Equal("IU-ON-LINE", DtmDevice(parameters).GetAttribute("tag", "x-schema:FDTDataTypesSchema.xml").Trim());
+            }
+        }
+
+        /// <summary>The frame changes the tag and downloads: the device stand-in holds the new tag.</summary>
+        [Fact]
+        public void DownloadWritesTheChangedTagToTheDevice()
+        {
+            var frame = new TestFrame();
+            var dtm = Start(frame, out byte busAddress);
+            XmlDocument parameters = new XmlDocument();
+            parameters.LoadXml(((IDtmParameter)dtm).GetParameters("FDT"));
+            DtmDevice(parameters).SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", "IU-CHANGED");
+            Assert.True(((IDtmParameter)dtm).SetParameters("FDT", parameters.OuterXml));
+            var segment = new ObtanorSegment();
+            ObtanorDevice device = segment.Add(NewDevice(busAddress));
+            using (var channel = new ObtanorDpv1Channel("DP-1", segment))
+            {
+                Assert.True(channel.Attach((IDtm)dtm));
+                Assert.True(((IDtmOnlineParameter)dtm).DownloadRequest("down-1", string.Empty));
+                Assert.True(WaitFor(frame, "DownloadFinished", 30000), "no download finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
+                Assert.True(frame.Events.Contains("DownloadFinished True"), string.Join(", ", frame.Events));
+                Assert.Equal("IU-CHANGED", Encoding.ASCII.GetString(device.GetRecord(1, 66)).Trim());
+            }
+        }
+
+        /// <summary>No station answers at the DTM's bus address: the upload fails with the code's message.</summary>
+        [Fact]
+        public void UploadFromADeviceThatDoesNotAnswerFails()
+        {
+            var frame = new TestFrame();
+            var dtm = Start(frame, out byte busAddress);
+            var segment = new ObtanorSegment();
+            segment.Add(NewDevice((byte)(busAddress + 1)));
+            using (var channel = new ObtanorDpv1Channel("DP-1", segment))
+            {
+                Assert.True(channel.Attach((IDtm)dtm));
+                Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
+                Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events));
+                Assert.Contains("UploadFinished False", frame.Events);
+                Assert.Contains(frame.Events, e => e.StartsWith("Error HD2-GTR-4PA", StringComparison.Ordinal) && e.Contains("Unable to open connection"));
             }
         }
     }
