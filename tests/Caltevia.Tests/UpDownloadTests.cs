@@ -78,8 +78,20 @@ namespace Caltevia.Tests
             }
         }
 
+        /// <summary>The device's values of its enumerated parameters whose zero the device model doesn't know: block mode Auto, sensor usage A, actuator opening.</summary>
+        private static byte[] Value(string parameter, int length)
+        {
+            switch (parameter)
+            {
+                case "TARGET_MODE": return new byte[] { 8 };
+                case "SENSOR_USAGE": return new byte[] { 2 };
+                case "ACTUATOR_ACTION": return new byte[] { 1 };
+                default: return new byte[length];
+            }
+        }
+
         /// <summary>
-        /// A device holding a record (zeros) for each parameter that the DTM's device communication describes, in the
+        /// A device holding a record (zeros but for the enumerations) for each parameter that the DTM's device communication describes, in the
         /// slots of its blocks: physical block 0, DO function blocks 1-4, DI function blocks 5-12, VC transducer blocks 13-16.
         /// </summary>
         private static ObtanorDevice NewDevice()
@@ -103,7 +115,7 @@ namespace Caltevia.Tests
                         byte index = (byte)(16 + int.Parse(transaction.SelectSingleNode(".//d:Property[@name='indexWithOffsetFromContext']/@value", ns).Value));
                         for (int slot = block.First; slot <= block.Last; slot++)
                         {
-                            device.SetRecord((byte)slot, index, new byte[length]);
+                            device.SetRecord((byte)slot, index, Value(name, length));
                         }
                     }
                 }
@@ -116,7 +128,7 @@ namespace Caltevia.Tests
         /// reads the records through the parent channel (the physical block in slot 0 from index 16 on) and the
         /// upload is reported finished.
         /// </summary>
-        [Fact(Skip = "The device is identified (its 16-character DEVICE_ID; CALTEVIA_MODE and TEMP_WRITE_LOCK are read after the match) and the upload reads the records, then the monitoring request reaches 068 DMCommMasterServer.AddMonitoredParameters with a parameter whose refresh type is neither OneShot nor Cyclic, which goes to AddMonitorCyclicParameter and asserts 'AddMonitoredParameter must not be called for oneshot': the host stops the DTM")]
+        [Fact(Skip = "The device is identified, the upload reads all blocks' records and TEMP_WRITE_LOCK is monitored cyclically; when the upload closes the connection, 068 DMCommMasterServer.Sequence_Work reaches the close marker of the normal queue but not the low-priority one (the low-priority budget of the cycle is used by the cyclic monitor): 'lowPrioCloseMarker not found'")]
         public void UploadReadsTheDeviceThroughTheParentChannel()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);

@@ -112,14 +112,14 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 
         private static PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType ContextRefreshType(IDictionary context)
 		{
-			// As with priority, anything other than an explicit Slow value means Normal refresh.
+			// A OneShot entry is read once; any other refresh type, or none, is monitored cyclically.
 			if (context != null)
 			{
 				object val = context["RefreshType"];
-                if (val != null && (PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType)val == PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType.Slow)
-                    return PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType.Slow;
+                if (val != null && (PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType)val == PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType.OneShot)
+                    return PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType.OneShot;
 			}
-            return PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType.Normal;
+            return PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.RefreshType.Cyclic;
 		}
 
 		private string ContextArea(IDictionary context)

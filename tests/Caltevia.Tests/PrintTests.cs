@@ -1,0 +1,37 @@
+using System.Threading.Tasks;
+using System.Xml;
+using FDT12Host.Tests;
+using Jigfdt.Fdt100;
+using Xunit;
+
+namespace Caltevia.Tests
+{
+    /// <summary>The frame's print of the Caltevia DTM: the FDT documentation of its offline print function.</summary>
+    public class PrintTests
+    {
+        [Fact(Skip = "The print reaches the device model's OfflinePrintPort.GetPrintData through 071's FDT print port; 065's PrintVisitor.AddDataObjectToTreenode then asks the resource manager for a data object's label given by name only (e.g. ConstantLabel(\"WRITE_LOCKING\")): 'ResourceNamespace', 'Id' and 'Uuid' must not be empty")]
+        public void OfflinePrintGivesTheDocumentation()
+        {
+            PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
+            Caltevia.Dtm.Caltevia dtm = new Caltevia.Dtm.Caltevia();
+            XmlDocument information = new XmlDocument();
+            information.LoadXml(((IDtmInformation)dtm).GetInformation());
+            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
+            Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
+            TestFrame frame = new TestFrame();
+            Assert.True(((IDtm)dtm).Environment("Caltevia1", frame));
+            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
+
+            XmlDocument functions = new XmlDocument();
+            functions.LoadXml(((IDtm)dtm).GetFunctions(string.Empty));
+            XmlElement print = (XmlElement)functions.SelectSingleNode("//*[local-name()='StandardFunction'][@printableStandardFunction='1']");
+            string call = "<FDT xmlns=\"x-schema:DTMFunctionCallSchema.xml\" xmlns:fct=\"x-schema:DTMFunctionsSchema.xml\"><FDTFunctionCall fct:functionId=\"" + print.GetAttribute("functionId") + "\"/></FDT>";
+            Task<string> doc = Task.Run(() => ((IDtmDocumentation)dtm).GetDocumentation(call));
+            Assert.True(doc.Wait(20000), "no documentation; " + string.Join(" | ", frame.Events));
+            XmlDocument documentation = new XmlDocument();
+            documentation.LoadXml(doc.Result);
+            Assert.True(documentation.DocumentElement.GetAttribute("title") != "Default response", string.Join(" | ", frame.Events));
+            Assert.Contains("Multi Input Output Device", doc.Result);
+        }
+    }
+}
