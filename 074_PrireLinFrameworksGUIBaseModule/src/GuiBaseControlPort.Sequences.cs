@@ -119,23 +119,25 @@ namespace PrireLin.Frameworks.GUIBaseModule
         }
 
         /// <summary>
-        /// Position 0 asks the GUI to give its services back and waits until it calls
-        /// GuiBaseControlDeactivationFinished; position 1 answers the deactivation with the GUI's result.
+        /// Position 0 asks the GUI (on the GUI thread) to give its services back and waits until it calls
+        /// GuiBaseControlDeactivationFinished; position 1 goes back to the module's thread, which the GUI's
+        /// call left; position 2 answers the deactivation with the GUI's result.
         /// </summary>
         private void Sequence_StatemachineContribution_DeactivateRequest_Impl_7D6E147B(SequenceContext context, int requestId)
         {
             if (context.ExecutionPosition < 0)
                 throw new ExecutionNotStartedException();
             context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
-            if (context.ExecutionPosition > 1)
+            if (context.ExecutionPosition > 2)
                 throw new ExecutionFinishedException();
+            CoDIAException result = context.ExecutionPosition == 2 ? (CoDIAException)context.PopObject() : null;
 
             if (context.ExecutionPosition == 0)
             {
                 if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context))
                     Debugger.Break();
                 Log.Debug(this, "Sequence_StatemachineContribution_DeactivateRequest", null);
-                Control.DeactivateServices(new DeactivateServiceFinishedDelegate(GuiBaseControlDeactivationFinished));
+                BeginInvoke(new DeactivateServiceDelegate(Control.DeactivateServices), new object[] { new DeactivateServiceFinishedDelegate(GuiBaseControlDeactivationFinished) });
                 context.Yield();
                 if (context.WaitForResponse(1))
                 {
@@ -145,9 +147,22 @@ namespace PrireLin.Frameworks.GUIBaseModule
                 context.BreakAfterYield = true;
             }
 
+            if (context.ExecutionPosition < 2)
+            {
+                result = context.ExecutionResult.ResponseCode ?? CoDIAException.Success;
+                Sequence_SynchronizeToCoDIAThread(context.NewChild());
+                context.Yield();
+                if (context.WaitForResponse(2))
+                {
+                    context.PushObject(result);
+                    context.SequenceParameters[0] = requestId;
+                    return;
+                }
+                context.BreakAfterYield = true;
+            }
+
             if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context))
                 Debugger.Break();
-            CoDIAException result = context.ExecutionResult.ResponseCode ?? CoDIAException.Success;
             PortConnectClient.PortDeactivateResponse(requestId, result);
             context.ExecutionState = SequenceContext.SequenceExecutionState.FinishedOk;
         }

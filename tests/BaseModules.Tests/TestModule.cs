@@ -66,8 +66,9 @@ namespace BaseModules.Tests
     {
     }
 
-    /// <summary>The upload function of the device model.</summary>
+    /// <summary>The upload function of the device model; it locks the dataset through DataSync, as the DTMs' upload ports do.</summary>
     [ProvidedService(typeof(IFunctionExecutionServer), typeof(IFunctionExecutionClient))]
+    [RequiredService("DataSync", typeof(IDataSynchronizationServer))]
     public class UploadPort : UploadPortBase
     {
         public UploadPort() : base(new OnlineSession()) { }

@@ -12,7 +12,7 @@ namespace FDT12Host.Tests
     /// </summary>
     public class GuiTests
     {
-        [Fact(Skip = "074/073: the screen opens (Init: the GUI port hands its services and the activation to the GUI thread through the host's queue, which the parked GUI thread serves); PrepareToRelease waits: the close waits on the port's deactivation, whose BaseForm.DeactivateServices posts guiManager.Deactivate with Control.BeginInvoke to the GUI thread parked in CloseControlModule")]
+        [Fact(Skip = "073/054: the screen opens (its controls are initialised once the frame runs what the screen posted to itself) and the GUI port hands the deactivation to the GUI thread through the host's queue; BaseForm.DeactivateServices then posts guiManager.Deactivate with Control.BeginInvoke, and the data access manager posts the answers to the writes its controls make on release the same way, to the GUI thread parked without a message loop in CloseControlModule")]
         public void FrameOpensAndClosesTheOfflineScreenThroughTheActiveXControl()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
@@ -37,6 +37,8 @@ namespace FDT12Host.Tests
                 form.Show();
                 Assert.True(((IDtmActiveXControl)gui).Init("1", functionCall, dtm), string.Join(" | ", frame.Events));
                 Assert.IsType<RalveZo.Gui.Offline.OfflineGui>(Assert.Single(gui.Controls.Cast<Control>()));
+                // the frame's message loop runs what the screen posted to itself (its data's answers initialise its controls)
+                for (int i = 0; i < 100; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
 
                 Assert.True(((IDtmActiveXControl)gui).PrepareToRelease());
             }
