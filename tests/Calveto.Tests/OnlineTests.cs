@@ -9,6 +9,7 @@ using System.Xml;
 using FDT12Host.Tests;
 using Jigfdt.Fdt100;
 using PnioComm.Tests;
+using Calveto.Dortador.Gui.AddressManagement;
 using ProfinetIOStack;
 using Xunit;
 
@@ -30,6 +31,8 @@ namespace Calveto.Tests
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
             device.SetRecord(0, 0, 1, 0xAFF0, IaM0("DORTADOR11-PN-IC24-X"));
             device.SetRecord(0, 0, 1, 0xFBFF, new byte[10]);
+            for (ushort spur = 1; spur <= 24; spur++)
+                device.SetRecord(0, spur, 1, 0x2000, new byte[4 + 4 * 126]);
             // spur 3: the live list with a device at bus address 5 (ident 0x081A), its cached I&M with the tag PT-101
             device.SetRecord(0, 3, 1, 0x2000, LiveList(5, 0x0003081Au));
             device.SetRecord(0, 3, 1, 0x2205, IdentData(0x081A, "PT-ORDER", "PT-101"));
@@ -127,7 +130,7 @@ namespace Calveto.Tests
         }
 
         /// <summary>The frame opens a function's control: the DTM's GUI class, initialised with the function call.</summary>
-        private static Calveto.Dortador.Dtm.DtmGui Open(Calveto.Dortador.Dtm.Dtm dtm, string name, Form form)
+        private static Calveto.Dortador.Dtm.DtmGui Open(Calveto.Dortador.Dtm.Dtm dtm, string name, Form form, ProjectFrame frame)
         {
             XmlDocument functions = new XmlDocument();
             functions.LoadXml(((IDtm)dtm).GetFunctions(string.Empty));
@@ -136,20 +139,44 @@ namespace Calveto.Tests
             Calveto.Dortador.Dtm.DtmGui gui = new Calveto.Dortador.Dtm.DtmGui { Dock = DockStyle.Fill };
             form.Controls.Add(gui);
             form.Show();
-            Assert.True(((IDtmActiveXControl)gui).Init("gui-1", call, (IDtm)dtm));
+            Assert.True(((IDtmActiveXControl)gui).Init("gui-1", call, (IDtm)dtm), "the screen did not open; " + string.Join(" | ", frame.Events));
             return gui;
         }
 
-        [Fact(Skip = "005: AddressManagementGui.OnResourceManagerProviderInitialization fails 'Buffer cannot be null' (GetImage of Calveto.Dortador.Gui.AddressManagement.Images/Refresh: no image resource), so the screen does not open; its connection (now through 056's Profinet-to-FDT port) would stop as PnpbDtm's: 054 starts a new DTM's application with the system tag '<no system tag yet>', so the PNIO channel finds no child and no address")]
-        public void AddressManagementListsTheSpursDevicesThroughTheParentChannel()
+        private static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                T found = child as T ?? Find<T>(child);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The address management screen connects through the channel (the PNIO channel finds the switch by the system
+        /// tag the frame gave it) and scans every spur's live list and the listed device's identification; the licence
+        /// check refuses (the licence server's stand-in), so the screen stays disabled.
+        /// </summary>
+        [Fact]
+        public void AddressManagementScansTheSpursThroughTheParentChannel()
         {
             ProjectFrame frame = new ProjectFrame();
             IFdtCommunication channel = StartChannel(frame);
             Calveto.Dortador.Dtm.Dtm dtm = StartSwitch(frame, channel);
             using (Form form = new Form { Width = 1024, Height = 700 })
             {
-                Open(dtm, "Address Management", form);
-                Assert.True(WaitFor(() => device.Received.Any(m => m.Index == 0x2000 && m.Slot == 3)), "no live list read; " + string.Join(" | ", frame.Events) + "; " + string.Join(" | ", device.Received.Select(m => m.Operation + " " + m.Slot + "/" + m.Index)));
+                Open(dtm, "Address Management", form, frame);
+                Func<string> trace = () => string.Join(" | ", frame.Events) + "; device: " + string.Join(" | ", device.Received.Select(m => m.Operation + " " + m.Slot + "/" + m.Index));
+                Assert.True(WaitFor(() => device.Received.Any(m => m.Index == 0x2000 && m.Slot == 3)), "no live list read; " + trace());
+                Assert.True(WaitFor(() => device.Received.Any(m => m.Index == 0x2205 && m.Slot == 3)), "no read of the device's identification; " + trace());
+                // the licence server (its stand-in always refuses) leaves the screen disabled: the list is not shown
+                AddressManagementGui screen = Find<AddressManagementGui>(form);
+                PrireLin.Frameworks.GUIBase.GuiManager gui = (PrireLin.Frameworks.GUIBase.GuiManager)typeof(PrireLin.Frameworks.GUIBase.BaseControls.BaseForm)
+                    .GetField("guiManager", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(screen);
+                Assert.True(WaitFor(() => gui.LicenseState == PrireLin.Frameworks.GUIBase.LicenseState.NotLicensed), "licence state " + gui.LicenseState);
+                Assert.True((gui.SessionState & PrireLin.Frameworks.GUIBase.SessionState.Disabled) != 0, "session " + gui.SessionState);
             }
         }
     }

@@ -125,7 +125,7 @@ namespace PnpbDtm.Tests
         }
 
         /// <summary>The frame opens a function's control: the DTM's GUI class, initialised with the function call.</summary>
-        private static PnpbDtm.Dtm.DtmGui Open(PnpbDtm.Dtm.Dtm dtm, string name, Form form)
+        private static PnpbDtm.Dtm.DtmGui Open(PnpbDtm.Dtm.Dtm dtm, string name, Form form, ProjectFrame frame)
         {
             XmlDocument functions = new XmlDocument();
             functions.LoadXml(((IDtm)dtm).GetFunctions(string.Empty));
@@ -134,7 +134,7 @@ namespace PnpbDtm.Tests
             PnpbDtm.Dtm.DtmGui gui = new PnpbDtm.Dtm.DtmGui { Dock = DockStyle.Fill };
             form.Controls.Add(gui);
             form.Show();
-            Assert.True(((IDtmActiveXControl)gui).Init("gui-1", call, (IDtm)dtm));
+            Assert.True(((IDtmActiveXControl)gui).Init("gui-1", call, (IDtm)dtm), "the screen did not open; " + string.Join(" | ", frame.Events));
             return gui;
         }
 
@@ -147,14 +147,14 @@ namespace PnpbDtm.Tests
         /// The online screen connects through the channel: it reads the gateway's identification and each segment's
         /// live list from the device, and the background read of the listed PA slave brings its tag.
         /// </summary>
-        [Fact(Skip = "054: a new DTM (InitNew before Environment) starts its device application with the system tag '<no system tag yet>', which the FDT adapter's FdtSystemTag and the device model's ProfinetSystemTag carry, so the PNIO channel's GetDtmForSystemTag finds no child, reads no address and fails 'Unable to find device gateway-1 via scanning'; past that (child found under the placeholder) 052's DeviceParameterMonitoringMultiClientServerWrapper.Sequence_MonitorDeviceParametersRequest is in the unprocessed form and fails 'SequenceFunction not set' in 064's module, so no segment record is read")]
+        [Fact(Skip = "068: the online screen connects (the channel finds the gateway by its system tag) and 052's monitoring wrapper hands the request to 064's master, whose DMCommMasterServer.AddMonitorCyclicParameter fails 'AddMonitoredParameter must not be called for oneshot': ContextRefreshType returns only Slow or Normal, never Cyclic, so every parameter that is not OneShot fails the assertion; no segment record is read")]
         public void OnlineScreenReadsTheGatewayAndItsSegmentsThroughTheParentChannel()
         {
             ProjectFrame frame = new ProjectFrame();
             PnpbDtm.Dtm.Dtm dtm = StartGateway(frame);
             using (Form form = new Form { Width = 1024, Height = 700 })
             {
-                Open(dtm, "Online Parameterization", form);
+                Open(dtm, "Online Parameterization", form, frame);
                 Assert.True(WaitFor(() => device.OpenSessions == 1), "no connection; " + Trace(frame));
                 Assert.True(WaitFor(() => device.Received.Any(m => m.Slot == 2 && m.Index == 0x2000)), "no live list read; " + Trace(frame));
                 Assert.True(WaitFor(() => device.Received.Any(m => m.Slot == 2 && m.Index == 0x2205)), "no read of the slave's identification; " + Trace(frame));

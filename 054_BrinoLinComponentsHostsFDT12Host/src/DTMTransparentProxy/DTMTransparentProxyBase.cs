@@ -51,6 +51,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy
         private readonly IFrameSpecificAdaptor _frameAdaptor = new ConfiguredFiltersAdaptor();
         private DTMCallbacks _dtmCallbacks;
         private string _deviceApplicationName;
+        private DTMProxyPersistency _loadedData;
 
         #endregion
 
@@ -200,11 +201,28 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy
             if (_runtimeInformation.DTMProxyState == DTMProxyState.FDTStateNewEnabled
                 || _runtimeInformation.DTMProxyState == DTMProxyState.FDTStateExistingCreated)
             {
+                bool isNew = _runtimeInformation.DTMProxyState == DTMProxyState.FDTStateNewEnabled;
                 _runtimeInformation.SystemTag = systemTag;
                 _runtimeInformation.FrameApplication = container;
                 _dtmCallbacks = new DTMCallbacks(_runtimeInformation, this);
 
-                result = Host.Environment(systemTag, _dtmCallbacks, new Hashtable());
+                try
+                {
+                    // The host takes its system tag when it is created (its device application's
+                    // FdtSystemTag, its channels, its sequence domains), so it is created and started
+                    // here, where the frame gives the tag.
+                    CreateHost();
+                    if (!isNew)
+                        Host.SetPersistentData(_loadedData.EmbeddedData, _loadedData.IsBrinoLinFormat, _deviceApplicationName);
+                    result = Host.Environment(systemTag, _dtmCallbacks, new Hashtable());
+                    if (result && isNew)
+                        result = Host.InitNew(_deviceApplicationName);
+                }
+                catch (Exception ex)
+                {
+                    _runtimeInformation.ExceptionsHandler.ProcessExceptionHandling(MethodBase.GetCurrentMethod(), ex, true, false);
+                    result = false;
+                }
                 if (result)
                     result = ChangeState(MethodBase.GetCurrentMethod(), DTMProxyState.HostActive);
             }
@@ -232,11 +250,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy
             {
                 try
                 {
+                    // Environment, which gives the system tag, creates and starts the host.
                     _deviceApplicationName = GetDeviceApplicationFolder(deviceType);
-                    CreateHost();
-                    result = Host.InitNew(_deviceApplicationName);
-                    if (result)
-                        result = ChangeState(MethodBase.GetCurrentMethod(), DTMProxyState.FDTStateNewEnabled);
+                    result = ChangeState(MethodBase.GetCurrentMethod(), DTMProxyState.FDTStateNewEnabled);
                 }
                 catch (Exception ex)
                 {
@@ -703,7 +719,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy
 
         /// <summary>
         /// Reads the data that SaveData wrote (or a former product's format, through the persistence
-        /// converter) and creates the host of the loaded instance; Environment then starts it.
+        /// converter); Environment creates the host of the loaded instance with it and starts it.
         /// </summary>
         private void LoadData(Stream stream)
         {
@@ -717,8 +733,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy
                 _runtimeInformation.ExceptionsHandler.ProcessExceptionHandling(MethodBase.GetCurrentMethod(), persistency.LastError, true, false);
 
             _deviceApplicationName = persistency.DeviceApplicationName;
-            CreateHost();
-            Host.SetPersistentData(persistency.EmbeddedData, persistency.IsBrinoLinFormat, _deviceApplicationName);
+            _loadedData = persistency;
         }
 
         void UCOMIPersist.GetClassID(out Guid pClassID)
