@@ -118,7 +118,7 @@ namespace Caltevia.Tests
             XmlElement device = DtmDevice((IDtmParameter)dtm);
             device.SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", "XV-0815");
             Assert.True(((IDtmParameter)dtm).SetParameters("FDT", device.OwnerDocument.OuterXml));
-            Assert.Contains("Lock", frame.Events);
+            Assert.Contains("Lock", frame.Events.ToArray()); // a copy: the host's threads may still add events
 
             PropertyBag bag = new PropertyBag();
             ((Jigfdt.COMInterop.UCOMIPersistPropertyBag)dtm).Save(bag, true, true);

@@ -9,27 +9,27 @@ namespace FDT12Host.Tests
     /// <summary>The frame's container as a DTM sees it: it grants every lock and records the events.</summary>
     internal sealed class TestFrame : IFdtContainer, IDtmEvents
     {
-        public readonly List<string> Events = new List<string>();
+        public readonly System.Collections.Concurrent.ConcurrentQueue<string> Events = new System.Collections.Concurrent.ConcurrentQueue<string>(); // the host's threads add while a test reads
 
         public string GetXmlSchemaPath() => string.Empty;
-        public bool LockDataSet(string systemTag) { Events.Add("Lock"); return true; }
-        public bool UnlockDataSet(string systemTag) { Events.Add("Unlock"); return true; }
-        public bool SaveRequest(string systemTag) { Events.Add("Save"); return true; }
+        public bool LockDataSet(string systemTag) { Events.Enqueue("Lock"); return true; }
+        public bool UnlockDataSet(string systemTag) { Events.Enqueue("Unlock"); return true; }
+        public bool SaveRequest(string systemTag) { Events.Enqueue("Save"); return true; }
 
-        public void OnOnlineStateChanged(string systemTag, bool onlineState) => Events.Add("Online " + onlineState);
-        public void OnParameterChanged(string systemTag, string parameter) => Events.Add("ParameterChanged");
-        public void OnPreparedToRelease(string systemTag) => Events.Add("PreparedToRelease");
-        public void OnPreparedToReleaseCommunication(string systemTag) => Events.Add("PreparedToReleaseCommunication");
-        public void OnApplicationClosed(string invokeId) => Events.Add("ApplicationClosed");
-        public void OnChannelFunctionChanged(string systemTag, string channelPath) => Events.Add("ChannelFunctionChanged");
-        public void OnDownloadFinished(string invokeId, bool success) => Events.Add("DownloadFinished " + success);
-        public void OnErrorMessage(string systemTag, string errorMessage) => Events.Add("Error " + errorMessage);
-        public void OnFunctionChanged(string systemTag) => Events.Add("FunctionChanged");
-        public void OnInvokedFunctionFinished(string invokeId, bool success) => Events.Add("InvokedFunctionFinished " + success);
-        public void OnPrint(string systemTag, string functionCall) => Events.Add("Print");
-        public void OnProgress(string systemTag, string title, short percent, bool show) => Events.Add("Progress");
-        public void OnScanResponse(string invokeId, string response) => Events.Add("ScanResponse");
-        public void OnUploadFinished(string invokeId, bool success) => Events.Add("UploadFinished " + success);
+        public void OnOnlineStateChanged(string systemTag, bool onlineState) => Events.Enqueue("Online " + onlineState);
+        public void OnParameterChanged(string systemTag, string parameter) => Events.Enqueue("ParameterChanged");
+        public void OnPreparedToRelease(string systemTag) => Events.Enqueue("PreparedToRelease");
+        public void OnPreparedToReleaseCommunication(string systemTag) => Events.Enqueue("PreparedToReleaseCommunication");
+        public void OnApplicationClosed(string invokeId) => Events.Enqueue("ApplicationClosed");
+        public void OnChannelFunctionChanged(string systemTag, string channelPath) => Events.Enqueue("ChannelFunctionChanged");
+        public void OnDownloadFinished(string invokeId, bool success) => Events.Enqueue("DownloadFinished " + success);
+        public void OnErrorMessage(string systemTag, string errorMessage) => Events.Enqueue("Error " + errorMessage);
+        public void OnFunctionChanged(string systemTag) => Events.Enqueue("FunctionChanged");
+        public void OnInvokedFunctionFinished(string invokeId, bool success) => Events.Enqueue("InvokedFunctionFinished " + success);
+        public void OnPrint(string systemTag, string functionCall) => Events.Enqueue("Print");
+        public void OnProgress(string systemTag, string title, short percent, bool show) => Events.Enqueue("Progress");
+        public void OnScanResponse(string invokeId, string response) => Events.Enqueue("ScanResponse");
+        public void OnUploadFinished(string invokeId, bool success) => Events.Enqueue("UploadFinished " + success);
 
         /// <summary>The FDT user information document a frame passes to Config.</summary>
         public static string UserInfo(string userLevel) =>

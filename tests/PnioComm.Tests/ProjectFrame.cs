@@ -9,32 +9,32 @@ namespace PnioComm.Tests
     /// </summary>
     internal sealed class ProjectFrame : IFdtContainer, IDtmEvents, IFdtTopology, IDtmScanEvents
     {
-        public readonly List<string> Events = new List<string>();
+        public readonly System.Collections.Concurrent.ConcurrentQueue<string> Events = new System.Collections.Concurrent.ConcurrentQueue<string>(); // the host's threads add while a test reads
         public readonly Dictionary<string, IDtm> Children = new Dictionary<string, IDtm>();
         /// <summary>The catalogue's device types (DtmInfo elements) and how the project creates a child of one.</summary>
         public string DtmInfos = string.Empty;
         public System.Func<string, IDtm> NewChild;
 
         public string GetXmlSchemaPath() => string.Empty;
-        public bool LockDataSet(string systemTag) { Events.Add("Lock"); return true; }
-        public bool UnlockDataSet(string systemTag) { Events.Add("Unlock"); return true; }
-        public bool SaveRequest(string systemTag) { Events.Add("Save"); return true; }
+        public bool LockDataSet(string systemTag) { Events.Enqueue("Lock"); return true; }
+        public bool UnlockDataSet(string systemTag) { Events.Enqueue("Unlock"); return true; }
+        public bool SaveRequest(string systemTag) { Events.Enqueue("Save"); return true; }
 
-        public void OnOnlineStateChanged(string systemTag, bool onlineState) => Events.Add("Online " + onlineState);
-        public void OnParameterChanged(string systemTag, string parameter) => Events.Add("ParameterChanged");
-        public void OnPreparedToRelease(string systemTag) => Events.Add("PreparedToRelease");
-        public void OnPreparedToReleaseCommunication(string systemTag) => Events.Add("PreparedToReleaseCommunication");
-        public void OnApplicationClosed(string invokeId) => Events.Add("ApplicationClosed");
-        public void OnChannelFunctionChanged(string systemTag, string channelPath) => Events.Add("ChannelFunctionChanged");
-        public void OnDownloadFinished(string invokeId, bool success) => Events.Add("DownloadFinished " + success);
-        public void OnErrorMessage(string systemTag, string errorMessage) => Events.Add("Error " + errorMessage);
-        public void OnFunctionChanged(string systemTag) => Events.Add("FunctionChanged");
-        public void OnInvokedFunctionFinished(string invokeId, bool success) => Events.Add("InvokedFunctionFinished " + success);
-        public void OnPrint(string systemTag, string functionCall) => Events.Add("Print " + functionCall);
-        public void OnProgress(string systemTag, string title, short percent, bool show) => Events.Add("Progress");
-        public void OnScanResponse(string invokeId, string response) => Events.Add("ScanResponse " + response);
-        public void OnUploadFinished(string invokeId, bool success) => Events.Add("UploadFinished " + success);
-        public void OnScanHardwareResponse(string invokeId, string response) => Events.Add("ScanHardwareResponse " + response);
+        public void OnOnlineStateChanged(string systemTag, bool onlineState) => Events.Enqueue("Online " + onlineState);
+        public void OnParameterChanged(string systemTag, string parameter) => Events.Enqueue("ParameterChanged");
+        public void OnPreparedToRelease(string systemTag) => Events.Enqueue("PreparedToRelease");
+        public void OnPreparedToReleaseCommunication(string systemTag) => Events.Enqueue("PreparedToReleaseCommunication");
+        public void OnApplicationClosed(string invokeId) => Events.Enqueue("ApplicationClosed");
+        public void OnChannelFunctionChanged(string systemTag, string channelPath) => Events.Enqueue("ChannelFunctionChanged");
+        public void OnDownloadFinished(string invokeId, bool success) => Events.Enqueue("DownloadFinished " + success);
+        public void OnErrorMessage(string systemTag, string errorMessage) => Events.Enqueue("Error " + errorMessage);
+        public void OnFunctionChanged(string systemTag) => Events.Enqueue("FunctionChanged");
+        public void OnInvokedFunctionFinished(string invokeId, bool success) => Events.Enqueue("InvokedFunctionFinished " + success);
+        public void OnPrint(string systemTag, string functionCall) => Events.Enqueue("Print " + functionCall);
+        public void OnProgress(string systemTag, string title, short percent, bool show) => Events.Enqueue("Progress");
+        public void OnScanResponse(string invokeId, string response) => Events.Enqueue("ScanResponse " + response);
+        public void OnUploadFinished(string invokeId, bool success) => Events.Enqueue("UploadFinished " + success);
+        public void OnScanHardwareResponse(string invokeId, string response) => Events.Enqueue("ScanHardwareResponse " + response);
 
         public string GetChildNodes(string parentSystemTag, string channelPath)
         {
@@ -49,21 +49,21 @@ namespace PnioComm.Tests
 
         public IDtm GetDtmForSystemTag(string systemTag)
         {
-            Events.Add("GetDtm " + systemTag);
+            Events.Enqueue("GetDtm " + systemTag);
             IDtm dtm;
             return Children.TryGetValue(systemTag, out dtm) ? dtm : null;
         }
 
-        public bool ReleaseDtmForSystemTag(string systemTag) { Events.Add("ReleaseDtm " + systemTag); return true; }
+        public bool ReleaseDtmForSystemTag(string systemTag) { Events.Enqueue("ReleaseDtm " + systemTag); return true; }
         public string CreateChild(string deviceType, string channelPath)
         {
-            Events.Add("CreateChild " + deviceType);
+            Events.Enqueue("CreateChild " + deviceType);
             if (NewChild == null)
                 return null;
             string tag = "Child" + (Children.Count + 1);
             Children[tag] = NewChild(deviceType);
             return tag;
         }
-        public bool DeleteChild(string systemTag, string channelPath) { Events.Add("DeleteChild " + systemTag); return true; }
+        public bool DeleteChild(string systemTag, string channelPath) { Events.Enqueue("DeleteChild " + systemTag); return true; }
     }
 }

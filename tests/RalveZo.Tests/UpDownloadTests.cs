@@ -135,7 +135,7 @@ namespace RalveZo.Tests
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
                 Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events.ToArray()) + "; device: " + string.Join(", ", device.Requests));
-                Assert.Contains("UploadFinished True", frame.Events);
+                Assert.Contains("UploadFinished True", frame.Events.ToArray());
                 Assert.Contains("R 1/18", device.Requests);
             }
         }
@@ -158,7 +158,7 @@ namespace RalveZo.Tests
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
                 Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events.ToArray()));
-                Assert.Contains("UploadFinished False", frame.Events);
+                Assert.Contains("UploadFinished False", frame.Events.ToArray());
                 Assert.Empty(other.Requests);
                 Assert.Contains(frame.Events.ToArray(), e => e.StartsWith("Error", StringComparison.Ordinal) && e.Contains("Unable to open connection") && e.Contains("No station answers at bus address 5"));
             }
