@@ -117,7 +117,7 @@ namespace Zenlavex.Tests
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
                 Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
-                Assert.Contains("UploadFinished True", frame.Events);
+                Assert.Contains("UploadFinished True", frame.Events.ToArray());
                 Assert.Contains("R 1/66", device.Requests);
                 XmlDocument parameters = new XmlDocument();
                 parameters.LoadXml(((IDtmParameter)dtm).GetParameters("FDT"));
@@ -160,7 +160,7 @@ namespace Zenlavex.Tests
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
                 Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events));
-                Assert.Contains("UploadFinished False", frame.Events);
+                Assert.Contains("UploadFinished False", frame.Events.ToArray());
                 Assert.Contains(frame.Events, e => e.StartsWith("Error HD2-GTR-4PA", StringComparison.Ordinal) && e.Contains("Unable to open connection"));
             }
         }
