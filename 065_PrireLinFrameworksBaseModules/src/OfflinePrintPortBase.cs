@@ -345,7 +345,7 @@ namespace PrireLin.Frameworks.BaseModules
                             // Joins the localized labels of all contained entries with ", ", in
                             // the order of EnumEntries, e.g. "A, C".
                             if (sb.Length > 0) sb.Append(", ");
-                            sb.Append(resourceManager.GetString(entry.Label.Value));
+                            sb.Append(GetText(resourceManager, entry.Label.Value));
                         }
                     }
                     string enumDataLabel = sb.ToString();
@@ -385,13 +385,13 @@ namespace PrireLin.Frameworks.BaseModules
                 // given labels are each localized and joined by single spaces, e.g. two labels
                 // give "First Second".
                 if (label == null)
-                    lbl = resourceManager.GetString(dataObject.Label.Value);
+                    lbl = GetText(resourceManager, dataObject.Label.Value);
                 else
                 {
                     foreach (var l in label)
                     {
                         if (lbl.Length > 0) lbl += " ";
-                        lbl += resourceManager.GetString(l.Value);
+                        lbl += GetText(resourceManager, l.Value);
                     }
                 }
 
@@ -400,7 +400,13 @@ namespace PrireLin.Frameworks.BaseModules
 
             public static void AddDataObjectToTreenode(PrintTreenode node, BrinoLin.Infrastructure.Localization.IResourceManager resourceManager, BrinoLin.BasicDataTypes.CoDIAValue val, string label, BrinoLin.Infrastructure.Localization.LocalizedString unit, BrinoLin.Infrastructure.Localization.LocalizedString help, BrinoLin.BasicDataTypes.CoDIAValue min, BrinoLin.BasicDataTypes.CoDIAValue max)
             {
-                node.Parameters.Add(new PrintParameterDescription(label, resourceManager.GetString(unit), resourceManager.GetString(help), min, max, val));
+                node.Parameters.Add(new PrintParameterDescription(label, GetText(resourceManager, unit), GetText(resourceManager, help), min, max, val));
+            }
+
+            /// <summary>A text whose resource has no uuid is printed as its default text; a text given by name only (UnlocalizedString) is printed as given.</summary>
+            private static string GetText(BrinoLin.Infrastructure.Localization.IResourceManager resourceManager, BrinoLin.Infrastructure.Localization.LocalizedString text)
+            {
+                return text is BrinoLin.Infrastructure.Localization.UnlocalizedString || !string.IsNullOrEmpty(text.Uuid) ? resourceManager.GetString(text) : text.DefaultText;
             }
 
 

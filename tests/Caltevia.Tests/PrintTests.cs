@@ -9,7 +9,7 @@ namespace Caltevia.Tests
     /// <summary>The frame's print of the Caltevia DTM: the FDT documentation of its offline print function.</summary>
     public class PrintTests
     {
-        [Fact(Skip = "The print reaches the device model's OfflinePrintPort.GetPrintData through 071's FDT print port; 065's PrintVisitor.AddDataObjectToTreenode then asks the resource manager for a data object's label given by name only (e.g. ConstantLabel(\"WRITE_LOCKING\")): 'ResourceNamespace', 'Id' and 'Uuid' must not be empty")]
+        [Fact]
         public void OfflinePrintGivesTheDocumentation()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
@@ -32,6 +32,7 @@ namespace Caltevia.Tests
             documentation.LoadXml(doc.Result);
             Assert.True(documentation.DocumentElement.GetAttribute("title") != "Default response", string.Join(" | ", frame.Events));
             Assert.Contains("Multi Input Output Device", doc.Result);
+            Assert.Contains("Invert Out", doc.Result);   // a DO block label whose resource has no uuid
         }
     }
 }

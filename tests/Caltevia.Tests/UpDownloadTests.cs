@@ -78,7 +78,7 @@ namespace Caltevia.Tests
             }
         }
 
-        /// <summary>The device's values of its enumerated parameters whose zero the device model doesn't know: block mode Auto, sensor usage A, actuator opening.</summary>
+        /// <summary>The device's values of its enumerated parameters whose zero the device model doesn't know: block mode Auto, sensor usage A, actuator opening, write locking off.</summary>
         private static byte[] Value(string parameter, int length)
         {
             switch (parameter)
@@ -86,13 +86,14 @@ namespace Caltevia.Tests
                 case "TARGET_MODE": return new byte[] { 8 };
                 case "SENSOR_USAGE": return new byte[] { 2 };
                 case "ACTUATOR_ACTION": return new byte[] { 1 };
+                case "WRITE_LOCKING": return new byte[] { 0x09, 0x99 };   // 2457: writing allowed
                 default: return new byte[length];
             }
         }
 
         /// <summary>
         /// A device holding a record (zeros but for the enumerations) for each parameter that the DTM's device communication describes, in the
-        /// slots of its blocks: physical block 0, DO function blocks 1-4, DI function blocks 5-12, VC transducer blocks 13-16.
+        /// slots of its blocks: physical block 0, DO function blocks 1-4, DI function blocks 5-12, VC transducer blocks 13-16; its identification.
         /// </summary>
         private static ObtanorDevice NewDevice()
         {
@@ -120,6 +121,10 @@ namespace Caltevia.Tests
                     }
                 }
             }
+            device.SetRecord(0, 16 + 8, Encoding.ASCII.GetBytes("FW 1.02 ".PadRight(16)));   // SOFTWARE_REVISION
+            device.SetRecord(0, 16 + 11, Encoding.ASCII.GetBytes("*D0-CALTEVIA-Ex12.PA*".Substring(0, 16)));   // DEVICE_ID (16 characters, PA profile)
+            device.SetRecord(0, 16 + 12, Encoding.ASCII.GetBytes("SN-4711".PadRight(16)));   // DEVICE_SER_NUM
+            device.SetRecord(0, 16 + 42, new byte[] { 0, 3 });                               // IM_REV
             return device;
         }
 
@@ -128,16 +133,12 @@ namespace Caltevia.Tests
         /// reads the records through the parent channel (the physical block in slot 0 from index 16 on) and the
         /// upload is reported finished.
         /// </summary>
-        [Fact(Skip = "The device is identified, the upload reads all blocks' records and TEMP_WRITE_LOCK is monitored cyclically; when the upload closes the connection, 068 DMCommMasterServer.Sequence_Work reaches the close marker of the normal queue but not the low-priority one (the low-priority budget of the cycle is used by the cyclic monitor): 'lowPrioCloseMarker not found'")]
+        [Fact]
         public void UploadReadsTheDeviceThroughTheParentChannel()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
             var segment = new ObtanorSegment();
             ObtanorDevice device = segment.Add(NewDevice());
-            device.SetRecord(0, 16 + 8, Encoding.ASCII.GetBytes("FW 1.02 ".PadRight(16)));   // SOFTWARE_REVISION
-            device.SetRecord(0, 16 + 11, Encoding.ASCII.GetBytes("*D0-CALTEVIA-Ex12.PA*".Substring(0, 16)));   // DEVICE_ID (16 characters, PA profile)
-            device.SetRecord(0, 16 + 12, Encoding.ASCII.GetBytes("SN-4711".PadRight(16)));   // DEVICE_SER_NUM
-            device.SetRecord(0, 16 + 42, new byte[] { 0, 3 });                               // IM_REV
             var frame = new TestFrame();
             Caltevia.Dtm.Caltevia dtm = StartNew(frame);
             SetBusAddress((IDtmParameter)dtm, BusAddress);
@@ -146,8 +147,32 @@ namespace Caltevia.Tests
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
                 Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
-                Assert.Contains("UploadFinished True", frame.Events);
+                Assert.Contains("UploadFinished True", frame.Events.ToArray());
                 Assert.Contains("R 0/28", device.Requests);
+            }
+        }
+
+        /// <summary>
+        /// The frame downloads: the device model writes its offline values into the device's records (DO block 1's
+        /// target mode Auto over the device's Man) and the download is reported finished.
+        /// </summary>
+        [Fact]
+        public void DownloadWritesTheOfflineValuesIntoTheDevice()
+        {
+            PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
+            var segment = new ObtanorSegment();
+            ObtanorDevice device = segment.Add(NewDevice());
+            device.SetRecord(1, 16 + 5, new byte[] { 16 });   // DO block 1 TARGET_MODE: Man
+            var frame = new TestFrame();
+            Caltevia.Dtm.Caltevia dtm = StartNew(frame);
+            SetBusAddress((IDtmParameter)dtm, BusAddress);
+            using (var channel = new ObtanorDpv1Channel("DP-1", segment))
+            {
+                Assert.True(channel.Attach((IDtm)dtm));
+                Assert.True(((IDtmOnlineParameter)dtm).DownloadRequest("down-1", string.Empty));
+                Assert.True(WaitFor(frame, "DownloadFinished", 30000), "no download finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
+                Assert.True(frame.Events.Contains("DownloadFinished True"), string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
+                Assert.Equal(new byte[] { 8 }, device.GetRecord(1, 16 + 5));
             }
         }
     }

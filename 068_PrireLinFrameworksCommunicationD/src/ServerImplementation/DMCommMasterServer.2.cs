@@ -184,7 +184,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 
 			// Only cyclic reads of low-priority contexts go to the low-priority list. One-shot
 			// reads of such contexts still go to _transactions.
-			if (te.ReadType == TransactionEntry.TransactionReadType.Monitor && ContextPriority(te.TransactionContext) == PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.Priority.Low)
+			if (te.ReadType == TransactionEntry.TransactionReadType.Monitor && te.Priority == PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.CommunicationContext.Priority.Low)
 			{
 				if (Log.IsEnabledFor.Trace(this))
 					LogTrace.Trace(this, "Adding Low-Prio Transaction: "+te);
