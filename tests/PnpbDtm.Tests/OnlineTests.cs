@@ -147,7 +147,7 @@ namespace PnpbDtm.Tests
         /// The online screen connects through the channel: it reads the gateway's identification and each segment's
         /// live list from the device, and the background read of the listed PA slave brings its tag.
         /// </summary>
-        [Fact(Skip = "068: the online screen connects (the channel finds the gateway by its system tag) and 052's monitoring wrapper hands the request to 064's master, whose DMCommMasterServer.AddMonitorCyclicParameter fails 'AddMonitoredParameter must not be called for oneshot': ContextRefreshType returns only Slow or Normal, never Cyclic, so every parameter that is not OneShot fails the assertion; no segment record is read")]
+        [Fact(Skip = "the online screen connects through the channel and reads the gateway's records from the device; the test device does not hold all of them yet (the network settings, IO connections and LLDP records are XML documents the test would have to give), so the reads fail with 80-B0-00 / No XML document received before the segments' records")]
         public void OnlineScreenReadsTheGatewayAndItsSegmentsThroughTheParentChannel()
         {
             ProjectFrame frame = new ProjectFrame();
