@@ -76,7 +76,7 @@ namespace Zenlavex.Tests
         }
 
         /// <summary>The DTM started as the frame starts it, its interface unit moved to another bus address through the frame's parameters.</summary>
-        private static Zenlavex.Hosts.Dtm.Zenlavex Start(TestFrame frame, out byte busAddress)
+        private static Zenlavex.Hosts.Dtm.Zenlavex Start(TestFrame frame, out byte busAddress, string tag = null)
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
             var dtm = new Zenlavex.Hosts.Dtm.Zenlavex();
@@ -91,6 +91,9 @@ namespace Zenlavex.Tests
             XmlElement address = (XmlElement)parameters.SelectSingleNode("//*[@busAddress]");
             busAddress = (byte)(byte.Parse(address.GetAttribute("busAddress")) + 7);
             address.SetAttribute("busAddress", busAddress.ToString());
+            // One SetParameters: a second one while the FDT adapter still writes the first may be refused.
+            if (tag != null)
+                DtmDevice(parameters).SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", tag);
             Assert.True(((IDtmParameter)dtm).SetParameters("FDT", parameters.OuterXml));
             return dtm;
         }
@@ -130,11 +133,7 @@ namespace Zenlavex.Tests
         public void DownloadWritesTheChangedTagToTheDevice()
         {
             var frame = new TestFrame();
-            var dtm = Start(frame, out byte busAddress);
-            XmlDocument parameters = new XmlDocument();
-            parameters.LoadXml(((IDtmParameter)dtm).GetParameters("FDT"));
-            DtmDevice(parameters).SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", "IU-CHANGED");
-            Assert.True(((IDtmParameter)dtm).SetParameters("FDT", parameters.OuterXml));
+            var dtm = Start(frame, out byte busAddress, "IU-CHANGED");
             var segment = new ObtanorSegment();
             ObtanorDevice device = segment.Add(NewDevice(busAddress));
             using (var channel = new ObtanorDpv1Channel("DP-1", segment))
