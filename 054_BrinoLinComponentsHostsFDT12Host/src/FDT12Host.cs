@@ -671,8 +671,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host
         public bool CloseControlModule(string invokeId, object control)
         {
             // The response cast is needed because the default answer here is a response object;
-            // its AcceptedRequest flag is returned.
-            return ((IDtmActiveXControlDataContainer.PrepareToRelease.Response)ExecutionEngine.Execute(CallRuntimeInformation.CreateAsynchronousIncoming(ExecutionModes.IncomingUsedParkedThreadManager, 
+            // its AcceptedRequest flag is returned. The GUI thread waits pumping its messages: the
+            // screen's deactivation and its data answers are posted to this thread's message queue.
+            return ((IDtmActiveXControlDataContainer.PrepareToRelease.Response)ExecutionEngine.Execute(CallRuntimeInformation.CreateAsynchronousIncoming(ExecutionModes.IncomingUsedDoEvents, 
                                                                                                       InternalSignals.Controls.Close.Request, 
                                                                                                       DefaultReturnValues.IDtmActiveXControl.PrepareToRelease, 
                                                                                                       AsynchronousCallType.AsynchronousRequest, 

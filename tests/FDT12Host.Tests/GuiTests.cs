@@ -12,7 +12,7 @@ namespace FDT12Host.Tests
     /// </summary>
     public class GuiTests
     {
-        [Fact(Skip = "073/054: the screen opens (its controls are initialised once the frame runs what the screen posted to itself) and the GUI port hands the deactivation to the GUI thread through the host's queue; BaseForm.DeactivateServices then posts guiManager.Deactivate with Control.BeginInvoke, and the data access manager posts the answers to the writes its controls make on release the same way, to the GUI thread parked without a message loop in CloseControlModule")]
+        [Fact]
         public void FrameOpensAndClosesTheOfflineScreenThroughTheActiveXControl()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);

@@ -41,10 +41,10 @@ namespace PnioComm.Tests
             string tags = string.Empty;
             foreach (string tag in Children.Keys)
                 tags += "<DtmSystemTag systemTag=\"" + tag + "\"/>";
-            return "<FDT xmlns=\"x-schema:DTMSystemTagListSchema.xml\"><DtmSystemTags>" + tags + "</DtmSystemTags></FDT>";
+            return "<FDT xmlns=\"x-schema:DTMSystemTagListSchema.xml\"><DtmChildList><DtmSystemTagList>" + tags + "</DtmSystemTagList></DtmChildList></FDT>";
         }
 
-        public string GetParentNodes(string childSystemTag) => "<FDT xmlns=\"x-schema:DTMSystemTagListSchema.xml\"><DtmSystemTags/></FDT>";
+        public string GetParentNodes(string childSystemTag) => "<FDT xmlns=\"x-schema:DTMSystemTagListSchema.xml\"><DtmParentList><DtmSystemTagList/></DtmParentList></FDT>";
         public string GetDtmInfoList() => "<FDT xmlns=\"x-schema:DTMInfoListSchema.xml\" xmlns:dtmi=\"x-schema:DTMInformationSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><DtmInfoList>" + DtmInfos + "</DtmInfoList></FDT>";
 
         public IDtm GetDtmForSystemTag(string systemTag)

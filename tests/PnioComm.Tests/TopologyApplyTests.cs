@@ -48,7 +48,7 @@ namespace PnioComm.Tests
             GuiHost<Gui.Topology.TopologyGui>.Pump();
         }
 
-        [Fact(Skip = "074/073: the topology screen opens through the DTM's GUI class and its wizard enters the scan page, but the page's start command (TopologyManagement.CreateScanMergeList) never becomes ready in its CommandAdapter (no command value reaches it through the screen's subscription), so the scan is never written to the device model")]
+        [Fact(Skip = "the licence server's stand-in refuses the offline session's licence (\"OfflineGuiPort\"), so the screen's session is Disabled and its commands never become ready (TopologyScreenStaysDisabledWhenTheLicenceIsRefused); the scan, merge and apply behind it run (checked with the licence state forced in a trial run, not kept)")]
         public void ScanMergeAndApplyCreateTheFoundDevicesChildDtm()
         {
             ProjectFrame frame = new ProjectFrame { DtmInfos = DeviceDtmInfo };
@@ -89,6 +89,47 @@ namespace PnioComm.Tests
             XmlElement network = child.Network();
             Assert.Equal("device-t", network.GetAttribute("nameOfStation"));
             Assert.Equal("127.0.0.91", network.GetAttribute("ipAddress"));
+        }
+
+        /// <summary>
+        /// The licence server's stand-in refuses the offline session's licence: the topology screen opens through the
+        /// DTM's GUI class and its wizard enters the scan page, but the screen's session stays disabled, so the scan
+        /// page's start command never runs and no child DTM is created.
+        /// </summary>
+        [Fact]
+        public void TopologyScreenStaysDisabledWhenTheLicenceIsRefused()
+        {
+            ProjectFrame frame = new ProjectFrame { DtmInfos = DeviceDtmInfo };
+            frame.NewChild = deviceType => new ProjectChild();
+            PnioComm.Dtm.Dtm dtm = ChannelTests.StartNew(frame);
+            Assert.True(((IDtm)dtm).SetCommunication(null), "SetCommunication");
+
+            XmlDocument functions = new XmlDocument();
+            functions.LoadXml(((IDtm)dtm).GetFunctions(string.Empty));
+            XmlElement topology = (XmlElement)functions.SelectSingleNode("//*[local-name()='Function'][@label='Topology Scan']");
+            string call = "<FDT xmlns=\"x-schema:DTMFunctionCallSchema.xml\" xmlns:f=\"x-schema:DTMFunctionsSchema.xml\"><FDTFunctionCall f:functionId=\"" + topology.GetAttribute("functionId") + "\" /></FDT>";
+            PnioComm.Dtm.DtmGui gui = new PnioComm.Dtm.DtmGui();
+            using (Form form = new Form { Width = 1024, Height = 700 })
+            {
+                form.Controls.Add(gui);
+                form.Show();
+                Assert.True(((IDtmActiveXControl)gui).Init("1", call, dtm), "Init; " + string.Join(" | ", frame.Events));
+                Assert.True(ChannelTests.WaitFor(() => gui.Controls.OfType<Gui.Topology.TopologyGui>().Any()), string.Join(" | ", frame.Events));
+                Gui.Topology.TopologyGui screen = gui.Controls.OfType<Gui.Topology.TopologyGui>().Single();
+                Wizard wizard = (Wizard)typeof(Gui.Topology.TopologyGui).GetField("wizardTopologyScan", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
+                ProgressWizardPage scan = (ProgressWizardPage)typeof(Gui.Topology.TopologyGui).GetField("wizardpageDeviceScan", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
+                PrireLin.Frameworks.GUIBase.GuiManager manager = (PrireLin.Frameworks.GUIBase.GuiManager)typeof(PrireLin.Frameworks.GUIBase.BaseControls.BaseForm)
+                    .GetField("guiManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
+
+                Assert.True(ChannelTests.WaitFor(() => wizard.SelectedIndex == 0), "the wizard shows no page");
+                Assert.True(ChannelTests.WaitFor(() => manager.LicenseState == PrireLin.Frameworks.GUIBase.LicenseState.NotLicensed), "licence state " + manager.LicenseState);
+                Next(wizard); // intro -> scan
+                Assert.Same(scan, wizard.SelectedPage);
+                Assert.True((manager.SessionState & PrireLin.Frameworks.GUIBase.SessionState.Disabled) != 0, "session " + manager.SessionState);
+                Assert.False(ChannelTests.WaitFor(() => scan.CommandResult != default(PrireLin.DataTypes.ECommandState), 2000), "scan: " + scan.CommandResult);
+                Assert.True(((IDtmActiveXControl)gui).PrepareToRelease());
+            }
+            Assert.DoesNotContain(frame.Events, e => e.StartsWith("CreateChild"));
         }
 
         /// <summary>A child DTM that the project created: it keeps the FDT parameters the frame sets.</summary>

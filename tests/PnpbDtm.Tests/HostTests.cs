@@ -90,7 +90,7 @@ namespace PnpbDtm.Tests
         /// control: the device model starts its FDT adapter, which writes the frame's parameters into the dataset,
         /// and the screen is embedded.
         /// </summary>
-        [Fact(Skip = "intermittent: GUITransparentProxy.Init returns false at times when the whole class runs (about one run in three; alone it passes); the cause is not found yet (a race while the GUI module's control port activates, as 066's 'SequenceContext.Yield is missing' seen in other screens, is suspected)")]
+        [Fact]
         public void FrameOpensTheOfflineScreen()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);

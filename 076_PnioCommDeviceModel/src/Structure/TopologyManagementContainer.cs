@@ -945,14 +945,20 @@ namespace PnioComm.DeviceModel.Structure
 						FailureMessages.SetVariantValueAndFlags( GenericListValue< LocalizedStringValue >.DefaultInstance, EDataObjectFlags.None, CurrentValueValid );
 						context.SetSequenceResult( CoDIAException.Success );
 						if( ApplyConfiguredDtms.State == ECommandState.EXECUTING )
+						{
 							ApplyConfiguredDtms.ExecutionFinishedWithSuccess();
+							_sessionManager.Session.TransactionFinished(); // publishes the result to the session's subscribers
+						}
 					}
 					else
 					{
 						FailureMessages.SetVariantValueAndFlags( new GenericListValue< LocalizedStringValue >( _failureMessages ), EDataObjectFlags.None, CurrentValueValid );
 						context.SetSequenceResult( new CoDIAException() );
 						if( ApplyConfiguredDtms.State == ECommandState.EXECUTING )
+						{
 							ApplyConfiguredDtms.ExecutionFinishedWithError();
+							_sessionManager.Session.TransactionFinished(); // publishes the result to the session's subscribers
+						}
 					}
 					step = StepFinished;
 					break;
@@ -1957,6 +1963,9 @@ namespace PnioComm.DeviceModel.Structure
 					break;
 
 				case StepFinished:
+					// The session publishes its changes (the command's result, the lists) to its
+					// subscribers when its transaction is finished.
+					_sessionManager.Session.TransactionFinished();
 					context.ExecutionState = SequenceContext.SequenceExecutionState.FINISHED;
 					return;
 
@@ -2042,7 +2051,10 @@ namespace PnioComm.DeviceModel.Structure
 				context.SetSequenceResult( new FatalErrorException( context.ExecutionResult.ResponseCode ), null );
 				FailureMessages.SetVariantValueAndFlags( new GenericListValue< LocalizedStringValue >( _failureMessages ), EDataObjectFlags.None, CurrentValueValid );
 				if( ApplyConfiguredDtms.State == ECommandState.EXECUTING )
+				{
 					ApplyConfiguredDtms.ExecutionFinishedWithError();
+					_sessionManager.Session.TransactionFinished(); // publishes the result to the session's subscribers
+				}
 			}
 		}
 
@@ -2069,7 +2081,10 @@ namespace PnioComm.DeviceModel.Structure
 				context.SetSequenceResult( new FatalErrorException( context.ExecutionResult.ResponseCode ), null );
 				FailureMessages.SetVariantValueAndFlags( new GenericListValue< LocalizedStringValue >( _failureMessages ), EDataObjectFlags.None, CurrentValueValid );
 				if( ApplyConfiguredDtms.State == ECommandState.EXECUTING )
+				{
 					ApplyConfiguredDtms.ExecutionFinishedWithError();
+					_sessionManager.Session.TransactionFinished(); // publishes the result to the session's subscribers
+				}
 			}
 		}
 

@@ -40,9 +40,10 @@ namespace PrireLin.DataTypes
     /// </summary>
     Canceled = 6,
 
-    // The callers name the states under these names as well.
-    Executing = Active,
-    EXECUTING = Active,
+    // The callers name the states under these names as well. A start request is written as Active
+    // (Execute); while the command runs its data object holds Start (Executing, Busy, Processing).
+    Executing = Start,
+    EXECUTING = Start,
     Succeeded = Success,
     FinishedOK = Success,
     Completed_OK = Success,
@@ -53,9 +54,9 @@ namespace PrireLin.DataTypes
     FAILED = Error,
     Failure = Error,
     Cancel = Canceled,
-    Execute = Start,
-    Busy = Active,
-    Processing = Active,
+    Execute = Active,
+    Busy = Start,
+    Processing = Start,
     Completed = Success,
     Ready = Inactive,
     // The GUI framework (073) names a command it dropped before it finished so.

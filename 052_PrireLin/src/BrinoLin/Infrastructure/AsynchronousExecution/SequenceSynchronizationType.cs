@@ -31,7 +31,8 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
 		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
 		Manual,
 
-		/// <summary>Synchronized with the caller; named so in the sequence attributes of the callers.</summary>
+		/// <summary>As Required: a sequence continued on a thread other than the module's (the GUI's answer) that goes back to
+		/// it through Sequence_SynchronizeToCoDIAThread, whose answer comes on the module's thread (074's control port).</summary>
 		AllowCallingCoDIAThread,
 
 		/// <summary>As Required: the sequence may be continued from other threads (the FDT 1.2 host's gateway answers on a module thread).</summary>

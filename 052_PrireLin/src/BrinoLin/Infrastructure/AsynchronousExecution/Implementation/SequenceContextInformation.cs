@@ -211,7 +211,7 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
                 // The Required synchronization type produces false here, so a Required sequence is
                 // reported as not synchronized.
                 if (attribute.SequenceSynchronizationType == SequenceSynchronizationType.Required || attribute.SequenceSynchronizationType == SequenceSynchronizationType.AsynchronousAllowed
-                    || attribute.SequenceSynchronizationType == SequenceSynchronizationType.Synchronous)
+                    || attribute.SequenceSynchronizationType == SequenceSynchronizationType.Synchronous || attribute.SequenceSynchronizationType == SequenceSynchronizationType.AllowCallingCoDIAThread)
                     bSynchronized = false;
 
                 found = true;
