@@ -404,6 +404,7 @@ namespace Xceed.Grid
 			set
 			{
 				dataRowTemplate = value ?? new DataRow();
+				dataRowTemplate.SetGridControl(this);
 				dataRowTemplate.BindTemplateCells(columns);
 			}
 		}

@@ -31,10 +31,37 @@ namespace PnpbDtm.Tests
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
             device.SetRecord(0, 0, 1, 0xFBFF, new byte[10]);
             device.SetRecord(0, 0, 1, 0xAFF0, IaM0("HD2-GTR-4PA.PN"));
-            device.SetRecord(0, 0, 1, 0x1000, Encoding.ASCII.GetBytes("gateway-1"));
-            // segment 2: a PA slave at bus address 5 (ident 0x081A), its cached identification with the tag PT-101
-            device.SetRecord(0, 2, 1, 0x2000, LiveList(5, 0x0003081Au));
+            // the gateway's own records (slot 0, 0x1000-0x1013): numbers big-endian, names ASCII, the XML documents in
+            // the bytes 069's ByteArrayToUnicodeString decodes (UTF-8)
+            Gateway(0x1000, Encoding.ASCII.GetBytes("gateway-1"));
+            Gateway(0x1001, 1);
+            Gateway(0x1002, Encoding.UTF8.GetBytes("<NetworkInfo><Mac>00:00:00:00:00:53</Mac><Ipv4><IpConfSrc>1</IpConfSrc><Ip>" + Ip + "</Ip><NetMask>255.0.0.0</NetMask><Gateway>0.0.0.0</Gateway></Ipv4></NetworkInfo>"));
+            Gateway(0x1003, 1);
+            Gateway(0x1004, Encoding.UTF8.GetBytes("<IOConnections><Connection type=\"IO_CONN_TYPE_NON_REDUNDANT\" controllerName=\"plc-1\" controllerIP=\"127.0.0.1\" /></IOConnections>"));
+            Gateway(0x1005, Encoding.UTF8.GetBytes("<LldpInfo />"));
+            Gateway(0x1006, Encoding.ASCII.GetBytes("mrp-1"));
+            Gateway(0x1007, 0, 0, 0, 0);
+            Gateway(0x1008, 0);
+            Gateway(0x1009, 0, 0, 0x0B, 0xB8);
+            Gateway(0x1010, 0);
+            Gateway(0x1011, 127, 0, 0, 1);
+            Gateway(0x1012, 0, 0, 0, 0);
+            Gateway(0x1013, 0x07, 0xE8, 1, 2, 3, 4, 5);
+            // the four PA segments (slot 1-4): live list, counters, times, diagnosis; segment 2 lists a PA slave at bus
+            // address 5 (ident 0x081A) with its diagnosis and its cached identification with the tag PT-101
+            device.SetRecord(0, 2, 1, 0x0105, new byte[] { 0, 0, 0, 0, 0, 0x04, 0, 2, 0x08, 0x1A });
             device.SetRecord(0, 2, 1, 0x2205, IdentData(0x001A, "PT-ORDER", "PT-101"));
+            for (ushort segment = 1; segment <= 4; segment++)
+            {
+                device.SetRecord(0, segment, 1, 0x2000, segment == 2 ? LiveList(5, 0x0003081Au) : new byte[4]);
+                for (ushort index = 0x2001; index <= 0x2007; index++)
+                    device.SetRecord(0, segment, 1, index, index == 0x2003 || index == 0x2004 || index == 0x2007 ? new byte[4] : new byte[1]);
+            }
+        }
+
+        private void Gateway(ushort index, params byte[] data)
+        {
+            device.SetRecord(0, 0, 1, index, data);
         }
 
         public void Dispose()
@@ -138,26 +165,69 @@ namespace PnpbDtm.Tests
             return gui;
         }
 
+        private static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
         private string Trace(ProjectFrame frame)
         {
             return string.Join(" | ", frame.Events) + "; device: " + string.Join(" | ", device.Received.Select(m => m.Operation + " " + m.Slot + "/" + m.Index));
         }
 
+        /// <summary>The frame opens a screen of the gateway online: it connects through the parent channel to the device.</summary>
+        private PnpbDtm.Dtm.DtmGui OpenOnline(string function, Form form, ProjectFrame frame)
+        {
+            PnpbDtm.Dtm.DtmGui gui = Open(StartGateway(frame), function, form, frame);
+            Assert.True(WaitFor(() => device.OpenSessions == 1), "no connection; " + Trace(frame));
+            return gui;
+        }
+
         /// <summary>
-        /// The online screen connects through the channel: it reads the gateway's identification and each segment's
-        /// live list from the device, and the background read of the listed PA slave brings its tag.
+        /// The online screen connects through the channel: it reads the gateway's records and each segment's live
+        /// list from the device; the background read of the PA slave listed on segment 2 brings its tag to that page's list.
         /// </summary>
-        [Fact(Skip = "the online screen connects through the channel and reads the gateway's records from the device; the test device does not hold all of them yet (the network settings, IO connections and LLDP records are XML documents the test would have to give), so the reads fail with 80-B0-00 / No XML document received before the segments' records")]
+        [Fact]
         public void OnlineScreenReadsTheGatewayAndItsSegmentsThroughTheParentChannel()
         {
             ProjectFrame frame = new ProjectFrame();
-            PnpbDtm.Dtm.Dtm dtm = StartGateway(frame);
             using (Form form = new Form { Width = 1024, Height = 700 })
             {
-                Open(dtm, "Online Parameterization", form, frame);
-                Assert.True(WaitFor(() => device.OpenSessions == 1), "no connection; " + Trace(frame));
-                Assert.True(WaitFor(() => device.Received.Any(m => m.Slot == 2 && m.Index == 0x2000)), "no live list read; " + Trace(frame));
-                Assert.True(WaitFor(() => device.Received.Any(m => m.Slot == 2 && m.Index == 0x2205)), "no read of the slave's identification; " + Trace(frame));
+                PnpbDtm.Dtm.DtmGui gui = OpenOnline("Online Parameterization", form, frame);
+                Assert.True(WaitFor(() => Enumerable.Range(1, 4).All(slot => device.Received.Any(m => m.Slot == slot && m.Index == 0x2000))), "not every live list read; " + Trace(frame));
+                TabControl tabs = All(gui).OfType<TabControl>().Single(t => t.Name == "tabcontrolOnline");
+                tabs.SelectedTab = tabs.TabPages["tabpageSegment2"];
+                Gui.Online.LiveListTable liveList = All(tabs.SelectedTab).OfType<Gui.Online.LiveListTable>().Single();
+                Xceed.Grid.GridControl grid = ((PrireLin.Frameworks.GUIBase.StandardControls.Grid.CodiaGrid)typeof(Gui.Online.LiveListTable)
+                    .GetField("gridLiveList", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(liveList)).InnerGridControl;
+                Assert.True(WaitFor(() => grid.DataRows.Count == 1 && "PT-101".Equals(grid.DataRows[0].Cells[2].Value as string)), "no tag of the slave; " + Trace(frame));
+            }
+        }
+
+        /// <summary>The diagnosis screen (read-only, on the online screen) reads the gateway's system diagnosis through the channel.</summary>
+        [Fact(Skip = "the diagnosis screen connects, but the session then reads only LocateTimeout (slot 0 index 0x1009, refresh type Never, monitored cyclically by 068) over and over and never the system diagnosis (0x1007)")]
+        public void DiagnosisScreenReadsTheGatewaysDiagnosisThroughTheParentChannel()
+        {
+            ProjectFrame frame = new ProjectFrame();
+            using (Form form = new Form { Width = 1024, Height = 700 })
+            {
+                OpenOnline("Diagnosis view", form, frame);
+                Assert.True(All(form).OfType<PnpbDtm.Gui.Diagnosis.DiagnosisGui>().Any(), "not the diagnosis screen");
+                Assert.True(WaitFor(() => device.Received.Any(m => m.Slot == 0 && m.Index == 0x1007)), "no read of the diagnosis; " + Trace(frame));
+            }
+        }
+
+        /// <summary>A gateway that doesn't answer: the screen's connection fails with the communication's message.</summary>
+        [Fact]
+        public void AGatewayThatDoesNotAnswerGivesTheConnectionError()
+        {
+            device.Answering = false;
+            ProjectFrame frame = new ProjectFrame();
+            using (Form form = new Form { Width = 1024, Height = 700 })
+            {
+                Open(StartGateway(frame), "Online Parameterization", form, frame);
+                Assert.True(WaitFor(() => frame.Events.Any(e => e.StartsWith("Error") && e.Contains("Unable to open connection"))), "no connection error; " + Trace(frame));
+                Assert.Equal(0, device.OpenSessions);
             }
         }
     }
