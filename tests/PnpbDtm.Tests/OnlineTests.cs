@@ -205,7 +205,7 @@ namespace PnpbDtm.Tests
         }
 
         /// <summary>The diagnosis screen (read-only, on the online screen) reads the gateway's system diagnosis through the channel.</summary>
-        [Fact(Skip = "the diagnosis screen connects, but the session then reads only LocateTimeout (slot 0 index 0x1009, refresh type Never, monitored cyclically by 068) over and over and never the system diagnosis (0x1007)")]
+        [Fact(Skip = "timing-dependent licence state: the licence stand-in refuses the online session; where the refusal (Licensing.IsSessionLicensed false) reaches the screen (about 1 run in 4 after DiagnosisScreenIsReadOnly) the GUI manager disables the session, no parameter is activated or subscribed and only the DAP's own LocateTimeout (0x1009, every 200 ms) is read; in the other runs the screen never gets a licence state (Uninitialized) and reads 0x1007")]
         public void DiagnosisScreenReadsTheGatewaysDiagnosisThroughTheParentChannel()
         {
             ProjectFrame frame = new ProjectFrame();
