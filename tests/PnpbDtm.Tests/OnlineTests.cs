@@ -176,6 +176,40 @@ namespace PnpbDtm.Tests
             Assert.Equal("081A", ((XmlElement)slave.SelectSingleNode("*[local-name()='IdTypeID']")).GetAttribute("identNumber", "x-schema:FDTObtanorIdentSchema.xml"));
         }
 
+        /// <summary>
+        /// A PA child's connect on a segment channel of the gateway that is online (its online screen open): the host's
+        /// child communication port hands it through the FDT Obtanor adapter to the device model's bridge, which probes the
+        /// slave through the gateway's segment slot (its read request for address 5 written to index 8, the answer read
+        /// from index 7).
+        /// </summary>
+        [Fact]
+        public void ChildConnectOnASegmentChannelReachesTheGateway()
+        {
+            ProjectFrame frame = new ProjectFrame();
+            PnpbDtm.Dtm.Dtm dtm = StartGateway(frame);
+            using (Form form = new Form { Width = 1024, Height = 700 })
+            {
+                Open(dtm, "Online Parameterization", form, frame);
+                Assert.True(WaitFor(() => device.OpenSessions == 1), "no connection; " + Trace(frame));
+                IFdtCommunication segment2 = ((IDtmChannel)dtm).GetChannels().Cast<IFdtChannel>().OfType<IFdtCommunication>()
+                    .Single(c => ((IFdtChannel)c).GetChannelPath().EndsWith("Segment2"));
+                Assert.True(segment2.ConnectRequest(new ChildEvents(), "1", "036D1499-387B-11D4-86E1-00E0987270B9",
+                    "<FDT xmlns=\"x-schema:FDTObtanorDPV1CommunicationSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><ConnectRequest api=\"0\" busAddress=\"5\"/></FDT>"));
+                Assert.True(WaitFor(() => device.Received.Any(m => m.Operation == PnioOperation.Read && m.Slot == 2 && m.Index == 7)), Trace(frame));
+                PnioMessage request = device.Received.First(m => m.Operation == PnioOperation.Write && m.Slot == 2 && m.Index == 8);
+                // source 0, unconfirmed write, slot number 1, then the slave's address, slot and index and the answer's maximum length
+                Assert.Equal(new byte[] { 0, 0, 0, 1, 5, 1, 0, 240 }, request.Data);
+            }
+        }
+
+        private sealed class ChildEvents : IFdtCommunicationEvents
+        {
+            public void OnAbort(string communicationReference) { }
+            public void OnConnectResponse(string invokeId, string response) { }
+            public void OnDisconnectResponse(string invokeId, string response) { }
+            public void OnTransactionResponse(string invokeId, string response) { }
+        }
+
         /// <summary>A gateway that doesn't answer: the screen's connection fails with the communication's message.</summary>
         [Fact]
         public void AGatewayThatDoesNotAnswerGivesTheConnectionError()
