@@ -105,26 +105,16 @@ namespace PrireLin.Frameworks.BaseModules
       base.Dispose(disposing);
     }
 
-    // Activation and deactivation have nothing to do; as sequences in the processed form they finish at once, so
-    // the port's activation that waits on them goes on.
+    // Activation and deactivation have nothing to do; as single-step sequences they finish at once, so the port's
+    // activation that waits on them goes on.
     protected internal override void Sequence_ActivatePort(SequenceContext context)
     {
-      context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_Nothing);
-      CoRoutine.ExecuteSequence(context, new object[0]);
+      SingleStepSequence.Execute(context, c => { });
     }
 
     protected internal override void Sequence_DeactivatePort(SequenceContext context)
     {
-      context.ContextInformation.SequenceFunction = new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction(Sequence_Nothing);
-      CoRoutine.ExecuteSequence(context, new object[0]);
-    }
-
-    [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound]
-    private void Sequence_Nothing(SequenceContext context)
-    {
-      if (context.ExecutionPosition != 0)
-        throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
-      context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+      SingleStepSequence.Execute(context, c => { });
     }
 
     /// <summary>
