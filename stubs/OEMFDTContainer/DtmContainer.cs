@@ -247,7 +247,7 @@ namespace OEMFDTContainer.Runtime
         /// <summary>The started DTM of a system tag of the project (null when there is none).</summary>
         public IDtm GetDtmForSystemTag(string systemTag)
         {
-            DTMListItem item = this.Project?.DTMList.Items.ToList().Find(i => i.DTMID == systemTag);
+            DTMListItem item = this.Project?.DTMList.Find(systemTag);
             item?.OpenDTM();
             return item?.DtmObject as IDtm;
         }

@@ -28,8 +28,6 @@ namespace OEMFDTContainer.Runtime
         public bool HasGui { get; internal set; }
         public bool Enabled { get; internal set; }
         public bool Separator { get; internal set; }
-        /// <summary>The label of the submenu (Functions element) the function stands in.</summary>
-        public string Menu { get; internal set; }
     }
 
     /// <summary>
@@ -187,7 +185,7 @@ namespace OEMFDTContainer.Runtime
                 return;
             }
             IFdtCommunication communication = null;
-            DTMListItem parent = this.Project.DTMList.Items.ToList().Find(i => i.DTMID == node.ParentId);
+            DTMListItem parent = this.Project.DTMList.Find(node.ParentId);
             if (parent != null)
             {
                 parent.OpenDTM();
@@ -265,7 +263,7 @@ namespace OEMFDTContainer.Runtime
             return result;
         }
 
-        /// <summary>The functions of the DTM's function document, submenus flattened (each names its menu).</summary>
+        /// <summary>The functions of the DTM's function document, submenus flattened.</summary>
         internal List<DtmFunction> GetFunctions()
         {
             var result = new List<DtmFunction>();
@@ -296,8 +294,7 @@ namespace OEMFDTContainer.Runtime
                     Label = standard && string.IsNullOrEmpty(FunctionAttribute(element, "label")) ? applicationId : FunctionAttribute(element, "label"),
                     HasGui = standard || FunctionAttribute(element, "hasGUI") == "1",
                     Enabled = status == null || status.GetAttribute("enabled") != "0",
-                    Separator = status != null && status.GetAttribute("separator") == "1",
-                    Menu = (element.ParentNode as XmlElement)?.LocalName == "Functions" ? ((XmlElement)element.ParentNode).GetAttribute("label") : ""
+                    Separator = status != null && status.GetAttribute("separator") == "1"
                 });
             }
             return result;

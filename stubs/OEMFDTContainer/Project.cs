@@ -569,15 +569,21 @@ namespace OEMFDTContainer.Runtime
         {
             get
             {
-                lock (m_Items)
+                DTMListItem item = Find(dtmId);
+                if (item == null)
                 {
-                    DTMListItem item = m_Items.FirstOrDefault(i => i.DTMID == dtmId);
-                    if (item == null)
-                    {
-                        throw new KeyNotFoundException("DTM " + dtmId + " is not in the project");
-                    }
-                    return item;
+                    throw new KeyNotFoundException("DTM " + dtmId + " is not in the project");
                 }
+                return item;
+            }
+        }
+
+        /// <summary>The DTM of an id (null when it is not in the project).</summary>
+        internal DTMListItem Find(string dtmId)
+        {
+            lock (m_Items)
+            {
+                return m_Items.FirstOrDefault(i => i.DTMID == dtmId);
             }
         }
 
@@ -716,7 +722,7 @@ namespace OEMFDTContainer.Runtime
             {
                 m_Nodes.Add(node);
             }
-            m_Project.DTMList.Items.ToList().Find(i => i.DTMID == dtmId)?.SetParentCommunication();
+            m_Project.DTMList.Find(dtmId)?.SetParentCommunication();
             m_Events.OnNodeAdded(m_Project, dtmId, parentId);
             return node;
         }

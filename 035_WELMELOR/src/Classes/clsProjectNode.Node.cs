@@ -628,8 +628,6 @@ namespace WELMELOR.Classes
 
         ReadOnlyCollection<QuaneVelMenuItem> IQuaneVelProjectNode.EndGetMenu(IAsyncResult asyncResult) => End<ReadOnlyCollection<QuaneVelMenuItem>>(asyncResult);
 
-        private const string CFUNCTIONID = "FUNCTIONID=";
-
         /// <summary>The DTM's functions as the node's function menu: a standard function by its UI type, the
         /// others device defined, each started by its function id (BeginStartApplication).</summary>
         private ReadOnlyCollection<QuaneVelMenuItem> GetFunctionMenu()
@@ -643,7 +641,7 @@ namespace WELMELOR.Classes
                     QuaneVelEnumUserinterfaceType uityp = string.IsNullOrEmpty(function.ApplicationId)
                         ? QuaneVelEnumUserinterfaceType.PW_FRM_DEVICEDEFINED : clsFdtHelpers.GetUserInterfaceType(function.ApplicationId);
                     list.Add(new clsFunctionMenuItem(function.HasGui, function.Separator ? "-" : function.Label, false, function.Enabled, null, null,
-                                                     uityp, CFUNCTIONID + function.FunctionId, function.FunctionId));
+                                                     uityp, GlobalConsts.CUITYPINFO_FUNCTIONIDPREFIX + function.FunctionId, function.FunctionId));
                 }
             }
             return list.AsReadOnly();
@@ -1020,7 +1018,7 @@ namespace WELMELOR.Classes
         IAsyncResult IQuaneVelProjectNodeInt.BeginStartApplication(QuaneVelEnumUserinterfaceType typ, string typinfo, AsyncCallback callback, object state)
         {
             int functionid;
-            if (m_CCDtmListItem != null && typinfo != null && typinfo.StartsWith(CFUNCTIONID) && int.TryParse(typinfo.Substring(CFUNCTIONID.Length), out functionid))
+            if (m_CCDtmListItem != null && typinfo != null && typinfo.StartsWith(GlobalConsts.CUITYPINFO_FUNCTIONIDPREFIX) && int.TryParse(typinfo.Substring(GlobalConsts.CUITYPINFO_FUNCTIONIDPREFIX.Length), out functionid))
             {
                 return Complete(callback, state, () =>
                 {
