@@ -9,7 +9,7 @@ namespace Caltevia.Tests
 {
     public class DtmTests
     {
-        private static Caltevia.Dtm.Caltevia StartNew(TestFrame frame = null)
+        internal static Caltevia.Dtm.Caltevia StartNew(TestFrame frame = null)
         {
             Caltevia.Dtm.Caltevia dtm = new Caltevia.Dtm.Caltevia();
             XmlDocument information = new XmlDocument();

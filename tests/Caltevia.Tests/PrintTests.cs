@@ -13,14 +13,8 @@ namespace Caltevia.Tests
         public void OfflinePrintGivesTheDocumentation()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
-            Caltevia.Dtm.Caltevia dtm = new Caltevia.Dtm.Caltevia();
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(((IDtmInformation)dtm).GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
-            Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
             TestFrame frame = new TestFrame();
-            Assert.True(((IDtm)dtm).Environment("Caltevia1", frame));
-            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
+            Caltevia.Dtm.Caltevia dtm = DtmTests.StartNew(frame);
 
             XmlDocument functions = new XmlDocument();
             functions.LoadXml(((IDtm)dtm).GetFunctions(string.Empty));

@@ -13,8 +13,6 @@ namespace PnioComm.Tests
         public readonly Dictionary<string, IDtm> Children = new Dictionary<string, IDtm>();
         /// <summary>The catalogue's device types (DtmInfo elements) and how the project creates a child of one.</summary>
         public string DtmInfos = string.Empty;
-        public System.Func<string, IDtm> NewChild;
-
         public string GetXmlSchemaPath() => string.Empty;
         public bool LockDataSet(string systemTag) { Events.Enqueue("Lock"); return true; }
         public bool UnlockDataSet(string systemTag) { Events.Enqueue("Unlock"); return true; }
@@ -55,15 +53,7 @@ namespace PnioComm.Tests
         }
 
         public bool ReleaseDtmForSystemTag(string systemTag) { Events.Enqueue("ReleaseDtm " + systemTag); return true; }
-        public string CreateChild(string deviceType, string channelPath)
-        {
-            Events.Enqueue("CreateChild " + deviceType);
-            if (NewChild == null)
-                return null;
-            string tag = "Child" + (Children.Count + 1);
-            Children[tag] = NewChild(deviceType);
-            return tag;
-        }
+        public string CreateChild(string deviceType, string channelPath) { Events.Enqueue("CreateChild " + deviceType); return null; }
         public bool DeleteChild(string systemTag, string channelPath) { Events.Enqueue("DeleteChild " + systemTag); return true; }
     }
 }

@@ -57,7 +57,6 @@ namespace PnioComm.Tests
         public void TopologyScreenStaysDisabledWhenTheLicenceIsRefused()
         {
             ProjectFrame frame = new ProjectFrame { DtmInfos = DeviceDtmInfo };
-            frame.NewChild = deviceType => new ProjectChild();
             PnioComm.Dtm.Dtm dtm = ChannelTests.StartNew(frame);
             Assert.True(((IDtm)dtm).SetCommunication(null), "SetCommunication");
 
@@ -87,30 +86,6 @@ namespace PnioComm.Tests
                 Assert.True(((IDtmActiveXControl)gui).PrepareToRelease());
             }
             Assert.DoesNotContain(frame.Events, e => e.StartsWith("CreateChild"));
-        }
-
-        /// <summary>A child DTM that the project created: it keeps the FDT parameters the frame sets.</summary>
-        internal sealed class ProjectChild : IDtm, IDtmParameter
-        {
-            public string Parameters = "<FDT xmlns=\"x-schema:DTMParameterSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\" xmlns:pnio=\"x-schema:FDTProfinetIOParameterSchema.xml\">"
-                + "<DtmDevice fdt:tag=\"new\"><BusInformation><UserDefinedBus><pnio:DeviceList><pnio:Network nameOfStation=\"\" ipAddress=\"0.0.0.0\"/></pnio:DeviceList></UserDefinedBus></BusInformation></DtmDevice></FDT>";
-
-            public string GetParameters(string parameterPath, string protocolId, string systemTag) => Parameters;
-            public string GetParameters(string parameterPath) => Parameters;
-            public bool SetParameters(string parameterPath, string systemTag, string xmlDocument) { Parameters = xmlDocument; return true; }
-            public bool SetParameters(string parameterPath, string xmlDocument) { Parameters = xmlDocument; return true; }
-            public bool Config(string userInfo) => true;
-            public bool Environment(string systemTag, IFdtContainer container) => true;
-            public string GetFunctions(string operationState) => null;
-            public bool InitNew(string deviceType) => true;
-            public bool InvokeFunctionRequest(string invokeId, string functionCall) => false;
-            public bool PrepareToDelete() => true;
-            public bool PrepareToRelease() => true;
-            public bool PrepareToReleaseCommunication() => true;
-            public bool PrivateDialogEnabled(bool enabled) => true;
-            public bool ReleaseCommunication() => true;
-            public bool SetCommunication(IFdtCommunication communication) => true;
-            public bool SetLanguage(int languageId) => true;
         }
     }
 }

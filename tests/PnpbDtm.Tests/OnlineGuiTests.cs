@@ -42,7 +42,7 @@ namespace PnpbDtm.Tests
             return session;
         }
 
-        private static IEnumerable<Control> AllControls(Control parent)
+        internal static IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control child in parent.Controls)
             {

@@ -100,11 +100,6 @@ namespace PnpbDtm.Tests
             return gui;
         }
 
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
         private string Trace(ProjectFrame frame)
         {
             return string.Join(" | ", frame.Events) + "; device: " + string.Join(" | ", device.Received.Select(m => m.Operation + " " + m.Slot + "/" + m.Index));
@@ -129,7 +124,7 @@ namespace PnpbDtm.Tests
             using (Form form = new Form { Width = 1024, Height = 700 })
             {
                 OpenOnline("Online Parameterization", form, frame);
-                Gui.Online.OnlineGui screen = All(form).OfType<Gui.Online.OnlineGui>().Single();
+                Gui.Online.OnlineGui screen = OnlineGuiTests.AllControls(form).OfType<Gui.Online.OnlineGui>().Single();
                 PrireLin.Frameworks.GUIBase.GuiManager manager = (PrireLin.Frameworks.GUIBase.GuiManager)typeof(PrireLin.Frameworks.GUIBase.BaseControls.BaseForm)
                     .GetField("guiManager", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(screen);
                 Assert.True(WaitFor(() => manager.LicenseState == PrireLin.Frameworks.GUIBase.LicenseState.NotLicensed), "licence state " + manager.LicenseState + ", session " + manager.SessionState);
