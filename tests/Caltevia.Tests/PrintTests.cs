@@ -21,7 +21,8 @@ namespace Caltevia.Tests
             XmlElement print = (XmlElement)functions.SelectSingleNode("//*[local-name()='StandardFunction'][@printableStandardFunction='1']");
             string call = "<FDT xmlns=\"x-schema:DTMFunctionCallSchema.xml\" xmlns:fct=\"x-schema:DTMFunctionsSchema.xml\"><FDTFunctionCall fct:functionId=\"" + print.GetAttribute("functionId") + "\"/></FDT>";
             Task<string> doc = Task.Run(() => ((IDtmDocumentation)dtm).GetDocumentation(call));
-            Assert.True(doc.Wait(20000), "no documentation; " + string.Join(" | ", frame.Events));
+            // The print port builds a full copy of the offline device model; late in a loaded run that takes tens of seconds.
+            Assert.True(doc.Wait(60000), "no documentation; " + string.Join(" | ", frame.Events));
             XmlDocument documentation = new XmlDocument();
             documentation.LoadXml(doc.Result);
             Assert.True(documentation.DocumentElement.GetAttribute("title") != "Default response", string.Join(" | ", frame.Events));

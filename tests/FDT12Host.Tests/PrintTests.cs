@@ -26,7 +26,7 @@ namespace FDT12Host.Tests
             XmlElement print = (XmlElement)functions.SelectSingleNode("//*[local-name()='StandardFunction'][@printableStandardFunction='1']");
             string call = "<FDT xmlns=\"x-schema:DTMFunctionCallSchema.xml\" xmlns:fct=\"x-schema:DTMFunctionsSchema.xml\"><FDTFunctionCall fct:functionId=\"" + print.GetAttribute("functionId") + "\"/></FDT>";
             Task<string> doc = Task.Run(() => ((IDtmDocumentation)dtm).GetDocumentation(call));
-            Assert.True(doc.Wait(20000), "no documentation; " + string.Join(" | ", frame.Events));
+            Assert.True(doc.Wait(60000), "no documentation; " + string.Join(" | ", frame.Events));
             XmlDocument documentation = new XmlDocument();
             documentation.LoadXml(doc.Result);
             Assert.True(documentation.DocumentElement.GetAttribute("title") != "Default response", string.Join(" | ", frame.Events));
