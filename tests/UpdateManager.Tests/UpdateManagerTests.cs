@@ -231,6 +231,7 @@ namespace UpdateManager.Tests
 
             Assert.True(Manager.EndPauseDownload(Manager.BeginPauseDownload(tool, null, null)));
             Assert.Equal(QuaneVelEnumUpdateInfoDownloadState.PauseLoading, tool.DownloadState);
+            Thread.Sleep(300);   // a chunk read before the pause is still written
             float paused = tool.DownloadProgress;
             Assert.InRange(paused, 0.01f, 99f);
             Thread.Sleep(300);
