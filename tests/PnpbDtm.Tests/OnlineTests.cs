@@ -105,12 +105,11 @@ namespace PnpbDtm.Tests
             return string.Join(" | ", frame.Events) + "; device: " + string.Join(" | ", device.Received.Select(m => m.Operation + " " + m.Slot + "/" + m.Index));
         }
 
-        /// <summary>The frame opens a screen of the gateway online: it connects through the parent channel to the device.</summary>
-        private PnpbDtm.Dtm.DtmGui OpenOnline(string function, Form form, ProjectFrame frame)
+        /// <summary>The frame opens the gateway's online screen: it connects through the parent channel to the device.</summary>
+        private void OpenOnline(PnpbDtm.Dtm.Dtm dtm, Form form, ProjectFrame frame)
         {
-            PnpbDtm.Dtm.DtmGui gui = Open(StartGateway(frame), function, form, frame);
+            Open(dtm, "Online Parameterization", form, frame);
             Assert.True(WaitFor(() => device.OpenSessions == 1), "no connection; " + Trace(frame));
-            return gui;
         }
 
         /// <summary>
@@ -123,7 +122,7 @@ namespace PnpbDtm.Tests
             ProjectFrame frame = new ProjectFrame();
             using (Form form = new Form { Width = 1024, Height = 700 })
             {
-                OpenOnline("Online Parameterization", form, frame);
+                OpenOnline(StartGateway(frame), form, frame);
                 Gui.Online.OnlineGui screen = OnlineGuiTests.AllControls(form).OfType<Gui.Online.OnlineGui>().Single();
                 PrireLin.Frameworks.GUIBase.GuiManager manager = (PrireLin.Frameworks.GUIBase.GuiManager)typeof(PrireLin.Frameworks.GUIBase.BaseControls.BaseForm)
                     .GetField("guiManager", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(screen);
@@ -184,8 +183,7 @@ namespace PnpbDtm.Tests
             PnpbDtm.Dtm.Dtm dtm = StartGateway(frame);
             using (Form form = new Form { Width = 1024, Height = 700 })
             {
-                Open(dtm, "Online Parameterization", form, frame);
-                Assert.True(WaitFor(() => device.OpenSessions == 1), "no connection; " + Trace(frame));
+                OpenOnline(dtm, form, frame);
                 IFdtCommunication segment2 = ((IDtmChannel)dtm).GetChannels().Cast<IFdtChannel>().OfType<IFdtCommunication>()
                     .Single(c => ((IFdtChannel)c).GetChannelPath().EndsWith("Segment2"));
                 Assert.True(segment2.ConnectRequest(new ChildEvents(), "1", "036D1499-387B-11D4-86E1-00E0987270B9",
