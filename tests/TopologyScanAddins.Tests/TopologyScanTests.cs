@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Addins.Tests;
@@ -8,13 +10,17 @@ using PWBaseAddin.BaseClasses;
 using PWBaseAddin.TopologyScan.Classes;
 using PWID.Enumerations;
 using PWID.Interfaces;
+using PWTopologyScan.Classes;
+using PWTopologyScan.Controls;
+using IxmeLix.GridControl.Controls.Grid;
 using Xunit;
 
 namespace TopologyScanAddins.Tests
 {
     /// <summary>
     /// The topology scan add-in (022) as the frame loads it: its WinForms scan view opens, and a scan of a
-    /// project without DTMs runs to its end and finds nothing.
+    /// project without DTMs runs to its end and finds nothing; the view's own scan shows the project's nodes
+    /// with their state in its scan tree and a selected node's error log.
     /// </summary>
     public class TopologyScanTests
     {
@@ -65,6 +71,45 @@ namespace TopologyScanAddins.Tests
                 Assert.Empty(root.IssueList);
             }
             view.Dispose();
+        }
+
+        [Fact]
+        public void ScanTreeShowsTheNodesStatesAndASelectedNodesErrorLog()
+        {
+            // a device of the project whose DTM PWDO cannot give: its scan fails with an error log entry
+            Mock<IQuaneVelProjectNode> device = new Mock<IQuaneVelProjectNode>();
+            device.Setup(n => n.Id).Returns("Device1");
+            device.Setup(n => n.NodeTyp).Returns(QuaneVelEnumProjectNodeTyp.Device);
+            device.Setup(n => n.Tagname).Returns("Device1");
+            device.Setup(n => n.DeviceName).Returns("Device");
+            device.Setup(n => n.Parents).Returns(new List<IQuaneVelProjectNode>().AsReadOnly());
+            device.Setup(n => n.Children).Returns(new List<IQuaneVelProjectNode>().AsReadOnly());
+            m_Project.Setup(p => p.Collection).Returns(new List<IQuaneVelProjectNode> { device.Object }.AsReadOnly());
+            UserControl view = m_Host.LoadControl<UserControl>(m_Host.LoadAddin(CADDINID), QuaneVelEnumUserinterfaceType.Userinterface, "FORMSCONTROL", new Mock<IQuaneVelWindow>());
+            using (Form form = new Form())
+            {
+                form.Controls.Add(view);
+                form.Show();
+                ctrlScanTree tree = (ctrlScanTree)view.Controls.Find("ctrlScanTree", true)[0];
+                DataGridControl grid = (DataGridControl)tree.Controls.Find("gridData", true)[0];
+                Assert.Equal(new[] { "Project", "Device1" }, grid.GetSortedRowList<clsNodeItem>().Select(r => r.TAG));
+
+                // Start scans the selected device; when the scan has finished, the tree selects the first node.
+                clsTopologyNode node = grid.GetSortedRowList<clsNodeItem>()[1].Node;
+                tree.SetSelectedNode(node);
+                ((Button)view.Controls.Find("btStart", true)[0]).PerformClick();
+                Stopwatch watch = Stopwatch.StartNew();
+                while (tree.SelectedNode == node && watch.ElapsedMilliseconds < 10000)
+                {
+                    Application.DoEvents();
+                }
+                Assert.Equal(enumTopologyNodeType.Project, tree.SelectedNode?.NodeType);
+                Assert.Equal(new[] { "NotScanned", "InternalError" }, grid.GetSortedRowList<clsNodeItem>().Select(r => r.STATE));
+
+                tree.SetSelectedNode(node);
+                DataGridControl log = (DataGridControl)view.Controls.Find("ctrlErrorLog", true)[0].Controls.Find("gridData", true)[0];
+                Assert.Equal(1, log.RowCount);
+            }
         }
     }
 }

@@ -105,6 +105,8 @@ namespace PWTopologyScan.Controls
 			// 11, matching CIMG_CHANNEL and CIMG_DEVICE.
 			imglstData.Images.Add(DtmIcons.GetIcon(enumDtmIconType.gatewaydtm));
 			imglstData.Images.Add(DtmIcons.GetIcon(enumDtmIconType.configureddevice));
+
+			gridData.FocusedRowChanged += gridData_RowColChange;
 		}
 
 
@@ -135,7 +137,10 @@ namespace PWTopologyScan.Controls
 
 
 			cc = (List<clsNodeItem>)gridData.DataSource;
-
+			// Row 1 is the list's first item; a position past the end appends.
+			cc.Insert(Math.Min(position - 1, cc.Count), new clsNodeItem(node));
+			node.OnScanState += Node_OnScanState;
+			gridData.RefreshDatasource();
 		}
 
 
@@ -182,6 +187,17 @@ namespace PWTopologyScan.Controls
 
 		protected override void OnSetScanEngine()
 		{
+			List<clsTopologyNode> nodes = this.ScanEngine.NodeList;
+
+
+			// The engine's nodes so far, each in the row one past its position, then the nodes
+			// that scans add and remove.
+			for (int i = 0; i < nodes.Count; i++)
+			{
+				AddRowData(nodes[i], i + 1);
+			}
+			this.ScanEngine.OnNodeAdded += ScanEngine_OnNodeAdded;
+			this.ScanEngine.OnNodeRemoved += ScanEngine_OnNodeRemoved;
 		}
 
 
@@ -202,6 +218,14 @@ namespace PWTopologyScan.Controls
 
 		private void gridData_RowColChange(object sender, EventArgs e)
 		{
+			clsTopologyNode node = this.SelectedNode;
+
+
+			// Leaving all rows (as SelectRow does first) selects no node.
+			if (node != null && OnNodeSelected != null)
+			{
+				OnNodeSelected(this, node);
+			}
 		}
 
 
@@ -322,6 +346,7 @@ namespace PWTopologyScan.Controls
 			{
 				return;
 			}
+			gridData.RefreshDatasource();
 		}
 
 
@@ -343,6 +368,23 @@ namespace PWTopologyScan.Controls
 
 		private void DoRemoveNode(clsTopologyNode node)
 		{
+			List<clsNodeItem> cc;
+			int i;
+
+
+			if (this.IsDisposed || this.Disposing)
+			{
+				return;
+			}
+
+			cc = (List<clsNodeItem>)gridData.DataSource;
+			i = cc.FindIndex(item => item.Node == node);
+			if (i >= 0)
+			{
+				node.OnScanState -= Node_OnScanState;
+				cc.RemoveAt(i);
+				gridData.RefreshDatasource();
+			}
 		}
 
 
@@ -375,16 +417,26 @@ namespace PWTopologyScan.Controls
 		{
 			get
 			{
-				return null;
+				clsNodeItem item = gridData.SelectedRow as clsNodeItem;
+				return item != null ? item.Node : null;
 			}
 		}
 
 
 
 
+		/// <summary>
+		/// Selects the node's row and tells OnNodeSelected, also when the row was selected already.
+		/// </summary>
 		public void SetSelectedNode(clsTopologyNode node)
 		{
+			int i = ((List<clsNodeItem>)gridData.DataSource).FindIndex(item => item.Node == node);
 
+
+			if (i >= 0)
+			{
+				gridData.SelectRow(i);
+			}
 		}
 
 		#endregion
