@@ -15,7 +15,7 @@ namespace Addins.Tests
     /// <summary>
     /// The FDI add-in (017) as the frame loads it: its device catalogue entry and the package
     /// list's view model over the idtm stand-in (built into bin/FDT/..., found from bin/ as the
-    /// working folder). The WPF window itself does not run under Mono.
+    /// working folder), and its search. The WPF window itself does not run under Mono.
     /// </summary>
     public class FDIAddinTests
     {
@@ -48,13 +48,7 @@ namespace Addins.Tests
         [Fact]
         public void CatalogueEntryManagesThePackagesThatIdtmHolds()
         {
-            string file = Path.Combine(m_Host.SystemFolder, "Flow.FDIX");
-            using (ZipFile zip = new ZipFile())
-            {
-                zip.AddEntry("fdipackage/catalog.xml", CCATALOG);
-                zip.Save(file);
-            }
-            Assert.Single(clsFDIPackageHelper.FactoryAddFDIPackage(file).AddedDeviceList);
+            AddPackage();
 
             IQuaneVelAddinKernel addin = m_Host.LoadAddin(CADDINID);
             QuaneVelMenuItem item = Assert.Single(AddinHost.GetMenu(addin, QuaneVelEnumMenuTyp.IsInDeviceCatalogue));
@@ -77,6 +71,30 @@ namespace Addins.Tests
             model.CommandCloseUI.Execute(null);
             model.CommandCloseUI.Execute(null);
             m_Action.Verify(a => a.BeginScanDeviceCatalogue(It.IsAny<string>(), It.IsAny<System.Threading.CancellationToken>(), @"CodeWrights\iDTM-FDI QuaneVel", null, null), Times.Once());
+        }
+
+        [Fact]
+        public void SearchShowsThePackagesThatHoldTheSearchText()
+        {
+            AddPackage();
+            FDIPackages model = new FDIPackages((clsPWFDIAddin)m_Host.LoadAddin(CADDINID));
+            model.SearchText = "flow 2";
+            model.SearchItems();
+            Assert.Single(model.PackageList);
+            model.SearchText = "Pressure";
+            model.SearchItems();
+            Assert.Empty(model.PackageList);
+        }
+
+        private void AddPackage()
+        {
+            string file = Path.Combine(m_Host.SystemFolder, "Flow.FDIX");
+            using (ZipFile zip = new ZipFile())
+            {
+                zip.AddEntry("fdipackage/catalog.xml", CCATALOG);
+                zip.Save(file);
+            }
+            Assert.Single(clsFDIPackageHelper.FactoryAddFDIPackage(file).AddedDeviceList);
         }
     }
 }

@@ -29,6 +29,10 @@ namespace PWFDIAddin
     {
         private clsPWFDIAddin m_Addin = null;
         private ObservableCollection<clsFDIPackageItem> m_PackageList = new ObservableCollection<clsFDIPackageItem>();
+        /// <summary>
+        /// All installed packages; PackageList shows those that match the search text.
+        /// </summary>
+        private List<clsFDIPackageItem> m_PackageListAll = new List<clsFDIPackageItem>();
         private clsFDIPackageItem m_selectedItem = null;
 
         /// <summary>
@@ -124,7 +128,7 @@ namespace PWFDIAddin
 
                     // Cleared only after the installed list was read, so a failed read keeps the
                     // old rows. The new items also start unchecked.
-                    m_PackageList.Clear();
+                    m_PackageListAll.Clear();
 
                     foreach (clsFDIPackageDeviceType d in res.DeviceList)
                     {
@@ -141,7 +145,7 @@ namespace PWFDIAddin
                         }
 
                         // Null fields become empty strings so the grid shows blanks.
-                        m_PackageList.Add(new clsFDIPackageItem()
+                        m_PackageListAll.Add(new clsFDIPackageItem()
                         {
                             DefaultPackage = defPkg,
                             PackageLocation = d.PackageLocation ?? "",
@@ -160,7 +164,8 @@ namespace PWFDIAddin
                     }
 
                     // For example, 12 rows give "12 Packages available.".
-                    AdditionalInfo = string.Format("{0} Packages available.", m_PackageList.Count.ToString());
+                    AdditionalInfo = string.Format("{0} Packages available.", m_PackageListAll.Count.ToString());
+                    SearchItems();
                 }
             }
         }
@@ -407,7 +412,9 @@ namespace PWFDIAddin
 
         void ISearch.SearchItems(bool backgroundsearch)
         {
-            //Used if you wish to have a reset in background in some cases;
+            // The search box's searches come from the search helper's thread: the bound list is
+            // filtered on the GUI thread.
+            m_Addin.UIKernel.GUIThreadInvoker.BeginInvoke(new Action(SearchItems));
         }
 
         void ISearch.SetSearchHelper(clsSearchHelper searchhelper)
@@ -417,9 +424,21 @@ namespace PWFDIAddin
             SearchItems();
         }
 
+        /// <summary>
+        /// Shows the packages one of whose shown texts holds the search text, in any case; an
+        /// empty text shows all.
+        /// </summary>
         public void SearchItems()
         {
-                       
+            m_PackageList.Clear();
+            foreach (clsFDIPackageItem item in m_PackageListAll)
+            {
+                string[] texts = { item.DisplayDeviceTypeName, item.ManufacturerName, item.DeviceTypeRevisionList, item.DeviceTypeCommunicationProtocols, item.PackageVersion, item.PackageId };
+                if (texts.Any(text => text != null && text.IndexOf(m_SearchText, StringComparison.OrdinalIgnoreCase) >= 0))
+                {
+                    m_PackageList.Add(item);
+                }
+            }
         }
 
 

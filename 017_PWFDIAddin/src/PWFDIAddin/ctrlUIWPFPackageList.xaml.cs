@@ -46,6 +46,7 @@ namespace PWFDIAddin
             // before it is shown.
             m_ViewModel = new FDIPackages(m_Source);
             this.DataContext = m_ViewModel;
+            ctrlSearch.SetSearchInterface(m_ViewModel);
 
             // OnLanguage reads m_Source, so it must run only after the assignment above.
             OnLanguage();
@@ -60,6 +61,7 @@ namespace PWFDIAddin
             // Closing the dialog triggers the pending catalogue rescan. This throws if
             // OnControlInitialise never ran, because m_ViewModel is then null.
             m_ViewModel.CommandCloseUI_Action();
+            ctrlSearch.SetSearchInterface(null);
             return true;
         }
 
