@@ -26,6 +26,7 @@ namespace PWDCWPF.Controls.States
 
             AddTranslateControl(ctrlSearch);
             AddTranslateControl(gridData);
+            AddTranslateControl(btOK);
         }
         #endregion
         #region Implentation of base class
@@ -48,6 +49,9 @@ namespace PWDCWPF.Controls.States
         #region Dialog events
         private void btOK_Click(object sender, RoutedEventArgs e)
         {
+            // Back to the settings the administration is opened from; leaving the state saves the
+            // check marks as the catalogue's visibility (clsStateDeviceCatalogueAdmin.LeaveState).
+            StateMachine.SetState(enumState.Settings);
         }
 
         private void gridData_PreviewMouseDown(object sender, MouseButtonEventArgs e)
