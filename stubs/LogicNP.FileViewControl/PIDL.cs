@@ -1,8 +1,14 @@
-// Stand-in for LogicNP.FileViewControl (LogicNP FileView): the shell item identifier.
+// Stand-in for LogicNP.FileViewControl (LogicNP FileView) and LogicNP.FolderViewControl (LogicNP
+// FolderView): the shell item identifier. Each library has its own; LogicNP.FolderViewControl.csproj
+// compiles this file into its namespace (FOLDERVIEW).
 using System;
 using System.Runtime.InteropServices;
 
+#if FOLDERVIEW
+namespace LogicNP.FolderViewControl
+#else
 namespace LogicNP.FileViewControl
+#endif
 {
 	/// <summary>
 	/// Identifies a folder, as a shell PIDL does. Here it holds the folder's file system path in
@@ -73,7 +79,7 @@ namespace LogicNP.FileViewControl
 	}
 
 	/// <summary>
-	/// The PIDL helpers of a FileView.
+	/// The PIDL helpers of a FileView or FolderView.
 	/// </summary>
 	public class ShellUtilities
 	{
