@@ -1,13 +1,21 @@
 using System;
 using System.Collections.Generic;
+#if PNPBDTM
+using PnpbDtm.Shared;
+#else
 using Calveto.Dortador.Shared;
+#endif
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Services.Application.DataAccess;
 using PrireLin.Frameworks.GUIBase;
 using PrireLin.Frameworks.GUIBase.DataTypeAdapters;
 
+#if PNPBDTM
+namespace PnpbDtm.Gui.Offline
+#else
 namespace Calveto.Dortador.Gui.Offline
+#endif
 {
     /// <summary>
     /// A <see cref="DataTypeAdapterBase"/> to transfer a list of dtm parameters.
