@@ -20,26 +20,16 @@ namespace PrireLin.Components.ProfinetDMComm
     /// <summary>
     /// Profinet Device Model Communication Master/Server
     /// </summary>
-    public class ProfinetDMCommMasterServer : DMCommMasterServer
+    public class ProfinetDMCommMasterServer
+        : ProtocolDMCommMasterServer<ProfinetTransaction, ProfinetResponse, ProfinetErrorResponse>
     {
-        /// <summary>
-        ///    Profinet Transaction reference
-        /// </summary>
-        protected uint _reference = 1;
-
-        /// <summary>
-        /// Key under which PrepareTransactionTypes stores the transaction class and
-        /// TransactionEntries2DeviceTransactions reads it back; both must use the same key.
-        /// </summary>
-        private const string TypeKey = "type";
-
         /// <summary>
         /// Creates a Profinet Device Model Communication Server
         /// </summary>
         /// <param name="sequenceDomainName">Sequence DomainName</param>
         /// <param name="transactionErrorUI">Transaction error user interaction</param>
         public ProfinetDMCommMasterServer(string sequenceDomainName, ITransactionErrorUserInteraction transactionErrorUI)
-            : base(sequenceDomainName, 1, transactionErrorUI)
+            : base(sequenceDomainName, transactionErrorUI, typeof(PnioRead), typeof(PnioWrite))
         {
         }
 
@@ -82,24 +72,6 @@ namespace PrireLin.Components.ProfinetDMComm
         }
 
         /// <summary>
-        /// Converts the OpenResponseParameters
-        /// </summary>
-        /// <param name="relatedRequestParameters">CoDIA RequestParameters </param>
-        /// <param name="result">CoDIA Result</param>
-        /// <param name="handle">Handle</param>
-        /// <param name="responseParameters">Device Model Communication OpenResponseParameters</param>
-        /// <returns>OpenResponseParameters</returns>
-        public override OpenResponseParameters ConvertOpenResponseParameters(
-             OpenRequestParameters relatedRequestParameters, CoDIAException result, 
-            ConnectionHandle handle, OpenResponseParameters responseParameters)
-        {
-            // Open needs no protocol-specific conversion, so the response parameters are passed
-            // through unchanged.
-            return responseParameters;
-        }
-
-
-        /// <summary>
         /// Converts the DeviceModelCommunication DeviceModelCommunicationCloseRequestParameters
         /// into DeviceModelCommunication CloseRequestParameters
         /// </summary>
@@ -113,197 +85,11 @@ namespace PrireLin.Components.ProfinetDMComm
             return new ProfinetCloseRequestParameters();
         }
 
-        /// <summary>
-        /// Converts the CloseResponseParameters
-        /// </summary>
-        /// <param name="relatedRequestParameters">CoDIA CloseRequestParameters </param>
-        /// <param name="result">CoDIA Result</param>
-        /// <param name="handle">Handle</param>
-        /// <param name="responseParameters">DeviceModelCommunication CloseResponseParameters</param>
-        /// <returns>CloseResponseParameters</returns>
-        public override CloseResponseParameters ConvertCloseResponseParameters(
-            CloseRequestParameters relatedRequestParameters, CoDIAException result, ConnectionHandle handle,
-            CloseResponseParameters responseParameters)
-        {
-            return responseParameters;
-        }
-
-
-        /// <summary>
-        /// Converts the DeviceModelCommunication AbortRequestParameters
-        /// into CoDIA AbortRequestParameters
-        /// </summary>
-        /// <param name="parameters">DeviceModelCommunication AbortRequestParameters</param>
-        /// <returns>CoDIA AbortRequestParameters</returns>
-        public override AbortRequestParameters ConvertAbortRequestParameters(
-            DeviceModelCommunicationAbortRequestParameters parameters)
-        {
-            // Abort parameters are passed through as they are, without a Profinet-specific
-            // wrapper.
-            return parameters;
-        }
-
-
-        /// <summary>
-        /// Converts the AbortResponseParameters
-        /// </summary>
-        /// <param name="relatedRequestParameters">CoDIA AbortRequestParameters </param>
-        /// <param name="result">CoDIA Result</param>
-        /// <param name="handle">Handle</param>
-        /// <param name="responseParameters">DeviceModelCommunication AbortResponseParameters</param>
-        /// <returns>AbortResponseParameters</returns>
-        public override AbortResponseParameters ConvertAbortResponseParameters(
-            AbortRequestParameters relatedRequestParameters, CoDIAException result, ConnectionHandle handle,
-            AbortResponseParameters responseParameters)
-        {
-            return responseParameters;
-        }
-
         #endregion
 
-        /// <summary>
-        /// Depending on the first transaction entry the transaction 
-        /// types are computed
-        /// </summary>
-        /// <param name="t">transaction including request</param>
-        protected override void PrepareTransactionTypes(Transaction t)
+        protected override CoDIAException CreateCommunicationException(ProfinetErrorResponse errorResponse)
         {
-            // A new dictionary is made for every transaction, so types from an earlier preparation
-            // never carry over.
-            t._types = new HybridDictionary();
-
-            // Read is checked first, so a transaction that reports both read and write becomes a
-            // PnioRead. If it is neither, no type is stored and the later lookup by TypeKey finds
-            // nothing.
-            if (t.IsRead)
-            {
-                t._types.Add(TypeKey, typeof (PnioRead));
-            }
-            else if (t.IsWrite)
-            {
-                t._types.Add(TypeKey, typeof (PnioWrite));
-            }
-        }
-
-        /// <summary>
-        /// Converting List of Transaction entries into Device transactions
-        /// </summary>
-        /// <param name="transactions">List of Transaction entries</param>
-        /// <param name="transactionId">Transaction ID</param>
-        /// <returns>List of Device transactions</returns>
-        protected override DeviceTransactionBase[] TransactionEntries2DeviceTransactions(
-            TransactionEntry[] transactions, int transactionId)
-        {
-            // One device transaction per entry, in the same order, so index i of the result
-            // matches index i of the input.
-            DeviceTransactionBase[] devTrans = new DeviceTransactionBase[transactions.Length];
-
-            for (int i = 0; i < transactions.Length; i++)
-            {
-                TransactionEntry te = transactions[i];
-                DbC.Assert(this, te != null, "TransactionEntries2DeviceTransactions: TransactionEntry is null");
-
-                ProfinetTransaction trans = null;
-
-                // This depends on PrepareTransactionTypes having run for this transaction. The
-                // stored type must have a constructor taking (TransactionEntry, uint).
-                System.Type transType = (System.Type) te.Transaction._types[TypeKey];
-
-                try
-                {
-                    // The reference is post-incremented, so every device transaction gets the next
-                    // number and the first one is 1. The increment happens even when construction
-                    // throws. The counter is a uint with no reset, so it wraps to 0 after
-                    // uint.MaxValue. Responses are matched against this value in
-                    // ProcessTransactionResponse.
-                    trans = Activator.CreateInstance(transType, new object[] {te, _reference++}) as ProfinetTransaction;
-                }
-                catch (Exception ex)
-                {
-                    // Constructor failures arrive wrapped by reflection. They are reported through
-                    // DbC rather than rethrown, and trans stays null.
-                    DbC.Fail(this, ex.Message, ex);
-                }
-
-                // All device transactions built from one call share the same request ID, so it
-                // tells you which batch a response belongs to. The per-request reference is what
-                // distinguishes them.
-                trans.RequestId = transactionId;
-                devTrans[i] = trans;
-            }
-
-            return devTrans;
-        }
-
-        /// <summary>
-        /// this is the major method asynchronously called by Application after transaction is completed
-        /// </summary>
-        /// <param name="requestId">request ID the response belongs to</param>
-        /// <param name="transactionResponse">response of the transaction</param>
-        /// <param name="devTrans">device transaction of the request</param>
-        /// <param name="values">read values, null if none</param>
-        /// <returns>result of the transaction</returns>
-        protected override CoDIAException ProcessTransactionResponse(int requestId,
-                                                                     TransactionResponseBase transactionResponse,
-                                                                     DeviceTransactionBase devTrans,
-                                                                     out CoDIAValue[] values)
-        {
-            LogTrace.Trace(this, "ExecuteTransactionResponse");
-            ProfinetResponse profinetResponse = (transactionResponse as ProfinetResponse);
-            ProfinetTransaction profinetTransaction = (devTrans as ProfinetTransaction);
-
-            Log.Debug(this, "Processing ProfinetResponse: " + profinetResponse
-                                + "; matching to ProfinetTransaction: " + profinetTransaction.TransactionRequest);
-            // Responses must arrive in the order the requests were sent. Both the batch ID and the
-            // Profinet reference must match the pending transaction, or the response belongs to a
-            // different request.
-            DbC.Assert(this, (profinetTransaction.RequestId == requestId),
-                       "wrong transaction response order: Got request ID "
-                       + requestId + " instead of " + profinetTransaction.RequestId);
-            DbC.Assert(this,
-                       (profinetTransaction.TransactionRequest.Reference == profinetResponse.Reference),
-                       "wrong reference response order: Got reference " + profinetResponse.Reference
-                       + " instead of " + profinetTransaction.TransactionRequest.Reference);
-
-            LogTrace.Trace(this, "Response for Transaction "
-                                 + profinetTransaction.CommRequest.Transaction.id);
-
-            // Values stay null for writes and for error responses; only a successful read fills
-            // them.
-            values = null;
-
-            // default behaviour: success
-            CoDIAException result = CoDIAException.Success;
-
-            // Exception
-            var exceptionResponse = profinetResponse as ProfinetErrorResponse;
-            // A device error response is turned into a communication error result rather than
-            // thrown, so the caller receives it as the transaction outcome.
-            if (exceptionResponse != null)
-            {
-                result = new ProfinetCommunicationException(exceptionResponse);
-            }
-            else if (profinetTransaction.CommRequest.Direction == TransactionEntry.TransactionDirection.Read)
-            {
-                // ok now get the Handler and process the Response
-                try
-                {
-                    // Parse failures are reported through DbC with both request and response text,
-                    // to make a mismatch between the device data and the parameter layout
-                    // traceable.
-                    values = profinetTransaction.GetResponseValues(profinetResponse);
-                }
-                catch (Exception ex)
-                {
-                    DbC.Fail(this, "Exception while parsing response for request: "
-                                   + profinetTransaction.TransactionRequest
-                                   + "; Response: " + profinetResponse, ex);
-                }
-
-                DbC.Assert(this, (values != null), "no response?");
-            }
-
-            return result;
+            return new ProfinetCommunicationException(errorResponse);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace PrireLin.Components.ObtanorDMComm.Obtanor
     /// <summary>
     /// Base class for all Obtanor transactions.
     /// </summary>
-    public abstract class ObtanorTransaction : DeviceTransactionBase
+    public abstract class ObtanorTransaction : DeviceTransactionBase, IProtocolTransaction<ObtanorResponse>
     {
         private int _requestId;
 

@@ -8,7 +8,7 @@ using BrinoLin.BasicDataTypes;
 
 namespace PrireLin.Components.ProfinetDMComm.Profinet
 {
-    public abstract class ProfinetTransaction : DeviceTransactionBase
+    public abstract class ProfinetTransaction : DeviceTransactionBase, IProtocolTransaction<ProfinetResponse>
     {
 
         #region Properties
