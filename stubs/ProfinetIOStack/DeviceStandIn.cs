@@ -119,6 +119,10 @@ namespace ProfinetIOStack
         catch (SocketException)
         {
         }
+        catch (ObjectDisposedException)
+        {
+          return;
+        }
       }
     }
 
