@@ -184,15 +184,42 @@ namespace PnpbDtm.Tests
             using (Form form = new Form { Width = 1024, Height = 700 })
             {
                 OpenOnline(dtm, form, frame);
-                IFdtCommunication segment2 = ((IDtmChannel)dtm).GetChannels().Cast<IFdtChannel>().OfType<IFdtCommunication>()
-                    .Single(c => ((IFdtChannel)c).GetChannelPath().EndsWith("Segment2"));
-                Assert.True(segment2.ConnectRequest(new ChildEvents(), "1", "036D1499-387B-11D4-86E1-00E0987270B9",
-                    "<FDT xmlns=\"x-schema:FDTObtanorDPV1CommunicationSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><ConnectRequest api=\"0\" busAddress=\"5\"/></FDT>"));
-                Assert.True(WaitFor(() => device.Received.Any(m => m.Operation == PnioOperation.Read && m.Slot == 2 && m.Index == 7)), Trace(frame));
-                PnioMessage request = device.Received.First(m => m.Operation == PnioOperation.Write && m.Slot == 2 && m.Index == 8);
+                PnioMessage request = ConnectChild(dtm, frame);
                 // source 0, unconfirmed write, slot number 1, then the slave's address, slot and index and the answer's maximum length
                 Assert.Equal(new byte[] { 0, 0, 0, 1, 5, 1, 0, 240 }, request.Data);
             }
+        }
+
+        /// <summary>
+        /// A gateway that refuses the communication DTM's keep-alive read (index 0xFBFF, which this device does not hold
+        /// at first): the communication DTM aborts the gateway's connection and tells the gateway (OnAbort); its host goes
+        /// on, so the gateway connects again and a PA child's connect reaches it.
+        /// </summary>
+        [Fact]
+        public void AChildConnectsAfterTheGatewayRefusedTheKeepAlive()
+        {
+            ProjectFrame frame = new ProjectFrame();
+            PnpbDtm.Dtm.Dtm dtm = StartGateway(frame);
+            using (Form form = new Form { Width = 1024, Height = 700 })
+            {
+                OpenOnline(dtm, form, frame);
+                Assert.True(WaitFor(() => device.OpenSessions == 0 && device.Received.Any(m => m.Index == 0xFBFF), 30000), "the keep-alive was not refused; " + Trace(frame));
+                device.SetRecord(0, 0, 1, 0xFBFF, new byte[10]);
+                Assert.True(WaitFor(() => device.OpenSessions == 1), "the gateway did not connect again; " + Trace(frame));
+                ConnectChild(dtm, frame);
+            }
+        }
+
+        /// <summary>A PA child's connect on segment 2 at bus address 5: the gateway's bridge writes its request to index 8 and reads index 7.</summary>
+        private PnioMessage ConnectChild(PnpbDtm.Dtm.Dtm dtm, ProjectFrame frame)
+        {
+            int before = device.Received.Length;
+            IFdtCommunication segment2 = ((IDtmChannel)dtm).GetChannels().Cast<IFdtChannel>().OfType<IFdtCommunication>()
+                .Single(c => ((IFdtChannel)c).GetChannelPath().EndsWith("Segment2"));
+            Assert.True(segment2.ConnectRequest(new ChildEvents(), "1", "036D1499-387B-11D4-86E1-00E0987270B9",
+                "<FDT xmlns=\"x-schema:FDTObtanorDPV1CommunicationSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><ConnectRequest api=\"0\" busAddress=\"5\"/></FDT>"));
+            Assert.True(WaitFor(() => device.Received.Skip(before).Any(m => m.Operation == PnioOperation.Read && m.Slot == 2 && m.Index == 7)), Trace(frame));
+            return device.Received.Skip(before).First(m => m.Operation == PnioOperation.Write && m.Slot == 2 && m.Index == 8);
         }
 
         private sealed class ChildEvents : IFdtCommunicationEvents

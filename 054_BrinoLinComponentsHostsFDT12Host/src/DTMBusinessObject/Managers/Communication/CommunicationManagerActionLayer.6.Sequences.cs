@@ -13,7 +13,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
 	/// </summary>
 	internal partial class CommunicationManagerActionLayer
 	{
+		// The frame's state machine may answer the online state change while the body still runs (before its Yield).
 		[SequenceImplementationFound]
+		[SynchronousExecutionAllowed]
 		private void Sequence_OnOnlineStateChangedRequest_Proxy(SequenceContext context)
 		{
 			object[] parameters = context.SequenceParameters;

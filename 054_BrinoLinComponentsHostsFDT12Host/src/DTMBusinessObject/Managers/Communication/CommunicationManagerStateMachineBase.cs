@@ -118,7 +118,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
                 CoDIASignals.ParentCommunicationPort.CommunicationManagementService.AbortConnection.Request,
                 CoDIASignals.ParentCommunicationPort.CommunicationManagementService.ProtectConnection.Request,
                 CoDIASignals.ParentCommunicationPort.CommunicationManagementService.UnprotectConnection.Request,
-                CoDIASignals.MainPort.CommunicationManagementService.ConnectionAbortedNotification.Request
+                CoDIASignals.MainPort.CommunicationManagementService.ConnectionAbortedNotification
             };
         }
 
@@ -149,7 +149,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
             Add(stateNormalOperation, FDTSignals.IFdtCommunicationEvents.Incoming.OnConnectResponse.Request, null, null, new ActionHandler(OnConnectResponseRequest));
             Add(stateNormalOperation, FDTSignals.IFdtCommunicationEvents.Incoming.OnDisconnectResponse.Request, null, null, new ActionHandler(OnDisconnectResponseRequest));
             Add(stateNormalOperation, FDTSignals.IFdtCommunicationEvents.Incoming.OnTransactionResponse.Request, null, null, new ActionHandler(OnTransactionResponseRequest));
-            Add(stateNormalOperation, FDTSignals.IFdtCommunicationEvents.Incoming.OnAbort.Request, null, null, new ActionHandler(OnAbortRequest));
+            Add(stateNormalOperation, FDTSignals.IFdtCommunicationEvents.Incoming.OnAbort.Request, null, null, new ActionHandler(ConnectionAbortedNotification));
 
             // The child DTMs' requests to this DTM's channels. The actions are named after the call
             // they make: a child's FDT connect opens a connection of the DTM's own communication.
@@ -157,7 +157,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
             Add(stateNormalOperation, FDTSignals.IFdtCommunication.Incoming.DisconnectRequest.Request, null, null, new ActionHandler(CloseConnectionRequest));
             Add(stateNormalOperation, FDTSignals.IFdtCommunication.Incoming.TransactionRequest.Request, null, null, new ActionHandler(ExecuteTransactionsRequest));
             Add(stateNormalOperation, FDTSignals.IFdtCommunication.Incoming.Abort.Request, null, null, new ActionHandler(AbortConnectionRequest));
-            Add(stateNormalOperation, CoDIASignals.MainPort.CommunicationManagementService.ConnectionAbortedNotification.Request, null, null, new ActionHandler(ConnectionAbortedNotification));
+            // A connection of the DTM's own modules that a child holds was aborted (a notification, sent as its
+            // signal without request): the child hears of it through the channel's OnAbort.
+            Add(stateNormalOperation, CoDIASignals.MainPort.CommunicationManagementService.ConnectionAbortedNotification, null, null, new ActionHandler(OnAbortRequest));
 
             // The connection requests of the DTM's own modules: a device or gateway DTM makes the
             // FDT calls (connect, disconnect, transaction, abort) on its parent's channel.
