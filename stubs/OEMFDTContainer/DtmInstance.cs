@@ -170,7 +170,8 @@ namespace OEMFDTContainer.Runtime
         /// <summary>
         /// Hands the DTM the communication of its parent's channel (the node's channel id in the parent's channel
         /// collection); where the parent has none (no communication DTM of the repository serves it), the
-        /// container's Obtanor channel over the configured segment.
+        /// container's Obtanor channel over the configured segment. A DTM at the top of the topology gets null, as a
+        /// frame gives a DTM without parent.
         /// </summary>
         internal void SetParentCommunication()
         {
@@ -179,24 +180,21 @@ namespace OEMFDTContainer.Runtime
             {
                 return;
             }
-            TopologyNode node = this.Project.TopologyNodes.Nodes.ToList().Find(n => n.Id == this.DTMID && !string.IsNullOrEmpty(n.ParentId));
-            if (node == null)
-            {
-                return;
-            }
+            List<TopologyNode> nodes = this.Project.TopologyNodes.Nodes.ToList().FindAll(n => n.Id == this.DTMID);
+            TopologyNode node = nodes.Find(n => !string.IsNullOrEmpty(n.ParentId));
             IFdtCommunication communication = null;
-            DTMListItem parent = this.Project.DTMList.Find(node.ParentId);
+            DTMListItem parent = node == null ? null : this.Project.DTMList.Find(node.ParentId);
             if (parent != null)
             {
                 parent.OpenDTM();
                 communication = parent.FindChannel(node.ChannelId) as IFdtCommunication;
             }
-            if (communication == null && FieldbusSegments.Obtanor != null)
+            if (node != null && communication == null && FieldbusSegments.Obtanor != null)
             {
                 m_OwnChannel = new ObtanorDpv1Channel(string.IsNullOrEmpty(node.ChannelId) ? "DP-1" : node.ChannelId, FieldbusSegments.Obtanor);
                 communication = m_OwnChannel;
             }
-            if (communication != null)
+            if (communication != null || (node == null && nodes.Count > 0))
             {
                 m_CommunicationSet = dtm.SetCommunication(communication);
                 if (!m_CommunicationSet)
