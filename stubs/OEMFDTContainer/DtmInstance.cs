@@ -32,11 +32,37 @@ namespace OEMFDTContainer.Runtime
 
     /// <summary>
     /// The field bus segments the container's own channels reach: a DTM whose parent no communication DTM of the
-    /// repository serves gets the Obtanor DPV1 channel over this segment (set by the run or test; none: no channel).
+    /// repository serves gets the Obtanor DPV1 channel over this segment (the device file's, or set by a test; none: no channel).
     /// </summary>
     public static class FieldbusSegments
     {
+        /// <summary>The setting (an environment variable) that names the device file of a run.</summary>
+        public const string DeviceFileSetting = "QUANEVEL_DEVICE_FILE";
+
         public static IObtanorDpv1Segment Obtanor { get; set; }
+
+        /// <summary>
+        /// Puts the stations of the device file that the setting names on the segments (its Obtanor stations on this
+        /// one, its Profinet stations started on their loopback addresses on the DCP stand-in's), through the device
+        /// stand-ins' reader, found by its name (ObtanorDeviceStandIn builds on this assembly).
+        /// </summary>
+        internal static void StartDeviceFile()
+        {
+            string path = System.Environment.GetEnvironmentVariable(DeviceFileSetting);
+            if (string.IsNullOrEmpty(path))
+            {
+                return;
+            }
+            try
+            {
+                Type.GetType("ObtanorDeviceStandIn.DeviceFile, ObtanorDeviceStandIn", true).GetMethod("Start").Invoke(null, new object[] { path });
+            }
+            catch (Exception ex)
+            {
+                Exception cause = (ex as System.Reflection.TargetInvocationException)?.InnerException ?? ex;
+                throw new Exceptions.RuntimeFrameException("The device file " + path + " (" + DeviceFileSetting + ") could not be read: " + cause.Message, null, cause);
+            }
+        }
     }
 
     internal partial class DTMListItem

@@ -193,6 +193,7 @@ namespace OEMFDTContainer.Runtime
             {
                 throw new Exceptions.RuntimeFrameException("The runtime frame is already started");
             }
+            FieldbusSegments.StartDeviceFile();
             m_Environment = environment;
             this.User = user;
             m_Log = logListener;

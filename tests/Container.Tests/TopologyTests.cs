@@ -1,9 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using System.Xml;
 using Jigfdt.Fdt100;
 using Moq;
+using OEMFDTContainer.Runtime;
 using PWID.EventArgs;
 using PWID.Interfaces;
 using PWID.Intern.Interfaces;
@@ -32,6 +37,24 @@ namespace Container.Tests
         }
 
         /// <summary>
+        /// PWDO started as the kernel starts it (the project's nodes found in nodes) and the catalogue's DTM, PnioComm
+        /// registered here, added at the project's top.
+        /// </summary>
+        private static IQuaneVelProjectNode AddPnioCommAtTheTop(PwdoEnvironment env, Dictionary<string, IQuaneVelProjectNode> nodes)
+        {
+            RegAsm.Registration.Register(typeof(PnioComm.Dtm.Dtm).Assembly, true);
+            PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
+            var project = new Mock<IQuaneVelProject>();
+            project.Setup(p => p.GetProjectNode(It.IsAny<string>())).Returns((string id) => nodes.TryGetValue(id, out var n) ? n : null);
+            env.Kernel.SetupGet(k => k.Project).Returns(project.Object);
+
+            IQuaneVelDeviceInt device = env.StartDevice();
+            IQuaneVelProjectNode node = device.EndCreateNode(device.BeginCreateNode(null, Assert.Single(PwdoEnvironment.ScanCatalogue(device)), false, null, null));
+            nodes[node.Id] = node;
+            return node;
+        }
+
+        /// <summary>
         /// Through PWDO: the PnioComm DTM of a project asks the frame for the children of its channel (none) and for
         /// the catalogue's DTM types, creates a PnpbDtm gateway from them below its channel; the child is started,
         /// stands in the project's topology under the parent's channel and is found back after the project is saved
@@ -45,16 +68,7 @@ namespace Container.Tests
             {
                 try
                 {
-                    RegAsm.Registration.Register(typeof(PnioComm.Dtm.Dtm).Assembly, true);
-                    PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
-                    var project = new Mock<IQuaneVelProject>();
-                    project.Setup(p => p.GetProjectNode(It.IsAny<string>())).Returns((string id) => nodes.TryGetValue(id, out var n) ? n : null);
-                    env.Kernel.SetupGet(k => k.Project).Returns(project.Object);
-
-                    IQuaneVelDeviceInt device = env.StartDevice();
-                    IQuaneVelCatalogueNode catnode = Assert.Single(PwdoEnvironment.ScanCatalogue(device));
-                    IQuaneVelProjectNode node = device.EndCreateNode(device.BeginCreateNode(null, catnode, false, null, null));
-                    nodes[node.Id] = node;
+                    IQuaneVelProjectNode node = AddPnioCommAtTheTop(env, nodes);
                     object parent = DtmOf(node);
                     Assert.IsType<PnioComm.Dtm.Dtm>(parent);
                     IFdtTopology frame = FrameOf(parent);
@@ -100,6 +114,55 @@ namespace Container.Tests
                     RegAsm.Registration.Unregister(typeof(PnpbDtm.Dtm.Dtm).Assembly);
                     RegAsm.Registration.Unregister(typeof(PnioComm.Dtm.Dtm).Assembly);
                 }
+            }
+        }
+
+        /// <summary>
+        /// A run with the device file that the setting names (the example file): PWDO starts the container, which puts
+        /// the file's Profinet gateway on the DCP segment; the PnioComm DTM added at the project's top is given no
+        /// parent communication (SetCommunication(null)) by the container, so its channel takes the frame's scan, and
+        /// the answer, handed by PWDO's container to the node's observer, lists the file's gateway.
+        /// </summary>
+        [Fact]
+        public void CommunicationDtmAtTheTopScansTheStationsOfTheDeviceFile()
+        {
+            var nodes = new Dictionary<string, IQuaneVelProjectNode>();
+            Environment.SetEnvironmentVariable(FieldbusSegments.DeviceFileSetting, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIns.xml"));
+            using (var env = new PwdoEnvironment(false))
+            {
+                try
+                {
+                    IQuaneVelProjectNode node = AddPnioCommAtTheTop(env, nodes);
+                    var answers = new ScanAnswers();
+                    Assert.True(node.EndAddObjectCallbackObserver(node.BeginAddObjectCallbackObserver("1", answers, null, null)));
+                    var channel = (IFdtChannelScan)((IDtmChannel)DtmOf(node)).GetChannels().Cast<object>().First();
+
+                    Assert.True(channel.ScanRequest("7", "<FDT xmlns=\"x-schema:FDTTopologyScanRequestSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><ScanMode scanMode=\"allAddresses\" fdt:busCategory=\"DFC98364-DAB8-493B-BB92-23B3F92FEBCD\"/></FDT>"));
+                    DateTime end = DateTime.Now.AddSeconds(30);
+                    while (answers.Response == null && DateTime.Now < end)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    Assert.Contains("gateway-1", answers.Response);
+                    Assert.Contains("127.0.84.1", answers.Response);
+                }
+                finally
+                {
+                    RegAsm.Registration.Unregister(typeof(PnioComm.Dtm.Dtm).Assembly);
+                    Environment.SetEnvironmentVariable(FieldbusSegments.DeviceFileSetting, null);
+                }
+            }
+        }
+
+        private sealed class ScanAnswers : IDtmScanEvents
+        {
+            public volatile string Response;
+
+            public void OnScanResponse(string invokeId, string response) => Response = response;
+
+            public void OnScanHardwareResponse(string invokeId, string response)
+            {
             }
         }
     }

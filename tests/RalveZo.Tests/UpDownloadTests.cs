@@ -16,7 +16,7 @@ namespace RalveZo.Tests
     /// <summary>
     /// The DTM online: its parent channel is the container's Obtanor DPV1 channel, behind which the device stand-in
     /// holds the device's records (slot and index as the DTM's DeviceCommunication.xml describes them: physical block
-    /// slot 0, AI blocks 1-8, transducer blocks 9-16, index 16 + relative index).
+    /// slot 0, AI blocks 1-8, transducer blocks 9-16, index 16 + relative index), those of the example device file.
     /// </summary>
     public class UpDownloadTests
     {
@@ -37,73 +37,16 @@ namespace RalveZo.Tests
             return false;
         }
 
-        /// <summary>Record lengths of the byte-string parameters (PA profile): the others take 16 bytes.</summary>
-        private static int BytesLength(string parameter)
-        {
-            switch (parameter)
-            {
-                case "MODE_BLK": return 3;
-                case "OUT": case "PRIMARY_VALUE": case "BODY_TEMP": return 5;
-                case "PV_SCALE": case "ALARM_SUM": return 8;
-                case "OUT_SCALE": return 11;
-                case "BATCH": return 10;
-                case "SIMULATE": return 6;
-                case "BLOCK_OBJECT": return 20;
-                case "TAG_DESC": case "DESCRIPTOR": case "DEVICE_MESSAGE": return 32;
-                case "DIAG_EVENT_SWITCH": return 50;
-                case "NE107_STATUS_ARRAY": return 62;
-                default: return 16;
-            }
-        }
-
-        /// <summary>The device's values of its enumerated parameters (PA profile): block mode Auto, degree Celsius, write locking off, ...</summary>
-        private static byte[] Value(string parameter, int length)
-        {
-            switch (parameter)
-            {
-                case "TARGET_MODE": return new byte[] { 8 };
-                case "IDENT_NUMBER_SELECTOR": return new byte[] { 3 };
-                case "BODY_TEMP_UNIT": case "PRIMARY_VALUE_UNIT": return new byte[] { 0x03, 0xE9 };
-                case "LIN_TYPE": return new byte[] { 102 };
-                case "WRITE_LOCKING": return new byte[] { 0x09, 0x99 };   // 2457: writing allowed
-                case "RJ_TYPE": case "FSAFE_TYPE": return new byte[] { 1 };
-                default: return new byte[length];
-            }
-        }
-
         /// <summary>
-        /// A device holding a record (zeros but for the enumerations) for each parameter that the DTM's device communication describes (blocks as
-        /// its slots: physical block 0 with the standard block parameters, AI blocks 1-8, transducer blocks 9-16).
+        /// The RalveZo device of the example device file (DeviceStandIns.xml, the device stand-ins' file form): a record for
+        /// each parameter that the DTM's device communication describes (blocks as its slots: physical block 0 with the
+        /// standard block parameters, AI blocks 1-8, transducer blocks 9-16), at bus address 5.
         /// </summary>
         private static ObtanorDevice NewDevice()
         {
-            var device = new ObtanorDevice(BusAddress);
-            var description = new XmlDocument();
-            description.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(RalveZo.Dtm.RalveZo).Assembly.Location),
-                "DTM_RALVEZO.DTMMain", "Device.D0-TI-Ex8.PA", "Resources", "DeviceCommunication.xml"));
-            var ns = new XmlNamespaceManager(description.NameTable);
-            ns.AddNamespace("d", description.DocumentElement.NamespaceURI);
-            var areas = new[] { new { Area = "PhysicalBlock", First = 0, Last = 0 }, new { Area = "AiFctBlock", First = 1, Last = 8 }, new { Area = "TempTrnsdcrBlock", First = 9, Last = 16 } };
-            foreach (var block in areas)
-            {
-                foreach (string area in new[] { "StdBlock", block.Area })
-                {
-                    foreach (XmlElement transaction in description.SelectNodes("//d:TransactionArea[@name='" + area + "']//d:Transaction", ns))
-                    {
-                        string name = transaction.SelectSingleNode(".//d:Parameter/@name", ns).Value;
-                        string type = ((XmlElement)description.SelectSingleNode("//d:DeviceParameterArea[@name='" + area + "']//d:DeviceParameter[@name='" + name + "']", ns)).GetAttribute("parameterclass");
-                        int length = type == "U8" ? 1 : type == "U16" ? 2 : type == "Bytes" ? BytesLength(name) : 4;
-                        byte index = (byte)(16 + int.Parse(transaction.SelectSingleNode(".//d:Property[@name='indexWithOffsetFromContext']/@value", ns).Value));
-                        for (int slot = block.First; slot <= block.Last; slot++)
-                        {
-                            device.SetRecord((byte)slot, index, Value(name, length));
-                        }
-                    }
-                }
-            }
-            device.SetRecord(0, 16 + 8, Encoding.ASCII.GetBytes("FW 1.02 ".PadRight(16)));   // SOFTWARE_REVISION
-            device.SetRecord(0, 16 + 11, Encoding.ASCII.GetBytes("*D0-TI-Ex8.PA.*".PadRight(16)));   // DEVICE_ID
-            return device;
+            var file = new XmlDocument();
+            file.Load(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIns.xml"));
+            return (ObtanorDevice)DeviceFile.ObtanorStations(file).FindStation(BusAddress);
         }
 
         /// <summary>The frame places the device on its bus: the FDT parameters' bus address.</summary>

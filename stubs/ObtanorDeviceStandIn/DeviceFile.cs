@@ -1,0 +1,143 @@
+// Part of the device stand-ins: the device file of a run, an XML file that names the stations the stand-ins hold.
+// The container stand-in reads the file that its setting names when it starts (FieldbusSegments.StartDeviceFile):
+// the Obtanor DP/PA stations go on the container's Obtanor segment, the Profinet stations are started as Profinet
+// device stand-ins on their loopback addresses and put on the DCP stand-in's segment. Form (numbers decimal or 0x hex;
+// a record's data as hex bytes, padded with zeros to its length if it has one, or as ASCII text, padded with blanks):
+//   <Devices>
+//     <ObtanorStation busAddress="5">
+//       <Record slot="0" index="18" text="TT-101" length="32" />
+//       <Record slot="1-8" index="21" hex="08" />                      (the same record in slots 1 to 8)
+//       <Record slot="0" index="16" length="20" />                     (20 zero bytes)
+//     </ObtanorStation>
+//     <ProfinetStation nameOfStation="gateway-1" ip="127.0.84.1" vendorId="93" deviceId="0x2000" instance="1"
+//                      productType="HD2-GTR-4PA" mac="00-0A-1B-2C-3D-01">
+//       <Value key="Serial" value="GW-0001" />                          (another discovery value of the station)
+//       <Record api="0" slot="0" subslot="1" index="0x1009" hex="00 00 13 88" />
+//     </ProfinetStation>
+//   </Devices>
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Xml;
+using OEMFDTContainer.Runtime;
+using PF.FT.Communication.Pfdcp;
+using ProfinetIOStack;
+
+namespace ObtanorDeviceStandIn
+{
+    /// <summary>The stations of a device file.</summary>
+    public static class DeviceFile
+    {
+        private static string s_Started;
+
+        /// <summary>
+        /// The container's start: the file's Obtanor stations become the container's Obtanor segment, its Profinet
+        /// stations are started and put on the DCP segment; a file already started in this process stays as it is.
+        /// </summary>
+        public static void Start(string path)
+        {
+            lock (typeof(DeviceFile))
+            {
+                if (path == s_Started)
+                {
+                    return;
+                }
+                var file = new XmlDocument();
+                file.Load(path);
+                FieldbusSegments.Obtanor = ObtanorStations(file);
+                foreach (PnioDeviceStation station in ProfinetStations(file))
+                {
+                    PfdcpSegment.Attach(station);
+                }
+                s_Started = path;
+            }
+        }
+
+        /// <summary>The file's Obtanor stations on a segment of their own.</summary>
+        public static ObtanorSegment ObtanorStations(XmlDocument file)
+        {
+            var segment = new ObtanorSegment();
+            foreach (XmlElement element in file.SelectNodes("/Devices/ObtanorStation"))
+            {
+                ObtanorDevice device = segment.Add(new ObtanorDevice((byte)Number(element, "busAddress")));
+                foreach (XmlElement record in element.SelectNodes("Record"))
+                {
+                    string[] slots = record.GetAttribute("slot").Split('-');
+                    for (int slot = Number(slots[0]); slot <= Number(slots[slots.Length - 1]); slot++)
+                    {
+                        device.SetRecord((byte)slot, (byte)Number(record, "index"), Data(record));
+                    }
+                }
+            }
+            return segment;
+        }
+
+        /// <summary>The file's Profinet stations, each a device stand-in started on its loopback address with its records, and their discovery values.</summary>
+        public static List<PnioDeviceStation> ProfinetStations(XmlDocument file)
+        {
+            var stations = new List<PnioDeviceStation>();
+            foreach (XmlElement element in file.SelectNodes("/Devices/ProfinetStation"))
+            {
+                var device = new DeviceStandIn(IPAddress.Parse(element.GetAttribute("ip")))
+                {
+                    VendorId = (ushort)Number(element, "vendorId"),
+                    DeviceId = (ushort)Number(element, "deviceId"),
+                    Instance = (ushort)Number(element, "instance")
+                };
+                foreach (XmlElement record in element.SelectNodes("Record"))
+                {
+                    device.SetRecord((uint)Number(record, "api"), (ushort)Number(record, "slot"), (ushort)Number(record, "subslot"), (ushort)Number(record, "index"), Data(record));
+                }
+                var station = new PnioDeviceStation(device, element.GetAttribute("nameOfStation"), element.GetAttribute("productType"), Hex(element.GetAttribute("mac")));
+                foreach (XmlElement value in element.SelectNodes("Value"))
+                {
+                    station.Values[value.GetAttribute("key")] = value.GetAttribute("value");
+                }
+                stations.Add(station);
+            }
+            return stations;
+        }
+
+        private static int Number(XmlElement element, string name)
+        {
+            if (!element.HasAttribute(name))
+            {
+                throw new FormatException(element.Name + " without " + name);
+            }
+            return Number(element.GetAttribute(name));
+        }
+
+        private static int Number(string text)
+        {
+            text = text.Trim();
+            return text.StartsWith("0x", StringComparison.OrdinalIgnoreCase)
+                ? int.Parse(text.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture)
+                : int.Parse(text, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>A record's data: its hex bytes padded with zeros, or its text in ASCII padded with blanks, to its length if it has one.</summary>
+        private static byte[] Data(XmlElement record)
+        {
+            bool text = record.HasAttribute("text");
+            List<byte> data = (text ? Encoding.ASCII.GetBytes(record.GetAttribute("text")) : Hex(record.GetAttribute("hex"))).ToList();
+            while (record.HasAttribute("length") && data.Count < Number(record, "length"))
+            {
+                data.Add(text ? (byte)' ' : (byte)0);
+            }
+            return data.ToArray();
+        }
+
+        private static byte[] Hex(string hex)
+        {
+            string digits = new string(hex.Where(Uri.IsHexDigit).ToArray());
+            if (digits.Length % 2 != 0)
+            {
+                throw new FormatException("Odd number of hex digits: " + hex);
+            }
+            return Enumerable.Range(0, digits.Length / 2).Select(i => Convert.ToByte(digits.Substring(2 * i, 2), 16)).ToArray();
+        }
+    }
+}
