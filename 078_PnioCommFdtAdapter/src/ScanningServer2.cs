@@ -118,10 +118,30 @@ namespace PnioComm.FdtAdapter
 
 
 		/// <summary>
+		/// Starts the scan body below (in the processed form) as a sequence; the topology service may answer
+		/// its scan response before the body's Yield.
+		/// </summary>
+		protected override void Sequence_ScanRequestRequest(SequenceContext context, int requestId,
+			BrinoLin.Services.Extension.Fdt.Topology.DtmChannel dtmChannel, string invokeId,
+			PrireLin.Services.Extensions.Fdt.Helper.FdtXmlDocument requestXml)
+		{
+			context.ContextInformation.SequenceFunction = Sequence_ScanRequestRequest_Proxy;
+			CoRoutine.ExecuteSequence(context, requestId, dtmChannel, invokeId, requestXml);
+		}
+
+		[SequenceImplementationFound]
+		[SynchronousExecutionAllowed]
+		private void Sequence_ScanRequestRequest_Proxy(SequenceContext context)
+		{
+			object[] p = context.SequenceParameters;
+			Sequence_ScanRequestRequest_Impl(context, (int)p[0], (BrinoLin.Services.Extension.Fdt.Topology.DtmChannel)p[1], (string)p[2], (PrireLin.Services.Extensions.Fdt.Helper.FdtXmlDocument)p[3]);
+		}
+
+		/// <summary>
 		/// Coroutine-style sequence: only position 0 or below runs the scan body, and a negative
 		/// position means the sequence was never started.
 		/// </summary>
-		protected override void Sequence_ScanRequestRequest(SequenceContext context,
+		private void Sequence_ScanRequestRequest_Impl(SequenceContext context,
 			int requestId,
 			BrinoLin.Services.Extension.Fdt.Topology.DtmChannel dtmChannel,
 			string invokeId,

@@ -16,6 +16,9 @@ namespace ProfinetIOStack
     /// <summary>PNIO status "state conflict" (no open session).</summary>
     public static readonly byte[] StateConflictStatus = { 0x80, 0xB5, 0x00 };
 
+    /// <summary>The device stand-ins started in this process and not disposed: the devices of the loopback network.</summary>
+    private static readonly List<DeviceStandIn> _running = new List<DeviceStandIn>();
+
     private readonly Dictionary<string, byte[]> _records = new Dictionary<string, byte[]>();
     private readonly HashSet<ushort> _sessions = new HashSet<ushort>();
     private readonly List<PnioMessage> _received = new List<PnioMessage>();
@@ -48,6 +51,14 @@ namespace ProfinetIOStack
       RpcPort = (ushort)((IPEndPoint)_rpc.Client.LocalEndPoint).Port;
       _wellKnownThread = Start(_wellKnown);
       _rpcThread = Start(_rpc);
+      lock (_running)
+        _running.Add(this);
+    }
+
+    /// <summary>The addresses of the device stand-ins running in this process.</summary>
+    internal static IPAddress[] RunningAddresses
+    {
+      get { lock (_running) return _running.ConvertAll(d => d.Address).ToArray(); }
     }
 
     public IPAddress Address { get; private set; }
@@ -199,6 +210,8 @@ namespace ProfinetIOStack
 
     public void Dispose()
     {
+      lock (_running)
+        _running.Remove(this);
       _stop = true;
       _wellKnown.Close();
       _rpc.Close();

@@ -2,6 +2,7 @@
 // side of acyclic record access. Each call sends one telegram over UDP and waits for its answer,
 // with the caller's retries and timeout.
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -107,6 +108,25 @@ namespace ProfinetIOStack
         Length = (uint)(data ?? new byte[0]).Length,
         Data = data ?? new byte[0]
       }, retries, timeout);
+    }
+
+    /// <summary>
+    /// The devices that answer the endpoint mapper on the network of a local interface. The stack
+    /// finds them by a broadcast; nothing is broadcast here: on a loopback interface each device
+    /// stand-in running in this process is asked by a lookup of its own, another interface has none.
+    /// </summary>
+    public static List<IPAddress> EpmScan(IPAddress localInterface, uint retries, TimeSpan timeout)
+    {
+      List<IPAddress> found = new List<IPAddress>();
+      if (!IPAddress.IsLoopback(localInterface))
+        return found;
+      foreach (IPAddress ip in DeviceStandIn.RunningAddresses)
+      {
+        ushort vendorId, deviceId, instance, port;
+        if (ip.AddressFamily == localInterface.AddressFamily && EpmLookup(ip, retries, timeout, out vendorId, out deviceId, out instance, out port))
+          found.Add(ip);
+      }
+      return found;
     }
 
     /// <summary>

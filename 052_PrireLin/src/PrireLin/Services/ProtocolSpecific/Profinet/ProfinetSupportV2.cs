@@ -61,12 +61,11 @@ namespace PrireLin.Services.ProtocolSpecific.Profinet
     }
 
     /// <summary>
-    /// Devices answering on the network of a local interface. The stack finds them by broadcast;
-    /// the stand-in sends no such traffic, so the list stays empty.
+    /// Devices answering the endpoint mapper on the network of a local interface.
     /// </summary>
     public static List<IPAddress> EpmScanInterface(IPAddress localInterface)
     {
-      return new List<IPAddress>();
+      return PnioClient.EpmScan(localInterface, 1, TimeSpan.FromSeconds(1));
     }
 
     /// <summary>
