@@ -1,39 +1,27 @@
-using System.Threading;
-
 namespace BrinoLin.Infrastructure.Threading
 {
 	/// <summary>
-	/// Counting semaphore without upper limit.
+	/// Counting semaphore without upper limit. It waits on a semaphore handle, not on a monitor:
+	/// several threads wait on one of them (a device application's threads on their queue set), and
+	/// Mono's Environment.Exit hangs while several threads wait on one monitor.
 	/// </summary>
 	public class Semaphore : ISemaphore
 	{
-		private readonly object _syncRoot = new object();
-		private int _count;
+		private readonly System.Threading.Semaphore _semaphore = new System.Threading.Semaphore(0, int.MaxValue);
 
 		public void ProduceOne()
 		{
-			lock (_syncRoot)
-			{
-				_count++;
-				Monitor.Pulse(_syncRoot);
-			}
+			_semaphore.Release();
 		}
 
 		public void WaitConsumeOne()
 		{
-			WaitConsumeOne(Timeout.Infinite);
+			_semaphore.WaitOne();
 		}
 
 		public bool WaitConsumeOne(int millisecondsTimeout)
 		{
-			lock (_syncRoot)
-			{
-				while (_count == 0)
-					if (!Monitor.Wait(_syncRoot, millisecondsTimeout))
-						return false;
-				_count--;
-				return true;
-			}
+			return _semaphore.WaitOne(millisecondsTimeout);
 		}
 	}
 }

@@ -6,36 +6,35 @@ namespace PrireLin.Infrastructure.Threading
 {
     /// <summary>
     /// Counting semaphore for threads that must not run other work while they wait (the companion
-    /// of <see cref="DoEventsSafeMutex"/>): the wait blocks on a monitor only.
+    /// of <see cref="DoEventsSafeMutex"/>): the wait blocks on a semaphore handle only. Not on a
+    /// monitor: the FDT 1.2 host's pool threads all wait on one such semaphore for the process's
+    /// life, and Mono's Environment.Exit hangs while several threads wait on one monitor.
     /// </summary>
     public class DoEventsSafeSemaphore : IDisposable
     {
-        private readonly object _syncRoot = new object();
-        private int _count;
-        private bool _disposed;
+        private readonly Semaphore _semaphore = new Semaphore(0, int.MaxValue);
+        private int _waiting;
+        private volatile bool _disposed;
 
         public void ProduceOne()
         {
-            lock (_syncRoot)
-            {
-                DbC.RequireNotDisposed(this, _disposed);
-                _count++;
-                Monitor.Pulse(_syncRoot);
-            }
+            DbC.RequireNotDisposed(this, _disposed);
+            _semaphore.Release();
         }
 
         public void WaitConsumeOne()
         {
-            lock (_syncRoot)
+            DbC.RequireNotDisposed(this, _disposed);
+            Interlocked.Increment(ref _waiting);
+            try
             {
-                DbC.RequireNotDisposed(this, _disposed);
-                while (_count == 0)
-                {
-                    Monitor.Wait(_syncRoot);
-                    DbC.RequireNotDisposed(this, _disposed);
-                }
-                _count--;
+                _semaphore.WaitOne();
             }
+            finally
+            {
+                Interlocked.Decrement(ref _waiting);
+            }
+            DbC.RequireNotDisposed(this, _disposed);
         }
 
         /// <summary>
@@ -43,10 +42,11 @@ namespace PrireLin.Infrastructure.Threading
         /// </summary>
         public void Dispose()
         {
-            lock (_syncRoot)
+            _disposed = true;
+            int waiting = Volatile.Read(ref _waiting);
+            if (waiting > 0)
             {
-                _disposed = true;
-                Monitor.PulseAll(_syncRoot);
+                _semaphore.Release(waiting);
             }
         }
     }
