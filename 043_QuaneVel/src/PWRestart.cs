@@ -67,10 +67,16 @@ namespace QuaneVel
                     Process p = Process.GetProcessById(pid);
                     p.Kill();
                     // Waits at most 5000 ms after Kill so the new instance does not start while
-                    // the old one is still running.
-                    if (!p.WaitForExit(5000))
+                    // the old one is still running; polled, as Mono's WaitForExit on a process
+                    // that is not our child looks only once.
+                    DateTime end = DateTime.Now.AddMilliseconds(5000);
+                    while (!p.WaitForExit(100))
                     {
-                        throw new InternalException("Process <" + pid + "> did not end.");
+                        if (DateTime.Now >= end)
+                        {
+                            throw new InternalException("Process <" + pid + "> did not end.");
+                        }
+                        System.Threading.Thread.Sleep(100);
                     }
                 }
                 catch (InternalException e)

@@ -37,20 +37,23 @@ namespace PWRestart.Tests
             return app;
         }
 
-        // Under Mono the wait for a process that is not PWRestart's own child looks only once, so
-        // whether PWRestart sees it ended depends on how fast its parent reaps it: this test checks
-        // the ending alone, the next one the start of the application.
+        // The process is a child of a shell that reaps it as soon as it ends, not of PWRestart:
+        // PWRestart waits for its end (Mono's wait for a process that is not its child looks only
+        // once) and then starts the application.
         [Fact]
-        public void EndsTheNamedProcess()
+        public void EndsTheNamedProcess_ThenStartsTheApplication()
         {
-            string app = WriteApplication(out _);
+            string app = WriteApplication(out string marker);
             var psi = new ProcessStartInfo("sh", "-c \"sleep 300 > /dev/null & echo $!; wait\"") { UseShellExecute = false, RedirectStandardOutput = true };
             Process sh = Process.Start(psi);
             int oldId = int.Parse(sh.StandardOutput.ReadLine());
 
-            var (_, output) = Run("-PROCESSID=" + oldId + " -APP=" + app);
+            var (exitCode, output) = Run("-PROCESSID=" + oldId + " -APP=" + app);
 
             Assert.True(sh.WaitForExit(1000), output);
+            Assert.True(exitCode == 0, output);
+            for (int i = 0; i < 50 && !File.Exists(marker); i++) System.Threading.Thread.Sleep(100);
+            Assert.True(File.Exists(marker), output);
         }
 
         [Fact]
