@@ -93,8 +93,8 @@ namespace SOLRIREL
         }
 
         /// <summary>
-        /// A project saved (under its name or a new one) is unchanged and carries the file's name;
-        /// a safety copy ("~$" before the file name) changes neither.
+        /// A project saved (under its name or a new one) is unchanged, its plant too, and carries
+        /// the file's name; a safety copy ("~$" before the file name) changes neither.
         /// </summary>
         private void Database_AfterSave(object sender, QuaneVelEventActionProjectArgs e)
         {
@@ -104,6 +104,7 @@ namespace SOLRIREL
             {
                 ProjectName = e.Name;
                 SetChangeFlag(false);
+                (modGlobalVariables.SOLRIREL.Plant as clsPlant)?.SetChangeFlag(false);
             }
         }
 

@@ -84,6 +84,31 @@ namespace QuaneVel.Tests
         }
 
         [Fact]
+        public void Save_ThenNewProject_AsksNothing()
+        {
+            Installation.RunSta(() =>
+            {
+                string file = Path.Combine(Path.GetTempPath(), "QuaneVel.Tests." + Guid.NewGuid().ToString("N") + ".PW6");
+                try
+                {
+                    Run("", (application, mainWindow) =>
+                    {
+                        Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
+                        AddPlantNodeFromMenu(mainWindow, null);
+                        WaitFor(() => application.SOLRIREL.Plant.Collection.Count == 1);
+                        Assert.True(Installation.CloseMessageBoxes(() => mainWindow.SaveProject(file)));
+                        // a question would be answered with Cancel, which keeps the project
+                        Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject()), "new: " + string.Join(" | ", Installation.Messages));
+                    });
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+            });
+        }
+
+        [Fact]
         public void PlantNodeMenu_AddsUnderTheNode_AndDeleteAsksThenRemoves()
         {
             Installation.RunSta(() =>
