@@ -413,9 +413,7 @@ namespace QuaneVel
 
         public IQuaneVelWindow GetProgressWindow(string id, string invokeid, EventHandler<QuaneVelEventWindowArgs> windowloadedcallback, string title, IQuaneVelDescriptor src)
         {
-            clsNonModalProgressWindow wnd = new clsNonModalProgressWindow(src, title);
-            windowloadedcallback?.Invoke(this, new QuaneVelEventWindowArgs(invokeid, wnd));
-            return wnd;
+            return new frmProgressWindow(id, invokeid, src, title, windowloadedcallback);
         }
 
         public IQuaneVelWindow GetWindowControl(IQuaneVelDescriptor source, QuaneVelEnumUserinterfaceType uityp, string uitypinfo, IQuaneVelControl pwctrl)

@@ -16,7 +16,7 @@ namespace QuaneVel.Tests
     /// </summary>
     public class ProjectTests
     {
-        private static void WaitFor(Func<bool> condition)
+        internal static void WaitFor(Func<bool> condition)
         {
             DateTime end = DateTime.Now.AddSeconds(10);
             while (!condition() && DateTime.Now < end)
@@ -26,7 +26,7 @@ namespace QuaneVel.Tests
             }
         }
 
-        private static void Run(string commandline, Action<clsQuaneVelApplication, frmMain> job)
+        internal static void Run(string commandline, Action<clsQuaneVelApplication, frmMain> job)
         {
             Installation.LogInAs(QuaneVelEnumUserRole.Expert);
             frmMain mainWindow = new frmMain();
