@@ -87,8 +87,8 @@ namespace WELMELOR.Tests
             }
         }
 
-        // A package without manifest is refused by the tool: its exit code becomes the code's
-        // message, and nothing is installed.
+        // A package without manifest is refused by the tool (no deployment path without the
+        // package's id): its exit code becomes the code's message, and nothing is installed.
         [Fact]
         public void PackageTheToolRefusesGivesItsMessage()
         {
@@ -98,7 +98,7 @@ namespace WELMELOR.Tests
                 IQuaneVelDeviceInt device = env.StartDevice();
 
                 string message = Assert.Single(env.Messages);
-                Assert.StartsWith("Failed to install dtm <" + m_Id + ".1.0.0.dtmpkg> Error: ", message);
+                Assert.StartsWith("Failed to install dtm <" + m_Id + ".1.0.0.dtmpkg> Error: Could not determine the DTMs deployment path", message);
                 Assert.False(Directory.Exists(Path.Combine(Fdt3DtmPath, m_Id + ".1.0.0")));
                 Assert.DoesNotContain(PwdoEnvironment.ScanCatalogue(device), n => n.Name == m_Id);
             }

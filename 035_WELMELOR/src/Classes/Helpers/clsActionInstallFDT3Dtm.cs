@@ -380,6 +380,11 @@ namespace WELMELOR.Classes.Helpers
                   string cmd = "\"" + file + "\" " + "-y " + "-nugetsrc:\"" + fdtfolder + "\"";
 
                   int exit_code = SyncExecute(installerfile, cmd);
+                  // Under Mono a negative exit code reads as its low byte (-3 as 253).
+                  if (exit_code > 127 && exit_code < 256)
+                  {
+                      exit_code -= 256;
+                  }
                   string msg = "";
                   // 0 means success. Known negative codes get their own text, and any other code
                   // is reported as unknown; the first failure stops the remaining files.
