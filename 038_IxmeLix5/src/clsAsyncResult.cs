@@ -181,7 +181,11 @@ namespace IxmeLix5
 					actionParameterObserveItem.ActionState = enumActionState.Exception;
 					AsyncResultFactory.SetChangeCount();
 				}
-				PWDebug.ShowException(ex2);
+				// The runtime aborting the thread as the program ends is no fault of the action.
+				if (!(ex2 is ThreadAbortException))
+				{
+					PWDebug.ShowException(ex2);
+				}
 				ProjectData.ClearProjectError();
 			}
 		}

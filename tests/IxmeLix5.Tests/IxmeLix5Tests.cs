@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
+using System.Threading;
+using System.Windows.Forms;
 using IxmeLix5;
 using IxmeLix5.Resources;
 using Xunit;
@@ -16,6 +19,30 @@ namespace IxmeLix5.Tests
             string file = Path.Combine(dir, name);
             File.WriteAllText(file, content);
             return file;
+        }
+
+        // The runtime ends a background action's thread as the program exits (Mono aborts it):
+        // no error box, which would wait for a click that a batch run never gets.
+        [Fact]
+        public void ActionWhoseThreadIsAborted_ShowsNoBox()
+        {
+            ManualResetEventSlim aborted = new ManualResetEventSlim();
+            AsyncResultFactory.StartAction(state =>
+            {
+                try
+                {
+                    Thread.CurrentThread.Abort();
+                }
+                finally
+                {
+                    aborted.Set();
+                }
+            });
+            Assert.True(aborted.Wait(5000));
+            Thread.Sleep(1000);
+            Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName.Contains("MessageBox"));
+            box?.BeginInvoke(new Action(box.Close));
+            Assert.Null(box);
         }
 
         [Fact]
