@@ -264,13 +264,13 @@ public partial class ctrlMonitor : IxmeLix5.ctrlPWBase
 		m_DispFilterTimeStamp = !(Conversion.Val(IxmeLix5.clsRegistry.GetSettingExt("Software\\QuaneVel\\QuaneVel 4.0\\", "Settings\\{F6B6122F-C519-435b-97BB-0A88F5E0FC44}", "DispFilterTimeStamp", "0")) == 0);
 		// Missing dates and times default to the current moment. Only whole seconds are kept, so
 		// entries within the start second but after its zero milliseconds still fall inside the
-		// range.
+		// range; the end takes in its whole second, the milliseconds of its last entry too.
 		DateTime StartDate = DateAndTime.DateValue(IxmeLix5.clsRegistry.GetSettingExt("Software\\QuaneVel\\QuaneVel 4.0\\", "Settings\\{F6B6122F-C519-435b-97BB-0A88F5E0FC44}", "DispStartDate", Strings.FormatDateTime(DateTime.Now, DateFormat.ShortDate)));
 		DateTime StartTime = DateAndTime.TimeValue(IxmeLix5.clsRegistry.GetSettingExt("Software\\QuaneVel\\QuaneVel 4.0\\", "Settings\\{F6B6122F-C519-435b-97BB-0A88F5E0FC44}", "DispStartTime", Strings.FormatDateTime(DateTime.Now, DateFormat.LongTime)));
 		m_DispFilterStartDateTime = new DateTime(StartDate.Year, StartDate.Month, StartDate.Day, StartTime.Hour, StartTime.Minute, StartTime.Second);
 		DateTime EndDate = DateAndTime.DateValue(IxmeLix5.clsRegistry.GetSettingExt("Software\\QuaneVel\\QuaneVel 4.0\\", "Settings\\{F6B6122F-C519-435b-97BB-0A88F5E0FC44}", "DispEndDate", Strings.FormatDateTime(DateTime.Now, DateFormat.ShortDate)));
 		DateTime EndTime = DateAndTime.TimeValue(IxmeLix5.clsRegistry.GetSettingExt("Software\\QuaneVel\\QuaneVel 4.0\\", "Settings\\{F6B6122F-C519-435b-97BB-0A88F5E0FC44}", "DispEndTime", Strings.FormatDateTime(DateTime.Now, DateFormat.LongTime)));
-		m_DispFilterEndDateTime = new DateTime(EndDate.Year, EndDate.Month, EndDate.Day, EndTime.Hour, EndTime.Minute, EndTime.Second);
+		m_DispFilterEndDateTime = new DateTime(EndDate.Year, EndDate.Month, EndDate.Day, EndTime.Hour, EndTime.Minute, EndTime.Second).AddSeconds(1).AddTicks(-1);
 		// The maximum accounted log length defaults to 10000 and is rounded to a whole number.
 		m_RecMaxLogLen = (long)System.Math.Round(Conversion.Val(IxmeLix5.clsRegistry.GetSettingExt("Software\\QuaneVel\\QuaneVel 4.0\\", "Settings\\{F6B6122F-C519-435b-97BB-0A88F5E0FC44}", "RecMaxLogLen", "10000")));
 	}

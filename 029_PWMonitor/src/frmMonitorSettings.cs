@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 
@@ -26,8 +27,9 @@ namespace PWMonitor
 		private readonly TextBox txtRegExMsgText = new TextBox();
 		private readonly NumericUpDown numMaxLogLen = new NumericUpDown { Minimum = 0, Maximum = 100000000, Increment = 1000 };
 		private readonly CheckBox chkTimeStamp = new CheckBox();
-		private readonly DateTimePicker dtpStart = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "G" };
-		private readonly DateTimePicker dtpEnd = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "G" };
+		private static readonly string CPICKERFORMAT = DateTimeFormatInfo.CurrentInfo.ShortDatePattern + " " + DateTimeFormatInfo.CurrentInfo.LongTimePattern;
+		private readonly DateTimePicker dtpStart = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = CPICKERFORMAT };
+		private readonly DateTimePicker dtpEnd = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = CPICKERFORMAT };
 		private IxmeLix5.clsLanguage m_Language;
 		private bool m_DisplayMode;
 
@@ -48,7 +50,7 @@ namespace PWMonitor
 
 		/// <summary>
 		/// Shows the settings of the given mode; starttime and endtime (the span of the stored
-		/// entries) are offered as time range when none is set. True when saved with OK.
+		/// entries) are offered as time range. True when saved with OK.
 		/// </summary>
 		public bool ShowDialog(IxmeLix5.clsLanguage language, bool displaymode, DateTime starttime, DateTime endtime)
 		{
@@ -67,11 +69,6 @@ namespace PWMonitor
 			if (displaymode)
 			{
 				AddRow(chkTimeStamp, "FilterTimeStamp", "Zeitraum filtern", Get(modGlobalConsts.CDISPTIMESTAMP, "0"));
-				if (chkTimeStamp.Checked)
-				{
-					starttime = DateAndTime.DateValue(Get(modGlobalConsts.CDISPSTARTDATE, Strings.FormatDateTime(starttime, DateFormat.ShortDate))).Add(DateAndTime.TimeValue(Get(modGlobalConsts.CDISPSTARTTIME, Strings.FormatDateTime(starttime, DateFormat.LongTime))).TimeOfDay);
-					endtime = DateAndTime.DateValue(Get(modGlobalConsts.CDISPENDDATE, Strings.FormatDateTime(endtime, DateFormat.ShortDate))).Add(DateAndTime.TimeValue(Get(modGlobalConsts.CDISPENDTIME, Strings.FormatDateTime(endtime, DateFormat.LongTime))).TimeOfDay);
-				}
 				dtpStart.Value = ClampDate(starttime);
 				dtpEnd.Value = ClampDate(endtime < starttime ? starttime : endtime);
 				AddRow(dtpStart, "StartTime", "Von", null);

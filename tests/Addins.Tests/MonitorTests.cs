@@ -139,6 +139,27 @@ namespace Addins.Tests
             Assert.Equal(new[] { "trace" }, ShownTexts());
         }
 
+        // The time range is kept in whole seconds, as the settings dialog stores it: its end takes
+        // in the entries of its last second.
+        [Fact]
+        public void DisplayModeTimeRangeKeepsTheEntriesOfItsLastSecond()
+        {
+            OpenMonitor();
+            Log(QuaneVelEnumLogTyp.ToolInformation, "first");
+            Log(QuaneVelEnumLogTyp.ToolInformation, "last");
+            DataGridControl grid = (DataGridControl)Member("gridData");
+            object last = grid.GetSortedRowList<object>().Last();
+            DateTime end = (DateTime)last.GetType().GetProperty("TimeStamp").GetValue(last);
+            SetSetting("DispFilterTimeStamp", "1");
+            SetSetting("DispStartDate", end.AddMinutes(-1).ToShortDateString());
+            SetSetting("DispStartTime", end.AddMinutes(-1).ToLongTimeString());
+            SetSetting("DispEndDate", end.ToShortDateString());
+            SetSetting("DispEndTime", end.ToLongTimeString());
+            m_Monitor.GetType().GetMethod("GetMonitorSettings", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_Monitor, null);
+            ((RadioButton)Member("rdModeShow")).Checked = true;
+            Assert.Equal(new[] { "first", "last" }, ShownTexts());
+        }
+
         [Fact]
         public void RecordingDropsTheOldestEntriesBeyondTheMaximumLogLength()
         {
