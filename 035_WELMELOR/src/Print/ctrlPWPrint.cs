@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Text;
 using System.Windows.Forms;
 using IxmeLix5;
 using PWID.Enumerations;
@@ -11,8 +12,9 @@ namespace QuaneVel.Print
     /// <summary>
     /// The frame's print window (built with PWDO, whose project nodes open it for a DTM's print
     /// request; the frame's window loads the same control for GenericPrint): it shows the print stream of its source project node
-    /// (IQuaneVelProjectNode.BeginGetPrintStream with the window's UI type and type info) and
-    /// prints it on the default printer.
+    /// (IQuaneVelProjectNode.BeginGetPrintStream with the window's UI type and type info), or for
+    /// the kernel as source (Print project) the project's name and each node's tag name and print
+    /// stream, and prints it on the default printer.
     /// </summary>
     public class ctrlPWPrint : ctrlPWBase
     {
@@ -50,18 +52,34 @@ namespace QuaneVel.Print
 
         protected override bool OnInitialized()
         {
-            IQuaneVelProjectNode node = (m_Source ?? Source) as IQuaneVelProjectNode;
-            if (node != null)
+            IQuaneVelDescriptor source = m_Source ?? Source;
+            QuaneVelEnumUserinterfaceType typ = m_Source != null ? m_Typ : UiTyp;
+            string typinfo = m_Source != null ? m_TypInfo : UiTypInfo;
+            if (source is IQuaneVelProjectNode node)
             {
-                IAsyncResult result = node.BeginGetPrintStream(clsGuid.GetGuid(false), m_Source != null ? m_Typ : UiTyp, m_Source != null ? m_TypInfo : UiTypInfo, null, null);
-                if (result != null)
+                m_Text.Text = GetPrintStream(node, typ, typinfo);
+            }
+            else if (source is IQuaneVelKernel kernel)
+            {
+                StringBuilder text = new StringBuilder(kernel.Project.Name).AppendLine();
+                foreach (IQuaneVelProjectNode projectnode in kernel.Project.Collection)
                 {
-                    m_Text.Text = node.EndGetPrintStream(result) ?? "";
+                    text.AppendLine().AppendLine(projectnode.Tagname).AppendLine(GetPrintStream(projectnode, typ, typinfo));
                 }
+                m_Text.Text = text.ToString();
             }
             return base.OnInitialized();
         }
 
+        private static string GetPrintStream(IQuaneVelProjectNode node, QuaneVelEnumUserinterfaceType typ, string typinfo)
+        {
+            IAsyncResult result = node.BeginGetPrintStream(clsGuid.GetGuid(false), typ, typinfo, null, null);
+            return result != null ? node.EndGetPrintStream(result) ?? "" : "";
+        }
+
+        /// <summary>
+        /// A failed print (no printer, ...) is shown.
+        /// </summary>
         private void PrintStream()
         {
             m_PrintLines = m_Text.Lines;
@@ -69,7 +87,14 @@ namespace QuaneVel.Print
             using (PrintDocument document = new PrintDocument())
             {
                 document.PrintPage += Document_PrintPage;
-                document.Print();
+                try
+                {
+                    document.Print();
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, ex.Message, m_Print.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 
