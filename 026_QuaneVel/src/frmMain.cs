@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using QuaneVel.Interfaces;
 using PWID.Classes;
@@ -29,6 +31,7 @@ namespace QuaneVel
         private readonly ToolStripStatusLabel lblStatus = new ToolStripStatusLabel();
         private readonly ToolStripProgressBar prgStatus = new ToolStripProgressBar { Visible = false };
         private readonly ToolStripMenuItem mnuAddins = new ToolStripMenuItem("Add-ins");
+        private readonly List<ToolStripItem> m_SaveItems = new List<ToolStripItem>();
         private string m_ProjectFile = "";
 
         public frmMain()
@@ -41,11 +44,11 @@ namespace QuaneVel
             ToolStripMenuItem file = new ToolStripMenuItem("File");
             file.DropDownItems.Add("New project", null, (s, e) => NewProject());
             file.DropDownItems.Add("Open project...", null, (s, e) => OpenProject(false));
-            file.DropDownItems.Add("Save project", null, (s, e) => SaveProject(m_ProjectFile));
-            file.DropDownItems.Add("Save project as...", null, (s, e) => SaveProject(""));
+            m_SaveItems.Add(file.DropDownItems.Add("Save project", null, (s, e) => SaveProject(m_ProjectFile)));
+            m_SaveItems.Add(file.DropDownItems.Add("Save project as...", null, (s, e) => SaveProject("")));
             file.DropDownItems.Add(new ToolStripSeparator());
             file.DropDownItems.Add("Open template...", null, (s, e) => OpenProject(true));
-            file.DropDownItems.Add("Save as template...", null, (s, e) => SaveTemplate());
+            m_SaveItems.Add(file.DropDownItems.Add("Save as template...", null, (s, e) => SaveTemplate()));
             file.DropDownItems.Add(new ToolStripSeparator());
             file.DropDownItems.Add("Print project", null, (s, e) => modUseCase.PrintProject());
             file.DropDownItems.Add("Exit", null, (s, e) => Close());
@@ -73,6 +76,17 @@ namespace QuaneVel
                     menu.Show(tvPlant, e.Location);
                 }
             };
+            tvPlant.BeforeLabelEdit += (s, e) => e.CancelEdit = !CanChange;
+            tvPlant.AfterLabelEdit += (s, e) => { if (e.Label != null && e.Node.Tag is IQuaneVelPlantNode n) { n.BeginSetCaption(clsGuid.GetGuid(), e.Label, null, null); } };
+            tvProject.MouseUp += (s, e) =>
+            {
+                if (e.Button == MouseButtons.Right && tvProject.GetNodeAt(e.Location) == null)
+                {
+                    ContextMenuStrip menu = new ContextMenuStrip();
+                    FillProjectMenu(menu.Items);
+                    menu.Show(tvProject, e.Location);
+                }
+            };
             tvProject.NodeMouseDoubleClick += (s, e) => { if (e.Node.Tag is IQuaneVelProjectNode n) { modUseCase.ShowDeviceEditWindow(n); } };
             stsMain.Items.Add(lblStatus);
             stsMain.Items.Add(prgStatus);
@@ -97,8 +111,16 @@ namespace QuaneVel
             kernel.Plant.AddPlantNodeEvent += (s, e) => RefreshViews();
             kernel.Plant.RemovePlantNodeEvent += (s, e) => RefreshViews();
             kernel.Plant.ChangedEvent += (s, e) => RefreshViews();
+            m_SaveItems.ForEach(i => i.Enabled = CanChange);
+            tvPlant.LabelEdit = CanChange;
             RefreshViews();
         }
+
+        /// <summary>
+        /// The kernel keeps no change of a role below Service (it neither saves nor asks on
+        /// unload), so the entries that save or change the project need Service.
+        /// </summary>
+        private static bool CanChange => clsQuaneVelApplication.CurrentQuaneVelApplication?.UserRoleFlag(QuaneVelEnumUserRole.Service) ?? false;
 
         /// <summary>
         /// The project file named on the command line (or by a later save/open), shown in the title.
@@ -182,6 +204,7 @@ namespace QuaneVel
                 if (e.Node.Tag is IQuaneVelProjectNode prj)
                 {
                     FillNodeMenu(menu.Items, prj);
+                    AddAddinMenus(menu.Items, QuaneVelEnumMenuTyp.Project, prj);
                 }
                 else if (e.Node.Tag is IQuaneVelPlantNode plant)
                 {
@@ -220,7 +243,10 @@ namespace QuaneVel
             {
                 return;
             }
-            items.Add(new ToolStripSeparator());
+            if (items.Count > 0)
+            {
+                items.Add(new ToolStripSeparator());
+            }
             foreach (QuaneVelMenuItem item in menu)
             {
                 QuaneVelMenuItem menuitem = item;
@@ -245,29 +271,59 @@ namespace QuaneVel
         /// </summary>
         internal void FillPlantMenu(ToolStripItemCollection items, IQuaneVelPlantNode node)
         {
-            items.Add("Add plant node", null, (s, e) => modUseCase.AddPlantNode(node));
+            items.Add("Add plant node", null, (s, e) => modUseCase.AddPlantNode(node)).Enabled = CanChange;
             if (node == null)
             {
                 return;
             }
-            items.Add("Delete", null, (s, e) => modUseCase.DeletePlantNode(node, true));
-            items.Add("Add icon...", null, (s, e) => modUseCase.AddPlantIcon(node));
-            items.Add("Delete icon", null, (s, e) => modUseCase.DeletePlantIcon(node, true));
+            items.Add("Rename", null, (s, e) => tvPlant.Nodes.Find(node.Id, true).FirstOrDefault()?.BeginEdit()).Enabled = CanChange;
+            items.Add("Delete", null, (s, e) => modUseCase.DeletePlantNode(node, true)).Enabled = CanChange;
+            items.Add("Add icon...", null, (s, e) => modUseCase.AddPlantIcon(node)).Enabled = CanChange;
+            items.Add("Delete icon", null, (s, e) => modUseCase.DeletePlantIcon(node, true)).Enabled = CanChange;
             items.Add("Connect devices", null, (s, e) => modUseCase.ConnectPlantDevices(node));
             items.Add("Disconnect devices", null, (s, e) => modUseCase.DisconnectPlantDevices(node));
             items.Add("Upload devices", null, (s, e) => modUseCase.UploadPlantDevices(node));
             items.Add("Download devices", null, (s, e) => modUseCase.DownloadPlantDevices(node));
         }
 
-        private void FillAddinMenu()
+        /// <summary>
+        /// The Add-ins menu: each add-in that has entries for the Extras menu, with them.
+        /// </summary>
+        internal void FillAddinMenu()
         {
             mnuAddins.DropDownItems.Clear();
             foreach (IQuaneVelAddinKernel addin in modGlobalVariables.PWPO.AddinCollection)
             {
                 ToolStripMenuItem sub = new ToolStripMenuItem((addin as IQuaneVelInfomation)?.Name ?? addin.Id);
                 AddMenuItems(sub.DropDownItems, modUseCase.GetAddinMenu(addin, QuaneVelEnumMenuTyp.ID_MENU_EXTRAS, SelectedProjectNode), SelectedProjectNode, addin);
-                mnuAddins.DropDownItems.Add(sub);
+                if (sub.DropDownItems.Count > 0)
+                {
+                    mnuAddins.DropDownItems.Add(sub);
+                }
             }
+        }
+
+        /// <summary>
+        /// Every add-in's entries of a menu type (each opening its user interface) after items.
+        /// </summary>
+        internal void AddAddinMenus(ToolStripItemCollection items, QuaneVelEnumMenuTyp typ, IQuaneVelProjectNode node)
+        {
+            foreach (IQuaneVelAddinKernel addin in modGlobalVariables.PWPO.AddinCollection)
+            {
+                AddMenuItems(items, modUseCase.GetAddinMenu(addin, typ, node), node, addin);
+            }
+        }
+
+        /// <summary>
+        /// The project tree's menu outside its nodes: a device at the project's top, the add-ins'
+        /// entries for the whole project, its start and the base tree view.
+        /// </summary>
+        internal void FillProjectMenu(ToolStripItemCollection items)
+        {
+            FillNodeMenu(items, null);
+            AddAddinMenus(items, QuaneVelEnumMenuTyp.Project, null);
+            AddAddinMenus(items, QuaneVelEnumMenuTyp.StartProject, null);
+            AddAddinMenus(items, QuaneVelEnumMenuTyp.BaseTreeView, null);
         }
 
         internal void AddDevice(IQuaneVelProjectNode parent)
@@ -427,12 +483,17 @@ namespace QuaneVel
         }
 
         /// <summary>
-        /// Windows open modally over the main window (frmUiWindow shows no other kind); the result
-        /// completes with the window's id once its handle exists.
+        /// A window of a non-modal display type (Window, NotModalVisible) opens beside the main
+        /// window, any other modally over it; the result completes with the window's id once its
+        /// handle exists.
         /// </summary>
         public IQuaneVelWindow ShowWindow(AsyncResult<string> result, string invokeid, IQuaneVelDescriptor src, QuaneVelEnumUserinterfaceType typ, string typinfo, IQuaneVelControl ctrl)
         {
-            frmUiWindow wnd = new frmUiWindow(clsGuid.GetGuid(), invokeid, false, src, typ, typinfo, null, ctrl, true, result);
+            QuaneVelEnumWindowDisplayTyp display = QuaneVelEnumWindowDisplayTyp.Standard;
+            bool supported = false;
+            modUseCase.GetUserInterfaceProgId(src, typ, typinfo, ref display, ref supported);
+            bool modal = display != QuaneVelEnumWindowDisplayTyp.Window && display != QuaneVelEnumWindowDisplayTyp.NotModalVisible;
+            frmUiWindow wnd = new frmUiWindow(clsGuid.GetGuid(), invokeid, false, src, typ, typinfo, null, ctrl, modal, result);
             modGlobalVariables.PWPO.BeginInvoke(new Action(() => wnd.ShowDialog(this)));
             return wnd;
         }
@@ -448,6 +509,11 @@ namespace QuaneVel
 
         public enumMsgBoxResult MessageBox(string text, enumMsgBoxButtons buttons)
         {
+            // Shown on the GUI thread (a kernel worker asks while the GUI thread shows progress).
+            if (modGlobalVariables.PWPO != null && modGlobalVariables.PWPO.InvokeRequired)
+            {
+                return (enumMsgBoxResult)modGlobalVariables.PWPO.Invoke(new Func<string, enumMsgBoxButtons, enumMsgBoxResult>(MessageBox), text, buttons);
+            }
             MessageBoxButtons style;
             switch (buttons)
             {
@@ -480,6 +546,10 @@ namespace QuaneVel
 
         public QuaneVelEnumMessageReturn ShowParameterChangedDialog()
         {
+            if (modGlobalVariables.PWPO != null && modGlobalVariables.PWPO.InvokeRequired)
+            {
+                return (QuaneVelEnumMessageReturn)modGlobalVariables.PWPO.Invoke(new Func<QuaneVelEnumMessageReturn>(ShowParameterChangedDialog));
+            }
             switch (System.Windows.Forms.MessageBox.Show(this, "The project has been changed. Save the changes?", PWVersion.CPRODUCT, MessageBoxButtons.YesNoCancel))
             {
                 case DialogResult.Yes: return QuaneVelEnumMessageReturn.Yes;
@@ -563,6 +633,14 @@ namespace QuaneVel
                     {
                         list.Items.Add(new ListViewItem(new[] { node.Name, node.Vendor, node.DeviceTypeVersion }) { Tag = node });
                     }
+                }
+                ToolStripMenuItem admin = new ToolStripMenuItem("Catalogue");
+                AddAddinMenus(admin.DropDownItems, QuaneVelEnumMenuTyp.AdminDevicesCatalog, null);
+                if (admin.DropDownItems.Count > 0)
+                {
+                    MenuStrip strip = new MenuStrip();
+                    strip.Items.Add(admin);
+                    dlg.Controls.Add(strip);
                 }
                 Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
                 Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };

@@ -71,7 +71,14 @@ namespace QuaneVel
                 MaximizeBox = sizable;
                 MinimizeBox = false;
 
-                ((System.Windows.Forms.Form)this).ShowDialog(parent);
+                if (m_ModalWindow)
+                {
+                    ((System.Windows.Forms.Form)this).ShowDialog(parent);
+                }
+                else
+                {
+                    ((System.Windows.Forms.Form)this).Show(parent);
+                }
             }
 
             return functionReturnValue;
@@ -105,7 +112,8 @@ namespace QuaneVel
             }
             else
             {
-                throw new Exception("Non modal show window not supported");
+                base.ShowWindow();
+                Activate();
             }
 
             if (m_PWCtrl is IQuaneVelControl1)

@@ -15,6 +15,7 @@ namespace QuaneVel.Tests
     /// installation creates. Also closes the message boxes that the program opens, keeping their
     /// texts. The tests start the program in sandbox mode (/SANDBOX=&lt;id&gt;): a single-instance
     /// mutex of its own for each start, and no options written to the user's registry.
+    /// Ensure also lets the next start set up IxmeLix5's shared variables as a new process does.
     /// Ensure leaves PWUA as shipped (its log-in refuses a start without the installer's install
     /// key); LogInAs points PWUA in this registry at the test's own TestUserAuthentication.
     /// </summary>
@@ -28,9 +29,15 @@ namespace QuaneVel.Tests
         private static object s_ShippedPwuaObject;
         internal static string RepoRoot;
         internal static readonly List<string> Messages = new List<string>();
+        // the texts of the message boxes that another thread than CloseMessageBoxes' own showed
+        internal static readonly List<string> MessagesOffTheGuiThread = new List<string>();
 
         internal static void Ensure()
         {
+            // Each start begins as in a process of its own: the kernel sets up IxmeLix5's shared
+            // variables (GUI invoker, tracing into its log and error handler) again, which
+            // SharedVariables does only once a process.
+            typeof(IxmeLix5.SharedVariables).GetField("m_Initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             if (s_Done)
             {
                 SetPwua(s_ShippedPwuaPath, s_ShippedPwuaObject);
@@ -118,6 +125,10 @@ namespace QuaneVel.Tests
                         {
                             FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                             Messages.Add(text == null ? form.Text : (string)text.GetValue(form));
+                            if (form.InvokeRequired)
+                            {
+                                MessagesOffTheGuiThread.Add(Messages[Messages.Count - 1]);
+                            }
                             form.DialogResult = answer;
                         }
                     }

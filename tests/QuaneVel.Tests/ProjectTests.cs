@@ -26,9 +26,9 @@ namespace QuaneVel.Tests
             }
         }
 
-        internal static void Run(string commandline, Action<clsQuaneVelApplication, frmMain> job)
+        internal static void Run(string commandline, Action<clsQuaneVelApplication, frmMain> job, QuaneVelEnumUserRole role = QuaneVelEnumUserRole.Expert)
         {
-            Installation.LogInAs(QuaneVelEnumUserRole.Expert);
+            Installation.LogInAs(role);
             frmMain mainWindow = new frmMain();
             clsQuaneVelApplication application = new clsQuaneVelApplication(mainWindow);
             try
@@ -43,7 +43,7 @@ namespace QuaneVel.Tests
             }
         }
 
-        private static void AddPlantNodeFromMenu(frmMain mainWindow, IQuaneVelPlantNode parent)
+        internal static void AddPlantNodeFromMenu(frmMain mainWindow, IQuaneVelPlantNode parent)
         {
             ContextMenuStrip menu = new ContextMenuStrip();
             mainWindow.FillPlantMenu(menu.Items, parent);
