@@ -36,14 +36,14 @@ namespace PWUpdateManager
         protected override void SetMenu(List<QuaneVelMenuItem> menu, QuaneVelEnumMenuTyp typ,
             IQuaneVelProjectNode node)
         {
-            // The entry opens the main window (the WPF or the WinForms control); it goes to Extras,
-            // and without WPF to the base tree view too; neither is offered when the kernel has no
-            // update manager.
+            // The same menu entry goes to Extras when the WPF UI is supported and to the base tree
+            // view otherwise, so it appears in exactly one place; neither is offered when the
+            // kernel has no update manager.
             switch (typ)
             {
                 case QuaneVelEnumMenuTyp.Extras:
                 {
-                    if (UIKernel.QuaneVelKernel.UpdateManager != null)
+                    if (WPFControlUISupported && UIKernel.QuaneVelKernel.UpdateManager != null)
                     {
                         menu.Add(new QuaneVelMenuItem(true, "Update Service State", false, true, null, null, QuaneVelEnumUserinterfaceType.MainWindow));
                     }
