@@ -58,8 +58,10 @@ namespace QuaneVel
             ToolStripMenuItem help = new ToolStripMenuItem("Help");
             help.DropDownItems.Add("Help", null, (s, e) => clsHelp.ShowHelp());
             help.DropDownItems.Add("About", null, (s, e) => ShowAbout());
+            ToolStripMenuItem extras = new ToolStripMenuItem("Extras");
+            extras.DropDownItems.Add("Options", null, (s, e) => ShowOptions());
             mnuAddins.DropDownOpening += (s, e) => FillAddinMenu();
-            mnuMain.Items.AddRange(new ToolStripItem[] { file, device, mnuAddins, help });
+            mnuMain.Items.AddRange(new ToolStripItem[] { file, device, extras, mnuAddins, help });
 
             tabViews.TabPages.Add(new TabPage("Project") { Name = GlobalConsts.CCLASSID_WND_PROJECT });
             tabViews.TabPages.Add(new TabPage("Plant"));
@@ -424,6 +426,30 @@ namespace QuaneVel
         private void ShowAbout()
         {
             System.Windows.Forms.MessageBox.Show(this, PWVersion.CPRODUCT + " " + PWVersion.CVERSION + "\r\n" + PWVersion.CCOPYRIGHT, "About");
+        }
+
+        /// <summary>
+        /// Extras > Options: the Options page of each loaded component (the kernel, its project
+        /// database and user authentication) and add-in that answers that user-interface type, each
+        /// in a frame window (ShowWindow); the pages' own buttons keep or drop a change. A component
+        /// whose answer fails (017's names a WPF type, which Mono lacks) offers no page.
+        /// </summary>
+        private void ShowOptions()
+        {
+            foreach (IQuaneVelDescriptor component in new IQuaneVelDescriptor[] { modGlobalVariables.SOLRIREL, modGlobalVariables.PWDB, modGlobalVariables.PWUA }.Concat(modGlobalVariables.PWPO.AddinCollection))
+            {
+                try
+                {
+                    if (component != null && modUseCase.GetUserInterfaceProgId(component, QuaneVelEnumUserinterfaceType.Options, "") != "")
+                    {
+                        modGlobalVariables.PWPOUiKernel.BeginShowWindow(clsGuid.GetGuid(), component, QuaneVelEnumUserinterfaceType.Options, "", null, null);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    PWDebug.ShowData(1, "Options of " + component.Id + ": " + ex.Message);
+                }
+            }
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)

@@ -110,6 +110,23 @@ namespace QuaneVel.Tests
             });
         }
 
+        // Extras > Options shows the Options page of each component that answers it: the
+        // topology scan's scan options.
+        [Fact]
+        public void ExtrasOptions_ShowsTheComponentsOptionsPages()
+        {
+            Installation.RunSta(() =>
+            {
+                ProjectTests.Run("", (application, mainWindow) =>
+                {
+                    ToolStripItemCollection extras = ((ToolStripMenuItem)Item(mainWindow.MainMenuStrip.Items, "Extras")).DropDownItems;
+                    string control = null;
+                    Assert.True(OpenWindow(Item(extras, "Options").PerformClick, window => control = window.Controls[0].GetType().FullName));
+                    Assert.Equal("PWTopologyScan.ctrlOptions", control);
+                });
+            });
+        }
+
         // The kernel keeps no change of an observer: the main window offers it no save.
         [Fact]
         public void Observer_GetsNoSave()
