@@ -21,10 +21,6 @@ namespace WELMELOR.Classes
             add { lock (m_EventLockObject) { m_AddressEvent += value; } }
             remove { lock (m_EventLockObject) { m_AddressEvent -= value; } }
         }
-        internal void OnAddressEvent()
-        {
-            m_AddressEvent?.Invoke(this, new QuaneVelEventBaseArgs());
-        }
         private EventHandler<QuaneVelEventBaseArgs> m_evCaptionEvent;
         event EventHandler<QuaneVelEventBaseArgs> IQuaneVelProjectNode.CaptionEvent
         {
@@ -51,10 +47,6 @@ namespace WELMELOR.Classes
             add { lock (m_EventLockObject) { m_evCommentEvent += value; } }
             remove { lock (m_EventLockObject) { m_evCommentEvent -= value; } }
         }
-        internal void OnCommentEvent()
-        {
-            m_evCommentEvent?.Invoke(this, new QuaneVelEventBaseArgs());
-        }
         private EventHandler<QuaneVelEventBaseArgs> m_evDeviceChangeStateEvent;
         event EventHandler<QuaneVelEventBaseArgs> IQuaneVelProjectNode.DeviceChangeStateEvent
         {
@@ -70,10 +62,6 @@ namespace WELMELOR.Classes
         {
             add { lock (m_EventLockObject) { m_evDeviceNameEvent += value; } }
             remove { lock (m_EventLockObject) { m_evDeviceNameEvent -= value; } }
-        }
-        internal void OnDeviceNameEvent()
-        {
-            m_evDeviceNameEvent?.Invoke(this, new QuaneVelEventBaseArgs());
         }
         private EventHandler<QuaneVelEventActionBaseArgs> m_evForceLoadEvent;
         event EventHandler<QuaneVelEventActionBaseArgs> IQuaneVelProjectNode.ForceLoadEvent
@@ -98,10 +86,6 @@ namespace WELMELOR.Classes
         {
             add { lock (m_EventLockObject) { m_evIconEvent += value; } }
             remove { lock (m_EventLockObject) { m_evIconEvent -= value; } }
-        }
-        internal void OnIconEvent()
-        {
-            m_evIconEvent?.Invoke(this, new QuaneVelEventBaseArgs());
         }
         private EventHandler<QuaneVelEventBaseArgs> m_evLoadedEvent;
         event EventHandler<QuaneVelEventBaseArgs> IQuaneVelProjectNode.LoadedEvent
