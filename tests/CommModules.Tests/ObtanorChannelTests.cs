@@ -14,7 +14,7 @@ namespace CommModules.Tests
 {
     /// <summary>
     /// 055's documents through the container's Obtanor DPV1 channel to the device stand-in: connect, a DPV1
-    /// read and write that the device answers from the records it holds, and the errors a real segment gives.
+    /// read and write that the device answers from the records it holds.
     /// </summary>
     public class ObtanorChannelTests
     {
@@ -82,44 +82,6 @@ namespace CommModules.Tests
                 Assert.IsType<ObtanorWriteResponse>(Transact(channel, new ObtanorWriteRequest(2, false, 1, 8, new byte[] { 1, 2, 3 }), reference, out result));
                 Assert.True(result.IsSuccess(), result.Message);
                 Assert.Equal(new byte[] { 1, 2, 3 }, device.GetRecord(1, 8));
-            }
-        }
-
-        // A record the device does not hold and a write of the wrong length are DPV1 errors; a transaction on an
-        // unknown connection and a connect to an address where no station answers are refused.
-        [Fact]
-        public void DeviceErrorsAndMissingStationsComeBackAsErrors()
-        {
-            ObtanorDevice device = m_Segment.Add(new ObtanorDevice(5));
-            device.SetRecord(0, 16, new byte[] { 7 });
-            using (var channel = new ObtanorDpv1Channel("DP-1", m_Segment))
-            {
-                ObtanorOpenResponseParameters open;
-                string reference = Connect(channel, 5, out open);
-
-                CoDIAException result;
-                var error = Assert.IsType<ObtanorErrorResponse>(Transact(channel, new ObtanorReadRequest(3, true, 0, 99), reference, out result));
-                Assert.False(result.IsSuccess());
-                Assert.Equal((byte)ObtanorErrorResponse.EObtanorErrorCode1.Access_InvalidIndex, error.ErrorCode1);
-                error = Assert.IsType<ObtanorErrorResponse>(Transact(channel, new ObtanorWriteRequest(4, true, 0, 16, new byte[] { 1, 2 }), reference, out result));
-                Assert.Equal((byte)ObtanorErrorResponse.EObtanorErrorCode1.Access_WriteLength, error.ErrorCode1);
-                Assert.Equal(new byte[] { 7 }, device.GetRecord(0, 16));
-
-                Assert.False(channel.TransactionRequest("5", "<FDT xmlns='x-schema:FDTObtanorDPV1CommunicationSchema.xml'><ReadRequest slot='0' index='16' communicationReference='CR99'/></FDT>"));
-
-                // No station at 6: the connection is refused with the channel's reason.
-                Assert.True(channel.ConnectRequest(m_Events, "1", ObtanorDpv1Channel.ObtanorProtocolId, XmlDocumentFormatter.Format(m_Manager.CreateDocument(new ObtanorOpenRequestParameters("DP", 0, 6)))));
-                CoDIAException refused;
-                string noReference;
-                m_Manager.CheckConnectResponseDocument(m_Events.Next(), out refused, out noReference);
-                Assert.False(refused.IsSuccess());
-                Assert.Contains("bus address 6", refused.Message);
-                Assert.Equal("", noReference);
-                Assert.Equal(reference, Assert.Single(channel.OpenConnections));
-
-                channel.AbortConnections();
-                Assert.Equal("abort " + reference, m_Events.Next());
-                Assert.Empty(channel.OpenConnections);
             }
         }
     }

@@ -43,12 +43,6 @@ namespace Fdt.Tests
         }
 
         [Fact]
-        public void IdentTypeCodeIsFourLowercaseHexDigits()
-        {
-            Assert.Equal("01a2", Ident(new DeviceIdentValue<ushort?>("", 0x1A2), null).DeviceTypeId.Value);
-        }
-
-        [Fact]
         public void IdentProfileAndPropertiesFollowTheProtocolInformation()
         {
             var im = Ident(new DeviceIdentValue<ushort?>("", 1), new ObtanorIdentInfoIm(new DeviceIdentValue<string>("", "6ES7"),

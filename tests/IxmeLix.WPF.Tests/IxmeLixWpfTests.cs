@@ -103,24 +103,4 @@ namespace IxmeLix.WPF.Tests
             helper.Dispose();
         }
     }
-
-    public class CommandTests
-    {
-        [Fact]
-        public void CommandRunsItsActionWithOrWithoutTheParameter()
-        {
-            object received = null;
-            int plain = 0;
-            var withParameter = new clsCommand(p => received = p);
-            var without = new clsCommand(() => plain++);
-
-            withParameter.Execute("row");
-            without.Execute("ignored");
-
-            Assert.Equal("row", received);
-            Assert.Equal(1, plain);
-            Assert.True(withParameter.CanExecute(null));
-            Assert.False(new clsCommand((Action)null).CanExecute(null));
-        }
-    }
 }

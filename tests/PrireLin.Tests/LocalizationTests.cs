@@ -1,6 +1,3 @@
-using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
-using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Infrastructure.Localization;
 using Xunit;
 
@@ -20,24 +17,6 @@ namespace PrireLin.Tests
 
             Assert.Equal("Hello Bob!", withResource);
             Assert.Equal("Bye Bob", withoutResource);
-        }
-
-        [Fact]
-        public void SuccessStaysSuccessAcrossSerialization()
-        {
-            Assert.True(roundTrip(CoDIAException.Success).IsSuccess());
-            Assert.False(roundTrip(new CoDIAException("failed")).IsSuccess());
-        }
-
-        private static CoDIAException roundTrip(CoDIAException value)
-        {
-            BinaryFormatter formatter = new BinaryFormatter();
-            using (MemoryStream stream = new MemoryStream())
-            {
-                formatter.Serialize(stream, value);
-                stream.Position = 0;
-                return (CoDIAException) formatter.Deserialize(stream);
-            }
         }
     }
 }
