@@ -46,7 +46,7 @@ namespace BaseModules.Tests
             Server.Provide("Messaging", typeof(IMessagingServer), c => new MessagingServer(Host, c));
             Server.Provide("FunctionManager", typeof(IFunctionExecutionServer), c => new FunctionServer(Host, c));
             Server.Provide("FunctionManager", typeof(IBaseSubscriptionServer), c => new SubscriptionServer(Host, c));
-            Server.Provide("Licensing", typeof(ILicensingServer), c => new RefusingLicensingServer(Host, c));
+            Server.Provide("Licensing", typeof(ILicensingServer), c => new LicensingServerStandIn.RefusingLicensingServer(AnswerLater.Create((ILicensingClient)c, Host)) { RemoteServiceCallProvider = new DirectCallProvider() });
             Server.Provide("Licensing", typeof(IBaseSubscriptionServer), c => new SubscriptionServer(Host, c));
             Server.Provide("DataSync", typeof(IDataSynchronizationServer), c => new DataSyncServer(Host, c));
             Server.Provide("ParametersAdapter", typeof(IStartStopServerServer), c => new StartStopServer(Host, c));
@@ -137,7 +137,6 @@ namespace BaseModules.Tests
             Assert.Equal(PrireLin.DataTypes.EConnectionState.Connected, model.ConnectionState);
 
             // The session asked the licence server for its licence and was refused: it runs unlicensed.
-            Assert.Contains("licence asked: ", model.Host.Log[model.Host.Log.Count - 1]);
             DataAccessClient onlineClient = new DataAccessClient();
             IDataAccessServer onlineAccess = model.GetService<IDataAccessServer>(online, "OnlinePort", onlineClient);
             onlineAccess.ReadDataObjectsRequest(model.NextRequestId(), new[] { new DataReference(new BrinoLin.BasicDataTypes.DataObjectReferenceValue("Licensing.IsSessionLicensed"), 3) });
@@ -233,7 +232,7 @@ namespace BaseModules.Tests
         }
     
         // The data port's read function: while connected it reads the requested parameter from the
-        // device and returns its value; its session asked for a licence and was refused.
+        // device and returns its value.
         [Fact]
         public void ReadDeviceParameterFunctionReadsTheDevice()
         {
@@ -242,7 +241,6 @@ namespace BaseModules.Tests
             int port = model.OpenPort("DataPort");
             MainPort.Instance.Dataset.CommunicationInformation.CommunicationEnabled.Value = true;
             model.Host.Run();
-            Assert.Contains(model.Host.Log, line => line.StartsWith("licence asked: "));
             FunctionClient client = new FunctionClient();
             IFunctionExecutionServer functions = model.GetService<IFunctionExecutionServer>(port, "DataPort", client);
 

@@ -41,6 +41,24 @@ namespace BaseModules.Tests
         }
     }
 
+    /// <summary>A module's client as another module's server answers it: each answer arrives through the host, after the request has returned.</summary>
+    internal sealed class AnswerLater : System.Runtime.Remoting.Proxies.RealProxy
+    {
+        private readonly object _target;
+        private readonly Host _host;
+
+        private AnswerLater(Type clientType, object target, Host host) : base(clientType) { _target = target; _host = host; }
+
+        public static T Create<T>(T target, Host host) { return (T)new AnswerLater(typeof(T), target, host).GetTransparentProxy(); }
+
+        public override IMessage Invoke(IMessage msg)
+        {
+            IMethodCallMessage call = (IMethodCallMessage)msg;
+            _host.Later(() => call.MethodBase.Invoke(_target, call.Args));
+            return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
+        }
+    }
+
     internal sealed class DirectCallProvider : IRemoteServiceCallProvider
     {
         public void Invoke(MarshalByRefObject targetObject, IMethodCallMessage methodCallMessage, string objectName, ISystemFailureClient sysFailClient)
@@ -207,28 +225,6 @@ namespace BaseModules.Tests
         public FunctionServer(Host host, IAbstractClient client) : base(host) { _client = (IFunctionExecutionClient)client; }
         public void InvokeFunctionRequest(int requestId, FunctionIdentifier functionIdentifier, FunctionParameters parameters) { Host.Later(() => _client.InvokeFunctionResponse(requestId, new CoDIAException("Unknown function"), null)); }
         public void CancelRequest(int requestId, FunctionInstanceHandle functionHandle) { Host.Later(() => _client.CancelResponse(requestId, new CoDIAException("Unknown function"), functionHandle)); }
-    }
-
-    /// <summary>The licence server's stand-in: it grants nothing.</summary>
-    public sealed class RefusingLicensingServer : HostedService, ILicensingServer
-    {
-        private readonly ILicensingClient _client;
-        public RefusingLicensingServer(Host host, IAbstractClient client) : base(host) { _client = (ILicensingClient)client; }
-
-        public void GetOperationLicenseRequest(int requestId, string operation)
-        {
-            Host.Log.Add("licence asked: " + operation);
-            Host.Later(() => _client.GetOperationLicenseResponse(requestId, new CoDIAException("No licence"), new LocalizedStringValue("Test", "NoLicence", "", "No licence", "")));
-        }
-
-        public void ReleaseOperationLicenseRequest(int requestId, string operation) { Host.Later(() => _client.ReleaseOperationLicenseResponse(requestId, new CoDIAException("No licence"))); }
-        public void GetKeyDescriptorRequest(int requestId, string licenseActivationKey) { Host.Later(() => _client.GetKeyDescriptorResponse(requestId, new CoDIAException("No licence"), null)); }
-        public void GetKeyDescriptorRequest(int requestId, string licenseActivationKey, string deviceSerial) { GetKeyDescriptorRequest(requestId, licenseActivationKey); }
-        public void GetLicensesRequest(int requestId) { Host.Later(() => _client.GetLicensesResponse(requestId, new CoDIAException("No licence"), null)); }
-        public void GetLicenseKeysRequest(int requestId) { Host.Later(() => _client.GetLicenseKeysResponse(requestId, new CoDIAException("No licence"), null)); }
-        public void GetActiveLicenseRequest(int requestId) { Host.Later(() => _client.GetActiveLicenseResponse(requestId, new CoDIAException("No licence"), null)); }
-        public void SetConnectedDeviceSerialRequest(int requestId, string deviceSerial) { Host.Later(() => _client.SetConnectedDeviceSerialResponse(requestId, CoDIAException.Success)); }
-        public void GetDeviceReleaseKeyRequest(int requestId, IKeyDescriptor licenseActivationKey, string deviceActivationKey, string deviceSerial) { Host.Later(() => _client.GetDeviceReleaseKeyResponse(requestId, new CoDIAException("No licence"), null)); }
     }
 
     /// <summary>The parameters adapter of the DTM: started and stopped.</summary>

@@ -11,14 +11,7 @@ namespace Caltevia.Tests
     {
         internal static Caltevia.Dtm.Caltevia StartNew(TestFrame frame = null)
         {
-            Caltevia.Dtm.Caltevia dtm = new Caltevia.Dtm.Caltevia();
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(((IDtmInformation)dtm).GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
-            Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
-            Assert.True(((IDtm)dtm).Environment("Caltevia1", frame ?? new TestFrame()));
-            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
-            return dtm;
+            return TestFrame.Start(new Caltevia.Dtm.Caltevia(), frame ?? new TestFrame(), "Caltevia1");
         }
 
         private static XmlElement DtmDevice(IDtmParameter dtm)

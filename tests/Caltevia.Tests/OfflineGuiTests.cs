@@ -2,6 +2,7 @@ using System.Linq;
 using Caltevia.DeviceModel.DataObjects;
 using Caltevia.DeviceModel.Structure;
 using Caltevia.Gui.Offline;
+using GUIBase.Tests;
 using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
 using Xunit;
 
@@ -17,9 +18,9 @@ namespace Caltevia.Tests
         [Fact]
         public void OfflineScreenOffersTheValveChannels()
         {
-            using (var host = new GuiHost<OfflineGui, SystemOfflineDeviceModel, SystemOfflineSession>(session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.VC))
+            using (var host = GuiHost<OfflineGui>.New(new SystemOfflineDeviceModel(), new SystemOfflineSession(), session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.VC))
             {
-                GuiHost<OfflineGui, SystemOfflineDeviceModel, SystemOfflineSession>.Pump();
+                GuiHost<OfflineGui>.Pump();
 
                 TaskItem[] bi = (TaskItem[])host.Field("biChTaskItems");
                 TaskItem[] vc = (TaskItem[])host.Field("vcChTaskItems");

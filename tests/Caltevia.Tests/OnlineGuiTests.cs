@@ -2,6 +2,7 @@ using System.Linq;
 using Caltevia.DeviceModel.DataObjects;
 using Caltevia.DeviceModel.Structure;
 using Caltevia.Gui.Online;
+using GUIBase.Tests;
 using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
 using Xunit;
 
@@ -16,9 +17,9 @@ namespace Caltevia.Tests
         [Fact]
         public void OnlineScreenOffersTheChannelsOfTheDeviceMode()
         {
-            using (var host = new GuiHost<OnlineGui, SystemOnlineDeviceModel, SystemOnlineSession>(session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.BI))
+            using (var host = GuiHost<OnlineGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.BI))
             {
-                GuiHost<OnlineGui, SystemOnlineDeviceModel, SystemOnlineSession>.Pump();
+                GuiHost<OnlineGui>.Pump();
 
                 TaskItem[] bi = (TaskItem[])host.Field("biChTaskItems");
                 TaskItem[] vc = (TaskItem[])host.Field("vcChTaskItems");
@@ -34,9 +35,9 @@ namespace Caltevia.Tests
         [Fact]
         public void DiagnosisScreenShowsTheChannelsOfTheDeviceMode()
         {
-            using (var host = new GuiHost<Caltevia.Gui.Diagnosis.DiagnosisGui, SystemOnlineDeviceModel, SystemOnlineSession>(session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.VC))
+            using (var host = GuiHost<Caltevia.Gui.Diagnosis.DiagnosisGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.VC))
             {
-                GuiHost<Caltevia.Gui.Diagnosis.DiagnosisGui, SystemOnlineDeviceModel, SystemOnlineSession>.Pump();
+                GuiHost<Caltevia.Gui.Diagnosis.DiagnosisGui>.Pump();
 
                 Assert.True(host.ActivationResult == null || host.ActivationResult.IsSuccess());
                 int[] shown = Enumerable.Range(1, 12).Where(i => ((System.Windows.Forms.Control)host.Field("diagnosisChannel" + i)).Visible).ToArray();
@@ -48,9 +49,9 @@ namespace Caltevia.Tests
         [Fact]
         public void MeasurementScreenOffersTheChannelsOfTheDeviceMode()
         {
-            using (var host = new GuiHost<Caltevia.Gui.Measurement.MeasurementGui, SystemOnlineDeviceModel, SystemOnlineSession>(session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.BI))
+            using (var host = GuiHost<Caltevia.Gui.Measurement.MeasurementGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.BI))
             {
-                GuiHost<Caltevia.Gui.Measurement.MeasurementGui, SystemOnlineDeviceModel, SystemOnlineSession>.Pump();
+                GuiHost<Caltevia.Gui.Measurement.MeasurementGui>.Pump();
 
                 Assert.Equal(12, ((TaskItem[])host.Field("biChTaskItems")).Count(item => item.Visible));
                 Assert.Equal(0, ((TaskItem[])host.Field("vcChTaskItems")).Count(item => item.Visible));
@@ -61,9 +62,9 @@ namespace Caltevia.Tests
         [Fact]
         public void SimulationScreenOffersTheChannelsOfTheDeviceMode()
         {
-            using (var host = new GuiHost<Caltevia.Gui.Simulate.SimulateGui, SystemOnlineDeviceModel, SystemOnlineSession>(session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.VC))
+            using (var host = GuiHost<Caltevia.Gui.Simulate.SimulateGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), session => session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.VC))
             {
-                GuiHost<Caltevia.Gui.Simulate.SimulateGui, SystemOnlineDeviceModel, SystemOnlineSession>.Pump();
+                GuiHost<Caltevia.Gui.Simulate.SimulateGui>.Pump();
 
                 Assert.Equal(4, ((TaskItem[])host.Field("vcChTaskItems")).Count(item => item.Visible));
                 Assert.Equal(0, ((TaskItem[])host.Field("biChTaskItems")).Count(item => item.Visible));

@@ -23,14 +23,7 @@ namespace Caltevia.Tests
 
         private static Caltevia.Dtm.Caltevia StartNew(TestFrame frame)
         {
-            Caltevia.Dtm.Caltevia dtm = new Caltevia.Dtm.Caltevia();
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(((IDtmInformation)dtm).GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
-            Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
-            Assert.True(((IDtm)dtm).Environment("Caltevia1", frame));
-            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
-            return dtm;
+            return TestFrame.Start(new Caltevia.Dtm.Caltevia(), frame, "Caltevia1");
         }
 
         /// <summary>The frame places the device on its bus: the FDT parameters' bus address.</summary>
@@ -40,24 +33,6 @@ namespace Caltevia.Tests
             parameters.LoadXml(dtm.GetParameters("FDT"));
             ((XmlElement)parameters.SelectSingleNode("//*[@busAddress]")).SetAttribute("busAddress", address.ToString());
             Assert.True(dtm.SetParameters("FDT", parameters.OuterXml));
-        }
-
-        private static bool WaitFor(TestFrame frame, string prefix, int milliseconds)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                lock (frame.Events)
-                {
-                    if (frame.Events.Any(e => e.StartsWith(prefix, StringComparison.Ordinal)))
-                    {
-                        return true;
-                    }
-                }
-                Thread.Sleep(20);
-            }
-            return false;
         }
 
         /// <summary>Record lengths of the byte-string parameters (PA profile): the others take 16 bytes.</summary>
@@ -146,7 +121,7 @@ namespace Caltevia.Tests
             {
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
-                Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
+                Assert.True(frame.WaitForEvent("UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
                 Assert.Contains("UploadFinished True", frame.Events.ToArray());
                 Assert.Contains("R 0/28", device.Requests);
             }
@@ -170,7 +145,7 @@ namespace Caltevia.Tests
             {
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).DownloadRequest("down-1", string.Empty));
-                Assert.True(WaitFor(frame, "DownloadFinished", 30000), "no download finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
+                Assert.True(frame.WaitForEvent("DownloadFinished", 30000), "no download finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
                 Assert.True(frame.Events.Contains("DownloadFinished True"), string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
                 Assert.Equal(new byte[] { 8 }, device.GetRecord(1, 16 + 5));
             }

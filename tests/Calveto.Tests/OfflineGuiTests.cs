@@ -3,8 +3,8 @@ using BrinoLin.BasicDataTypes;
 using Calveto.Dortador.DeviceModel.Structure;
 using Calveto.Dortador.Gui.Offline;
 using Calveto.Dortador.Shared;
+using GUIBase.Tests;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
 using Xunit;
 
 namespace Calveto.Tests
@@ -36,7 +36,7 @@ namespace Calveto.Tests
             SystemOfflineSession session = Session(
                 new ConfiguredDtm("child1", "Spur01", 5u, "PT-101"),
                 new ConfiguredDtm("child2", "Spur03", 7u, "FT-202"));
-            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(Device(), session, DataObjectSession.SessionType.Offline))
+            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(Device(), session))
             {
                 Assert.Same(BrinoLin.Infrastructure.Exceptions.CoDIAException.Success, host.ActivationResult);
                 PrireLin.Components.GUI.Xceed.Grid.ExtendedGridControl grid = (PrireLin.Components.GUI.Xceed.Grid.ExtendedGridControl)host.Field("gridDtmList");

@@ -80,27 +80,10 @@ namespace Calveto.Tests
             return b.ToArray();
         }
 
-        private static bool WaitFor(Func<bool> condition, int ms = 20000)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (!condition() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            return condition();
-        }
-
         /// <summary>The communication DTM (the root: no parent) and its Profinet IO channel.</summary>
         private static IFdtCommunication StartChannel(ProjectFrame frame)
         {
-            PnioComm.Dtm.Dtm pnio = new PnioComm.Dtm.Dtm();
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(((IDtmInformation)pnio).GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
-            Assert.True(((IDtm)pnio).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
-            Assert.True(((IDtm)pnio).Environment("PnioComm1", frame));
-            Assert.True(((IDtm)pnio).Config(TestFrame.UserInfo("planningEngineer")));
+            PnioComm.Dtm.Dtm pnio = TestFrame.Start(new PnioComm.Dtm.Dtm(), frame, "PnioComm1");
             Assert.True(((IDtm)pnio).SetCommunication(null));
             object first = 1;
             return (IFdtCommunication)((IDtmChannel)pnio).GetChannels().get_Item(ref first);
@@ -169,13 +152,13 @@ namespace Calveto.Tests
             {
                 Open(dtm, "Address Management", form, frame);
                 Func<string> trace = () => string.Join(" | ", frame.Events) + "; device: " + string.Join(" | ", device.Received.Select(m => m.Operation + " " + m.Slot + "/" + m.Index));
-                Assert.True(WaitFor(() => device.Received.Any(m => m.Index == 0x2000 && m.Slot == 3)), "no live list read; " + trace());
-                Assert.True(WaitFor(() => device.Received.Any(m => m.Index == 0x2205 && m.Slot == 3)), "no read of the device's identification; " + trace());
+                Assert.True(TestFrame.WaitFor(() => device.Received.Any(m => m.Index == 0x2000 && m.Slot == 3)), "no live list read; " + trace());
+                Assert.True(TestFrame.WaitFor(() => device.Received.Any(m => m.Index == 0x2205 && m.Slot == 3)), "no read of the device's identification; " + trace());
                 // the licence server (its stand-in always refuses) leaves the screen disabled: the list is not shown
                 AddressManagementGui screen = Find<AddressManagementGui>(form);
                 PrireLin.Frameworks.GUIBase.GuiManager gui = (PrireLin.Frameworks.GUIBase.GuiManager)typeof(PrireLin.Frameworks.GUIBase.BaseControls.BaseForm)
                     .GetField("guiManager", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(screen);
-                Assert.True(WaitFor(() => gui.LicenseState == PrireLin.Frameworks.GUIBase.LicenseState.NotLicensed), "licence state " + gui.LicenseState);
+                Assert.True(TestFrame.WaitFor(() => gui.LicenseState == PrireLin.Frameworks.GUIBase.LicenseState.NotLicensed), "licence state " + gui.LicenseState);
                 Assert.True((gui.SessionState & PrireLin.Frameworks.GUIBase.SessionState.Disabled) != 0, "session " + gui.SessionState);
             }
         }

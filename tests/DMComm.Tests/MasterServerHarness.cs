@@ -1,13 +1,20 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using BrinoLin.BasicDataTypes;
+using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.Application.Communication;
 using BrinoLin.Services.Application.Communication.CommunicationManagementService;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
 using BrinoLin.Services.Application.UserInteraction.MessagingService;
+using BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService;
 using BrinoLin.Services.Implementation.Clients.Application.UserInteraction.MessagingService;
+using PrireLin.Frameworks.Communication.DeviceModelCommunicationService.ServerImplementation;
+using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Application.Communication.TransactionManagementService;
+using PrireLin.Services.Implementation.Application.Communication.CommunicationManagementService;
+using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 using TransactionManagementClient = BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService.TransactionManagementClient;
 
 namespace DMComm.Tests
@@ -52,6 +59,46 @@ namespace DMComm.Tests
         public void Close(int index)
         {
             new MessagingClient().ShowErrorMessageResponse(RequestIds[index], CoDIAException.Success);
+        }
+    }
+
+    /// <summary>
+    /// A protocol's master server as its main port makes it: configured with the device layout of one parameter,
+    /// on the recording protocol layer and messaging server, with the device model's connection opened through it.
+    /// </summary>
+    public abstract class MasterServerTestBase
+    {
+        private readonly string _domain;
+        private readonly DMCommMasterServer _master;
+        internal readonly ProtocolServer _protocol = new ProtocolServer();
+        internal readonly RecordingMessagingServer _messaging = new RecordingMessagingServer();
+        internal readonly ConnectionHandle _handle;
+
+        protected MasterServerTestBase(string domain, DMCommMasterServer master, string commands, Hashtable openParameters)
+        {
+            _domain = domain;
+            _master = master;
+            string file = Config.Write(commands);
+            _master.LoadConfig(file);
+            File.Delete(file);
+            _master.SetMessagingServer(_messaging);
+            _master.SetTransactionServer(_protocol);
+            _protocol.Client = (TransactionManagementClient)_master.GetTransactionClient();
+
+            var open = new SequenceContext(_domain);
+            ((ICommunicationManagementMasterServer)_master).Sequence_OpenConnectionRequest(open, new CommunicationManagementClient(), 1, "Device",
+                new DeviceModelCommunicationOpenRequestParameters(openParameters));
+            _protocol.Client.OpenConnectionResponse(_protocol.RequestIds[0], CoDIAException.Success, new ConnectionHandle("Device", 1), null);
+            _handle = ((CommunicationManagementClientData.OpenConnectionResponse)open.ExecutionResult.Result).Handle;
+        }
+
+        /// <summary>The device model reads its parameter "Level".</summary>
+        internal SequenceContext Read()
+        {
+            var context = new SequenceContext(_domain);
+            ((IDeviceModelCommunicationMultiClientServer)_master).Sequence_ReadDeviceParametersRequest(context, new DeviceModelCommunicationClient(), _handle, 3,
+                new[] { new DeviceParameterDescription("Level", Config.Context(), 1) });
+            return context;
         }
     }
 

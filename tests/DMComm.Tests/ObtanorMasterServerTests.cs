@@ -1,15 +1,12 @@
 using System.Collections;
-using System.IO;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.Application.Communication;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
-using BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService;
 using PrireLin.Components.ObtanorDMComm;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Application.Communication.TransactionManagementService;
-using PrireLin.Services.Implementation.Application.Communication.CommunicationManagementService;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.ProtocolSpecific.Obtanor;
 using Xunit;
@@ -22,38 +19,14 @@ namespace DMComm.Tests
     /// the value; a failed read is shown to the user with its decoded error code and handed to the
     /// reader.
     /// </summary>
-    public class ObtanorMasterServerTests
+    public class ObtanorMasterServerTests : MasterServerTestBase
     {
         private const string Domain = "ObtanorMasterServerTests";
 
-        private readonly ProtocolServer _protocol = new ProtocolServer();
-        private readonly RecordingMessagingServer _messaging = new RecordingMessagingServer();
-        private readonly ObtanorDMCommMasterServer _master;
-        private ConnectionHandle _handle;
-
         public ObtanorMasterServerTests()
+            : base(Domain, new ObtanorDMCommMasterServer(Domain, new ObtanorTransactionErrorUserInteraction()), "<Property name='slot' value='1'/><Property name='index' value='73'/>",
+                new Hashtable { { "ObtanorAddress", new U8Value(7) } })
         {
-            _master = new ObtanorDMCommMasterServer(Domain, new ObtanorTransactionErrorUserInteraction());
-            string file = Config.Write("<Property name='slot' value='1'/><Property name='index' value='73'/>");
-            _master.LoadConfig(file);
-            File.Delete(file);
-            _master.SetMessagingServer(_messaging);
-            _master.SetTransactionServer(_protocol);
-            _protocol.Client = (BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService.TransactionManagementClient)_master.GetTransactionClient();
-
-            var open = new SequenceContext(Domain);
-            ((ICommunicationManagementMasterServer)_master).Sequence_OpenConnectionRequest(open, new CommunicationManagementClient(), 1, "Device",
-                new DeviceModelCommunicationOpenRequestParameters(new Hashtable { { "ObtanorAddress", new U8Value(7) } }));
-            _protocol.Client.OpenConnectionResponse(_protocol.RequestIds[0], CoDIAException.Success, new ConnectionHandle("Device", 1), null);
-            _handle = ((CommunicationManagementClientData.OpenConnectionResponse)open.ExecutionResult.Result).Handle;
-        }
-
-        private SequenceContext Read()
-        {
-            var context = new SequenceContext(Domain);
-            ((IDeviceModelCommunicationMultiClientServer)_master).Sequence_ReadDeviceParametersRequest(context, new DeviceModelCommunicationClient(), _handle, 3,
-                new[] { new DeviceParameterDescription("Level", Config.Context(), 1) });
-            return context;
         }
 
         /// <summary>The connection below is opened to the DPV1 station at the address the device model's context names.</summary>

@@ -1,15 +1,12 @@
 using System.Collections;
-using System.IO;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.Exceptions;
 using BrinoLin.Services.Application.Communication;
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
-using BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService;
 using PrireLin.Components.ProfinetDMComm;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.Application.Communication.TransactionManagementService;
-using PrireLin.Services.Implementation.Application.Communication.CommunicationManagementService;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Services.ProtocolSpecific.Profinet;
 using Xunit;
@@ -22,42 +19,18 @@ namespace DMComm.Tests
     /// the value; a failed read is shown to the user with its error code and handed to the
     /// reader.
     /// </summary>
-    public class ProfinetMasterServerTests
+    public class ProfinetMasterServerTests : MasterServerTestBase
     {
         private const string Domain = "ProfinetMasterServerTests";
 
-        private readonly ProtocolServer _protocol = new ProtocolServer();
-        private readonly RecordingMessagingServer _messaging = new RecordingMessagingServer();
-        private readonly ProfinetDMCommMasterServer _master;
-        private ConnectionHandle _handle;
-
         public ProfinetMasterServerTests()
-        {
-            _master = new ProfinetDMCommMasterServer(Domain, new ProfinetTransactionErrorUserInteraction());
-            string file = Config.Write("<Property name='api' value='0'/><Property name='slot' value='1'/><Property name='subslot' value='2'/><Property name='index' value='4660'/>");
-            _master.LoadConfig(file);
-            File.Delete(file);
-            _master.SetMessagingServer(_messaging);
-            _master.SetTransactionServer(_protocol);
-            _protocol.Client = (BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService.TransactionManagementClient)_master.GetTransactionClient();
-
-            var open = new SequenceContext(Domain);
-            ((ICommunicationManagementMasterServer)_master).Sequence_OpenConnectionRequest(open, new CommunicationManagementClient(), 1, "Device",
-                new DeviceModelCommunicationOpenRequestParameters(new Hashtable
+            : base(Domain, new ProfinetDMCommMasterServer(Domain, new ProfinetTransactionErrorUserInteraction()), "<Property name='api' value='0'/><Property name='slot' value='1'/><Property name='subslot' value='2'/><Property name='index' value='4660'/>",
+                new Hashtable
                 {
                     { "ProfinetNameOfStation", new StringValue("gateway-1") }, { "ProfinetManufacturerId", new U16Value(0x5D) },
                     { "ProfinetDeviceTypeId", new U16Value(0x2000) }, { "ProfinetLocalIndex", new U16Value(1) }, { "ProfinetSystemTag", new StringValue("Gateway1") },
-                }));
-            _protocol.Client.OpenConnectionResponse(_protocol.RequestIds[0], CoDIAException.Success, new ConnectionHandle("Device", 1), null);
-            _handle = ((CommunicationManagementClientData.OpenConnectionResponse)open.ExecutionResult.Result).Handle;
-        }
-
-        private SequenceContext Read()
+                })
         {
-            var context = new SequenceContext(Domain);
-            ((IDeviceModelCommunicationMultiClientServer)_master).Sequence_ReadDeviceParametersRequest(context, new DeviceModelCommunicationClient(), _handle, 3,
-                new[] { new DeviceParameterDescription("Level", Config.Context(), 1) });
-            return context;
         }
 
         /// <summary>The connection below is opened to the Profinet station that the device model's context names.</summary>

@@ -16,14 +16,8 @@ namespace FDT12Host.Tests
         public void FrameOpensAndClosesTheOfflineScreenThroughTheActiveXControl()
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
-            RalveZo.Dtm.RalveZo dtm = new RalveZo.Dtm.RalveZo();
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(((IDtmInformation)dtm).GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
-            Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
             TestFrame frame = new TestFrame();
-            Assert.True(((IDtm)dtm).Environment("RalveZo1", frame));
-            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
+            RalveZo.Dtm.RalveZo dtm = TestFrame.Start(new RalveZo.Dtm.RalveZo(), frame, "RalveZo1");
 
             XmlDocument functions = new XmlDocument();
             functions.LoadXml(((IDtm)dtm).GetFunctions(string.Empty));

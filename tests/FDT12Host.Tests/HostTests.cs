@@ -10,26 +10,9 @@ namespace FDT12Host.Tests
         private const string Parameters =
             "<FDT xmlns=\"x-schema:DTMParameterSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><DtmDevice><Speed value=\"42\"/></DtmDevice></FDT>";
 
-        /// <summary>
-        /// As a frame does: takes the device type of the test device application out of the DTM's
-        /// information and hands it to InitNew in a DTMInit document.
-        /// </summary>
-        private static string DeviceTypeDocument(IDtmInformation dtm)
-        {
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(dtm.GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
-            Assert.NotNull(deviceType);
-            return "<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>";
-        }
-
         private static TestDtm StartNew(TestFrame frame)
         {
-            TestDtm dtm = new TestDtm();
-            Assert.True(((IDtm)dtm).InitNew(DeviceTypeDocument(dtm)));
-            Assert.True(((IDtm)dtm).Environment("TestDtm1", frame));
-            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
-            return dtm;
+            return TestFrame.Start(new TestDtm(), frame, "TestDtm1");
         }
 
         [Fact]

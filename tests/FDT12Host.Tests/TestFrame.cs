@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
 using Jigfdt.COMInterop;
 using Jigfdt.Fdt100;
+using Xunit;
 
 namespace FDT12Host.Tests
 {
@@ -34,6 +38,37 @@ namespace FDT12Host.Tests
         /// <summary>The FDT user information document a frame passes to Config.</summary>
         public static string UserInfo(string userLevel) =>
             "<FDT xmlns=\"x-schema:FDTUserInformationSchema.xml\"><FDTUserInformation userName=\"test\" userLevel=\"" + userLevel + "\" administrator=\"0\" oemService=\"0\"/></FDT>";
+
+        /// <summary>
+        /// Starts a new DTM as a frame does: InitNew with the device type its information names, Environment with its
+        /// system tag and the frame, Config for a planning engineer.
+        /// </summary>
+        public static T Start<T>(T dtm, IFdtContainer frame, string systemTag) where T : IDtm
+        {
+            XmlDocument information = new XmlDocument();
+            information.LoadXml(((IDtmInformation)dtm).GetInformation());
+            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
+            Assert.NotNull(deviceType);
+            Assert.True(dtm.InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
+            Assert.True(dtm.Environment(systemTag, frame));
+            Assert.True(dtm.Config(UserInfo("planningEngineer")));
+            return dtm;
+        }
+
+        /// <summary>Runs the message loop until the condition holds or the time is up; tells whether it holds.</summary>
+        public static bool WaitFor(Func<bool> condition, int ms = 20000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return condition();
+        }
+
+        /// <summary>Waits for an event that starts with the prefix.</summary>
+        public bool WaitForEvent(string prefix, int ms) => WaitFor(() => Events.Any(e => e.StartsWith(prefix, StringComparison.Ordinal)), ms);
     }
 
     /// <summary>A frame's property bag for a DTM's persisted data.</summary>

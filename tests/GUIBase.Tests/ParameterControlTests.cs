@@ -10,7 +10,7 @@ namespace GUIBase.Tests
         [Fact]
         public void TextBoxShowsTheDataObjectAndWritesAnEditBack()
         {
-            using (GuiHost host = new GuiHost("Pump 1"))
+            using (GuiHost<TestGui> host = TestGuiHost.Open("Pump 1"))
             {
                 Assert.True(host.ActivationResult.IsSuccess());
                 TextBoxBase edit = host.Gui.TagBox.Controls.OfType<TextBoxBase>().Single();
@@ -20,14 +20,14 @@ namespace GUIBase.Tests
                 // A new tag put into the box and committed as on leaving it (the Value setter): the
                 // session is frozen and the value written into it, not yet into the dataset.
                 host.Gui.TagBox.Value = "Valve 2";
-                GuiHost.Pump();
-                Assert.Equal("Valve 2", host.Session.Tag.Value);
-                Assert.Equal("Pump 1", host.Device.Tag.Value);
+                GuiHost<TestGui>.Pump();
+                Assert.Equal("Valve 2", ((TestSession)host.Session).Tag.Value);
+                Assert.Equal("Pump 1", ((TestDeviceModel)host.Device).Tag.Value);
 
                 // Apply (the session button) commits the session into the dataset.
                 host.Gui.Gui.PerformSessionAction(SessionAction.Apply);
-                GuiHost.Pump();
-                Assert.Equal("Valve 2", host.Device.Tag.Value);
+                GuiHost<TestGui>.Pump();
+                Assert.Equal("Valve 2", ((TestDeviceModel)host.Device).Tag.Value);
                 Assert.Equal(DataState.NotModified, host.Gui.TagBox.DataState);
             }
         }

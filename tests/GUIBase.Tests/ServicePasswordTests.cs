@@ -26,13 +26,13 @@ namespace GUIBase.Tests
         [Fact]
         public void WrongServicePasswordIsRefused()
         {
-            using (GuiHost host = new GuiHost("Pump 1", EUserCapabilities.Service))
+            using (GuiHost<TestGui> host = TestGuiHost.Open("Pump 1", EUserCapabilities.Service))
             {
                 Assert.True(host.ActivationResult.IsSuccess());
                 // A double click on the company logo opens the service password dialog in place.
                 AdvancedPictureBox logo = Find<AdvancedPictureBox>(host.Gui.Identification);
                 typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(logo, new object[] { System.EventArgs.Empty });
-                GuiHost.Pump();
+                GuiHost<TestGui>.Pump();
                 OemPasswordDialog dialog = Find<OemPasswordDialog>(host.Form);
                 Assert.NotNull(dialog);
                 PostingProxy.Calls.Clear();
@@ -41,14 +41,14 @@ namespace GUIBase.Tests
                 // "debug" keyword fails the check, and the service mode is not switched.
                 dialog.Password = "letmein";
                 dialog.Controls.OfType<Button>().First(b => b.DialogResult == DialogResult.OK).PerformClick();
-                GuiHost.Pump();
+                GuiHost<TestGui>.Pump();
 
                 Assert.Null(Find<OemPasswordDialog>(host.Form));
                 Assert.DoesNotContain(PostingProxy.Calls, c => c == "WriteDataObjectsRequest");
 
                 // The same function started from the GUI does reach the function execution command.
                 host.Gui.Interaction.InvokeDtmFunction("ToggleServiceMode", new string[0]);
-                GuiHost.Pump();
+                GuiHost<TestGui>.Pump();
                 Assert.Contains(PostingProxy.Calls, c => c == "WriteDataObjectsRequest");
             }
         }

@@ -33,13 +33,6 @@ namespace GUIBase.Tests
         public StringDataObject Tag;
     }
 
-    /// <summary>The frame's messaging server, which the GUI needs to be activated (no test shows a frame message).</summary>
-    public class TestMessagingServer : IMessagingServer
-    {
-        public void ShowErrorMessageRequest(int requestId, LocalizedStringValue title, LocalizedStringValue description) { }
-        public void ShowInputDialogRequest(int requestId, LocalizedStringValue title, LocalizedStringValue description, InputDialogIcon icon, InputDialogButtons buttons, InputDialogButton defaultButton) { }
-    }
-
     /// <summary>A DTM screen as a GUI module builds one: a BaseForm with an identification area, a text box bound to
     /// "Tag" and a three-page wizard, all managed by the GUI manager.</summary>
     public class TestGui : BaseForm
@@ -69,72 +62,23 @@ namespace GUIBase.Tests
 
         public GuiManager Gui { get { return guiManager; } }
         public InteractionManager Interaction { get { return interactionManager; } }
-        public DataAccessManager DataAccess { get { return dataAccessManager; } }
     }
 
-    /// <summary>Connects a TestGui to the data access and subscription servers of a session of a device model (as the
-    /// GUI's control port hands them over) and activates it.</summary>
-    public sealed class GuiHost : IDisposable
+    /// <summary>The test screen on a new device model holding the tag and its session, shown and activated by <see cref="GuiHost{TGui}"/>.</summary>
+    public static class TestGuiHost
     {
-        public readonly TestDeviceModel Device;
-        public readonly TestSession Session;
-        public readonly TestGui Gui;
-        public readonly Form Form;
-        public readonly TestMessagingServer Messaging = new TestMessagingServer();
-        public CoDIAException ActivationResult;
-
-        public GuiHost(string tag) : this(tag, PrireLin.DataTypes.EUserCapabilities.Full)
+        public static GuiHost<TestGui> Open(string tag, PrireLin.DataTypes.EUserCapabilities userCapabilities = PrireLin.DataTypes.EUserCapabilities.Full)
         {
-        }
-
-        public GuiHost(string tag, PrireLin.DataTypes.EUserCapabilities userCapabilities)
-        {
-            Device = new TestDeviceModel();
-            Device.InitializeFull("Dev", false);
-            Device.Tag.Value = tag;
-            Device.UserInformation.UserCapabilities.Value = userCapabilities;
-            Session = new TestSession();
-            Session.InitializeFull("DevSession", true);
-            DataObjectSession session = new DataObjectSession(DataObjectSession.SessionType.Offline, Session.ToplevelTreenode);
-            session.Connect(Device.ToplevelTreenode);
-            // Dialogs are shown in place in the GUI, not as modal windows of their own.
-            Session.EnvironmentInformation.ModalDialogSetting.Value = PrireLin.DataTypes.EPrivateDialogSetting.UseFakeModal;
-
-            Form = new Form { Width = 800, Height = 600 };
-            Gui = new TestGui { Dock = DockStyle.Fill };
-            Form.Controls.Add(Gui);
-            Form.Show();
-            Pump();
-
-            DataAccessServer access = new DataAccessServer(session, null);
-            access.SetClient((IDataAccessClient)((PrireLin.Frameworks.GUIBase.ServiceSupport.IGuiBaseControl)Gui).GuiDataAccessClient);
-            SubscriptionServer subscriptions = new SubscriptionServer(Session.ToplevelTreenode, null);
-            subscriptions.SetExtendedClient((IExtendedBaseSubscriptionClient)((PrireLin.Frameworks.GUIBase.ServiceSupport.IGuiBaseControl)Gui).GuiBaseSubscriptionClient);
-            Gui.DataAccess.InitializeService(null, PostingProxy.Create<IDataAccessServer>(access, Form));
-            Gui.DataAccess.InitializeService(null, PostingProxy.Create<IExtendedBaseSubscriptionServer>(subscriptions, Form));
-            Gui.Interaction.InitializeService(Messaging);
-
-            CodiaResourceManager.RegisterDeviceType("GUIBaseTests", "Instance1");
+            TestDeviceModel device = new TestDeviceModel();
+            device.InitializeFull("Dev", false);
+            device.Tag.Value = tag;
+            device.UserInformation.UserCapabilities.Value = userCapabilities;
+            TestSession session = new TestSession();
+            session.InitializeFull("DevSession", true);
             // As the device application registers the resource files its module configuration names.
-            CodiaResourceManager.RegisterResourceFile("GUIBaseTests", typeof(BaseForm).Assembly.FullName, "PrireLin.Frameworks.GUIBase.GUIBase.Icons.resources");
-            IResourceManager resources = CodiaResourceManager.GetResourceManager("GUIBaseTests", "Instance1");
-            Gui.ActivateServices(resources, new Hashtable(), new PrireLin.Infrastructure.PersistentSettings.PerUserPersistentSettingsStorage("GUIBaseTests"),
-                new string[0], null, delegate(CoDIAException result) { ActivationResult = result; }, null);
-            Pump();
-        }
-
-        public static void Pump()
-        {
-            for (int i = 0; i < 60; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(5);
-            }
-        }
-
-        public void Dispose()
-        {
-            Form.Dispose();
+            CodiaResourceManager.RegisterDeviceType(GuiHost<TestGui>.DeviceType, "Instance1");
+            CodiaResourceManager.RegisterResourceFile(GuiHost<TestGui>.DeviceType, typeof(BaseForm).Assembly.FullName, "PrireLin.Frameworks.GUIBase.GUIBase.Icons.resources");
+            return new GuiHost<TestGui>(device, session);
         }
     }
 }

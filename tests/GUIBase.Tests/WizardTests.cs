@@ -7,27 +7,27 @@ namespace GUIBase.Tests
         [Fact]
         public void WizardGoesForwardAndBackThroughItsPages()
         {
-            using (GuiHost host = new GuiHost("Pump 1"))
+            using (GuiHost<TestGui> host = TestGuiHost.Open("Pump 1"))
             {
                 var wizard = host.Gui.Wizard;
                 Assert.Equal(0, wizard.SelectedIndex);
                 Assert.True(wizard.Pages[0].Visible);
 
                 wizard.PerformNext();
-                GuiHost.Pump();
+                GuiHost<TestGui>.Pump();
                 Assert.Equal(1, wizard.SelectedIndex);
                 wizard.PerformNext();
-                GuiHost.Pump();
+                GuiHost<TestGui>.Pump();
                 Assert.Equal(2, wizard.SelectedIndex);
                 Assert.True(wizard.Pages[2].Visible);
                 Assert.False(wizard.Pages[1].Visible);
 
                 // Next on the last page stays there; Back returns page by page.
                 wizard.PerformNext();
-                GuiHost.Pump();
+                GuiHost<TestGui>.Pump();
                 Assert.Equal(2, wizard.SelectedIndex);
                 wizard.PerformBack();
-                GuiHost.Pump();
+                GuiHost<TestGui>.Pump();
                 Assert.Equal(1, wizard.SelectedIndex);
                 Assert.True(wizard.Pages[1].Visible);
             }

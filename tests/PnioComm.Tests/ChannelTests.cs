@@ -5,6 +5,7 @@ using System.Net;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
+using FDT12Host.Tests;
 using Jigfdt.Fdt100;
 using ProfinetIOStack;
 using Xunit;
@@ -32,35 +33,12 @@ namespace PnioComm.Tests
             device.Dispose();
         }
 
-        internal static PnioComm.Dtm.Dtm StartNew(ProjectFrame frame)
-        {
-            PnioComm.Dtm.Dtm dtm = new PnioComm.Dtm.Dtm();
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(((IDtmInformation)dtm).GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
-            Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
-            Assert.True(((IDtm)dtm).Environment("PnioComm1", frame));
-            Assert.True(((IDtm)dtm).Config(FDT12Host.Tests.TestFrame.UserInfo("planningEngineer")));
-            return dtm;
-        }
-
-        internal static bool WaitFor(Func<bool> condition, int ms = 10000)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (!condition() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            return condition();
-        }
-
         [Fact]
         public void ChildConnectsReadsWritesAndDisconnectsThroughTheChannel()
         {
             ProjectFrame frame = new ProjectFrame();
             frame.Children["Child1"] = new TestChildDtm("device-a", "127.0.0.71");
-            PnioComm.Dtm.Dtm dtm = StartNew(frame);
+            PnioComm.Dtm.Dtm dtm = TestFrame.Start(new PnioComm.Dtm.Dtm(), frame, "PnioComm1");
             Assert.True(((IDtm)dtm).SetCommunication(null));
 
             IFdtChannelCollection channels = ((IDtmChannel)dtm).GetChannels();
@@ -70,7 +48,7 @@ namespace PnioComm.Tests
 
             string connect = Document("<ConnectRequest nameOfStation=\"device-a\" fdt:manufacturerId=\"286\" fdt:deviceTypeId=\"2561\" localIndex=\"1\" systemTag=\"Child1\"/>");
             Assert.True(channel.ConnectRequest(child, "1", "DFC98364-DAB8-493B-BB92-23B3F92FEBCD", connect));
-            Assert.True(WaitFor(() => child.Has("1")), "no connect response; " + string.Join(" | ", frame.Events));
+            Assert.True(TestFrame.WaitFor(() => child.Has("1")), "no connect response; " + string.Join(" | ", frame.Events));
             XmlElement connected = child.Element("1");
             Assert.Equal("ConnectResponse", connected.LocalName);
             string reference = connected.GetAttribute("communicationReference");
@@ -78,18 +56,18 @@ namespace PnioComm.Tests
 
             // a record read and a record write through the channel reach the device stand-in
             Assert.True(channel.TransactionRequest("2", Document("<ReadRequest communicationReference=\"" + reference + "\" api=\"0\" slot=\"1\" subSlot=\"1\" index=\"4096\" length=\"100\"/>")));
-            Assert.True(WaitFor(() => child.Has("2")), "no read response");
+            Assert.True(TestFrame.WaitFor(() => child.Has("2")), "no read response");
             XmlElement read = child.Element("2");
             Assert.Equal("ReadResponse", read.LocalName);
             Assert.Equal("01020304", ((XmlElement)read.FirstChild).GetAttribute("byteArray"));
 
             Assert.True(channel.TransactionRequest("3", Document("<WriteRequest communicationReference=\"" + reference + "\" api=\"0\" slot=\"1\" subSlot=\"1\" index=\"4097\"><fdt:CommunicationData byteArray=\"0A0B\"/></WriteRequest>")));
-            Assert.True(WaitFor(() => child.Has("3")), "no write response");
+            Assert.True(TestFrame.WaitFor(() => child.Has("3")), "no write response");
             Assert.Equal("WriteResponse", child.Element("3").LocalName);
             Assert.Equal(new byte[] { 0x0A, 0x0B }, device.GetRecord(0, 1, 1, 4097));
 
             Assert.True(channel.DisconnectRequest("4", Document("<DisconnectRequest communicationReference=\"" + reference + "\"/>")));
-            Assert.True(WaitFor(() => child.Has("4")), "no disconnect response");
+            Assert.True(TestFrame.WaitFor(() => child.Has("4")), "no disconnect response");
             Assert.Equal("DisconnectResponse", child.Element("4").LocalName);
             Assert.Equal(0, device.OpenSessions);
         }

@@ -31,15 +31,8 @@ namespace PnioComm.Tests
         [Fact]
         public void NewDtmStartsItsDeviceApplicationAndOffersItsScreens()
         {
-            PnioComm.Dtm.Dtm dtm = new PnioComm.Dtm.Dtm();
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(((IDtmInformation)dtm).GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
             FDT12Host.Tests.TestFrame frame = new FDT12Host.Tests.TestFrame();
-
-            Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
-            Assert.True(((IDtm)dtm).Environment("PnioComm1", frame));
-            Assert.True(((IDtm)dtm).Config(FDT12Host.Tests.TestFrame.UserInfo("planningEngineer")));
+            PnioComm.Dtm.Dtm dtm = FDT12Host.Tests.TestFrame.Start(new PnioComm.Dtm.Dtm(), frame, "PnioComm1");
 
             XmlDocument functions = new XmlDocument();
             functions.LoadXml(((IDtm)dtm).GetFunctions(string.Empty));

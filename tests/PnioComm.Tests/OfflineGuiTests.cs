@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 using BrinoLin.BasicDataTypes;
+using GUIBase.Tests;
 using PnioComm.DeviceModel.Structure;
 using PnioComm.Gui.Offline;
 using PnioComm.Shared;
@@ -49,7 +50,7 @@ namespace PnioComm.Tests
         [Fact]
         public void OfflineScreenListsTheConfiguredDtms()
         {
-            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(Fill))
+            using (GuiHost<OfflineGui> host = GuiHost<OfflineGui>.New(new SystemOfflineDeviceModel(), new SystemOfflineSession(), Fill))
             {
                 DataGridView grid = Grid(host);
                 Assert.Equal(2, grid.RowCount);
@@ -75,13 +76,13 @@ namespace PnioComm.Tests
         [Fact]
         public void EditedNameOfStationIsWrittenToTheSessionOnApply()
         {
-            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(Fill))
+            using (GuiHost<OfflineGui> host = GuiHost<OfflineGui>.New(new SystemOfflineDeviceModel(), new SystemOfflineSession(), Fill))
             {
                 Edit(Grid(host), 0, "Name of station", "device-c");
                 ((PrireLin.Frameworks.GUIBase.GuiManager)host.Field("guiManager")).PerformSessionAction(PrireLin.Frameworks.GUIBase.SessionAction.Apply);
                 GuiHost<OfflineGui>.Pump();
 
-                ConfiguredDtm[] written = host.Session.TopologyManagement.ConfiguredDtms.Value;
+                ConfiguredDtm[] written = ((SystemOfflineSession)host.Session).TopologyManagement.ConfiguredDtms.Value;
                 Assert.Equal(2, written.Length);
                 Assert.Equal("device-c", written[0].NameOfStationUser);
                 Assert.Equal(ConfiguredDtm.DtmState.DtmChanged, written[0].State);
@@ -102,7 +103,7 @@ namespace PnioComm.Tests
         [Fact]
         public void EntriesWithOneNameOfStationConflict()
         {
-            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(Fill))
+            using (GuiHost<OfflineGui> host = GuiHost<OfflineGui>.New(new SystemOfflineDeviceModel(), new SystemOfflineSession(), Fill))
             {
                 DtmListAdapter adapter = (DtmListAdapter)host.Field("dtmListAdapter");
                 Edit(Grid(host), 1, "Name of station", "device-a");
@@ -121,7 +122,7 @@ namespace PnioComm.Tests
         [Fact]
         public void InvalidNameOfStationIsRefused()
         {
-            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(Fill))
+            using (GuiHost<OfflineGui> host = GuiHost<OfflineGui>.New(new SystemOfflineDeviceModel(), new SystemOfflineSession(), Fill))
             {
                 Edit(Grid(host), 0, "Name of station", "-no name-");
                 Assert.Equal("device-a", Cell(Grid(host), 0, "Name of station"));

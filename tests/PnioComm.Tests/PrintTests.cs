@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using System.Xml;
+using FDT12Host.Tests;
 using Jigfdt.Fdt100;
 using Xunit;
 
@@ -14,14 +15,14 @@ namespace PnioComm.Tests
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
             ProjectFrame frame = new ProjectFrame();
-            PnioComm.Dtm.Dtm dtm = ChannelTests.StartNew(frame);
+            PnioComm.Dtm.Dtm dtm = TestFrame.Start(new PnioComm.Dtm.Dtm(), frame, "PnioComm1");
             XmlDocument functions = new XmlDocument();
             functions.LoadXml(((IDtm)dtm).GetFunctions(string.Empty));
             // the offline parameterization is the printable function
             XmlElement print = (XmlElement)functions.SelectSingleNode("//*[local-name()='StandardFunction'][@printableStandardFunction='1']");
             string call = "<FDT xmlns=\"x-schema:DTMFunctionCallSchema.xml\" xmlns:fct=\"x-schema:DTMFunctionsSchema.xml\"><FDTFunctionCall fct:functionId=\"" + print.GetAttribute("functionId") + "\"/></FDT>";
             Task<string> doc = Task.Run(() => ((IDtmDocumentation)dtm).GetDocumentation(call));
-            Assert.True(ChannelTests.WaitFor(() => doc.IsCompleted, 60000), "no documentation; " + string.Join(" | ", frame.Events));
+            Assert.True(TestFrame.WaitFor(() => doc.IsCompleted, 60000), "no documentation; " + string.Join(" | ", frame.Events));
             XmlDocument documentation = new XmlDocument();
             documentation.LoadXml(doc.Result);
             Assert.True(documentation.DocumentElement.GetAttribute("title") != "Default response", string.Join(" | ", frame.Events));

@@ -4,6 +4,8 @@ using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
+using FDT12Host.Tests;
+using GUIBase.Tests;
 using Jigfdt.Fdt100;
 using PF.FT.Communication.Pfdcp;
 using PrireLin.Frameworks.GUIBase.StandardControls.Wizard;
@@ -57,7 +59,7 @@ namespace PnioComm.Tests
         public void TopologyScreenStaysDisabledWhenTheLicenceIsRefused()
         {
             ProjectFrame frame = new ProjectFrame { DtmInfos = DeviceDtmInfo };
-            PnioComm.Dtm.Dtm dtm = ChannelTests.StartNew(frame);
+            PnioComm.Dtm.Dtm dtm = TestFrame.Start(new PnioComm.Dtm.Dtm(), frame, "PnioComm1");
             Assert.True(((IDtm)dtm).SetCommunication(null), "SetCommunication");
 
             XmlDocument functions = new XmlDocument();
@@ -70,19 +72,19 @@ namespace PnioComm.Tests
                 form.Controls.Add(gui);
                 form.Show();
                 Assert.True(((IDtmActiveXControl)gui).Init("1", call, dtm), "Init; " + string.Join(" | ", frame.Events));
-                Assert.True(ChannelTests.WaitFor(() => gui.Controls.OfType<Gui.Topology.TopologyGui>().Any()), string.Join(" | ", frame.Events));
+                Assert.True(TestFrame.WaitFor(() => gui.Controls.OfType<Gui.Topology.TopologyGui>().Any()), string.Join(" | ", frame.Events));
                 Gui.Topology.TopologyGui screen = gui.Controls.OfType<Gui.Topology.TopologyGui>().Single();
                 Wizard wizard = (Wizard)typeof(Gui.Topology.TopologyGui).GetField("wizardTopologyScan", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
                 ProgressWizardPage scan = (ProgressWizardPage)typeof(Gui.Topology.TopologyGui).GetField("wizardpageDeviceScan", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
                 PrireLin.Frameworks.GUIBase.GuiManager manager = (PrireLin.Frameworks.GUIBase.GuiManager)typeof(PrireLin.Frameworks.GUIBase.BaseControls.BaseForm)
                     .GetField("guiManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
 
-                Assert.True(ChannelTests.WaitFor(() => wizard.SelectedIndex == 0), "the wizard shows no page");
-                Assert.True(ChannelTests.WaitFor(() => manager.LicenseState == PrireLin.Frameworks.GUIBase.LicenseState.NotLicensed), "licence state " + manager.LicenseState);
+                Assert.True(TestFrame.WaitFor(() => wizard.SelectedIndex == 0), "the wizard shows no page");
+                Assert.True(TestFrame.WaitFor(() => manager.LicenseState == PrireLin.Frameworks.GUIBase.LicenseState.NotLicensed), "licence state " + manager.LicenseState);
                 Next(wizard); // intro -> scan
                 Assert.Same(scan, wizard.SelectedPage);
                 Assert.True((manager.SessionState & PrireLin.Frameworks.GUIBase.SessionState.Disabled) != 0, "session " + manager.SessionState);
-                Assert.False(ChannelTests.WaitFor(() => scan.CommandResult != default(PrireLin.DataTypes.ECommandState), 2000), "scan: " + scan.CommandResult);
+                Assert.False(TestFrame.WaitFor(() => scan.CommandResult != default(PrireLin.DataTypes.ECommandState), 2000), "scan: " + scan.CommandResult);
                 Assert.True(((IDtmActiveXControl)gui).PrepareToRelease());
             }
             Assert.DoesNotContain(frame.Events, e => e.StartsWith("CreateChild"));

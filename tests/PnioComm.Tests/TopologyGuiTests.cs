@@ -4,6 +4,7 @@ using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using BrinoLin.BasicDataTypes;
+using GUIBase.Tests;
 using PnioComm.DeviceModel.Structure;
 using PnioComm.Gui.Topology;
 using PnioComm.Shared;
@@ -15,6 +16,13 @@ namespace PnioComm.Tests
 {
     public class TopologyGuiTests
     {
+        static TopologyGuiTests()
+        {
+            // as the device application registers the resource files its module configurations name
+            BrinoLin.Infrastructure.Localization.CodiaResourceManager.RegisterDeviceType(GuiHost<TopologyGui>.DeviceType, "Instance1");
+            BrinoLin.Infrastructure.Localization.CodiaResourceManager.RegisterResourceFile(GuiHost<TopologyGui>.DeviceType, "PnioComm.Gui.Topology", "PnioComm.Gui.Topology.TopologyGui.Images.resources");
+        }
+
         /// <summary>A scan's merge list as the topology container publishes it.</summary>
         private static void Fill(SystemOfflineSession session)
         {
@@ -41,7 +49,7 @@ namespace PnioComm.Tests
         [Fact]
         public void MergePageGroupsTheScannedDevicesAndWritesTheSelection()
         {
-            using (GuiHost<TopologyGui> host = new GuiHost<TopologyGui>(Fill))
+            using (GuiHost<TopologyGui> host = GuiHost<TopologyGui>.New(new SystemOfflineDeviceModel(), new SystemOfflineSession(), Fill))
             {
                 Call(host, "wizardpageMergeView_PageEnter");
                 TreeViewCB tree = (TreeViewCB)host.Field("treeviewMergeView");
@@ -54,7 +62,7 @@ namespace PnioComm.Tests
 
                 Call(host, "wizardpageMergeView_Next");
 
-                ConfiguredDtm[] configured = host.Session.TopologyManagement.ConfiguredDtms.Value;
+                ConfiguredDtm[] configured = ((SystemOfflineSession)host.Session).TopologyManagement.ConfiguredDtms.Value;
                 Assert.Equal(new[] { "device-b", "device-c", "device-d", "device-a" }, configured.Select(d => d.NameOfStation).ToArray());
             }
         }

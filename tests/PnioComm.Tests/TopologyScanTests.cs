@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Xml;
+using FDT12Host.Tests;
 using Jigfdt.Fdt100;
 using PF.FT.Communication.Pfdcp;
 using ProfinetIOStack;
@@ -37,13 +38,13 @@ namespace PnioComm.Tests
         public void ScanOfTheChannelFindsTheSegmentsDevices()
         {
             ProjectFrame frame = new ProjectFrame();
-            PnioComm.Dtm.Dtm dtm = ChannelTests.StartNew(frame);
+            PnioComm.Dtm.Dtm dtm = TestFrame.Start(new PnioComm.Dtm.Dtm(), frame, "PnioComm1");
             Assert.True(((IDtm)dtm).SetCommunication(null));
             object first = 1;
             IFdtChannelScan channel = (IFdtChannelScan)((IDtmChannel)dtm).GetChannels().get_Item(ref first);
 
             Assert.True(channel.ScanRequest("7", "<FDT xmlns=\"x-schema:FDTTopologyScanRequestSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><ScanMode scanMode=\"allAddresses\" fdt:busCategory=\"DFC98364-DAB8-493B-BB92-23B3F92FEBCD\"/></FDT>"));
-            Assert.True(ChannelTests.WaitFor(() => frame.Events.Any(e => e.StartsWith("ScanResponse"))), string.Join(" | ", frame.Events));
+            Assert.True(TestFrame.WaitFor(() => frame.Events.Any(e => e.StartsWith("ScanResponse"))), string.Join(" | ", frame.Events));
             string response = frame.Events.First(e => e.StartsWith("ScanResponse")).Substring("ScanResponse ".Length);
             Assert.Contains("device-s", response);
             Assert.Contains("127.0.0.81", response);

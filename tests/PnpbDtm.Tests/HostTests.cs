@@ -12,15 +12,7 @@ namespace PnpbDtm.Tests
     {
         private static PnpbDtm.Dtm.Dtm StartNew(TestFrame frame)
         {
-            PnpbDtm.Dtm.Dtm dtm = new PnpbDtm.Dtm.Dtm();
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(((IDtmInformation)dtm).GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
-            Assert.NotNull(deviceType);
-            Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
-            Assert.True(((IDtm)dtm).Environment("Gateway1", frame));
-            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
-            return dtm;
+            return TestFrame.Start(new PnpbDtm.Dtm.Dtm(), frame, "Gateway1");
         }
 
         /// <summary>

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using BrinoLin.BasicDataTypes;
+using GUIBase.Tests;
 using PnpbDtm.DeviceModel.Structure;
 using PnpbDtm.Gui.Offline;
 using PnpbDtm.Shared;
 using PrireLin.Frameworks.DataObjects;
-using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
 using Xunit;
 
 namespace PnpbDtm.Tests
@@ -38,7 +38,7 @@ namespace PnpbDtm.Tests
         public void OfflineScreenBuildsItsChildDtmGridAndActivates()
         {
             SystemOfflineSession session = Session(new ConfiguredDtm("child1", "Segment1", 5u, "PT-101"));
-            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(Device(), session, DataObjectSession.SessionType.Offline))
+            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(Device(), session))
             {
                 Assert.Same(BrinoLin.Infrastructure.Exceptions.CoDIAException.Success, host.ActivationResult);
                 Xceed.Grid.DataRow template = (Xceed.Grid.DataRow)host.Field("dataRowTemplateDtmList");
@@ -54,7 +54,7 @@ namespace PnpbDtm.Tests
         public void OfflineScreenListsTheConfiguredChildDtms()
         {
             SystemOfflineSession session = Session(new ConfiguredDtm("child1", "Segment1", 5u, "PT-101"), new ConfiguredDtm("child2", "Segment3", 7u, "TT-102"));
-            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(Device(), session, DataObjectSession.SessionType.Offline))
+            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(Device(), session))
             {
                 Xceed.Grid.GridControl grid = (Xceed.Grid.GridControl)host.Field("gridDtmList");
                 Xceed.Grid.Column tag = (Xceed.Grid.Column)host.Field("columnDtmTag");

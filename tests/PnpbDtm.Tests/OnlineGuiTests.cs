@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using BrinoLin.BasicDataTypes;
+using GUIBase.Tests;
 using PnpbDtm.DeviceModel.Structure;
 using PnpbDtm.Gui.Diagnosis;
 using PnpbDtm.Gui.Online;
 using PnpbDtm.Shared;
-using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
 using Xunit;
 
 namespace PnpbDtm.Tests
@@ -69,7 +69,7 @@ namespace PnpbDtm.Tests
         [Fact]
         public void OnlineScreenShowsEachSegmentWithItsLiveList()
         {
-            using (GuiHost<OnlineGui> host = new GuiHost<OnlineGui>(Device(LiveListRecord(0u, 0x0003081Au)), Session(), DataObjectSession.SessionType.Online))
+            using (GuiHost<OnlineGui> host = new GuiHost<OnlineGui>(Device(LiveListRecord(0u, 0x0003081Au)), Session()))
             {
                 Assert.Same(BrinoLin.Infrastructure.Exceptions.CoDIAException.Success, host.ActivationResult);
                 TabControl tabs = (TabControl)host.Field("tabcontrolOnline");
@@ -92,7 +92,7 @@ namespace PnpbDtm.Tests
         [Fact]
         public void SelectingALiveListDeviceShowsItsDetails()
         {
-            using (GuiHost<OnlineGui> host = new GuiHost<OnlineGui>(Device(LiveListRecord(0u, 0x01030001u, 0u, 0x01030003u)), Session(), DataObjectSession.SessionType.Online))
+            using (GuiHost<OnlineGui> host = new GuiHost<OnlineGui>(Device(LiveListRecord(0u, 0x01030001u, 0u, 0x01030003u)), Session()))
             {
                 TabControl tabs = (TabControl)host.Field("tabcontrolOnline");
                 LiveListTable liveList = AllControls(tabs.TabPages[1]).OfType<LiveListTable>().Single();
@@ -113,7 +113,7 @@ namespace PnpbDtm.Tests
         [Fact]
         public void DiagnosisScreenIsReadOnly()
         {
-            using (GuiHost<DiagnosisGui> host = new GuiHost<DiagnosisGui>(Device(LiveListRecord(0u)), Session(), DataObjectSession.SessionType.Online))
+            using (GuiHost<DiagnosisGui> host = new GuiHost<DiagnosisGui>(Device(LiveListRecord(0u)), Session()))
             {
                 PrireLin.Frameworks.GUIBase.GuiManager guiManager = (PrireLin.Frameworks.GUIBase.GuiManager)host.Field("guiManager");
                 Assert.Equal(PrireLin.Frameworks.GUIBase.SessionState.LockedUser, guiManager.SessionState & PrireLin.Frameworks.GUIBase.SessionState.LockedUser);

@@ -37,43 +37,17 @@ namespace PnpbDtm.Tests
             device.Dispose();
         }
 
-        private static bool WaitFor(Func<bool> condition, int ms = 20000)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (!condition() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            return condition();
-        }
-
-        private static string DeviceTypeOf(IDtmInformation dtm)
-        {
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(dtm.GetInformation());
-            return ((XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']")).OuterXml;
-        }
-
-        private static void Start(IDtm dtm, string systemTag, IFdtContainer frame)
-        {
-            Assert.True(dtm.InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + DeviceTypeOf((IDtmInformation)dtm) + "</FDT>"));
-            Assert.True(dtm.Environment(systemTag, frame));
-            Assert.True(dtm.Config(TestFrame.UserInfo("planningEngineer")));
-        }
-
         /// <summary>The gateway DTM below the communication DTM's channel, its station name and address set by the frame.</summary>
         private PnpbDtm.Dtm.Dtm StartGateway(ProjectFrame frame)
         {
-            PnioComm.Dtm.Dtm pnio = new PnioComm.Dtm.Dtm();
-            Start(pnio, "PnioComm1", frame);
+            PnioComm.Dtm.Dtm pnio = TestFrame.Start(new PnioComm.Dtm.Dtm(), frame, "PnioComm1");
             Assert.True(((IDtm)pnio).SetCommunication(null));
             object first = 1;
             IFdtCommunication channel = (IFdtCommunication)((IDtmChannel)pnio).GetChannels().get_Item(ref first);
 
             PnpbDtm.Dtm.Dtm dtm = new PnpbDtm.Dtm.Dtm();
             frame.Children["Gateway1"] = dtm;
-            Start(dtm, "Gateway1", frame);
+            TestFrame.Start(dtm, frame, "Gateway1");
             XmlDocument parameters = new XmlDocument();
             parameters.LoadXml(((IDtmParameter)dtm).GetParameters("FDT"));
             XmlElement network = (XmlElement)parameters.SelectSingleNode("//*[local-name()='Network']");
@@ -109,7 +83,7 @@ namespace PnpbDtm.Tests
         private void OpenOnline(PnpbDtm.Dtm.Dtm dtm, Form form, ProjectFrame frame)
         {
             Open(dtm, "Online Parameterization", form, frame);
-            Assert.True(WaitFor(() => device.OpenSessions == 1), "no connection; " + Trace(frame));
+            Assert.True(TestFrame.WaitFor(() => device.OpenSessions == 1), "no connection; " + Trace(frame));
         }
 
         /// <summary>
@@ -126,9 +100,9 @@ namespace PnpbDtm.Tests
                 Gui.Online.OnlineGui screen = OnlineGuiTests.AllControls(form).OfType<Gui.Online.OnlineGui>().Single();
                 PrireLin.Frameworks.GUIBase.GuiManager manager = (PrireLin.Frameworks.GUIBase.GuiManager)typeof(PrireLin.Frameworks.GUIBase.BaseControls.BaseForm)
                     .GetField("guiManager", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(screen);
-                Assert.True(WaitFor(() => manager.LicenseState == PrireLin.Frameworks.GUIBase.LicenseState.NotLicensed), "licence state " + manager.LicenseState + ", session " + manager.SessionState);
+                Assert.True(TestFrame.WaitFor(() => manager.LicenseState == PrireLin.Frameworks.GUIBase.LicenseState.NotLicensed), "licence state " + manager.LicenseState + ", session " + manager.SessionState);
                 Assert.True((manager.SessionState & PrireLin.Frameworks.GUIBase.SessionState.Disabled) != 0, "session " + manager.SessionState);
-                Assert.False(WaitFor(() => device.Received.Any(m => m.Index == 0x2000), 2000), "a live list was read");
+                Assert.False(TestFrame.WaitFor(() => device.Received.Any(m => m.Index == 0x2000), 2000), "a live list was read");
             }
         }
 
@@ -158,7 +132,7 @@ namespace PnpbDtm.Tests
                 .Single(c => ((IFdtChannel)c).GetChannelPath().EndsWith("Segment2"));
             Assert.True(segment2.ScanRequest("9", "<FDT xmlns=\"x-schema:FDTTopologyScanRequestSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><ScanMode scanMode=\"FromSegmentPlus1\" fdt:busCategory=\"036D1499-387B-11D4-86E1-00E0987270B9\"/></FDT>"));
 
-            Assert.True(WaitFor(() => frame.Events.Any(e => e.StartsWith("ScanResponse"))), "no scan response; " + Trace(frame));
+            Assert.True(TestFrame.WaitFor(() => frame.Events.Any(e => e.StartsWith("ScanResponse"))), "no scan response; " + Trace(frame));
             XmlDocument response = new XmlDocument();
             response.LoadXml(frame.Events.First(e => e.StartsWith("ScanResponse")).Substring("ScanResponse ".Length));
             // the slave's address with its tag ("address;tag", as the adapter's SetChildrenAdresses reads it back) and its ident number
@@ -203,9 +177,9 @@ namespace PnpbDtm.Tests
             using (Form form = new Form { Width = 1024, Height = 700 })
             {
                 OpenOnline(dtm, form, frame);
-                Assert.True(WaitFor(() => device.OpenSessions == 0 && device.Received.Any(m => m.Index == 0xFBFF), 30000), "the keep-alive was not refused; " + Trace(frame));
+                Assert.True(TestFrame.WaitFor(() => device.OpenSessions == 0 && device.Received.Any(m => m.Index == 0xFBFF), 30000), "the keep-alive was not refused; " + Trace(frame));
                 device.SetRecord(0, 0, 1, 0xFBFF, new byte[10]);
-                Assert.True(WaitFor(() => device.OpenSessions == 1), "the gateway did not connect again; " + Trace(frame));
+                Assert.True(TestFrame.WaitFor(() => device.OpenSessions == 1), "the gateway did not connect again; " + Trace(frame));
                 ConnectChild(dtm, frame);
             }
         }
@@ -218,7 +192,7 @@ namespace PnpbDtm.Tests
                 .Single(c => ((IFdtChannel)c).GetChannelPath().EndsWith("Segment2"));
             Assert.True(segment2.ConnectRequest(new ChildEvents(), "1", "036D1499-387B-11D4-86E1-00E0987270B9",
                 "<FDT xmlns=\"x-schema:FDTObtanorDPV1CommunicationSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><ConnectRequest api=\"0\" busAddress=\"5\"/></FDT>"));
-            Assert.True(WaitFor(() => device.Received.Skip(before).Any(m => m.Operation == PnioOperation.Read && m.Slot == 2 && m.Index == 7)), Trace(frame));
+            Assert.True(TestFrame.WaitFor(() => device.Received.Skip(before).Any(m => m.Operation == PnioOperation.Read && m.Slot == 2 && m.Index == 7)), Trace(frame));
             return device.Received.Skip(before).First(m => m.Operation == PnioOperation.Write && m.Slot == 2 && m.Index == 8);
         }
 
@@ -239,7 +213,7 @@ namespace PnpbDtm.Tests
             using (Form form = new Form { Width = 1024, Height = 700 })
             {
                 Open(StartGateway(frame), "Online Parameterization", form, frame);
-                Assert.True(WaitFor(() => frame.Events.Any(e => e.StartsWith("Error") && e.Contains("Unable to open connection"))), "no connection error; " + Trace(frame));
+                Assert.True(TestFrame.WaitFor(() => frame.Events.Any(e => e.StartsWith("Error") && e.Contains("Unable to open connection"))), "no connection error; " + Trace(frame));
                 Assert.Equal(0, device.OpenSessions);
             }
         }

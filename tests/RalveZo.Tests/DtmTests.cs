@@ -9,15 +9,7 @@ namespace RalveZo.Tests
     {
         internal static RalveZo.Dtm.RalveZo StartNew(TestFrame frame = null)
         {
-            RalveZo.Dtm.RalveZo dtm = new RalveZo.Dtm.RalveZo();
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(((IDtmInformation)dtm).GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
-            Assert.NotNull(deviceType);
-            Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
-            Assert.True(((IDtm)dtm).Environment("RalveZo1", frame ?? new TestFrame()));
-            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
-            return dtm;
+            return TestFrame.Start(new RalveZo.Dtm.RalveZo(), frame ?? new TestFrame(), "RalveZo1");
         }
 
         /// <summary>

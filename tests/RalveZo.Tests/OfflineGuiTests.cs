@@ -1,4 +1,6 @@
+using GUIBase.Tests;
 using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
+using RalveZo.DeviceModel.Structure;
 using RalveZo.Gui.Offline;
 using Xunit;
 
@@ -13,7 +15,7 @@ namespace RalveZo.Tests
         [Fact]
         public void OfflineScreenShowsTheChannelTagsInItsNavigation()
         {
-            using (GuiHost<OfflineGui> host = new GuiHost<OfflineGui>(session =>
+            using (GuiHost<OfflineGui> host = GuiHost<OfflineGui>.New(new SystemOfflineDeviceModel(), new SystemOfflineSession(), session =>
                 session.AIFunctionBlock[2].StdBlockParameters.TAG_DESC.Value = "TT-103"))
             {
                 Assert.True(host.ActivationResult == null || host.ActivationResult.IsSuccess());

@@ -1,5 +1,6 @@
 using System.Reflection;
 using System.Windows.Forms;
+using GUIBase.Tests;
 using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 using RalveZo.DeviceModel.Structure;
@@ -25,7 +26,7 @@ namespace RalveZo.Tests
         [Fact]
         public void OnlineScreenShowsTheChannelTags()
         {
-            using (var host = GuiHost<RalveZo.Gui.Online.OnlineGui>.Online(new SystemOnlineSession(), s =>
+            using (var host = GuiHost<RalveZo.Gui.Online.OnlineGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), s =>
                 s.AIFunctionBlock[2].StdBlockParameters.TAG_DESC.Value = "TT-103"))
             {
                 AssertActivated(host);
@@ -37,7 +38,7 @@ namespace RalveZo.Tests
         [Fact]
         public void DiagnosisScreenNamesEachChannelSection()
         {
-            using (var host = GuiHost<RalveZo.Gui.Diagnosis.DiagnosisGui>.Online(new SystemOnlineSession(), s =>
+            using (var host = GuiHost<RalveZo.Gui.Diagnosis.DiagnosisGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), s =>
                 s.AIFunctionBlock[2].StdBlockParameters.TAG_DESC.Value = "TT-103"))
             {
                 AssertActivated(host);
@@ -51,7 +52,7 @@ namespace RalveZo.Tests
         [Fact]
         public void MeasurementScreenActivates()
         {
-            using (var host = GuiHost<RalveZo.Gui.Measurement.MeasurementGui>.Online(new SystemOnlineSession(), s => { }))
+            using (var host = GuiHost<RalveZo.Gui.Measurement.MeasurementGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), s => { }))
             {
                 AssertActivated(host);
             }
@@ -61,7 +62,7 @@ namespace RalveZo.Tests
         [Fact]
         public void SimulationScreenActivates()
         {
-            using (var host = GuiHost<RalveZo.Gui.Simulate.SimulateGui>.Online(new SystemOnlineSession(), s => { }))
+            using (var host = GuiHost<RalveZo.Gui.Simulate.SimulateGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), s => { }))
             {
                 AssertActivated(host);
                 Assert.Equal("AIFunctionBlock[0]", ((dynamic)host.Field("panelSimulation")).DataPath.ToString());
@@ -72,7 +73,7 @@ namespace RalveZo.Tests
         [Fact]
         public void FirmwareUpdateScreenActivates()
         {
-            using (var host = GuiHost<RalveZo.Gui.FirmwareUpdate.FirmwareUpdateGui>.Online(new FirmwareSession(), s => { }))
+            using (var host = GuiHost<RalveZo.Gui.FirmwareUpdate.FirmwareUpdateGui>.New(new SystemOnlineDeviceModel(), new FirmwareSession(), s => { }))
             {
                 AssertActivated(host);
             }

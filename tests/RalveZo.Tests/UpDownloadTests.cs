@@ -22,21 +22,6 @@ namespace RalveZo.Tests
     {
         private const byte BusAddress = 5;
 
-        private static bool WaitFor(TestFrame frame, string prefix, int milliseconds)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                if (frame.Events.ToArray().Any(e => e.StartsWith(prefix, StringComparison.Ordinal)))
-                {
-                    return true;
-                }
-                Thread.Sleep(20);
-            }
-            return false;
-        }
-
         /// <summary>
         /// The RalveZo device of the example device file (DeviceStandIns.xml, the device stand-ins' file form): a record for
         /// each parameter that the DTM's device communication describes (blocks as its slots: physical block 0 with the
@@ -77,7 +62,7 @@ namespace RalveZo.Tests
             {
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
-                Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events.ToArray()) + "; device: " + string.Join(", ", device.Requests));
+                Assert.True(frame.WaitForEvent("UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events.ToArray()) + "; device: " + string.Join(", ", device.Requests));
                 Assert.Contains("UploadFinished True", frame.Events.ToArray());
                 Assert.Contains("R 1/18", device.Requests);
             }
@@ -100,7 +85,7 @@ namespace RalveZo.Tests
             {
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
-                Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events.ToArray()));
+                Assert.True(frame.WaitForEvent("UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events.ToArray()));
                 Assert.Contains("UploadFinished False", frame.Events.ToArray());
                 Assert.Empty(other.Requests);
                 Assert.Contains(frame.Events.ToArray(), e => e.StartsWith("Error", StringComparison.Ordinal) && e.Contains("Unable to open connection") && e.Contains("No station answers at bus address 5"));
@@ -125,7 +110,7 @@ namespace RalveZo.Tests
             {
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).DownloadRequest("down-1", string.Empty));
-                Assert.True(WaitFor(frame, "DownloadFinished", 30000), "no download finished: " + string.Join(", ", frame.Events.ToArray()) + "; device: " + string.Join(", ", device.Requests));
+                Assert.True(frame.WaitForEvent("DownloadFinished", 30000), "no download finished: " + string.Join(", ", frame.Events.ToArray()) + "; device: " + string.Join(", ", device.Requests));
                 Assert.True(frame.Events.Contains("DownloadFinished True"), string.Join(", ", frame.Events.ToArray()) + "; device: " + string.Join(", ", device.Requests));
                 Assert.Equal(new byte[] { 8 }, device.GetRecord(1, 16 + 5));
             }

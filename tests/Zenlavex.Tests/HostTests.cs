@@ -20,15 +20,7 @@ namespace Zenlavex.Tests
 
         private static Zenlavex.Hosts.Dtm.Zenlavex StartNew(TestFrame frame)
         {
-            var dtm = new Zenlavex.Hosts.Dtm.Zenlavex();
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(((IDtmInformation)dtm).GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
-            string init = "<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>";
-            Assert.True(((IDtm)dtm).InitNew(init));
-            Assert.True(((IDtm)dtm).Environment("Zenlavex1", frame));
-            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
-            return dtm;
+            return TestFrame.Start(new Zenlavex.Hosts.Dtm.Zenlavex(), frame, "Zenlavex1");
         }
 
         /// <summary>
@@ -84,16 +76,7 @@ namespace Zenlavex.Tests
         [Fact]
         public void DtmStartsItsDeviceApplication()
         {
-            var dtm = new Zenlavex.Hosts.Dtm.Zenlavex();
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(((IDtmInformation)dtm).GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
-            Assert.NotNull(deviceType);
-            string init = "<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>";
-            Assert.True(((IDtm)dtm).InitNew(init));
-            TestFrame frame = new TestFrame();
-            Assert.True(((IDtm)dtm).Environment("Zenlavex1", frame));
-            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
+            var dtm = StartNew(new TestFrame());
             Assert.Contains("OfflineGui", ((IDtm)dtm).GetFunctions(string.Empty));
         }
     }

@@ -1,3 +1,4 @@
+using GUIBase.Tests;
 using PrireLin.Frameworks.GUIBase.BaseControls;
 using Zenlavex.Components.DeviceModel.Structure;
 using PrireLin.Components.GUI.NativeControls.XPExplorerBar;
@@ -32,7 +33,7 @@ namespace Zenlavex.Tests
         [Fact]
         public void OnlineScreenShowsTheSessionsRetryLimit()
         {
-            using (var host = new GuiHost<Zenlavex.Components.OnlineGui.OnlineGui>(new SystemOnlineSession(), s => Fill((SystemOnlineSession)s)))
+            using (var host = GuiHost<Zenlavex.Components.OnlineGui.OnlineGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), Fill))
             {
                 AssertActivated(host);
                 Assert.Equal(8, ((PrireLin.Components.GUI.NativeControls.XPExplorerBar.Expando)host.Field("taskPanelExpando")).Items.Count);
@@ -44,7 +45,7 @@ namespace Zenlavex.Tests
         [Fact]
         public void DiagnosisScreenShowsTheSessionsSerialNumber()
         {
-            using (var host = new GuiHost<Zenlavex.Components.DiagnosisGui.DiagnosisGui>(new SystemOnlineSession(), s => Fill((SystemOnlineSession)s)))
+            using (var host = GuiHost<Zenlavex.Components.DiagnosisGui.DiagnosisGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), Fill))
             {
                 AssertActivated(host);
                 Select(host, "taskItemIaM");
@@ -56,7 +57,7 @@ namespace Zenlavex.Tests
         [Fact]
         public void LogbookPageShowsTheSessionsLogbook()
         {
-            using (var host = new GuiHost<Zenlavex.Components.OnlineGui.OnlineGui>(new SystemOnlineSession(), s => Fill((SystemOnlineSession)s)))
+            using (var host = GuiHost<Zenlavex.Components.OnlineGui.OnlineGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), Fill))
             {
                 AssertActivated(host);
                 Select(host, "taskItemLogbook");

@@ -57,35 +57,11 @@ namespace Zenlavex.Tests
             return device;
         }
 
-        private static bool WaitFor(TestFrame frame, string prefix, int milliseconds)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                lock (frame.Events)
-                {
-                    if (frame.Events.Any(e => e.StartsWith(prefix, StringComparison.Ordinal)))
-                    {
-                        return true;
-                    }
-                }
-                Thread.Sleep(20);
-            }
-            return false;
-        }
-
         /// <summary>The DTM started as the frame starts it, its interface unit moved to another bus address through the frame's parameters.</summary>
         private static Zenlavex.Hosts.Dtm.Zenlavex Start(TestFrame frame, out byte busAddress, string tag = null)
         {
             PrireLin.Infrastructure.Threading.GuiThreadInformation.RegisterGuiThread(true);
-            var dtm = new Zenlavex.Hosts.Dtm.Zenlavex();
-            XmlDocument information = new XmlDocument();
-            information.LoadXml(((IDtmInformation)dtm).GetInformation());
-            XmlElement deviceType = (XmlElement)information.SelectSingleNode("//*[local-name()='DtmDeviceType']");
-            Assert.True(((IDtm)dtm).InitNew("<FDT xmlns=\"x-schema:DTMInitSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">" + deviceType.OuterXml + "</FDT>"));
-            Assert.True(((IDtm)dtm).Environment("Zenlavex1", frame));
-            Assert.True(((IDtm)dtm).Config(TestFrame.UserInfo("planningEngineer")));
+            var dtm = TestFrame.Start(new Zenlavex.Hosts.Dtm.Zenlavex(), frame, "Zenlavex1");
             XmlDocument parameters = new XmlDocument();
             parameters.LoadXml(((IDtmParameter)dtm).GetParameters("FDT"));
             XmlElement address = (XmlElement)parameters.SelectSingleNode("//*[@busAddress]");
@@ -119,7 +95,7 @@ namespace Zenlavex.Tests
             {
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
-                Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
+                Assert.True(frame.WaitForEvent("UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
                 Assert.Contains("UploadFinished True", frame.Events.ToArray());
                 Assert.Contains("R 1/66", device.Requests);
                 XmlDocument parameters = new XmlDocument();
@@ -140,7 +116,7 @@ namespace Zenlavex.Tests
             {
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).DownloadRequest("down-1", string.Empty));
-                Assert.True(WaitFor(frame, "DownloadFinished", 30000), "no download finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
+                Assert.True(frame.WaitForEvent("DownloadFinished", 30000), "no download finished: " + string.Join(", ", frame.Events) + "; device: " + string.Join(", ", device.Requests));
                 Assert.True(frame.Events.Contains("DownloadFinished True"), string.Join(", ", frame.Events));
                 Assert.Equal("IU-CHANGED", Encoding.ASCII.GetString(device.GetRecord(1, 66)).Trim());
             }
@@ -158,7 +134,7 @@ namespace Zenlavex.Tests
             {
                 Assert.True(channel.Attach((IDtm)dtm));
                 Assert.True(((IDtmOnlineParameter)dtm).UploadRequest("up-1", string.Empty));
-                Assert.True(WaitFor(frame, "UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events));
+                Assert.True(frame.WaitForEvent("UploadFinished", 30000), "no upload finished: " + string.Join(", ", frame.Events));
                 Assert.Contains("UploadFinished False", frame.Events.ToArray());
                 Assert.Contains(frame.Events, e => e.StartsWith("Error HD2-GTR-4PA", StringComparison.Ordinal) && e.Contains("Unable to open connection"));
             }
