@@ -39,7 +39,7 @@ namespace Caltevia.Tests
             {
                 GuiHost<Caltevia.Gui.Diagnosis.DiagnosisGui>.Pump();
 
-                Assert.True(host.ActivationResult == null || host.ActivationResult.IsSuccess());
+                Assert.Same(BrinoLin.Infrastructure.Exceptions.CoDIAException.Success, host.ActivationResult);
                 int[] shown = Enumerable.Range(1, 12).Where(i => ((System.Windows.Forms.Control)host.Field("diagnosisChannel" + i)).Visible).ToArray();
                 Assert.Equal(new[] { 1, 2, 3, 4 }, shown);
             }

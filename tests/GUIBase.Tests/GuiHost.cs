@@ -78,6 +78,9 @@ namespace GUIBase.Tests
             Gui.ActivateServices(resources, new Hashtable(), new PrireLin.Infrastructure.PersistentSettings.PerUserPersistentSettingsStorage(DeviceType),
                 new string[0], null, delegate(CoDIAException result) { ActivationResult = result; }, null);
             Pump();
+            // the screen answers the activation once its services have answered through the message loop
+            for (int i = 0; i < 20 && ActivationResult == null; i++)
+                Pump();
         }
 
         /// <summary>A member of the screen (its controls and managers are the form's own fields).</summary>

@@ -18,7 +18,7 @@ namespace RalveZo.Tests
             using (GuiHost<OfflineGui> host = GuiHost<OfflineGui>.New(new SystemOfflineDeviceModel(), new SystemOfflineSession(), session =>
                 session.AIFunctionBlock[2].StdBlockParameters.TAG_DESC.Value = "TT-103"))
             {
-                Assert.True(host.ActivationResult == null || host.ActivationResult.IsSuccess());
+                Assert.Same(BrinoLin.Infrastructure.Exceptions.CoDIAException.Success, host.ActivationResult);
                 TaskItem channel3 = (TaskItem)host.Field("taskitemChannel3");
                 Assert.Equal("TT-103", channel3.Text);
                 Assert.NotEqual("TT-103", ((TaskItem)host.Field("taskitemChannel1")).Text);

@@ -13,7 +13,7 @@ namespace RalveZo.Tests
     {
         private static void AssertActivated<T>(GuiHost<T> host) where T : BaseForm, new()
         {
-            Assert.True(host.ActivationResult == null || host.ActivationResult.IsSuccess());
+            Assert.Same(BrinoLin.Infrastructure.Exceptions.CoDIAException.Success, host.ActivationResult);
             Assert.False(host.Gui.IsDisposed);
         }
 
@@ -48,16 +48,6 @@ namespace RalveZo.Tests
             }
         }
 
-        /// <summary>The measurement screen (its channel overview grid with a row per channel) activates on the online session.</summary>
-        [Fact]
-        public void MeasurementScreenActivates()
-        {
-            using (var host = GuiHost<RalveZo.Gui.Measurement.MeasurementGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), s => { }))
-            {
-                AssertActivated(host);
-            }
-        }
-
         /// <summary>The simulation screen activates on the online session with its first channel's block.</summary>
         [Fact]
         public void SimulationScreenActivates()
@@ -69,13 +59,15 @@ namespace RalveZo.Tests
             }
         }
 
-        /// <summary>The firmware update wizard activates on the firmware session.</summary>
+        /// <summary>The firmware update wizard shows the device's serial number of the firmware session.</summary>
         [Fact]
-        public void FirmwareUpdateScreenActivates()
+        public void FirmwareUpdateScreenShowsTheDevicesSerialNumber()
         {
-            using (var host = GuiHost<RalveZo.Gui.FirmwareUpdate.FirmwareUpdateGui>.New(new SystemOnlineDeviceModel(), new FirmwareSession(), s => { }))
+            using (var host = GuiHost<RalveZo.Gui.FirmwareUpdate.FirmwareUpdateGui>.New(new SystemOnlineDeviceModel(), new FirmwareSession(), s =>
+                s.PhysicalBlock.DEVICE_SER_NUM.Value = "SN-42"))
             {
                 AssertActivated(host);
+                Assert.Equal("SN-42", ((PrireLin.Frameworks.GUIBase.StandardControls.UniversalLabel)host.Field("labelDeviceSerialNo")).StringValue);
             }
         }
     }

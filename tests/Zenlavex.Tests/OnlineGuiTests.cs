@@ -11,7 +11,7 @@ namespace Zenlavex.Tests
     {
         private static void AssertActivated<T>(GuiHost<T> host) where T : BaseForm, new()
         {
-            Assert.True(host.ActivationResult == null || host.ActivationResult.IsSuccess(), host.ActivationResult == null ? "" : host.ActivationResult.ToString());
+            Assert.Same(BrinoLin.Infrastructure.Exceptions.CoDIAException.Success, host.ActivationResult);
             Assert.False(host.Gui.IsDisposed);
         }
 
