@@ -27,6 +27,8 @@ namespace OEMFDTContainer.Runtime
         void WriteData(string projectName, string id, byte[] data);
         /// <summary>Removes a stored stream.</summary>
         void DeleteData(string projectName, string id);
+        /// <summary>The file in which the runtime keeps its DTM catalogue.</summary>
+        string CatalogueFile { get; }
     }
 
     /// <summary>FDT 1.2 part of the frame's environment.</summary>

@@ -2,11 +2,16 @@
 // DTMs installed on this machine: FDT 1.2 DTMs are the classes under HKCR\CLSID that implement the
 // FDT DTM category (as a DTM's registration writes it), FDT 3 DTMs are the package folders
 // <id>.<version> under <CommonApplicationData>\FDT3\DTMs (as the DTM installation tool installs them).
+// Names, vendors, versions, device types and their bus categories are the DTM's own information
+// (IDtmInformation.GetInformation). The catalogue is kept with its entries' custom attributes in the
+// frame database's catalogue file and read from there; a catalogue opened for writing is rebuilt from
+// the installed DTMs by its query (the frame's catalogue scan).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using Microsoft.Win32;
 
 namespace OEMFDTContainer.Runtime
@@ -32,7 +37,13 @@ namespace OEMFDTContainer.Runtime
                 throw new ArgumentException("Custom attribute " + key + " already exists");
             }
             m_Values[key] = value;
+            Changed?.Invoke();
         }
+
+        internal IEnumerable<KeyValuePair<string, string>> Values => m_Values;
+
+        /// <summary>Called after each Add: the catalogue stores the attribute.</summary>
+        internal Action Changed;
     }
 
     /// <summary>A classification of a device type (e.g. "Flow").</summary>
@@ -140,13 +151,20 @@ namespace OEMFDTContainer.Runtime
         internal const string FdtDtmDotNetCategory = "{15E5ED7E-7D14-4E1C-9F83-C5C07730153F}";
 
         private readonly RuntimeFrame m_Frame;
+        private readonly DataAccessModeEnum m_Mode;
+        private readonly IEnvironment m_Environment;
         private IDtmTypeEntry[] m_Entries;
         private string m_Signature;
 
-        internal DTMCatalog(RuntimeFrame frame, DataAccessModeEnum mode)
+        internal DTMCatalog(RuntimeFrame frame, DataAccessModeEnum mode, IEnvironment environment = null)
         {
             m_Frame = frame;
+            m_Mode = mode;
+            m_Environment = environment;
         }
+
+        /// <summary>The frame's catalogue file (null: the catalogue is kept in this object only).</summary>
+        private string File => m_Environment?.Database?.CatalogueFile;
 
         /// <summary>The FDT 3 DTM folder of the installation tool.</summary>
         internal static string Fdt3DtmPath =>
@@ -154,33 +172,44 @@ namespace OEMFDTContainer.Runtime
 
         public IDtmTypeEntry[] DTMTypeQuery(string vendor, string name)
         {
-            string signature;
-            List<IDtmTypeEntry> entries = Scan(out signature);
-            m_Entries = entries.ToArray();
-            m_Signature = signature;
+            Load();
+            if (m_Entries == null || m_Mode == DataAccessModeEnum.ReadWrite)
+            {
+                string signature;
+                IDeviceTypeInfoEntry[] stored = (m_Entries ?? new IDtmTypeEntry[0]).SelectMany(d => d.DeviceTypes).ToArray();
+                m_Entries = Scan(true, out signature).ToArray();
+                m_Signature = signature;
+                foreach (IDeviceTypeInfoEntry type in m_Entries.SelectMany(d => d.DeviceTypes))
+                {
+                    // a device type keeps the attributes that the frame gave it
+                    foreach (var attribute in stored.Where(t => t.ProgId == type.ProgId && t.Id == type.Id && t.Name == type.Name).SelectMany(t => ((CustomAttributes)t.CustomAttributes).Values))
+                    {
+                        type.CustomAttributes.Add(attribute.Key, attribute.Value, true);
+                    }
+                }
+                Save();
+            }
             m_Frame.Events.OnProgress(this, 100, "DTM catalogue: " + m_Entries.Length + " DTMs");
             return m_Entries.Where(e => (string.IsNullOrEmpty(vendor) || e.Vendor == vendor)
                                      && (string.IsNullOrEmpty(name) || e.Name == name)).ToArray();
         }
 
-        /// <summary>True when the installed DTMs differ from those of the last query.</summary>
+        /// <summary>True when the installed DTMs differ from those the stored catalogue was made from.</summary>
         public bool DTMInstallationChanged
         {
             get
             {
-                if (m_Signature == null)
-                {
-                    return false;
-                }
+                Load();
                 string signature;
-                Scan(out signature);
+                Scan(false, out signature);
                 return signature != m_Signature;
             }
         }
 
-        private List<IDtmTypeEntry> Scan(out string signature)
+        /// <summary>The installed DTMs (entries: with their information) and their signature (classes with assemblies, packages).</summary>
+        private List<IDtmTypeEntry> Scan(bool entries, out string signature)
         {
-            var result = new List<IDtmTypeEntry>();
+            var result = entries ? new List<IDtmTypeEntry>() : null;
             var ids = new List<string>();
             ICollection<int> versions = m_Frame.EnabledFdtVersions;
             if (versions.Contains(1))
@@ -214,6 +243,14 @@ namespace OEMFDTContainer.Runtime
                         {
                             continue;
                         }
+                        using (RegistryKey server = classKey.OpenSubKey("InprocServer32"))
+                        {
+                            ids.Add(clsid + "=" + server?.GetValue("Assembly"));
+                        }
+                        if (result == null)
+                        {
+                            continue;
+                        }
                         string progId = null;
                         using (RegistryKey progIdKey = classKey.OpenSubKey("ProgId"))
                         {
@@ -243,6 +280,8 @@ namespace OEMFDTContainer.Runtime
                         }
                         Guid id;
                         Guid.TryParse(clsid, out id);
+                        XmlElement info = Information(id);
+                        XmlElement dtmVersion = info?.SelectSingleNode("*[local-name()='VersionInformation']") as XmlElement;
                         var dtm = new DtmTypeEntry
                         {
                             Name = name,
@@ -269,8 +308,24 @@ namespace OEMFDTContainer.Runtime
                                 FDTXml = "<FDT><DtmDeviceType name=\"" + System.Security.SecurityElement.Escape(name) + "\"/></FDT>"
                             }
                         };
+                        if (dtmVersion != null && info.SelectSingleNode(".//*[local-name()='DtmDeviceType']") != null)
+                        {
+                            dtm.Name = dtmVersion.GetAttribute("name");
+                            dtm.Vendor = dtmVersion.GetAttribute("vendor");
+                            dtm.Version = dtmVersion.GetAttribute("version");
+                            dtm.Date = dtmVersion.GetAttribute("date");
+                            dtm.DtmInfoXml = info.InnerXml;
+                            dtm.DeviceTypes = info.SelectNodes(".//*[local-name()='DtmDeviceType']").Cast<XmlElement>().Select(type =>
+                            {
+                                XmlElement v = (XmlElement)type.SelectSingleNode("*[local-name()='VersionInformation']");
+                                return new DeviceTypeInfoEntry
+                                {
+                                    Id = id, Name = v?.GetAttribute("name"), Vendor = v?.GetAttribute("vendor"), Version = v?.GetAttribute("version"),
+                                    Date = v?.GetAttribute("date"), FdtVersion = dtm.FdtVersion, DTM = dtm, ProgId = progId, FDTXml = type.OuterXml
+                                };
+                            }).ToArray();
+                        }
                         result.Add(dtm);
-                        ids.Add(clsid);
                     }
                 }
             }
@@ -297,6 +352,11 @@ namespace OEMFDTContainer.Runtime
                         break;
                     }
                 }
+                ids.Add(folderName);
+                if (result == null)
+                {
+                    continue;
+                }
                 var dtm = new DtmTypeEntry
                 {
                     Name = packageId,
@@ -322,7 +382,6 @@ namespace OEMFDTContainer.Runtime
                     }
                 };
                 result.Add(dtm);
-                ids.Add(folderName);
             }
         }
 
@@ -332,6 +391,107 @@ namespace OEMFDTContainer.Runtime
             using (var md5 = System.Security.Cryptography.MD5.Create())
             {
                 return new Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(name.ToLowerInvariant())));
+            }
+        }
+
+        /// <summary>The DtmInfo element of the DTM class's information, null where it gives none.</summary>
+        private static XmlElement Information(Guid clsid)
+        {
+            string information = DTMListItem.Information(clsid);
+            if (string.IsNullOrEmpty(information))
+            {
+                return null;
+            }
+            var doc = new XmlDocument();
+            doc.LoadXml(information);
+            return doc.SelectSingleNode("//*[local-name()='DtmInfo']") as XmlElement;
+        }
+
+        /// <summary>Reads the stored catalogue from its file (a catalogue opened for writing keeps its own once it has one).</summary>
+        private void Load()
+        {
+            string file = File;
+            if ((m_Entries != null && m_Mode == DataAccessModeEnum.ReadWrite) || file == null || !System.IO.File.Exists(file))
+            {
+                return;
+            }
+            var doc = new XmlDocument();
+            doc.Load(file);
+            m_Signature = doc.DocumentElement.GetAttribute("signature");
+            m_Entries = doc.DocumentElement.ChildNodes.OfType<XmlElement>().Select(d =>
+            {
+                var dtm = new DtmTypeEntry
+                {
+                    ProgId = Value(d, "ProgId"), DtmInfoXml = Value(d, "DtmInfoXml"), DtmTypeId = new Guid(d.GetAttribute("DtmTypeId")), Name = Value(d, "Name"), Vendor = Value(d, "Vendor"),
+                    Version = Value(d, "Version"), Date = Value(d, "Date"), DtmRootPath = Value(d, "DtmRootPath"), FdtVersion = new Version(d.GetAttribute("FdtVersion"))
+                };
+                dtm.DeviceTypes = d.ChildNodes.OfType<XmlElement>().Where(t => t.Name == "DeviceType").Select(t =>
+                {
+                    var type = new DeviceTypeInfoEntry
+                    {
+                        Id = new Guid(t.GetAttribute("Id")), Name = Value(t, "Name"), Vendor = Value(t, "Vendor"), Version = Value(t, "Version"), Date = Value(t, "Date"),
+                        FdtVersion = dtm.FdtVersion, DTM = dtm, ProgId = Value(t, "ProgId"), FDTXml = Value(t, "FDTXml")
+                    };
+                    foreach (XmlElement attribute in t.SelectNodes("Attribute"))
+                    {
+                        type.CustomAttributes.Add(attribute.GetAttribute("key"), attribute.InnerText, true);
+                    }
+                    return type;
+                }).ToArray<IDeviceTypeInfoEntry>();
+                return dtm;
+            }).ToArray<IDtmTypeEntry>();
+            Watch();
+        }
+
+        private static string Value(XmlElement element, string name)
+        {
+            return (element.SelectSingleNode(name) as XmlElement)?.InnerText;
+        }
+
+        /// <summary>Stores the catalogue with its device types' custom attributes in the frame's catalogue file.</summary>
+        private void Save()
+        {
+            Watch();
+            string file = File;
+            if (file == null)
+            {
+                return;
+            }
+            var doc = new XmlDocument();
+            XmlElement root = doc.AppendChild(doc.CreateElement("DTMCatalog")) as XmlElement;
+            root.SetAttribute("signature", m_Signature);
+            Action<XmlElement, string, string> add = (parent, name, value) => { if (value != null) { parent.AppendChild(doc.CreateElement(name)).InnerText = value; } };
+            foreach (DtmTypeEntry dtm in m_Entries)
+            {
+                XmlElement d = (XmlElement)root.AppendChild(doc.CreateElement("DTM"));
+                d.SetAttribute("DtmTypeId", dtm.DtmTypeId.ToString());
+                d.SetAttribute("FdtVersion", dtm.FdtVersion.ToString());
+                add(d, "ProgId", dtm.ProgId); add(d, "DtmInfoXml", dtm.DtmInfoXml); add(d, "Name", dtm.Name); add(d, "Vendor", dtm.Vendor);
+                add(d, "Version", dtm.Version); add(d, "Date", dtm.Date); add(d, "DtmRootPath", dtm.DtmRootPath);
+                foreach (IDeviceTypeInfoEntry type in dtm.DeviceTypes)
+                {
+                    XmlElement t = (XmlElement)d.AppendChild(doc.CreateElement("DeviceType"));
+                    t.SetAttribute("Id", type.Id.ToString());
+                    add(t, "Name", type.Name); add(t, "Vendor", type.Vendor); add(t, "Version", type.Version); add(t, "Date", type.Date);
+                    add(t, "ProgId", type.ProgId); add(t, "FDTXml", type.FDTXml);
+                    foreach (var attribute in ((CustomAttributes)type.CustomAttributes).Values)
+                    {
+                        XmlElement a = (XmlElement)t.AppendChild(doc.CreateElement("Attribute"));
+                        a.SetAttribute("key", attribute.Key);
+                        a.InnerText = attribute.Value ?? "";
+                    }
+                }
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            doc.Save(file);
+        }
+
+        /// <summary>An attribute that the frame adds to a device type is stored with the catalogue.</summary>
+        private void Watch()
+        {
+            foreach (IDeviceTypeInfoEntry type in m_Entries.SelectMany(d => d.DeviceTypes))
+            {
+                ((CustomAttributes)type.CustomAttributes).Changed = Save;
             }
         }
 

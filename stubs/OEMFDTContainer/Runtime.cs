@@ -205,7 +205,7 @@ namespace OEMFDTContainer.Runtime
         public IDTMCatalog GetDTMCatalog(DataAccessModeEnum mode, IEnvironment environment)
         {
             CheckStarted();
-            return new DTMCatalog(this, mode);
+            return new DTMCatalog(this, mode, environment ?? m_Environment);
         }
 
         public IFrameProject CreateProject(string projectName, IEnvironment environment, ILogEventListener logListener)

@@ -11,7 +11,7 @@ namespace Calveto.Tests
     public class HostTests
     {
         /// <summary>
-        /// Registered as the README's install step does, the switch is listed in the frame's
+        /// Registered as the README's install step does, the switch is listed with its six device types in the frame's
         /// catalogue, and the container creates the DTM by its ProgId.
         /// </summary>
         [Fact]
@@ -28,7 +28,7 @@ namespace Calveto.Tests
                 entry = catalog.DTMTypeQuery("", "").OfType<IDtmInfoEntryFdt1>().SingleOrDefault(e => e.ProgId == "DRADARIX.Dtm");
             }
             Assert.NotNull(entry);
-            Assert.Single(entry.DeviceTypes);
+            Assert.Equal(6, entry.DeviceTypes.Length);
 
             IFrameProject project = frame.CreateProject("Project", null, null);
             IDTMListItem item = project.DTMs.AddDtm(frame.RuntimeFactory.CreateTypeInfoProvider(entry.DeviceTypes.First()));

@@ -26,14 +26,14 @@ namespace QuaneVel.Tests
             }
         }
 
-        internal static void Run(string commandline, Action<clsQuaneVelApplication, frmMain> job, QuaneVelEnumUserRole role = QuaneVelEnumUserRole.Expert)
+        internal static void Run(string commandline, Action<clsQuaneVelApplication, frmMain> job, QuaneVelEnumUserRole role = QuaneVelEnumUserRole.Expert, DialogResult answer = DialogResult.Cancel)
         {
             Installation.LogInAs(role);
             frmMain mainWindow = new frmMain();
             clsQuaneVelApplication application = new clsQuaneVelApplication(mainWindow);
             try
             {
-                Assert.Equal(enumPWExitCode.OK, Installation.CloseMessageBoxes(() => MainModule.Start(application, mainWindow, new clsCmdLine("QuaneVel.exe /SANDBOX=" + Guid.NewGuid().ToString("B") + " " + commandline))));
+                Assert.Equal(enumPWExitCode.OK, Installation.CloseMessageBoxes(() => MainModule.Start(application, mainWindow, new clsCmdLine("QuaneVel.exe /SANDBOX=" + Guid.NewGuid().ToString("B") + " " + commandline)), answer));
                 job(application, mainWindow);
             }
             finally

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Xml;
 using OEMFDTContainer.Runtime;
 using PWID.Classes;
 
@@ -26,6 +27,19 @@ namespace WELMELOR.Classes
             m_DTMId = devinfoentry.DTM != null ? devinfoentry.DTM.Name : devinfoentry.Name;
             m_SupportedProtocollCol = new List<QuaneVelProtocol>();
             m_RequiredProtocollCol = new List<QuaneVelProtocol>();
+            // The device type's bus categories (FDT DtmDeviceType): each one it supports or requires.
+            XmlDocument fdtxml = new XmlDocument();
+            if (!string.IsNullOrEmpty(devinfoentry.FDTXml))
+            {
+                fdtxml.LoadXml(devinfoentry.FDTXml);
+            }
+            foreach (XmlElement bus in fdtxml.SelectNodes("//*[local-name()='BusCategory']"))
+            {
+                foreach (XmlElement communication in bus.SelectNodes("*[local-name()='CommunicationTypeEntry']"))
+                {
+                    (communication.GetAttribute("communicationType") == "required" ? m_RequiredProtocollCol : m_SupportedProtocollCol).Add(new QuaneVelProtocol(bus.GetAttribute("busCategory"), bus.GetAttribute("busCategoryName")));
+                }
+            }
             m_ClassificationCol = new List<QuaneVelClassification>();
             foreach (IClassificationEntry classification in devinfoentry.Classifications)
             {

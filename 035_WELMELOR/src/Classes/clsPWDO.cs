@@ -339,7 +339,8 @@ namespace WELMELOR.Classes
             {
                 IxmeLix5.PWDebug.TraceIn();
 
-                var _dtmtypelist = m_CCDtmCatalog.DTMTypeQuery( "", "");
+                // The scan rebuilds the container's catalogue from the installed DTMs (opened for writing).
+                var _dtmtypelist = m_CCRuntimeFrame.GetDTMCatalog( DataAccessModeEnum.ReadWrite, this ).DTMTypeQuery( "", "");
 
                 var _catIdList = new List<string>();
 
@@ -835,11 +836,14 @@ namespace WELMELOR.Classes
                     try
                     {
                         // A DTM that does not support the selected language throws
-                        // DTMLanguageNotSupportedException. That is ignored so the project still
-                        // opens in its default culture.
+                        // DTMLanguageNotSupportedException, and a language without a culture (LCID 0:
+                        // no language file) CultureNotFoundException. That is ignored so the project
+                        // still opens in its default culture.
                         this.m_CCFrameProject.ChangeCulture( new System.Globalization.CultureInfo( this.m_MainLanguage.SelectedLCID ) );
                     }
                     catch( DTMLanguageNotSupportedException )
+                    {}
+                    catch( System.Globalization.CultureNotFoundException )
                     {}
                     // Ereignisse abonnieren --> Topology Events
                     this.m_CCFrameProject.Topology.Events.NodeAdded += new TopologyNodeAddedEventHandler( CCFrameProject_TopologyEvents_NodeAdded );

@@ -30,7 +30,7 @@ namespace WELMELOR.DbAdapter
         }
 
         /// <summary>The catalogue file of the container (PWFDTCONTAINER.CAT under the common settings).</summary>
-        internal string CatalogueFile
+        public string CatalogueFile
         {
             get { return m_CatalogueFile; }
         }
