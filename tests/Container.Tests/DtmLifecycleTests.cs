@@ -47,9 +47,20 @@ namespace Container.Tests
                 env.Kernel.SetupGet(k => k.Project).Returns(project.Object);
 
                 IQuaneVelDeviceInt device = env.StartDevice();
-                IQuaneVelCatalogueNode catnode = Assert.Single(PwdoEnvironment.ScanCatalogue(device));
-                IQuaneVelProjectNode node = device.EndCreateNode(device.BeginCreateNode(null, catnode, false, null, null));
-                nodes[node.Id] = node;
+                // RalveZo requires a PA segment: a PnpbDtm gateway's channel, below PnioComm's channel
+                RegAsm.Registration.Register(typeof(PnioComm.Dtm.Dtm).Assembly, true);
+                RegAsm.Registration.Register(typeof(PnpbDtm.Dtm.Dtm).Assembly, true);
+                var entries = PwdoEnvironment.ScanCatalogue(device);
+                env.Kernel.SetupGet(k => k.Catalogue).Returns(Mock.Of<IQuaneVelCatalogue>(c => c.Collection == entries));
+                IQuaneVelProjectNode node = null;
+                foreach (string name in new[] { "PNIO CommDTM", "HD2-GTR-4PA.PN", "D0-TI-Ex8.PA" })
+                {
+                    node = device.EndCreateNode(device.BeginCreateNode(node?.Children[0], entries.Single(c => c.Name == name), false, null, null));
+                    foreach (IQuaneVelProjectNode n in node.Children.Prepend(node))
+                    {
+                        nodes[n.Id] = n;
+                    }
+                }
 
                 // started: the function menu has the DTM's functions
                 List<QuaneVelMenuItem> menu = node.EndGetMenu(node.BeginGetMenu(QuaneVelEnumMenuTyp.PWID_MENU_ADVANCED, null, null)).ToList();
@@ -77,6 +88,8 @@ namespace Container.Tests
 
                 Assert.Equal("TIC-4711", Device(Parameters((IDtmParameter)DtmOf(loaded))).GetAttribute("tag", DataTypes));
                 RegAsm.Registration.Unregister(typeof(RalveZo.Dtm.RalveZo).Assembly);
+                RegAsm.Registration.Unregister(typeof(PnpbDtm.Dtm.Dtm).Assembly);
+                RegAsm.Registration.Unregister(typeof(PnioComm.Dtm.Dtm).Assembly);
             }
         }
     }
