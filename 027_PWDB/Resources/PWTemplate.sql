@@ -18,3 +18,6 @@ CREATE TABLE ProjectNodes (
     SortPos    INTEGER NOT NULL DEFAULT 0,
     NodeData   BLOB
 );
+-- The project's root item QUANEVEL (kept with the kernel's object type): the parent of the
+-- top-level items, which the loader looks up before it creates a top-level project node.
+INSERT INTO ProjectNodes (NodeId, ParentNode, NodeTypeId) VALUES ('QUANEVEL', NULL, 1);

@@ -43,6 +43,7 @@ namespace SOLRIREL
             {
                 m_Database.UpdatedEvent += Database_Updated;
                 m_Database.AfterSaveEvent += Database_AfterSave;
+                m_Database.BeforeSaveEvent += Database_BeforeSave;
             }
         }
 
@@ -59,6 +60,7 @@ namespace SOLRIREL
             {
                 m_Database.UpdatedEvent -= Database_Updated;
                 m_Database.AfterSaveEvent -= Database_AfterSave;
+                m_Database.BeforeSaveEvent -= Database_BeforeSave;
             }
             return base.Dispose(disposing);
         }
@@ -105,6 +107,19 @@ namespace SOLRIREL
                 ProjectName = e.Name;
                 SetChangeFlag(false);
                 (modGlobalVariables.SOLRIREL.Plant as clsPlant)?.SetChangeFlag(false);
+            }
+        }
+
+        /// <summary>
+        /// Before the database writes the project, each node writes its state into its item (and
+        /// counts as saved).
+        /// </summary>
+        private void Database_BeforeSave(object sender, QuaneVelEventBaseArgs e)
+        {
+            foreach (IQuaneVelProjectNode node in Collection)
+            {
+                IQuaneVelProjectNodeInt nodeint = node as IQuaneVelProjectNodeInt;
+                nodeint?.EndGetPersistentData(nodeint.BeginGetPersistentData(true, null, null));
             }
         }
 

@@ -168,16 +168,16 @@ namespace PWDB.Tests
             Reset();
             Assert.True(Open(file));
 
-            // removing the device object takes its data out of the open file as well
+            // removing the device object takes its data out of the open project; the file keeps it until a save
             Assert.True(Db.EndRemovePersistentObject(Db.BeginRemovePersistentObject(m_Kernel.Device, null, null)));
             Assert.False(Db.EndRemovePersistentObject(Db.BeginRemovePersistentObject(m_Kernel.Device, null, null)));
-            // the device object registers again (as at its next start) and finds no data of its own
+            // the device object registers again (as at its next start) and finds its data in the file
             IQuaneVelPersistentDataItem again = Add(m_Kernel.Device);
             Assert.NotSame(device, again);
             Reset();
             Assert.True(Open(file));
             Assert.Equal(3, m_Kernel.Created.Count);
-            Assert.Null(again.GetItem("DTMTable"));
+            Assert.NotNull(again.GetItem("DTMTable"));
         }
 
         private static string PW4Node(string id, string parent, string caption, string nodetype)

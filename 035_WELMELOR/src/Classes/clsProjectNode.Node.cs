@@ -251,6 +251,12 @@ namespace WELMELOR.Classes
             }
         }
 
+        /// <summary>The project database keeps the node's item as a project node's (it loads these as the project's nodes).</summary>
+        protected override QuaneVelEnumObjectTyp IQuaneVelDescriptor_ObjectTyp
+        {
+            get { return QuaneVelEnumObjectTyp.ProjectNode; }
+        }
+
         /*****************************************************************
                 Internal members used by PWDO
         *****************************************************************/
@@ -982,7 +988,8 @@ namespace WELMELOR.Classes
             {
                 lock (m_Children)
                 {
-                    if (!m_Children.Contains(node))
+                    // a null child (PWDO's call for a device without channels) only marks the children filled
+                    if (node != null && !m_Children.Contains(node))
                     {
                         m_Children.Add(node);
                     }

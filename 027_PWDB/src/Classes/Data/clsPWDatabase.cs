@@ -26,6 +26,7 @@ namespace PWDB.Classes.Data
 		private SqliteConnection m_Connection;
 		private readonly string m_Filename;
 		private readonly enumPWVersion m_Version;
+		private readonly HashSet<string> m_Removed = new HashSet<string>();
 
 		/// <summary>
 		/// Opens filename. With create set it is a fresh copy of the template, which gets the
@@ -155,6 +156,10 @@ namespace PWDB.Classes.Data
 		{
 			lock (this)
 			{
+				if (m_Removed.Contains(dbname))
+				{
+					return null;
+				}
 				using (SqliteCommand command = CreateCommand("SELECT NodeData FROM ProjectNodes WHERE NodeId = $id", "$id", dbname))
 				{
 					return command.ExecuteScalar() as byte[];
@@ -163,16 +168,14 @@ namespace PWDB.Classes.Data
 		}
 
 		/// <summary>
-		/// Deletes the item id from the file.
+		/// Takes the item id out of the open project: its stored data is no longer read. The file
+		/// changes only through a save, which writes the project anew without it.
 		/// </summary>
 		public void RemoveRootNode(string id)
 		{
 			lock (this)
 			{
-				using (SqliteCommand command = CreateCommand("DELETE FROM ProjectNodes WHERE NodeId = $id", "$id", id))
-				{
-					command.ExecuteNonQuery();
-				}
+				m_Removed.Add(id);
 			}
 		}
 
