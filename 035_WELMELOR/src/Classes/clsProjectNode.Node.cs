@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using System.Text;
 using IxmeLix5;
 using IxmeLix5.Resources;
@@ -116,7 +117,8 @@ namespace WELMELOR.Classes
             }
         }
 
-        /// <summary>Sets name and visibility of a new channel node (a stored one keeps its own).</summary>
+        /// <summary>Sets name and visibility of a new channel node (a stored one keeps its own); a channel
+        /// without a tag name is shown by its name.</summary>
         protected void InitChannel(string channelname, bool visible)
         {
             if (m_PersistentData == null || string.IsNullOrEmpty(m_DeviceName))
@@ -124,6 +126,10 @@ namespace WELMELOR.Classes
                 m_DeviceName = channelname;
                 m_Caption = channelname;
                 m_Visible = visible;
+            }
+            if (m_Tagname == "")
+            {
+                m_Tagname = m_DeviceName;
             }
         }
 
@@ -704,19 +710,47 @@ namespace WELMELOR.Classes
 
         bool IQuaneVelProjectNode.EndReleaseObjectPointer(IAsyncResult asyncResult) => End<bool>(asyncResult);
 
+        /// <summary>
+        /// The address (a string or an FDT device address) becomes the bus address of the child's DTM
+        /// (the child below this node or one of its channels) and the child node's address; false for
+        /// a child that is not there or has no DTM.
+        /// </summary>
         IAsyncResult IQuaneVelProjectNode.BeginSetChildAddress(string childsystemtag, object addressinfo, AsyncCallback callback, object state)
         {
             return Complete(callback, state, () =>
             {
-                using (clsCCProxyWrapper wrapper = GetProxyWrapper())
+                // a device's children are its channels, with the devices below them
+                List<IQuaneVelProjectNode> nodes = new List<IQuaneVelProjectNode>(Children);
+                nodes.AddRange(Children.OfType<clsProjectNode>().Where(c => c.m_IsChannel).SelectMany(c => c.Children));
+                clsProjectNode child = nodes.OfType<clsProjectNode>().FirstOrDefault(c => c.Id == childsystemtag);
+                if (child == null)
+                {
+                    return false;
+                }
+                string address = (addressinfo as Fdt.Dtm.Network.DeviceAddress)?.Address ?? Convert.ToString(addressinfo);
+                using (clsCCProxyWrapper wrapper = child.GetProxyWrapper())
                 {
                     IDTMProxy proxy = wrapper.GetProxy();
-                    if (proxy == null)
+                    if (proxy is IFDT12xDTMProxy)
+                    {
+                        ((IFDT12xDTMProxy)proxy).BusAddress = new[] { new BusAddress(address, "") };
+                    }
+                    else if (proxy is IFDT2DTMProxy)
+                    {
+                        ((IFDT2DTMProxy)proxy).SetAddressInfo(addressinfo);
+                    }
+                    else if (proxy is IFdt3DtmProxy)
+                    {
+                        ((IFdt3DtmProxy)proxy).SetAddressInfo(addressinfo);
+                    }
+                    else
                     {
                         return false;
                     }
-                    proxy.SetChildBusAddresses(new[] { childsystemtag });
                 }
+                child.m_Address = address;
+                child.OnAddressEvent();
+                child.SetChangeState(QuaneVelEnumNodeChangeState.ID_PSTATE_TRANSIENTMODIFIED);
                 return true;
             });
         }
