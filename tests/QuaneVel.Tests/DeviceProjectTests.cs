@@ -18,12 +18,6 @@ namespace QuaneVel.Tests
     {
         private const string DataTypes = "x-schema:FDTDataTypesSchema.xml";
 
-        /// <summary>The catalogue's entry of the DTM with the ProgId, by the name the catalogue dialog lists.</summary>
-        private static string Entry(string progid)
-        {
-            return modGlobalVariables.SOLRIREL.Catalogue.Collection.First(c => c.ProgId == progid).Name;
-        }
-
         /// <summary>The DTM's own FDT parameter document (its device element), through the node's DTM object.</summary>
         private static XmlElement DtmDevice(IQuaneVelProjectNode node, out IDtmParameter dtm)
         {
@@ -41,21 +35,30 @@ namespace QuaneVel.Tests
             }
         }
 
+        /// <summary>A new project with PnioComm at the top and a PnpbDtm gateway under its channel.</summary>
+        private static IQuaneVelProjectNode AddGateway(frmMain mainWindow, out IQuaneVelProjectNode pniocomm)
+        {
+            Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
+            pniocomm = Devices.Add(mainWindow, null, "PNIO CommDTM");
+            return Devices.Add(mainWindow, pniocomm.Children.Single(), "HD2-GTR-4PA.PN");
+        }
+
         [Fact]
-        public void DeviceWithoutChannels_AtTheTop_GivesANode_AndTheFrameGoesOn()
+        public void DeviceWithoutChannels_GivesANode_AndTheFrameGoesOn()
         {
             Installation.RunSta(() =>
             {
-                Devices.Register("RalveZo.Dtm");
+                Devices.Register("PnioComm.Dtm", "PnpbDtm.Dtm", "RalveZo.Dtm");
                 ProjectTests.Run("", (application, mainWindow) =>
                 {
-                    Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
-                    IQuaneVelProjectNode node = Devices.Add(mainWindow, null, Entry("DTM_RALVEZO.DTMMain"));
+                    IQuaneVelProjectNode pniocomm;
+                    IQuaneVelProjectNode gateway = AddGateway(mainWindow, out pniocomm);
+                    IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children.First(), "D0-TI-Ex8.PA");
                     Assert.NotNull(node);
                     Assert.Empty(node.Children);
                     mainWindow.RefreshViews();
-                    Assert.Equal(node.Tagname, mainWindow.ProjectTree.Nodes.Cast<TreeNode>().Single().Text);
-                });
+                    Assert.Contains(mainWindow.ProjectTree.Nodes.Find(node.Id, true), n => n.Text == node.Tagname);
+                }, answer: DialogResult.Yes);
             });
         }
 
@@ -64,15 +67,15 @@ namespace QuaneVel.Tests
         {
             Installation.RunSta(() =>
             {
-                Devices.Register("Zenlavex.Hosts.Dtm");
+                Devices.Register("PnioComm.Dtm", "PnpbDtm.Dtm");
                 string file = Path.Combine(Path.GetTempPath(), "QuaneVel.Tests." + Guid.NewGuid().ToString("N") + ".PW6");
                 string id = null, saved = null;
                 try
                 {
                     ProjectTests.Run("", (application, mainWindow) =>
                     {
-                        Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
-                        IQuaneVelProjectNode node = Devices.Add(mainWindow, null, Entry("DTM_HD2_GTR_4PA.DTMMain"));
+                        IQuaneVelProjectNode pniocomm;
+                        IQuaneVelProjectNode node = AddGateway(mainWindow, out pniocomm);
                         id = node.Id;
                         IDtmParameter dtm;
                         XmlElement device = DtmDevice(node, out dtm);
@@ -80,7 +83,7 @@ namespace QuaneVel.Tests
                         Assert.True(dtm.SetParameters("FDT", device.OwnerDocument.OuterXml));
                         Assert.True(Installation.CloseMessageBoxes(() => mainWindow.SaveProject(file)), "save: " + string.Join(" | ", Installation.Messages));
                         saved = Hash(file);
-                    });
+                    }, answer: DialogResult.Yes);
                     // the program ended without another save
                     Assert.Equal(saved, Hash(file));
                     ProjectTests.Run("/PROJECT=" + file, (application, mainWindow) =>
@@ -107,13 +110,12 @@ namespace QuaneVel.Tests
                 Devices.Register("PnioComm.Dtm", "PnpbDtm.Dtm");
                 ProjectTests.Run("", (application, mainWindow) =>
                 {
-                    Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
-                    IQuaneVelProjectNode node = Devices.Add(mainWindow, null, Entry("ValmeRen.Dtm"));
-                    IQuaneVelProjectNode child = Devices.Add(mainWindow, node.Children.Single(), Entry("PF_HD2GTR4PA_PN.Dtm"));
+                    IQuaneVelProjectNode node;
+                    IQuaneVelProjectNode child = AddGateway(mainWindow, out node);
                     Assert.True(node.EndSetChildAddress(node.BeginSetChildAddress(child.Id, "127.0.84.1", null, null)));
                     Assert.Equal("127.0.84.1", child.Address);
                     Assert.False(node.EndSetChildAddress(node.BeginSetChildAddress("{00000000-0000-0000-0000-000000000000}", "127.0.84.2", null, null)));
-                });
+                }, answer: DialogResult.Yes);
             });
         }
 
@@ -126,13 +128,13 @@ namespace QuaneVel.Tests
                 ProjectTests.Run("", (application, mainWindow) =>
                 {
                     Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
-                    IQuaneVelProjectNode node = Devices.Add(mainWindow, null, Entry("ValmeRen.Dtm"));
+                    IQuaneVelProjectNode node = Devices.Add(mainWindow, null, "PNIO CommDTM");
                     IQuaneVelProjectNode channel = Assert.Single(node.Children);
                     mainWindow.RefreshViews();
                     TreeNode shown = mainWindow.ProjectTree.Nodes.Cast<TreeNode>().Single().Nodes.Cast<TreeNode>().Single();
                     Assert.NotEqual("", shown.Text);
                     Assert.Equal(channel.DeviceName, shown.Text);
-                });
+                }, answer: DialogResult.Yes);
             });
         }
     }
