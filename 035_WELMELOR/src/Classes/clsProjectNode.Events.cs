@@ -21,6 +21,10 @@ namespace WELMELOR.Classes
             add { lock (m_EventLockObject) { m_AddressEvent += value; } }
             remove { lock (m_EventLockObject) { m_AddressEvent -= value; } }
         }
+        internal void OnAddressEvent()
+        {
+            m_AddressEvent?.Invoke(this, new QuaneVelEventBaseArgs());
+        }
         private EventHandler<QuaneVelEventBaseArgs> m_evCaptionEvent;
         event EventHandler<QuaneVelEventBaseArgs> IQuaneVelProjectNode.CaptionEvent
         {
