@@ -382,6 +382,23 @@ namespace OEMFDTContainer.Runtime
             return invokeId;
         }
 
+        /// <summary>
+        /// Connects the DTM as an FDT 1.2 frame does: the DTM opens its device connection itself when an online job
+        /// needs it; the frame hands it its parent's communication (null at the top). True when the DTM took it (its state
+        /// then is CommunicationAllowed), else the project hears why (DTMError).
+        /// </summary>
+        internal bool Connect()
+        {
+            SetParentCommunication();
+            if (!m_Started || !m_CommunicationSet)
+            {
+                Fail(m_Started ? "The DTM has no communication to connect through" : "The DTM is not started");
+                return false;
+            }
+            this.Project.DTMList.Events.OnStateChanged(this.Project, this.DTMID, DTMStateEnum.CommunicationAllowed);
+            return true;
+        }
+
         /// <summary>Starts the upload or download of the DTM's parameters (IDtmOnlineParameter).</summary>
         internal bool StartOnlineParameter(bool upload)
         {

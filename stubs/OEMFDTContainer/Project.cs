@@ -284,6 +284,8 @@ namespace OEMFDTContainer.Runtime
         List<DtmFunction> GetFunctions();
         /// <summary>Starts a function of the DTM; its invoke id, null when the DTM refuses it.</summary>
         string InvokeFunction(int functionId);
+        /// <summary>Connects the DTM (its parent's communication); false when it has none, the project hears why (DTMError).</summary>
+        bool Connect();
         /// <summary>Starts the DTM's upload (IDtmOnlineParameter); false when the DTM has none or refuses it.
         /// The end is reported by DTMListEvents.DTMUploadFinished.</summary>
         bool Upload();
@@ -520,6 +522,8 @@ namespace OEMFDTContainer.Runtime
         public List<DtmFunction> GetFunctions() => m_Item.GetFunctions();
 
         public string InvokeFunction(int functionId) => m_Item.InvokeFunction(functionId);
+
+        public bool Connect() => m_Item.Connect();
 
         public bool Upload() => m_Item.StartOnlineParameter(true);
 

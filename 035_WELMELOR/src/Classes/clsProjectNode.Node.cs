@@ -933,8 +933,15 @@ namespace WELMELOR.Classes
                 {
                     throw new PWID.Exceptions.QuaneVelExceptionInternalError("No DTM instance for node " + Id);
                 }
-                m_OnlineState = QuaneVelEnumNodeOnlineState.ID_OSTATE_CONNECTEDONLINE;
-                OnOnlineStateEvent();
+                // The DTM connects through its parent's communication; its state event sets the node's state.
+                using (clsCCProxyWrapper wrapper = GetProxyWrapper())
+                {
+                    IFDT12xDTMProxy proxy = wrapper.GetProxy() as IFDT12xDTMProxy;
+                    if (proxy == null || !proxy.Connect())
+                    {
+                        throw new PWID.Exceptions.QuaneVelException("The DTM of node " + Caption + " could not connect");
+                    }
+                }
                 return true;
             });
         }
