@@ -39,6 +39,9 @@ namespace PnpbDtm.DeviceModel
 
     private readonly string _sequenceDomain;
     private ConnectionHandle _parentHandle;
+    private PrireLin.Frameworks.BaseModules.IDeviceModelStaticMainPort _mainPort;
+    private PrireLin.Frameworks.BaseModules.DeviceModelDynamicPortBase _communicationPort;
+    private bool _communicationPortAdded;
     private readonly Dictionary<ObtanorBridgeHandle, ICommunicationManagementClient> _openConnections = new Dictionary<ObtanorBridgeHandle, ICommunicationManagementClient>();
     private readonly DeviceModelCommunicationClient _commClient = new DeviceModelCommunicationClient();
 
@@ -56,6 +59,19 @@ namespace PnpbDtm.DeviceModel
     public void SetParent(IDeviceModelCommunicationServer parent)
     {
       _parent = parent;
+    }
+
+    /// <summary>The bridge's port, registered with the main port as a communication port when the bridge first opens its parent connection.</summary>
+    internal void SetCommunicationPort(PrireLin.Frameworks.BaseModules.IDeviceModelStaticMainPort mainPort, PrireLin.Frameworks.BaseModules.DeviceModelDynamicPortBase port)
+    {
+      _mainPort = mainPort;
+      _communicationPort = port;
+    }
+
+    /// <summary>True once the bridge's port is registered as a communication port (its deactivation removes it).</summary>
+    internal bool CommunicationPortAdded
+    {
+      get { return _communicationPortAdded; }
     }
 
     /// <summary>
@@ -297,14 +313,29 @@ namespace PnpbDtm.DeviceModel
           // reuse _parentHandle.
           if (_parentHandle == null)
           {
-            Log.Debug(this, "Open parent PNIO connection");
-            _parent.OpenConnectionRequest(context.RequestIdentifier, 0, typeof(ObtanorBridge).Name, null);
+            // The parent connection fills the gateway's online device model, which exists while a communication
+            // port is registered: the bridge's port registers once, when the bridge first needs the connection.
+            if (_communicationPort == null || _communicationPortAdded) goto openParent;
+            _communicationPortAdded = true;
+            _mainPort.Sequence_AddCommunicationPort(context.NewChild(), _communicationPort);
             context.Yield();
-            if (context.WaitForResponse(2)) break;
+            if (context.WaitForResponse(5)) break;
             context.BreakAfterYield = true;
-            goto case 2;
+            goto case 5;
           }
           goto probe;
+        }
+
+        case 5:
+          if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) Debugger.Break();
+        openParent:
+        {
+          Log.Debug(this, "Open parent PNIO connection");
+          _parent.OpenConnectionRequest(context.RequestIdentifier, 0, typeof(ObtanorBridge).Name, null);
+          context.Yield();
+          if (context.WaitForResponse(2)) break;
+          context.BreakAfterYield = true;
+          goto case 2;
         }
 
         case 2:

@@ -50,8 +50,8 @@ namespace PnpbDtm.DeviceModel
     }
 
     /// <summary>
-    /// Single-step sequence with an empty body. Position 0 runs, any later position throws, and the
-    /// sequence ends after one pass.
+    /// Single-step sequence: the bridge learns its port, which it registers with the main port as a communication
+    /// port when it first opens its parent connection. Position 0 runs, any later position throws.
     /// </summary>
     private void Sequence_ActivateOfflinePort_Impl_8EF63742(SequenceContext context)
     {
@@ -62,6 +62,7 @@ namespace PnpbDtm.DeviceModel
       context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
       if (context.ExecutionPosition == 0)
       {
+        (MainPort as StaticMainPort).ObtanorBridge.SetCommunicationPort(MainPort, this);
       }
 
 
@@ -97,7 +98,7 @@ namespace PnpbDtm.DeviceModel
     }
 
     /// <summary>
-    /// Same single-step, empty-body pattern as activation.
+    /// The port leaves the main port as a communication port where the bridge registered it; position 1 ends.
     /// </summary>
     private void Sequence_DeactivateOfflinePort_Impl_2467DF19(SequenceContext context)
     {
@@ -106,12 +107,17 @@ namespace PnpbDtm.DeviceModel
 
 
       context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
-      if (context.ExecutionPosition == 0)
+      if (context.ExecutionPosition == 0 && (MainPort as StaticMainPort).ObtanorBridge.CommunicationPortAdded)
       {
+        MainPort.Sequence_RemoveCommunicationPort(context.NewChild(), this);
+        context.Yield();
+        if (context.WaitForResponse(1))
+          return;
+        context.BreakAfterYield = true;
       }
 
 
-      if (context.ExecutionPosition > 0)
+      if (context.ExecutionPosition > 1)
         throw new ExecutionFinishedException();
 
       if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context))

@@ -76,6 +76,12 @@ namespace PnpbDtm.DeviceModel
                 client);
         }
 
+        /// <summary>The bridge to the PA slaves; its port (ObtanorBridgePort) tells it of itself on activation.</summary>
+        internal ObtanorBridge ObtanorBridge
+        {
+            get { return _obtanorBridge; }
+        }
+
         protected override void Initialize()
         {
             // The bridge is built here, before service wiring, because InitializeServicesRequest

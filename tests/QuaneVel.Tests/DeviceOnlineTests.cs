@@ -49,26 +49,29 @@ namespace QuaneVel.Tests
         }
 
         /// <summary>
-        /// A RalveZo at the project's top has no device to reach (an FDT 1.2 device DTM refuses a communication of
-        /// null): Upload from its node's menu, with Yes to connecting first, asks the DTM to connect and ends with its
-        /// refusal instead of a connection that was only flagged.
+        /// A RalveZo under a segment channel of a gateway (PnpbDtm) under PnioComm's channel, with no device file: no
+        /// gateway answers. Upload from its node's menu, with Yes to connecting first, reaches the DTM, whose connect
+        /// through the gateway fails, and ends with the DTM's connection error.
         /// </summary>
         [Fact]
-        public void UploadWithoutDevice_EndsWithTheDtmsRefusal()
+        public void UploadWithoutDevice_EndsWithTheDtmsConnectionError()
         {
             Installation.RunSta(() =>
             {
-                Devices.Register("RalveZo.Dtm");
+                Devices.Register("PnioComm.Dtm", "PnpbDtm.Dtm", "RalveZo.Dtm");
                 ProjectTests.Run("", (application, mainWindow) =>
                 {
-                    Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject()));
-                    IQuaneVelProjectNode node = Devices.Add(mainWindow, null, "RalveZo.Dtm.RalveZo");
+                    Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
+                    IQuaneVelProjectNode pniocomm = Devices.Add(mainWindow, null, "PNIO CommDTM");
+                    IQuaneVelProjectNode gateway = Devices.Add(mainWindow, pniocomm.Children[0], "HD2-GTR-4PA.PN");
+                    IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], "D0-TI-Ex8.PA");
                     QuaneVelEventActionProjectNodeArgs done = RunFromMenu(mainWindow, node, "Upload", true);
                     Assert.True(done != null, "no end: " + string.Join(" | ", Installation.Messages));
                     Assert.False(done.Success);
-                    Assert.Contains("could not connect", done.Exception.Message);
-                    Assert.Equal(QuaneVelEnumNodeOnlineState.ID_OSTATE_NOCONNECTION, node.OnlineState);
-                });
+                    // the DTM's error, in the kernel's error list
+                    string[] errors = application.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description).ToArray();
+                    Assert.True(errors.Any(m => m.Contains("Unable to open connection")), "ex: " + done.Exception + " errors: " + string.Join(" | ", errors));
+                }, answer: DialogResult.Yes);
             });
         }
     }
