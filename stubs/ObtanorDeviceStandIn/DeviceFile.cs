@@ -47,12 +47,43 @@ namespace ObtanorDeviceStandIn
                 }
                 var file = new XmlDocument();
                 file.Load(path);
-                FieldbusSegments.Obtanor = ObtanorStations(file);
-                foreach (PnioDeviceStation station in ProfinetStations(file))
+                ObtanorSegment segment = ObtanorStations(file);
+                FieldbusSegments.Obtanor = segment;
+                foreach (PnioDeviceStation station in ProfinetStations(file, segment))
                 {
                     PfdcpSegment.Attach(station);
                 }
                 s_Started = path;
+            }
+        }
+
+        /// <summary>
+        /// A Profinet-to-PA gateway's acyclic access to its PA stations (the file's Obtanor stations), as PnpbDtm's bridge
+        /// uses it in a segment's slot: a read request written to index 8 (source, service, slot number 1, the station's
+        /// address, slot and index, the answer's maximum length) is answered at index 7 with the station's record; a
+        /// write written to index 7 (the same header, the data's length, the data) goes to the station. A station that
+        /// doesn't answer gives resource unavailable (0xC3) at index 7, a station's own error its error code.
+        /// </summary>
+        private static void ForwardToPaStation(ObtanorSegment segment, DeviceStandIn gateway, PnioMessage request)
+        {
+            byte[] d = request.Data;
+            if (request.Slot == 0 || (request.Index != 8 && request.Index != 7) || d == null || d.Length < 8)
+            {
+                return;
+            }
+            IObtanorDpv1Station station = segment.FindStation(d[4]);
+            byte[] data = null;
+            byte[] error = new byte[] { ObtanorDevice.ErrorDecodeDpv1, 0xC3, 0 };
+            bool done = station != null && (request.Index == 8
+                ? station.Read(d[5], d[6], out data, out error)
+                : station.Write(d[5], d[6], d.Skip(8).Take(d[7]).ToArray(), out error));
+            if (request.Index == 8 && done)
+            {
+                gateway.SetRecord(request.Api, request.Slot, request.Subslot, 7, data.Take(d[7]).ToArray());
+            }
+            else if (!done)
+            {
+                gateway.SetRecordError(request.Api, request.Slot, request.Subslot, 7, error);
             }
         }
 
@@ -75,8 +106,9 @@ namespace ObtanorDeviceStandIn
             return segment;
         }
 
-        /// <summary>The file's Profinet stations, each a device stand-in started on its loopback address with its records, and their discovery values.</summary>
-        public static List<PnioDeviceStation> ProfinetStations(XmlDocument file)
+        /// <summary>The file's Profinet stations, each a device stand-in started on its loopback address with its records, and their
+        /// discovery values; with paStations, a gateway reaches those as its PA stations.</summary>
+        public static List<PnioDeviceStation> ProfinetStations(XmlDocument file, ObtanorSegment paStations = null)
         {
             var stations = new List<PnioDeviceStation>();
             foreach (XmlElement element in file.SelectNodes("/Devices/ProfinetStation"))
@@ -87,6 +119,10 @@ namespace ObtanorDeviceStandIn
                     DeviceId = (ushort)Number(element, "deviceId"),
                     Instance = (ushort)Number(element, "instance")
                 };
+                if (paStations != null)
+                {
+                    device.RecordWritten = (gateway, request) => ForwardToPaStation(paStations, gateway, request);
+                }
                 foreach (XmlElement record in element.SelectNodes("Record"))
                 {
                     device.SetRecord((uint)Number(record, "api"), (ushort)Number(record, "slot"), (ushort)Number(record, "subslot"), (ushort)Number(record, "index"), Data(record));

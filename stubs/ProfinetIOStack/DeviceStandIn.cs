@@ -36,6 +36,12 @@ namespace ProfinetIOStack
     /// <summary>While false the device keeps quiet, as one that was switched off.</summary>
     public volatile bool Answering = true;
 
+    /// <summary>Called when a record was written, before the write is answered: a device that answers a request on
+    /// another record (a gateway to its field bus) puts the answer there (SetRecord, or SetRecordError).</summary>
+    public Action<DeviceStandIn, PnioMessage> RecordWritten;
+
+    private readonly Dictionary<string, byte[]> _errors = new Dictionary<string, byte[]>();
+
     /// <summary>
     /// Starts the device on a loopback address (127.x.x.x or ::1), on the well-known port of the
     /// stack (endpoint mapper, first-generation sessions) and on a port of its own for record
@@ -68,7 +74,17 @@ namespace ProfinetIOStack
     public void SetRecord(uint api, ushort slot, ushort subslot, ushort index, byte[] data)
     {
       lock (_records)
+      {
         _records[Key(api, slot, subslot, index)] = (byte[])data.Clone();
+        _errors.Remove(Key(api, slot, subslot, index));
+      }
+    }
+
+    /// <summary>A read of the record is answered with this PNIO status (error decode, code 1, code 2) until it is set again.</summary>
+    public void SetRecordError(uint api, ushort slot, ushort subslot, ushort index, byte[] status)
+    {
+      lock (_records)
+        _errors[Key(api, slot, subslot, index)] = (byte[])status.Clone();
     }
 
     public byte[] GetRecord(uint api, ushort slot, ushort subslot, ushort index)
@@ -179,6 +195,15 @@ namespace ProfinetIOStack
           if (request.Operation == PnioOperation.Write)
           {
             SetRecord(request.Api, request.Slot, request.Subslot, request.Index, request.Data);
+            RecordWritten?.Invoke(this, request);
+            break;
+          }
+          byte[] status;
+          lock (_records)
+            _errors.TryGetValue(Key(request.Api, request.Slot, request.Subslot, request.Index), out status);
+          if (status != null)
+          {
+            answer.Status = (byte[])status.Clone();
             break;
           }
           byte[] data = GetRecord(request.Api, request.Slot, request.Subslot, request.Index);

@@ -1,8 +1,12 @@
 using System;
-using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
-using PWID.Enumerations;
+using System.Xml;
+using Jigfdt.Fdt100;
+using OEMFDTContainer.Runtime;
 using PWID.EventArgs;
 using PWID.Interfaces;
 using Xunit;
@@ -71,6 +75,61 @@ namespace QuaneVel.Tests
                     // the DTM's error, in the kernel's error list
                     string[] errors = application.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description).ToArray();
                     Assert.True(errors.Any(m => m.Contains("Unable to open connection")), "ex: " + done.Exception + " errors: " + string.Join(" | ", errors));
+                }, answer: DialogResult.Yes);
+            });
+        }
+
+        /// <summary>The node's DTM (as the container created it) takes a change of its FDT parameters, as its offline screen makes it.</summary>
+        private static IDtmParameter Parameters(IQuaneVelProjectNode node, Action<XmlDocument> change)
+        {
+            IDTMListItem item = (IDTMListItem)node.GetType().GetProperty("DTMListItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(node);
+            IDtmParameter dtm = (IDtmParameter)((IFDT12xDTMProxy)item.OpenDTM()).FDTDTM;
+            XmlDocument parameters = new XmlDocument();
+            parameters.LoadXml(dtm.GetParameters("FDT"));
+            change(parameters);
+            Assert.True(dtm.SetParameters("FDT", parameters.OuterXml));
+            return dtm;
+        }
+
+        /// <summary>
+        /// With the README's device file, the gateway under PnioComm's channel set to the file's gateway-1 and RalveZo to
+        /// its PA station's bus address 5: Upload from RalveZo's node menu reads the tag that the file holds (TT-KILN-5),
+        /// and a changed tag downloads into the station.
+        /// </summary>
+        [Fact]
+        public void RalveZoBehindTheDeviceFilesGateway_UploadsItsTag_AndDownloadsAChangedOne()
+        {
+            Installation.RunSta(() =>
+            {
+                Devices.Register("PnioComm.Dtm", "PnpbDtm.Dtm", "RalveZo.Dtm");
+                Environment.SetEnvironmentVariable(FieldbusSegments.DeviceFileSetting, Path.Combine(Installation.RepoRoot, "bin", "DeviceStandIns.xml"));
+                ProjectTests.Run("", (application, mainWindow) =>
+                {
+                    Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
+                    IQuaneVelProjectNode pniocomm = Devices.Add(mainWindow, null, "PNIO CommDTM");
+                    IQuaneVelProjectNode gateway = Devices.Add(mainWindow, pniocomm.Children[0], "HD2-GTR-4PA.PN");
+                    IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], "D0-TI-Ex8.PA");
+                    Parameters(gateway, p =>
+                    {
+                        XmlElement network = (XmlElement)p.SelectSingleNode("//*[local-name()='Network']");
+                        network.SetAttribute("nameOfStation", "gateway-1");
+                        network.SetAttribute("dynIpAddress", "0");
+                        network.SetAttribute("ipAddress", "127.0.84.1");
+                    });
+                    IDtmParameter ralvezo = Parameters(node, p => ((XmlElement)p.SelectSingleNode("//*[@busAddress]")).SetAttribute("busAddress", "5"));
+                    QuaneVelEventActionProjectNodeArgs done = RunFromMenu(mainWindow, node, "Upload", true);
+                    string[] errors = application.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description).ToArray();
+                    Assert.True(done != null && done.Success, "upload: " + done?.Exception + " errors: " + string.Join(" | ", errors));
+                    XmlDocument uploaded = new XmlDocument();
+                    uploaded.LoadXml(ralvezo.GetParameters("FDT"));
+                    XmlElement device = (XmlElement)uploaded.SelectSingleNode("//*[local-name()='DtmDevice']");
+                    Assert.Equal("TT-KILN-5", device.GetAttribute("tag", "x-schema:FDTDataTypesSchema.xml").Trim());
+
+                    Parameters(node, p => ((XmlElement)p.SelectSingleNode("//*[local-name()='DtmDevice']")).SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", "TT-KILN-6"));
+                    done = RunFromMenu(mainWindow, node, "Download", false);
+                    Assert.True(done != null && done.Success, "download: " + done?.Exception + " errors: " + string.Join(" | ", application.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description)) + " msgs: " + string.Join(" | ", Installation.Messages));
+                    byte[] tag = ((ObtanorDeviceStandIn.ObtanorDevice)FieldbusSegments.Obtanor.FindStation(5)).GetRecord(0, 18);
+                    Assert.Equal("TT-KILN-6", Encoding.ASCII.GetString(tag).Trim());
                 }, answer: DialogResult.Yes);
             });
         }
