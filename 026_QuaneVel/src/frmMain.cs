@@ -218,8 +218,9 @@ namespace QuaneVel
 
         /// <summary>
         /// A project node's menu: the device commands of the UI kernel, then the entries the node
-        /// offers itself (modUseCase.GetMenu), each opening its user interface. Without a node
-        /// only a device at the project's top.
+        /// offers itself (modUseCase.GetMenu) for the device menu and, under Additional functions,
+        /// its functions (a DTM's), each opening its user interface ("-" is a separator). Without
+        /// a node only a device at the project's top.
         /// </summary>
         internal void FillNodeMenu(ToolStripItemCollection items, IQuaneVelProjectNode node)
         {
@@ -237,6 +238,12 @@ namespace QuaneVel
             items.Add("Print", null, (s, e) => modUseCase.DevicePrint(node, QuaneVelEnumUserinterfaceType.GenericPrint, ""));
             items.Add("Properties", null, (s, e) => modUseCase.ShowDevicePropertiesWindow(node));
             AddMenuItems(items, modUseCase.GetMenu(node, QuaneVelEnumMenuTyp.ID_MENU_DEVICE), node, null);
+            ToolStripMenuItem functions = new ToolStripMenuItem("Additional functions");
+            AddMenuItems(functions.DropDownItems, modUseCase.GetMenu(node, QuaneVelEnumMenuTyp.PWID_MENU_ADVANCED), node, null);
+            if (functions.DropDownItems.Count > 0)
+            {
+                items.Add(functions);
+            }
         }
 
         private void AddMenuItems(ToolStripItemCollection items, ReadOnlyCollection<QuaneVelMenuItem> menu, IQuaneVelProjectNode node, IQuaneVelAddinKernel addin)
@@ -252,6 +259,11 @@ namespace QuaneVel
             foreach (QuaneVelMenuItem item in menu)
             {
                 QuaneVelMenuItem menuitem = item;
+                if (menuitem.Caption == "-")
+                {
+                    items.Add(new ToolStripSeparator());
+                    continue;
+                }
                 ToolStripMenuItem mi = new ToolStripMenuItem(menuitem.Caption) { Enabled = menuitem.Enabled, Checked = menuitem.Checked };
                 if (menuitem.HasUi)
                 {

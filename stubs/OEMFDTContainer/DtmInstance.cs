@@ -28,6 +28,8 @@ namespace OEMFDTContainer.Runtime
         public bool HasGui { get; internal set; }
         public bool Enabled { get; internal set; }
         public bool Separator { get; internal set; }
+        /// <summary>The DTM documents the function (IDtmDocumentation.GetDocumentation).</summary>
+        public bool Printable { get; internal set; }
     }
 
     /// <summary>
@@ -318,7 +320,8 @@ namespace OEMFDTContainer.Runtime
                     Label = standard && string.IsNullOrEmpty(FunctionAttribute(element, "label")) ? applicationId : FunctionAttribute(element, "label"),
                     HasGui = standard || FunctionAttribute(element, "hasGUI") == "1",
                     Enabled = status == null || status.GetAttribute("enabled") != "0",
-                    Separator = status != null && status.GetAttribute("separator") == "1"
+                    Separator = status != null && status.GetAttribute("separator") == "1",
+                    Printable = FunctionAttribute(element, standard ? "printableStandardFunction" : "printable") == "1"
                 });
             }
             return result;

@@ -63,6 +63,7 @@ namespace WELMELOR.Classes
         private AsyncResult<bool> m_UploadResult;
         private AsyncResult<bool> m_DownloadResult;
         private object m_WindowControlUserControl;
+        private bool m_WindowControlRequested;
         private readonly List<object> m_Observers = new List<object>();
         private readonly List<QuaneVelDiagnosisDataItem> m_HistoryList = new List<QuaneVelDiagnosisDataItem>();
         private QuaneVelEnumProjectNodeDiagnosisState m_DiagnosisState;
@@ -376,7 +377,7 @@ namespace WELMELOR.Classes
         {
             lock (m_ProgressWndLockObject)
             {
-                if (control != null && m_WindowControlUserControl != null)
+                if (control != null && (!m_WindowControlRequested || m_WindowControlUserControl != null))
                 {
                     return false;
                 }
@@ -675,9 +676,26 @@ namespace WELMELOR.Classes
 
         object IQuaneVelProjectNode.EndGetObjectPointer(IAsyncResult asyncResult) => End<object>(asyncResult);
 
+        /// <summary>The DTM's documentation (IDtmDocumentation.GetDocumentation) of the report that the type info
+        /// names (REPORTID=, as the DTM's print request passes it), else of its first printable function; "" without.</summary>
         IAsyncResult IQuaneVelProjectNode.BeginGetPrintStream(string invokeid, QuaneVelEnumUserinterfaceType type, string typinfo, AsyncCallback callback, object state)
         {
-            return Complete(callback, state, () => "");
+            return Complete(callback, state, () =>
+            {
+                using (clsCCProxyWrapper wrapper = GetProxyWrapper())
+                {
+                    IFDT12xDTMProxy proxy = wrapper.GetProxy() as IFDT12xDTMProxy;
+                    int index = typinfo?.IndexOf(GlobalConsts.CUITYPINFO_REPORTIDPREFIX) ?? -1;
+                    int reportid;
+                    if (index < 0 || !int.TryParse(typinfo.Substring(index + GlobalConsts.CUITYPINFO_REPORTIDPREFIX.Length), out reportid))
+                    {
+                        reportid = proxy?.GetFunctions().Find(f => f.Printable)?.FunctionId ?? -1;
+                    }
+                    Jigfdt.Fdt100.IDtmDocumentation documentation = proxy?.FDTDTM as Jigfdt.Fdt100.IDtmDocumentation;
+                    return documentation == null || reportid < 0 ? "" : documentation.GetDocumentation(
+                        "<FDT xmlns=\"x-schema:DTMFunctionCallSchema.xml\" xmlns:f=\"x-schema:DTMFunctionsSchema.xml\"><FDTFunctionCall f:functionId=\"" + reportid + "\" /></FDT>");
+                }
+            });
         }
 
         string IQuaneVelProjectNode.EndGetPrintStream(IAsyncResult asyncResult) => End<string>(asyncResult);
@@ -1012,6 +1030,21 @@ namespace WELMELOR.Classes
         {
             return Complete(callback, state, () =>
             {
+                // A window of the DTM function that the type info names waits for the control that the started
+                // function hands to the frame (IEnvironmentGui.OpenWindow).
+                if (typinfo != null && typinfo.StartsWith(GlobalConsts.CUITYPINFO_FUNCTIONIDPREFIX))
+                {
+                    m_WindowControlRequested = true;
+                    try
+                    {
+                        IQuaneVelProjectNodeInt node = this;
+                        node.EndStartApplication(node.BeginStartApplication(uityp, typinfo, null, null));
+                    }
+                    finally
+                    {
+                        m_WindowControlRequested = false;
+                    }
+                }
                 lock (m_ProgressWndLockObject)
                 {
                     IQuaneVelControl control = m_WindowControlUserControl as IQuaneVelControl;
@@ -1065,14 +1098,21 @@ namespace WELMELOR.Classes
 
         IAsyncResult IQuaneVelProjectNodeInt.BeginStartApplication(QuaneVelEnumUserinterfaceType typ, string typinfo, AsyncCallback callback, object state)
         {
-            int functionid;
-            if (m_CCDtmListItem != null && typinfo != null && typinfo.StartsWith(GlobalConsts.CUITYPINFO_FUNCTIONIDPREFIX) && int.TryParse(typinfo.Substring(GlobalConsts.CUITYPINFO_FUNCTIONIDPREFIX.Length), out functionid))
+            int functionid = -1;
+            bool byid = typinfo != null && typinfo.StartsWith(GlobalConsts.CUITYPINFO_FUNCTIONIDPREFIX) && int.TryParse(typinfo.Substring(GlobalConsts.CUITYPINFO_FUNCTIONIDPREFIX.Length), out functionid);
+            if (m_CCDtmListItem != null && (byid || string.IsNullOrEmpty(typinfo)))
             {
+                // Without a function id, the DTM's standard function of the user interface type; the node's
+                // edit window and properties are its offline parameters.
+                QuaneVelEnumUserinterfaceType standard = typ == QuaneVelEnumUserinterfaceType.PW_FRM_EDIT || typ == QuaneVelEnumUserinterfaceType.PW_FRM_PROPERTIES
+                    ? QuaneVelEnumUserinterfaceType.PW_FRM_PARAMETER : typ;
                 return Complete(callback, state, () =>
                 {
                     using (clsCCProxyWrapper wrapper = GetProxyWrapper())
                     {
-                        return (wrapper.GetProxy() as IFDT12xDTMProxy)?.InvokeFunction(functionid) ?? "";
+                        IFDT12xDTMProxy proxy = wrapper.GetProxy() as IFDT12xDTMProxy;
+                        int id = byid ? functionid : proxy?.GetFunctions().Find(f => f.ApplicationId != "" && clsFdtHelpers.GetUserInterfaceType(f.ApplicationId) == standard)?.FunctionId ?? -1;
+                        return (id < 0 ? null : proxy?.InvokeFunction(id)) ?? "";
                     }
                 });
             }

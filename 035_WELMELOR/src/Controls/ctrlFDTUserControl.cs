@@ -31,9 +31,10 @@ namespace WELMELOR.Controls
             Control content = callback?.Content;
             if (content != null)
             {
+                // The content's own size, before docking fits it to this control.
+                SetStandardSize(content.Size);
                 content.Dock = DockStyle.Fill;
                 Controls.Add(content);
-                SetStandardSize(content.Size);
             }
             IStandardActions standardactions = (content as IStandardActions) ?? (callback as IStandardActions);
             IApplicationSpecificActions customactions = (content as IApplicationSpecificActions) ?? (callback as IApplicationSpecificActions);
