@@ -522,8 +522,8 @@ namespace QuaneVel
 
         /// <summary>
         /// A window of a non-modal display type (Window, NotModalVisible) opens beside the main
-        /// window, any other modally over it; the result completes with the window's id once its
-        /// handle exists.
+        /// window, any other modally over it (disposed when closed); the result completes with the
+        /// window's id once its handle exists.
         /// </summary>
         public IQuaneVelWindow ShowWindow(AsyncResult<string> result, string invokeid, IQuaneVelDescriptor src, QuaneVelEnumUserinterfaceType typ, string typinfo, IQuaneVelControl ctrl)
         {
@@ -532,7 +532,9 @@ namespace QuaneVel
             modUseCase.GetUserInterfaceProgId(src, typ, typinfo, ref display, ref supported);
             bool modal = display != QuaneVelEnumWindowDisplayTyp.Window && display != QuaneVelEnumWindowDisplayTyp.NotModalVisible;
             frmUiWindow wnd = new frmUiWindow(clsGuid.GetGuid(), invokeid, false, src, typ, typinfo, null, ctrl, modal, result);
-            modGlobalVariables.PWPO.BeginInvoke(new Action(() => wnd.ShowDialog(this)));
+            // A closed modal window is disposed, which takes it out of the UI kernel's windows (a DTM's next
+            // screen for the same function would otherwise be given the closed one).
+            modGlobalVariables.PWPO.BeginInvoke(new Action(() => { wnd.ShowDialog(this); if (modal) { wnd.Dispose(); } }));
             return wnd;
         }
 

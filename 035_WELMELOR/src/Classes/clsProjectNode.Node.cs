@@ -1112,7 +1112,9 @@ namespace WELMELOR.Classes
                     {
                         IFDT12xDTMProxy proxy = wrapper.GetProxy() as IFDT12xDTMProxy;
                         int id = byid ? functionid : proxy?.GetFunctions().Find(f => f.ApplicationId != "" && clsFdtHelpers.GetUserInterfaceType(f.ApplicationId) == standard)?.FunctionId ?? -1;
-                        return (id < 0 ? null : proxy?.InvokeFunction(id)) ?? "";
+                        // A DTM's user interface is made on the frame's GUI thread (its GUI class takes the thread it is
+                        // created on for it).
+                        return (id < 0 || proxy == null ? null : ((IQuaneVelUIKernel)m_PWDOInt.PWPOUiKernel).GUIThreadInvoker.Invoke(new Func<string>(() => proxy.InvokeFunction(id))) as string) ?? "";
                     }
                 });
             }
