@@ -18,7 +18,7 @@ namespace QuaneVel.Tests
         /// Runs click on this (GUI) thread and waits until a frame window (frmUiWindow) shows; it
         /// is handed to inspect, then closed. False when none showed.
         /// </summary>
-        private static bool OpenWindow(Action click, Action<frmUiWindow> inspect)
+        internal static bool OpenWindow(Action click, Action<frmUiWindow> inspect)
         {
             frmUiWindow shown = null;
             using (Timer timer = new Timer { Interval = 100 })
@@ -40,7 +40,7 @@ namespace QuaneVel.Tests
             return shown != null;
         }
 
-        private static ToolStripItem Item(ToolStripItemCollection items, string text)
+        internal static ToolStripItem Item(ToolStripItemCollection items, string text)
         {
             return items.Cast<ToolStripItem>().First(i => i.Text == text);
         }
