@@ -722,7 +722,7 @@ namespace Xceed.Grid
 				{
 					DataGridViewTextBoxColumn viewColumn = new DataGridViewTextBoxColumn();
 					viewColumn.HeaderText = column.Title;
-					viewColumn.Width = Math.Max(column.Width, 2);
+					viewColumn.Width = Math.Max(column.Width, viewColumn.MinimumWidth);
 					viewColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
 					viewColumn.HeaderCell.SortGlyphDirection = column.SortDirection == SortDirection.Ascending ? SortOrder.Ascending
 						: column.SortDirection == SortDirection.Descending ? SortOrder.Descending : SortOrder.None;
