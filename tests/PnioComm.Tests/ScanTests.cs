@@ -33,6 +33,14 @@ namespace PnioComm.Tests
             PfdcpSegment.Attach(station);
         }
 
+        /// <summary>A device of another product group or PNIO capabilities than the stand-in's station tells.</summary>
+        private void AddDevice(string ip, string nameOfStation, string productGroup, uint capabilities)
+        {
+            PnioDeviceStation station = AddDevice(ip, nameOfStation, 0x11E, 0x1234);
+            station.Values["ProductGroup"] = productGroup;
+            station.Values["PnioCapabilities"] = capabilities;
+        }
+
         public void Dispose()
         {
             foreach (IPfdcpStation station in stations)
@@ -78,10 +86,10 @@ namespace PnioComm.Tests
         [Fact]
         public void ReplyChecksFollowTheProductGroupAndTheCapabilityBits()
         {
-            Attach(new TestStation("127.0.0.31", "full", "PNIO", capabilities: 3));
-            Attach(new TestStation("127.0.0.32", "no-io-bits", "PNIO", capabilities: 1));
-            Attach(new TestStation("127.0.0.33", "legacy", "OTHER;PNIO_V1", capabilities: 0));
-            Attach(new TestStation("127.0.0.34", "other", "OTHER", capabilities: 3));
+            AddDevice("127.0.0.31", "full", "PNIO", 3);
+            AddDevice("127.0.0.32", "no-io-bits", "PNIO", 1);
+            AddDevice("127.0.0.33", "legacy", "OTHER;PNIO_V1", 0);
+            AddDevice("127.0.0.34", "other", "OTHER", 3);
 
             Assert.Equal(new[] { "full", "legacy" }, PfdcpScan.Execute(null, null, true).Select(Tag).OrderBy(t => t).ToArray());
             Assert.Equal(new[] { "full", "legacy", "no-io-bits" }, PfdcpScan.Execute(null, null, false).Select(Tag).OrderBy(t => t).ToArray());
@@ -109,9 +117,7 @@ namespace PnioComm.Tests
         [Fact]
         public void AReplyWithoutNameOfStationIsDropped()
         {
-            TestStation unnamed = new TestStation("127.0.0.35", "x", "PNIO");
-            unnamed.Values.Remove("Tag");
-            Attach(unnamed);
+            AddDevice("127.0.0.35", "x", 0x11E, 0x1234).Values.Remove("Tag");
 
             Assert.Empty(PfdcpScan.Execute(null, null, false));
         }
