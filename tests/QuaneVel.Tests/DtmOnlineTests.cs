@@ -21,18 +21,31 @@ namespace QuaneVel.Tests
     {
         private static object Dtm(IQuaneVelProjectNode node) => node.EndGetObjectPointer(node.BeginGetObjectPointer("1", null, null));
 
-        /// <summary>Starts the DTMs' program with the example device file and a new project.</summary>
-        private static void Run(string[] dtms, Action<clsQuaneVelApplication, frmMain> job)
+        /// <summary>
+        /// Starts the program with the DTMs registered and the device file (null: the README's example; the stand-ins
+        /// start a file once a process), adds PNIO CommDTM at the top of a new project and entry under its channel,
+        /// and gives the new node's DTM the Profinet station's name and address.
+        /// </summary>
+        private static void Run(string dtm, string entry, string nameOfStation, string ip, string deviceFile, Action<IQuaneVelProjectNode> job)
         {
             Installation.RunSta(() =>
             {
-                Devices.Register(dtms);
-                Environment.SetEnvironmentVariable("QUANEVEL_DEVICE_FILE", Path.Combine(Installation.RepoRoot, "bin", "DeviceStandIns.xml"));
-                ProjectTests.Run("", (application, mainWindow) =>
+                Devices.Register("PnioComm.Dtm", dtm);
+                Environment.SetEnvironmentVariable("QUANEVEL_DEVICE_FILE", deviceFile ?? Path.Combine(Installation.RepoRoot, "bin", "DeviceStandIns.xml"));
+                try
                 {
-                    Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
-                    job(application, mainWindow);
-                }, answer: DialogResult.Yes);
+                    ProjectTests.Run("", (application, mainWindow) =>
+                    {
+                        Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
+                        IQuaneVelProjectNode node = Devices.Add(mainWindow, Devices.Add(mainWindow, null, "PNIO CommDTM").Children[0], entry);
+                        SetParameters(node, "Network", "nameOfStation", nameOfStation, "dynIpAddress", "0", "ipAddress", ip);
+                        job(node);
+                    }, answer: DialogResult.Yes);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("QUANEVEL_DEVICE_FILE", null);
+                }
             });
         }
 
@@ -53,7 +66,8 @@ namespace QuaneVel.Tests
         /// <summary>Starts the node's function with the caption (its menu entry) and waits until the node is online.</summary>
         private static bool StartsOnline(IQuaneVelProjectNode node, string caption)
         {
-            QuaneVelMenuItem function = node.EndGetMenu(node.BeginGetMenu(QuaneVelEnumMenuTyp.PWID_MENU_ADVANCED, null, null)).First(m => m.Caption == caption);
+            QuaneVelMenuItem function = node.EndGetMenu(node.BeginGetMenu(QuaneVelEnumMenuTyp.PWID_MENU_ADVANCED, null, null)).FirstOrDefault(m => m.Caption == caption);
+            if (function == null) return false;
             var nodeint = (IQuaneVelProjectNodeInt)node;
             Installation.CloseMessageBoxes(() => nodeint.EndStartApplication(nodeint.BeginStartApplication(function.UiTyp, function.UiTypInfo)));
             ProjectTests.WaitFor(() => node.OnlineState == QuaneVelEnumNodeOnlineState.ID_OSTATE_CONNECTEDONLINE);
@@ -64,13 +78,17 @@ namespace QuaneVel.Tests
         [Fact]
         public void PnpbDtm_UnderPnioCommsChannel_GoesOnlineToTheFilesGateway()
         {
-            Run(new[] { "PnioComm.Dtm", "PnpbDtm.Dtm" }, (application, mainWindow) =>
-            {
-                IQuaneVelProjectNode pniocomm = Devices.Add(mainWindow, null, "PNIO CommDTM");
-                IQuaneVelProjectNode gateway = Devices.Add(mainWindow, pniocomm.Children[0], "HD2-GTR-4PA.PN");
-                SetParameters(gateway, "Network", "nameOfStation", "gateway-1", "dynIpAddress", "0", "ipAddress", "127.0.84.1");
-                Assert.True(StartsOnline(gateway, "OnlineParametrisation"), "not online: " + string.Join(" | ", Installation.Messages));
-            });
+            Run("PnpbDtm.Dtm", "HD2-GTR-4PA.PN", "gateway-1", "127.0.84.1", null,
+                gateway => Assert.True(StartsOnline(gateway, "OnlineParametrisation"), "not online: " + string.Join(" | ", Installation.Messages)));
+        }
+
+        // Calveto's field switch under PnioComm's channel: its address management connects through the channel to
+        // the switch of the test's device file.
+        [Fact]
+        public void Calveto_UnderPnioCommsChannel_GoesOnlineToTheSwitch()
+        {
+            Run("Calveto.Dtm", "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2", Path.Combine(Path.GetDirectoryName(typeof(DtmOnlineTests).Assembly.Location), "DtmDevices.xml"),
+                sw => Assert.True(StartsOnline(sw, "Address Management"), "not online: " + string.Join(" | ", Installation.Messages) + string.Join(" | ", sw.EndGetMenu(sw.BeginGetMenu(QuaneVelEnumMenuTyp.PWID_MENU_ADVANCED, null, null)).Select(m => m.Caption))));
         }
     }
 }
