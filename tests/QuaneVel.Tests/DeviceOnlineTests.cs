@@ -20,7 +20,7 @@ namespace QuaneVel.Tests
     public class DeviceOnlineTests
     {
         /// <summary>Clicks the node's menu entry, answers the questions with Yes and waits for the kernel's event of the job.</summary>
-        private static QuaneVelEventActionProjectNodeArgs RunFromMenu(frmMain mainWindow, IQuaneVelProjectNode node, string entry, bool upload)
+        internal static QuaneVelEventActionProjectNodeArgs RunFromMenu(frmMain mainWindow, IQuaneVelProjectNode node, string entry, bool upload)
         {
             IQuaneVelProject project = modGlobalVariables.SOLRIREL.Project;
             QuaneVelEventActionProjectNodeArgs done = null;
@@ -80,7 +80,7 @@ namespace QuaneVel.Tests
         }
 
         /// <summary>The node's DTM (as the container created it) takes a change of its FDT parameters, as its offline screen makes it.</summary>
-        private static IDtmParameter Parameters(IQuaneVelProjectNode node, Action<XmlDocument> change)
+        internal static IDtmParameter Parameters(IQuaneVelProjectNode node, Action<XmlDocument> change)
         {
             IDTMListItem item = (IDTMListItem)node.GetType().GetProperty("DTMListItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(node);
             IDtmParameter dtm = (IDtmParameter)((IFDT12xDTMProxy)item.OpenDTM()).FDTDTM;

@@ -1,14 +1,18 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using Jigfdt.Fdt100;
+using ObtanorDeviceStandIn;
+using OEMFDTContainer.Runtime;
 using PWBaseAddin.BaseClasses;
 using PWBaseAddin.TopologyScan.Classes;
 using PWBaseAddin.TopologyScan.Classes.Issues;
 using PWID.Classes;
 using PWID.Enumerations;
+using PWID.EventArgs;
 using PWID.Interfaces;
 using PWID.Intern.Interfaces;
 using Xunit;
@@ -18,23 +22,22 @@ namespace QuaneVel.Tests
     /// <summary>
     /// Each DTM's online job as a run does it: the DTMs added from the catalogue through the main window (kernel,
     /// PWDO, container stand-in), the devices the stand-ins hold from the device file that the setting names (the
-    /// README's example, bin/DeviceStandIns.xml), the DTM reached from its project node.
+    /// tests' own, DtmDevices.xml: the stand-ins start a file once a process, so these tests keep to one), the DTM
+    /// reached from its project node.
     /// </summary>
     public class DtmOnlineTests
     {
-        private static object Dtm(IQuaneVelProjectNode node) => node.EndGetObjectPointer(node.BeginGetObjectPointer("1", null, null));
-
         /// <summary>
-        /// Starts the program with the DTMs registered and the device file (null: the README's example; the stand-ins
-        /// start a file once a process), adds PNIO CommDTM at the top of a new project and entry under its channel
-        /// (none: PNIO CommDTM's node), and gives the new node's DTM the Profinet station's name and address.
+        /// Starts the program with PnioComm and the DTMs registered and the device file, adds PNIO CommDTM at the top of
+        /// a new project and entry under its channel (none: PNIO CommDTM's node), and gives the new node's DTM the
+        /// Profinet station's name and address.
         /// </summary>
-        private static void Run(string dtm, string entry, string nameOfStation, string ip, string deviceFile, Action<IQuaneVelProjectNode> job)
+        private static void Run(string[] dtms, string entry, string nameOfStation, string ip, Action<frmMain, IQuaneVelProjectNode> job)
         {
             Installation.RunSta(() =>
             {
-                Devices.Register("PnioComm.Dtm", dtm);
-                Environment.SetEnvironmentVariable("QUANEVEL_DEVICE_FILE", deviceFile ?? Path.Combine(Installation.RepoRoot, "bin", "DeviceStandIns.xml"));
+                Devices.Register(dtms.Prepend("PnioComm.Dtm").ToArray());
+                Environment.SetEnvironmentVariable("QUANEVEL_DEVICE_FILE", Path.Combine(Path.GetDirectoryName(typeof(DtmOnlineTests).Assembly.Location), "DtmDevices.xml"));
                 try
                 {
                     ProjectTests.Run("", (application, mainWindow) =>
@@ -44,9 +47,9 @@ namespace QuaneVel.Tests
                         if (entry != null)
                         {
                             node = Devices.Add(mainWindow, node.Children[0], entry);
-                            SetParameters(node, "Network", "nameOfStation", nameOfStation, "dynIpAddress", "0", "ipAddress", ip);
+                            DeviceOnlineTests.Parameters(node, p => Set(p, "//*[local-name()='Network']", "nameOfStation", nameOfStation, "dynIpAddress", "0", "ipAddress", ip));
                         }
-                        job(node);
+                        job(mainWindow, node);
                     }, answer: DialogResult.Yes);
                 }
                 finally
@@ -56,18 +59,14 @@ namespace QuaneVel.Tests
             });
         }
 
-        /// <summary>Sets attributes of the DTM's parameter element named element, through its FDT parameters.</summary>
-        private static void SetParameters(IQuaneVelProjectNode node, string element, params string[] namesAndValues)
+        /// <summary>Sets attributes of the parameters' first element that path selects.</summary>
+        private static void Set(XmlDocument parameters, string path, params string[] namesAndValues)
         {
-            var dtm = (IDtmParameter)Dtm(node);
-            var parameters = new XmlDocument();
-            parameters.LoadXml(dtm.GetParameters("FDT"));
-            var target = (XmlElement)parameters.SelectSingleNode("//*[local-name()='" + element + "']");
+            var target = (XmlElement)parameters.SelectSingleNode(path);
             for (int i = 0; i < namesAndValues.Length; i += 2)
             {
                 target.SetAttribute(namesAndValues[i], namesAndValues[i + 1]);
             }
-            Assert.True(dtm.SetParameters("FDT", parameters.OuterXml));
         }
 
         /// <summary>Starts the node's function with the caption (its menu entry) and waits until the node is online.</summary>
@@ -84,8 +83,8 @@ namespace QuaneVel.Tests
         [Fact]
         public void PnpbDtm_UnderPnioCommsChannel_GoesOnlineToTheFilesGateway()
         {
-            Run("PnpbDtm.Dtm", "HD2-GTR-4PA.PN", "gateway-1", "127.0.84.1", null,
-                gateway => Assert.True(StartsOnline(gateway, "OnlineParametrisation"), "not online: " + string.Join(" | ", Installation.Messages)));
+            Run(new[] { "PnpbDtm.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3",
+                (mainWindow, gateway) => Assert.True(StartsOnline(gateway, "OnlineParametrisation"), "not online: " + string.Join(" | ", Installation.Messages)));
         }
 
         // The topology scan add-in's scan of PnioComm's node (the engine of its Advanced Scan, with the program's
@@ -93,7 +92,7 @@ namespace QuaneVel.Tests
         [Fact]
         public void TopologyScan_OfPnioComm_FindsTheFilesGatewayAsANewDevice()
         {
-            Run("PnioComm.Dtm", null, null, null, null, pniocomm =>
+            Run(new string[0], null, null, null, (mainWindow, pniocomm) =>
             {
                 var addin = modGlobalVariables.PWPO.AddinCollection.OfType<clsPWBaseAddin>().Single(a => string.Equals(a.Id, "{626ae439-775d-46e1-ac37-260aed5e0561}", StringComparison.OrdinalIgnoreCase));
                 using (var engine = new clsScanEngine(addin, null, true, true, QuaneVelEnumProjectViewSort.TopologyIndependent))
@@ -103,7 +102,7 @@ namespace QuaneVel.Tests
                     clsTopologyNode node = engine.GetNode(pniocomm);
                     Assert.Equal(1, engine.StartScan(node, true, null));
                     ProjectTests.WaitFor(() => finished);
-                    clsTopologyNode found = node.GetChildren(false).Single(c => c.IdList.GetItem(enumSemanticId.IdAddress)?.Value == "127.0.84.1");
+                    clsTopologyNode found = node.GetChildren(false).Single(c => c.IdList.GetItem(enumSemanticId.IdAddress)?.Value == "127.0.84.3");
                     Assert.Equal(enumIssueType.NoDevice, Assert.IsType<clsIssueDeviceMatch>(Assert.Single(found.IssueList)).IssueType);
                 }
             });
@@ -114,8 +113,27 @@ namespace QuaneVel.Tests
         [Fact]
         public void Calveto_UnderPnioCommsChannel_GoesOnlineToTheSwitch()
         {
-            Run("Calveto.Dtm", "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2", Path.Combine(Path.GetDirectoryName(typeof(DtmOnlineTests).Assembly.Location), "DtmDevices.xml"),
-                sw => Assert.True(StartsOnline(sw, "Address Management"), "not online: " + string.Join(" | ", Installation.Messages)));
+            Run(new[] { "Calveto.Dtm" }, "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2",
+                (mainWindow, sw) => Assert.True(StartsOnline(sw, "Address Management"), "not online: " + string.Join(" | ", Installation.Messages)));
+        }
+    
+        // Zenlavex's interface unit (DP) under a segment channel of the file's gateway: Upload from its node's menu
+        // reads the station's tag through PnioComm's channel and the gateway, Download writes a changed one into it.
+        [Fact]
+        public void Zenlavex_UnderAGatewaysSegment_UploadsTheStationsTag_AndDownloadsAChangedOne()
+        {
+            Run(new[] { "PnpbDtm.Dtm", "Zenlavex.Hosts.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
+            {
+                IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], "HD2-GTR-4PA");
+                IDtmParameter dtm = DeviceOnlineTests.Parameters(node, p => Set(p, "//*[@busAddress]", "busAddress", "12"));
+                QuaneVelEventActionProjectNodeArgs done = DeviceOnlineTests.RunFromMenu(mainWindow, node, "Upload", true);
+                Assert.True(done != null && done.Success, "upload: " + done?.Exception + " " + string.Join(" | ", modGlobalVariables.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description)));
+                Assert.Contains("IU-ON-LINE", dtm.GetParameters("FDT"));
+                DeviceOnlineTests.Parameters(node, p => ((XmlElement)p.SelectSingleNode("//*[local-name()='DtmDevice']")).SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", "IU-CHANGED"));
+                done = DeviceOnlineTests.RunFromMenu(mainWindow, node, "Download", false);
+                Assert.True(done != null && done.Success, "download: " + done?.Exception);
+                Assert.Equal("IU-CHANGED", Encoding.ASCII.GetString(((ObtanorDevice)FieldbusSegments.Obtanor.FindStation(12)).GetRecord(1, 66)).Trim());
+            });
         }
     }
 }
