@@ -135,5 +135,25 @@ namespace QuaneVel.Tests
                 Assert.Equal("IU-CHANGED", Encoding.ASCII.GetString(((ObtanorDevice)FieldbusSegments.Obtanor.FindStation(12)).GetRecord(1, 66)).Trim());
             });
         }
+    
+        // Caltevia (PA) under a segment channel of the file's gateway: Download from its node's menu writes its offline
+        // values into the file's station (DO block 1's target mode Auto over the station's Man), Upload reads its
+        // physical block.
+        [Fact]
+        public void Caltevia_UnderAGatewaysSegment_DownloadsItsValues_AndUploads()
+        {
+            Run(new[] { "PnpbDtm.Dtm", "Caltevia.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
+            {
+                IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], "D0-CALTEVIA-Ex12.PA");
+                DeviceOnlineTests.Parameters(node, p => Set(p, "//*[@busAddress]", "busAddress", "7"));
+                var station = (ObtanorDevice)FieldbusSegments.Obtanor.FindStation(7);
+                QuaneVelEventActionProjectNodeArgs done = DeviceOnlineTests.RunFromMenu(mainWindow, node, "Download", false);
+                Assert.True(done != null && done.Success, "download: " + done?.Exception);
+                Assert.Equal(new byte[] { 8 }, station.GetRecord(1, 16 + 5));
+                done = DeviceOnlineTests.RunFromMenu(mainWindow, node, "Upload", true);
+                Assert.True(done != null && done.Success, "upload: " + done?.Exception);
+                Assert.Contains("R 0/28", station.Requests);
+            });
+        }
     }
 }
