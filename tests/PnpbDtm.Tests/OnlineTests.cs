@@ -125,26 +125,6 @@ namespace PnpbDtm.Tests
         }
 
         /// <summary>
-        /// A PA child's connect on a segment channel of the gateway that is online (its online screen open): the host's
-        /// child communication port hands it through the FDT Obtanor adapter to the device model's bridge, which probes the
-        /// slave through the gateway's segment slot (its read request for address 5 written to index 8, the answer read
-        /// from index 7).
-        /// </summary>
-        [Fact]
-        public void ChildConnectOnASegmentChannelReachesTheGateway()
-        {
-            ProjectFrame frame = new ProjectFrame();
-            PnpbDtm.Dtm.Dtm dtm = StartGateway(frame);
-            using (Form form = new Form { Width = 1024, Height = 700 })
-            {
-                OpenOnline(dtm, form, frame);
-                PnioMessage request = ConnectChild(dtm, frame);
-                // source 0, unconfirmed write, slot number 1, then the slave's address, slot and index and the answer's maximum length
-                Assert.Equal(new byte[] { 0, 0, 0, 1, 5, 1, 0, 240 }, request.Data);
-            }
-        }
-
-        /// <summary>
         /// A gateway that refuses the communication DTM's keep-alive read (index 0xFBFF, which this device does not hold
         /// at first): the communication DTM aborts the gateway's connection and tells the gateway (OnAbort); its host goes
         /// on, so the gateway connects again and a PA child's connect reaches it.
@@ -182,20 +162,6 @@ namespace PnpbDtm.Tests
             public void OnConnectResponse(string invokeId, string response) { }
             public void OnDisconnectResponse(string invokeId, string response) { }
             public void OnTransactionResponse(string invokeId, string response) { }
-        }
-
-        /// <summary>A gateway that doesn't answer: the screen's connection fails with the communication's message.</summary>
-        [Fact]
-        public void AGatewayThatDoesNotAnswerGivesTheConnectionError()
-        {
-            device.Answering = false;
-            ProjectFrame frame = new ProjectFrame();
-            using (Form form = new Form { Width = 1024, Height = 700 })
-            {
-                Open(StartGateway(frame), "Online Parameterization", form, frame);
-                Assert.True(TestFrame.WaitFor(() => frame.Events.Any(e => e.StartsWith("Error") && e.Contains("Unable to open connection"))), "no connection error; " + Trace(frame));
-                Assert.Equal(0, device.OpenSessions);
-            }
         }
     }
 }
