@@ -69,6 +69,29 @@ namespace QuaneVel.Tests
             }
         }
 
+        /// <summary>PnioComm > the file's gateway-2 (PnpbDtm) > entry at the bus address through the main window; then job.</summary>
+        private static void RunUnderGateway(string dtm, string entry, string busAddress, Action<frmMain, IQuaneVelProjectNode, IDtmParameter> job)
+        {
+            Run(new[] { "PnpbDtm.Dtm", dtm }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
+            {
+                IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], entry);
+                job(mainWindow, node, DeviceOnlineTests.Parameters(node, p => Set(p, "//*[@busAddress]", "busAddress", busAddress)));
+            });
+        }
+
+        /// <summary>Upload or Download from the node's menu ends successfully.</summary>
+        private static void Succeeds(frmMain mainWindow, IQuaneVelProjectNode node, string entry)
+        {
+            QuaneVelEventActionProjectNodeArgs done = DeviceOnlineTests.RunFromMenu(mainWindow, node, entry, entry == "Upload");
+            Assert.True(done != null && done.Success, entry + ": " + done?.Exception + " " + string.Join(" | ", modGlobalVariables.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description)));
+        }
+
+        /// <summary>The DTM of entry under PnioComm's channel, set to the station, goes online with the node's function.</summary>
+        private static void GoesOnline(string dtm, string entry, string nameOfStation, string ip, string function)
+        {
+            Run(new[] { dtm }, entry, nameOfStation, ip, (mainWindow, node) => Assert.True(StartsOnline(node, function), "not online: " + string.Join(" | ", Installation.Messages)));
+        }
+
         /// <summary>Starts the node's function with the caption (its menu entry) and waits until the node is online.</summary>
         private static bool StartsOnline(IQuaneVelProjectNode node, string caption)
         {
@@ -83,8 +106,15 @@ namespace QuaneVel.Tests
         [Fact]
         public void PnpbDtm_UnderPnioCommsChannel_GoesOnlineToTheFilesGateway()
         {
-            Run(new[] { "PnpbDtm.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3",
-                (mainWindow, gateway) => Assert.True(StartsOnline(gateway, "OnlineParametrisation"), "not online: " + string.Join(" | ", Installation.Messages)));
+            GoesOnline("PnpbDtm.Dtm", "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", "OnlineParametrisation");
+        }
+
+        // Calveto's field switch under PnioComm's channel: its address management connects through the channel to
+        // the file's switch.
+        [Fact]
+        public void Calveto_UnderPnioCommsChannel_GoesOnlineToTheSwitch()
+        {
+            GoesOnline("Calveto.Dtm", "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2", "Address Management");
         }
 
         // The topology scan add-in's scan of PnioComm's node (the engine of its Advanced Scan, with the program's
@@ -108,50 +138,33 @@ namespace QuaneVel.Tests
             });
         }
 
-        // Calveto's field switch under PnioComm's channel: its address management connects through the channel to
-        // the switch of the test's device file.
-        [Fact]
-        public void Calveto_UnderPnioCommsChannel_GoesOnlineToTheSwitch()
-        {
-            Run(new[] { "Calveto.Dtm" }, "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2",
-                (mainWindow, sw) => Assert.True(StartsOnline(sw, "Address Management"), "not online: " + string.Join(" | ", Installation.Messages)));
-        }
-    
         // Zenlavex's interface unit (DP) under a segment channel of the file's gateway: Upload from its node's menu
         // reads the station's tag through PnioComm's channel and the gateway, Download writes a changed one into it.
         [Fact]
         public void Zenlavex_UnderAGatewaysSegment_UploadsTheStationsTag_AndDownloadsAChangedOne()
         {
-            Run(new[] { "PnpbDtm.Dtm", "Zenlavex.Hosts.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
+            RunUnderGateway("Zenlavex.Hosts.Dtm", "HD2-GTR-4PA", "12", (mainWindow, node, dtm) =>
             {
-                IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], "HD2-GTR-4PA");
-                IDtmParameter dtm = DeviceOnlineTests.Parameters(node, p => Set(p, "//*[@busAddress]", "busAddress", "12"));
-                QuaneVelEventActionProjectNodeArgs done = DeviceOnlineTests.RunFromMenu(mainWindow, node, "Upload", true);
-                Assert.True(done != null && done.Success, "upload: " + done?.Exception + " " + string.Join(" | ", modGlobalVariables.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description)));
+                Succeeds(mainWindow, node, "Upload");
                 Assert.Contains("IU-ON-LINE", dtm.GetParameters("FDT"));
                 DeviceOnlineTests.Parameters(node, p => ((XmlElement)p.SelectSingleNode("//*[local-name()='DtmDevice']")).SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", "IU-CHANGED"));
-                done = DeviceOnlineTests.RunFromMenu(mainWindow, node, "Download", false);
-                Assert.True(done != null && done.Success, "download: " + done?.Exception);
+                Succeeds(mainWindow, node, "Download");
                 Assert.Equal("IU-CHANGED", Encoding.ASCII.GetString(((ObtanorDevice)FieldbusSegments.Obtanor.FindStation(12)).GetRecord(1, 66)).Trim());
             });
         }
-    
+
         // Caltevia (PA) under a segment channel of the file's gateway: Download from its node's menu writes its offline
         // values into the file's station (DO block 1's target mode Auto over the station's Man), Upload reads its
         // physical block.
         [Fact]
         public void Caltevia_UnderAGatewaysSegment_DownloadsItsValues_AndUploads()
         {
-            Run(new[] { "PnpbDtm.Dtm", "Caltevia.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
+            RunUnderGateway("Caltevia.Dtm", "D0-CALTEVIA-Ex12.PA", "7", (mainWindow, node, dtm) =>
             {
-                IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], "D0-CALTEVIA-Ex12.PA");
-                DeviceOnlineTests.Parameters(node, p => Set(p, "//*[@busAddress]", "busAddress", "7"));
                 var station = (ObtanorDevice)FieldbusSegments.Obtanor.FindStation(7);
-                QuaneVelEventActionProjectNodeArgs done = DeviceOnlineTests.RunFromMenu(mainWindow, node, "Download", false);
-                Assert.True(done != null && done.Success, "download: " + done?.Exception);
+                Succeeds(mainWindow, node, "Download");
                 Assert.Equal(new byte[] { 8 }, station.GetRecord(1, 16 + 5));
-                done = DeviceOnlineTests.RunFromMenu(mainWindow, node, "Upload", true);
-                Assert.True(done != null && done.Success, "upload: " + done?.Exception);
+                Succeeds(mainWindow, node, "Upload");
                 Assert.Contains("R 0/28", station.Requests);
             });
         }
