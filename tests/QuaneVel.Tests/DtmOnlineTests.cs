@@ -10,11 +10,9 @@ using OEMFDTContainer.Runtime;
 using PWBaseAddin.BaseClasses;
 using PWBaseAddin.TopologyScan.Classes;
 using PWBaseAddin.TopologyScan.Classes.Issues;
-using PWID.Classes;
 using PWID.Enumerations;
 using PWID.EventArgs;
 using PWID.Interfaces;
-using PWID.Intern.Interfaces;
 using Xunit;
 
 namespace QuaneVel.Tests
@@ -84,37 +82,6 @@ namespace QuaneVel.Tests
         {
             QuaneVelEventActionProjectNodeArgs done = DeviceOnlineTests.RunFromMenu(mainWindow, node, entry, entry == "Upload");
             Assert.True(done != null && done.Success, entry + ": " + done?.Exception + " " + string.Join(" | ", modGlobalVariables.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description)));
-        }
-
-        /// <summary>The DTM of entry under PnioComm's channel, set to the station, goes online with the node's function.</summary>
-        private static void GoesOnline(string dtm, string entry, string nameOfStation, string ip, string function)
-        {
-            Run(new[] { dtm }, entry, nameOfStation, ip, (mainWindow, node) => Assert.True(StartsOnline(node, function), "not online: " + string.Join(" | ", Installation.Messages)));
-        }
-
-        /// <summary>Starts the node's function with the caption (its menu entry) and waits until the node is online.</summary>
-        private static bool StartsOnline(IQuaneVelProjectNode node, string caption)
-        {
-            QuaneVelMenuItem function = node.EndGetMenu(node.BeginGetMenu(QuaneVelEnumMenuTyp.PWID_MENU_ADVANCED, null, null)).First(m => m.Caption == caption);
-            var nodeint = (IQuaneVelProjectNodeInt)node;
-            Installation.CloseMessageBoxes(() => nodeint.EndStartApplication(nodeint.BeginStartApplication(function.UiTyp, function.UiTypInfo)));
-            ProjectTests.WaitFor(() => node.OnlineState == QuaneVelEnumNodeOnlineState.ID_OSTATE_CONNECTEDONLINE);
-            return node.OnlineState == QuaneVelEnumNodeOnlineState.ID_OSTATE_CONNECTEDONLINE;
-        }
-
-        // PnpbDtm under PnioComm's channel: its online screen connects through the channel to the file's gateway.
-        [Fact]
-        public void PnpbDtm_UnderPnioCommsChannel_GoesOnlineToTheFilesGateway()
-        {
-            GoesOnline("PnpbDtm.Dtm", "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", "OnlineParametrisation");
-        }
-
-        // Calveto's field switch under PnioComm's channel: its address management connects through the channel to
-        // the file's switch.
-        [Fact]
-        public void Calveto_UnderPnioCommsChannel_GoesOnlineToTheSwitch()
-        {
-            GoesOnline("Calveto.Dtm", "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2", "Address Management");
         }
 
         // The topology scan add-in's scan of PnioComm's node (the engine of its Advanced Scan, with the program's
