@@ -157,7 +157,8 @@ namespace PnpbDtm.Tests
             using (Form form = new Form { Width = 1024, Height = 700 })
             {
                 OpenOnline(dtm, form, frame);
-                Assert.True(TestFrame.WaitFor(() => device.OpenSessions == 0 && device.Received.Any(m => m.Index == 0xFBFF), 30000), "the keep-alive was not refused; " + Trace(frame));
+                // the refused keep-alive closes the session (the gateway may connect again before a look at OpenSessions)
+                Assert.True(TestFrame.WaitFor(() => device.Received.SkipWhile(m => m.Index != 0xFBFF).Any(m => m.Operation == PnioOperation.Release), 30000), "the keep-alive was not refused; " + Trace(frame));
                 device.SetRecord(0, 0, 1, 0xFBFF, new byte[10]);
                 Assert.True(TestFrame.WaitFor(() => device.OpenSessions == 1), "the gateway did not connect again; " + Trace(frame));
                 ConnectChild(dtm, frame);
