@@ -3,6 +3,7 @@
 // answers: a record that was not given (or written) is answered with "invalid index".
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -20,7 +21,10 @@ namespace ProfinetIOStack
     private static readonly List<DeviceStandIn> _running = new List<DeviceStandIn>();
 
     private readonly Dictionary<string, byte[]> _records = new Dictionary<string, byte[]>();
-    private readonly HashSet<ushort> _sessions = new HashSet<ushort>();
+    /// <summary>The open sessions by session key, each with the sequence numbers of the connects that opened it: clients
+    /// keep their own key counters, so two may open a session under one key, and one's release leaves the other's open;
+    /// a connect sent again (a retry, same sequence number) opens none.</summary>
+    private readonly Dictionary<ushort, HashSet<uint>> _sessions = new Dictionary<ushort, HashSet<uint>>();
     private readonly List<PnioMessage> _received = new List<PnioMessage>();
     private readonly UdpClient _wellKnown;
     private readonly UdpClient _rpc;
@@ -104,7 +108,7 @@ namespace ProfinetIOStack
 
     public int OpenSessions
     {
-      get { lock (_sessions) return _sessions.Count; }
+      get { lock (_sessions) return _sessions.Values.Sum(s => s.Count); }
     }
 
     private Thread Start(UdpClient udp)
@@ -169,11 +173,16 @@ namespace ProfinetIOStack
       {
         case PnioOperation.Connect:
           lock (_sessions)
-            _sessions.Add(request.SessionKey);
+          {
+            if (!HasSession(request.SessionKey))
+              _sessions[request.SessionKey] = new HashSet<uint>();
+            _sessions[request.SessionKey].Add(request.Sequence);
+          }
           break;
         case PnioOperation.Release:
           lock (_sessions)
-            _sessions.Remove(request.SessionKey);
+            if (HasSession(request.SessionKey) && _sessions[request.SessionKey].Remove(_sessions[request.SessionKey].First()) && _sessions[request.SessionKey].Count == 0)
+              _sessions.Remove(request.SessionKey);
           break;
         case PnioOperation.EpmLookup:
           answer.Data = new byte[]
@@ -225,7 +234,7 @@ namespace ProfinetIOStack
     private bool HasSession(ushort sessionKey)
     {
       lock (_sessions)
-        return _sessions.Contains(sessionKey);
+        return _sessions.ContainsKey(sessionKey);
     }
 
     private static string Key(uint api, ushort slot, ushort subslot, ushort index)
