@@ -30,7 +30,7 @@ namespace QuaneVel.Tests
         /// a new project and entry under its channel (none: PNIO CommDTM's node), and gives the new node's DTM the
         /// Profinet station's name and address.
         /// </summary>
-        private static void Run(string[] dtms, string entry, string nameOfStation, string ip, Action<frmMain, IQuaneVelProjectNode> job)
+        internal static void Run(string[] dtms, string entry, string nameOfStation, string ip, Action<frmMain, IQuaneVelProjectNode> job)
         {
             Installation.RunSta(() =>
             {
