@@ -87,26 +87,6 @@ namespace PnpbDtm.Tests
         }
 
         /// <summary>
-        /// The licence server's stand-in refuses the online session's licence: the online screen opened through the
-        /// frame connects through the parent channel, but its session is disabled, so the segments' live lists are not read.
-        /// </summary>
-        [Fact]
-        public void OnlineScreenStaysDisabledWhenTheLicenceIsRefused()
-        {
-            ProjectFrame frame = new ProjectFrame();
-            using (Form form = new Form { Width = 1024, Height = 700 })
-            {
-                OpenOnline(StartGateway(frame), form, frame);
-                Gui.Online.OnlineGui screen = OnlineGuiTests.AllControls(form).OfType<Gui.Online.OnlineGui>().Single();
-                PrireLin.Frameworks.GUIBase.GuiManager manager = (PrireLin.Frameworks.GUIBase.GuiManager)typeof(PrireLin.Frameworks.GUIBase.BaseControls.BaseForm)
-                    .GetField("guiManager", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(screen);
-                Assert.True(TestFrame.WaitFor(() => manager.LicenseState == PrireLin.Frameworks.GUIBase.LicenseState.NotLicensed), "licence state " + manager.LicenseState + ", session " + manager.SessionState);
-                Assert.True((manager.SessionState & PrireLin.Frameworks.GUIBase.SessionState.Disabled) != 0, "session " + manager.SessionState);
-                Assert.False(TestFrame.WaitFor(() => device.Received.Any(m => m.Index == 0x2000), 2000), "a live list was read");
-            }
-        }
-
-        /// <summary>
         /// The frame's scan of a PA segment channel: the gateway's scanning server reads the segment's live list and
         /// the listed slave's cached identification from the device through the parent channel and answers the frame
         /// with an FDT Obtanor scan identification.

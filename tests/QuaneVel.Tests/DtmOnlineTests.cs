@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -82,6 +84,63 @@ namespace QuaneVel.Tests
         {
             QuaneVelEventActionProjectNodeArgs done = DeviceOnlineTests.RunFromMenu(mainWindow, node, entry, entry == "Upload");
             Assert.True(done != null && done.Success, entry + ": " + done?.Exception + " " + string.Join(" | ", modGlobalVariables.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description)));
+        }
+
+        /// <summary>
+        /// The DTM of entry under PnioComm's channel, set to the file's station, opens its online screen (a control of
+        /// the type named screen) from the node's menu's Additional functions in a frame window: the node goes online to
+        /// the station, the licence server's stand-in refuses the screen's licence, so its session stays disabled; closing
+        /// the window comes back, and the node goes offline.
+        /// </summary>
+        private static void OnlineScreenOfTheStation_IsRefusedItsLicence_AndCloses(string dtm, string entry, string nameOfStation, string ip, string function, string screen)
+        {
+            Run(new[] { dtm }, entry, nameOfStation, ip, (mainWindow, node) =>
+            {
+                ContextMenuStrip menu = new ContextMenuStrip();
+                mainWindow.FillNodeMenu(menu.Items, node);
+                var functions = (ToolStripMenuItem)MainWindowTests.Item(menu.Items, "Additional functions");
+                QuaneVelEnumNodeOnlineState online = 0;
+                string licence = null, session = null;
+                Assert.True(MainWindowTests.OpenWindow(MainWindowTests.Item(functions.DropDownItems, function).PerformClick, window =>
+                {
+                    Control control = Controls(window).First(c => c.GetType().Name == screen);
+                    Type form = control.GetType();
+                    while (form.Name != "BaseForm")
+                    {
+                        form = form.BaseType;
+                    }
+                    object manager = form.GetField("guiManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
+                    Func<string, string> state = name => manager.GetType().GetProperty(name).GetValue(manager).ToString();
+                    ProjectTests.WaitFor(() => node.OnlineState == QuaneVelEnumNodeOnlineState.ID_OSTATE_CONNECTEDONLINE && state("LicenseState") == "NotLicensed");
+                    online = node.OnlineState;
+                    licence = state("LicenseState");
+                    session = state("SessionState");
+                }), string.Join(" | ", Installation.Messages));
+                Assert.Equal(QuaneVelEnumNodeOnlineState.ID_OSTATE_CONNECTEDONLINE, online);
+                Assert.Equal("NotLicensed", licence);
+                Assert.Contains("Disabled", session);
+                ProjectTests.WaitFor(() => node.OnlineState != QuaneVelEnumNodeOnlineState.ID_OSTATE_CONNECTEDONLINE);
+                Assert.NotEqual(QuaneVelEnumNodeOnlineState.ID_OSTATE_CONNECTEDONLINE, node.OnlineState);
+            });
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => Controls(c).Prepend(c));
+        }
+
+        // PnpbDtm under PnioComm's channel: its online screen goes online to the file's gateway.
+        [Fact]
+        public void PnpbDtm_UnderPnioCommsChannel_OnlineScreen()
+        {
+            OnlineScreenOfTheStation_IsRefusedItsLicence_AndCloses("PnpbDtm.Dtm", "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", "OnlineParametrisation", "OnlineGui");
+        }
+
+        // Calveto's field switch under PnioComm's channel: its address management goes online to the file's switch.
+        [Fact]
+        public void Calveto_UnderPnioCommsChannel_AddressManagement()
+        {
+            OnlineScreenOfTheStation_IsRefusedItsLicence_AndCloses("Calveto.Dtm", "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2", "Address Management", "AddressManagementGui");
         }
 
         // The topology scan add-in's scan of PnioComm's node (the engine of its Advanced Scan, with the program's

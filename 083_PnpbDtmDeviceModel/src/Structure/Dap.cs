@@ -8,6 +8,7 @@ using BrinoLin.BasicDataTypes;
 using System.Collections;
 using PrireLin.Frameworks.DataObjects.Framework;
 using BrinoLin.Infrastructure.AsynchronousExecution;
+using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
 using PrireLin.Frameworks.DataObjects.Communication;
 using BrinoLin.Infrastructure.Logging;
@@ -58,24 +59,33 @@ namespace PnpbDtm.DeviceModel.Structure
             }
         }
 
-        [Sequence()]
         public void Sequence_PortClosed(SequenceContext context)
         {
-            context.Begin();
+            if ((object) context == null) context = new SequenceContext();
+            if (context.IsDisposed()) throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = Sequence_PortClosed_Proxy;
+            CoRoutine.ExecuteSequence(context, new object[] {});
+        }
 
-            context.NextAccess();
+        [SequenceImplementationFound]
+        private void Sequence_PortClosed_Proxy(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            if (context.ExecutionPosition > 1) throw new ExecutionFinishedException();
 
             // Stop locating when communication stack is closed (M=OFF)
-            if (null != _currentLocateContext)
+            if (context.ExecutionPosition == 0 && null != _currentLocateContext)
             {
                 // If the source has been sychronized the local parameter value is the last known value configured in the device.
                 if (LocateDevice.IsSourceSynchronized)
                 {
                     Sequence_StopLocating(context.NewChild());
                     context.Yield();
-                    // A missing response sets BreakAfterYield so the sequence ends instead of
-                    // continuing on a failed write.
-                    if (!context.WaitForResponse(1)) context.BreakAfterYield = true;
+                    // Waits at position 1 for the stop's response; one that has already arrived
+                    // goes straight on to finishing.
+                    if (context.WaitForResponse(1)) return;
+                    context.BreakAfterYield = true;
                 }
                 else
                 {
@@ -85,7 +95,7 @@ namespace PnpbDtm.DeviceModel.Structure
                 }
             }
 
-            context.End();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
         /// <summary>
