@@ -4,7 +4,7 @@
 // device stand-ins on their loopback addresses and put on the DCP stand-in's segment. Form (numbers decimal or 0x hex;
 // a record's data as hex bytes, padded with zeros to its length if it has one, or as ASCII text, padded with blanks):
 //   <Devices>
-//     <ObtanorStation busAddress="5">
+//     <ObtanorStation busAddress="5" segment="1" identNumber="0x0E89">   (segment, identNumber: a gateway's live list shows it)
 //       <Record slot="0" index="18" text="TT-101" length="32" />
 //       <Record slot="1-8" index="21" hex="08" />                      (the same record in slots 1 to 8)
 //       <Record slot="0" index="16" length="20" />                     (20 zero bytes)
@@ -87,6 +87,59 @@ namespace ObtanorDeviceStandIn
             }
         }
 
+        /// <summary>
+        /// A Profinet-to-PA gateway's view of its PA stations, as PnpbDtm's segment scan reads it (068's PAScanningSupport):
+        /// a file station with a segment stands in the live list that the gateway holds in that segment's slot (index
+        /// 0x2000: after 4 header bytes one little-endian entry per bus address, the station's ident number and the state
+        /// alive, 0x0002), and the slot holds its cached identification at index 0x2200 + its address: version 1, profile
+        /// specific type 1, its channel and address, its ident number, and where it has a physical block (slot 0 from
+        /// index 16), I&amp;M0 with the block's DEVICE_MAN_ID, DEVICE_ID and DEVICE_SER_NUM and I&amp;M1 with its TAG_DESC.
+        /// </summary>
+        private static void ListPaStations(XmlDocument file, ObtanorSegment paStations, DeviceStandIn gateway)
+        {
+            foreach (XmlElement element in file.SelectNodes("/Devices/ObtanorStation[@segment]"))
+            {
+                ushort slot = (ushort)Number(element, "segment");
+                byte address = (byte)Number(element, "busAddress");
+                int ident = element.HasAttribute("identNumber") ? Number(element, "identNumber") : 0;
+                byte[] liveList = gateway.GetRecord(0, slot, 1, 0x2000);
+                if (liveList == null)
+                {
+                    continue;
+                }
+                BitConverter.GetBytes(0x00020000u | (uint)ident).CopyTo(liveList, 4 + 4 * address);
+                gateway.SetRecord(0, slot, 1, 0x2000, liveList);
+                var station = (ObtanorDevice)paStations.FindStation(address);
+                var cached = new byte[4 + 8 + 40 + 2 + 54 + 2 + 54];
+                cached[0] = 1;
+                cached[3] = 1;
+                cached[4] = (byte)(slot - 1);
+                cached[5] = address;
+                cached[12] = (byte)(ident >> 8);
+                cached[13] = (byte)ident;
+                if (station.GetRecord(0, 18) != null)
+                {
+                    cached[53] = cached[109] = 54;
+                    cached[108] = 1;
+                    Copy(station, 26, cached, 54, 2);
+                    Copy(station, 27, cached, 56, 20);
+                    Copy(station, 28, cached, 76, 16);
+                    Copy(station, 18, cached, 110, 32);
+                }
+                gateway.SetRecord(0, slot, 1, (ushort)(0x2200 + address), cached);
+            }
+        }
+
+        /// <summary>The start of a station's record (slot 0) into target at offset, at most length bytes.</summary>
+        private static void Copy(ObtanorDevice station, byte index, byte[] target, int offset, int length)
+        {
+            byte[] record = station.GetRecord(0, index);
+            if (record != null)
+            {
+                Array.Copy(record, 0, target, offset, Math.Min(record.Length, length));
+            }
+        }
+
         /// <summary>The file's Obtanor stations on a segment of their own.</summary>
         public static ObtanorSegment ObtanorStations(XmlDocument file)
         {
@@ -126,6 +179,10 @@ namespace ObtanorDeviceStandIn
                 foreach (XmlElement record in element.SelectNodes("Record"))
                 {
                     device.SetRecord((uint)Number(record, "api"), (ushort)Number(record, "slot"), (ushort)Number(record, "subslot"), (ushort)Number(record, "index"), Data(record));
+                }
+                if (paStations != null)
+                {
+                    ListPaStations(file, paStations, device);
                 }
                 var station = new PnioDeviceStation(device, element.GetAttribute("nameOfStation"), element.GetAttribute("productType"), Hex(element.GetAttribute("mac")));
                 foreach (XmlElement value in element.SelectNodes("Value"))

@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -84,44 +82,6 @@ namespace PnpbDtm.Tests
         {
             Open(dtm, "Online Parameterization", form, frame);
             Assert.True(TestFrame.WaitFor(() => device.OpenSessions == 1), "no connection; " + Trace(frame));
-        }
-
-        /// <summary>
-        /// The frame's scan of a PA segment channel: the gateway's scanning server reads the segment's live list and
-        /// the listed slave's cached identification from the device through the parent channel and answers the frame
-        /// with an FDT Obtanor scan identification.
-        /// </summary>
-        [Fact]
-        public void ScanOfASegmentChannelFindsItsPaSlave()
-        {
-            // segment 2 (slot 2): a PA slave at bus address 5, ident 0x081A, its cached identification with the tag PT-101
-            byte[] liveList = new byte[4 + 4 * 126];
-            BitConverter.GetBytes(0x0003081Au).CopyTo(liveList, 4 + 4 * 5);
-            device.SetRecord(0, 2, 1, 0x2000, liveList);
-            List<byte> ident = new List<byte> { 1, 0, 0, 1 };
-            ident.AddRange(new byte[8 + 40]);
-            ident.AddRange(new byte[] { 0, 54, 0x00, 0x1A });
-            ident.AddRange(Encoding.ASCII.GetBytes("PT-ORDER".PadRight(20) + "SN1".PadRight(16)));
-            ident.AddRange(new byte[] { 0, 3, (byte)'V', 1, 2, 3, 0, 7, 0x97, 0, 0, 1, 1, 1, 0, 0x1E, 1, 54 });
-            ident.AddRange(Encoding.ASCII.GetBytes("PT-101".PadRight(32) + "".PadRight(22)));
-            device.SetRecord(0, 2, 1, 0x2205, ident.ToArray());
-            ProjectFrame frame = new ProjectFrame();
-            PnpbDtm.Dtm.Dtm dtm = StartGateway(frame);
-
-            IFdtChannelScan segment2 = ((IDtmChannel)dtm).GetChannels().Cast<IFdtChannel>().OfType<IFdtChannelScan>()
-                .Single(c => ((IFdtChannel)c).GetChannelPath().EndsWith("Segment2"));
-            Assert.True(segment2.ScanRequest("9", "<FDT xmlns=\"x-schema:FDTTopologyScanRequestSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><ScanMode scanMode=\"FromSegmentPlus1\" fdt:busCategory=\"036D1499-387B-11D4-86E1-00E0987270B9\"/></FDT>"));
-
-            Assert.True(TestFrame.WaitFor(() => frame.Events.Any(e => e.StartsWith("ScanResponse"))), "no scan response; " + Trace(frame));
-            XmlDocument response = new XmlDocument();
-            response.LoadXml(frame.Events.First(e => e.StartsWith("ScanResponse")).Substring("ScanResponse ".Length));
-            // the slave's address with its tag ("address;tag", as the adapter's SetChildrenAdresses reads it back) and its ident number
-            XmlElement result = (XmlElement)response.SelectSingleNode("//*[local-name()='ScanIdentifications']");
-            Assert.Equal("final", result.GetAttribute("resultState"));
-            XmlElement slave = (XmlElement)result.SelectSingleNode("*[local-name()='ScanIdentification_DP']");
-            Assert.True(result.ChildNodes.Count == 1 && slave != null, response.OuterXml);
-            Assert.Equal("5;PT-101", ((XmlElement)slave.SelectSingleNode("*[local-name()='IdAddress']")).GetAttribute("slaveAddress", "x-schema:FDTObtanorIdentSchema.xml"));
-            Assert.Equal("081A", ((XmlElement)slave.SelectSingleNode("*[local-name()='IdTypeID']")).GetAttribute("identNumber", "x-schema:FDTObtanorIdentSchema.xml"));
         }
 
         /// <summary>

@@ -143,24 +143,49 @@ namespace QuaneVel.Tests
             OnlineScreenOfTheStation_IsRefusedItsLicence_AndCloses("Calveto.Dtm", "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2", "Address Management", "AddressManagementGui");
         }
 
-        // The topology scan add-in's scan of PnioComm's node (the engine of its Advanced Scan, with the program's
-        // add-in): PnioComm scans its channel, and the file's gateway, which the project doesn't hold, is a new device.
+        /// <summary>
+        /// The topology scan add-in's scan of a project node (the engine of its Advanced Scan, with the program's add-in,
+        /// from the node as the device catalogue's search starts it): the devices found below the node.
+        /// </summary>
+        private static clsTopologyNode[] TopologyScan(IQuaneVelProjectNode projectnode)
+        {
+            var addin = modGlobalVariables.PWPO.AddinCollection.OfType<clsPWBaseAddin>().Single(a => string.Equals(a.Id, "{626ae439-775d-46e1-ac37-260aed5e0561}", StringComparison.OrdinalIgnoreCase));
+            using (var engine = new clsScanEngine(addin, projectnode, true, true, QuaneVelEnumProjectViewSort.TopologyIndependent))
+            {
+                bool finished = false;
+                engine.OnScanFinished += source => finished = true;
+                clsTopologyNode node = engine.GetNode(projectnode);
+                Assert.Equal(1, engine.StartScan(node, true, null));
+                ProjectTests.WaitFor(() => finished);
+                return node.GetChildren(false).ToArray();
+            }
+        }
+
+        private static string Address(clsTopologyNode node) => node.IdList.GetItem(enumSemanticId.IdAddress)?.Value;
+
+        // The topology scan of PnioComm's node: PnioComm scans its channel, and the file's gateway, which the project
+        // doesn't hold, is a new device.
         [Fact]
         public void TopologyScan_OfPnioComm_FindsTheFilesGatewayAsANewDevice()
         {
             Run(new string[0], null, null, null, (mainWindow, pniocomm) =>
             {
-                var addin = modGlobalVariables.PWPO.AddinCollection.OfType<clsPWBaseAddin>().Single(a => string.Equals(a.Id, "{626ae439-775d-46e1-ac37-260aed5e0561}", StringComparison.OrdinalIgnoreCase));
-                using (var engine = new clsScanEngine(addin, null, true, true, QuaneVelEnumProjectViewSort.TopologyIndependent))
-                {
-                    bool finished = false;
-                    engine.OnScanFinished += source => finished = true;
-                    clsTopologyNode node = engine.GetNode(pniocomm);
-                    Assert.Equal(1, engine.StartScan(node, true, null));
-                    ProjectTests.WaitFor(() => finished);
-                    clsTopologyNode found = node.GetChildren(false).Single(c => c.IdList.GetItem(enumSemanticId.IdAddress)?.Value == "127.0.84.3");
-                    Assert.Equal(enumIssueType.NoDevice, Assert.IsType<clsIssueDeviceMatch>(Assert.Single(found.IssueList)).IssueType);
-                }
+                clsTopologyNode found = TopologyScan(pniocomm).Single(c => Address(c) == "127.0.84.3");
+                Assert.Equal(enumIssueType.NoDevice, Assert.IsType<clsIssueDeviceMatch>(Assert.Single(found.IssueList)).IssueType);
+            });
+        }
+
+        // The topology scan of the file's gateway (PnpbDtm under PnioComm's channel): the gateway scans its PA segments
+        // through PnioComm's channel and finds the file's Caltevia on its first segment with its address and tag (as
+        // "address;tag") and its ident number.
+        [Fact]
+        public void TopologyScan_OfTheGateway_FindsTheFilesPaStation()
+        {
+            Run(new[] { "PnpbDtm.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
+            {
+                clsTopologyNode[] found = TopologyScan(gateway);
+                Assert.True(found.Length == 2, string.Join(" | ", found.Select(c => c.IdList.GetXml())));
+                Assert.Equal("0F8B", found.Single(c => Address(c) == "7;XV-007").IdList.GetItem("IdTypeID")?.Value);
             });
         }
 

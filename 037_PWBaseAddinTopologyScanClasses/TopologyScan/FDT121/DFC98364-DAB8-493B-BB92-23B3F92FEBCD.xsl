@@ -1,6 +1,7 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- The FDT 1.2.1 scan result of Profinet IO (bus category DFC98364-DAB8-493B-BB92-23B3F92FEBCD, FDTProfinetIOScanIdentSchema)
-     as the FDT scan identification the topology scan reads: one DeviceIdentification per ScanIdentification, each of its
+     and, copied as 036D1499-387B-11D4-86E1-00E0987270B9.xsl, of Obtanor (FDTObtanorScanIdentSchema) as the FDT scan
+     identification the topology scan reads: one DeviceIdentification per ScanIdentification, each of its
      identification elements (but the bus protocol) with its first attribute as ident:value. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:ident="x-schema:DTMIdentSchema.xml" xmlns:fdt="x-schema:FDTDataTypesSchema.xml">
   <xsl:template match="/">

@@ -40,8 +40,9 @@ namespace PWBaseAddin.TopologyScan.ComDtm
 		}
 
 		/// <summary>
-		/// The FDT topology scan request of a channel (FDTTopologyScanRequestSchema: a scan of all addresses on the
-		/// channel's bus category): the bus category is the first one the channel names in its supported protocols
+		/// The FDT topology scan request of a channel (FDTTopologyScanRequestSchema: a scan of the devices one level
+		/// below the channel, FromSegmentPlus1, the mode a gateway's segment channel takes, on the channel's bus
+		/// category): the bus category is the first one the channel names in its supported protocols
 		/// or its channel parameters, else the protocol id given (the node's protocol).
 		/// </summary>
 		public static string GetScanRequest(IFdtChannelScan channel, string protocolid)
@@ -56,7 +57,7 @@ namespace PWBaseAddin.TopologyScan.ComDtm
 				buscategory = (protocolid ?? "").Trim('{', '}');
 			}
 			return "<FDT xmlns=\"x-schema:FDTTopologyScanRequestSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\">"
-				+ "<ScanMode scanMode=\"allAddresses\" fdt:busCategory=\"" + SecurityElement.Escape(buscategory) + "\"/></FDT>";
+				+ "<ScanMode scanMode=\"FromSegmentPlus1\" fdt:busCategory=\"" + SecurityElement.Escape(buscategory) + "\"/></FDT>";
 		}
 
 		/// <summary>The first busCategory attribute of the document; "" when there is none or no document.</summary>
