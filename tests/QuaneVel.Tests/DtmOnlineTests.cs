@@ -144,18 +144,19 @@ namespace QuaneVel.Tests
         }
 
         /// <summary>
-        /// The topology scan add-in's scan of a project node (the engine of its Advanced Scan, with the program's add-in,
-        /// from the node as the device catalogue's search starts it): the devices found below the node.
+        /// The topology scan add-in's scan of a node (the engine of its Advanced Scan, with the program's add-in, opened
+        /// from the project tree at start: null, the whole project, or a node whose children are devices; the node
+        /// selected in its scan tree and started): the devices found below the node.
         /// </summary>
-        private static clsTopologyNode[] TopologyScan(IQuaneVelProjectNode projectnode)
+        private static clsTopologyNode[] TopologyScan(IQuaneVelProjectNode start, IQuaneVelProjectNode scanned)
         {
             var addin = modGlobalVariables.PWPO.AddinCollection.OfType<clsPWBaseAddin>().Single(a => string.Equals(a.Id, "{626ae439-775d-46e1-ac37-260aed5e0561}", StringComparison.OrdinalIgnoreCase));
-            using (var engine = new clsScanEngine(addin, projectnode, true, true, QuaneVelEnumProjectViewSort.TopologyIndependent))
+            using (var engine = new clsScanEngine(addin, start, true, true, QuaneVelEnumProjectViewSort.TopologyIndependent))
             {
                 bool finished = false;
                 engine.OnScanFinished += source => finished = true;
-                clsTopologyNode node = engine.GetNode(projectnode);
-                Assert.Equal(1, engine.StartScan(node, true, null));
+                clsTopologyNode node = engine.GetNode(scanned);
+                Assert.Equal(1, engine.StartScan(node, false, null));
                 ProjectTests.WaitFor(() => finished);
                 return node.GetChildren(false).ToArray();
             }
@@ -170,20 +171,20 @@ namespace QuaneVel.Tests
         {
             Run(new string[0], null, null, null, (mainWindow, pniocomm) =>
             {
-                clsTopologyNode found = TopologyScan(pniocomm).Single(c => Address(c) == "127.0.84.3");
+                clsTopologyNode found = TopologyScan(null, pniocomm).Single(c => Address(c) == "127.0.84.3");
                 Assert.Equal(enumIssueType.NoDevice, Assert.IsType<clsIssueDeviceMatch>(Assert.Single(found.IssueList)).IssueType);
             });
         }
 
-        // The topology scan of the file's gateway (PnpbDtm under PnioComm's channel): the gateway scans its PA segments
-        // through PnioComm's channel and finds the file's Caltevia on its first segment with its address and tag (as
-        // "address;tag") and its ident number.
+        // The topology scan of the file's gateway (PnpbDtm, from PnioComm's channel, where the project tree offers the
+        // scan): the gateway scans its PA segments through PnioComm's channel and finds the file's two stations on its
+        // first segment, the Caltevia with its address and tag (as "address;tag") and its ident number.
         [Fact]
         public void TopologyScan_OfTheGateway_FindsTheFilesPaStation()
         {
             Run(new[] { "PnpbDtm.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
             {
-                clsTopologyNode[] found = TopologyScan(gateway);
+                clsTopologyNode[] found = TopologyScan(gateway.Parents[0], gateway);
                 Assert.True(found.Length == 2, string.Join(" | ", found.Select(c => c.IdList.GetXml())));
                 Assert.Equal("0F8B", found.Single(c => Address(c) == "7;XV-007").IdList.GetItem("IdTypeID")?.Value);
             });
