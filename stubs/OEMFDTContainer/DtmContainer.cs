@@ -2,7 +2,8 @@
 // (IDtm.Environment). Its container calls (lock, save, schema path) go to the frame's container of that DTM where
 // the frame intercepts them (IDTMCallbackInterceptor.GetEnvironment), which in turn calls the runtime's own data set;
 // the DTM's events (IDtmEvents) become the project's DTMListEvents, scan answers go to the frame's container; its
-// topology calls (IFdtTopology) read and change the project's topology and DTM list.
+// topology calls (IFdtTopology) read and change the project's topology and DTM list; the DTM's close of its user
+// interface (IFdtActiveX) closes the frame window that shows it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +13,7 @@ using Jigfdt.Fdt100;
 
 namespace OEMFDTContainer.Runtime
 {
-    internal sealed class DtmContainer : IFdtContainer, IDtmEvents, IDtmEvents2, IDtmScanEvents, IFdtTopology, IDisposable
+    internal sealed class DtmContainer : IFdtContainer, IDtmEvents, IDtmEvents2, IDtmScanEvents, IFdtTopology, IFdtActiveX, IDisposable
     {
         private DTMListItem m_Item;
 
@@ -257,6 +258,12 @@ namespace OEMFDTContainer.Runtime
         {
             return this.Project?.DTMList.Contains(systemTag) ?? false;
         }
+
+        /// <summary>The DTM asks to open one of its functions' user interfaces itself: refused, the frame opens a function's screen from its node.</summary>
+        public bool OpenActiveXControlRequest(string systemTag, string functionCall) => false;
+
+        /// <summary>The DTM closes its user interface of an invoke id: the frame window that shows it closes.</summary>
+        public bool CloseActiveXControlRequest(string invokeId) => m_Item?.CloseUserInterface(invokeId) ?? false;
 
         public void Dispose()
         {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using PWID.Interfaces;
@@ -42,6 +43,27 @@ namespace QuaneVel.Tests
                 Assert.True(MainWindowTests.OpenWindow(MainWindowTests.Item(menu.Items, "Properties").PerformClick, w => control = w.Controls[0].GetType().Name), string.Join(" | ", Installation.Messages));
                 Assert.Equal("ctrlFDTUserControl", control);
             });
+        }
+
+        // The screen's own Cancel button closes its frame window (the DTM asks the frame to close it).
+        [Fact]
+        public void ScreensCancel_ClosesItsFrameWindow()
+        {
+            WithDevice((mainWindow, node, menu) =>
+            {
+                bool closed = false;
+                Assert.True(MainWindowTests.OpenWindow(MainWindowTests.Item(menu.Items, "Properties").PerformClick, w =>
+                {
+                    Controls(w).OfType<Button>().First(b => b.Text == "Cancel").PerformClick();
+                    ProjectTests.WaitFor(() => closed = !w.Visible);
+                }));
+                Assert.True(closed, string.Join(" | ", Installation.Messages));
+            });
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
         }
 
         // The device's print holds the DTM's documentation (its offline parameters).
