@@ -143,6 +143,26 @@ namespace QuaneVel.Tests
             OnlineScreenOfTheStation_IsRefusedItsLicence_AndCloses("Calveto.Dtm", "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2", "Address Management", "AddressManagementGui");
         }
 
+        // RalveZo under a segment channel of the file's gateway: Properties from its node's menu opens its offline screen
+        // (whose comboboxes Mono lays out at no width first) in a frame window, and the window closes.
+        [Fact]
+        public void RalveZo_UnderAGatewaysSegment_PropertiesOpenAndClose()
+        {
+            RunUnderGateway("RalveZo.Dtm", "D0-TI-Ex8.PA", "5", (mainWindow, node, dtm) =>
+            {
+                ContextMenuStrip menu = new ContextMenuStrip();
+                mainWindow.FillNodeMenu(menu.Items, node);
+                bool screen = false;
+                Assert.True(MainWindowTests.OpenWindow(MainWindowTests.Item(menu.Items, "Properties").PerformClick, window =>
+                {
+                    ProjectTests.WaitFor(() => Controls(window).Any(c => c.GetType().Name == "OfflineGui"));
+                    screen = Controls(window).Any(c => c.GetType().Name == "OfflineGui");
+                }), string.Join(" | ", Installation.Messages));
+                Assert.True(screen);
+                Assert.Empty(Application.OpenForms.OfType<frmUiWindow>());
+            });
+        }
+
         /// <summary>
         /// The topology scan add-in's scan of a node (the engine of its Advanced Scan, with the program's add-in, opened
         /// from the project tree at start: null, the whole project, or a node whose children are devices; the node

@@ -472,7 +472,7 @@ namespace PrireLin.Frameworks.GUIBase.BaseControls
             {
                 // the drop down width should always be greater than the actual width of the control,
                 // this is throubleshooting if user programmatically changes dropdown width
-                this.comboboxValue.DropDownWidth = Math.Max(this.desiredDropDownWidth, this.comboboxValue.Width);
+                this.comboboxValue.DropDownWidth = Math.Max(1, Math.Max(this.desiredDropDownWidth, this.comboboxValue.Width));
             }
         }
 
