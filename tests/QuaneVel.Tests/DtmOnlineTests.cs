@@ -11,6 +11,7 @@ using ObtanorDeviceStandIn;
 using OEMFDTContainer.Runtime;
 using PWBaseAddin.BaseClasses;
 using PWBaseAddin.TopologyScan.Classes;
+using PWBaseAddin.TopologyScan.Classes.Actions;
 using PWBaseAddin.TopologyScan.Classes.Issues;
 using PWID.Enumerations;
 using PWID.EventArgs;
@@ -207,6 +208,30 @@ namespace QuaneVel.Tests
                 clsTopologyNode[] found = TopologyScan(gateway.Parents[0], gateway);
                 Assert.True(found.Length == 2, string.Join(" | ", found.Select(c => c.IdList.GetXml())));
                 Assert.Equal("0F8B", found.Single(c => Address(c) == "7;XV-007").IdList.GetItem("IdTypeID")?.Value);
+            });
+        }
+
+        // Advanced Scan's apply of the file's gateway that PnioComm's scan found (the DTM chosen for the found node, as
+        // the scan's views apply it): PnpbDtm goes under PnioComm's channel with the address the scan read.
+        [Fact]
+        public void TopologyScan_AppliesTheFoundGateway_UnderPnioCommsChannel()
+        {
+            Run(new[] { "PnpbDtm.Dtm" }, null, null, null, (mainWindow, pniocomm) =>
+            {
+                var addin = modGlobalVariables.PWPO.AddinCollection.OfType<clsPWBaseAddin>().Single(a => string.Equals(a.Id, "{626ae439-775d-46e1-ac37-260aed5e0561}", StringComparison.OrdinalIgnoreCase));
+                using (var engine = new clsScanEngine(addin, null, true, true, QuaneVelEnumProjectViewSort.TopologyIndependent))
+                {
+                    bool finished = false;
+                    engine.OnScanFinished += source => finished = true;
+                    Assert.Equal(1, engine.StartScan(engine.GetNode(pniocomm), true, null));
+                    ProjectTests.WaitFor(() => finished);
+                    clsTopologyNode found = engine.GetNode(pniocomm).GetChildren(false).Single(c => c.IdList.GetItem(enumSemanticId.IdAddress)?.Value == "127.0.84.3");
+                    var match = new clsCatalogueMatch(modGlobalVariables.SOLRIREL.Catalogue.Collection.Single(c => c.Name == "HD2-GTR-4PA.PN"), 0, enumSupportLevel.Untested);
+                    var apply = new clsActionExchangeNodeWithScanResult(addin, found, match, ((clsIssueDeviceMatch)found.IssueList.Single()).SemanticIdList);
+                    Assert.True(apply.RunAction(), apply.Exception?.ToString());
+                    Assert.Same(pniocomm.Children[0], found.ProjectNode.Parents.Single());
+                    Assert.Equal("127.0.84.3", found.ProjectNode.Address);
+                }
             });
         }
 

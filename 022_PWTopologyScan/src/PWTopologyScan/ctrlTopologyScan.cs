@@ -722,6 +722,7 @@ namespace PWTopologyScan
                     newissuectrl = new ctrlIssueDTMConfiguration(issue, this.SourceObject as clsPWAddin);
                     break;
                 case enumIssueType.DeviceMatch:
+                case enumIssueType.NoDevice:
                     newissuectrl = new ctrlIssueDeviceMatch(issue, this.SourceObject as clsPWAddin);
                     break;
                 case enumIssueType.ShowDTMUi:

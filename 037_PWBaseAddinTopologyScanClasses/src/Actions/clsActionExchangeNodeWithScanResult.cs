@@ -1,3 +1,4 @@
+using System.Linq;
 using PWBaseAddin.BaseClasses;
 using PWID.Interfaces;
 
@@ -6,7 +7,7 @@ namespace PWBaseAddin.TopologyScan.Classes.Actions
 	/// <summary>
 	/// Puts the DTM of a chosen catalogue match in the place of a topology node's device: a configured device is
 	/// exchanged in the project (IQuaneVelProject.ExchangeProjectNode), a found device without DTM gets one below
-	/// its parent; the new node takes the address and tag the scan read and becomes the topology node's project node.
+	/// its parent's channel; the new node takes the address and tag the scan read and becomes the topology node's project node.
 	/// </summary>
 	public class clsActionExchangeNodeWithScanResult : clsBaseAction
 	{
@@ -29,6 +30,8 @@ namespace PWBaseAddin.TopologyScan.Classes.Actions
 		{
 			IQuaneVelProject project = Addin.UIKernel.QuaneVelKernel.Project;
 			IQuaneVelProjectNode parent = TopologyNode.ParentDevice != null ? TopologyNode.ParentDevice.ProjectNode : null;
+			// PWDO adds a device below a channel: the parent's channel that carries the chosen DTM's protocol
+			parent = parent?.Children.FirstOrDefault(c => c.CatalogueObject != null && c.CatalogueObject.SupportedProtocols.Any(p => CatalogueMatch.CatalogueNode.RequiredProtocols.Any(r => r.Id == p.Id))) ?? parent;
 			string id;
 			if (TopologyNode.ProjectNode != null)
 			{
