@@ -232,6 +232,19 @@ namespace OEMFDTContainer.Runtime
             }
         }
 
+        /// <summary>
+        /// Hands the bus address the frame set to the channel of the parent DTM the DTM is below (FDT 1.2.1
+        /// IFdtChannelSubTopology2.SetChildrenAdresses with a DTMDeviceListSchema document), which writes it into the DTM.
+        /// </summary>
+        internal void SetAddressThroughParent()
+        {
+            TopologyNode node = this.Project.TopologyNodes.Nodes.ToList().Find(n => n.Id == this.DTMID && !string.IsNullOrEmpty(n.ParentId));
+            DTMListItem parent = node == null ? null : this.Project.DTMList.Find(node.ParentId);
+            parent?.OpenDTM();
+            (parent?.FindChannel(node.ChannelId) as IFdtChannelSubTopology2)?.SetChildrenAdresses("<FDT xmlns=\"x-schema:DTMDeviceListSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><DeviceList><Device fdt:systemTag=\""
+                + System.Security.SecurityElement.Escape(this.DTMID) + "\"><BusAddressList><BusAddress fdt:busAddress=\"" + System.Security.SecurityElement.Escape(this.BusAddress) + "\"/></BusAddressList></Device></DeviceList></FDT>");
+        }
+
         private IEnumerable<IFdtChannel> Channels()
         {
             IFdtChannelCollection channels = m_Started ? (this.DtmObject as IDtmChannel)?.GetChannels() : null;

@@ -534,7 +534,11 @@ namespace OEMFDTContainer.Runtime
         public BusAddress[] BusAddress
         {
             get { return new[] { new BusAddress(m_Item.BusAddress, "") }; }
-            set { m_Item.BusAddress = value != null && value.Length > 0 ? value[0].BusAddressString ?? "" : ""; }
+            set
+            {
+                m_Item.BusAddress = value != null && value.Length > 0 ? value[0].BusAddressString ?? "" : "";
+                m_Item.SetAddressThroughParent();
+            }
         }
 
         public void SetChildBusAddresses(string[] childDtmIds)

@@ -192,7 +192,7 @@ namespace QuaneVel.Tests
         {
             Run(new string[0], null, null, null, (mainWindow, pniocomm) =>
             {
-                clsTopologyNode found = TopologyScan(null, pniocomm).Single(c => Address(c) == "127.0.84.3");
+                clsTopologyNode found = TopologyScan(null, pniocomm).Single(c => Address(c)?.StartsWith("gateway-2;127.0.84.3;") == true);
                 Assert.Equal(enumIssueType.NoDevice, Assert.IsType<clsIssueDeviceMatch>(Assert.Single(found.IssueList)).IssueType);
             });
         }
@@ -212,9 +212,10 @@ namespace QuaneVel.Tests
         }
 
         // Advanced Scan's apply of the file's gateway that PnioComm's scan found (the DTM chosen for the found node, as
-        // the scan's views apply it): PnpbDtm goes under PnioComm's channel with the address the scan read.
+        // the scan's views apply it): PnpbDtm goes under PnioComm's channel, which gives it the name of station and IP
+        // address the scan read.
         [Fact]
-        public void TopologyScan_AppliesTheFoundGateway_UnderPnioCommsChannel()
+        public void TopologyScan_AppliesTheFoundGateway_WithItsNameOfStationAndAddress()
         {
             Run(new[] { "PnpbDtm.Dtm" }, null, null, null, (mainWindow, pniocomm) =>
             {
@@ -225,12 +226,14 @@ namespace QuaneVel.Tests
                     engine.OnScanFinished += source => finished = true;
                     Assert.Equal(1, engine.StartScan(engine.GetNode(pniocomm), true, null));
                     ProjectTests.WaitFor(() => finished);
-                    clsTopologyNode found = engine.GetNode(pniocomm).GetChildren(false).Single(c => c.IdList.GetItem(enumSemanticId.IdAddress)?.Value == "127.0.84.3");
+                    clsTopologyNode found = engine.GetNode(pniocomm).GetChildren(false).Single(c => c.IdList.GetItem(enumSemanticId.IdAddress)?.Value.StartsWith("gateway-2;127.0.84.3;") == true);
                     var match = new clsCatalogueMatch(modGlobalVariables.SOLRIREL.Catalogue.Collection.Single(c => c.Name == "HD2-GTR-4PA.PN"), 0, enumSupportLevel.Untested);
                     var apply = new clsActionExchangeNodeWithScanResult(addin, found, match, ((clsIssueDeviceMatch)found.IssueList.Single()).SemanticIdList);
                     Assert.True(apply.RunAction(), apply.Exception?.ToString());
                     Assert.Same(pniocomm.Children[0], found.ProjectNode.Parents.Single());
-                    Assert.Equal("127.0.84.3", found.ProjectNode.Address);
+                    string parameters = DeviceOnlineTests.Parameters(found.ProjectNode, p => { }).GetParameters("FDT");
+                    Assert.Contains("nameOfStation=\"gateway-2\"", parameters);
+                    Assert.Contains("ipAddress=\"127.0.84.3\"", parameters);
                 }
             });
         }
