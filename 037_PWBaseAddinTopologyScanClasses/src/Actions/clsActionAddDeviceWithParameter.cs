@@ -4,7 +4,7 @@ using PWID.Interfaces;
 namespace PWBaseAddin.TopologyScan.Classes.Actions
 {
 	/// <summary>
-	/// Adds the DTM of a catalogue node for a device the scan found, below the parent project node, and gives it
+	/// Adds the DTM of a catalogue node for a device the scan found, below the parent project node (its channel), and gives it
 	/// the address and tag the scan read; NewDevice is the added node (also the topology node's project node).
 	/// </summary>
 	public class clsActionAddDeviceWithParameter : clsBaseAction
@@ -33,13 +33,14 @@ namespace PWBaseAddin.TopologyScan.Classes.Actions
 		protected override bool DoAction()
 		{
 			IQuaneVelProject project = Addin.UIKernel.QuaneVelKernel.Project;
-			string id = project.EndAddProjectNodeFromCatalogue(project.BeginAddProjectNodeFromCatalogue("", ParentNode != null ? ParentNode.Id : "", CatalogueNode.Id, m_TriggerSetDeviceAddress, m_Verbose, null, null));
+			IQuaneVelProjectNode parent = clsActionScanHelper.GetChannel(ParentNode, CatalogueNode);
+			string id = project.EndAddProjectNodeFromCatalogue(project.BeginAddProjectNodeFromCatalogue("", parent != null ? parent.Id : "", CatalogueNode.Id, m_TriggerSetDeviceAddress, m_Verbose, null, null));
 			if (string.IsNullOrEmpty(id))
 			{
 				return false;
 			}
 			m_NewDevice = project.GetProjectNode(id);
-			clsActionScanHelper.SetScanData(ParentNode, m_NewDevice, SemanticIdList);
+			clsActionScanHelper.SetScanData(parent, m_NewDevice, SemanticIdList);
 			return m_NewDevice != null;
 		}
 	}

@@ -1,4 +1,3 @@
-using System.Linq;
 using PWBaseAddin.BaseClasses;
 using PWID.Interfaces;
 
@@ -29,9 +28,7 @@ namespace PWBaseAddin.TopologyScan.Classes.Actions
 		protected override bool DoAction()
 		{
 			IQuaneVelProject project = Addin.UIKernel.QuaneVelKernel.Project;
-			IQuaneVelProjectNode parent = TopologyNode.ParentDevice != null ? TopologyNode.ParentDevice.ProjectNode : null;
-			// PWDO adds a device below a channel: the parent's channel that carries the chosen DTM's protocol
-			parent = parent?.Children.FirstOrDefault(c => c.CatalogueObject != null && c.CatalogueObject.SupportedProtocols.Any(p => CatalogueMatch.CatalogueNode.RequiredProtocols.Any(r => r.Id == p.Id))) ?? parent;
+			IQuaneVelProjectNode parent = clsActionScanHelper.GetChannel(TopologyNode.ParentDevice != null ? TopologyNode.ParentDevice.ProjectNode : null, CatalogueMatch.CatalogueNode);
 			string id;
 			if (TopologyNode.ProjectNode != null)
 			{

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading;
 using PWBaseAddin.BaseClasses;
 using PWID.Interfaces;
@@ -33,6 +34,15 @@ namespace PWBaseAddin.TopologyScan.Classes.Actions
 			{
 				newdevice.EndSetTagname(newdevice.BeginSetTagname(IxmeLix5.clsGuid.GetGuid(false), tag, null, null));
 			}
+		}
+
+		/// <summary>
+		/// Where a DTM for a found device goes below the parent project node: PWDO adds a device below a channel, so
+		/// the parent's channel that carries a protocol the catalogue node requires (else the parent).
+		/// </summary>
+		public static IQuaneVelProjectNode GetChannel(IQuaneVelProjectNode parent, IQuaneVelCatalogueNode cataloguenode)
+		{
+			return parent?.Children.FirstOrDefault(c => c.CatalogueObject != null && c.CatalogueObject.SupportedProtocols.Any(p => cataloguenode.RequiredProtocols.Any(r => r.Id == p.Id))) ?? parent;
 		}
 
 		/// <summary>Starts the action and waits for its end; true when it finished well.</summary>
