@@ -2,7 +2,7 @@
 // DTM instance of a project. On first open it starts the DTM as an FDT frame does (InitNew with its device type
 // for a new instance, Load from the project's stored data otherwise; Environment with the DTM's container, which
 // the frame may intercept (IDTMCallbackInterceptor.GetEnvironment); Config with the user; the parent channel's
-// communication), saves its data back into the project, lists its channels and functions, invokes a function,
+// communication), saves its data back into the project, reads its tag, lists its channels and functions, invokes a function,
 // starts its upload and download, and hands the DTM's events (IDtmEvents) on to the project's DTMListEvents.
 using System;
 using System.Collections;
@@ -243,6 +243,19 @@ namespace OEMFDTContainer.Runtime
             parent?.OpenDTM();
             (parent?.FindChannel(node.ChannelId) as IFdtChannelSubTopology2)?.SetChildrenAdresses("<FDT xmlns=\"x-schema:DTMDeviceListSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><DeviceList><Device fdt:systemTag=\""
                 + System.Security.SecurityElement.Escape(this.DTMID) + "\"><BusAddressList><BusAddress fdt:busAddress=\"" + System.Security.SecurityElement.Escape(this.BusAddress) + "\"/></BusAddressList></Device></DeviceList></FDT>");
+        }
+
+        /// <summary>The DTM's tag (its parameters' DtmDevice tag) once it is started, kept for the project; else the tag kept.</summary>
+        internal string GetTag()
+        {
+            string document = m_Started ? (this.DtmObject as IDtmParameter)?.GetParameters("FDT") : null;
+            if (!string.IsNullOrEmpty(document))
+            {
+                var doc = new XmlDocument();
+                doc.LoadXml(document);
+                this.Tag = (doc.SelectSingleNode("//*[local-name()='DtmDevice']") as XmlElement)?.GetAttribute("tag", "x-schema:FDTDataTypesSchema.xml") ?? this.Tag;
+            }
+            return this.Tag;
         }
 
         private IEnumerable<IFdtChannel> Channels()

@@ -514,7 +514,7 @@ namespace OEMFDTContainer.Runtime
             m_Item = item;
         }
 
-        public string TAG => m_Item.Tag;
+        public string TAG => m_Item.GetTag();
 
         /// <summary>The channels of the DTM, from its FDT channel collection (IDtmChannel).</summary>
         public List<CommChannelInfo> CommChannelInfos => m_Item.GetCommChannelInfos();

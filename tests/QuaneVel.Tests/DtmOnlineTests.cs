@@ -211,30 +211,43 @@ namespace QuaneVel.Tests
             });
         }
 
-        // Advanced Scan's apply of the file's gateway that PnioComm's scan found (the DTM chosen for the found node, as
-        // the scan's views apply it): PnpbDtm goes under PnioComm's channel, which gives it the name of station and IP
-        // address the scan read.
+        /// <summary>
+        /// Advanced Scan's apply (the DTM of entry chosen for a found node, as the scan's views apply it) of the device
+        /// that the scan of scanned (from start) found at an address where the predicate holds: the applied node.
+        /// </summary>
+        private static IQuaneVelProjectNode Apply(IQuaneVelProjectNode start, IQuaneVelProjectNode scanned, Func<string, bool> address, string entry)
+        {
+            var addin = modGlobalVariables.PWPO.AddinCollection.OfType<clsPWBaseAddin>().Single(a => string.Equals(a.Id, "{626ae439-775d-46e1-ac37-260aed5e0561}", StringComparison.OrdinalIgnoreCase));
+            using (var engine = new clsScanEngine(addin, start, true, true, QuaneVelEnumProjectViewSort.TopologyIndependent))
+            {
+                bool finished = false;
+                engine.OnScanFinished += source => finished = true;
+                Assert.Equal(1, engine.StartScan(engine.GetNode(scanned), true, null));
+                ProjectTests.WaitFor(() => finished);
+                clsTopologyNode found = engine.GetNode(scanned).GetChildren(false).Single(c => address(Address(c) ?? ""));
+                var match = new clsCatalogueMatch(modGlobalVariables.SOLRIREL.Catalogue.Collection.Single(c => c.Name == entry), 0, enumSupportLevel.Untested);
+                var apply = new clsActionExchangeNodeWithScanResult(addin, found, match, ((clsIssueDeviceMatch)found.IssueList.Single()).SemanticIdList);
+                Assert.True(apply.RunAction(), apply.Exception?.ToString());
+                return found.ProjectNode;
+            }
+        }
+
+        // Advanced Scan's apply of the file's gateway that PnioComm's scan found: PnpbDtm goes under PnioComm's channel,
+        // which gives it the name of station and IP address the scan read; the apply of the PA station that the gateway's
+        // scan then finds on its segment leaves the gateway's node named by its DTM's tag (the name of station).
         [Fact]
         public void TopologyScan_AppliesTheFoundGateway_WithItsNameOfStationAndAddress()
         {
-            Run(new[] { "PnpbDtm.Dtm" }, null, null, null, (mainWindow, pniocomm) =>
+            Run(new[] { "PnpbDtm.Dtm", "Caltevia.Dtm" }, null, null, null, (mainWindow, pniocomm) =>
             {
-                var addin = modGlobalVariables.PWPO.AddinCollection.OfType<clsPWBaseAddin>().Single(a => string.Equals(a.Id, "{626ae439-775d-46e1-ac37-260aed5e0561}", StringComparison.OrdinalIgnoreCase));
-                using (var engine = new clsScanEngine(addin, null, true, true, QuaneVelEnumProjectViewSort.TopologyIndependent))
-                {
-                    bool finished = false;
-                    engine.OnScanFinished += source => finished = true;
-                    Assert.Equal(1, engine.StartScan(engine.GetNode(pniocomm), true, null));
-                    ProjectTests.WaitFor(() => finished);
-                    clsTopologyNode found = engine.GetNode(pniocomm).GetChildren(false).Single(c => c.IdList.GetItem(enumSemanticId.IdAddress)?.Value.StartsWith("gateway-2;127.0.84.3;") == true);
-                    var match = new clsCatalogueMatch(modGlobalVariables.SOLRIREL.Catalogue.Collection.Single(c => c.Name == "HD2-GTR-4PA.PN"), 0, enumSupportLevel.Untested);
-                    var apply = new clsActionExchangeNodeWithScanResult(addin, found, match, ((clsIssueDeviceMatch)found.IssueList.Single()).SemanticIdList);
-                    Assert.True(apply.RunAction(), apply.Exception?.ToString());
-                    Assert.Same(pniocomm.Children[0], found.ProjectNode.Parents.Single());
-                    string parameters = DeviceOnlineTests.Parameters(found.ProjectNode, p => { }).GetParameters("FDT");
-                    Assert.Contains("nameOfStation=\"gateway-2\"", parameters);
-                    Assert.Contains("ipAddress=\"127.0.84.3\"", parameters);
-                }
+                IQuaneVelProjectNode gateway = Apply(null, pniocomm, a => a.StartsWith("gateway-2;127.0.84.3;"), "HD2-GTR-4PA.PN");
+                Assert.Same(pniocomm.Children[0], gateway.Parents.Single());
+                string parameters = DeviceOnlineTests.Parameters(gateway, p => { }).GetParameters("FDT");
+                Assert.Contains("nameOfStation=\"gateway-2\"", parameters);
+                Assert.Contains("ipAddress=\"127.0.84.3\"", parameters);
+                Apply(pniocomm.Children[0], gateway, a => a == "7;XV-007", "D0-CALTEVIA-Ex12.PA");
+                ProjectTests.WaitFor(() => gateway.Tagname == "gateway-2");
+                Assert.Equal("gateway-2", gateway.Tagname);
             });
         }
 
