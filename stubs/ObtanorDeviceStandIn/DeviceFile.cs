@@ -31,18 +31,21 @@ namespace ObtanorDeviceStandIn
     /// <summary>The stations of a device file.</summary>
     public static class DeviceFile
     {
-        private static string s_Started;
+        /// <summary>The files started in this process, each with its Obtanor segment.</summary>
+        private static readonly Dictionary<string, ObtanorSegment> s_Started = new Dictionary<string, ObtanorSegment>();
 
         /// <summary>
         /// The container's start: the file's Obtanor stations become the container's Obtanor segment, its Profinet
-        /// stations are started and put on the DCP segment; a file already started in this process stays as it is.
+        /// stations are started and put on the DCP segment; a file already started in this process keeps its stations and
+        /// its segment becomes the container's again.
         /// </summary>
         public static void Start(string path)
         {
             lock (typeof(DeviceFile))
             {
-                if (path == s_Started)
+                if (s_Started.ContainsKey(path))
                 {
+                    FieldbusSegments.Obtanor = s_Started[path];
                     return;
                 }
                 var file = new XmlDocument();
@@ -53,7 +56,7 @@ namespace ObtanorDeviceStandIn
                 {
                     PfdcpSegment.Attach(station);
                 }
-                s_Started = path;
+                s_Started[path] = segment;
             }
         }
 
