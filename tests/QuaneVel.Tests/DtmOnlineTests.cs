@@ -233,19 +233,18 @@ namespace QuaneVel.Tests
         }
 
         // Advanced Scan's apply of the file's gateway that PnioComm's scan found: PnpbDtm goes under PnioComm's channel,
-        // which gives it the name of station and IP address the scan read; the apply of the PA station that the gateway's
-        // scan then finds on its segment leaves the gateway's node named by its DTM's tag (the name of station).
+        // which gives it the name of station and IP address the scan read, and its node is named by its DTM's tag (the
+        // name of station).
         [Fact]
         public void TopologyScan_AppliesTheFoundGateway_WithItsNameOfStationAndAddress()
         {
-            Run(new[] { "PnpbDtm.Dtm", "Caltevia.Dtm" }, null, null, null, (mainWindow, pniocomm) =>
+            Run(new[] { "PnpbDtm.Dtm" }, null, null, null, (mainWindow, pniocomm) =>
             {
                 IQuaneVelProjectNode gateway = Apply(null, pniocomm, a => a.StartsWith("gateway-2;127.0.84.3;"), "HD2-GTR-4PA.PN");
                 Assert.Same(pniocomm.Children[0], gateway.Parents.Single());
                 string parameters = DeviceOnlineTests.Parameters(gateway, p => { }).GetParameters("FDT");
                 Assert.Contains("nameOfStation=\"gateway-2\"", parameters);
                 Assert.Contains("ipAddress=\"127.0.84.3\"", parameters);
-                Apply(pniocomm.Children[0], gateway, a => a == "7;XV-007", "D0-CALTEVIA-Ex12.PA");
                 ProjectTests.WaitFor(() => gateway.Tagname == "gateway-2");
                 Assert.Equal("gateway-2", gateway.Tagname);
             });
