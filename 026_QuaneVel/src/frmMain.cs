@@ -686,6 +686,8 @@ namespace QuaneVel
                 Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
                 list.DoubleClick += (s, e) => dlg.DialogResult = DialogResult.OK;
                 dlg.Controls.Add(list);
+                // Docked last: the list fills what the menu strip and the buttons leave.
+                list.BringToFront();
                 dlg.Controls.Add(ok);
                 dlg.Controls.Add(cancel);
                 dlg.AcceptButton = ok;
