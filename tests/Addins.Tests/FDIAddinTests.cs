@@ -4,6 +4,7 @@ using System.Linq;
 using Ionic.Zip;
 using Moq;
 using IxmeLix.FDI.Classes;
+using IxmeLix.WPF.Tests;
 using PWFDIAddin;
 using PWID.Classes;
 using PWID.Enumerations;
@@ -15,7 +16,8 @@ namespace Addins.Tests
     /// <summary>
     /// The FDI add-in (017) as the frame loads it: its device catalogue entry and the package
     /// list's view model over the idtm stand-in (built into bin/FDT/..., found from bin/ as the
-    /// working folder), and its search. The WPF window itself does not run under Mono.
+    /// working folder), and its search, with the search helper that the window's search box hands
+    /// it. The WPF window itself does not run under Mono.
     /// </summary>
     public class FDIAddinTests
     {
@@ -57,6 +59,7 @@ namespace Addins.Tests
             Assert.Empty(AddinHost.GetMenu(addin, QuaneVelEnumMenuTyp.Extras));
 
             FDIPackages model = new FDIPackages((clsPWFDIAddin)addin);
+            SearchBox.NewHelper(model);
             PWFDIAddin.Classes.clsFDIPackageItem package = Assert.Single(model.PackageList);
             Assert.Equal("Demo-Flow-01", package.PackageId);
             Assert.Equal("Demo Devices.Flow 200", package.PackageName);
@@ -78,6 +81,7 @@ namespace Addins.Tests
         {
             AddPackage();
             FDIPackages model = new FDIPackages((clsPWFDIAddin)m_Host.LoadAddin(CADDINID));
+            SearchBox.NewHelper(model);
             model.SearchText = "flow 2";
             model.SearchItems();
             Assert.Single(model.PackageList);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Windows.Threading;
 using IxmeLix.WPF.Classes.General;
 using IxmeLix.WPF.Interfaces;
@@ -40,20 +39,11 @@ namespace IxmeLix.WPF.Tests
 
     public class SearchHelperTests
     {
-        // The helper is made by the search box (ctrlSearch, WPF) with its internal constructor.
-        private static clsSearchHelper NewHelper(RecordingSearch search)
-        {
-            var helper = (clsSearchHelper)Activator.CreateInstance(typeof(clsSearchHelper),
-                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { search }, null);
-            search.SetSearchHelper(helper);
-            return helper;
-        }
-
         [Fact]
         public void ForegroundSearchRunsTheViewModelSearchAndSurvivesAFailingOne()
         {
             var search = new RecordingSearch();
-            var helper = NewHelper(search);
+            var helper = SearchBox.NewHelper(search);
 
             search.Throw = new InvalidOperationException("search failed");
             helper.SearchItems();
@@ -71,7 +61,7 @@ namespace IxmeLix.WPF.Tests
         public void TriggeredSearchRunsOnceInTheBackgroundUntilAForegroundSearchTakesOver()
         {
             var search = new RecordingSearch();
-            var helper = NewHelper(search);
+            var helper = SearchBox.NewHelper(search);
             var done = new System.Threading.ManualResetEvent(false);
             bool cancelledAfterForeground = false;
             search.OnSearch = () =>

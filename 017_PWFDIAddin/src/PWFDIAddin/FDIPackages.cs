@@ -410,11 +410,33 @@ namespace PWFDIAddin
             ResetSearch(startnewsearch: false);
         }
 
+        /// <summary>
+        /// Shows the packages one of whose shown texts holds the search text, in any case; an
+        /// empty text shows all.
+        /// </summary>
         void ISearch.SearchItems(bool backgroundsearch)
         {
-            // The search box's searches come from the search helper's thread: the bound list is
-            // filtered on the GUI thread.
-            m_Addin.UIKernel.GUIThreadInvoker.BeginInvoke(new Action(SearchItems));
+            //Used if you wish to have a reset in background in some cases;
+            ObservableCollection<clsFDIPackageItem> tmplist = new ObservableCollection<clsFDIPackageItem>();
+            foreach (clsFDIPackageItem item in m_PackageListAll)
+            {
+                // A background search that a foreground search took over leaves the shown list.
+                if (backgroundsearch && m_SearchHelper.BackgroundSearchCancled)
+                {
+                    return;
+                }
+
+                string[] texts = { item.DisplayDeviceTypeName, item.ManufacturerName, item.DeviceTypeRevisionList, item.DeviceTypeCommunicationProtocols, item.PackageVersion, item.PackageId };
+                if (texts.Any(text => text != null && text.IndexOf(m_SearchText, StringComparison.OrdinalIgnoreCase) >= 0))
+                {
+                    tmplist.Add(item);
+                }
+            }
+
+            // The list is replaced, not edited in place: background searches run on the search
+            // helper's thread, and the binding learns of the new list through PackageList.
+            m_PackageList = tmplist;
+            OnPropertyChanged(nameof(PackageList));
         }
 
         void ISearch.SetSearchHelper(clsSearchHelper searchhelper)
@@ -425,19 +447,14 @@ namespace PWFDIAddin
         }
 
         /// <summary>
-        /// Shows the packages one of whose shown texts holds the search text, in any case; an
-        /// empty text shows all.
+        /// The search does nothing until SetSearchHelper has given a helper. The helper calls back
+        /// into ISearch.SearchItems.
         /// </summary>
         public void SearchItems()
         {
-            m_PackageList.Clear();
-            foreach (clsFDIPackageItem item in m_PackageListAll)
+            if (m_SearchHelper != null)
             {
-                string[] texts = { item.DisplayDeviceTypeName, item.ManufacturerName, item.DeviceTypeRevisionList, item.DeviceTypeCommunicationProtocols, item.PackageVersion, item.PackageId };
-                if (texts.Any(text => text != null && text.IndexOf(m_SearchText, StringComparison.OrdinalIgnoreCase) >= 0))
-                {
-                    m_PackageList.Add(item);
-                }
+                m_SearchHelper.SearchItems();
             }
         }
 
