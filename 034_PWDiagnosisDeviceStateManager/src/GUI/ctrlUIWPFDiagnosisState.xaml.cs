@@ -6,7 +6,8 @@ namespace PWDiagnosisDeviceStateManager.GUI
 {
     /// <summary>
     /// The diagnosis-state view: the device nodes of the project with their states, the cyclic and
-    /// one-shot update and the history of a node, all bound to clsVMDiagnosisState.
+    /// one-shot update and the history of a node, all bound to clsVMDiagnosisState, and the search
+    /// box over its list.
     /// </summary>
     public partial class ctrlUIWPFDiagnosisState : ctrlPWBaseWPFControl
     {
@@ -24,6 +25,9 @@ namespace PWDiagnosisDeviceStateManager.GUI
             m_ViewModel.UI = this;
             m_ViewModel.SetDataGrid(gridNodes);
             DataContext = m_ViewModel;
+            // The search box hands the view model its search helper, whose first search fills the
+            // list of the project's devices.
+            ctrlSearch.SetSearchInterface(m_ViewModel);
             Caption = addin.GetString("Caption", "Device State");
             return true;
         }
@@ -40,6 +44,7 @@ namespace PWDiagnosisDeviceStateManager.GUI
         {
             if (m_ViewModel != null)
             {
+                ctrlSearch.SetSearchInterface(null);
                 DataContext = null;
                 m_ViewModel.Dispose();
                 m_ViewModel = null;
