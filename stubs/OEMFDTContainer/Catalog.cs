@@ -4,8 +4,8 @@
 // <id>.<version> under <CommonApplicationData>\FDT3\DTMs (as the DTM installation tool installs them).
 // Names, vendors, versions, device types and their bus categories are the DTM's own information
 // (IDtmInformation.GetInformation). The catalogue is kept with its entries' custom attributes in the
-// frame database's catalogue file and read from there; a catalogue opened for writing is rebuilt from
-// the installed DTMs by its query (the frame's catalogue scan).
+// frame database's catalogue file and read from there; a query rebuilds it from the installed DTMs when
+// none is stored or the installed DTMs differ from those the stored one was made from.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -151,7 +151,6 @@ namespace OEMFDTContainer.Runtime
         internal const string FdtDtmDotNetCategory = "{15E5ED7E-7D14-4E1C-9F83-C5C07730153F}";
 
         private readonly RuntimeFrame m_Frame;
-        private readonly DataAccessModeEnum m_Mode;
         private readonly IEnvironment m_Environment;
         private IDtmTypeEntry[] m_Entries;
         private string m_Signature;
@@ -159,7 +158,6 @@ namespace OEMFDTContainer.Runtime
         internal DTMCatalog(RuntimeFrame frame, DataAccessModeEnum mode, IEnvironment environment = null)
         {
             m_Frame = frame;
-            m_Mode = mode;
             m_Environment = environment;
         }
 
@@ -172,8 +170,8 @@ namespace OEMFDTContainer.Runtime
 
         public IDtmTypeEntry[] DTMTypeQuery(string vendor, string name)
         {
-            Load();
-            if (m_Entries == null || m_Mode == DataAccessModeEnum.ReadWrite)
+            // nothing stored (no signature) or other DTMs installed
+            if (DTMInstallationChanged)
             {
                 string signature;
                 IDeviceTypeInfoEntry[] stored = (m_Entries ?? new IDtmTypeEntry[0]).SelectMany(d => d.DeviceTypes).ToArray();
@@ -407,11 +405,11 @@ namespace OEMFDTContainer.Runtime
             return doc.SelectSingleNode("//*[local-name()='DtmInfo']") as XmlElement;
         }
 
-        /// <summary>Reads the stored catalogue from its file (a catalogue opened for writing keeps its own once it has one).</summary>
+        /// <summary>Reads the stored catalogue from its file.</summary>
         private void Load()
         {
             string file = File;
-            if ((m_Entries != null && m_Mode == DataAccessModeEnum.ReadWrite) || file == null || !System.IO.File.Exists(file))
+            if (file == null || !System.IO.File.Exists(file))
             {
                 return;
             }

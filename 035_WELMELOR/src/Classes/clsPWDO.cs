@@ -339,8 +339,7 @@ namespace WELMELOR.Classes
             {
                 IxmeLix5.PWDebug.TraceIn();
 
-                // The scan rebuilds the container's catalogue from the installed DTMs (opened for writing).
-                var _dtmtypelist = m_CCRuntimeFrame.GetDTMCatalog( DataAccessModeEnum.ReadWrite, this ).DTMTypeQuery( "", "");
+                var _dtmtypelist = m_CCDtmCatalog.DTMTypeQuery( "", "");
 
                 var _catIdList = new List<string>();
 
