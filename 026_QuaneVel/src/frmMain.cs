@@ -713,20 +713,13 @@ namespace QuaneVel
             public frmProgressDialog(clsProgressWindowResources resources, IAsyncResult result, Func<bool> cancelaction)
             {
                 m_Result = result;
-                Text = resources?.Title ?? PWVersion.CPRODUCT;
-                ClientSize = new Size(360, 90);
-                FormBorderStyle = FormBorderStyle.FixedDialog;
-                StartPosition = FormStartPosition.CenterParent;
-                ControlBox = false;
-                ShowInTaskbar = false;
-                Controls.Add(new Label { Text = ((resources?.State1 ?? "") + " " + (resources?.State2 ?? "")).Trim(), Dock = DockStyle.Top, Height = 30 });
-                Controls.Add(new ProgressBar { Style = ProgressBarStyle.Marquee, Dock = DockStyle.Top });
+                Button cancel = null;
                 if (cancelaction != null)
                 {
-                    Button cancel = new Button { Text = string.IsNullOrEmpty(resources?.CancelButtonText) ? "Cancel" : resources.CancelButtonText, Dock = DockStyle.Bottom };
+                    cancel = new Button { Text = string.IsNullOrEmpty(resources?.CancelButtonText) ? "Cancel" : resources.CancelButtonText };
                     cancel.Click += (s, e) => { if (cancelaction()) { DialogResult = DialogResult.Cancel; } };
-                    Controls.Add(cancel);
                 }
+                frmProgressWindow.Arrange(this, resources?.Title, new Label { Text = ((resources?.State1 ?? "") + " " + (resources?.State2 ?? "")).Trim() }, new ProgressBar { Style = ProgressBarStyle.Marquee }, cancel);
                 m_Timer.Tick += (s, e) => { if (m_Result.IsCompleted) { m_Timer.Stop(); DialogResult = DialogResult.OK; } };
             }
 

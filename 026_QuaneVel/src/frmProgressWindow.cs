@@ -17,8 +17,8 @@ namespace QuaneVel
     /// </summary>
     public class frmProgressWindow : frmPWBaseForm
     {
-        private readonly Label m_State = new Label { Dock = DockStyle.Top, Height = 30 };
-        private readonly ProgressBar m_Progress = new ProgressBar { Dock = DockStyle.Top, Minimum = 0, Maximum = 100 };
+        private readonly Label m_State = new Label();
+        private readonly ProgressBar m_Progress = new ProgressBar { Minimum = 0, Maximum = 100 };
         private readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
         private readonly string m_InvokeId;
         private EventHandler<QuaneVelEventWindowArgs> m_WindowLoadedCallback;
@@ -28,17 +28,33 @@ namespace QuaneVel
         {
             m_InvokeId = invokeid;
             m_WindowLoadedCallback = windowloadedcallback;
-            Text = string.IsNullOrEmpty(title) ? PWVersion.CPRODUCT : title;
-            ClientSize = new Size(360, 90);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            ControlBox = false;
-            ShowInTaskbar = false;
-            Button cancel = new Button { Text = "Cancel", Dock = DockStyle.Bottom };
+            Button cancel = new Button { Text = "Cancel" };
             cancel.Click += (s, e) => { m_Cancel.Cancel(); cancel.Enabled = false; };
-            Controls.Add(m_State);
-            Controls.Add(m_Progress);
-            Controls.Add(cancel);
+            Arrange(this, title, m_State, m_Progress, cancel);
+        }
+
+        /// <summary>
+        /// The layout of a progress form (also frmMain's progress dialog): the title (the product's
+        /// name where none is given), the state text over the progress bar, a Cancel button (if any) below.
+        /// </summary>
+        internal static void Arrange(Form form, string title, Label state, ProgressBar progress, Button cancel)
+        {
+            form.Text = string.IsNullOrEmpty(title) ? PWVersion.CPRODUCT : title;
+            form.ClientSize = new Size(360, 90);
+            form.FormBorderStyle = FormBorderStyle.FixedDialog;
+            form.StartPosition = FormStartPosition.CenterParent;
+            form.ControlBox = false;
+            form.ShowInTaskbar = false;
+            state.Dock = DockStyle.Top;
+            state.Height = 30;
+            progress.Dock = DockStyle.Top;
+            form.Controls.Add(state);
+            form.Controls.Add(progress);
+            if (cancel != null)
+            {
+                cancel.Dock = DockStyle.Bottom;
+                form.Controls.Add(cancel);
+            }
         }
 
         protected override void OnShown(EventArgs e)
