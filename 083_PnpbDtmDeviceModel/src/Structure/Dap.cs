@@ -142,12 +142,25 @@ namespace PnpbDtm.DeviceModel.Structure
             }
         }
 
-        [Sequence()]
         private void Sequence_LocateDevice(SequenceContext context)
         {
-            context.Begin(); uint locateTimeout; IDataObjectBase[] dobAccess; CoDIAValue[] dobValue;
+            if ((object) context == null) context = new SequenceContext();
+            if (context.IsDisposed()) throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = Sequence_LocateDevice_Proxy;
+            CoRoutine.ExecuteSequence(context, new object[] {});
+        }
 
-            context.NextAccess();
+        [SequenceImplementationFound]
+        private void Sequence_LocateDevice_Proxy(SequenceContext context)
+        {
+            uint locateTimeout = 0; IDataObjectBase[] dobAccess; CoDIAValue[] dobValue;
+            if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            // The blink period is kept on the context across each wait (SAVE_STATE).
+            if (context.ExecutionPosition != 0) locateTimeout = (uint) context.PopObject();
+            if (context.ExecutionPosition == 1) goto Position1;
+            if (context.ExecutionPosition == 2) goto Position2;
+            if (context.ExecutionPosition > 2) throw new ExecutionFinishedException();
 
             // Blink period is 80% of LocateTimeout, clamped to 1000..5000 ms, so the device gets a
             // refresh before its own timeout runs out. Example: 3000 ms gives 2400 ms, 500 ms
@@ -157,34 +170,55 @@ namespace PnpbDtm.DeviceModel.Structure
             locateTimeout = Math.Min(locateTimeout, (uint)5000);
 
             // Blink until the source is not synchronized anymore (i.e.: communication stack is closed and connection is TP-MC)
-            while (context == _currentLocateContext && LocateDevice.IsSourceSynchronized)
+            LOCATE_LOOP:
+            if (context != _currentLocateContext || !LocateDevice.IsSourceSynchronized)
             {
-                dobAccess = new IDataObjectBase[] { Command };
-                // Writing 2 to Command starts or refreshes blinking; 3 stops it. The numbers 815
-                // and 816 are passed as they stand to the write request.
-                dobValue = new CoDIAValue[] { new U32Value(2) };
-                _explicitCommServer.Sequence_WriteMultipleDataObjectValuesRequest(context.NewChild(), 
-                    815, dobAccess, dobValue);
-                context.Yield();
-                if (!context.WaitForResponse(1)) context.BreakAfterYield = true;
-                DbC.AssertResponseType(this, context, typeof (ExplicitDataObjectCommunicationClientData.WriteMultipleDataObjectsResponse));
-
-                // The delay uses the period computed once at the start of the sequence; a change
-                // of LocateTimeout takes effect only when a new locate sequence is started.
-                _moduleTimerServer.DelayRequest(context.RequestIdentifier, TimeSpan.FromMilliseconds(locateTimeout));
-                context.Yield();
-                if (!context.WaitForResponse(2)) context.BreakAfterYield = true;
+                context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+                return;
             }
+            dobAccess = new IDataObjectBase[] { Command };
+            // Writing 2 to Command starts or refreshes blinking; 3 stops it. The numbers 815
+            // and 816 are passed as they stand to the write request.
+            dobValue = new CoDIAValue[] { new U32Value(2) };
+            _explicitCommServer.Sequence_WriteMultipleDataObjectValuesRequest(context.NewChild(), 
+                815, dobAccess, dobValue);
+            context.Yield();
+            if (context.WaitForResponse(1)) goto SAVE_STATE;
+            context.BreakAfterYield = true;
 
-            context.End();
+            Position1:
+            DbC.AssertResponseType(this, context, typeof (ExplicitDataObjectCommunicationClientData.WriteMultipleDataObjectsResponse));
+
+            // The delay uses the period computed once at the start of the sequence; a change
+            // of LocateTimeout takes effect only when a new locate sequence is started.
+            _moduleTimerServer.DelayRequest(context.RequestIdentifier, TimeSpan.FromMilliseconds(locateTimeout));
+            context.Yield();
+            if (context.WaitForResponse(2)) goto SAVE_STATE;
+            context.BreakAfterYield = true;
+
+            Position2:
+            goto LOCATE_LOOP;
+
+            SAVE_STATE:
+            context.PushObject(locateTimeout);
         }
 
-        [Sequence()]
         private void Sequence_StopLocating(SequenceContext context)
         {
-            context.Begin(); IDataObjectBase[] dobAccess; CoDIAValue[] dobValue;
+            if ((object) context == null) context = new SequenceContext();
+            if (context.IsDisposed()) throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = Sequence_StopLocating_Proxy;
+            CoRoutine.ExecuteSequence(context, new object[] {});
+        }
 
-            context.NextAccess();
+        [SequenceImplementationFound]
+        private void Sequence_StopLocating_Proxy(SequenceContext context)
+        {
+            IDataObjectBase[] dobAccess; CoDIAValue[] dobValue;
+            if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+            if (context.ExecutionPosition == 1) goto Position1;
+            if (context.ExecutionPosition > 1) throw new ExecutionFinishedException();
 
             // Cleared before the stop write is sent, so a running blink loop stops at its next
             // check instead of sending another start command after the stop.
@@ -196,10 +230,13 @@ namespace PnpbDtm.DeviceModel.Structure
             _explicitCommServer.Sequence_WriteMultipleDataObjectValuesRequest(context.NewChild(), 
                 816, dobAccess, dobValue);
             context.Yield();
-            if (!context.WaitForResponse(1)) context.BreakAfterYield = true;
+            if (context.WaitForResponse(1)) return;
+            context.BreakAfterYield = true;
+
+            Position1:
             DbC.AssertResponseType(this, context, typeof (ExplicitDataObjectCommunicationClientData.WriteMultipleDataObjectsResponse));
 
-            context.End();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
         /// <summary>
