@@ -210,13 +210,7 @@ namespace OEMFDTContainer.Runtime
             }
             List<TopologyNode> nodes = this.Project.TopologyNodes.Nodes.ToList().FindAll(n => n.Id == this.DTMID);
             TopologyNode node = nodes.Find(n => !string.IsNullOrEmpty(n.ParentId));
-            IFdtCommunication communication = null;
-            DTMListItem parent = node == null ? null : this.Project.DTMList.Find(node.ParentId);
-            if (parent != null)
-            {
-                parent.OpenDTM();
-                communication = parent.FindChannel(node.ChannelId) as IFdtCommunication;
-            }
+            IFdtCommunication communication = ParentChannel(node) as IFdtCommunication;
             if (node != null && communication == null && FieldbusSegments.Obtanor != null)
             {
                 m_OwnChannel = new ObtanorDpv1Channel(string.IsNullOrEmpty(node.ChannelId) ? "DP-1" : node.ChannelId, FieldbusSegments.Obtanor);
@@ -239,10 +233,16 @@ namespace OEMFDTContainer.Runtime
         internal void SetAddressThroughParent()
         {
             TopologyNode node = this.Project.TopologyNodes.Nodes.ToList().Find(n => n.Id == this.DTMID && !string.IsNullOrEmpty(n.ParentId));
+            (ParentChannel(node) as IFdtChannelSubTopology2)?.SetChildrenAdresses("<FDT xmlns=\"x-schema:DTMDeviceListSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><DeviceList><Device fdt:systemTag=\""
+                + System.Security.SecurityElement.Escape(this.DTMID) + "\"><BusAddressList><BusAddress fdt:busAddress=\"" + System.Security.SecurityElement.Escape(this.BusAddress) + "\"/></BusAddressList></Device></DeviceList></FDT>");
+        }
+
+        /// <summary>The channel of the parent DTM that the topology node is below (the parent started); null without one.</summary>
+        private IFdtChannel ParentChannel(TopologyNode node)
+        {
             DTMListItem parent = node == null ? null : this.Project.DTMList.Find(node.ParentId);
             parent?.OpenDTM();
-            (parent?.FindChannel(node.ChannelId) as IFdtChannelSubTopology2)?.SetChildrenAdresses("<FDT xmlns=\"x-schema:DTMDeviceListSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><DeviceList><Device fdt:systemTag=\""
-                + System.Security.SecurityElement.Escape(this.DTMID) + "\"><BusAddressList><BusAddress fdt:busAddress=\"" + System.Security.SecurityElement.Escape(this.BusAddress) + "\"/></BusAddressList></Device></DeviceList></FDT>");
+            return parent?.FindChannel(node.ChannelId);
         }
 
         /// <summary>The DTM's tag (its parameters' DtmDevice tag) once it is started, kept for the project; else the tag kept.</summary>
