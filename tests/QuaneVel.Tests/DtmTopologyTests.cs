@@ -44,7 +44,7 @@ namespace QuaneVel.Tests
                     Control wizard = Controls(screen).First(c => c.GetType().Name == "Wizard");
                     wizard.GetType().GetMethod("PerformNext").Invoke(wizard, null);
                     object page = wizard.GetType().GetProperty("SelectedPage").GetValue(wizard);
-                    ProjectTests.WaitFor(() => (scan = page.GetType().Name + " " + Value(page, "CommandResult")) != "ProgressWizardPage None");
+                    ProjectTests.WaitFor(() => (scan = page.GetType().Name + " " + Value(page, "CommandResult")) != "ProgressWizardPage None", 10);
                     session = Value(manager, "SessionState");
                 }), string.Join(" | ", Installation.Messages));
                 Assert.Equal("NotLicensed", licence);

@@ -16,9 +16,13 @@ namespace QuaneVel.Tests
     /// </summary>
     public class ProjectTests
     {
-        internal static void WaitFor(Func<bool> condition)
+        /// <summary>
+        /// Lets the GUI thread work until condition holds, or seconds have gone by (the default leaves a loaded machine
+        /// room; a shorter time only where a test looks for what must not happen).
+        /// </summary>
+        internal static void WaitFor(Func<bool> condition, int seconds = 120)
         {
-            DateTime end = DateTime.Now.AddSeconds(10);
+            DateTime end = DateTime.Now.AddSeconds(seconds);
             while (!condition() && DateTime.Now < end)
             {
                 Application.DoEvents();

@@ -20,17 +20,17 @@ namespace WELMELOR.Tests
         private static readonly string PackagePath = Path.Combine(CommonData, @"QuaneVel Consortium e.V\", "FDT3Package");
         private readonly string m_Id = "WelmelorTest" + Guid.NewGuid().ToString("N").Substring(0, 8);
         private readonly List<string> m_Remove = new List<string>();
+        // The package folder is the machine's, beside the folders that a run of its own can have: test runs side by
+        // side take turns with it (a lock on a file of their own; Mono's file locks hold between processes).
+        private readonly FileStream m_Turn = new FileStream(Path.Combine(Path.GetTempPath(), "WELMELOR.Tests.FDT3Package.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
 
         public Fdt3InstallTests()
         {
-            // The tool and what it needs, where PWDO looks for it.
-            string program = AppDomain.CurrentDomain.BaseDirectory;
-            string tool = Path.Combine(program, "Fdt3", "DtmInstaller");
-            Directory.CreateDirectory(tool);
-            foreach (string file in Directory.GetFiles(program).Where(f => f.EndsWith(".dll") || f.Contains("QuaneVelDtmInstaller.exe")))
+            while (!TakeTurn())
             {
-                File.Copy(file, Path.Combine(tool, Path.GetFileName(file)), true);
+                System.Threading.Thread.Sleep(100);
             }
+            // The tool and what it needs lie where PWDO looks for it: the build puts them there (WELMELOR.Tests.csproj).
             if (!Directory.Exists(PackagePath))
             {
                 // Created for the test, removed with what PWDO recorded in it.
@@ -45,6 +45,20 @@ namespace WELMELOR.Tests
             {
                 if (Directory.Exists(path)) Directory.Delete(path, true);
                 if (File.Exists(path)) File.Delete(path);
+            }
+            m_Turn.Dispose();
+        }
+
+        private bool TakeTurn()
+        {
+            try
+            {
+                m_Turn.Lock(0, 1);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
             }
         }
 
