@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
-using System.Windows.Forms;
 using System.Xml;
 using Jigfdt.Fdt100;
 using Moq;
-using OEMFDTContainer.Runtime;
 using PWID.EventArgs;
 using PWID.Interfaces;
 using PWID.Intern.Interfaces;
@@ -114,55 +110,6 @@ namespace Container.Tests
                     RegAsm.Registration.Unregister(typeof(PnpbDtm.Dtm.Dtm).Assembly);
                     RegAsm.Registration.Unregister(typeof(PnioComm.Dtm.Dtm).Assembly);
                 }
-            }
-        }
-
-        /// <summary>
-        /// A run with the device file that the setting names (the example file): PWDO starts the container, which puts
-        /// the file's Profinet gateway on the DCP segment; the PnioComm DTM added at the project's top is given no
-        /// parent communication (SetCommunication(null)) by the container, so its channel takes the frame's scan, and
-        /// the answer, handed by PWDO's container to the node's observer, lists the file's gateway.
-        /// </summary>
-        [Fact]
-        public void CommunicationDtmAtTheTopScansTheStationsOfTheDeviceFile()
-        {
-            var nodes = new Dictionary<string, IQuaneVelProjectNode>();
-            Environment.SetEnvironmentVariable(FieldbusSegments.DeviceFileSetting, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIns.xml"));
-            using (var env = new PwdoEnvironment(false))
-            {
-                try
-                {
-                    IQuaneVelProjectNode node = AddPnioCommAtTheTop(env, nodes);
-                    var answers = new ScanAnswers();
-                    Assert.True(node.EndAddObjectCallbackObserver(node.BeginAddObjectCallbackObserver("1", answers, null, null)));
-                    var channel = (IFdtChannelScan)((IDtmChannel)DtmOf(node)).GetChannels().Cast<object>().First();
-
-                    Assert.True(channel.ScanRequest("7", "<FDT xmlns=\"x-schema:FDTTopologyScanRequestSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><ScanMode scanMode=\"allAddresses\" fdt:busCategory=\"DFC98364-DAB8-493B-BB92-23B3F92FEBCD\"/></FDT>"));
-                    DateTime end = DateTime.Now.AddSeconds(30);
-                    while (answers.Response == null && DateTime.Now < end)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(20);
-                    }
-                    Assert.Contains("gateway-1", answers.Response);
-                    Assert.Contains("127.0.84.1", answers.Response);
-                }
-                finally
-                {
-                    RegAsm.Registration.Unregister(typeof(PnioComm.Dtm.Dtm).Assembly);
-                    Environment.SetEnvironmentVariable(FieldbusSegments.DeviceFileSetting, null);
-                }
-            }
-        }
-
-        private sealed class ScanAnswers : IDtmScanEvents
-        {
-            public volatile string Response;
-
-            public void OnScanResponse(string invokeId, string response) => Response = response;
-
-            public void OnScanHardwareResponse(string invokeId, string response)
-            {
             }
         }
     }

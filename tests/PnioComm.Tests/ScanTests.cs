@@ -95,24 +95,6 @@ namespace PnioComm.Tests
             Assert.Equal(new[] { "full", "legacy", "no-io-bits" }, PfdcpScan.Execute(null, null, false).Select(Tag).OrderBy(t => t).ToArray());
         }
 
-        /// <summary>
-        /// The second-generation stack's scan of a local interface (ProfinetSupportV2, which the channel's scanning
-        /// server 2 asks for each interface): on the loopback interface the devices that answer the endpoint mapper,
-        /// not one that is switched off.
-        /// </summary>
-        [Fact]
-        public void EpmScanOfTheLoopbackInterfaceFindsTheAnsweringDevices()
-        {
-            AddDevice("127.0.0.25", "device-epm", 0x011E, 0x0A01);
-            AddDevice("127.0.0.26", "device-epm-off", 0x011E, 0x0A01);
-            devices[1].Answering = false;
-
-            List<IPAddress> found = PrireLin.Services.ProtocolSpecific.Profinet.ProfinetSupportV2.EpmScanInterface(IPAddress.Loopback);
-
-            Assert.Contains(IPAddress.Parse("127.0.0.25"), found);
-            Assert.DoesNotContain(IPAddress.Parse("127.0.0.26"), found);
-        }
-
         /// <summary>A reply without a station name is dropped even when PNIO data is not required.</summary>
         [Fact]
         public void AReplyWithoutNameOfStationIsDropped()

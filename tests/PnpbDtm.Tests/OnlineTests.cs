@@ -106,7 +106,7 @@ namespace PnpbDtm.Tests
         }
 
         /// <summary>A PA child's connect on segment 2 at bus address 5: the gateway's bridge writes its request to index 8 and reads index 7.</summary>
-        private PnioMessage ConnectChild(PnpbDtm.Dtm.Dtm dtm, ProjectFrame frame)
+        private void ConnectChild(PnpbDtm.Dtm.Dtm dtm, ProjectFrame frame)
         {
             int before = device.Received.Length;
             IFdtCommunication segment2 = ((IDtmChannel)dtm).GetChannels().Cast<IFdtChannel>().OfType<IFdtCommunication>()
@@ -114,7 +114,7 @@ namespace PnpbDtm.Tests
             Assert.True(segment2.ConnectRequest(new ChildEvents(), "1", "036D1499-387B-11D4-86E1-00E0987270B9",
                 "<FDT xmlns=\"x-schema:FDTObtanorDPV1CommunicationSchema.xml\" xmlns:fdt=\"x-schema:FDTDataTypesSchema.xml\"><ConnectRequest api=\"0\" busAddress=\"5\"/></FDT>"));
             Assert.True(TestFrame.WaitFor(() => device.Received.Skip(before).Any(m => m.Operation == PnioOperation.Read && m.Slot == 2 && m.Index == 7)), Trace(frame));
-            return device.Received.Skip(before).First(m => m.Operation == PnioOperation.Write && m.Slot == 2 && m.Index == 8);
+            Assert.Contains(device.Received.Skip(before), m => m.Operation == PnioOperation.Write && m.Slot == 2 && m.Index == 8);
         }
 
         private sealed class ChildEvents : IFdtCommunicationEvents

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using PWID.Interfaces;
@@ -54,16 +53,11 @@ namespace QuaneVel.Tests
                 bool closed = false;
                 Assert.True(MainWindowTests.OpenWindow(MainWindowTests.Item(menu.Items, "Properties").PerformClick, w =>
                 {
-                    Controls(w).OfType<Button>().First(b => b.Text == "Cancel").PerformClick();
+                    MainWindowTests.Controls(w).OfType<Button>().First(b => b.Text == "Cancel").PerformClick();
                     ProjectTests.WaitFor(() => closed = !w.Visible);
                 }));
                 Assert.True(closed, string.Join(" | ", Installation.Messages));
             });
-        }
-
-        private static IEnumerable<Control> Controls(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
         }
 
         // The device's print holds the DTM's documentation (its offline parameters).

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -53,30 +52,22 @@ namespace QuaneVel.Tests
         }
 
         /// <summary>
-        /// A RalveZo under a segment channel of a gateway (PnpbDtm) under PnioComm's channel, with no device file: no
-        /// gateway answers. Upload from its node's menu, with Yes to connecting first, reaches the DTM, whose connect
-        /// through the gateway fails, and ends with the DTM's connection error.
+        /// A RalveZo under a segment channel of a gateway (PnpbDtm, with its own network settings) under PnioComm's
+        /// channel, with no device file: no gateway answers. Upload from its node's menu, with Yes to connecting first, reaches the
+        /// DTM, whose connect through the gateway fails, and ends with the DTM's connection error.
         /// </summary>
         [Fact]
         public void UploadWithoutDevice_EndsWithTheDtmsConnectionError()
         {
-            Installation.RunSta(() =>
+            DtmOnlineTests.RunUnderGateway("RalveZo.Dtm", "D0-TI-Ex8.PA", "5", (mainWindow, node, dtm) =>
             {
-                Devices.Register("PnioComm.Dtm", "PnpbDtm.Dtm", "RalveZo.Dtm");
-                ProjectTests.Run("", (application, mainWindow) =>
-                {
-                    Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
-                    IQuaneVelProjectNode pniocomm = Devices.Add(mainWindow, null, "PNIO CommDTM");
-                    IQuaneVelProjectNode gateway = Devices.Add(mainWindow, pniocomm.Children[0], "HD2-GTR-4PA.PN");
-                    IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], "D0-TI-Ex8.PA");
-                    QuaneVelEventActionProjectNodeArgs done = RunFromMenu(mainWindow, node, "Upload", true);
-                    Assert.True(done != null, "no end: " + string.Join(" | ", Installation.Messages));
-                    Assert.False(done.Success);
-                    // the DTM's error, in the kernel's error list
-                    string[] errors = application.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description).ToArray();
-                    Assert.True(errors.Any(m => m.Contains("Unable to open connection")), "ex: " + done.Exception + " errors: " + string.Join(" | ", errors));
-                }, answer: DialogResult.Yes);
-            });
+                QuaneVelEventActionProjectNodeArgs done = RunFromMenu(mainWindow, node, "Upload", true);
+                Assert.True(done != null, "no end: " + string.Join(" | ", Installation.Messages));
+                Assert.False(done.Success);
+                // the DTM's error, in the kernel's error list
+                string[] errors = modGlobalVariables.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description).ToArray();
+                Assert.True(errors.Any(m => m.Contains("Unable to open connection")), "ex: " + done.Exception + " errors: " + string.Join(" | ", errors));
+            }, null, null, null);
         }
 
         /// <summary>The node's DTM (as the container created it) takes a change of its FDT parameters, as its offline screen makes it.</summary>
@@ -92,46 +83,26 @@ namespace QuaneVel.Tests
         }
 
         /// <summary>
-        /// With the README's device file, the gateway under PnioComm's channel set to the file's gateway-1 and RalveZo to
-        /// its PA station's bus address 5: Upload from RalveZo's node menu reads the tag that the file holds (TT-KILN-5),
-        /// and a changed tag downloads into the station.
+        /// With the README's example device file (its copy beside the tests), the gateway under PnioComm's channel set to
+        /// the file's gateway-1 and RalveZo to its PA station's bus address 5: Upload from RalveZo's node menu reads the
+        /// tag that the file holds (TT-KILN-5), and a changed tag downloads into the station.
         /// </summary>
         [Fact]
         public void RalveZoBehindTheDeviceFilesGateway_UploadsItsTag_AndDownloadsAChangedOne()
         {
-            Installation.RunSta(() =>
+            DtmOnlineTests.RunUnderGateway("RalveZo.Dtm", "D0-TI-Ex8.PA", "5", (mainWindow, node, ralvezo) =>
             {
-                Devices.Register("PnioComm.Dtm", "PnpbDtm.Dtm", "RalveZo.Dtm");
-                Environment.SetEnvironmentVariable(FieldbusSegments.DeviceFileSetting, Path.Combine(Installation.RepoRoot, "bin", "DeviceStandIns.xml"));
-                ProjectTests.Run("", (application, mainWindow) =>
-                {
-                    Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
-                    IQuaneVelProjectNode pniocomm = Devices.Add(mainWindow, null, "PNIO CommDTM");
-                    IQuaneVelProjectNode gateway = Devices.Add(mainWindow, pniocomm.Children[0], "HD2-GTR-4PA.PN");
-                    IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], "D0-TI-Ex8.PA");
-                    Parameters(gateway, p =>
-                    {
-                        XmlElement network = (XmlElement)p.SelectSingleNode("//*[local-name()='Network']");
-                        network.SetAttribute("nameOfStation", "gateway-1");
-                        network.SetAttribute("dynIpAddress", "0");
-                        network.SetAttribute("ipAddress", "127.0.84.1");
-                    });
-                    IDtmParameter ralvezo = Parameters(node, p => ((XmlElement)p.SelectSingleNode("//*[@busAddress]")).SetAttribute("busAddress", "5"));
-                    QuaneVelEventActionProjectNodeArgs done = RunFromMenu(mainWindow, node, "Upload", true);
-                    string[] errors = application.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description).ToArray();
-                    Assert.True(done != null && done.Success, "upload: " + done?.Exception + " errors: " + string.Join(" | ", errors));
-                    XmlDocument uploaded = new XmlDocument();
-                    uploaded.LoadXml(ralvezo.GetParameters("FDT"));
-                    XmlElement device = (XmlElement)uploaded.SelectSingleNode("//*[local-name()='DtmDevice']");
-                    Assert.Equal("TT-KILN-5", device.GetAttribute("tag", "x-schema:FDTDataTypesSchema.xml").Trim());
+                DtmOnlineTests.Succeeds(mainWindow, node, "Upload");
+                XmlDocument uploaded = new XmlDocument();
+                uploaded.LoadXml(ralvezo.GetParameters("FDT"));
+                XmlElement device = (XmlElement)uploaded.SelectSingleNode("//*[local-name()='DtmDevice']");
+                Assert.Equal("TT-KILN-5", device.GetAttribute("tag", "x-schema:FDTDataTypesSchema.xml").Trim());
 
-                    Parameters(node, p => ((XmlElement)p.SelectSingleNode("//*[local-name()='DtmDevice']")).SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", "TT-KILN-6"));
-                    done = RunFromMenu(mainWindow, node, "Download", false);
-                    Assert.True(done != null && done.Success, "download: " + done?.Exception + " errors: " + string.Join(" | ", application.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description)) + " msgs: " + string.Join(" | ", Installation.Messages));
-                    byte[] tag = ((ObtanorDeviceStandIn.ObtanorDevice)FieldbusSegments.Obtanor.FindStation(5)).GetRecord(0, 18);
-                    Assert.Equal("TT-KILN-6", Encoding.ASCII.GetString(tag).Trim());
-                }, answer: DialogResult.Yes);
-            });
+                Parameters(node, p => ((XmlElement)p.SelectSingleNode("//*[local-name()='DtmDevice']")).SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", "TT-KILN-6"));
+                DtmOnlineTests.Succeeds(mainWindow, node, "Download");
+                byte[] tag = ((ObtanorDeviceStandIn.ObtanorDevice)FieldbusSegments.Obtanor.FindStation(5)).GetRecord(0, 18);
+                Assert.Equal("TT-KILN-6", Encoding.ASCII.GetString(tag).Trim());
+            }, "DeviceStandIns.xml", "gateway-1", "127.0.84.1");
         }
     }
 }

@@ -29,16 +29,16 @@ namespace QuaneVel.Tests
     public class DtmOnlineTests
     {
         /// <summary>
-        /// Starts the program with PnioComm and the DTMs registered and the device file, adds PNIO CommDTM at the top of
-        /// a new project and entry under its channel (none: PNIO CommDTM's node), and gives the new node's DTM the
-        /// Profinet station's name and address.
+        /// Starts the program with PnioComm and the DTMs registered and the device file (by default the tests' own; null:
+        /// none), adds PNIO CommDTM at the top of a new project and entry under its channel (none: PNIO CommDTM's node),
+        /// and gives the new node's DTM the Profinet station's name and address (none: it keeps its own).
         /// </summary>
-        internal static void Run(string[] dtms, string entry, string nameOfStation, string ip, Action<frmMain, IQuaneVelProjectNode> job)
+        internal static void Run(string[] dtms, string entry, string nameOfStation, string ip, Action<frmMain, IQuaneVelProjectNode> job, string deviceFile = "DtmDevices.xml")
         {
             Installation.RunSta(() =>
             {
                 Devices.Register(dtms.Prepend("PnioComm.Dtm").ToArray());
-                Environment.SetEnvironmentVariable("QUANEVEL_DEVICE_FILE", Path.Combine(Path.GetDirectoryName(typeof(DtmOnlineTests).Assembly.Location), "DtmDevices.xml"));
+                Environment.SetEnvironmentVariable(FieldbusSegments.DeviceFileSetting, deviceFile == null ? null : Path.Combine(Path.GetDirectoryName(typeof(DtmOnlineTests).Assembly.Location), deviceFile));
                 try
                 {
                     ProjectTests.Run("", (application, mainWindow) =>
@@ -48,14 +48,17 @@ namespace QuaneVel.Tests
                         if (entry != null)
                         {
                             node = Devices.Add(mainWindow, node.Children[0], entry);
-                            DeviceOnlineTests.Parameters(node, p => Set(p, "//*[local-name()='Network']", "nameOfStation", nameOfStation, "dynIpAddress", "0", "ipAddress", ip));
+                            if (nameOfStation != null)
+                            {
+                                DeviceOnlineTests.Parameters(node, p => Set(p, "//*[local-name()='Network']", "nameOfStation", nameOfStation, "dynIpAddress", "0", "ipAddress", ip));
+                            }
                         }
                         job(mainWindow, node);
                     }, answer: DialogResult.Yes);
                 }
                 finally
                 {
-                    Environment.SetEnvironmentVariable("QUANEVEL_DEVICE_FILE", null);
+                    Environment.SetEnvironmentVariable(FieldbusSegments.DeviceFileSetting, null);
                 }
             });
         }
@@ -70,18 +73,22 @@ namespace QuaneVel.Tests
             }
         }
 
-        /// <summary>PnioComm > the file's gateway-2 (PnpbDtm) > entry at the bus address through the main window; then job.</summary>
-        private static void RunUnderGateway(string dtm, string entry, string busAddress, Action<frmMain, IQuaneVelProjectNode, IDtmParameter> job)
+        /// <summary>
+        /// PnioComm > the gateway (PnpbDtm; by default the tests' file's gateway-2) > entry at the bus address through the
+        /// main window; then job.
+        /// </summary>
+        internal static void RunUnderGateway(string dtm, string entry, string busAddress, Action<frmMain, IQuaneVelProjectNode, IDtmParameter> job,
+            string deviceFile = "DtmDevices.xml", string nameOfStation = "gateway-2", string ip = "127.0.84.3")
         {
-            Run(new[] { "PnpbDtm.Dtm", dtm }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
+            Run(new[] { "PnpbDtm.Dtm", dtm }, "HD2-GTR-4PA.PN", nameOfStation, ip, (mainWindow, gateway) =>
             {
                 IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], entry);
                 job(mainWindow, node, DeviceOnlineTests.Parameters(node, p => Set(p, "//*[@busAddress]", "busAddress", busAddress)));
-            });
+            }, deviceFile);
         }
 
         /// <summary>Upload or Download from the node's menu ends successfully.</summary>
-        private static void Succeeds(frmMain mainWindow, IQuaneVelProjectNode node, string entry)
+        internal static void Succeeds(frmMain mainWindow, IQuaneVelProjectNode node, string entry)
         {
             QuaneVelEventActionProjectNodeArgs done = DeviceOnlineTests.RunFromMenu(mainWindow, node, entry, entry == "Upload");
             Assert.True(done != null && done.Success, entry + ": " + done?.Exception + " " + string.Join(" | ", modGlobalVariables.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description)));
@@ -104,7 +111,7 @@ namespace QuaneVel.Tests
                 string licence = null, session = null;
                 Assert.True(MainWindowTests.OpenWindow(MainWindowTests.Item(functions.DropDownItems, function).PerformClick, window =>
                 {
-                    Control control = Controls(window).First(c => c.GetType().Name == screen);
+                    Control control = MainWindowTests.Controls(window).First(c => c.GetType().Name == screen);
                     Type form = control.GetType();
                     while (form.Name != "BaseForm")
                     {
@@ -123,11 +130,6 @@ namespace QuaneVel.Tests
                 ProjectTests.WaitFor(() => node.OnlineState != QuaneVelEnumNodeOnlineState.ID_OSTATE_CONNECTEDONLINE);
                 Assert.NotEqual(QuaneVelEnumNodeOnlineState.ID_OSTATE_CONNECTEDONLINE, node.OnlineState);
             });
-        }
-
-        private static IEnumerable<Control> Controls(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => Controls(c).Prepend(c));
         }
 
         // PnpbDtm under PnioComm's channel: its online screen goes online to the file's gateway.
@@ -156,8 +158,8 @@ namespace QuaneVel.Tests
                 bool screen = false;
                 Assert.True(MainWindowTests.OpenWindow(MainWindowTests.Item(menu.Items, "Properties").PerformClick, window =>
                 {
-                    ProjectTests.WaitFor(() => Controls(window).Any(c => c.GetType().Name == "OfflineGui"));
-                    screen = Controls(window).Any(c => c.GetType().Name == "OfflineGui");
+                    ProjectTests.WaitFor(() => MainWindowTests.Controls(window).Any(c => c.GetType().Name == "OfflineGui"));
+                    screen = MainWindowTests.Controls(window).Any(c => c.GetType().Name == "OfflineGui");
                 }), string.Join(" | ", Installation.Messages));
                 Assert.True(screen);
                 Assert.Empty(Application.OpenForms.OfType<frmUiWindow>());
@@ -167,9 +169,10 @@ namespace QuaneVel.Tests
         /// <summary>
         /// The topology scan add-in's scan of a node (the engine of its Advanced Scan, with the program's add-in, opened
         /// from the project tree at start: null, the whole project, or a node whose children are devices; the node
-        /// selected in its scan tree and started): the devices found below the node.
+        /// selected in its scan tree and started, alone or with its children): job with the add-in and the devices found
+        /// below the node, once the engine tells that the scan finished.
         /// </summary>
-        private static clsTopologyNode[] TopologyScan(IQuaneVelProjectNode start, IQuaneVelProjectNode scanned)
+        private static T TopologyScan<T>(IQuaneVelProjectNode start, IQuaneVelProjectNode scanned, bool singleNode, Func<clsPWBaseAddin, clsTopologyNode[], T> job)
         {
             var addin = modGlobalVariables.PWPO.AddinCollection.OfType<clsPWBaseAddin>().Single(a => string.Equals(a.Id, "{626ae439-775d-46e1-ac37-260aed5e0561}", StringComparison.OrdinalIgnoreCase));
             using (var engine = new clsScanEngine(addin, start, true, true, QuaneVelEnumProjectViewSort.TopologyIndependent))
@@ -177,25 +180,14 @@ namespace QuaneVel.Tests
                 bool finished = false;
                 engine.OnScanFinished += source => finished = true;
                 clsTopologyNode node = engine.GetNode(scanned);
-                Assert.Equal(1, engine.StartScan(node, false, null));
+                Assert.Equal(1, engine.StartScan(node, singleNode, null));
                 ProjectTests.WaitFor(() => finished);
-                return node.GetChildren(false).ToArray();
+                Assert.True(finished, "the scan did not finish");
+                return job(addin, node.GetChildren(false).ToArray());
             }
         }
 
         private static string Address(clsTopologyNode node) => node.IdList.GetItem(enumSemanticId.IdAddress)?.Value;
-
-        // The topology scan of PnioComm's node: PnioComm scans its channel, and the file's gateway, which the project
-        // doesn't hold, is a new device.
-        [Fact]
-        public void TopologyScan_OfPnioComm_FindsTheFilesGatewayAsANewDevice()
-        {
-            Run(new string[0], null, null, null, (mainWindow, pniocomm) =>
-            {
-                clsTopologyNode found = TopologyScan(null, pniocomm).Single(c => Address(c)?.StartsWith("gateway-2;127.0.84.3;") == true);
-                Assert.Equal(enumIssueType.NoDevice, Assert.IsType<clsIssueDeviceMatch>(Assert.Single(found.IssueList)).IssueType);
-            });
-        }
 
         // The topology scan of the file's gateway (PnpbDtm, from PnioComm's channel, where the project tree offers the
         // scan): the gateway scans its PA segments through PnioComm's channel and finds the file's two stations on its
@@ -205,7 +197,7 @@ namespace QuaneVel.Tests
         {
             Run(new[] { "PnpbDtm.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
             {
-                clsTopologyNode[] found = TopologyScan(gateway.Parents[0], gateway);
+                clsTopologyNode[] found = TopologyScan(gateway.Parents[0], gateway, false, (addin, children) => children);
                 Assert.True(found.Length == 2, string.Join(" | ", found.Select(c => c.IdList.GetXml())));
                 Assert.Equal("0F8B", found.Single(c => Address(c) == "7;XV-007").IdList.GetItem("IdTypeID")?.Value);
             });
@@ -213,28 +205,26 @@ namespace QuaneVel.Tests
 
         /// <summary>
         /// Advanced Scan's apply (the DTM of entry chosen for a found node, as the scan's views apply it) of the device
-        /// that the scan of scanned (from start) found at an address where the predicate holds: the applied node.
+        /// that the scan of scanned (from start) found at an address where the predicate holds, which the project
+        /// doesn't hold (a new device): the applied node.
         /// </summary>
         private static IQuaneVelProjectNode Apply(IQuaneVelProjectNode start, IQuaneVelProjectNode scanned, Func<string, bool> address, string entry)
         {
-            var addin = modGlobalVariables.PWPO.AddinCollection.OfType<clsPWBaseAddin>().Single(a => string.Equals(a.Id, "{626ae439-775d-46e1-ac37-260aed5e0561}", StringComparison.OrdinalIgnoreCase));
-            using (var engine = new clsScanEngine(addin, start, true, true, QuaneVelEnumProjectViewSort.TopologyIndependent))
+            return TopologyScan(start, scanned, true, (addin, children) =>
             {
-                bool finished = false;
-                engine.OnScanFinished += source => finished = true;
-                Assert.Equal(1, engine.StartScan(engine.GetNode(scanned), true, null));
-                ProjectTests.WaitFor(() => finished);
-                clsTopologyNode found = engine.GetNode(scanned).GetChildren(false).Single(c => address(Address(c) ?? ""));
+                clsTopologyNode found = children.Single(c => address(Address(c) ?? ""));
+                var issue = Assert.IsType<clsIssueDeviceMatch>(Assert.Single(found.IssueList));
+                Assert.Equal(enumIssueType.NoDevice, issue.IssueType);
                 var match = new clsCatalogueMatch(modGlobalVariables.SOLRIREL.Catalogue.Collection.Single(c => c.Name == entry), 0, enumSupportLevel.Untested);
-                var apply = new clsActionExchangeNodeWithScanResult(addin, found, match, ((clsIssueDeviceMatch)found.IssueList.Single()).SemanticIdList);
+                var apply = new clsActionExchangeNodeWithScanResult(addin, found, match, issue.SemanticIdList);
                 Assert.True(apply.RunAction(), apply.Exception?.ToString());
                 return found.ProjectNode;
-            }
+            });
         }
 
-        // Advanced Scan's apply of the file's gateway that PnioComm's scan found: PnpbDtm goes under PnioComm's channel,
-        // which gives it the name of station and IP address the scan read, and its node is named by its DTM's tag (the
-        // name of station).
+        // Advanced Scan's apply of the file's gateway that PnioComm's scan found as a new device: PnpbDtm goes under
+        // PnioComm's channel, which gives it the name of station and IP address the scan read, and its node is named by
+        // its DTM's tag (the name of station).
         [Fact]
         public void TopologyScan_AppliesTheFoundGateway_WithItsNameOfStationAndAddress()
         {

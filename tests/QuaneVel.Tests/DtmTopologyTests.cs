@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -13,11 +12,6 @@ namespace QuaneVel.Tests
     /// </summary>
     public class DtmTopologyTests
     {
-        private static IEnumerable<Control> Controls(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
-        }
-
         private static string Value(object target, string property)
         {
             return target.GetType().GetProperty(property).GetValue(target).ToString();
@@ -37,11 +31,11 @@ namespace QuaneVel.Tests
                 string licence = null, session = null, scan = null;
                 Assert.True(MainWindowTests.OpenWindow(MainWindowTests.Item(functions.DropDownItems, "Topology Scan").PerformClick, window =>
                 {
-                    ProjectTests.WaitFor(() => Controls(window).Any(c => c.GetType().Name == "TopologyGui"));
-                    Control screen = Controls(window).First(c => c.GetType().Name == "TopologyGui");
+                    ProjectTests.WaitFor(() => MainWindowTests.Controls(window).Any(c => c.GetType().Name == "TopologyGui"));
+                    Control screen = MainWindowTests.Controls(window).First(c => c.GetType().Name == "TopologyGui");
                     object manager = screen.GetType().BaseType.GetField("guiManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
                     ProjectTests.WaitFor(() => (licence = Value(manager, "LicenseState")) == "NotLicensed");
-                    Control wizard = Controls(screen).First(c => c.GetType().Name == "Wizard");
+                    Control wizard = MainWindowTests.Controls(screen).First(c => c.GetType().Name == "Wizard");
                     wizard.GetType().GetMethod("PerformNext").Invoke(wizard, null);
                     object page = wizard.GetType().GetProperty("SelectedPage").GetValue(wizard);
                     ProjectTests.WaitFor(() => (scan = page.GetType().Name + " " + Value(page, "CommandResult")) != "ProgressWizardPage None", 10);

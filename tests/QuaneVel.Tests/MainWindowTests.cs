@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -43,6 +44,12 @@ namespace QuaneVel.Tests
         internal static ToolStripItem Item(ToolStripItemCollection items, string text)
         {
             return items.Cast<ToolStripItem>().First(i => i.Text == text);
+        }
+
+        /// <summary>The controls in parent, at every depth.</summary>
+        internal static IEnumerable<Control> Controls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => Controls(c).Prepend(c));
         }
 
         // The update list's "Reload list" refreshes inside the frame's progress window, which the
