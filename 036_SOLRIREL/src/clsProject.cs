@@ -96,13 +96,14 @@ namespace SOLRIREL
 
         /// <summary>
         /// A project saved (under its name or a new one) is unchanged, its plant too, and carries
-        /// the file's name; a safety copy ("~$" before the file name) changes neither.
+        /// the file's name; a safety copy ("~$" before the file name) or a template (.TP6, .TP5)
+        /// changes neither.
         /// </summary>
         private void Database_AfterSave(object sender, QuaneVelEventActionProjectArgs e)
         {
             string file = e.Name ?? "";
             file = file.Substring(Math.Max(file.LastIndexOf('\\'), file.LastIndexOf('/')) + 1);
-            if (e.Success && file != "" && !file.StartsWith("~$"))
+            if (e.Success && file != "" && !file.StartsWith("~$") && !clsFile.IsTemplateExtension(clsFile.GetExtension(file)))
             {
                 ProjectName = e.Name;
                 SetChangeFlag(false);

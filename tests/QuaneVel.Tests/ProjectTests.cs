@@ -54,6 +54,28 @@ namespace QuaneVel.Tests
             menu.Items.Cast<ToolStripItem>().First(i => i.Text == "Add plant node").PerformClick();
         }
 
+        /// <summary>
+        /// Runs click on this (GUI) thread while a timer answers the save dialog that it opens
+        /// (Mono's: its file name box and Save button) with file.
+        /// </summary>
+        internal static void SaveAs(Action click, string file)
+        {
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Save As");
+                    if (dialog != null)
+                    {
+                        dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                        dialog.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                    }
+                };
+                timer.Start();
+                click();
+            }
+        }
+
         [Fact]
         public void NewProject_PlantNodeFromMenu_Save_StartAgainWithProject_BringsTheNodeBack()
         {
@@ -103,6 +125,37 @@ namespace QuaneVel.Tests
                         Assert.True(Installation.CloseMessageBoxes(() => mainWindow.SaveProject(file)));
                         // a question would be answered with Cancel, which keeps the project
                         Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject()), "new: " + string.Join(" | ", Installation.Messages));
+                    });
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+            });
+        }
+
+        // Save as template writes a template, not the project: the project keeps its name and its
+        // changes, and New project still asks to save them.
+        [Fact]
+        public void SaveAsTemplate_ThenNewProject_AsksToSaveTheProject()
+        {
+            Installation.RunSta(() =>
+            {
+                string file = Path.Combine(Path.GetTempPath(), "QuaneVel.Tests." + Guid.NewGuid().ToString("N") + ".TP6");
+                try
+                {
+                    Run("", (application, mainWindow) =>
+                    {
+                        Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
+                        AddPlantNodeFromMenu(mainWindow, null);
+                        WaitFor(() => application.SOLRIREL.Plant.Collection.Count == 1);
+                        ToolStripItemCollection items = ((ToolStripMenuItem)MainWindowTests.Item(mainWindow.MainMenuStrip.Items, "File")).DropDownItems;
+                        SaveAs(MainWindowTests.Item(items, "Save as template...").PerformClick, file);
+                        Assert.True(File.Exists(file));
+                        Assert.Equal("", application.SOLRIREL.Project.Name);
+                        Installation.Messages.Clear();
+                        Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
+                        Assert.Contains("The project has been changed. Save the changes?", Installation.Messages);
                     });
                 }
                 finally
