@@ -59,18 +59,25 @@ namespace SOLRIREL
         /// </summary>
         internal bool RemoveAllNodes()
         {
-            List<IQuaneVelPlantNode> nodes;
-            lock (m_Nodes)
+            foreach (IQuaneVelPlantNode node in Collection)
             {
-                nodes = new List<IQuaneVelPlantNode>(m_Nodes);
-                m_Nodes.Clear();
-            }
-            foreach (IQuaneVelPlantNode node in nodes)
-            {
-                RemovePlantNodeEvent?.Invoke(this, new QuaneVelEventActionPlantNodeArgs(clsGuid.GetGuid(), true, null, node));
+                RemoveNode(clsGuid.GetGuid(), node);
             }
             SetChangeFlag(false);
             return true;
+        }
+
+        /// <summary>
+        /// Takes the node out of the plant and its item out of the project database.
+        /// </summary>
+        private void RemoveNode(string invokeid, IQuaneVelPlantNode node)
+        {
+            lock (m_Nodes)
+            {
+                m_Nodes.Remove(node);
+            }
+            clsProject.RemovePersistentObject(node);
+            RemovePlantNodeEvent?.Invoke(this, new QuaneVelEventActionPlantNodeArgs(invokeid, true, null, node));
         }
 
         private void CollectNodes(IQuaneVelPlantNode node, List<IQuaneVelPlantNode> nodes)
@@ -172,22 +179,9 @@ namespace SOLRIREL
                 List<IQuaneVelPlantNode> nodes = new List<IQuaneVelPlantNode>();
                 CollectNodes(node, nodes);
                 (node.Parent as clsPlantNode)?.RemoveChild(node);
-                IQuaneVelDatabase database = modGlobalVariables.SOLRIREL.Database;
                 for (int i = nodes.Count - 1; i >= 0; i--)
                 {
-                    lock (m_Nodes)
-                    {
-                        m_Nodes.Remove(nodes[i]);
-                    }
-                    if (database != null)
-                    {
-                        IAsyncResult ar = database.BeginRemovePersistentObject(nodes[i], null, null);
-                        if (ar != null)
-                        {
-                            database.EndRemovePersistentObject(ar);
-                        }
-                    }
-                    RemovePlantNodeEvent?.Invoke(this, new QuaneVelEventActionPlantNodeArgs(invokeid, true, null, nodes[i]));
+                    RemoveNode(invokeid, nodes[i]);
                 }
                 SetChangeFlag(true);
                 return true;

@@ -202,7 +202,8 @@ namespace SOLRIREL
         }
 
         /// <summary>
-        /// Takes a node that its device object has deleted (or that is given up) out of the project.
+        /// Takes a node that its device object has deleted (or that is given up) out of the project
+        /// and its item out of the project database.
         /// </summary>
         internal void NodeDestroyed(IQuaneVelProjectNode node)
         {
@@ -213,8 +214,25 @@ namespace SOLRIREL
             }
             if (removed)
             {
+                RemovePersistentObject(node);
                 RemoveProjectNodeEvent?.Invoke(this, new QuaneVelEventActionProjectNodeArgs(clsGuid.GetGuid(), true, null, node));
                 SetChangeFlag(true);
+            }
+        }
+
+        /// <summary>
+        /// Takes the item of a node that leaves the project or plant out of the project database.
+        /// </summary>
+        internal static void RemovePersistentObject(IQuaneVelDescriptor node)
+        {
+            IQuaneVelDatabase database = modGlobalVariables.SOLRIREL.Database;
+            if (database != null)
+            {
+                IAsyncResult ar = database.BeginRemovePersistentObject(node, null, null);
+                if (ar != null)
+                {
+                    database.EndRemovePersistentObject(ar);
+                }
             }
         }
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using PWID.Enumerations;
+using PWID.EventArgs;
 using PWID.Interfaces;
 using Xunit;
 
@@ -157,6 +158,52 @@ namespace QuaneVel.Tests
                         Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
                         Assert.Contains("The project has been changed. Save the changes?", Installation.Messages);
                     });
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+            });
+        }
+
+        // New project takes the nodes of the project before it out of the project database: the
+        // save of the new project finds none of them gone.
+        [Fact]
+        public void DevicesAndPlantNodes_NewProject_PlantNode_Save_FindsNoOldNodes()
+        {
+            Installation.RunSta(() =>
+            {
+                Devices.Register("PnioComm.Dtm");
+                string file = Path.Combine(Path.GetTempPath(), "QuaneVel.Tests." + Guid.NewGuid().ToString("N") + ".PW6");
+                try
+                {
+                    Run("", (application, mainWindow) =>
+                    {
+                        IQuaneVelKernel kernel = application.SOLRIREL;
+                        Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
+                        Assert.NotNull(Devices.Add(mainWindow, null, "PNIO CommDTM"));
+                        AddPlantNodeFromMenu(mainWindow, null);
+                        WaitFor(() => kernel.Plant.Collection.Count == 1);
+                        AddPlantNodeFromMenu(mainWindow, kernel.Plant.Collection.Single());
+                        WaitFor(() => kernel.Plant.Collection.Count == 2);
+                        Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
+                        AddPlantNodeFromMenu(mainWindow, null);
+                        WaitFor(() => kernel.Plant.Collection.Count == 1);
+                        // a listener, as the Trace-Monitor's, lets the kernel's log take the frame's errors
+                        EventHandler<QuaneVelEventLogDescriptorArgs> monitor = (s, e) => { };
+                        kernel.Log.LogEvent += monitor;
+                        try
+                        {
+                            Assert.True(Installation.CloseMessageBoxes(() => mainWindow.SaveProject(file)), "save: " + string.Join(" | ", Installation.Messages));
+                            // an entry of the test's own, after those of the save
+                            kernel.Log.EndAdd(kernel.Log.BeginAdd(IxmeLix5.clsGuid.GetGuid(), null, null, QuaneVelEnumLogTyp.QUANEVEL_LOGTYP_INFORMATION, "saved", null, null));
+                            Assert.Empty(kernel.Log.Collection.Select(l => l.Description).Where(d => d.Contains("no longer available")));
+                        }
+                        finally
+                        {
+                            kernel.Log.LogEvent -= monitor;
+                        }
+                    }, answer: DialogResult.Yes);
                 }
                 finally
                 {
