@@ -7,7 +7,9 @@ namespace QuaneVel.Tests
 {
     /// <summary>
     /// A device's functions, screens and print through the main window as the program creates it
-    /// (main window, kernel, PWDO, container stand-in, DTM), with a PnioComm device at the top.
+    /// (main window, kernel, PWDO, container stand-in, DTM), with a PnioComm device at the top; the
+    /// start answers the catalogue question with Yes (a catalogue stored by an earlier start without
+    /// PnioComm would keep it out).
     /// </summary>
     public class DeviceFunctionTests
     {
@@ -23,7 +25,7 @@ namespace QuaneVel.Tests
                     ContextMenuStrip menu = new ContextMenuStrip();
                     mainWindow.FillNodeMenu(menu.Items, node);
                     job(mainWindow, node, menu);
-                });
+                }, answer: DialogResult.Yes);
             });
         }
 
