@@ -169,10 +169,10 @@ namespace QuaneVel.Tests
         /// <summary>
         /// The topology scan add-in's scan of a node (the engine of its Advanced Scan, with the program's add-in, opened
         /// from the project tree at start: null, the whole project, or a node whose children are devices; the node
-        /// selected in its scan tree and started, alone or with its children): job with the add-in and the devices found
-        /// below the node, once the engine tells that the scan finished.
+        /// selected in its scan tree and started, alone or with its children): job with the add-in and the scanned node
+        /// (the devices found below it), once the engine tells that the scan finished.
         /// </summary>
-        private static T TopologyScan<T>(IQuaneVelProjectNode start, IQuaneVelProjectNode scanned, bool singleNode, Func<clsPWBaseAddin, clsTopologyNode[], T> job)
+        private static T TopologyScan<T>(IQuaneVelProjectNode start, IQuaneVelProjectNode scanned, bool singleNode, Func<clsPWBaseAddin, clsTopologyNode, T> job)
         {
             var addin = modGlobalVariables.PWPO.AddinCollection.OfType<clsPWBaseAddin>().Single(a => string.Equals(a.Id, "{626ae439-775d-46e1-ac37-260aed5e0561}", StringComparison.OrdinalIgnoreCase));
             using (var engine = new clsScanEngine(addin, start, true, true, QuaneVelEnumProjectViewSort.TopologyIndependent))
@@ -183,7 +183,7 @@ namespace QuaneVel.Tests
                 Assert.Equal(1, engine.StartScan(node, singleNode, null));
                 ProjectTests.WaitFor(() => finished);
                 Assert.True(finished, "the scan did not finish");
-                return job(addin, node.GetChildren(false).ToArray());
+                return job(addin, node);
             }
         }
 
@@ -197,8 +197,9 @@ namespace QuaneVel.Tests
         {
             Run(new[] { "PnpbDtm.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
             {
-                clsTopologyNode[] found = TopologyScan(gateway.Parents[0], gateway, false, (addin, children) => children);
-                Assert.True(found.Length == 2, string.Join(" | ", found.Select(c => c.IdList.GetXml())));
+                clsTopologyNode scannedNode = TopologyScan(gateway.Parents[0], gateway, false, (addin, node) => node);
+                clsTopologyNode[] found = scannedNode.GetChildren(false).ToArray();
+                Assert.True(found.Length == 2, scannedNode.ScanState + ": " + string.Join(" | ", scannedNode.ErrorLogList.Select(l => l.ErrorText)) + "; " + string.Join(" | ", found.Select(c => c.IdList.GetXml())));
                 Assert.Equal("0F8B", found.Single(c => Address(c) == "7;XV-007").IdList.GetItem("IdTypeID")?.Value);
             });
         }
@@ -210,9 +211,9 @@ namespace QuaneVel.Tests
         /// </summary>
         private static IQuaneVelProjectNode Apply(IQuaneVelProjectNode start, IQuaneVelProjectNode scanned, Func<string, bool> address, string entry)
         {
-            return TopologyScan(start, scanned, true, (addin, children) =>
+            return TopologyScan(start, scanned, true, (addin, node) =>
             {
-                clsTopologyNode found = children.Single(c => address(Address(c) ?? ""));
+                clsTopologyNode found = node.GetChildren(false).Single(c => address(Address(c) ?? ""));
                 var issue = Assert.IsType<clsIssueDeviceMatch>(Assert.Single(found.IssueList));
                 Assert.Equal(enumIssueType.NoDevice, issue.IssueType);
                 var match = new clsCatalogueMatch(modGlobalVariables.SOLRIREL.Catalogue.Collection.Single(c => c.Name == entry), 0, enumSupportLevel.Untested);
