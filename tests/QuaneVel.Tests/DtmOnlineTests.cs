@@ -170,7 +170,8 @@ namespace QuaneVel.Tests
         /// The topology scan add-in's scan of a node (the engine of its Advanced Scan, with the program's add-in, opened
         /// from the project tree at start: null, the whole project, or a node whose children are devices; the node
         /// selected in its scan tree and started, alone or with its children): job with the add-in and the scanned node
-        /// (the devices found below it), once the engine tells that the scan finished.
+        /// (the devices found below it; the engine's disposal after the job takes them from it), once the engine tells
+        /// that the scan finished.
         /// </summary>
         private static T TopologyScan<T>(IQuaneVelProjectNode start, IQuaneVelProjectNode scanned, bool singleNode, Func<clsPWBaseAddin, clsTopologyNode, T> job)
         {
@@ -197,10 +198,13 @@ namespace QuaneVel.Tests
         {
             Run(new[] { "PnpbDtm.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
             {
-                clsTopologyNode scannedNode = TopologyScan(gateway.Parents[0], gateway, false, (addin, node) => node);
-                clsTopologyNode[] found = scannedNode.GetChildren(false).ToArray();
-                Assert.True(found.Length == 2, scannedNode.ScanState + ": " + string.Join(" | ", scannedNode.ErrorLogList.Select(l => l.ErrorText)) + "; " + string.Join(" | ", found.Select(c => c.IdList.GetXml())));
-                Assert.Equal("0F8B", found.Single(c => Address(c) == "7;XV-007").IdList.GetItem("IdTypeID")?.Value);
+                TopologyScan(gateway.Parents[0], gateway, false, (addin, scannedNode) =>
+                {
+                    clsTopologyNode[] found = scannedNode.GetChildren(false).ToArray();
+                    Assert.True(found.Length == 2, scannedNode.ScanState + ": " + string.Join(" | ", scannedNode.ErrorLogList.Select(l => l.ErrorText)) + "; " + string.Join(" | ", found.Select(c => c.IdList.GetXml())));
+                    Assert.Equal("0F8B", found.Single(c => Address(c) == "7;XV-007").IdList.GetItem("IdTypeID")?.Value);
+                    return found;
+                });
             });
         }
 

@@ -1099,7 +1099,9 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
                 context.BreakAfterYield = true;
             }
             if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
-            _stateChangeMutex.ReleaseMutex();
+            // A client's port closed during the wait disposes the state machine (its wrapper disposes
+            // the master): then there is no mutex left to release.
+            _stateChangeMutex?.ReleaseMutex();
             context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
