@@ -34,12 +34,7 @@ namespace QuaneVel.Tests
                 Installation.CloseMessageBoxes(() =>
                 {
                     menu.Items.Cast<ToolStripItem>().First(i => i.Text == entry).PerformClick();
-                    DateTime end = DateTime.Now.AddSeconds(60);
-                    while (done == null && DateTime.Now < end)
-                    {
-                        Application.DoEvents();
-                        System.Threading.Thread.Sleep(20);
-                    }
+                    ProjectTests.WaitFor(() => done != null);
                     return true;
                 }, DialogResult.Yes);
             }
