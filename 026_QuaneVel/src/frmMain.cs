@@ -113,6 +113,16 @@ namespace QuaneVel
             kernel.Plant.AddPlantNodeEvent += (s, e) => RefreshViews();
             kernel.Plant.RemovePlantNodeEvent += (s, e) => RefreshViews();
             kernel.Plant.ChangedEvent += (s, e) => RefreshViews();
+            // A device's error (one of a project node in the kernel's error list) shows in a message
+            // box while the program parameter ShowDTMErrorMessages is on (the topology scan turns it
+            // off for its scan).
+            modGlobalVariables.SOLRIRELError.AddEvent += (s, e) =>
+            {
+                if (e.Error.Source is IQuaneVelProjectNode node && (bool)modGlobalVariables.ProgramParameterShowDTMErrorMessages.Value)
+                {
+                    modGlobalVariables.PWPO.BeginShowMessageBox(clsGuid.GetGuid(), node, node.Tagname + ": " + e.Error.Description, PWVersion.CPRODUCT, QuaneVelEnumMessageTypes.eErrorMessage, null, null);
+                }
+            };
             m_SaveItems.ForEach(i => i.Enabled = CanChange);
             tvPlant.LabelEdit = CanChange;
             RefreshViews();
@@ -180,11 +190,23 @@ namespace QuaneVel
         private TreeNode CreateProjectTreeNode(IQuaneVelProjectNode node)
         {
             TreeNode tn = new TreeNode(node.Tagname) { Tag = node, Name = node.Id };
+            node.TagnameEvent -= ProjectNode_TagnameEvent;
+            node.TagnameEvent += ProjectNode_TagnameEvent;
             foreach (IQuaneVelProjectNode child in node.Children)
             {
                 tn.Nodes.Add(CreateProjectTreeNode(child));
             }
             return tn;
+        }
+
+        /// <summary>
+        /// The node's own name change (a tag read by an upload, the topology scan's apply) renames
+        /// its tree node.
+        /// </summary>
+        private void ProjectNode_TagnameEvent(object sender, QuaneVelEventBaseArgs e)
+        {
+            IQuaneVelProjectNode node = (IQuaneVelProjectNode)sender;
+            modGlobalVariables.PWPO.BeginInvoke(new Action(() => Array.ForEach(tvProject.Nodes.Find(node.Id, true), tn => tn.Text = node.Tagname)));
         }
 
         private TreeNode CreatePlantTreeNode(IQuaneVelPlantNode node)
