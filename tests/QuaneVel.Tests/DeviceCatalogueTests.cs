@@ -68,7 +68,7 @@ namespace QuaneVel.Tests
                 {
                     Assert.True(Installation.CloseMessageBoxes(() => mainWindow.NewProject(), DialogResult.No));
                     IQuaneVelProjectNode pniocomm = Devices.Add(mainWindow, null, "PNIO CommDTM");
-                    Assert.NotNull(Devices.Add(mainWindow, pniocomm.Children[0], "HD2-GTR-4PA.PN"));
+                    Assert.NotNull(Devices.Add(mainWindow, Devices.Channel(pniocomm), "HD2-GTR-4PA.PN"));
                     Installation.Messages.Clear();
                     Assert.Null(Devices.Add(mainWindow, null, "HD2-GTR-4PA.PN"));
                     Assert.NotEmpty(Installation.Messages);

@@ -56,7 +56,7 @@ namespace QuaneVel.Tests
         {
             DtmOnlineTests.Run(new[] { "PnpbDtm.Dtm", "RalveZo.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
             {
-                IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], "D0-TI-Ex8.PA");
+                IQuaneVelProjectNode node = Devices.Add(mainWindow, Devices.Channel(gateway), "D0-TI-Ex8.PA");
                 Assert.Contains(FailedUpload(mainWindow, node), m => m.Contains("Unable to open connection"));
 
                 IQuaneVelProgramParameter parameter = modGlobalVariables.PWPO;
@@ -67,24 +67,6 @@ namespace QuaneVel.Tests
                 ProjectTests.WaitFor(() => set.IsCompleted);
                 Assert.True(parameter.EndSetParameter(set));
                 Assert.Empty(FailedUpload(mainWindow, node));
-            });
-        }
-
-        // Zenlavex's interface unit under the gateway's segment, at the file's station: the tag its upload reads
-        // (IU-ON-LINE) names its node, and the project tree shows it at once.
-        [Fact]
-        public void UploadReadingANewTag_RenamesTheNodeInTheTree()
-        {
-            DtmOnlineTests.Run(new[] { "PnpbDtm.Dtm", "Zenlavex.Hosts.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
-            {
-                IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], "HD2-GTR-4PA");
-                DeviceOnlineTests.Parameters(node, p => ((XmlElement)p.SelectSingleNode("//*[@busAddress]")).SetAttribute("busAddress", "12"));
-                Func<string> shown = () => mainWindow.ProjectTree.Nodes.Find(node.Id, true).Single().Text;
-                Assert.Equal("HD2-GTR-4PA", shown());
-                Assert.True(DeviceOnlineTests.RunFromMenu(mainWindow, node, "Upload", true).Success);
-                ProjectTests.WaitFor(() => shown() == "IU-ON-LINE");
-                Assert.Equal("IU-ON-LINE", node.Tagname);
-                Assert.Equal("IU-ON-LINE", shown());
             });
         }
     }

@@ -57,6 +57,13 @@ namespace QuaneVel.Tests
             return project.Collection.FirstOrDefault(n => !before.Contains(n));
         }
 
+        /// <summary>The node's first channel, once the device's DTM has given the node its channels.</summary>
+        internal static IQuaneVelProjectNode Channel(IQuaneVelProjectNode node)
+        {
+            ProjectTests.WaitFor(() => node.Children.Count > 0);
+            return node.Children[0];
+        }
+
         /// <summary>The project node with the tag name tag, or null.</summary>
         internal static IQuaneVelProjectNode Node(string tag)
         {

@@ -47,7 +47,7 @@ namespace QuaneVel.Tests
                         IQuaneVelProjectNode node = Devices.Add(mainWindow, null, "PNIO CommDTM");
                         if (entry != null)
                         {
-                            node = Devices.Add(mainWindow, node.Children[0], entry);
+                            node = Devices.Add(mainWindow, Devices.Channel(node), entry);
                             if (nameOfStation != null)
                             {
                                 DeviceOnlineTests.Parameters(node, p => Set(p, "//*[local-name()='Network']", "nameOfStation", nameOfStation, "dynIpAddress", "0", "ipAddress", ip));
@@ -82,7 +82,7 @@ namespace QuaneVel.Tests
         {
             Run(new[] { "PnpbDtm.Dtm", dtm }, "HD2-GTR-4PA.PN", nameOfStation, ip, (mainWindow, gateway) =>
             {
-                IQuaneVelProjectNode node = Devices.Add(mainWindow, gateway.Children[0], entry);
+                IQuaneVelProjectNode node = Devices.Add(mainWindow, Devices.Channel(gateway), entry);
                 job(mainWindow, node, DeviceOnlineTests.Parameters(node, p => Set(p, "//*[@busAddress]", "busAddress", busAddress)));
             }, deviceFile);
         }
@@ -246,14 +246,19 @@ namespace QuaneVel.Tests
         }
 
         // Zenlavex's interface unit (DP) under a segment channel of the file's gateway: Upload from its node's menu
-        // reads the station's tag through PnioComm's channel and the gateway, Download writes a changed one into it.
+        // reads the station's tag through PnioComm's channel and the gateway (the node and its name in the project tree
+        // take it at once), Download writes a changed one into it.
         [Fact]
         public void Zenlavex_UnderAGatewaysSegment_UploadsTheStationsTag_AndDownloadsAChangedOne()
         {
             RunUnderGateway("Zenlavex.Hosts.Dtm", "HD2-GTR-4PA", "12", (mainWindow, node, dtm) =>
             {
+                Func<string> shown = () => mainWindow.ProjectTree.Nodes.Find(node.Id, true).Single().Text;
+                Assert.Equal("HD2-GTR-4PA", shown());
                 Succeeds(mainWindow, node, "Upload");
                 Assert.Contains("IU-ON-LINE", dtm.GetParameters("FDT"));
+                ProjectTests.WaitFor(() => shown() == "IU-ON-LINE");
+                Assert.Equal("IU-ON-LINE", shown());
                 DeviceOnlineTests.Parameters(node, p => ((XmlElement)p.SelectSingleNode("//*[local-name()='DtmDevice']")).SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", "IU-CHANGED"));
                 Succeeds(mainWindow, node, "Download");
                 Assert.Equal("IU-CHANGED", Encoding.ASCII.GetString(((ObtanorDevice)FieldbusSegments.Obtanor.FindStation(12)).GetRecord(1, 66)).Trim());

@@ -110,16 +110,20 @@ namespace QuaneVel.Tests
             }
         }
 
+        // how many CloseMessageBoxes run inside each other on the GUI thread: the innermost answers
+        private static int s_Nested;
+
         /// <summary>
         /// Runs action on this (GUI) thread while a timer answers every message box it opens.
         /// </summary>
         internal static T CloseMessageBoxes<T>(Func<T> action, DialogResult answer = DialogResult.Cancel)
         {
+            int level = ++s_Nested;
             using (Timer timer = new Timer { Interval = 200 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form form in new List<Form>(EnumerateForms()))
+                    foreach (Form form in level == s_Nested ? new List<Form>(EnumerateForms()) : new List<Form>())
                     {
                         if (form.GetType().FullName.Contains("MessageBox"))
                         {
@@ -134,7 +138,14 @@ namespace QuaneVel.Tests
                     }
                 };
                 timer.Start();
-                return action();
+                try
+                {
+                    return action();
+                }
+                finally
+                {
+                    s_Nested--;
+                }
             }
         }
 

@@ -38,12 +38,23 @@ namespace QuaneVel.Tests
             clsQuaneVelApplication application = new clsQuaneVelApplication(mainWindow);
             try
             {
-                Assert.Equal(enumPWExitCode.OK, Installation.CloseMessageBoxes(() => MainModule.Start(application, mainWindow, new clsCmdLine("QuaneVel.exe /SANDBOX=" + Guid.NewGuid().ToString("B") + " " + commandline)), answer));
-                job(application, mainWindow);
+                // a message box that the start or the job leaves behind (e.g. a device's error) is answered, not waited on
+                Installation.CloseMessageBoxes(() =>
+                {
+                    try
+                    {
+                        Assert.Equal(enumPWExitCode.OK, Installation.CloseMessageBoxes(() => MainModule.Start(application, mainWindow, new clsCmdLine("QuaneVel.exe /SANDBOX=" + Guid.NewGuid().ToString("B") + " " + commandline)), answer));
+                        job(application, mainWindow);
+                    }
+                    finally
+                    {
+                        application.Shutdown();
+                    }
+                    return true;
+                });
             }
             finally
             {
-                application.Shutdown();
                 mainWindow.Dispose();
             }
         }
@@ -53,6 +64,8 @@ namespace QuaneVel.Tests
             ContextMenuStrip menu = new ContextMenuStrip();
             mainWindow.FillPlantMenu(menu.Items, parent);
             menu.Items.Cast<ToolStripItem>().First(i => i.Text == "Add plant node").PerformClick();
+            // the kernel marks the plant changed last, after the node is in its collection
+            WaitFor(() => modGlobalVariables.SOLRIREL.Plant.Changed);
         }
 
         /// <summary>
