@@ -43,7 +43,10 @@ namespace QuaneVel.Tests
                 {
                     try
                     {
-                        Assert.Equal(enumPWExitCode.OK, Installation.CloseMessageBoxes(() => MainModule.Start(application, mainWindow, new clsCmdLine("QuaneVel.exe /SANDBOX=" + Guid.NewGuid().ToString("B") + " " + commandline)), answer));
+                        using (new WELMELOR.Tests.PackageFolderTurn())
+                        {
+                            Assert.Equal(enumPWExitCode.OK, Installation.CloseMessageBoxes(() => MainModule.Start(application, mainWindow, new clsCmdLine("QuaneVel.exe /SANDBOX=" + Guid.NewGuid().ToString("B") + " " + commandline)), answer));
+                        }
                         job(application, mainWindow);
                     }
                     finally

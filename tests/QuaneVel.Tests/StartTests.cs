@@ -22,7 +22,10 @@ namespace QuaneVel.Tests
             clsQuaneVelApplication app = new clsQuaneVelApplication(window);
             application = app;
             mainWindow = window;
-            return Installation.CloseMessageBoxes(() => MainModule.Start(app, window, new clsCmdLine("QuaneVel.exe /SANDBOX=" + Guid.NewGuid().ToString("B") + " " + commandline)));
+            using (new WELMELOR.Tests.PackageFolderTurn())
+            {
+                return Installation.CloseMessageBoxes(() => MainModule.Start(app, window, new clsCmdLine("QuaneVel.exe /SANDBOX=" + Guid.NewGuid().ToString("B") + " " + commandline)));
+            }
         }
 
         [Fact]

@@ -21,15 +21,11 @@ namespace WELMELOR.Tests
         private readonly string m_Id = "WelmelorTest" + Guid.NewGuid().ToString("N").Substring(0, 8);
         private readonly List<string> m_Remove = new List<string>();
         // The package folder is the machine's, beside the folders that a run of its own can have: test runs side by
-        // side take turns with it (a lock on a file of their own; Mono's file locks hold between processes).
-        private readonly FileStream m_Turn = new FileStream(Path.Combine(Path.GetTempPath(), "WELMELOR.Tests.FDT3Package.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+        // side take turns with it.
+        private readonly PackageFolderTurn m_Turn = new PackageFolderTurn();
 
         public Fdt3InstallTests()
         {
-            while (!TakeTurn())
-            {
-                System.Threading.Thread.Sleep(100);
-            }
             // The tool and what it needs lie where PWDO looks for it: the build puts them there (WELMELOR.Tests.csproj).
             if (!Directory.Exists(PackagePath))
             {
@@ -47,19 +43,6 @@ namespace WELMELOR.Tests
                 if (File.Exists(path)) File.Delete(path);
             }
             m_Turn.Dispose();
-        }
-
-        private bool TakeTurn()
-        {
-            try
-            {
-                m_Turn.Lock(0, 1);
-                return true;
-            }
-            catch (IOException)
-            {
-                return false;
-            }
         }
 
         // A NuGet-format package whose one file lib/net48/<id>.dll holds "<id> <version>".
