@@ -32,7 +32,8 @@ namespace QuaneVel.Tests
             Installation.Messages.Clear();
             try
             {
-                Assert.False(DeviceOnlineTests.RunFromMenu(mainWindow, node, "Upload", true).Success);
+                QuaneVelEventActionProjectNodeArgs done = DeviceOnlineTests.RunFromMenu(mainWindow, node, "Upload", true);
+                Assert.True(done != null && !done.Success, done == null ? "no end" : "succeeded");
                 Installation.CloseMessageBoxes(() =>
                 {
                     ProjectTests.WaitFor(both);
