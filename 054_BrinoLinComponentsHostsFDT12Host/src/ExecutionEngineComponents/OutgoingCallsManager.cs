@@ -23,6 +23,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 
 		// flag for running asynchronous notifications
 		private bool	_asyncNotificationRunning;
+		private readonly object _asyncNotificationLock = new object ();
 
 		/// <summary>
 		/// These pool queues and semaphores are static, so every manager instance in the AppDomain
@@ -269,20 +270,29 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 			if (_running)	// skip invocation if we are not running anymore due to CR1197
 			{
 				// Only one asynchronous GUI notification runs at a time; a second is re-queued and
-				// picked up by the trigger after the first ends.
-				if (_asyncNotificationRunning && call.CallContainer.CallMode == CallModes.Asynchronous)
+				// picked up by the trigger after the first ends. The check with its re-queue and the
+				// end of the running notification are one step each (a provider without GUI thread
+				// runs these calls on pool threads side by side): a call re-queued just after the
+				// trigger had emptied the queue would wait for good.
+				lock (_asyncNotificationLock)
 				{
-					this.Append (call);
-					return;
+					if (_asyncNotificationRunning && call.CallContainer.CallMode == CallModes.Asynchronous)
+					{
+						this.Append (call);
+						return;
+					}
+					else if (call.CallContainer.CallMode == CallModes.Asynchronous)
+						_asyncNotificationRunning = true;
 				}
-				else if (call.CallContainer.CallMode == CallModes.Asynchronous)
-					_asyncNotificationRunning = true;
 
 				call.AsynchronousCallback (call);
 
 				if (call.CallContainer.CallMode == CallModes.Asynchronous)
 				{
-					_asyncNotificationRunning = false;
+					lock (_asyncNotificationLock)
+					{
+						_asyncNotificationRunning = false;
+					}
 					// Re-triggers so calls re-queued while the notification ran get executed.
 					this.TriggerGuiThread ();
 				}
