@@ -37,6 +37,8 @@ namespace WELMELOR.Tests
         public readonly TestDataItem PersistentData = new TestDataItem("PWDO", null);
         public readonly List<string> Errors = new List<string>();
         public readonly List<string> Messages = new List<string>();
+        // Every start of the device object reads the machine's FDT 3 package folder.
+        private readonly PackageFolderTurn m_Turn = new PackageFolderTurn();
 
         static PwdoEnvironment()
         {
@@ -217,6 +219,7 @@ namespace WELMELOR.Tests
 
         public void Dispose()
         {
+            m_Turn.Dispose();
             Registry.LocalMachine.DeleteSubKeyTree(RegistryRoot, false);
             try
             {
