@@ -110,6 +110,18 @@ namespace QuaneVel.Tests
             }
         }
 
+        /// <summary>
+        /// The program's start (MainModule.Start) with commandline, in a sandbox of its own, taking its turn with the
+        /// machine's FDT 3 package folder, while a timer answers its message boxes with answer.
+        /// </summary>
+        internal static enumPWExitCode Start(clsQuaneVelApplication application, frmMain mainWindow, string commandline, DialogResult answer = DialogResult.Cancel)
+        {
+            using (new WELMELOR.Tests.PackageFolderTurn())
+            {
+                return CloseMessageBoxes(() => MainModule.Start(application, mainWindow, new clsCmdLine("QuaneVel.exe /SANDBOX=" + Guid.NewGuid().ToString("B") + " " + commandline)), answer);
+            }
+        }
+
         // how many CloseMessageBoxes run inside each other on the GUI thread: the innermost answers
         private static int s_Nested;
 
@@ -123,7 +135,11 @@ namespace QuaneVel.Tests
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form form in level == s_Nested ? new List<Form>(EnumerateForms()) : new List<Form>())
+                    if (level != s_Nested)
+                    {
+                        return;
+                    }
+                    foreach (Form form in new List<Form>(EnumerateForms()))
                     {
                         if (form.GetType().FullName.Contains("MessageBox"))
                         {

@@ -43,10 +43,7 @@ namespace QuaneVel.Tests
                 {
                     try
                     {
-                        using (new WELMELOR.Tests.PackageFolderTurn())
-                        {
-                            Assert.Equal(enumPWExitCode.OK, Installation.CloseMessageBoxes(() => MainModule.Start(application, mainWindow, new clsCmdLine("QuaneVel.exe /SANDBOX=" + Guid.NewGuid().ToString("B") + " " + commandline)), answer));
-                        }
+                        Assert.Equal(enumPWExitCode.OK, Installation.Start(application, mainWindow, commandline, answer));
                         job(application, mainWindow);
                     }
                     finally

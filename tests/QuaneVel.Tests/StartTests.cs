@@ -22,10 +22,7 @@ namespace QuaneVel.Tests
             clsQuaneVelApplication app = new clsQuaneVelApplication(window);
             application = app;
             mainWindow = window;
-            using (new WELMELOR.Tests.PackageFolderTurn())
-            {
-                return Installation.CloseMessageBoxes(() => MainModule.Start(app, window, new clsCmdLine("QuaneVel.exe /SANDBOX=" + Guid.NewGuid().ToString("B") + " " + commandline)));
-            }
+            return Installation.Start(app, window, commandline);
         }
 
         [Fact]
