@@ -202,8 +202,8 @@ namespace SOLRIREL
         }
 
         /// <summary>
-        /// Takes a node that its device object has deleted (or that is given up) out of the project
-        /// and its item out of the project database.
+        /// Takes a node that its device object has deleted (or that is given up) out of the project,
+        /// out of its parents' children and its item out of the project database.
         /// </summary>
         internal void NodeDestroyed(IQuaneVelProjectNode node)
         {
@@ -214,6 +214,11 @@ namespace SOLRIREL
             }
             if (removed)
             {
+                foreach (IQuaneVelProjectNode parent in node.Parents)
+                {
+                    IQuaneVelProjectNodeInt parentint = parent as IQuaneVelProjectNodeInt;
+                    parentint?.EndOnRemoveChild(parentint.BeginOnRemoveChild(node, null, null));
+                }
                 RemovePersistentObject(node);
                 RemoveProjectNodeEvent?.Invoke(this, new QuaneVelEventActionProjectNodeArgs(clsGuid.GetGuid(), true, null, node));
                 SetChangeFlag(true);

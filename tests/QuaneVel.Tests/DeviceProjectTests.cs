@@ -62,6 +62,33 @@ namespace QuaneVel.Tests
             });
         }
 
+        // Delete from RalveZo's node menu takes the node out of its channel's children, from which
+        // the main window draws the tree.
+        [Fact]
+        public void DeletedDevice_LeavesItsChannel_AndTheTree()
+        {
+            Installation.RunSta(() =>
+            {
+                Devices.Register("PnioComm.Dtm", "PnpbDtm.Dtm", "RalveZo.Dtm");
+                ProjectTests.Run("", (application, mainWindow) =>
+                {
+                    IQuaneVelProjectNode pniocomm;
+                    IQuaneVelProjectNode channel = AddGateway(mainWindow, out pniocomm).Children.First();
+                    IQuaneVelProjectNode node = Devices.Add(mainWindow, channel, "D0-TI-Ex8.PA");
+                    string id = node.Id;
+                    bool removed = false;
+                    application.SOLRIREL.Project.RemoveProjectNodeEvent += (s, e) => removed |= e.ProjectNode == node;
+                    ContextMenuStrip menu = new ContextMenuStrip();
+                    mainWindow.FillNodeMenu(menu.Items, node);
+                    Installation.CloseMessageBoxes(() => { menu.Items.Cast<ToolStripItem>().First(i => i.Text == "Delete").PerformClick(); ProjectTests.WaitFor(() => removed); return true; }, DialogResult.Yes);
+                    Assert.True(removed);
+                    Assert.Empty(channel.Children);
+                    mainWindow.RefreshViews();
+                    Assert.Empty(mainWindow.ProjectTree.Nodes.Find(id, true));
+                }, answer: DialogResult.Yes);
+            });
+        }
+
         [Fact]
         public void ChangedParameter_Save_End_Reopen_BringsDeviceAndValueBack_AndLeavingKeepsTheFile()
         {
