@@ -245,6 +245,32 @@ namespace QuaneVel.Tests
             });
         }
 
+        // Advanced Scan after the gateway's apply: the whole project's scan of PnioComm finds the gateway configured below
+        // PnioComm's channel (no new device); a scan from the gateway's first segment (the channel's row) scans through the
+        // gateway's DTM that segment alone, and its apply puts the Caltevia found there under it; the second segment, where
+        // the file has no station, finds none.
+        [Fact]
+        public void TopologyScan_OfAGatewaysSegments_AfterTheGatewaysApply()
+        {
+            Run(new[] { "PnpbDtm.Dtm", "Caltevia.Dtm" }, null, null, null, (mainWindow, pniocomm) =>
+            {
+                IQuaneVelProjectNode gateway = Apply(null, pniocomm, a => a.StartsWith("gateway-2;127.0.84.3;"), "HD2-GTR-4PA.PN");
+                TopologyScan(null, pniocomm, true, (addin, node) =>
+                {
+                    clsTopologyNode configured = node.GetChildren(false).Single(c => c.DeviceAddress.StartsWith("gateway-2;"));
+                    Assert.True(configured.ProjectNode == gateway && configured.ScanState == enumTopologyNodeScanState.Finished, configured.DeviceName + " " + configured.ScanState);
+                    return configured;
+                });
+                IQuaneVelProjectNode segment = Devices.Channel(gateway);
+                Assert.Same(segment, Apply(segment, segment, a => a.StartsWith("7;"), "D0-CALTEVIA-Ex12.PA").Parents.Single());
+                TopologyScan(gateway.Children[1], gateway.Children[1], true, (addin, node) =>
+                {
+                    Assert.True(node.ScanState == enumTopologyNodeScanState.Finished && node.GetChildren(false).Count == 0, node.ScanState + ": " + string.Join(" | ", node.ErrorLogList.Select(l => l.ErrorText)));
+                    return node;
+                });
+            });
+        }
+
         // Zenlavex's interface unit (DP) under a segment channel of the file's gateway: Upload from its node's menu
         // reads the station's tag through PnioComm's channel and the gateway (the node and its name in the project tree
         // take it at once), Download writes a changed one into it.

@@ -237,8 +237,10 @@ namespace PWBaseAddin.TopologyScan.Classes
 		{
 			foreach (IQuaneVelProjectNode projectnode in QuaneVelHelperProjectViewSort.GetSortedList(m_SortOrder, projectnodes))
 			{
+				// A channel is not a node of the scan: the devices below it are its device's.
 				if (projectnode.NodeTyp != QuaneVelEnumProjectNodeTyp.Device)
 				{
+					AddProjectNodes(parent, new List<IQuaneVelProjectNode>(projectnode.Children));
 					continue;
 				}
 				var children = new List<IQuaneVelProjectNode>(projectnode.Children);
@@ -411,7 +413,9 @@ namespace PWBaseAddin.TopologyScan.Classes
 				return;
 			}
 
-			IQuaneVelProjectNode projectnode = node.ProjectNode;
+			// A channel (the scan's root when it starts from a channel) has no DTM of its own: its device's DTM scans that channel alone.
+			IQuaneVelProjectNode channel = node.ProjectNode.NodeTyp == QuaneVelEnumProjectNodeTyp.Device ? null : node.ProjectNode;
+			IQuaneVelProjectNode projectnode = channel == null ? node.ProjectNode : channel.Parents[0];
 			object dtm = projectnode.EndGetObjectPointer(projectnode.BeginGetObjectPointer(clsGuid.GetGuid(false), null, null));
 			if (dtm == null)
 			{
@@ -420,6 +424,7 @@ namespace PWBaseAddin.TopologyScan.Classes
 				return;
 			}
 			List<Jigfdt.Fdt100.IFdtChannelScan> channels = new clsComDtm(dtm).GetScanChannels();
+			channels.RemoveAll(c => channel != null && (c as Jigfdt.Fdt100.IFdtChannel)?.GetChannelPath() != channel.DeviceName);
 			if (channels.Count == 0)
 			{
 				node.AddIssue(new clsIssueScanNotSupported(node, GetString(enumLanguageId.ScanNotSupported), GetString(enumLanguageId.ScanNotSupportedReason)));
