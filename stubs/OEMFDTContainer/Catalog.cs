@@ -5,7 +5,8 @@
 // Names, vendors, versions, device types and their bus categories are the DTM's own information
 // (IDtmInformation.GetInformation). The catalogue is kept with its entries' custom attributes in the
 // frame database's catalogue file and read from there; a query rebuilds it from the installed DTMs when
-// none is stored or the installed DTMs differ from those the stored one was made from.
+// none is stored or, while the frame's catalogue scan runs, the installed DTMs differ from those the
+// stored one was made from.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -170,8 +171,9 @@ namespace OEMFDTContainer.Runtime
 
         public IDtmTypeEntry[] DTMTypeQuery(string vendor, string name)
         {
-            // nothing stored (no signature) or other DTMs installed
-            if (DTMInstallationChanged)
+            // nothing stored, or other DTMs installed while the frame's catalogue scan runs (the kernel's marker beside
+            // the catalogue file); a start that refused the scan keeps the stored one, whose device types have PWDO's CATID
+            if (DTMInstallationChanged && (m_Entries == null || File != null && System.IO.File.Exists(Path.Combine(Path.GetDirectoryName(File), "QUANEVELCATALOGUESCANACTIVE.TXT"))))
             {
                 string signature;
                 IDeviceTypeInfoEntry[] stored = (m_Entries ?? new IDtmTypeEntry[0]).SelectMany(d => d.DeviceTypes).ToArray();

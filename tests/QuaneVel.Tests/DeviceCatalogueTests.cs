@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using PWID.Interfaces;
 using Xunit;
@@ -7,8 +9,8 @@ namespace QuaneVel.Tests
 {
     /// <summary>
     /// The device catalogue of the frame as the kernel, PWDO and the container stand-in make it
-    /// from the registered DTMs; each start answers the catalogue question (update after a new
-    /// installation) with Yes, as a user who wants the new DTMs does.
+    /// from the registered DTMs; a start answers the catalogue question (update after a new
+    /// installation) with Yes, as a user who wants the new DTMs does, unless a test says otherwise.
     /// </summary>
     public class DeviceCatalogueTests
     {
@@ -42,16 +44,23 @@ namespace QuaneVel.Tests
         }
 
         // The next start builds the catalogue from the stored one (item 1 of issue 39: it ended
-        // with "Value cannot be null"), and one after a DTM was registered offers its update.
+        // with "Value cannot be null"), also when the update of a DTM registered since is refused
+        // (item 1 of issue 55: the same), and the start after offers that update again.
         [Fact]
         public void NextStart_UsesTheStoredCatalogue_AndANewlyRegisteredDtmIsAdded()
         {
             Installation.RunSta(() =>
             {
                 Devices.Register("PnioComm.Dtm");
+                // RalveZo is new to the stored catalogue, whichever test of the run registered it before
+                RegAsm.Registration.Unregister(Assembly.LoadFrom(Path.Combine(Installation.RepoRoot, "bin", "RalveZo.Dtm.dll")));
                 ProjectTests.Run("", (application, mainWindow) => { }, answer: DialogResult.Yes);
-                ProjectTests.Run("", (application, mainWindow) => Assert.NotNull(Entry(application, "PNIO CommDTM")));
                 Devices.Register("RalveZo.Dtm");
+                ProjectTests.Run("", (application, mainWindow) =>
+                {
+                    Assert.NotNull(Entry(application, "PNIO CommDTM"));
+                    Assert.Null(Entry(application, "D0-TI-Ex8.PA"));
+                }, answer: DialogResult.No);
                 ProjectTests.Run("", (application, mainWindow) => Assert.NotNull(Entry(application, "D0-TI-Ex8.PA")), answer: DialogResult.Yes);
             });
         }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using PWID.Interfaces;
 using PWID.Intern.Interfaces;
@@ -44,6 +45,8 @@ namespace WELMELOR.Tests
 
                     PwdoEnvironment.RegisterFdt12Dtm(second, "Test.SecondDtm", "Second DTM");
                     Assert.True(device.CatalogueUpdateRequired);
+                    // the kernel's catalogue scan, which marks itself beside the container's catalogue
+                    File.WriteAllText(env.SettingsFolder + "QUANEVELCATALOGUESCANACTIVE.TXT", "");
                     Assert.Equal(new[] { "First DTM", "Second DTM" }, PwdoEnvironment.ScanCatalogue(device).Select(n => n.Name).OrderBy(n => n));
                 }
                 finally
