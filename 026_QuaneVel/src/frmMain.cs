@@ -735,6 +735,7 @@ namespace QuaneVel
             public frmProgressDialog(clsProgressWindowResources resources, IAsyncResult result, Func<bool> cancelaction)
             {
                 m_Result = result;
+                resources = resources ?? new clsProgressWindowResources();
                 Button cancel = null;
                 if (cancelaction != null)
                 {

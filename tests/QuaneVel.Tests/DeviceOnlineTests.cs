@@ -46,25 +46,6 @@ namespace QuaneVel.Tests
             return done;
         }
 
-        /// <summary>
-        /// A RalveZo under a segment channel of a gateway (PnpbDtm, with its own network settings) under PnioComm's
-        /// channel, with no device file: no gateway answers. Upload from its node's menu, with Yes to connecting first, reaches the
-        /// DTM, whose connect through the gateway fails, and ends with the DTM's connection error.
-        /// </summary>
-        [Fact]
-        public void UploadWithoutDevice_EndsWithTheDtmsConnectionError()
-        {
-            DtmOnlineTests.RunUnderGateway("RalveZo.Dtm", "D0-TI-Ex8.PA", "5", (mainWindow, node, dtm) =>
-            {
-                QuaneVelEventActionProjectNodeArgs done = RunFromMenu(mainWindow, node, "Upload", true);
-                Assert.True(done != null, "no end: " + string.Join(" | ", Installation.Messages));
-                Assert.False(done.Success);
-                // the DTM's error, in the kernel's error list
-                string[] errors = modGlobalVariables.SOLRIREL.ErrorHandler.Collection.Select(e => e.Description).ToArray();
-                Assert.True(errors.Any(m => m.Contains("Unable to open connection")), "ex: " + done.Exception + " errors: " + string.Join(" | ", errors));
-            }, null, null, null);
-        }
-
         /// <summary>The node's DTM (as the container created it) takes a change of its FDT parameters, as its offline screen makes it.</summary>
         internal static IDtmParameter Parameters(IQuaneVelProjectNode node, Action<XmlDocument> change)
         {

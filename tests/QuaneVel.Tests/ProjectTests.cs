@@ -211,6 +211,8 @@ namespace QuaneVel.Tests
                             // an entry of the test's own, after those of the save
                             kernel.Log.EndAdd(kernel.Log.BeginAdd(IxmeLix5.clsGuid.GetGuid(), null, null, QuaneVelEnumLogTyp.QUANEVEL_LOGTYP_INFORMATION, "saved", null, null));
                             Assert.Empty(kernel.Log.Collection.Select(l => l.Description).Where(d => d.Contains("no longer available")));
+                            // the save's own entry (its trace), so the log took the save's entries
+                            Assert.Contains(kernel.Log.Collection, l => l.Description.Contains("+clsSaveProject->DoSaveProject"));
                         }
                         finally
                         {
