@@ -521,7 +521,7 @@ namespace PWBaseAddin.TopologyScan.Classes
 					notplugged.Remove(configured);
 					configured.IdList = idlist;
 					IQuaneVelCatalogueNode catnode = configured.ProjectNode.CatalogueObject;
-					bool same = !DoHardwareIdent || matches.Count == 0 || matches.Exists(m => m.MatchValue >= 100 && catnode != null && m.CatalogueNode.Id == catnode.Id);
+					bool same = !DoHardwareIdent || !matches.Exists(m => m.MatchValue > 0) || matches.Exists(m => m.MatchValue >= 100 && catnode != null && m.CatalogueNode.Id == catnode.Id);
 					if (same)
 					{
 						configured.ScanState = enumTopologyNodeScanState.Finished;
