@@ -29,8 +29,8 @@ namespace QuaneVel.Tests
     public class DtmOnlineTests
     {
         /// <summary>
-        /// Starts the program with PnioComm and the DTMs registered and the device file (by default the tests' own; null:
-        /// none), adds PNIO CommDTM at the top of a new project and entry under its channel (none: PNIO CommDTM's node),
+        /// Starts the program with PnioComm and the DTMs registered and the device file (by default the tests' own), adds
+        /// PNIO CommDTM at the top of a new project and entry under its channel (none: PNIO CommDTM's node),
         /// and gives the new node's DTM the Profinet station's name and address (none: it keeps its own).
         /// </summary>
         internal static void Run(string[] dtms, string entry, string nameOfStation, string ip, Action<frmMain, IQuaneVelProjectNode> job, string deviceFile = "DtmDevices.xml")
@@ -38,7 +38,7 @@ namespace QuaneVel.Tests
             Installation.RunSta(() =>
             {
                 Devices.Register(dtms.Prepend("PnioComm.Dtm").ToArray());
-                Environment.SetEnvironmentVariable(FieldbusSegments.DeviceFileSetting, deviceFile == null ? null : Path.Combine(Path.GetDirectoryName(typeof(DtmOnlineTests).Assembly.Location), deviceFile));
+                Environment.SetEnvironmentVariable(FieldbusSegments.DeviceFileSetting, Path.Combine(Path.GetDirectoryName(typeof(DtmOnlineTests).Assembly.Location), deviceFile));
                 try
                 {
                     ProjectTests.Run("", (application, mainWindow) =>
