@@ -489,8 +489,9 @@ namespace QuaneVel
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);
-            // The UI kernel's PrepareUIKernelUnload listeners (add-ins, open windows) may veto the close.
-            if (!e.Cancel && modGlobalVariables.PWPO != null && !((IQuaneVelUIKernelInt)modGlobalVariables.PWPO).PrepareUnload())
+            // The UI kernel's PrepareUIKernelUnload listeners (add-ins, open windows) may veto the close; then the
+            // kernel unloads the project as New project does, asking to save a change (Cancel keeps the frame open).
+            if (!e.Cancel && modGlobalVariables.PWPO != null && (!((IQuaneVelUIKernelInt)modGlobalVariables.PWPO).PrepareUnload() || !NewProject()))
             {
                 e.Cancel = true;
             }

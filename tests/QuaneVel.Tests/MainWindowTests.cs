@@ -169,6 +169,24 @@ namespace QuaneVel.Tests
             });
         }
 
+        // File > Exit after a change asks to save it, as New project does; Cancel keeps the frame open.
+        [Fact]
+        public void ExitAfterAChange_Asks_AndCancelKeepsTheFrame()
+        {
+            Installation.RunSta(() =>
+            {
+                ProjectTests.Run("", (application, mainWindow) =>
+                {
+                    ProjectTests.AddPlantNodeFromMenu(mainWindow, null);
+                    mainWindow.Show();
+                    Installation.Messages.Clear();
+                    Installation.CloseMessageBoxes(() => { Item(((ToolStripMenuItem)Item(mainWindow.MainMenuStrip.Items, "File")).DropDownItems, "Exit").PerformClick(); return true; });
+                    Assert.Contains("The project has been changed. Save the changes?", Installation.Messages);
+                    Assert.True(mainWindow.Visible);
+                });
+            });
+        }
+
         // A plant node is named by editing its caption in the plant tree ("Rename").
         [Fact]
         public void PlantNodeRename_SetsItsCaption()
