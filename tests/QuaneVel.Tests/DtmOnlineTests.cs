@@ -253,12 +253,13 @@ namespace QuaneVel.Tests
         public void TopologyScan_OfAGatewaysSegments_AfterTheGatewaysApply()
         {
             // the add-in's option that lists every catalogue entry (at 0 %) for a found device, read at the add-in's start
-            const string addin = @"SOFTWARE\QuaneVel\QuaneVel 6.0\PWADDIN";
             Installation.Ensure();
-            IxmeLix5.clsRegistry.SetRegValue(Microsoft.Win32.Registry.LocalMachine, addin, "{626AE439-775D-46E1-AC37-260AED5E0561}", "ShowAllDevices", "YES");
+            Action<string> showAllDevices = value => IxmeLix5.clsRegistry.SetRegValue(Microsoft.Win32.Registry.LocalMachine,
+                Installation.CREGISTRYPATH + "PWADDIN", "{626AE439-775D-46E1-AC37-260AED5E0561}", "ShowAllDevices", value);
+            showAllDevices("YES");
             Run(new[] { "PnpbDtm.Dtm", "Caltevia.Dtm" }, null, null, null, (mainWindow, pniocomm) =>
             {
-                IxmeLix5.clsRegistry.SetRegValue(Microsoft.Win32.Registry.LocalMachine, addin, "{626AE439-775D-46E1-AC37-260AED5E0561}", "ShowAllDevices", "NO");
+                showAllDevices("NO");
                 IQuaneVelProjectNode gateway = Apply(null, pniocomm, a => a.StartsWith("gateway-2;127.0.84.3;"), "HD2-GTR-4PA.PN");
                 TopologyScan(null, pniocomm, true, (addin, node) =>
                 {

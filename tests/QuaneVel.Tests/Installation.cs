@@ -23,7 +23,7 @@ namespace QuaneVel.Tests
     {
         // The program's key with its trailing backslash, as the kernel joins it with "PWUA": Mono's
         // registry keeps a key's values apart for each spelling of its path.
-        private const string CREGISTRYPATH = @"SOFTWARE\QuaneVel\QuaneVel 6.0\";
+        internal const string CREGISTRYPATH = @"SOFTWARE\QuaneVel\QuaneVel 6.0\";
         private static bool s_Done;
         private static object s_ShippedPwuaPath;
         private static object s_ShippedPwuaObject;
