@@ -163,6 +163,9 @@ namespace QuaneVel
             {
                 return;
             }
+            // Mono's tree keeps its selected node after Clear(): the selection goes to the new tree
+            // node of the same project node while that node is still in the project, else none.
+            string selectedId = tvProject.SelectedNode?.Name;
             tvProject.BeginUpdate();
             tvProject.Nodes.Clear();
             foreach (IQuaneVelProjectNode node in kernel.Project.Collection)
@@ -173,6 +176,7 @@ namespace QuaneVel
                 }
             }
             tvProject.ExpandAll();
+            tvProject.SelectedNode = selectedId == null ? null : tvProject.Nodes.Find(selectedId, true).FirstOrDefault();
             tvProject.EndUpdate();
             tvPlant.BeginUpdate();
             tvPlant.Nodes.Clear();

@@ -63,7 +63,8 @@ namespace QuaneVel.Tests
         }
 
         // Delete from RalveZo's node menu takes the node out of its channel's children, from which
-        // the main window draws the tree.
+        // the main window draws the tree; the Device menu then acts on no node (the tree's selection
+        // follows a redrawn node while it is in the project).
         [Fact]
         public void DeletedDevice_LeavesItsChannel_AndTheTree()
         {
@@ -76,6 +77,11 @@ namespace QuaneVel.Tests
                     IQuaneVelProjectNode channel = AddGateway(mainWindow, out pniocomm).Children.First();
                     IQuaneVelProjectNode node = Devices.Add(mainWindow, channel, "D0-TI-Ex8.PA");
                     string id = node.Id;
+                    ToolStripMenuItem device = mainWindow.MainMenuStrip.Items.OfType<ToolStripMenuItem>().First(i => i.Text == "Device");
+                    Func<string[]> deviceMenu = () => { mainWindow.RefreshViews(); device.ShowDropDown(); device.HideDropDown(); return device.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).ToArray(); };
+                    mainWindow.RefreshViews();
+                    mainWindow.ProjectTree.SelectedNode = mainWindow.ProjectTree.Nodes.Find(id, true).Single();
+                    Assert.Contains("Delete", deviceMenu());
                     bool removed = false;
                     application.SOLRIREL.Project.RemoveProjectNodeEvent += (s, e) => removed |= e.ProjectNode == node;
                     ContextMenuStrip menu = new ContextMenuStrip();
@@ -83,7 +89,7 @@ namespace QuaneVel.Tests
                     Installation.CloseMessageBoxes(() => { menu.Items.Cast<ToolStripItem>().First(i => i.Text == "Delete").PerformClick(); ProjectTests.WaitFor(() => removed); return true; }, DialogResult.Yes);
                     Assert.True(removed);
                     Assert.Empty(channel.Children);
-                    mainWindow.RefreshViews();
+                    Assert.Equal(new[] { "Add device..." }, deviceMenu());
                     Assert.Empty(mainWindow.ProjectTree.Nodes.Find(id, true));
                 }, answer: DialogResult.Yes);
             });
