@@ -4,7 +4,8 @@
 // device stand-ins on their loopback addresses and put on the DCP stand-in's segment. Form (numbers decimal or 0x hex;
 // a record's data as hex bytes, padded with zeros to its length if it has one, or as ASCII text, padded with blanks):
 //   <Devices>
-//     <ObtanorStation busAddress="5" segment="1" identNumber="0x0E89">   (segment, identNumber: a gateway's live list shows it)
+//     <ObtanorStation busAddress="5" segment="1" identNumber="0x0E89">   (segment, identNumber: a gateway's live list shows it;
+//                                                                         only that segment's slot of a gateway reaches it)
 //       <Record slot="0" index="18" text="TT-101" length="32" />
 //       <Record slot="1-8" index="21" hex="08" />                      (the same record in slots 1 to 8)
 //       <Record slot="0" index="16" length="20" />                     (20 zero bytes)
@@ -64,17 +65,20 @@ namespace ObtanorDeviceStandIn
         /// A Profinet-to-PA gateway's acyclic access to its PA stations (the file's Obtanor stations), as PnpbDtm's bridge
         /// uses it in a segment's slot: a read request written to index 8 (source, service, slot number 1, the station's
         /// address, slot and index, the answer's maximum length) is answered at index 7 with the station's record; a
-        /// write written to index 7 (the same header, the data's length, the data) goes to the station. A station that
-        /// doesn't answer gives resource unavailable (0xC3) at index 7, a station's own error its error code.
+        /// write written to index 7 (the same header, the data's length, the data) goes to the station. A slot reaches the
+        /// stations that the file places on its segment; a station that isn't there or doesn't answer gives resource
+        /// unavailable (0xC3) at index 7, a station's own error its error code.
         /// </summary>
-        private static void ForwardToPaStation(ObtanorSegment segment, DeviceStandIn gateway, PnioMessage request)
+        private static void ForwardToPaStation(XmlDocument file, ObtanorSegment segment, DeviceStandIn gateway, PnioMessage request)
         {
             byte[] d = request.Data;
             if (request.Slot == 0 || (request.Index != 8 && request.Index != 7) || d == null || d.Length < 8)
             {
                 return;
             }
-            IObtanorDpv1Station station = segment.FindStation(d[4]);
+            bool onSegment = file.SelectNodes("/Devices/ObtanorStation[@segment]").Cast<XmlElement>()
+                .Any(e => Number(e, "segment") == request.Slot && Number(e, "busAddress") == d[4]);
+            IObtanorDpv1Station station = onSegment ? segment.FindStation(d[4]) : null;
             byte[] data = null;
             byte[] error = new byte[] { ObtanorDevice.ErrorDecodeDpv1, 0xC3, 0 };
             bool done = station != null && (request.Index == 8
@@ -177,7 +181,7 @@ namespace ObtanorDeviceStandIn
                 };
                 if (paStations != null)
                 {
-                    device.RecordWritten = (gateway, request) => ForwardToPaStation(paStations, gateway, request);
+                    device.RecordWritten = (gateway, request) => ForwardToPaStation(file, paStations, gateway, request);
                 }
                 foreach (XmlElement record in element.SelectNodes("Record"))
                 {

@@ -49,7 +49,8 @@ namespace QuaneVel.Tests
             return Installation.Messages.Where(m => m.StartsWith(node.Tagname + ": ")).ToList();
         }
 
-        // RalveZo under the gateway's segment, at a bus address where the file has no station: its failed upload shows
+        // RalveZo under the gateway's first segment, at the bus address of the file's station on its second segment (the
+        // gateway reaches a segment's stations alone): its failed upload shows
         // the DTM's error in a message box; with ShowDTMErrorMessages off (as Advanced Scan sets it through the UI
         // kernel's program parameters for its scan) the next failed upload shows none.
         [Fact]
@@ -58,6 +59,7 @@ namespace QuaneVel.Tests
             DtmOnlineTests.Run(new[] { "PnpbDtm.Dtm", "RalveZo.Dtm" }, "HD2-GTR-4PA.PN", "gateway-2", "127.0.84.3", (mainWindow, gateway) =>
             {
                 IQuaneVelProjectNode node = Devices.Add(mainWindow, Devices.Channel(gateway), "D0-TI-Ex8.PA");
+                DeviceOnlineTests.Parameters(node, p => ((XmlElement)p.SelectSingleNode("//*[@busAddress]")).SetAttribute("busAddress", "6"));
                 Assert.Contains(FailedUpload(mainWindow, node), m => m.Contains("Unable to open connection"));
 
                 IQuaneVelProgramParameter parameter = modGlobalVariables.PWPO;

@@ -192,7 +192,8 @@ namespace QuaneVel.Tests
 
         // The topology scan of the file's gateway (PnpbDtm, from PnioComm's channel, where the project tree offers the
         // scan): the gateway scans its PA segments through PnioComm's channel and finds the file's two stations on its
-        // first segment, the Caltevia with its address and tag (as "address;tag") and its ident number.
+        // first segment and the one on its second, the Caltevia with its address and tag (as "address;tag") and its ident
+        // number.
         [Fact]
         public void TopologyScan_OfTheGateway_FindsTheFilesPaStation()
         {
@@ -201,7 +202,7 @@ namespace QuaneVel.Tests
                 TopologyScan(gateway.Parents[0], gateway, false, (addin, scannedNode) =>
                 {
                     clsTopologyNode[] found = scannedNode.GetChildren(false).ToArray();
-                    Assert.True(found.Length == 2, scannedNode.ScanState + ": " + string.Join(" | ", scannedNode.ErrorLogList.Select(l => l.ErrorText)) + "; " + string.Join(" | ", found.Select(c => c.IdList.GetXml())));
+                    Assert.True(found.Length == 3, scannedNode.ScanState + ": " + string.Join(" | ", scannedNode.ErrorLogList.Select(l => l.ErrorText)) + "; " + string.Join(" | ", found.Select(c => c.IdList.GetXml())));
                     Assert.Equal("0F8B", found.Single(c => Address(c) == "7;XV-007").IdList.GetItem("IdTypeID")?.Value);
                     return found;
                 });
@@ -247,8 +248,9 @@ namespace QuaneVel.Tests
 
         // Advanced Scan after the gateway's apply: the whole project's scan of PnioComm finds the gateway configured below
         // PnioComm's channel (no new device); a scan from the gateway's first segment (the channel's row) scans through the
-        // gateway's DTM that segment alone, and its apply puts the Caltevia found there under it; the second segment, where
-        // the file has no station, finds none.
+        // gateway's DTM that segment alone, and its apply puts the Caltevia found there under it; a scan from the gateway's
+        // row finds the RalveZo of the second segment, and its apply puts it under that segment, whose own scan then finds
+        // no other device.
         [Fact]
         public void TopologyScan_OfAGatewaysSegments_AfterTheGatewaysApply()
         {
@@ -257,7 +259,7 @@ namespace QuaneVel.Tests
             Action<string> showAllDevices = value => IxmeLix5.clsRegistry.SetRegValue(Microsoft.Win32.Registry.LocalMachine,
                 Installation.CREGISTRYPATH + "PWADDIN", "{626AE439-775D-46E1-AC37-260AED5E0561}", "ShowAllDevices", value);
             showAllDevices("YES");
-            Run(new[] { "PnpbDtm.Dtm", "Caltevia.Dtm" }, null, null, null, (mainWindow, pniocomm) =>
+            Run(new[] { "PnpbDtm.Dtm", "Caltevia.Dtm", "RalveZo.Dtm" }, null, null, null, (mainWindow, pniocomm) =>
             {
                 showAllDevices("NO");
                 IQuaneVelProjectNode gateway = Apply(null, pniocomm, a => a.StartsWith("gateway-2;127.0.84.3;"), "HD2-GTR-4PA.PN");
@@ -269,9 +271,10 @@ namespace QuaneVel.Tests
                 });
                 IQuaneVelProjectNode segment = Devices.Channel(gateway);
                 Assert.Same(segment, Apply(segment, segment, a => a.StartsWith("7;"), "D0-CALTEVIA-Ex12.PA").Parents.Single());
+                Assert.Same(gateway.Children[1], Apply(gateway, gateway, a => a.StartsWith("6;"), "D0-TI-Ex8.PA").Parents.Single());
                 TopologyScan(gateway.Children[1], gateway.Children[1], true, (addin, node) =>
                 {
-                    Assert.True(node.ScanState == enumTopologyNodeScanState.Finished && node.GetChildren(false).Count == 0, node.ScanState + ": " + string.Join(" | ", node.ErrorLogList.Select(l => l.ErrorText)));
+                    Assert.True(node.ScanState == enumTopologyNodeScanState.Finished && node.GetChildren(false).Single().ScanState == enumTopologyNodeScanState.Finished, node.ScanState + ": " + string.Join(" | ", node.ErrorLogList.Select(l => l.ErrorText)));
                     return node;
                 });
             });

@@ -33,7 +33,7 @@ namespace PWBaseAddin.TopologyScan.Classes.Actions
 		protected override bool DoAction()
 		{
 			IQuaneVelProject project = Addin.UIKernel.QuaneVelKernel.Project;
-			IQuaneVelProjectNode parent = clsActionScanHelper.GetChannel(ParentNode, CatalogueNode);
+			IQuaneVelProjectNode parent = clsActionScanHelper.GetChannel(TopologyNode, ParentNode, CatalogueNode);
 			string id = project.EndAddProjectNodeFromCatalogue(project.BeginAddProjectNodeFromCatalogue("", parent != null ? parent.Id : "", CatalogueNode.Id, m_TriggerSetDeviceAddress, m_Verbose, null, null));
 			if (string.IsNullOrEmpty(id))
 			{

@@ -6,7 +6,8 @@ namespace PWBaseAddin.TopologyScan.Classes.Actions
 	/// <summary>
 	/// Puts the DTM of a chosen catalogue match in the place of a topology node's device: a configured device is
 	/// exchanged in the project (IQuaneVelProject.ExchangeProjectNode), a found device without DTM gets one below
-	/// its parent's channel; the new node takes the address and tag the scan read and becomes the topology node's project node.
+	/// the channel whose scan found it; the new node takes the address and tag the scan read and becomes the
+	/// topology node's project node.
 	/// </summary>
 	public class clsActionExchangeNodeWithScanResult : clsBaseAction
 	{
@@ -28,7 +29,7 @@ namespace PWBaseAddin.TopologyScan.Classes.Actions
 		protected override bool DoAction()
 		{
 			IQuaneVelProject project = Addin.UIKernel.QuaneVelKernel.Project;
-			IQuaneVelProjectNode parent = clsActionScanHelper.GetChannel(TopologyNode.ParentDevice != null ? TopologyNode.ParentDevice.ProjectNode : null, CatalogueMatch.CatalogueNode);
+			IQuaneVelProjectNode parent = clsActionScanHelper.GetChannel(TopologyNode, TopologyNode.ParentDevice != null ? TopologyNode.ParentDevice.ProjectNode : null, CatalogueMatch.CatalogueNode);
 			string id;
 			if (TopologyNode.ProjectNode != null)
 			{

@@ -38,11 +38,12 @@ namespace PWBaseAddin.TopologyScan.Classes.Actions
 
 		/// <summary>
 		/// Where a DTM for a found device goes below the parent project node: PWDO adds a device below a channel, so
-		/// the parent's channel that carries a protocol the catalogue node requires (else the parent).
+		/// the channel whose scan found the device, else the parent's channel that carries a protocol the catalogue
+		/// node requires (else the parent).
 		/// </summary>
-		public static IQuaneVelProjectNode GetChannel(IQuaneVelProjectNode parent, IQuaneVelCatalogueNode cataloguenode)
+		public static IQuaneVelProjectNode GetChannel(clsTopologyNode node, IQuaneVelProjectNode parent, IQuaneVelCatalogueNode cataloguenode)
 		{
-			return parent?.Children.FirstOrDefault(c => c.CatalogueObject != null && c.CatalogueObject.SupportedProtocols.Any(p => cataloguenode.RequiredProtocols.Any(r => r.Id == p.Id))) ?? parent;
+			return node?.Channel ?? parent?.Children.FirstOrDefault(c => c.CatalogueObject != null && c.CatalogueObject.SupportedProtocols.Any(p => cataloguenode.RequiredProtocols.Any(r => r.Id == p.Id))) ?? parent;
 		}
 
 		/// <summary>Starts the action and waits for its end; true when it finished well.</summary>

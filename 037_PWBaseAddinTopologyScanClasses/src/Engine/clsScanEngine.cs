@@ -432,13 +432,13 @@ namespace PWBaseAddin.TopologyScan.Classes
 				return;
 			}
 
-			var responses = new List<string>();
+			var responses = new List<(IQuaneVelProjectNode, string)>();
 			string protocolid = projectnode.CatalogueObject != null && projectnode.CatalogueObject.SupportedProtocols.Count > 0 ? projectnode.CatalogueObject.SupportedProtocols[0].Id : "";
 			// The DTM answers its container; the node hands the answers on to the observers registered with it.
 			projectnode.EndAddObjectCallbackObserver(projectnode.BeginAddObjectCallbackObserver(clsGuid.GetGuid(false), m_ScanEvents, null, null));
 			try
 			{
-				ScanChannels(node, channels, protocolid, responses);
+				ScanChannels(node, projectnode, channels, protocolid, responses);
 			}
 			finally
 			{
@@ -452,8 +452,8 @@ namespace PWBaseAddin.TopologyScan.Classes
 			ProcessScanResult(node, responses);
 		}
 
-		/// <summary>Asks each scan channel for its devices and collects the answers.</summary>
-		private void ScanChannels(clsTopologyNode node, List<Jigfdt.Fdt100.IFdtChannelScan> channels, string protocolid, List<string> responses)
+		/// <summary>Asks each scan channel for its devices and collects the answers, each with the project channel of its path.</summary>
+		private void ScanChannels(clsTopologyNode node, IQuaneVelProjectNode projectnode, List<Jigfdt.Fdt100.IFdtChannelScan> channels, string protocolid, List<(IQuaneVelProjectNode, string)> responses)
 		{
 			for (int i = 0; i < channels.Count; i++)
 			{
@@ -472,7 +472,8 @@ namespace PWBaseAddin.TopologyScan.Classes
 				}
 				else
 				{
-					responses.Add(response);
+					string path = (channels[i] as Jigfdt.Fdt100.IFdtChannel)?.GetChannelPath();
+					responses.Add((new List<IQuaneVelProjectNode>(projectnode.Children).Find(c => c.DeviceName == path), response));
 				}
 				node.RaiseScanProgress((i + 1) * 100 / channels.Count, node.DeviceName);
 			}
@@ -482,18 +483,18 @@ namespace PWBaseAddin.TopologyScan.Classes
 		/// Compares the scan answers (FDT scan result documents: one DeviceIdentification element per device
 		/// found) of a node with the devices configured below it: a configured device found at its address is
 		/// checked against the device found there, a device found where none is configured becomes a node of its
-		/// own with the catalogue DTMs that fit it, a configured device not found gets an error log entry. The
-		/// node ends Finished without issues, else Error.
+		/// own with the catalogue DTMs that fit it and the project channel whose answer found it, a configured device
+		/// not found gets an error log entry. The node ends Finished without issues, else Error.
 		/// </summary>
-		public void ProcessScanResult(clsTopologyNode node, IList<string> responses)
+		public void ProcessScanResult(clsTopologyNode node, IList<(IQuaneVelProjectNode, string)> responses)
 		{
 			QuaneVelProtocol protocol = null;
 			if (node.ProjectNode != null && node.ProjectNode.CatalogueObject != null && node.ProjectNode.CatalogueObject.SupportedProtocols.Count > 0)
 			{
 				protocol = node.ProjectNode.CatalogueObject.SupportedProtocols[0];
 			}
-			var found = new List<clsSemanticIdList>();
-			foreach (string response in responses)
+			var found = new List<(IQuaneVelProjectNode, clsSemanticIdList)>();
+			foreach ((IQuaneVelProjectNode channel, string response) in responses)
 			{
 				if (string.IsNullOrEmpty(response))
 				{
@@ -504,14 +505,14 @@ namespace PWBaseAddin.TopologyScan.Classes
 				{
 					if (ident is XmlElement element && element.LocalName == "DeviceIdentification")
 					{
-						found.Add(new clsSemanticIdList(element, protocol));
+						found.Add((channel, new clsSemanticIdList(element, protocol)));
 					}
 				}
 			}
 
 			var notplugged = node.GetChildren(false).FindAll(c => c.ProjectNode != null);
 			var notconfigured = new List<clsTopologyNode>();
-			foreach (clsSemanticIdList idlist in found)
+			foreach ((IQuaneVelProjectNode channel, clsSemanticIdList idlist) in found)
 			{
 				string address = idlist.GetItem(enumSemanticId.IdAddress)?.Value ?? "";
 				List<clsCatalogueMatch> matches = GetCatalogueMatches(idlist);
@@ -536,6 +537,7 @@ namespace PWBaseAddin.TopologyScan.Classes
 				}
 
 				clsTopologyNode newnode = AddNode(node, enumTopologyNodeType.PhysicalDevice, null, idlist);
+				newnode.Channel = channel;
 				var issue = new clsIssueDeviceMatch(newnode, enumIssueType.NoDevice, GetString(enumLanguageId.NoDevice), matches.Count == 0 ? GetString(enumLanguageId.NoDeviceReason) : "", idlist, matches);
 				newnode.AddIssue(issue);
 				newnode.ScanState = enumTopologyNodeScanState.Scanned;

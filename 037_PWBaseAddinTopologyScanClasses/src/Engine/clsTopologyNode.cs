@@ -82,6 +82,9 @@ namespace PWBaseAddin.TopologyScan.Classes
 		/// <summary>The identification the scan read from the device (null before a scan found it).</summary>
 		public clsSemanticIdList IdList { get; internal set; }
 
+		/// <summary>The project channel whose scan found the device (null for a device of the project).</summary>
+		public IQuaneVelProjectNode Channel { get; internal set; }
+
 		/// <summary>The tag the scan read from the device.</summary>
 		public string Tag => GetIdValue(enumSemanticId.IdDeviceTag);
 
