@@ -5,7 +5,8 @@ using PnpbDtm.DeviceModel;
 // assembly's name): the Profinet main port with its offline dataset, the offline, online and topology
 // GUI ports, the device command port and the port that takes the PA children's transactions through
 // the gateway (Obtanor bridge), and 065's ParametersPort: the FDT adapter's parameters written straight into
-// the dataset, whatever a session's writability.
+// the dataset, whatever a session's writability; 065's MergingPassthroughCommPort: the FDT adapter's segment scan through
+// the device model's one client of 064.
 [assembly: ModuleDefinition(
 	typeof(OfflineGuiPort),
 	typeof(OnlineGuiPort),
@@ -13,5 +14,6 @@ using PnpbDtm.DeviceModel;
 	typeof(CommandsPort),
 	typeof(ObtanorBridgePort),
 	typeof(PrireLin.Frameworks.BaseModules.ParametersPort),
+	typeof(PrireLin.Frameworks.BaseModules.MergingPassthroughCommPort),
 	StaticMainPort = typeof(StaticMainPort),
 	Dataset = typeof(Dataset))]

@@ -32,7 +32,7 @@ namespace PnpbDtm.FdtAdapter
       _scanningServer = new ScanningServer(SequenceDomain, ApplicationServer,
         PnioCommunicationServiceAlias,
         PbCommunicationServiceAlias,
-        ModuleName) { Dataset = ModuleDataset as PnpbDataset };
+        ModuleName);
 
       base.InitializeServicesRequest(requiredServices);
     }

@@ -42,21 +42,6 @@ namespace PnpbDtm.FdtAdapter
             _moduleName = moduleName;
         }
 
-        /// <summary>The module's dataset (set by the scanning port): the gateway's Profinet address.</summary>
-        internal PnpbDataset Dataset;
-
-        /// <summary>The gateway's Profinet address as the context of the connection the scan opens, as the device model's.</summary>
-        private System.Collections.IDictionary ConnectionContext()
-        {
-            PnpbShadowDataset address = Dataset.DataObjectContainer;
-            return new System.Collections.Hashtable
-            {
-                { "ProfinetNameOfStation", address.NameOfStation.Value }, { "ProfinetManufacturerId", address.ManufacturerId.Value },
-                { "ProfinetDeviceTypeId", address.DeviceTypeId.Value }, { "ProfinetLocalIndex", address.LocalIndex.Value },
-                { "ProfinetSystemTag", address.SystemTag.Value }
-            };
-        }
-
         protected override void Sequence_ScanRequestRequest(SequenceContext context, Int32 requestId,
             DtmChannel dtmChannel, String invokeId, FdtXmlDocument requestXml)
         {
@@ -480,8 +465,7 @@ namespace PnpbDtm.FdtAdapter
 
             // This opens the connection to the gateway. The handle is passed to the FAP scan and
             // must be closed before the ports are closed.
-            pnioService.OpenConnectionRequest(context.RequestIdentifier, 0, "Sequence_ScanObtanorChannel",
-                new DeviceModelCommunicationOpenRequestParameters(ConnectionContext()));
+            pnioService.OpenConnectionRequest(context.RequestIdentifier, 0, "Sequence_ScanObtanorChannel");
             context.Yield();
             if (context.WaitForResponse(5))
                 goto Final;
@@ -523,7 +507,7 @@ namespace PnpbDtm.FdtAdapter
                 Log.Warn(this, "Scanning FAP failed", context.ExecutionResult.ResponseCode);
             }
 
-            pnioService.CloseConnectionRequest(context.RequestIdentifier, openResponse.Handle, new DeviceModelCommunicationCloseRequestParameters(ConnectionContext()));
+            pnioService.CloseConnectionRequest(context.RequestIdentifier, openResponse.Handle);
             context.Yield();
             if (context.WaitForResponse(7))
                 goto Final;

@@ -248,9 +248,9 @@ namespace QuaneVel.Tests
 
         // Advanced Scan after the gateway's apply: the whole project's scan of PnioComm finds the gateway configured below
         // PnioComm's channel (no new device); a scan from the gateway's first segment (the channel's row) scans through the
-        // gateway's DTM that segment alone, and its apply puts the Caltevia found there under it; a scan from the gateway's
-        // row finds the RalveZo of the second segment, and its apply puts it under that segment, whose own scan then finds
-        // no other device.
+        // gateway's DTM that segment alone, and its apply puts the Caltevia found there under it; after the Caltevia's upload
+        // (the gateway's device model online) a scan from the gateway's row finds the RalveZo of the second segment, and its
+        // apply puts it under that segment, whose own scan then finds no other device.
         [Fact]
         public void TopologyScan_OfAGatewaysSegments_AfterTheGatewaysApply()
         {
@@ -270,7 +270,9 @@ namespace QuaneVel.Tests
                     return configured;
                 });
                 IQuaneVelProjectNode segment = Devices.Channel(gateway);
-                Assert.Same(segment, Apply(segment, segment, a => a.StartsWith("7;"), "D0-CALTEVIA-Ex12.PA").Parents.Single());
+                IQuaneVelProjectNode caltevia = Apply(segment, segment, a => a.StartsWith("7;"), "D0-CALTEVIA-Ex12.PA");
+                Assert.Same(segment, caltevia.Parents.Single());
+                Succeeds(mainWindow, caltevia, "Upload");
                 Assert.Same(gateway.Children[1], Apply(gateway, gateway, a => a.StartsWith("6;"), "D0-TI-Ex8.PA").Parents.Single());
                 TopologyScan(gateway.Children[1], gateway.Children[1], true, (addin, node) =>
                 {
