@@ -280,6 +280,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
             AddDeferredRequests(stateConnectRequestProcessing_communication_set);
             Add(statecommunicationSet_normal, FDTSignals.IFdtCommunicationEvents.Incoming.OnAbort.Request, null, null, actionForwardOnAbort);
             Add(statecommunicationSet_normal, FDTSignals.IFdtCommunicationEvents.Incoming.OnAbort.Response, null, null, actionContinueResponse);
+            // The parent's abort may overtake the return of a transaction call in the host's queue; the
+            // communication manager's transaction still waits for that return after the abort.
+            Add(statecommunicationSet_normal, FDTSignals.IFdtCommunication.Outgoing.TransactionRequest.Response, null, null, actionContinueResponse);
             Add(statecommunicationSet_normal, InternalSignals.DTMStatemachine.CommManagerOffline.Request, null, null, actionCommManagerOfflineResponse);
 
             // going_online: the parent accepted the connect request; its answer is awaited.
