@@ -2961,8 +2961,8 @@ namespace QuaneVel
         }
 
         /// <summary>
-        /// Posts to the GUI thread through InstanceCommunicationWindow, then pumps pending messages
-        /// with DoEvents. Errors are logged and give null.
+        /// Posts to the GUI thread through InstanceCommunicationWindow, then, on the GUI thread only,
+        /// pumps pending messages with DoEvents. Errors are logged and give null.
         /// </summary>
         public IAsyncResult BeginInvoke(Delegate dlgt, params object[] args)
         {
@@ -2970,7 +2970,8 @@ namespace QuaneVel
             try
             {
                 result = m_PWApp.InstanceCommunicationWindow.BeginInvoke(dlgt, args);
-                Application.DoEvents();
+                if (!m_PWApp.InstanceCommunicationWindow.InvokeRequired)
+                    Application.DoEvents();
             }
             catch (Exception exc)
             {
