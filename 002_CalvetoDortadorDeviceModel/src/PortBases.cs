@@ -62,15 +62,73 @@ namespace Calveto.Dortador.DeviceModel
         }
 
         /// <summary>
-        /// Offline activation and deactivation need no work here; registration with the main port
-        /// happens in the port sequences below.
+        /// Offline activation and deactivation need no work here, so each sequence ends at once;
+        /// registration with the main port happens in the port sequences below.
         /// </summary>
+        private void Sequence_ActivateOfflinePort_Impl_5C1A7D20(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0)
+                throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
+
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+            if (context.ExecutionPosition > 0)
+                throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+
+            if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context))
+                System.Diagnostics.Debugger.Break();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Ended;
+        }
+
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound()]
+        private void Sequence_ActivateOfflinePort_Proxy_5C1A7D20(SequenceContext context)
+        {
+            object[] parameters = context.SequenceParameters;
+            Sequence_ActivateOfflinePort_Impl_5C1A7D20(context);
+        }
+
         protected override void Sequence_ActivateOfflinePort(SequenceContext context)
         {
+            BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction SequenceVariable = Sequence_ActivateOfflinePort_Proxy_5C1A7D20;
+            if (context == null)
+                context = new SequenceContext();
+            if (context.IsDisposed())
+                throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = SequenceVariable;
+            object[] message = new object[] {};
+            CoRoutine.ExecuteSequence(context, message);
+        }
+
+        private void Sequence_DeactivateOfflinePort_Impl_9E4B3F61(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0)
+                throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
+
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+            if (context.ExecutionPosition > 0)
+                throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+
+            if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context))
+                System.Diagnostics.Debugger.Break();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Ended;
+        }
+
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound()]
+        private void Sequence_DeactivateOfflinePort_Proxy_9E4B3F61(SequenceContext context)
+        {
+            object[] parameters = context.SequenceParameters;
+            Sequence_DeactivateOfflinePort_Impl_9E4B3F61(context);
         }
 
         protected override void Sequence_DeactivateOfflinePort(SequenceContext context)
         {
+            BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction SequenceVariable = Sequence_DeactivateOfflinePort_Proxy_9E4B3F61;
+            if (context == null)
+                context = new SequenceContext();
+            if (context.IsDisposed())
+                throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = SequenceVariable;
+            object[] message = new object[] {};
+            CoRoutine.ExecuteSequence(context, message);
         }
 
         /// <summary>
@@ -211,12 +269,70 @@ namespace Calveto.Dortador.DeviceModel {
             return base.GetService(serviceName, client);
         }
 
+        private void Sequence_ActivateOfflinePort_Impl_3D8E6A12(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0)
+                throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
+
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+            if (context.ExecutionPosition > 0)
+                throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+
+            if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context))
+                System.Diagnostics.Debugger.Break();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Ended;
+        }
+
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound()]
+        private void Sequence_ActivateOfflinePort_Proxy_3D8E6A12(SequenceContext context)
+        {
+            object[] parameters = context.SequenceParameters;
+            Sequence_ActivateOfflinePort_Impl_3D8E6A12(context);
+        }
+
         protected override void Sequence_ActivateOfflinePort(SequenceContext context)
         {
+            BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction SequenceVariable = Sequence_ActivateOfflinePort_Proxy_3D8E6A12;
+            if (context == null)
+                context = new SequenceContext();
+            if (context.IsDisposed())
+                throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = SequenceVariable;
+            object[] message = new object[] {};
+            CoRoutine.ExecuteSequence(context, message);
+        }
+
+        private void Sequence_DeactivateOfflinePort_Impl_B7F20C94(SequenceContext context)
+        {
+            if (context.ExecutionPosition < 0)
+                throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
+
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
+            if (context.ExecutionPosition > 0)
+                throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
+
+            if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context))
+                System.Diagnostics.Debugger.Break();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Ended;
+        }
+
+        [BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound()]
+        private void Sequence_DeactivateOfflinePort_Proxy_B7F20C94(SequenceContext context)
+        {
+            object[] parameters = context.SequenceParameters;
+            Sequence_DeactivateOfflinePort_Impl_B7F20C94(context);
         }
 
         protected override void Sequence_DeactivateOfflinePort(SequenceContext context)
         {
+            BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceFunction SequenceVariable = Sequence_DeactivateOfflinePort_Proxy_B7F20C94;
+            if (context == null)
+                context = new SequenceContext();
+            if (context.IsDisposed())
+                throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = SequenceVariable;
+            object[] message = new object[] {};
+            CoRoutine.ExecuteSequence(context, message);
         }
 
         /// <summary>
