@@ -14,7 +14,11 @@
 //                      productType="HD2-GTR-4PA" mac="00-0A-1B-2C-3D-01">
 //       <Value key="Serial" value="GW-0001" />                          (another discovery value of the station)
 //       <Record api="0" slot="0" subslot="1" index="0x1009" hex="00 00 13 88" />
+//       <Record api="0" slot="1" subslot="1" index="0x2000" length="508" />  (a segment's (a spur's) live list: the stations
+//                                                                           that name the segment stand in it)
 //     </ProfinetStation>
+//   A Profinet station with an I&M0 record (slot 0, subslot 1, index 0xAFF0) is a field switch: its spurs' stations get
+//   their cached identification in the switch's form (ListPaStations).
 //   </Devices>
 using System;
 using System.Collections.Generic;
@@ -101,9 +105,13 @@ namespace ObtanorDeviceStandIn
         /// alive, 0x0002), and the slot holds its cached identification at index 0x2200 + its address: version 1, profile
         /// specific type 1, its channel and address, its ident number, and where it has a physical block (slot 0 from
         /// index 16), I&amp;M0 with the block's DEVICE_MAN_ID, DEVICE_ID and DEVICE_SER_NUM and I&amp;M1 with its TAG_DESC.
+        /// A field switch (a Profinet station with its own I&amp;M0, slot 0 index 0xAFF0) lists the stations of its spurs
+        /// so, and their cached identification goes on as Calveto's spur scan reads it (007's DeviceIdentData), to 388
+        /// bytes: the block headers of I&amp;M1, I&amp;M2-4 and PA I&amp;M0 (blocks 1, 2, 3, 4 and 16; all but I&amp;M1 empty).
         /// </summary>
         private static void ListPaStations(XmlDocument file, ObtanorSegment paStations, DeviceStandIn gateway)
         {
+            bool fieldSwitch = gateway.GetRecord(0, 0, 1, 0xAFF0) != null;
             foreach (XmlElement element in file.SelectNodes("/Devices/ObtanorStation[@segment]"))
             {
                 ushort slot = (ushort)Number(element, "segment");
@@ -117,8 +125,16 @@ namespace ObtanorDeviceStandIn
                 BitConverter.GetBytes(0x00020000u | (uint)ident).CopyTo(liveList, 4 + 4 * address);
                 gateway.SetRecord(0, slot, 1, 0x2000, liveList);
                 var station = (ObtanorDevice)paStations.FindStation(address);
-                var cached = new byte[4 + 8 + 40 + 2 + 54 + 2 + 54];
+                var cached = new byte[fieldSwitch ? 388 : 4 + 8 + 40 + 2 + 54 + 2 + 54];
                 cached[0] = 1;
+                if (fieldSwitch)
+                {
+                    cached[108] = 1;
+                    cached[164] = 2;
+                    cached[220] = 3;
+                    cached[276] = 4;
+                    cached[332] = 16;
+                }
                 cached[3] = 1;
                 cached[4] = (byte)(slot - 1);
                 cached[5] = address;

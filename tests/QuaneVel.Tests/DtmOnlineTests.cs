@@ -282,6 +282,25 @@ namespace QuaneVel.Tests
             });
         }
 
+        // The topology scan of the file's switch's fifth spur (Calveto under PnioComm's channel, from the spur's row): the
+        // switch's DTM opens its ports, reads the spur's live list and the listed station's cached identification through
+        // PnioComm's channel, and finds the file's RalveZo there with its address and tag; the scan ends finished.
+        [Fact]
+        public void TopologyScan_OfTheSwitchsSpur_FindsTheFilesPaStation()
+        {
+            Run(new[] { "Calveto.Dtm" }, "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2", (mainWindow, calveto) =>
+            {
+                Devices.Channel(calveto);
+                IQuaneVelProjectNode spur = calveto.Children[4];
+                TopologyScan(spur, spur, true, (addin, node) =>
+                {
+                    clsTopologyNode[] found = node.GetChildren(false).ToArray();
+                    Assert.True(node.ScanState == enumTopologyNodeScanState.Finished && found.Any(c => Address(c) == "8;TT-SPUR-8"), node.ScanState + ": " + string.Join(" | ", node.ErrorLogList.Select(l => l.ErrorText)) + "; " + string.Join(" | ", found.Select(c => c.IdList.GetXml())));
+                    return found;
+                });
+            });
+        }
+
         // Zenlavex's interface unit (DP) under a segment channel of the file's gateway: Upload from its node's menu
         // reads the station's tag through PnioComm's channel and the gateway (the node and its name in the project tree
         // take it at once), Download writes a changed one into it.
