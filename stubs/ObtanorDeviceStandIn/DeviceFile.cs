@@ -71,26 +71,39 @@ namespace ObtanorDeviceStandIn
         /// address, slot and index, the answer's maximum length) is answered at index 7 with the station's record; a
         /// write written to index 7 (the same header, the data's length, the data) goes to the station. A slot reaches the
         /// stations that the file places on its segment; a station that isn't there or doesn't answer gives resource
-        /// unavailable (0xC3) at index 7, a station's own error its error code.
+        /// unavailable (0xC3) at index 7, a station's own error its error code. A field switch's spur slot (Calveto's
+        /// bridge, 068's ObtanorBridge) takes an FB_Call written to index 0xB182: its 8-byte header (version 1.0, fieldbus
+        /// type 1, control read 4 or write 2, error code) before the address, slot, index, length and data, as the
+        /// gateway's request from its fifth byte; the answer replaces it there: status done (0) with the data's length and
+        /// the data, or error (0x80, error code 0x8057 read or 0x8056 write) with the error.
         /// </summary>
         private static void ForwardToPaStation(XmlDocument file, ObtanorSegment segment, DeviceStandIn gateway, PnioMessage request)
         {
             byte[] d = request.Data;
-            if (request.Slot == 0 || (request.Index != 8 && request.Index != 7) || d == null || d.Length < 8)
+            bool fbCall = request.Index == 0xB182;
+            if (request.Slot == 0 || (request.Index != 8 && request.Index != 7 && !fbCall) || d == null || d.Length < 8)
             {
                 return;
             }
+            d = fbCall ? d.Skip(4).ToArray() : d;
+            bool read = fbCall ? d[1] == 4 : request.Index == 8;
             bool onSegment = file.SelectNodes("/Devices/ObtanorStation[@segment]").Cast<XmlElement>()
                 .Any(e => Number(e, "segment") == request.Slot && Number(e, "busAddress") == d[4]);
             IObtanorDpv1Station station = onSegment ? segment.FindStation(d[4]) : null;
             byte[] data = null;
             byte[] error = new byte[] { ObtanorDevice.ErrorDecodeDpv1, 0xC3, 0 };
-            bool done = station != null && (request.Index == 8
+            bool done = station != null && (read
                 ? station.Read(d[5], d[6], out data, out error)
                 : station.Write(d[5], d[6], d.Skip(8).Take(d[7]).ToArray(), out error));
-            if (request.Index == 8 && done)
+            data = (data ?? new byte[0]).Take(d[7]).ToArray();
+            if (fbCall)
             {
-                gateway.SetRecord(request.Api, request.Slot, request.Subslot, 7, data.Take(d[7]).ToArray());
+                byte[] status = done ? new byte[] { 0, 0, 0, 0, d[4], d[5], d[6], (byte)data.Length } : new byte[] { 0, 0x80, 0x80, (byte)(read ? 0x57 : 0x56), d[4], d[5], d[6] };
+                gateway.SetRecord(request.Api, request.Slot, request.Subslot, request.Index, new byte[] { 1, 0, 0, 1 }.Concat(status).Concat(done ? data : error).ToArray());
+            }
+            else if (read && done)
+            {
+                gateway.SetRecord(request.Api, request.Slot, request.Subslot, 7, data);
             }
             else if (!done)
             {

@@ -146,6 +146,27 @@ namespace QuaneVel.Tests
             OnlineScreenOfTheStation_IsRefusedItsLicence_AndCloses("Calveto.Dtm", "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2", "Address Management", "AddressManagementGui");
         }
 
+        // RalveZo under Spur05 of the file's field switch (Calveto under PnioComm's channel) at the bus address of the
+        // file's station on that spur: Upload from its node's menu reads the station's tag through the switch, and the
+        // node in the project tree takes it; Download writes a changed one into the station.
+        [Fact]
+        public void RalveZo_UnderASwitchsSpur_UploadsTheStationsTag_AndDownloadsAChangedOne()
+        {
+            Run(new[] { "Calveto.Dtm", "RalveZo.Dtm" }, "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2", (mainWindow, fieldSwitch) =>
+            {
+                Devices.Channel(fieldSwitch);
+                IQuaneVelProjectNode node = Devices.Add(mainWindow, fieldSwitch.Children[4], "D0-TI-Ex8.PA");
+                DeviceOnlineTests.Parameters(node, p => Set(p, "//*[@busAddress]", "busAddress", "8"));
+                Succeeds(mainWindow, node, "Upload");
+                Func<string> shown = () => mainWindow.ProjectTree.Nodes.Find(node.Id, true).Single().Text;
+                ProjectTests.WaitFor(() => shown() == "TT-SPUR-8");
+                Assert.Equal("TT-SPUR-8", shown());
+                DeviceOnlineTests.Parameters(node, p => ((XmlElement)p.SelectSingleNode("//*[local-name()='DtmDevice']")).SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", "TT-SPUR-9"));
+                Succeeds(mainWindow, node, "Download");
+                Assert.Equal("TT-SPUR-9", Encoding.ASCII.GetString(((ObtanorDevice)FieldbusSegments.Obtanor.FindStation(8)).GetRecord(0, 18)).Trim());
+            });
+        }
+
         // RalveZo under a segment channel of the file's gateway: Properties from its node's menu opens its offline screen
         // (whose comboboxes Mono lays out at no width first) in a frame window, and the window closes.
         [Fact]
