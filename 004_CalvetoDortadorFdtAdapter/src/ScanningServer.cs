@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Xml;
 using BrinoLin.Infrastructure.AsynchronousExecution;
 using BrinoLin.Infrastructure.AsynchronousExecution.Implementation;
 using BrinoLin.Infrastructure.DesignByContract;
@@ -16,6 +17,7 @@ using PrireLin.Services.Extensions.Fdt.Helper;
 using PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService;
 using Calveto.Dortador.Shared;
 using static BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData;
+using static BrinoLin.Services.Implementation.Clients.Extension.Fdt.Topology.TopologyManagementService.TopologyManagementClientData;
 using static BrinoLin.Services.Implementation.Clients.Infrastructure.Base.ServiceProviderClientData;
 using static PrireLin.Frameworks.Communication.Profinet.PAScanningSupport;
 
@@ -25,7 +27,8 @@ namespace Calveto.Dortador.FdtAdapter
     /// The FDT 1.2.1 topology scan of one spur of the Dortador (written, it was missing; the
     /// PnpbDtm's scanning server, 085, is its model): it opens the Profinet device-model port and
     /// the Obtanor bridge port, scans the spur with the shared ScanHelper, answers the found
-    /// devices as "address;tag" and closes the ports again. Written in the processed sequence form.
+    /// devices as "address;tag" and closes the ports again; a device applied from that answer gets
+    /// the address and tag in its parameters. Written in the processed sequence form.
     /// </summary>
     public class ScanningServer : ScanningServerBase
     {
@@ -47,6 +50,13 @@ namespace Calveto.Dortador.FdtAdapter
             public IDeviceModelCommunicationServer Pnio;
             public ITransactionManagementServer Pb;
             public ConnectionHandle Handle;
+        }
+
+        /// <summary>The locals of a running address assignment, kept across the waits.</summary>
+        private class AddressState
+        {
+            public int Index;
+            public AllocateDtmInstanceResponse Allocated;
         }
 
         public ScanningServer(string sequenceDomain,
@@ -81,7 +91,7 @@ namespace Calveto.Dortador.FdtAdapter
         }
 
         /// <summary>Yields for the request just sent; true when the sequence has to return and wait.</summary>
-        private static bool WaitFor(SequenceContext context, int position, ScanState state)
+        private static bool WaitFor(SequenceContext context, int position, object state)
         {
             context.Yield();
             if (context.WaitForResponse(position))
@@ -239,6 +249,108 @@ namespace Calveto.Dortador.FdtAdapter
                 case 10:
                     DbC.WarnIfNotSuccess(this, context, "OnScanResponseRequest");
                     break;
+            }
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+        }
+
+        protected override void Sequence_SetChildrenAdressesRequest(SequenceContext context, int requestId, NestedCallHandle nestedCallHandle, DtmChannel dtmChannel, DtmDeviceList.Device[] devices)
+        {
+            if (context == null)
+                context = new SequenceContext();
+            if (context.IsDisposed())
+                throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
+            context.ContextInformation.SequenceFunction = Sequence_SetChildrenAdressesRequest_Proxy;
+            CoRoutine.ExecuteSequence(context, requestId, nestedCallHandle, dtmChannel, devices);
+        }
+
+        [SequenceImplementationFound]
+        private void Sequence_SetChildrenAdressesRequest_Proxy(SequenceContext context)
+        {
+            object[] p = context.SequenceParameters;
+            Sequence_SetChildrenAdressesRequest_Impl(context, (int)p[0], (NestedCallHandle)p[1], (DtmChannel)p[2], (DtmDeviceList.Device[])p[3]);
+        }
+
+        /// <summary>
+        /// Each device applied from a spur's scan: allocate its instance, write the "address;tag" of
+        /// the scan's answer into its FDT parameters (busAddress, tag), set them and release the
+        /// instance. A device that fails is logged and the next one goes on; the list is answered
+        /// as a success.
+        /// </summary>
+        private void Sequence_SetChildrenAdressesRequest_Impl(SequenceContext context, int requestId, NestedCallHandle nestedCallHandle, DtmChannel dtmChannel, DtmDeviceList.Device[] devices)
+        {
+            if (context.ExecutionPosition < 0)
+                throw new ExecutionNotStartedException();
+            if (context.ExecutionPosition > 5)
+                throw new ExecutionFinishedException();
+            context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
+
+            AddressState state = context.ExecutionPosition == 0 ? new AddressState() : (AddressState)context.PopObject();
+            switch (context.ExecutionPosition)
+            {
+                case 0:
+                    if (state.Index >= devices.Length)
+                    {
+                        _client.SetChildrenAdressesResponse(requestId, CoDIAException.Success, DtmDeviceList.Create(devices));
+                        break;
+                    }
+                    Log.Debug(this, "Setting address info on DTM " + devices[state.Index].SystemTag + ": " + string.Join(", ", devices[state.Index].BusAddress));
+                    _topologyManagement.AllocateDtmInstanceRequest(context.RequestIdentifier, nestedCallHandle, new DtmReference(devices[state.Index].SystemTag));
+                    if (WaitFor(context, 1, state)) return;
+                    goto case 1;
+
+                case 1:
+                    state.Allocated = context.ExecutionResult.Result as AllocateDtmInstanceResponse;
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        Log.Warn(this, "Unable to get DTM instance " + devices[state.Index].SystemTag);
+                        goto case 6;
+                    }
+                    _topologyManagement.GetDtmParametersRequest(context.RequestIdentifier, nestedCallHandle, state.Allocated.DtmInstance, "FDT");
+                    if (WaitFor(context, 2, state)) return;
+                    goto case 2;
+
+                case 2:
+                    GetDtmParametersResponse parameters = context.ExecutionResult.Result as GetDtmParametersResponse;
+                    if (!context.ExecutionResult.IsSuccessful())
+                    {
+                        Log.Warn(this, "Unable to get parameters of DTM " + devices[state.Index].SystemTag);
+                        goto case 4;
+                    }
+                    FdtXmlDocument document = new FdtXmlDocument(parameters.FdtDtmParametersDocument, "x-schema:DTMParameterSchema.xml");
+                    // the first bus address is the scan's "address;tag"
+                    string[] addressParts = devices[state.Index].BusAddress[0].Split(';');
+                    XmlElement busElement = DtmParameters.GetMasterSlaveBusElement(document);
+                    if (string.IsNullOrEmpty(addressParts[0]) || busElement == null)
+                        Log.Warn(this, "Unable to set address of DTM " + devices[state.Index].SystemTag);
+                    else
+                        busElement.SetAttribute("busAddress", addressParts[0]);
+                    XmlElement deviceElement = DtmParameters.GetDtmDeviceElement(document);
+                    if (addressParts.Length < 2 || string.IsNullOrEmpty(addressParts[1]) || deviceElement == null)
+                        Log.Warn(this, "Unable to set tag of DTM " + devices[state.Index].SystemTag);
+                    else
+                        deviceElement.SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", addressParts[1]);
+                    _topologyManagement.SetDtmParametersRequest(context.RequestIdentifier, nestedCallHandle, state.Allocated.DtmInstance, document.FormattedOuterXml);
+                    if (WaitFor(context, 3, state)) return;
+                    goto case 3;
+
+                case 3:
+                    if (!context.ExecutionResult.IsSuccessful())
+                        Log.Warn(this, "SetParameters call failed on DTM " + devices[state.Index].SystemTag, context.ExecutionResult.ResponseCode);
+                    goto case 4;
+
+                case 4:
+                    // every allocated instance is released, also when its parameters failed
+                    _topologyManagement.ReleaseDtmInstanceRequest(context.RequestIdentifier, nestedCallHandle, state.Allocated.DtmInstance);
+                    if (WaitFor(context, 5, state)) return;
+                    goto case 5;
+
+                case 5:
+                    DbC.WarnIfNotSuccess(this, context, "ReleaseDtmInstanceRequest");
+                    goto case 6;
+
+                case 6:
+                    state.Index++;
+                    goto case 0;
             }
             context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }

@@ -239,7 +239,8 @@ namespace QuaneVel.Tests
         {
             return TopologyScan(start, scanned, true, (addin, node) =>
             {
-                clsTopologyNode found = node.GetChildren(false).Single(c => address(Address(c) ?? ""));
+                clsTopologyNode found = node.GetChildren(false).SingleOrDefault(c => address(Address(c) ?? ""));
+                Assert.True(found != null, node.ScanState + ": " + string.Join(" | ", node.ErrorLogList.Select(l => l.ErrorText)) + "; " + string.Join(" | ", node.GetChildren(false).Select(c => c.IdList.GetXml())));
                 var issue = Assert.IsType<clsIssueDeviceMatch>(Assert.Single(found.IssueList));
                 Assert.Equal(enumIssueType.NoDevice, issue.IssueType);
                 var match = new clsCatalogueMatch(modGlobalVariables.SOLRIREL.Catalogue.Collection.Single(c => c.Name == entry), 0, enumSupportLevel.Untested);
@@ -305,20 +306,21 @@ namespace QuaneVel.Tests
 
         // The topology scan of the file's switch's fifth spur (Calveto under PnioComm's channel, from the spur's row): the
         // switch's DTM opens its ports, reads the spur's live list and the listed station's cached identification through
-        // PnioComm's channel, and finds the file's RalveZo there with its address and tag; the scan ends finished.
+        // PnioComm's channel, and finds the file's RalveZo there with its address and tag; its apply puts the RalveZo
+        // below the spur, and the switch's DTM gives it that bus address and tag.
         [Fact]
-        public void TopologyScan_OfTheSwitchsSpur_FindsTheFilesPaStation()
+        public void TopologyScan_OfTheSwitchsSpur_FindsTheFilesPaStation_AndItsApplyAddressesIt()
         {
-            Run(new[] { "Calveto.Dtm" }, "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2", (mainWindow, calveto) =>
+            Run(new[] { "Calveto.Dtm", "RalveZo.Dtm" }, "DORTADOR11-*-IC24-*", "switch-1", "127.0.84.2", (mainWindow, calveto) =>
             {
                 Devices.Channel(calveto);
                 IQuaneVelProjectNode spur = calveto.Children[4];
-                TopologyScan(spur, spur, true, (addin, node) =>
-                {
-                    clsTopologyNode[] found = node.GetChildren(false).ToArray();
-                    Assert.True(node.ScanState == enumTopologyNodeScanState.Finished && found.Any(c => Address(c) == "8;TT-SPUR-8"), node.ScanState + ": " + string.Join(" | ", node.ErrorLogList.Select(l => l.ErrorText)) + "; " + string.Join(" | ", found.Select(c => c.IdList.GetXml())));
-                    return found;
-                });
+                IQuaneVelProjectNode station = Apply(spur, spur, a => a == "8;TT-SPUR-8", "D0-TI-Ex8.PA");
+                Assert.Same(spur, station.Parents.Single());
+                XmlDocument parameters = new XmlDocument();
+                parameters.LoadXml(DeviceOnlineTests.Parameters(station, p => { }).GetParameters("FDT"));
+                Assert.Equal("8", ((XmlElement)parameters.SelectSingleNode("//*[@busAddress]")).GetAttribute("busAddress"));
+                Assert.Equal("TT-SPUR-8", ((XmlElement)parameters.SelectSingleNode("//*[local-name()='DtmDevice']")).GetAttribute("tag", "x-schema:FDTDataTypesSchema.xml"));
             });
         }
 
