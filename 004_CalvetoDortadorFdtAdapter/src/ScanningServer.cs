@@ -328,7 +328,7 @@ namespace Calveto.Dortador.FdtAdapter
                     if (addressParts.Length < 2 || string.IsNullOrEmpty(addressParts[1]) || deviceElement == null)
                         Log.Warn(this, "Unable to set tag of DTM " + devices[state.Index].SystemTag);
                     else
-                        deviceElement.SetAttribute("tag", "x-schema:FDTDataTypesSchema.xml", addressParts[1]);
+                        DtmParameters.AppendTag(deviceElement, addressParts[1]);
                     _topologyManagement.SetDtmParametersRequest(context.RequestIdentifier, nestedCallHandle, state.Allocated.DtmInstance, document.FormattedOuterXml);
                     if (WaitFor(context, 3, state)) return;
                     goto case 3;
