@@ -234,7 +234,7 @@ namespace Adm2.Shared.ModbusBridge
 				// The check includes the 5-byte prefix. For example, with 200 bytes buffered, a
 				// 16-byte frame gives 200+16+5=221, which is at least 220, so the block is sent
 				// without it.
-				if (reqBuffer.Count + reqArr.Length + C2ReqPrefixLen >= MaxC2Length) {
+				if (reqBuffer.Count > 0 && reqBuffer.Count + reqArr.Length + C2ReqPrefixLen >= MaxC2Length) {
 					// one more transaction would not fit into the buffer; deliver actual request to gateway telegramm first
 					break;
 				}
@@ -306,7 +306,7 @@ namespace Adm2.Shared.ModbusBridge
 					// read.
 					if (reference == modbusReq.Reference) {
 						modbusRequests.RemoveAt(0);
-						status = BitShifter.MakeWord(c2Buf[b + 7], c2Buf[b + 8]);
+						status = BitShifter.MakeWord(c2Buf[b + C2ResPrefixLen], c2Buf[b + C2ResPrefixLen + 1]);
 						// A zero high byte in the status means the gateway got a normal Modbus
 						// answer. Any other value is treated as an exception.
 						if ((status & 0xff00) == 0) {

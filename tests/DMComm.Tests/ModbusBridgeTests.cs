@@ -56,6 +56,26 @@ namespace DMComm.Tests
             }
         }
 
+        [Fact]
+        public void RequestFillingAWholeTelegramIsSentAlone()
+        {
+            var bridge = new ModbusBridge("ModbusBridgeTests");
+            var gateway = new Gateway(bridge.GetClient());
+            var client = new RecordingClient();
+            bridge.SetParent(gateway);
+            bridge.SetClient(client);
+
+            // one encapsulated read of 215 bytes: with its 5-byte prefix it reaches the 220-byte bound
+            var transactions = new TransactionRequestBase[] { new ModbusTransactionRequest(new MBReadEncapsulatedReq(5, 100u, 0x0E, Enumerable.Repeat((byte)1, 212).ToArray())) };
+            ((ITransactionManagementServer)bridge).ExecuteTransactionsRequest(1, new ConnectionHandle("Gateway", 1), null, transactions);
+            gateway.AnswerAll(10);
+
+            Assert.Equal(1, Assert.Single(gateway.Telegrams).Count);
+            Assert.True(client.Result.IsSuccess());
+            var res = Assert.IsType<MBReadEncapsulatedRes>(((ModbusTransactionResponse)Assert.Single(client.Responses)).ModbusProtocolItem);
+            Assert.Equal(Enumerable.Repeat((byte)2, 212).ToArray(), res.MeiData);
+        }
+
         private sealed class Telegram
         {
             public int Length;
@@ -76,9 +96,9 @@ namespace DMComm.Tests
 
             public Gateway(IDeviceModelCommunicationClient client) { _client = client; }
 
-            public void AnswerAll()
+            public void AnswerAll(int maxAnswers = int.MaxValue)
             {
-                while (_pending.Count > 0)
+                while (_pending.Count > 0 && maxAnswers-- > 0)
                     _pending.Dequeue()();
             }
 
@@ -108,7 +128,7 @@ namespace DMComm.Tests
                     uint r = telegram.References[i];
                     answer.Add((byte)(8 + payload.Length));
                     answer.AddRange(new[] { (byte)(r >> 24), (byte)(r >> 16), (byte)(r >> 8), (byte)r });
-                    answer.AddRange(new byte[] { 0, 0, 0 });   // reserved, reserved, status high byte (0: normal answer)
+                    answer.AddRange(new byte[] { 0, 0, 0 });   // reserved, status (0: normal answer)
                     answer.AddRange(payload);
                 }
                 var value = new DeviceParameterValue("DIAGBRIDGE_DATA", null, 0, new ByteArrayValue(answer.ToArray(), false));
