@@ -64,13 +64,13 @@ namespace Calveto.Dortador.Gui.AddressManagement
             }
 
             /// <summary>
-            /// Compares the current Address, not NewAddress, and returns false for a null argument.
+            /// Compares the pending NewAddress, not Address, and returns false for a null argument.
             /// </summary>
             public bool ConflictsWith(GridDeviceTag compData)
             {
                 return compData != null &&
                     compData.CurrentData.Channel == CurrentData.Channel &&
-                    compData.CurrentData.Address == CurrentData.Address;
+                    compData.CurrentData.NewAddress == CurrentData.NewAddress;
             }
         }
 
