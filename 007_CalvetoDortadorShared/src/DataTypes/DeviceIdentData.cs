@@ -114,12 +114,11 @@ namespace Calveto.Dortador.Shared.DataTypes
             }
 
             // Each block starts with a block number and a length byte, followed by 54 bytes of
-            // data. The if without braces owns only the inner if/else.
+            // data. The first else belongs to the inner if, the second to the outer if.
             var iamBlock = reader.ReadByte();
             var iamVersion = reader.ReadByte();
-            // When the block number does not match, neither branch runs and the property stays
-            // null. Its 54 data bytes are then not skipped, so every later block is read from the
-            // wrong offset.
+            // When the block number does not match, the property stays null and its 54 data
+            // bytes are skipped, so every later block is read from the right offset.
             if (iamBlock == 0)
                 if (iamVersion == 54)
                     result.Iam0 = new IM0(reader, false);
@@ -130,6 +129,8 @@ namespace Calveto.Dortador.Shared.DataTypes
                     result.Iam0 = new IM0();
                     reader.ReadBytes(54);
                 }
+            else
+                reader.ReadBytes(54);
 
             iamBlock = reader.ReadByte();
             iamVersion = reader.ReadByte();
@@ -141,6 +142,8 @@ namespace Calveto.Dortador.Shared.DataTypes
                     result.Iam1 = new IM1();
                     reader.ReadBytes(54);
                 }
+            else
+                reader.ReadBytes(54);
 
             iamBlock = reader.ReadByte();
             iamVersion = reader.ReadByte();
@@ -152,6 +155,8 @@ namespace Calveto.Dortador.Shared.DataTypes
                     result.Iam2 = new IM2();
                     reader.ReadBytes(54);
                 }
+            else
+                reader.ReadBytes(54);
 
             iamBlock = reader.ReadByte();
             iamVersion = reader.ReadByte();
@@ -163,6 +168,8 @@ namespace Calveto.Dortador.Shared.DataTypes
                     result.Iam3 = new IM3();
                     reader.ReadBytes(54);
                 }
+            else
+                reader.ReadBytes(54);
 
             iamBlock = reader.ReadByte();
             iamVersion = reader.ReadByte();
@@ -174,6 +181,8 @@ namespace Calveto.Dortador.Shared.DataTypes
                     result.Iam4 = new IM4();
                     reader.ReadBytes(54);
                 }
+            else
+                reader.ReadBytes(54);
 
             // Block 16 is the PA-specific block and comes after block 4.
             iamBlock = reader.ReadByte();
@@ -186,6 +195,8 @@ namespace Calveto.Dortador.Shared.DataTypes
                     result.PaIam0 = new PA_IM0();
                     reader.ReadBytes(54);
                 }
+            else
+                reader.ReadBytes(54);
 
             return true;
         }
