@@ -480,7 +480,7 @@ namespace SOLRIREL.UpdateManager.Classes
 
         IAsyncResult PWID.Interfaces.IQuaneVelCatalogueNode.BeginSetVisible(string invokeid, bool visible, AsyncCallback callback, object state)
         {
-            return AsyncResultFactory.StartAction(new ActionParameterResult1<bool>(new AsyncResult<bool>(callback, state), "", visible), ActionSetVisible);
+            return AsyncResultFactory.StartAction(new ActionParameterResult1<bool>(new AsyncResult<bool>(callback, state), invokeid, visible), ActionSetVisible);
         }
 
         bool PWID.Interfaces.IQuaneVelCatalogueNode.EndSetVisible(IAsyncResult asyncResult)
@@ -845,6 +845,7 @@ namespace SOLRIREL.UpdateManager.Classes
                         if (item.ProtocolId == ap.Result1)
                         {
                             data = item.GetData();
+                            result = true;
                         }
                     }
                 }
