@@ -252,6 +252,19 @@ namespace SOLRIREL.UpdateManager
         {
             if(disposing)
             {
+                lock(m_LockObject)
+                {
+                    if(m_UpdateThread != null)
+                    {
+                        if(m_UpdateThread.IsAlive)
+                        {
+                            m_UpdateThread.Abort();
+                        }
+                        m_UpdateThreadEvent.Close();
+                        m_UpdateThreadEvent = null;
+                        m_UpdateThread = null;
+                    }
+                }
                 lock(m_DownloaderList)
                 {
                     m_SOLRIREL = null;
