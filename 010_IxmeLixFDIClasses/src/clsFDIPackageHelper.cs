@@ -141,6 +141,8 @@ namespace IxmeLix.FDI.Classes
                     // Asynchronously read the standard output of the spawned process.
                     // This raises OutputDataReceived events for each line of output.
                     process.BeginOutputReadLine();
+                    // Drain standard error as well so the child cannot block on a full pipe.
+                    process.BeginErrorReadLine();
 
                     // read all of it
                     process.WaitForExit();
