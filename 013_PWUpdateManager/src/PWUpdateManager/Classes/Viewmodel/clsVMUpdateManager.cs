@@ -672,7 +672,7 @@ namespace PWUpdateManager.Classes.Viewmodel
         /// <param name="e">EventArgs</param>
         private void UpdateManager_StateProgressChanged(object sender, PWID.EventArgs.QuaneVelEventBaseArgs e)
         {
-            foreach (clsUpdateItem pack in UpdateList)
+            foreach (clsUpdateItem pack in UpdateList ?? new List<clsUpdateItem>())
             {
                 // Matches by reference: the sender is the package object itself.
                 if (pack.UpdatePackage == sender)
@@ -747,7 +747,7 @@ namespace PWUpdateManager.Classes.Viewmodel
             int i = 0;
 
             List<clsUpdateItem> list = new List<clsUpdateItem>();
-            List<clsUpdateItem> itemlist = UpdateAllList;
+            List<clsUpdateItem> itemlist = UpdateAllList ?? new List<clsUpdateItem>();
 
             foreach (clsUpdateItem item in itemlist)
             {
