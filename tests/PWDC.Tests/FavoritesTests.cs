@@ -55,6 +55,23 @@ namespace PWDC.Tests
         }
 
         [Fact]
+        public void FavoriteSettingWithAmpersandLoadsAsSaved()
+        {
+            clsDataItemString tag = new clsDataItemString("Tag");
+            tag.InitializeData("P&ID <4>");
+            clsDataFileTemplate saved = new clsDataFileTemplate();
+            saved.Caption = "Line 4 / pump";
+            saved.SetSettingElementList(new Dictionary<string, clsDataItemBase> { { "Tag", tag } });
+            string file = Path.Combine(m_Folder, "favorite.pwdc");
+            Assert.True(saved.Save(file));
+
+            clsDataFileTemplate loaded = new clsDataFileTemplate();
+            loaded.LoadData(file);
+
+            Assert.Equal("P&ID <4>", loaded.GetSettingElement("Tag").Value);
+        }
+
+        [Fact]
         public void UnreadableFavoriteLoadsEmpty()
         {
             string file = Path.Combine(m_Folder, "broken.pwdc");

@@ -23,9 +23,8 @@ public class clsDataItemString : clsDataItemBase
 
     protected override void DoLoadData(XmlElement element)
     {
-        // InnerXml keeps entity references and any child markup as they appear in the file, not
-        // the decoded text.
-        m_Value = element.InnerXml;
+        // InnerText returns the decoded text, matching what the writer escaped on save.
+        m_Value = element.InnerText;
     }
 
     /// <summary>
