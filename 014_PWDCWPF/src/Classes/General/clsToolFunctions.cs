@@ -291,13 +291,13 @@ public class clsToolFunctions
 			// The fraction goes through float, so 1.3f can yield 29 instead of 30. A zero fraction
 			// leaves out the point: 2.0 gives "2".
 			num2 = (int)((data - (float)num) * 100f);
-			result = num2.ToString().Trim();
+			result = Math.Abs(num2).ToString("00").Trim();
 			if (result.Length > 1)
 			{
 				result = result.Substring(0, 2);
 			}
 			result = ((ToInt(result) != 0) ? $".{result}" : "");
-			result = $"{num}{result}";
+			result = $"{((num2 < 0 && num == 0) ? "-" : "")}{num}{result}";
 			return result;
 		}
 		catch
