@@ -551,7 +551,7 @@ namespace PWDCWPF.Classes.States
                     // first.
                     if (fo == null)
                     {
-                        if (updownload)
+                        if (updownload && node != null)
                         {
                             m_NodeFunctionList.Insert(2, m_SelectedFunction); //after upload and download
                         }
