@@ -24,15 +24,15 @@ namespace PWDCWPF.Classes.ViewModel {
 					list.Add(new clsDataFileTemplateViewModel(statemachine.Model.AutoSaveTemplate, statemachine, editable));
 				}
 			}
-			// The running index is appended to each caption so two templates with the same caption
+			// The running index is paired with each caption so two templates with the same caption
 			// get distinct keys; without it SortedList.Add would throw on the duplicate. Sorting
-			// is by string, so "Scan10" sorts before "Scan2".
-			SortedList<string, clsDataFileTemplateViewModel> sortedlist = new SortedList<string, clsDataFileTemplateViewModel>();
+			// is by caption string, so "Scan10" sorts before "Scan2".
+			SortedList<Tuple<string, int>, clsDataFileTemplateViewModel> sortedlist = new SortedList<Tuple<string, int>, clsDataFileTemplateViewModel>();
 			int i = 0;
 			foreach (clsDataFileBase datafile in statemachine.Model.MyScanList) {
 				// A list entry that is not a clsDataFileTemplate becomes a view model with a null
 				// Favorite.
-				sortedlist.Add(datafile.Caption + (i++).ToString(), new clsDataFileTemplateViewModel( datafile as clsDataFileTemplate, statemachine, editable));
+				sortedlist.Add(Tuple.Create(datafile.Caption, i++), new clsDataFileTemplateViewModel( datafile as clsDataFileTemplate, statemachine, editable));
 			}
 			list.AddRange(sortedlist.Values);
 			return list;
