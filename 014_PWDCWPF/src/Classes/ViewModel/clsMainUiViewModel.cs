@@ -58,6 +58,7 @@ namespace PWDCWPF.Classes.ViewModel {
 					lock (m_GridList) {
 						m_GridList.Add(li);
 					}
+					state.PropertyChanged += State_PropertyChanged;
 					if (state == statemachine.CurrentState) {
 						m_SelectedListItem = li;
 						m_SelectedState = state;
