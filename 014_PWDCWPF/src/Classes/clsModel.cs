@@ -1300,8 +1300,9 @@ namespace PWDCWPF.Classes
                 // An empty description cancels the save, just like closing the dialog.
                 if (wndSaveMyScan.FactoryShowDialog(m_StateMachine.MainUi.Parent, m_StateMachine, out description, ref savemode) && description != "")
                 {
+                    var previoustemplate = m_MyScanTemplate;
                     MyScanSave(description, savemode);
-                    retval = true;
+                    retval = m_MyScanTemplate != null && m_MyScanTemplate != previoustemplate;
                 }
 			}
 			return retval;
