@@ -48,8 +48,8 @@ namespace PWDCWPF.Classes
         public event EventHandler<QuaneVelEventActionBaseArgs> SetCaptionEvent;
 
         /// <summary>
-        /// Sets the caption, raises SetCaptionEvent, then completes the async result; the outer
-        /// catch only reports, so a failure there leaves the caller's End call unanswered.
+        /// Sets the caption, raises SetCaptionEvent, then completes the async result; a handler
+        /// that throws is only reported, so the caller's End call is still answered.
         /// </summary>
         private void ActionSetCaption(object state)
         {
@@ -74,8 +74,15 @@ namespace PWDCWPF.Classes
 
                 // The event is raised before completion, so handlers run before EndSetCaption
                 // returns.
-                if (SetCaptionEvent != null)
-                    SetCaptionEvent(this, new QuaneVelEventActionBaseArgs(param.InvokeId, bret, exception));
+                try
+                {
+                    if (SetCaptionEvent != null)
+                        SetCaptionEvent(this, new QuaneVelEventActionBaseArgs(param.InvokeId, bret, exception));
+                }
+                catch (Exception e)
+                {
+                    PWDebug.ShowException(e);
+                }
 
                 if (exception != null)
                     async.SetAsCompleted(exception, false);
@@ -181,15 +188,22 @@ namespace PWDCWPF.Classes
 
                 // Handlers are copied to locals so an unsubscribe between the check and the call
                 // cannot leave a null delegate.
-                var tmpevent = ShowEvent;
-                if (tmpevent != null)
-                    tmpevent(this, eventargs);
+                try
+                {
+                    var tmpevent = ShowEvent;
+                    if (tmpevent != null)
+                        tmpevent(this, eventargs);
 
-                // LoadedEvent gets the same action arguments as ShowEvent, so subscribers of
-                // either see the same invoke id and result.
-                var tmpevent2 = LoadedEvent;
-                if (tmpevent2 != null)
-                    tmpevent2(this, eventargs);
+                    // LoadedEvent gets the same action arguments as ShowEvent, so subscribers of
+                    // either see the same invoke id and result.
+                    var tmpevent2 = LoadedEvent;
+                    if (tmpevent2 != null)
+                        tmpevent2(this, eventargs);
+                }
+                catch (Exception e)
+                {
+                    PWDebug.ShowException(e);
+                }
 
                 if (exception != null)
                     async.SetAsCompleted(exception, false);
@@ -278,8 +292,15 @@ namespace PWDCWPF.Classes
                     exception = e;
                 }
 
-                if (UnloadEvent != null)
-                    UnloadEvent(this, new QuaneVelEventActionBaseArgs(param.InvokeId, bret, exception));
+                try
+                {
+                    if (UnloadEvent != null)
+                        UnloadEvent(this, new QuaneVelEventActionBaseArgs(param.InvokeId, bret, exception));
+                }
+                catch (Exception e)
+                {
+                    PWDebug.ShowException(e);
+                }
 
                 if (exception != null)
                     async.SetAsCompleted(exception, false);
