@@ -237,6 +237,9 @@ namespace PWDCWPF.Controls.States
         }
         catch
         {
+          m_CurUiType = null;
+          m_CurUiTypeInfo = null;
+          result = false;
         }
         StateMachine.MainUi.ControlInitializationActive = false;
       }
