@@ -83,7 +83,7 @@ namespace PWDCWPF.Controls.States
         }
 
         /// <summary>
-        /// Searches only the direct visual children, not the whole subtree. An empty list is
+        /// Searches the whole visual subtree below the given object. An empty list is
         /// returned for null or when no child matches.
         /// </summary>
         private static List<T> FindVisualChildren<T>(DependencyObject dependencyObject) where T : DependencyObject
@@ -98,6 +98,7 @@ namespace PWDCWPF.Controls.States
                     {
                         result.Add((T)child);
                     }
+                    result.AddRange(FindVisualChildren<T>(child));
                 }
             }
             return result;
