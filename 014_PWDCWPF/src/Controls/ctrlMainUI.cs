@@ -309,7 +309,7 @@ namespace PWDCWPF.Controls
                     newctrl.FullfillPreconditions();
                 }
                 this.hostWpf.Child = newctrl;
-                newctrl.Focus();
+                if (newctrl != null) { newctrl.Focus(); }
                 ret = true;
 
                 this.hostWpf.Visibility = Visibility.Visible;
