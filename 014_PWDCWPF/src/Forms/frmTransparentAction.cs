@@ -44,8 +44,8 @@ namespace PWDCWPF.Forms
         public static bool FactoryShowDialog(clsPWAddin addin, clsStateMachine statemachine, bool removeprevstateonerror, bool clearerrosonstart, params clsBaseAction[] actionlist)
         {
             bool retval = false;
-            // A null action list returns false without creating or showing the window.
-            if (actionlist != null)
+            // A null or empty action list returns false without creating or showing the window.
+            if (actionlist != null && actionlist.Length > 0)
             {
                 using (frmTransparentAction dlg = new frmTransparentAction())
                 {
