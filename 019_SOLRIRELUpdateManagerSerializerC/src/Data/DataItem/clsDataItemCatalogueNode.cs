@@ -157,10 +157,8 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.Data.DataItem
                 if (value == null) { DeviceBitmap = null; }
                 else
                 {
-                    using (MemoryStream ms = new MemoryStream(value))
-                    {
-                        DeviceBitmap = new Bitmap(ms);
-                    }
+                    // The bitmap keeps reading from its stream, so the stream stays open.
+                    DeviceBitmap = new Bitmap(new MemoryStream(value));
                 }
             }
         }
