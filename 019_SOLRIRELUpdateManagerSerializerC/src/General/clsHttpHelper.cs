@@ -201,6 +201,9 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
           }
           catch (Exception ex)
           {
+            WebException webException = ex as WebException;
+            if (webException != null && webException.Response != null)
+              webException.Response.Close();
             PWDebug.ShowData(0, "HTTP Response: " + url.ToString() + " Elapsed: " + performanceTime.TimeElapstMS.ToString("0") + "ms EXCEPTION: " + ex.Message);
             if (clsHttpHelper.m_LogWriter != null)
             {
@@ -246,6 +249,9 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
             }
             catch (Exception ex)
             {
+              WebException webException = ex as WebException;
+              if (webException != null && webException.Response != null)
+                webException.Response.Close();
               PWDebug.ShowData(0, "HTTP Response: " + url.ToString() + " Elapsed: " + performanceTime.TimeElapstMS.ToString("0") + "ms EXCEPTION: " + ex.Message);
               if (clsHttpHelper.m_LogWriter != null)
               {
