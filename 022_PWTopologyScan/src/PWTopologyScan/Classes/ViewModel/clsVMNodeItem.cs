@@ -227,7 +227,7 @@ namespace PWTopologyScan.Classes.ViewModel
                                 if (issueDeviceMatch != null)
                                 {
                                     // NotFound offers an action when there are catalogue matches.
-                                    // OtherFound offers one when there are full catalogue matches.
+                                    // OtherFound offers one when there are full or plain catalogue matches.
                                     if (issueDeviceMatch.CatalogueMatchList.Count > 0)
                                         available = true;
                                 }
@@ -242,7 +242,7 @@ namespace PWTopologyScan.Classes.ViewModel
                                     }
                                 if (issueOtherDevice != null)
                                 {
-                                    if (issueOtherDevice.FullCatalogueMatchList.Count > 0)
+                                    if (issueOtherDevice.FullCatalogueMatchList.Count > 0 || issueOtherDevice.CatalogueMatchList.Count > 0)
                                         available = true;
                                 }
                                 break;
