@@ -1412,7 +1412,10 @@ namespace PWTopologyScan.Classes.ViewModel
                 // existing descendants), so the new node is inserted as the last child. Example:
                 // parent at index 2 with level 1, entries 3 and 4 at level 2, entry 5 at level 1
                 // gives insert index 5.
-                i++;
+                if (i < m_NodeListAll.Count)
+                {
+                  i++;
+                }
                 while (i < m_NodeListAll.Count)
                 {
                   if (nodelevel >= m_NodeListAll[i].Level)
