@@ -138,6 +138,10 @@ namespace PWTopologyScan
                 
             }
 
+            // The control may have been unloaded before a posted call runs.
+            if (m_ViewModel == null)
+                return;
+
             // Column indexes 2 to 7 are fixed, so gridData needs at least 8 columns. Column 3 uses
             // the Fixed style and column 7 the NoSizing style. FindResource throws if a style key
             // is missing.
@@ -199,7 +203,7 @@ namespace PWTopologyScan
         /// </summary>
         private void ShowSelectedItem()
         {
-            if (m_ViewModel.SelectedItem != null)
+            if (m_ViewModel != null && m_ViewModel.SelectedItem != null)
             {
                 bool blNoScrollToId = false;
                 int iRows = DataGridUtil.GetVisibleRows(gridData, delegate(object row)
