@@ -72,7 +72,14 @@ namespace QuaneVel
 
                 if (SetCaptionEventEvent != null)
                 {
-                    SetCaptionEventEvent(this, new QuaneVelEventActionBaseArgs(para.InvokeId, r, ex));
+                    try
+                    {
+                        SetCaptionEventEvent(this, new QuaneVelEventActionBaseArgs(para.InvokeId, r, ex));
+                    }
+                    catch (Exception exh)
+                    {
+                        PWDebug.ShowException(exh);
+                    }
                 }
 
                 // The completion result goes to EndSetCaption; when an exception is set,
@@ -166,7 +173,14 @@ namespace QuaneVel
 
                 if (ShowEventEvent != null)
                 {
-                    ShowEventEvent(this, new QuaneVelEventActionBaseArgs(para.InvokeId, r, ex));
+                    try
+                    {
+                        ShowEventEvent(this, new QuaneVelEventActionBaseArgs(para.InvokeId, r, ex));
+                    }
+                    catch (Exception exh)
+                    {
+                        PWDebug.ShowException(exh);
+                    }
                 }
 
                 if ((ex == null))
@@ -249,7 +263,15 @@ namespace QuaneVel
                 QuaneVelEventCancelBaseArgs cancela = new QuaneVelEventCancelBaseArgs(para.InvokeId);
                 if (UnloadValidEventEvent != null)
                 {
-                    UnloadValidEventEvent(this, cancela);
+                    try
+                    {
+                        UnloadValidEventEvent(this, cancela);
+                    }
+                    catch (Exception exv)
+                    {
+                        cancel = true;
+                        ex = exv;
+                    }
                 }
 
                 // A veto turns into a QuaneVelExceptionValidCancel, so EndUnload gets an exception
@@ -276,7 +298,14 @@ namespace QuaneVel
                 // exception in its args.
                 if (UnloadEventEvent != null)
                 {
-                    UnloadEventEvent(this, new QuaneVelEventActionBaseArgs(para.InvokeId, unloaddone, ex));
+                    try
+                    {
+                        UnloadEventEvent(this, new QuaneVelEventActionBaseArgs(para.InvokeId, unloaddone, ex));
+                    }
+                    catch (Exception exh)
+                    {
+                        PWDebug.ShowException(exh);
+                    }
                 }
 
 
