@@ -2798,9 +2798,8 @@ namespace QuaneVel
                         }
                         else
                         {
-                            // The return value is ignored, so a cancelled catalogue dialog leaves
-                            // ar without a completion.
-                            DoExchangeProjectNode(p.InvokeId, ar, prjnod, parent);
+                            // A cancelled catalogue dialog gives false, so ar is completed below.
+                            ok = DoExchangeProjectNode(p.InvokeId, ar, prjnod, parent);
                         }
                     }
                 }
