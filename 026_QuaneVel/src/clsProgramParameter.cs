@@ -157,9 +157,8 @@ namespace QuaneVel
             }
             set
             {
-                // This checks the current value's type, not the incoming one, so a value of
-                // another type is not rejected here.
-                if ((Value.GetType() != m_DataType))
+                // A value of another type than the default's is rejected.
+                if ((value.GetType() != m_DataType))
                 {
                     throw new ArgumentException();
                 }
@@ -200,8 +199,8 @@ namespace QuaneVel
                 }
                 return ret;
             }
-            // A bool is parsed numerically: "0", "" or any non-numeric text give false and any
-            // other number gives true, so "YES" from the getter reads back as false.
+            // A bool is true for "YES" from the getter; otherwise it is parsed numerically: "0", ""
+            // or any other non-numeric text give false and any other number gives true.
             set
             {
                 if (m_DataType.IsEnum)
@@ -225,7 +224,7 @@ namespace QuaneVel
                 }
                 else if (m_DefValue is bool)
                 {
-                    if (Conversion.Val(value) == 0d)
+                    if (Operators.CompareString(value, TT_ENABLED, false) != 0 && Conversion.Val(value) == 0d)
                     {
                         Value = false;
                     }
@@ -376,9 +375,9 @@ namespace QuaneVel
 
         internal virtual string GetXmlFragment()
         {
-            // The value is inserted without XML escaping. For example, Name="DockedWindowView"
+            // The value is inserted with XML escaping. For example, Name="DockedWindowView"
             // with false gives <dockedWindowView dockedWindowView="0"/>.
-            return "<" + m_XmlElementName + " " + m_XmlAttributeName + "=\"" + ToString() + "\"/>";
+            return "<" + m_XmlElementName + " " + m_XmlAttributeName + "=\"" + System.Security.SecurityElement.Escape(ToString()) + "\"/>";
         }
 
         internal virtual void ResetToDefault()
