@@ -349,6 +349,8 @@ namespace QuaneVel
 							// not reach Dispose for every form, and Dispose removes it again.
 							base.Close();
 							modGlobalVariables.PWPO.RemoveWindow(this);
+
+							b_result = true;
 						}
 					}
 					catch (Exception ex)
@@ -364,8 +366,7 @@ namespace QuaneVel
 				// listeners can match each InvokeId to its outcome.
 				UnloadEvent?.Invoke(this, new QuaneVelEventActionBaseArgs(pweac.InvokeId, b_result, ae_result));
 
-				// A clean close still completes with false, because b_result is never set to true
-				// on this path.
+				// A clean close completes with true; a skipped close completes with false.
 				if (ae_result == null)
 				{
 					ar.SetAsCompleted(b_result, false);
