@@ -272,7 +272,7 @@ namespace PWDB.Classes
             // The exception is cleared on every call, including recursive ones.
             exception = null;
 
-            if (parentPd.ObjectType == PWID.Enumerations.QuaneVelEnumObjectTyp.enProject)
+            if (parentPd != null && parentPd.ObjectType == PWID.Enumerations.QuaneVelEnumObjectTyp.enProject)
             {
                 parentNode = ((PWID.Interfaces.IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.GetProjectNode(parentPd.Name);
                 if (parentNode == null)
