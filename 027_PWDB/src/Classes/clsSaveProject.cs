@@ -277,17 +277,26 @@ namespace PWDB.Classes
 						}
 						while (IxmeLix5.clsFile.IsFileLocked(this.m_FileName) && pt.TimeElapstMS < 2000.0);
 					}
+					bool restored = false;
 					try {
 						System.IO.File.Copy(tempFile, this.m_FileName, true);
+						restored = true;
 					}
 					catch (System.Exception ex) {
 						ProjectData.SetProjectError(ex);
+						if (exception == null) {
+							exception = ex;
+						}
+						// Keeps the backup when it could not be copied back.
+						tempFile = "";
 						ProjectData.ClearProjectError();
 					}
 					// Reopens the restored file so the in-memory database points at the previous
 					// content again.
-					pwdb = new Data.clsPWDatabase(Data.enumPWVersion.PW6, this.m_FileName, false);
-					this.m_PWDB.SetPWDatabase(pwdb);
+					if (restored) {
+						pwdb = new Data.clsPWDatabase(Data.enumPWVersion.PW6, this.m_FileName, false);
+						this.m_PWDB.SetPWDatabase(pwdb);
+					}
 				}
 			}
 			else {
