@@ -395,7 +395,7 @@ namespace PWDB
 			}
 			else
 			{
-				success = true;
+				return true;
 			}
 			if (success)
 			{

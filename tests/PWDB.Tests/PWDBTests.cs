@@ -207,6 +207,22 @@ namespace PWDB.Tests
         }
 
         [Fact]
+        public void OldPW4ProjectWithChildrenBeforeTheirParentsIsImported()
+        {
+            Add(m_Kernel.Device);
+            string file = m_Kernel.File("old.PW4");
+            File.WriteAllText(file, "<QuaneVelProject><QuaneVel Version=\"3\" CreatorId=\"{6F92D6C2-94CF-4fd9-A51C-2C99219CE706}\"/><ProjectNodes>" +
+                                    PW4Node("{EF}", "CH1", "Device", "NODE") +
+                                    PW4Node("CH1", "{AB-CD}", "Channel 1", "CHANNEL") +
+                                    PW4Node("{AB-CD}", "{CB6A241B-5376-4394-A6E3-EA0CEB7A5223}", "Gateway", "NODE") +
+                                    "</ProjectNodes></QuaneVelProject>");
+
+            Assert.True(Open(file));
+
+            Assert.Equal(new[] { "ab-cd:", "CH1:ab-cd", "ef:CH1" }, m_Kernel.Created.Select(c => c.Item1.Name + ":" + c.Item2));
+        }
+
+        [Fact]
         public void MissingOrForeignFileFailsTheLoad()
         {
             BuildProject();
