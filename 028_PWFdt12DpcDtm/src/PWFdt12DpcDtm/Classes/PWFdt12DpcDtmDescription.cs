@@ -261,8 +261,8 @@ namespace PWFdt12DpcDtm.Classes
 								doc.XmlStream = dn.GetParameters("FDT");
 								var node = doc.SelectSingleNode("//x:FDT/x:DtmDevice/x:BusInformation/x:SlaveAddress/@slaveAddress");
 								// If the child has no slaveAddress attribute, node is null and
-								// this line throws.
-								if (node.Value != null)
+								// nothing is written to the child.
+								if (node != null && node.Value != null)
 								{
 									node.Value = DtmAddress;
 									dn.SetParameters("FDT", doc.DocumentElement.OuterXml);
