@@ -965,9 +965,8 @@ namespace PWFdt12BaseDtm.Classes.Fdt12
                 RC = InternalPrivateDialogEnabled(enabled);
                 if (RC)
                 {
-                    // Stores the result of the subclass call rather than the value passed in, so
-                    // disabling also sets the property to true.
-                    IsPrivateDialogEnabled = RC;
+                    // Stores the value passed in once the subclass has accepted it.
+                    IsPrivateDialogEnabled = enabled;
                 }
             }
             catch (Exception exc)
