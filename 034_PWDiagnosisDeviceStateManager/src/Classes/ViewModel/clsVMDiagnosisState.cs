@@ -860,6 +860,7 @@ namespace PWDiagnosisDeviceStateManager.Classes.ViewModel
                         break;
                     }
                 }
+                UpdateDeviceStateSummary ();
                 IxmeLix5.PWDebug.TraceOut ();
             }
             catch (Exception ex)
@@ -1192,6 +1193,7 @@ namespace PWDiagnosisDeviceStateManager.Classes.ViewModel
                 // through the NodeList change raised below. Node references held from the old list
                 // will no longer be in NodeList.
                 m_NodeList = tmplist;
+                UpdateDeviceStateSummary ();
                 if (m_NodeListAll.Count == 0)
                 {
                     // m_AdditionalInfo is written straight to the field. The single AdditionalInfo
