@@ -134,12 +134,14 @@ namespace WELMELOR.Classes.Helpers
             if (!String.IsNullOrEmpty(cmdLine))
               process.StartInfo.Arguments = cmdLine;
             // Output and error are redirected with no window, so the installer runs hidden. Its
-            // output is never read.
+            // output is read and discarded.
             process.StartInfo.RedirectStandardOutput = true;
             process.StartInfo.RedirectStandardError = true;
             process.StartInfo.UseShellExecute = false;
             process.StartInfo.CreateNoWindow = true;
             process.Start();
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
             // Polls every 100 ms. The cancel handler may throw to abandon the wait; the process
             // itself is not ended.
             do
@@ -489,10 +491,12 @@ namespace WELMELOR.Classes.Helpers
             }
             catch (QuaneVelExceptionUserMessage exp)
             {
+                this.m_InstallException = exp;
                 AsyncActionHelper.ShowMessageBox(this.UIKernel, this.UIKernel, exp.Message, m_PWDO.GetLabel("InstallFdt3DtmProgressTitle", false), QuaneVelEnumMessageTypes.PW_MSGBOX_OK_INFORMATION);
             }
             catch (Exception exp)
             {
+              this.m_InstallException = exp;
               PWDebug.ShowException(exp);
             }
 
