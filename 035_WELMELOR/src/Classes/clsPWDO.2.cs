@@ -572,7 +572,28 @@ namespace WELMELOR.Classes
                             if (!errorcreating && (clipnode == null))
                             {
                                 // Child's hinzufügen
-                                AddChildNodesToProject(retval);
+                                try
+                                {
+                                    AddChildNodesToProject(retval);
+                                }
+                                catch (Exception ex)
+                                {
+                                    PWDebug.ShowData(PWDebug.PWDebugInfoType.Exception, "AddChildNodesToProject failed: " + ex.Message);
+                                    errorcreating = true;
+                                    if (loadexception == null)
+                                    {
+                                        loadexception = new QuaneVelExceptionInternalError("AddChildNodesToProject failed: " + ex.Message, ex);
+                                    }
+                                    // The topology entry added above goes too; DTM and node follow below.
+                                    try
+                                    {
+                                        topology.RemoveDTM(dtmitem.DTMID, channelparentid, false, true);
+                                    }
+                                    catch (Exception ex2)
+                                    {
+                                        PWDebug.ShowData(PWDebug.PWDebugInfoType.Exception, "ITopologyNode->RemoveDTM failed: " + ex2.Message);
+                                    }
+                                }
                             }
                             m_TopologyAddActive = false;
 
