@@ -948,14 +948,14 @@ namespace WELMELOR.Classes
                         "Function <" + m_LockedAction + "> currently active.");
                 }
 
-                // A failed start yields a null node rather than an exception.
-                if (!temp)
-                {
-                    asyncresult.SetAsCompleted((IQuaneVelProjectNode)null, false);
-                }
-                else if (exc != null)
+                // An exception takes precedence; a start that returns false yields a null node.
+                if (exc != null)
                 {
                     asyncresult.SetAsCompleted(exc, false);
+                }
+                else if (!temp)
+                {
+                    asyncresult.SetAsCompleted((IQuaneVelProjectNode)null, false);
                 }
 
                 PWDebug.TraceOut();
