@@ -448,10 +448,9 @@ namespace WELMELOR.Classes
                             }
                             catch (Exception ex)
                             {
-                                // The install error is kept rather than rethrown, so that marking
-                                // the packages still runs. The startup then completes with this
-                                // exception unless a later step replaces it.
-                                exception = ex;
+                                // The install error is shown rather than rethrown, so that marking
+                                // the packages still runs. The startup is not failed by it.
+                                PWDebug.ShowException(ex, "Scanning for new FDT3 DTMs");
                             }
 
                             // Each found package is recorded as processed even when the install
