@@ -63,6 +63,7 @@ namespace WELMELOR.Classes
                     // other events arrived during the previous pass.
                     while (!exit)
                     {
+                        bool completed = false;
                         try
                         {
                             string address = "";
@@ -199,6 +200,7 @@ namespace WELMELOR.Classes
                                     this.m_AddressEvent?.Invoke(this, new QuaneVelEventBaseArgs());
                                 }
                             }
+                            completed = true;
                         }
                         catch (Exception ex)
                         {
@@ -206,12 +208,14 @@ namespace WELMELOR.Classes
                         }
                         finally
                         {
-                            // The block is released before the refresh flag is read below, so an
-                            // event arriving in between starts its own pass rather than being
-                            // absorbed.
-                            lock (this.m_ChangeEventBlockedLockObject)
+                            // If the pass failed, the block is released here, since the loop is
+                            // left through the exception.
+                            if (!completed)
                             {
-                                this.m_ChangeEventBlocked = false;
+                                lock (this.m_ChangeEventBlockedLockObject)
+                                {
+                                    this.m_ChangeEventBlocked = false;
+                                }
                             }
                         }
                         // Exit unless another event arrived during this pass; the flag is reset so
@@ -220,6 +224,10 @@ namespace WELMELOR.Classes
                         {
                             exit = !this.m_RefreshChangeEvent;
                             this.m_RefreshChangeEvent = false;
+                            if (exit)
+                            {
+                                this.m_ChangeEventBlocked = false;
+                            }
                         }
                     }
                 }
