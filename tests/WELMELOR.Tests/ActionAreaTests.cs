@@ -69,6 +69,28 @@ namespace WELMELOR.Tests
             }
         }
 
+        // OK applies and then closes, so a DTM that disables Cancel disables OK too; Apply stays.
+        [Fact]
+        public void OkFollowsBothOkAndCancel()
+        {
+            var actions = new Actions();
+            actions.ActionItemSet.Add(new StandardActionItem { ActionId = StandardActionId.Ok, Enabled = true });
+            actions.ActionItemSet.Add(new StandardActionItem { ActionId = StandardActionId.Cancel, Enabled = true });
+            using (var area = new ctrlActionArea(Invoker().Object))
+            {
+                area.Initialize(null, actions, null);
+
+                actions.ChangeStandard(new FdtList<StandardActionItem>
+                {
+                    new StandardActionItem { ActionId = StandardActionId.Ok, Enabled = true },
+                    new StandardActionItem { ActionId = StandardActionId.Cancel, Enabled = false }
+                });
+                Button[] buttons = Buttons(area);
+                Assert.False(buttons.Single(b => b.Text == "&OK").Enabled);
+                Assert.True(buttons.Single(b => b.Text == "&Apply").Enabled);
+            }
+        }
+
         // With only Cancel offered the bar shows Close; when the DTM disables it, the rebuilt
         // button is disabled, and without any action the area hides.
         [Fact]

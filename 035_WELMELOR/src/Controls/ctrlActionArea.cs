@@ -323,7 +323,9 @@ namespace WELMELOR.Controls
 								Button actionButton = (Button) this.buttonBar.Controls[controlNr];
 								if (actionButton.Tag is StandardButtonType && buttonTypeList.Contains((StandardButtonType) actionButton.Tag))
 								{
-									 actionButton.Enabled = actionItem.Enabled;
+									 actionButton.Enabled = (StandardButtonType) actionButton.Tag == StandardButtonType.Ok
+										? standardActions.Cast<StandardActionItem>().Where(a => a.ActionId == StandardActionId.Ok || a.ActionId == StandardActionId.Cancel).All(a => a.Enabled)
+										: actionItem.Enabled;
 								}
 							}
 						}
