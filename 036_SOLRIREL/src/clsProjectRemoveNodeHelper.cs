@@ -120,6 +120,7 @@ namespace SOLRIREL
 				if (iQuaneVelProjectNode != null && modGlobalVariables.SOLRIREL.Project.GetProjectNode(iQuaneVelProjectNode.Id) == null)
 				{
 					iQuaneVelProjectNode = null;
+					flag = false;
 					RemoveNextNode();
 				}
 				if (iQuaneVelProjectNode != null)
