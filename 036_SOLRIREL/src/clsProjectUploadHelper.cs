@@ -14,6 +14,8 @@ namespace SOLRIREL
 	{
 		private List<IQuaneVelProjectNode> m_DisconnectNodeList;
 
+		private Exception m_UploadException;
+
 		/// <summary>
 		/// Construction errors complete the async result with the exception instead of propagating.
 		/// </summary>
@@ -280,6 +282,7 @@ namespace SOLRIREL
 				}
 				if (ex == null)
 				{
+					m_UploadException = exception;
 					CurrentResult = ((IQuaneVelProjectNodeInt)iQuaneVelProjectNode).BeginUpload(ProjectNode_Upload, null);
 					// Without an async result no callback arrives, so the run ends here with an
 					// error.
@@ -358,7 +361,7 @@ namespace SOLRIREL
 						((clsProject)modGlobalVariables.SOLRIREL.Project).OnUploadNode(InvokeId, (IQuaneVelProjectNode)(object)iQuaneVelProjectNodeInt, ex == null, ex);
 						// The upload outcome is reported to the project before the next node
 						// starts.
-						UploadNextNode(ex);
+						UploadNextNode(ex ?? m_UploadException);
 					}
 				}
 				PWDebug.TraceOut();

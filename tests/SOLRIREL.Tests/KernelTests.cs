@@ -193,6 +193,27 @@ namespace SOLRIREL.Tests
             Assert.Equal(new[] { "Disconnect Node 2", "Disconnect Node 1" }, Last2(m_Device.Calls.Where(c => c.StartsWith("Disconnect"))));
         }
 
+        // A node whose upload fails fails the run, even when a later node's upload succeeds.
+        [Fact]
+        public void Upload_OfTwoNodesWhereTheFirstFails_FailsTheRun()
+        {
+            NewProject();
+            string top = AddNode();
+            AddNode(top);
+            m_Device.Nodes[0].Mock.As<IQuaneVelProjectNodeInt>().Setup(n => n.EndUpload(It.IsAny<IAsyncResult>())).Returns(false);
+
+            m_Fixture.Environment.Answer = QuaneVelEnumMessageReturn.Yes;
+            try
+            {
+                Assert.Throws<PWID.Exceptions.QuaneVelExceptionUserCancel>(() => m_Kernel.Project.EndUploadNode(m_Kernel.Project.BeginUploadNode("up", top, true, false)));
+            }
+            finally
+            {
+                m_Fixture.Environment.Answer = QuaneVelEnumMessageReturn.No;
+            }
+            Assert.Contains("Upload Node 2", m_Device.Calls);
+        }
+
         [Fact]
         public void CyclicDiagnosis_EndsWhenCancelled()
         {
