@@ -208,17 +208,22 @@ namespace SOLRIREL
 				// Listeners run before the async result is marked complete, so their handlers have
 				// finished before the operation counts as done.
 				var eventRaiser = SaveProjectEventEvent;
-				if (eventRaiser != null)
-					eventRaiser(this, args);
-
-				// A caught exception is handed to the async result in place of the bool result.
-				if (rException != null)
+				try
 				{
-					asyncResult.SetAsCompleted(rException, false);
+					if (eventRaiser != null)
+						eventRaiser(this, args);
 				}
-				else
+				finally
 				{
-					asyncResult.SetAsCompleted(saveerg, false);
+					// A caught exception is handed to the async result in place of the bool result.
+					if (rException != null)
+					{
+						asyncResult.SetAsCompleted(rException, false);
+					}
+					else
+					{
+						asyncResult.SetAsCompleted(saveerg, false);
+					}
 				}
 
 				IxmeLix5.PWDebug.TraceOut();
