@@ -22,6 +22,7 @@ namespace SOLRIREL
 				IxmeLix5.ActionParameterResult1<CancellationToken> act = (IxmeLix5.ActionParameterResult1<CancellationToken>)state;
 				IxmeLix5.AsyncResult<bool> asy_res = (IxmeLix5.AsyncResult<bool>)act.AsyncResult;
 				Exception ex = null;
+				bool claimed = false;
 				
 				object scanLockObject = m_ScanLockObject;
 				ObjectFlowControl.CheckForSyncLockOnValueType(scanLockObject);
@@ -39,6 +40,7 @@ namespace SOLRIREL
 					else
 					{
 						m_ScanDevCatResult = asy_res;
+						claimed = true;
 					}
 				}
 				finally
@@ -141,8 +143,11 @@ namespace SOLRIREL
 				// the ReadNextDeviceCatalogue chain, so asy_res must not be completed twice.
 				if (!succ)
 				{
-					m_ScanDevCatResult = null;
-					FinishDeviceCatalogueScan(succ);
+					if (claimed)
+					{
+						m_ScanDevCatResult = null;
+						FinishDeviceCatalogueScan(succ);
+					}
 					try
 					{
 						// Listener exceptions are swallowed so that asy_res below is still
