@@ -409,9 +409,12 @@ namespace SOLRIREL
                     // TryGetValue leaves data at its default when the key is missing. Resetting it
                     // keeps the result an empty string, so EndGetPersistentData and the event
                     // always get a string.
-                    if (m_PersDataCol.TryGetValue(actionParameter.Result1.Id, out data) == false)
+                    lock (m_PersDataCol)
                     {
-                        data = "";
+                        if (m_PersDataCol.TryGetValue(actionParameter.Result1.Id, out data) == false)
+                        {
+                            data = "";
+                        }
                     }
                 }
                 catch (Exception ex)
