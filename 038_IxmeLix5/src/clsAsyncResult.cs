@@ -471,7 +471,7 @@ namespace IxmeLix5
 					// Enum.Parse also accepts numeric strings and comma-separated flag names. Such
 					// input is rejected here unless it is itself a defined name, so for example
 					// "7" returns defvalue.
-					if (!Enum.IsDefined(typeof(T), value))
+					if (Array.FindIndex(Enum.GetNames(typeof(T)), n => string.Equals(n, value, StringComparison.OrdinalIgnoreCase)) < 0)
 					{
 						result = defvalue;
 					}
@@ -668,6 +668,7 @@ namespace IxmeLix5
 
 		protected override void OnResize(EventArgs e)
 		{
+			base.OnResize(e);
 			checked
 			{
 				if (Columns.Count > 0)
@@ -682,6 +683,7 @@ namespace IxmeLix5
 		protected override void OnColumnClick(ColumnClickEventArgs e)
 		{
 			Sorter(e.Column, SortOrder.None);
+			base.OnColumnClick(e);
 		}
 	}
 }
