@@ -19,7 +19,8 @@ namespace IxmeLix5 {
 
 			// Reads the Description attribute of the enum field. Combined flag values or undefined
 			// values have no matching field, so GetField returns null here.
-			System.ComponentModel.DescriptionAttribute oDesc = System.Attribute.GetCustomAttribute(value.GetType().GetField(value.ToString()), typeof(System.ComponentModel.DescriptionAttribute)) as System.ComponentModel.DescriptionAttribute;
+			System.Reflection.FieldInfo oField = value.GetType().GetField(value.ToString());
+			System.ComponentModel.DescriptionAttribute oDesc = oField == null ? null : System.Attribute.GetCustomAttribute(oField, typeof(System.ComponentModel.DescriptionAttribute)) as System.ComponentModel.DescriptionAttribute;
 			if (oDesc == null) {
 				strDesc = value.ToString();
 			} else {
