@@ -243,9 +243,8 @@ namespace IxmeLix5
             text = Strings.Replace(text, ">", "&gt;", 1, -1, CompareMethod.Binary);
             int num = Strings.Len(text);
             int num2 = 1;
-            // The length is taken once; each replacement grows text, so characters past that
-            // length are not examined, and characters inside inserted entities are never above
-            // 0x7f or below 0x20.
+            // The length is taken again after each entity replacement grows text, and characters
+            // inside inserted entities are never above 0x7f or below 0x20.
             while (num2 <= num)
             {
                 // Asc returns the ANSI code page value, so the numeric entity reflects that code
@@ -254,6 +253,7 @@ namespace IxmeLix5
                 if (code > 0x7f)
                 {
                     text = Strings.Replace(text, Conversions.ToString(Strings.Chr(code)), "&#" + Strings.Trim(Conversion.Str(code)) + ";", 1, -1, CompareMethod.Binary);
+                    num = Strings.Len(text);
                 }
                 else if (code < 0x20)
                 {
