@@ -313,9 +313,8 @@ namespace IxmeLix5
             {
                 try
                 {
-                    // Value of an XmlElement is always null, so this returns null rather than
-                    // defval when the element exists.
-                    val = element.Value;
+                    // The text content of the element is returned when the element exists.
+                    val = element.InnerText;
                 }
                 catch (Exception)
                 {
