@@ -369,7 +369,15 @@ namespace IxmeLix.WPF.Classes.Action
       if (useicon)
       {
         // Null when there is no image, which gives a menu item without an icon.
-        menuitem.Icon = Image;
+        Viewbox icon = Image;
+        System.Windows.Controls.Image iconimage = (icon != null && icon == m_ImageViewbox) ? icon.Child as System.Windows.Controls.Image : null;
+        if (iconimage != null)
+        {
+          // The bitmap from SetImage can have only one parent, so every menu item gets its own copy.
+          icon = new Viewbox { StretchDirection = icon.StretchDirection, Stretch = icon.Stretch, Width = icon.Width, Height = icon.Height,
+            Child = new System.Windows.Controls.Image { Source = iconimage.Source, Stretch = iconimage.Stretch, Width = iconimage.Width, Height = iconimage.Height } };
+        }
+        menuitem.Icon = icon;
       }
 
       return menuitem;
