@@ -189,7 +189,13 @@ namespace IxmeLix.WPF.Classes.General
 
           if (!noexecution)
           {
-            m_SearchObject.SearchItems(true);
+            try
+            {
+              m_SearchObject.SearchItems(true);
+            }
+            catch (Exception)
+            {
+            }
 
             lock (m_SearchLockObject)
             {
