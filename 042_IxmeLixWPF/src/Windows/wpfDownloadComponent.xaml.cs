@@ -40,6 +40,7 @@ namespace IxmeLix.WPF.Windows
             {
                 retVal = true;
             }
+            wnd.m_Viewmodel.Dispose();
 
             return retVal;
         }

@@ -33,6 +33,11 @@ namespace IxmeLix.WPF.Classes.ViewModel
 
         protected override bool Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                this.m_UpdateManager.StateProgressChanged -= this.UpdateManager_StateProgressChanged;
+            }
+
             return base.Dispose(disposing);
         }
 
