@@ -21,14 +21,14 @@ namespace WELMELOR.WebUIHost
                 // Seek incoming link of WebView2: https://go.microsoft.com/fwlink/p/?LinkId=2124703
                 string versionX64 = clsRegistry.GetRegValueString(Registry.LocalMachine,
                     @"SOFTWARE\Microsoft\EdgeUpdate\Clients\{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}", "", "pv", "");
-                // An empty value or "0.0.0.0.0" both count as not installed; the per-machine key
+                // An empty value, "0.0.0.0" or "0.0.0.0.0" count as not installed; the per-machine key
                 // is checked first, then the per-user one.
-                if (string.IsNullOrEmpty(versionX64) || versionX64 == "0.0.0.0.0")
+                if (string.IsNullOrEmpty(versionX64) || versionX64 == "0.0.0.0.0" || versionX64 == "0.0.0.0")
                 {
                     versionX64 = clsRegistry.GetRegValueString(Registry.CurrentUser,
                         @"SOFTWARE\Microsoft\EdgeUpdate\Clients\{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}", "", "pv", "");
                 }
-                if (string.IsNullOrEmpty(versionX64) || versionX64 == "0.0.0.0.0")
+                if (string.IsNullOrEmpty(versionX64) || versionX64 == "0.0.0.0.0" || versionX64 == "0.0.0.0")
                 {
                     m_WebViewAvailable = false;
                 }
