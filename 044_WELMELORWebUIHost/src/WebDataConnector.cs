@@ -103,7 +103,14 @@ namespace WELMELOR.WebUIHost
                 {
                     result = JsonConvert.SerializeObject(fitsResponse);
                     Trace("SendMessagesAsync to JS: " + result);
-                    semaphore.Release();
+                    try
+                    {
+                        semaphore.Release();
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                        Trace("SendMessagesAsync response arrived after the wait ended.");
+                    }
                 });
 
                 // The boolean result is ignored. Both a timeout and a completed callback continue
@@ -134,7 +141,14 @@ namespace WELMELOR.WebUIHost
                 _uiMessaging.CancelSendMessagesAsync(requestId, (rId, cancelResult) =>
                 {
                     result = JsonConvert.SerializeObject(new { requestId = rId, cancelResult = cancelResult });
-                    semaphore.Release();
+                    try
+                    {
+                        semaphore.Release();
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                        Trace("CancelSendMessagesAsync response arrived after the wait ended.");
+                    }
                 });
 
                 await semaphore.WaitAsync(WaitTimeout);
