@@ -785,8 +785,8 @@ namespace Caltevia.DeviceModel.DataObjects
 						return;
 					}
 
-					// The mask 2u is passed in place of 3u, so the entry behind bit 1 is left out
-					// of the visible set while bit 0 stays visible.
+					// EnumEntries[1] is the entry of value 1 (bit 0); the mask 2u hides it and
+					// keeps the entry of value 2 (bit 1) visible.
 					this.TargetObject.EnumEntries = new BitEnumerationListValue(
 						EnumListGenerator.SetBitEnumerationListVisibility(this.TargetObject.EnumEntries.Value,
 							2u)
