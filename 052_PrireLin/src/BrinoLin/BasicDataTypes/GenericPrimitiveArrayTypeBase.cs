@@ -83,14 +83,14 @@ public abstract class GenericPrimitiveArrayTypeBase<T> : GenericArrayTypeBase<T>
 	#region protected methods
 
 	/// <summary>
-	/// Writes one "Entry" child per element, using the current culture's ToString.
+	/// Writes one "Entry" child per element, using the invariant culture.
 	/// </summary>
 	protected void SerializeInternal(XmlElement e)
 	{
 		foreach (T value in Value)
 		{
 			XmlElement childElement = e.OwnerDocument.CreateElement("Entry");
-			childElement.InnerText = value.ToString();
+			childElement.InnerText = Convert.ToString(value, CultureInfo.InvariantCulture);
 			e.AppendChild(childElement);
 		}
 	}
