@@ -358,17 +358,16 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
         [EditorBrowsable(EditorBrowsableState.Never)]
         public static void CancelSequence(string sequenceDomainName)
         {
-            // This holds _SyncRoot while cancelling, and each cancel takes _SyncRoot again to
-            // unregister; this works because Monitor locks are re-entrant on the same thread.
+            // The domain's contexts are read under _SyncRoot and cancelled outside it, because
+            // each cancel takes the sequence's own lock before taking _SyncRoot to unregister.
+            SequenceContext[] contexts;
             lock (_SyncRoot)
-            {
-                SequenceContext[] contexts = SequenceDomains.GetDomainSequences(sequenceDomainName);
-                // Contexts that are already disposed are skipped, because cancelling one of them
-                // would call Dispose again.
-                foreach (SequenceContext context in contexts)
-                    if (!context.IsDisposed())
-                        CancelSequence(context.RequestIdentifier);
-            }
+                contexts = SequenceDomains.GetDomainSequences(sequenceDomainName);
+            // Contexts that are already disposed are skipped, because cancelling one of them
+            // would call Dispose again.
+            foreach (SequenceContext context in contexts)
+                if (!context.IsDisposed())
+                    CancelSequence(context.RequestIdentifier);
         }
 
         /// <summary>
@@ -789,9 +788,8 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
                     AsyncResult Result = context.ExecutionResult.Result ?? new AsyncResult(context.RequestIdentifier);
 
                     if(continueExecution) {
-                        // This passes the raw stored result, which may be null, rather than the
-                        // defaulted Result above.
-                        ContinueSequence(parentContext.RequestIdentifier, context.ExecutionResult.Result);
+                        // This passes the defaulted Result above, which is never null.
+                        ContinueSequence(parentContext.RequestIdentifier, Result);
                     } else 
                         parentContext.SetSequenceResult(Result);
                 }
