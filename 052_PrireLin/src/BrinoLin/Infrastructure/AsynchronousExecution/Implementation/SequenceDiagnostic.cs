@@ -118,7 +118,11 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
         public AutomaticSequenceBreakpoints()
             : base()
         {
+#if DEBUG
+            _IsDebugMode = true;
+#else
             _IsDebugMode = false;
+#endif
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -140,8 +144,8 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
 
         public void Activate(int sequenceRequestId, int numberOfBreaks)
         {
-            // The debug-mode flag is only ever set false here, so every Activate and Deactivate
-            // call fails this assertion unless DbC.Assert is non-fatal.
+            // The debug-mode flag is set only in DEBUG builds, so elsewhere every Activate and
+            // Deactivate call fails this assertion unless DbC.Assert is non-fatal.
             DbC.Assert(this, _IsDebugMode, "Automatic breakpoints functionality is available only in debug mode");
             SequenceContext context = CoRoutine.GetSequenceContext(sequenceRequestId);
             context.BreakpointsCounter = numberOfBreaks;
