@@ -150,10 +150,10 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
 
     public ICollection<string> GetDomains()
     {
-      // This is the live key collection; it is read outside the lock and changes as domains come
-      // and go.
+      // This is a snapshot of the keys, copied under the lock; later changes to domains do not
+      // affect it.
       lock (_sequenceDomains)
-        return _sequenceDomains.Keys;
+        return new List<string>(_sequenceDomains.Keys);
     }
 
     public void CancelAllDomainsStartingWith(string domainNameStart)
@@ -161,6 +161,7 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
       lock (_sequenceDomains)
       {
         bool fCancelled;
+        var attempted = new List<SequenceContext>();
         do
         {
           fCancelled = false;
@@ -172,13 +173,14 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
             if (name.StartsWith(domainNameStart))
             {
               List<SequenceContext> domain = kvp.Value;
-              if (domain.Count > 0)
+              SequenceContext seq = domain.Find(s => !attempted.Contains(s));
+              if (seq != null)
               {
                 fCancelled = true;
-                // Only the first sequence is cancelled per pass, then enumeration restarts. The
-                // loop ends only when no matching domain has sequences left, so if cancelling
-                // never removes the context this loop does not end.
-                SequenceContext seq = domain[0];
+                // Only the first not yet attempted sequence is cancelled per pass, then
+                // enumeration restarts. Each sequence is attempted once, so the loop ends even
+                // if cancelling does not remove the context.
+                attempted.Add(seq);
                 int id = seq.RequestIdentifier;
                 try
                 {
