@@ -171,9 +171,16 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
         }
         else
         {
-          // Needs a constructor that takes a message and an inner exception, otherwise Activator
-          // throws instead.
-          ex = (System.Exception) Activator.CreateInstance(ex.GetType(), new object[] { ex.Message, ex });
+          // Needs a constructor that takes a message and an inner exception, otherwise a plain
+          // Exception wraps it instead.
+          try
+          {
+            ex = (System.Exception) Activator.CreateInstance(ex.GetType(), new object[] { ex.Message, ex });
+          }
+          catch (MissingMethodException)
+          {
+            ex = new System.Exception(ex.Message, ex);
+          }
         }
         // Log that we're rethrowing
         Log.Warn(this, "Rethrowing sequence execption: " + ex, null);
