@@ -105,6 +105,10 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
           context.OnExecutionFinished -=
             new SequenceContext.OnExecutionFinishedEventHandler(context_OnExecutionFinished);
 
+        if (_IsOnSequenceContextRegisteredEventUsed)
+          BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.OnSequenceContextRegistered -=
+            new BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.RegisterContextEventHandler(CoRoutine_OnSequenceContextRegistered);
+
         _SyncEvent.Close();
         _SyncEvent = null;
         _Contexts = null;
@@ -211,6 +215,7 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
         // Reset after the wait, so a counter left from handlers that were not detached does not
         // block the next round.
         _WaitingSequencesCounter = 0;
+        _SyncEvent.Reset();
       }
 
       // rethrow the last exception if there is one 
@@ -235,6 +240,7 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution.Implementation
             "Unhandled exception in sequence function", 
             _LastException);
         }
+        _LastException = null;
         throw exceptionToThrow;
       }
     }
