@@ -3,6 +3,7 @@ using System.IO;
 using System.Drawing;
 using System.Globalization;
 using System.Reflection;
+using System.Runtime.InteropServices;
 
 using BrinoLin.Infrastructure.DesignByContract;
 using BrinoLin.Infrastructure.Remoting;
@@ -277,16 +278,35 @@ namespace BrinoLin.Infrastructure.Localization {
 			if (LocalizedImage.IsEmpty(resourceNamespace, iconId)) {
 				Bitmap img = LocalizedImage.GetEmptyImage(resourceNamespace, iconId, iconUuid);
 				if (img != null) {
-					// The icon wraps a native HICON created by GetHicon; Icon.FromHandle does not
-					// take ownership, so the handle is not freed on dispose.
-					return Icon.FromHandle(img.GetHicon());
+					// The icon is an owned copy of the native HICON created by GetHicon; the
+					// temporary handle is destroyed right after copying.
+					return IconFromBitmap(img);
 				} else {
 					return null;
 				}
 			}
 			Icon icon = this._parent.GetObject(this._currentCulture.CurrentCulture, resourceNamespace, iconId, iconUuid) as Icon;
 			// Throws if ErrorImage is null because the error picture is not embedded.
-			return icon ?? Icon.FromHandle(ErrorImage.GetHicon());
+			if (icon != null) {
+				return icon;
+			}
+			using (Bitmap errorImage = ErrorImage) {
+				return IconFromBitmap(errorImage);
+			}
+		}
+
+		[DllImport("user32.dll")]
+		private static extern bool DestroyIcon(IntPtr hIcon);
+
+		private static Icon IconFromBitmap(Bitmap bitmap) {
+			IntPtr hicon = bitmap.GetHicon();
+			try {
+				using (Icon temp = Icon.FromHandle(hicon)) {
+					return (Icon)temp.Clone();
+				}
+			} finally {
+				DestroyIcon(hicon);
+			}
 		}
 
 		/// <summary>
