@@ -104,7 +104,7 @@ namespace BrinoLin.Infrastructure.Remoting.Proxies
             // Check if this is a method invoke
             // We want to invoke methods on the client object
             var methodCallMessage = Message as IMethodCallMessage;
-            if (methodCallMessage != null)
+            if (constructionCallMessage == null && methodCallMessage != null)
             {
                 var method = methodCallMessage.MethodBase as MethodInfo;
                 DbC.RequireParameterNotNull(this, method);
