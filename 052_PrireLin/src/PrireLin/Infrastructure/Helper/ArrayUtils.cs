@@ -69,8 +69,8 @@ namespace PrireLin.Infrastructure.Helper
         {
             if (array == null)
                 throw new ArgumentNullException("array");
-            // An empty list always throws here, so an empty list cannot be formatted.
-            if (index < 0 || index >= array.Count)
+            // Index 0 is accepted on an empty list, which formats to an empty string.
+            if (index < 0 || (index >= array.Count && index > 0))
                 throw new ArgumentOutOfRangeException("index", "'index' needs to be >= 0 and smaller than array size");
             if (length < 0)
                 length = array.Count - index;
