@@ -77,7 +77,7 @@ namespace PrireLin.Infrastructure.Helper {
       {
         //do the default case but save the un/ signed state of the value
         //and restore it
-        ushort tmp = base.ReadUInt16();
+        ushort tmp = ReadUInt16();
         short value = LtoBConverter.unsigned2Signed(tmp);
         return value;
       }
@@ -93,7 +93,7 @@ namespace PrireLin.Infrastructure.Helper {
       {
         //do the default case but save the un/ signed state of the value
         //and restore it
-        uint tmp = base.ReadUInt32();
+        uint tmp = ReadUInt32();
         int value = LtoBConverter.unsigned2Signed(tmp);
         return value;
       }
@@ -109,7 +109,7 @@ namespace PrireLin.Infrastructure.Helper {
       {
         //do the default case but save the un/ signed state of the value
         //and restore it
-        ulong tmp = base.ReadUInt64();
+        ulong tmp = ReadUInt64();
         long value = LtoBConverter.unsigned2Signed(tmp);
         return value;
       }
