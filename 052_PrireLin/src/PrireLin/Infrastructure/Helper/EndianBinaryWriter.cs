@@ -56,7 +56,7 @@ namespace PrireLin.Infrastructure.Helper {
         ushort value = LtoBConverter.signed2Unsigned(s);
         // Goes through this class's Write(ushort), which does the swap, not straight to the base
         // writer.
-        base.Write(value);
+        Write(value);
       }
       else
       {
@@ -71,7 +71,7 @@ namespace PrireLin.Infrastructure.Helper {
         //do the default case but save the un/ signed state of the value
         //and restore it
         uint value = LtoBConverter.signed2Unsigned(i);
-        base.Write(value);
+        Write(value);
       }
       else
       {
@@ -86,7 +86,7 @@ namespace PrireLin.Infrastructure.Helper {
         //do the default case but save the un/ signed state of the value
         //and restore it
         ulong value = LtoBConverter.signed2Unsigned(l);
-        base.Write(value);
+        Write(value);
       }
       else
       {
