@@ -43,6 +43,10 @@ namespace PrireLin.Infrastructure.Helper
     public static LocalizedString GetEnumEntryLabel(Type enumType, int enumValue)
     {
       string enumName = Enum.GetName(enumType, enumValue);
+      if (enumName == null)
+      {
+        return null;
+      }
       EnumEntryLabelAttribute enumEntryLabelAttribute = GetEnumEntryAttribute(enumType, enumName, typeof(EnumEntryLabelAttribute)) as EnumEntryLabelAttribute;
       if (enumEntryLabelAttribute != null)
       {
