@@ -546,7 +546,7 @@ namespace PrireLin.Infrastructure.Helper
                 // The search is by exact value, not by bit overlap, so a combined flag only
                 // matches an identical value.
                 foreach (BitEnumerationListEntry item in result.Values)
-                    if (item.Value.Value == (uint)cv.Value)
+                    if (item.Value.Value == Convert.ToUInt32(cv.Value))
                     {
                         curItem = item;
                         break;
