@@ -161,6 +161,9 @@ namespace PrireLin.Services.Implementation.Application.Communication.Transaction
 					// Client Call: this --> (_oneAndOnlyClient)
 					LogTrace.Method.Call(this, "_oneAndOnlyClient.ExecuteTransactionsResponse", requesterRequestId, CoDIAException.Success, handle);
 					_oneAndOnlyClient.ExecuteTransactionsResponse(requesterRequestId, CoDIAException.Success, handle, new TransactionResponseBase[0]);
+					LogTrace.Method.TerminateNormally(this, "Sequence_ExecuteTransaction");
+					context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+					return;
 				}
 
 			    /*
