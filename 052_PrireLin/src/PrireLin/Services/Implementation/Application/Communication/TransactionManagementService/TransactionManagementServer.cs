@@ -42,13 +42,13 @@ namespace PrireLin.Services.Implementation.Application.Communication.Transaction
         }
 
         /// <summary>
-        /// Relays a lock-state change from the coordinator to the original client. Only the new
-        /// state is forwarded; the handle is passed on as null.
+        /// Relays a lock-state change from the coordinator to the original client. The handle and
+        /// the new state are forwarded as received.
         /// </summary>
         public void LockStateChangedNotification(ConnectionHandle handle, bool newLockState)
         {
             DbC.Assert(this, this._originalClient != null, "I have not client to call!");
-            this._originalClient.LockStateChangedNotification(null, newLockState);
+            this._originalClient.LockStateChangedNotification(handle, newLockState);
         }
 
         public void ExecuteTransactionsRequest(int requestId, ConnectionHandle handle, string lockKey, TransactionRequestBase[] transactions)
