@@ -18,44 +18,44 @@ namespace PrireLin.Services.ProtocolSpecific.FF
         /// <summary>
         /// FSTATE_STATUS
         /// </summary>
-        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "910a535b-1af2-43a5-844a-cd52efb5452a", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 1)]
-        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "1d626433-8bec-4153-9c0d-6b19d4228776", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 1)]
+        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "910a535b-1af2-43a5-844a-cd52efb5452a", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 2)]
+        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "1d626433-8bec-4153-9c0d-6b19d4228776", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 2)]
         Value2 = 0x00000002,
         /// <summary>
         /// FSTATE_STATUS
         /// </summary>
-        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "16cd72ee-b26c-4ab8-b7f3-d0a39948dea6", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 1)]
-        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "7b95f91c-f439-467e-b1a0-4821087c11fa", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 1)]
+        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "16cd72ee-b26c-4ab8-b7f3-d0a39948dea6", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 3)]
+        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "7b95f91c-f439-467e-b1a0-4821087c11fa", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 3)]
         Value3 = 0x00000004,
         /// <summary>
         /// FSTATE_STATUS
         /// </summary>
-        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "54e25d80-e10f-40a4-b592-4522550fef3c", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 1)]
-        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "204518c8-c2ea-4ae3-aa8c-f2a5e9a8d5d2", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 1)]
+        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "54e25d80-e10f-40a4-b592-4522550fef3c", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 4)]
+        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "204518c8-c2ea-4ae3-aa8c-f2a5e9a8d5d2", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 4)]
         Value4 = 0x00000008,
         /// <summary>
         /// FSTATE_STATUS
         /// </summary>
-        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "57c22844-5f0c-4839-87e1-ee20b00f16d0", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 1)]
-        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "30382748-eb67-4c5f-bb6a-3fa4245a3da7", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 1)]
+        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "57c22844-5f0c-4839-87e1-ee20b00f16d0", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 5)]
+        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "30382748-eb67-4c5f-bb6a-3fa4245a3da7", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 5)]
         Value5 = 0x00000010,
         /// <summary>
         /// FSTATE_STATUS
         /// </summary>
-        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "0e4fa554-d6ab-429d-8e3c-35909a601670", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 1)]
-        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "1f2e6b75-2f7a-4be2-a7a1-eb9e2e5b34d7", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 1)]
+        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "0e4fa554-d6ab-429d-8e3c-35909a601670", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 6)]
+        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "1f2e6b75-2f7a-4be2-a7a1-eb9e2e5b34d7", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 6)]
         Value6 = 0x00000020,
         /// <summary>
         /// FSTATE_STATUS
         /// </summary>
-        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "d8dc64cb-a4f1-49d1-84a2-a9047fd0dcc8", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 1)]
-        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "eef0d72b-b146-4c37-9a10-dadc6ec23513", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 1)]
+        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "d8dc64cb-a4f1-49d1-84a2-a9047fd0dcc8", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 7)]
+        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "eef0d72b-b146-4c37-9a10-dadc6ec23513", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 7)]
         Value7 = 0x00000040,
         /// <summary>
         /// FSTATE_STATUS
         /// </summary>
-        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "820fc9d5-cd17-4d90-935c-c759e33258ef", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 1)]
-        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "3d56aa34-fbb8-44e3-99d5-30998408c61a", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 1)]
+        [EnumEntryLabel("PrireLin.Services.FF.Strings", "EFStateStatus.Value", "820fc9d5-cd17-4d90-935c-c759e33258ef", "Value {0} is in Faultstate", "BitEnumeration FSTATE_STATUS", 8)]
+        [EnumEntryHelp("PrireLin.Services.FF.Strings", "EFStateStatus.Value.Help", "3d56aa34-fbb8-44e3-99d5-30998408c61a", "Value {0} is in Faultstate", "Help BitEnumeration FSTATE_STATUS", 8)]
         Value8 = 0x00000080,
     }
 
