@@ -280,6 +280,7 @@ namespace PrireLin.Services.ProtocolSpecific.Obtanor {
             if (Data != null && Data.Length > 0)
               Array.Copy(Data, data, Math.Min(Data.Length, 4)); // copy the diagnosis block header
             SetData(data);
+            Data[0] = (byte)((Data[0] & 0xc0) | newSize);
           }
 
           if (value.Length > 0)
@@ -476,10 +477,10 @@ namespace PrireLin.Services.ProtocolSpecific.Obtanor {
 
       /// <summary>
       /// Assumes the device-related checks have already passed, as they have in
-      /// DiagnosisBlockDeviceRelated.TryParse; only the PA bytes are tested here.
+      /// DiagnosisBlockDeviceRelated.TryParse; only the PA size and bytes are tested here.
       /// </summary>
       internal static bool TryParseInternal(byte[] blockData, out DiagnosisBlockPAProfileDiagnosis diagnosisBlock) {
-        if (TryParseLocal(blockData)) {
+        if (blockData.Length >= MinimumBlockSize && TryParseLocal(blockData)) {
           diagnosisBlock = new DiagnosisBlockPAProfileDiagnosis(blockData);
           return true;
         }
