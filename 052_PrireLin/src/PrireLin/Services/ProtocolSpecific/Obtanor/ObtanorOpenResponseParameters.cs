@@ -85,7 +85,7 @@ namespace PrireLin.Services.ProtocolSpecific.Obtanor
 			// DecodeErrorCode only decodes arrays of exactly three bytes, so a caller-supplied
 			// array of another length prints "No error".
 			return base.ToString() + ": Api: " + Api + " Address: " + Address + " MaxLenDataUnit: " + MaxLenDataUnit
-					+ " ErrorCode: " + ObtanorErrorResponse.DecodeErrorCode(ErrorCode);
+					+ " ErrorCode: " + (string.IsNullOrEmpty(ErrorDescription) ? ObtanorErrorResponse.DecodeErrorCode(ErrorCode) : ErrorDescription);
 		}
 		/// <summary>
 		/// Collect object data for equality and hashing
