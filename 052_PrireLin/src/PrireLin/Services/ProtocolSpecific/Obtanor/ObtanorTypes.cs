@@ -94,7 +94,7 @@ namespace PrireLin.Services.ProtocolSpecific.Obtanor
 
             public static bool IsCustomIdentifier(uint identifier)
             {
-                return (identifier & BlockIdMask) == CustomBlockIdentifer;
+                return ((identifier & BlockIdMask) >> 8) == CustomBlockIdentifer;
             }
 
             /// <summary>
