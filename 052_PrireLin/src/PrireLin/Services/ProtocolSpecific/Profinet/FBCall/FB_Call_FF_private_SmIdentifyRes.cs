@@ -15,7 +15,7 @@ namespace PrireLin.Services.ProtocolSpecific.Profinet.FBCall
         /// <summary>
         /// Protocol identification for this kind of packages.
         /// </summary>
-        public const Byte ProtocolId_ = 1;      // FMS
+        public const Byte ProtocolId_ = 0;      // Sm
 
         /// <summary>
         /// Service identification for this kind of packages.
