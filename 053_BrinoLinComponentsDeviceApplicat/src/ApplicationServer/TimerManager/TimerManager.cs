@@ -118,12 +118,12 @@ namespace BrinoLin.Components.DeviceApplicationServer.ApplicationServer.TimerMan
 			{
 				for (var i = 0; i < _activeTasks.Count; i++)
 				{
-					task = (TimerTask) _activeTasks[i];
+					var current = (TimerTask) _activeTasks[i];
 
-					if (task.TimerId == TimerId)
+					if (current.TimerId == TimerId)
 					{
-						// task keeps the last element it looked at even when nothing matched, so
-						// an unknown id returns an unrelated task once the assert passes.
+						// Only a matching element is returned; an unknown id leaves task null.
+						task = current;
 						_activeTasks.RemoveAt(i);
 						willRemove = true;
 						break;
@@ -195,10 +195,9 @@ namespace BrinoLin.Components.DeviceApplicationServer.ApplicationServer.TimerMan
 
 			try
 			{
-				// The delay constructor takes the current time as its start time, so dueDelay is
-				// used as the start and interval as the due time. The result is a one-shot task
-				// with no cycle.
-				var task = new TimerTask(RequestId,  RequesterModuleId, client, timerId, payLoad, dueDelay, interval);
+				// The cyclic constructor takes the current time as its start time, fires first
+				// after dueDelay and then every interval.
+				var task = new TimerTask(RequestId,  RequesterModuleId, client, timerId, payLoad, _stopwatch.Elapsed, dueDelay, interval);
 				AddTask(task);
 			}
 			catch (CoDIAException cex)
@@ -273,11 +272,25 @@ namespace BrinoLin.Components.DeviceApplicationServer.ApplicationServer.TimerMan
 				_payLoad = payLoad;
 
 				TimerId = timerId;
-				// _cyclic is always false in this constructor, so every task runs once and is then
-				// removed.
+				// _cyclic is always false in this constructor, so a delay task runs once and is
+				// then removed.
 				_interval = TimeSpan.MaxValue;
 				_nextTime = now + dueTime;
 				_cyclic = false;
+			}
+
+			// Cyclic timer
+			public TimerTask(int requestId, string requesterModuleId, IApplicationClient applicationClient, int timerId, int payLoad, TimeSpan now, TimeSpan dueDelay, TimeSpan interval)
+			{
+				_requestId = requestId;
+				_requesterModuleId = requesterModuleId;
+				ApplicationClient = applicationClient;
+				_payLoad = payLoad;
+
+				TimerId = timerId;
+				_interval = interval;
+				_nextTime = now + dueDelay;
+				_cyclic = true;
 			}
 
 			public bool ConditionedPerformTask(TimeSpan now)
