@@ -149,8 +149,12 @@ namespace BrinoLin.Components.DeviceApplicationServer
 		public void SystemFailureNotification(string ClientId, Exception Cause)
 		{
 			CoDIAException e = new ApplicationServerException("Fatal Problem Occured -- DeviceApplicationServer Stop", Cause);
-			// Null until InitializeRequest has set it; a failure before that throws
-			// NullReferenceException here.
+			// Null until InitializeRequest has set it; a failure before that is only logged.
+			if (_SystemFailureClient == null)
+			{
+				LogTrace.Exception.Unexpected(this, "SystemFailureNotification", e);
+				return;
+			}
 			_SystemFailureClient.FatalErrorNotification(ClientId, e);
 		}
 		public void SystemFailureNotification(Exception Cause)
@@ -180,16 +184,15 @@ namespace BrinoLin.Components.DeviceApplicationServer
 				DbC.Require(this, Client != null, "client expected");
 
 				IApplicationLifetimeClient AppLifetimeClient = Client as IApplicationLifetimeClient;
-				// Calls to the host are queued on a default queue named after the instance; the
-				// failure client given here is the one from before this request, so it is null on
-				// the first call.
-				AppLifetimeClient = ProxyFactory.AssignQueue(AppLifetimeClient,
-					(IMethodCallQueueInput)_SubComponents.ModuleInformation.GetDefaultMessageCallQueue(_InstanceId + "_Host", this), _InstanceId + "_Host", _SystemFailureClient);
-
-				// Set after the proxy is made; the host must implement ISystemFailureClient, or
+				// Set before the proxy is made; the host must implement ISystemFailureClient, or
 				// the assert fails.
 				_SystemFailureClient = Client as ISystemFailureClient;
 				DbC.Assert(this, _SystemFailureClient != null, "not set ISystemFailureClient");
+
+				// Calls to the host are queued on a default queue named after the instance; the
+				// failure client given here is the one from this request.
+				AppLifetimeClient = ProxyFactory.AssignQueue(AppLifetimeClient,
+					(IMethodCallQueueInput)_SubComponents.ModuleInformation.GetDefaultMessageCallQueue(_InstanceId + "_Host", this), _InstanceId + "_Host", _SystemFailureClient);
 
 				CoDIAException returnVal = CoDIAException.Success;
 				// The check comes after the proxy is made, so it tests the proxy rather than the
