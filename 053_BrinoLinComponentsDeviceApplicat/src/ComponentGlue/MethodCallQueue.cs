@@ -87,7 +87,10 @@ namespace BrinoLin.Components.DeviceApplicationServer.ComponentGlue
 
         public void Reset()
         {
-            this._queue.Clear();
+            lock (this._queue.SyncRoot)
+            {
+                this._queue.Clear();
+            }
         }
 
         public bool IsClosed()
