@@ -53,7 +53,6 @@ namespace BrinoLin.Components.DeviceApplicationServer.ComponentGlue
         public void SignalEnqueueOneElem(int id)
         {
             _QueueSet[id].SignalEnqueueOneElem();
-            _Semaphore.ProduceOne();
         }
 
         public void HandleOne()
