@@ -75,6 +75,30 @@ namespace DeviceApplicationServer.Tests
             }
         }
 
+        // The host asks for a module's control factory while the application is still being
+        // set up: the request is served without disturbing the start, which answers once, when
+        // its setup has finished.
+        [Fact]
+        public void ControlFactoryRequestDuringTheStartLeavesTheStartAlone()
+        {
+            TestProvider.Trace.Lines.Clear();
+            HostClient host = new HostClient();
+            using (AssemblyResolver resolver = new AssemblyResolver(new[] { OutputFolder }))
+            {
+                IApplicationLifetimeServer server = Initialize("Instance6", Application, host, resolver);
+                server.InitializeApplicationRequest(3, "DeviceApplicationServer.Tests", null);
+                server.GetControlFactoryRequest(6, "DeviceApplicationServer.Tests");
+                Assert.Equal("GetControlFactory 6 ok", host.WaitFor("GetControlFactory "));
+                Assert.Equal("InitializeApplication 3 ok", host.WaitFor("InitializeApplication "));
+
+                WaitForTrace("response ");
+                Assert.Equal(new[] { "echo hello in Instance6_DeviceApplicationServer.TestProvider",
+                                     "response HELLO in Instance6_DeviceApplicationServer.Tests" },
+                             TestProvider.Trace.Lines.ToArray());
+                Stop(server, host);
+            }
+        }
+
         // The host saves the running application's data and starts another instance from it:
         // the provider module gets back what it held.
         [Fact]

@@ -192,9 +192,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemac
 				_States.service_available.InitialState = _States.SetupApplication;
 
 				// With Deep history, re-entering data_available or service_available returns to
-				// the innermost substate that was active before. The self-transitions on
-				// data_available for Get requests depend on this to leave the current substate
-				// unchanged.
+				// the innermost substate that was active before.
 				_States.expected		 .HistoryType = HistoryType.None;
 				_States.data_available	 .HistoryType = HistoryType.Deep;
 				_States.service_available.HistoryType = HistoryType.Deep;
@@ -249,13 +247,13 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemac
 				trans = new Transition(_States.error);
 				_States.expected.Transitions.Add(EventId.SetErrorState, trans);
 
-				// Get requests are self-transitions on data_available. Through deep history they
-				// are served in any substate without changing it.
-				trans = new Transition(_States.data_available);
+				// Get requests are internal transitions on data_available. They are served in any
+				// substate without leaving or changing it.
+				trans = new Transition(null);
 				trans.Actions.Add(new ActionHandler(ActionGetPersistentDataResponse));
 				_States.data_available.Transitions.Add(EventId.GetPersistentDataRequest, trans);
 				
-				trans = new Transition(_States.data_available);
+				trans = new Transition(null);
 				trans.Actions.Add(new ActionHandler(ActionGetControlFactory));
 				_States.data_available.Transitions.Add(EventId.GetControlFactoryRequest, trans);
 
