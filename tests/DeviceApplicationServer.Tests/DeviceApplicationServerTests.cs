@@ -126,6 +126,33 @@ namespace DeviceApplicationServer.Tests
             }
         }
 
+        // Stored data in which the provider module's data is empty text (an empty CDATA
+        // section): the application starts from it and the module gets its empty data back.
+        [Fact]
+        public void StoredEmptyModuleDataStartsTheApplication()
+        {
+            TestProvider.Trace.Lines.Clear();
+            HostClient saved = new HostClient();
+            saved.PersistentData = System.Text.Encoding.UTF8.GetBytes(
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" +
+                "<DeviceApplicationPersistency Version=\"1\" SubVersion=\"1\">\n" +
+                "  <ApplicationModules>\n" +
+                "    <ApplicationModule Name=\"DeviceApplicationServer.TestProvider\" Encoding=\"none\" OriginalSize=\"0\" DataEncodingVersion=\"1\" DataEncodingFormat=\"1\"><![CDATA[]]></ApplicationModule>\n" +
+                "  </ApplicationModules>\n" +
+                "</DeviceApplicationPersistency>");
+            saved.PersistentDataVersion = 1;
+            saved.PersistentDataFormat = 1;
+            HostClient host = new HostClient();
+            using (AssemblyResolver resolver = new AssemblyResolver(new[] { OutputFolder }))
+            {
+                IApplicationLifetimeServer server = Initialize("Instance5", Application, host, resolver, saved);
+                server.InitializeApplicationRequest(3, "DeviceApplicationServer.Tests", null);
+                Assert.Equal("InitializeApplication 3 ok", host.WaitFor("InitializeApplication "));
+                Assert.Equal("loaded ", TestProvider.Trace.Lines[0]);
+                Stop(server, host);
+            }
+        }
+
         // A required port that the configuration marks as not connected: the host module cannot
         // get its service, and the application's start fails.
         [Fact]

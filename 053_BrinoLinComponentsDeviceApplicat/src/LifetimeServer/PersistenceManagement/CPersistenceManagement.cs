@@ -215,6 +215,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.Persistence
 
 							case ModuleDataXMLEncoding.none:
 							{
+								if (moduleData.Length == 0) xr.Skip();
 								while (xr.Name == "ApplicationModule" && offset < moduleData.Length) // hack
 								{
 									string strData = xr.ReadString();
@@ -272,7 +273,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.Persistence
 		}
 
 		/// <summary>
-		/// Picks CDATA text when the bytes decode as UTF-8 with no control characters, otherwise
+		/// Picks CDATA text when the bytes decode as UTF-8 with no control characters and no CDATA end sequence, otherwise
 		/// base64; null data gives nullData. Binhex is never chosen.
 		/// </summary>
 		private ModuleDataXMLEncoding GetBestEncoding(byte[] Data)
@@ -288,7 +289,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.Persistence
 				try
 				{
 					bool bin = false;
-					string strData = Encoding.UTF8.GetString(Data);
+					string strData = new UTF8Encoding(false, true).GetString(Data);
 
 					// Tab, CR and LF count as control characters too, so multi-line text is stored
 					// as base64.
@@ -297,6 +298,8 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.Persistence
 						bin = true;
 						break;
 					}
+
+					if (strData.IndexOf("]]>", StringComparison.Ordinal) >= 0) bin = true;
 
 					if (!bin) encoding = ModuleDataXMLEncoding.none;
 				}
