@@ -713,10 +713,10 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleInformation
 				    }
 				}
 
-			// Add, unlike the indexer, throws when a common config key was already set by an
-			// earlier source.
+			// The indexer lets a common config key override the same key set by an earlier
+			// source.
 			foreach(DictionaryEntry e in _commonModuleConfig)
-				EffectiveAttributes.Add(e.Key.ToString(), e.Value);
+				EffectiveAttributes[e.Key.ToString()] = e.Value;
 
 			Attributes attributes = null;
 			for(int i = 0; i < _serverConfig.KnownModules.Length; i++)
