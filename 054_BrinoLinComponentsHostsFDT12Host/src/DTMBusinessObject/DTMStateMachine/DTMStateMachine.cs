@@ -261,11 +261,11 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
     protected override void IDtm_ReleaseCommunication_Request(object[] args) { SignalSplitter.IDtm_ReleaseCommunication_Request(GetCallIdentifier(args), GetCallRuntimeInformation(args)); }
 
     /// <summary>
-    /// Both the success and the failure guards return the raw result, so for ReleaseCommunication
-    /// they are true at the same time.
+    /// The success guard returns the raw result and the failure guard its negation, so for
+    /// ReleaseCommunication exactly one of them is true.
     /// </summary>
     protected override bool ReleaseCommunicationSuccess(object[] args) { return checkResponse(args); }
-    protected override bool ReleaseCommunicationFail(object[] args) { return checkResponse(args); }
+    protected override bool ReleaseCommunicationFail(object[] args) { return !checkResponse(args); }
 
     protected override bool SetCommunicationResponseSuccess(object[] args) { return checkResponse(args); }
     protected override bool SetCommunicationResponseFail(object[] args) { return !checkResponse(args); }
