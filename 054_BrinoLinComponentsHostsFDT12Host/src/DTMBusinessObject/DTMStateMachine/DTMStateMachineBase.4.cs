@@ -2122,7 +2122,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 
 			transition = new PrireLin.Infrastructure.Statemachine.Transition( null, null  );
 			transition.Actions.Add( this.actionIFdtChannelSubTopology_ValidateAddChild_Request );
-
+			transition.Actions.Add( this.actionIncrement );
 			
 			// Add transition to the state machine
 			this.staterunning_normal.Transitions.Add( (int)BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.FDTSignals.IFdtChannelSubTopology.ValidateAddChild.Request, transition );
