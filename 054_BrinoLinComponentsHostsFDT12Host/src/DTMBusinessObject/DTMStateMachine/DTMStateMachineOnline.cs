@@ -273,7 +273,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
   
     protected override bool ReleaseCommunicationFail(object[] args)
   {   
-        return this.checkResponse(args);
+        return !this.checkResponse(args);
     }
   
     protected override bool SetCommunicationResponseSuccess(object[] args)
