@@ -82,8 +82,15 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
         // Cleared before Execute and set again afterwards, so the guard covers exactly one
         // processing run.
         _execute = false;
-        Boolean execute = Execute();
-        _execute = true;
+        Boolean execute;
+        try
+        {
+          execute = Execute();
+        }
+        finally
+        {
+          _execute = true;
+        }
 
         // Execute returning false means no transition applied to the queued signal. The internal
         // ProcessDefaultResponse signal is then sent so the caller still receives an answer.
@@ -97,8 +104,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
           // The fallback run is guarded the same way as the first one, so nested calls during it
           // are only queued as well.
           _execute = false;
-          Execute();
-          _execute = true;
+          try
+          {
+            Execute();
+          }
+          finally
+          {
+            _execute = true;
+          }
         }
       }
 
