@@ -131,7 +131,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine 
         	if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context)) Debugger.Break();
         	// The manager's result is cast to CallRuntimeInformation with "as"; a result of any
         	// other type is passed on as null.
-        	_ManagerAccess.ConfigurationManager.GetSignalConnector().Execute(callIdentifier, context.ExecutionResult.ToObject() as CallRuntimeInformation);
+        	_HostConnector.Execute(callIdentifier, context.ExecutionResult.ToObject() as CallRuntimeInformation);
             context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
@@ -189,18 +189,18 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine 
                 response = callRuntimeInformation.CreateResponse(true);
                 _HostConnector.Execute(callIdentifier, response);
 
-                // The incoming close request must carry exactly two parameters; only the first one
-                // is passed on to the notification.
-                DbC.Require(this, callRuntimeInformation.DestinationMethodParameters.Length == 2, "Only InvokeId is expexted!");
+                // The incoming close request must carry exactly one parameter, the release request;
+                // its invoke identifier is passed on to the notification.
+                DbC.Require(this, callRuntimeInformation.DestinationMethodParameters.Length == 1, "Only InvokeId is expexted!");
 
                 destinationMethodAttributes = new System.Attribute[] {
                     new FDTOutgoingAttribute()
                     , new AsynchronousAttribute(AsynchronousCallType.AsynchronousNotification) };
 
-                // The second parameter of the notification is always null here; only the first
-                // parameter of the close request is forwarded.
+                // The second parameter of the notification is always null here; only the invoke
+                // identifier of the close request is forwarded.
                 destinationMethodParameters = new object[] {
-                    callRuntimeInformation.DestinationMethodParameters[0]
+                    ((IDtmActiveXControlDataContainer.PrepareToRelease.Request)callRuntimeInformation.DestinationMethodParameters[0]).InvokeId
                     , null };
 
                 forwardRequest = new CallRuntimeInformation(destinationMethodAttributes
