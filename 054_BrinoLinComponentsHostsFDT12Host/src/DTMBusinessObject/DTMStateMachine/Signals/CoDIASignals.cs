@@ -229,19 +229,19 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.
 
             internal static class UploadDownloadService
             {
-                internal static AsyncHostSignal DownloadFinishedNotification = new HostCoDIASignal("DownloadFinishedNotification", typeof(FDTParametersPort));
+                internal static AsyncHostSignal DownloadFinishedNotification = new HostCoDIASignal("DownloadFinishedNotification", typeof(MessagingPort));
 
-                internal static AsyncHostSignal UploadFinishedNotification = new HostCoDIASignal("UploadFinishedNotification", typeof(FDTParametersPort));
+                internal static AsyncHostSignal UploadFinishedNotification = new HostCoDIASignal("UploadFinishedNotification", typeof(MessagingPort));
 
-                internal static AsyncHostSignal ProgressNotification = new HostCoDIASignal("ProgressNotification", typeof(FDTParametersPort));
+                internal static AsyncHostSignal ProgressNotification = new HostCoDIASignal("ProgressNotification", typeof(MessagingPort));
 
             }
 
             internal static class DataSynchronizationService
             {
-                internal static AsyncHostSignal LockDataset = new HostCoDIASignal("LockDataset", typeof(FDTParametersPort));
+                internal static AsyncHostSignal LockDataset = new HostCoDIASignal("LockDataset", typeof(MessagingPort));
 
-                internal static AsyncHostSignal UnlockDataset = new HostCoDIASignal("UnlockDataset", typeof(FDTParametersPort));
+                internal static AsyncHostSignal UnlockDataset = new HostCoDIASignal("UnlockDataset", typeof(MessagingPort));
             }
 
         }
