@@ -176,6 +176,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
                     // remember onConnectResponse request
                     callRuntimeInformation1_onOnConnectRequest = context.ExecutionResult.ToObject() as CallRuntimeInformation;
                     onConnectResponseRequest = callRuntimeInformation0_onConnectRequestRequestResponse.DestinationMethodParameters[0] as OnConnectResponseRequest;
+                    reqNoOnConnRequest = context.ExecutionResult.RequestIdentifier;
 
                     // wait for FDT ConnectRequest response
                     context.Yield();
@@ -188,6 +189,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
                     // OnConnectResponse request after the accepted ConnectRequestResponse
                     callRuntimeInformation1_onOnConnectRequest = context.ExecutionResult.ToObject() as CallRuntimeInformation;
                     onConnectResponseRequest = callRuntimeInformation1_onOnConnectRequest.DestinationMethodParameters[0] as OnConnectResponseRequest;
+                    reqNoOnConnRequest = context.ExecutionResult.RequestIdentifier;
                     goto case 5;
 
 
@@ -206,11 +208,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
                     // Is connection request accepted?
                     if (!connectRequestResponse.RequestAccepted) goto case 6;
 
-                    // ExecutionResult still holds the OnConnectResponse request on both paths into
-                    // this case, because cases 2 and 1 arrive here without a further yield. Its
-                    // request identifier is kept because the reply to the FDT side is sent under
-                    // that number, not under the sequence's own one.
-                    reqNoOnConnRequest = context.ExecutionResult.RequestIdentifier;
+                    // The request identifier of the OnConnectResponse request was kept in case 1 or
+                    // case 2, because the reply to the FDT side is sent under that number, not
+                    // under the sequence's own one.
                     OnConnFrame = onConnectResponseRequest.FieldbusFrame;
 
                     #region Method logging
@@ -235,7 +235,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
                     callRuntimeInformation3_onConnectResponseResponse = context.ExecutionResult.ToObject() as CallRuntimeInformation;
                     onConnectResponseResponse = callRuntimeInformation3_onConnectResponseResponse.DestinationMethodParameters[0] as TranslationOnConnectResponseResponse;
 
-                    communicationReferenceOnConnResp = onConnectResponseResponse.Parameters.CommunicationReference;
+                    communicationReferenceOnConnResp = onConnectResponseResponse.Parameters != null ? onConnectResponseResponse.Parameters.CommunicationReference : null;
                     // A null reference becomes empty, and every reference is uppercased with the
                     // invariant culture, so the duplicate check and the stored key compare without
                     // regard to case: "ab" and "AB" count as the same reference.
