@@ -378,8 +378,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
 				Debugger.Break();
 			}
 			messageParameters = new object[1] { context.ExecutionResult.Result };
-			// The close result is sent with the AbortConnection response signal.
-			callInfo = new CallRuntimeInformation(BrinoLinSignals.MainPort.CommunicationManagementService.AbortConnection.Response, messageParameters);
+			// The close result is sent with the CloseConnection response signal.
+			callInfo = new CallRuntimeInformation(BrinoLinSignals.MainPort.CommunicationManagementService.CloseConnection.Response, messageParameters);
 			_CommunicationManagerConnector.Execute(requestId, callInfo);
 			context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
 		}
