@@ -122,7 +122,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
 
                     // If the display loop is still active, set the cancel flag and wait for that
                     // loop to finish; its finish handler resumes this sequence at step 1. If the
-                    // run was already canceled, nothing is waiting, so go straight to cleanup.
+                    // run was already canceled, nothing is waiting, so close an indicator that was
+                    // created and then clean up.
                     if (_isCanceled == false)
                     {
                         // Subscribed before yielding so the finish event of the display loop
@@ -135,6 +136,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                         context.BreakAfterYield = true;
                         goto case 1;
                     }
+                    if (_progressInformationHandle != null) goto case 1;
                     goto case 2;
 
                 case 1:
