@@ -81,6 +81,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers
             {
                 _isExecutionActive = true;
 
+                try
+                {
                 while (_queue.Count > 0)
                 {
                     var item = _queue.Dequeue();
@@ -98,7 +100,11 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers
                             " is not supported in current state: " + _managerStateMachine.CurrentState);
 
                 }
-                _isExecutionActive = false;
+                }
+                finally
+                {
+                    _isExecutionActive = false;
+                }
             }
         }
 
