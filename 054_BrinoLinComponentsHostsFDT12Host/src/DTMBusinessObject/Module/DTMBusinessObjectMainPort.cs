@@ -102,7 +102,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module
 			if(_MainPortServices.FDTChildCommunicationPort.FdtCommunicationTranslationServer != null &&
 			   _MainPortServices.FDTChildCommunicationPort.TransactionManagementServer != null)
 			{
-				_DTMBusinessObjectFactory.CommunicationManager.ReleaseRequiredClient("FDTChildCommunicationPort",typeof(IFdtCommunicationTranslationServer));
+				_DTMBusinessObjectFactory.CommunicationManager.ReleaseRequiredClient("FDTChildCommunicationPort2",typeof(IFdtCommunicationTranslationServer));
 				_DTMBusinessObjectFactory.CommunicationManager.ReleaseRequiredClient("FDTChildCommunicationPort",typeof(ITransactionManagementServer));
 			}
 			
@@ -118,12 +118,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module
 			if(_MainPortServices.Fdt121ScanningPort.ScanningServer != null)
 					_DTMBusinessObjectFactory.TopologyManager.ReleaseRequiredClient("Fdt121ScanningPort",typeof(IFdt121ScanningServer));	
 			
-			if(_MainPortServices.FunctionManagmentPort.BaseSubscriptionServer != null)
+			if(_MainPortServices.FunctionManagmentPort.BaseSubscriptionServer != null
+			   && (_MainPortServices.FunctionManagmentPort.DataAccessServer == null
+			       || _MainPortServices.FunctionManagmentPort.FunctionExecutionServer == null))
 			    _DTMBusinessObjectFactory.FunctionManager.ReleaseRequiredClient("FunctionManager",typeof(IBaseSubscriptionServer));
 
 
 			// This block releases the function manager clients only when servers were obtained for
-			// the function services. It runs in addition to the subscription release above it.
+			// the function services. The subscription release above it runs only when this block does not.
 			if (_MainPortServices.FunctionManagmentPort.DataAccessServer != null
 			    && _MainPortServices.FunctionManagmentPort.DataAccessServer != null
 			    && _MainPortServices.FunctionManagmentPort.FunctionExecutionServer != null)
