@@ -220,7 +220,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types.Configurat
 			DeviceVendor = (string) deviceAttributes[DeviceInformationKeys.Vendor];
 			// An empty vendor falls back to a fixed name, so DeviceVendor is never empty
 			// afterwards.
-			if (DeviceVendor.Length == 0) DeviceVendor = "Sample Vendor GmbH";
+			if (string.IsNullOrEmpty(DeviceVendor)) DeviceVendor = "Sample Vendor GmbH";
 			// Version and date default to the product values and are replaced only when the
 			// attribute is present and non-empty.
 			DeviceVersion = runtimeInformation.ProductVersion;
