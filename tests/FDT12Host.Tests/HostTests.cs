@@ -34,6 +34,22 @@ namespace FDT12Host.Tests
             Assert.True(((IDtm)loaded).Config(TestFrame.UserInfo("planningEngineer")));
             Assert.Contains("value=\"42\"", ((IDtmParameter)loaded).GetParameters("FDT"));
         }
+
+        /// <summary>
+        /// Every error the DTM shows reaches the frame, not only the first one.
+        /// </summary>
+        [Fact]
+        public void EachErrorShownReachesTheFrame()
+        {
+            TestFrame frame = new TestFrame();
+            TestDtm dtm = StartNew(frame);
+
+            dtm.DisplayErrorMessage(new System.Exception("first error"));
+            dtm.DisplayErrorMessage(new System.Exception("second error"));
+
+            Assert.Contains(frame.Events, e => e.StartsWith("Error ") && e.Contains("first error"));
+            Assert.Contains(frame.Events, e => e.StartsWith("Error ") && e.Contains("second error"));
+        }
     
         /// <summary>
         /// The frame hands the DTM its parent channel's communication; the device opens a connection

@@ -53,9 +53,6 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types
                 if (dtmEvents != null)
                 {
                     dtmEvents.OnErrorMessage(SystemTag, msg);
-                    // The frame is cleared after the first message, so later errors reach the log
-                    // only, until FrameApplication is set again.
-                    FrameApplication = null;
                 }
             }
 
