@@ -287,6 +287,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host
             length += this.getStringDataSize(_DeviceApplicationName);
             length += this.getStringDataSize(BrinoLinSignature);
             length += this.getStringDataSize(_currentPersistencyVersion.ToString());
+            length += this.getStringDataSize(Guid.Empty.ToString());
             length += MD5HashLength;
             length += sizeof(Int32);
 
