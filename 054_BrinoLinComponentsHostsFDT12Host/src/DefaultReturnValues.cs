@@ -20,14 +20,15 @@ namespace BrinoLin.Components.Hosts.FDT12Host
             public const Boolean DeleteChild = false;
 
             /// <summary>
-            /// Unlike GetChildNodes, this string has no closing &lt;/FDT&gt;, so the XML is not
+            /// Like GetChildNodes, this string closes with &lt;/FDT&gt;, so the XML is
             /// well-formed.
             /// </summary>
             public const String GetDtmInfoList =
 
               @"<?xml version=""1.0""?>" +
               @"<FDT xmlns=""x-schema:DTMSystemTagListSchema.xml"">" +
-              @"<DtmChildList/>";
+              @"<DtmChildList/>" +
+              @"</FDT>";
 
             /// <summary>
             /// Uses the NullReturnValue sentinel rather than null, so "no object" can be told apart
@@ -249,9 +250,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host
         public static class IDtmSingleInstanceDataAccess
         {
             /// <summary>
-            /// GetItemList, Read and Write share the same text, which holds a stray
-            /// &lt;/UnitDescription&gt; with no opening tag and two items with fdt:id "1", so a
-            /// strict XML parser rejects it.
+            /// GetItemList, Read and Write share the same text, which holds two items with
+            /// fdt:id "1".
             /// </summary>
             public const string GetItemList =
               @"<?xml version=""1.0""?>" +
@@ -259,7 +259,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host
                   @"<DtmItemInfoList>" +
                         @"<DtmItemInfo fdt:id=""1"" fdt:name=""defaultname"" fdt:dataType=""defaultdataType"" itemType=""standard"">" +
                           @"<ItemKind itemKind=""analogInput""/>" +
-                          @"<ItemReference fdt:idref=""1""/></UnitDescription>" +
+                          @"<UnitDescription><ItemReference fdt:idref=""1""/></UnitDescription>" +
                           @"<RangeDescriptions>" +
                             @"<RangeDescription>" +
                               @"<LowerRangeDescription>" +
@@ -288,7 +288,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host
                   @"<DtmItemInfoList>" +
                         @"<DtmItemInfo fdt:id=""1"" fdt:name=""defaultname"" fdt:dataType=""defaultdataType"" itemType=""standard"">" +
                           @"<ItemKind itemKind=""analogInput""/>" +
-                          @"<ItemReference fdt:idref=""1""/></UnitDescription>" +
+                          @"<UnitDescription><ItemReference fdt:idref=""1""/></UnitDescription>" +
                           @"<RangeDescriptions>" +
                             @"<RangeDescription>" +
                               @"<LowerRangeDescription>" +
@@ -316,7 +316,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host
                   @"<DtmItemInfoList>" +
                         @"<DtmItemInfo fdt:id=""1"" fdt:name=""defaultname"" fdt:dataType=""defaultdataType"" itemType=""standard"">" +
                           @"<ItemKind itemKind=""analogInput""/>" +
-                          @"<ItemReference fdt:idref=""1""/></UnitDescription>" +
+                          @"<UnitDescription><ItemReference fdt:idref=""1""/></UnitDescription>" +
                           @"<RangeDescriptions>" +
                             @"<RangeDescription>" +
                               @"<LowerRangeDescription>" +
@@ -392,13 +392,13 @@ namespace BrinoLin.Components.Hosts.FDT12Host
         public static class IFdtDialog
         {
             /// <summary>
-            /// The two string parts join with no space between messageButtons="buttonsOkCancel" and
-            /// messageDefault, which breaks the attribute syntax.
+            /// The two string parts join with a space between messageButtons="buttonsOkCancel" and
+            /// messageDefault.
             /// </summary>
             public const string UserDialog =
                     @"<?xml version=""1.0"" encoding=""UTF-8""?>" +
                     @"<FDT xmlns=""x-schema:FDTUserMessageSchema.xml"" xmlns:fdt=""x-schema:FDTDataTypesSchema.xml"">" +
-                        @"<FDTUserMessage messageType=""messageQuestion"" messageButtons=""buttonsOkCancel""" +
+                        @"<FDTUserMessage messageType=""messageQuestion"" messageButtons=""buttonsOkCancel"" " +
                         @"messageDefault=""buttonCancel"" title=""Information"">" +
                         @"</FDTUserMessage>" +
                     @"</FDT>";
