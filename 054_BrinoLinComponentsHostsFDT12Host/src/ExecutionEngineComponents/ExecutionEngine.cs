@@ -338,8 +338,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 				// The disposed check is made after taking the lock, so it cannot race with Dispose
 				// releasing resources.
 				DbC.RequireNotDisposed(this, _disposed);
-				ExecuteOutgoing(callIdentifier, asyncCallContainer);
-				_mutex.ReleaseMutex();
+				try
+				{
+					ExecuteOutgoing(callIdentifier, asyncCallContainer);
+				}
+				finally
+				{
+					_mutex.ReleaseMutex();
+				}
 			}
 			else
 			{
@@ -1036,8 +1042,14 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 					if (!CanPerformAsynchronous(call))
 					{
 						_mutex.WaitOne();
-						FinalizeExecution(callData.CallIdentifier, call, result, resultException);
-						_mutex.ReleaseMutex();
+						try
+						{
+							FinalizeExecution(callData.CallIdentifier, call, result, resultException);
+						}
+						finally
+						{
+							_mutex.ReleaseMutex();
+						}
 					}
 				}
 				catch (Exception e)
