@@ -28,25 +28,35 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 		public void ParkThread (ParkedThread parkedThread)
 		{
 			_mutex.WaitOne ();
-			// If Add throws, the mutex is not released, since there is no try/finally here.
-			_parkedThreads.Add (parkedThread.RequestIdentifier, parkedThread);
-			_mutex.ReleaseMutex ();
+			try
+			{
+				// If Add throws, the mutex is still released by the finally block.
+				_parkedThreads.Add (parkedThread.RequestIdentifier, parkedThread);
+			}
+			finally
+			{
+				_mutex.ReleaseMutex ();
+			}
 		}
 
 		public void UnparkThread (int identifier)
 		{
 			_mutex.WaitOne ();
-
-			ParkedThread parkedThread = _parkedThreads[identifier] as ParkedThread;
-			DbC.Assert (
-				this,
-				parkedThread != null,
-				"Parked thread not found");
-			// Removes by the stored object's own identifier, so the entry and the argument must
-			// agree.
-			_parkedThreads.Remove (parkedThread.RequestIdentifier);
-
-			_mutex.ReleaseMutex ();
+			try
+			{
+				ParkedThread parkedThread = _parkedThreads[identifier] as ParkedThread;
+				DbC.Assert (
+					this,
+					parkedThread != null,
+					"Parked thread not found");
+				// Removes by the stored object's own identifier, so the entry and the argument must
+				// agree.
+				_parkedThreads.Remove (parkedThread.RequestIdentifier);
+			}
+			finally
+			{
+				_mutex.ReleaseMutex ();
+			}
 		}
 
 		public void AbortAllThreads ()
