@@ -155,8 +155,15 @@ namespace BrinoLin.Components.Hosts.FDT12Host.GuiThreadAccess
       // outer guard set.
       bool oldDoEventsGuard = _doEventsGuard;
       _doEventsGuard = true;
-      object ret = method.DynamicInvoke(args);
-      _doEventsGuard = oldDoEventsGuard;
+      object ret;
+      try
+      {
+        ret = method.DynamicInvoke(args);
+      }
+      finally
+      {
+        _doEventsGuard = oldDoEventsGuard;
+      }
 
       // Any trigger that arrived while the guard was set was dropped, so a new one is posted to
       // run work queued during the call.
