@@ -113,7 +113,10 @@ namespace BrinoLin.Components.Hosts.FDT12Host.GuiThreadAccess
 		/// <returns>an asynchronous delegate result object</returns>
 		public object Invoke(Delegate method, object[] args)
 		{
-			// This blocks the calling thread until the GUI thread has executed the delegate.
+			// On the GUI thread the delegate runs at once; any other thread blocks until the GUI thread has executed it.
+			if (!InvokeRequired)
+				return method.DynamicInvoke(args);
+
 			return EndInvoke(BeginInvoke(method, args));
 		}
 
