@@ -588,6 +588,7 @@ namespace PrireLin.Components.FdtObtanorAdapter
 						transactionResponse = fdtXmlDoc.SelectSingleNode("/default:FDT/fdt:CommunicationError") as XmlElement;
 
 						DbC.Assert(this, transactionResponse != null, "Neither Read/WriteResponse nor CommunicationError???", null);
+						result = new CoDIAException("Transaction failed");
 						
 						if (!obtanorRequest.MayFail)
 						{
