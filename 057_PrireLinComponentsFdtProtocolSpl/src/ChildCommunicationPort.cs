@@ -214,7 +214,10 @@ namespace PrireLin.Components.FdtProtocolSplitter {
             if (requestedService == typeof(ITransactionManagementServer)) {
                 var client = new TransactionManagementClient();
                 client.ConnectionAborted += new CommunicationManagementClient.ConnectionAbortedEventHandler(
-                    (handle, parameters) => { _client.ConnectionAbortedNotification(handle, parameters); });
+                    (handle, parameters) => {
+                        var target = _client;
+                        if (target != null) target.ConnectionAbortedNotification(handle, parameters);
+                    });
                 return client;
             } else {
                 return base.GetServiceClient(portAliasName, requestedService);
