@@ -143,7 +143,7 @@ namespace PrireLin.Components.FdtProtocolSplitter
         private BrinoLin.Services.Application.Communication.ConnectionHandle _handle;
         /// <summary>
         /// Number of successful opens not yet matched by a close. The master connection is opened
-        /// only when this is 0 and closed only when it is above 0.
+        /// only when this is 0 and closed only by the close that brings it back to 0.
         /// </summary>
         private int _openCounter;
         /// <summary>
@@ -243,8 +243,9 @@ namespace PrireLin.Components.FdtProtocolSplitter
                 context.BreakAfterYield = true;}
                 else
                 {
-                    // Connection already open: return the shared handle without a call to the
-                    // master.
+                    // Connection already open: count this open and return the shared handle
+                    // without a call to the master.
+                    _openCounter++;
                     context.SetSequenceResult(BrinoLin.Infrastructure.Exceptions.CoDIAException.Success, _handle, null);
                     context.ExecutionState = BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext.SequenceExecutionState.Finished;
                     return;
@@ -323,8 +324,9 @@ namespace PrireLin.Components.FdtProtocolSplitter
                 if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) Debugger.Break();
 
                 
-                // With no open recorded, the close succeeds at once and the master is not called.
-                if (_openCounter > 0)
+                // Only the close matching the last outstanding open calls the master; any other
+                // close lowers the counter if an open is recorded and succeeds at once.
+                if (_openCounter == 1)
                 {
                     _master.CloseConnectionRequest(context.RequestIdentifier, _handle, _closeRequestParameters);
                 context.Yield();
@@ -340,6 +342,8 @@ namespace PrireLin.Components.FdtProtocolSplitter
                 context.BreakAfterYield = true;}
                 else
                 {
+                    if (_openCounter > 1)
+                        _openCounter--;
                     context.SetSequenceResult(BrinoLin.Infrastructure.Exceptions.CoDIAException.Success, null);
                     context.ExecutionState = BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext.SequenceExecutionState.Finished;
                     return;
