@@ -183,6 +183,8 @@ namespace PrireLin.Components.GUI.NativeControls {
 					this.enabled = false;
 				}else{
 					this.animationIndex = 0;
+					if(this.fadeOutIndex == 0)
+						this.enabled = false;
 				}
 			}
 			if(this.enabled) {
