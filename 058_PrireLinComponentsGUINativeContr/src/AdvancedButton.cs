@@ -136,6 +136,10 @@ namespace PrireLin.Components.GUI.NativeControls {
 				GenerateImageList(image);
 				Win32ButtonImageList.himl = imageList_.Handle;
 				Win32API.SendMessage(Handle, Win32Const.BCM_SETIMAGELIST, 0, ref Win32ButtonImageList);
+			} else {
+				Win32API.BUTTON_IMAGELIST Win32ButtonImageList = new Win32API.BUTTON_IMAGELIST();
+				Win32ButtonImageList.himl = IntPtr.Zero;
+				Win32API.SendMessage(Handle, Win32Const.BCM_SETIMAGELIST, 0, ref Win32ButtonImageList);
 			}
 			cachedImage_ = image;
 		}
