@@ -295,7 +295,7 @@ namespace PrireLin.Components.GUI.NativeControls {
 			if (mouseInClientRect && !ClientRectangle.Contains(e.Location)) {
 				e = new MouseEventArgs(
 					e.Button, e.Clicks,
-					Math.Min(ClientSize.Width - 1, e.X), Math.Min(ClientSize.Height - 1, e.Y),
+					Math.Max(0, Math.Min(ClientSize.Width - 1, e.X)), Math.Max(0, Math.Min(ClientSize.Height - 1, e.Y)),
 					e.Delta);
 			} else if (!mouseInClientRect && ClientRectangle.Contains(e.Location)) {
 				e = new MouseEventArgs(
@@ -315,7 +315,7 @@ namespace PrireLin.Components.GUI.NativeControls {
 			if (!ClientRectangle.Contains(e.Location)) {
 				e = new MouseEventArgs(
 					e.Button, e.Clicks,
-					Math.Min(ClientSize.Width - 1, e.X), Math.Min(ClientSize.Height - 1, e.Y),
+					Math.Max(0, Math.Min(ClientSize.Width - 1, e.X)), Math.Max(0, Math.Min(ClientSize.Height - 1, e.Y)),
 					e.Delta);
 			}
 			OnMouseDown(e);
@@ -330,7 +330,7 @@ namespace PrireLin.Components.GUI.NativeControls {
 			if (mouseInClientRect && !ClientRectangle.Contains(e.Location)) {
 				e = new MouseEventArgs(
 					e.Button, e.Clicks,
-					Math.Min(ClientSize.Width - 1, e.X), Math.Min(ClientSize.Height - 1, e.Y),
+					Math.Max(0, Math.Min(ClientSize.Width - 1, e.X)), Math.Max(0, Math.Min(ClientSize.Height - 1, e.Y)),
 					e.Delta);
 			} else if (!mouseInClientRect && ClientRectangle.Contains(e.Location)) {
 				e = new MouseEventArgs(
