@@ -570,7 +570,10 @@ namespace PrireLin.Components.GUI.NativeControls
                             {
                                 // The Text value is read at click time, so the current text is
                                 // copied.
-                                Clipboard.SetText( Text );
+                                if( !String.IsNullOrEmpty( Text ) )
+                                {
+                                    Clipboard.SetText( Text );
+                                }
                             } );
                         }
                         ContextMenuStrip = contextMenu;
