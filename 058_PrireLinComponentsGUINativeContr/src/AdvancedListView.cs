@@ -85,7 +85,7 @@ namespace PrireLin.Components.GUI.NativeControls
             {
                 // An LParam of -1 marks a context menu asked for from the keyboard, so the message
                 // carries no point to show it at.
-                bool keyBoardMessage = (int)m.LParam == -1;
+                bool keyBoardMessage = unchecked((int)m.LParam.ToInt64()) == -1;
 
                 if (keyBoardMessage)
                 {
