@@ -509,6 +509,8 @@ namespace PrireLin.Components.GUI.NativeControls
 			get { return autoHideImpl.StaticControls; }
 		}
 
+		private System.Threading.Timer ncRepaintTimer = null;
+
 		protected override void OnLayout(LayoutEventArgs levent)
 		{
 			// The scroll bar visibility from before the layout is recorded so that a bar
@@ -542,7 +544,11 @@ namespace PrireLin.Components.GUI.NativeControls
 							if(IsHandleCreated)
 								this.BeginInvoke(new InvalidateDelegate(this.Invalidate), true);
 							timer.Dispose();
-						}, null, 2000L-(long)timeAfterNcLeave.TotalMilliseconds, System.Threading.Timeout.Infinite);
+						}, null, System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
+						if(ncRepaintTimer!=null)
+							ncRepaintTimer.Dispose();
+						ncRepaintTimer = timer;
+						timer.Change(2000L-(long)timeAfterNcLeave.TotalMilliseconds, System.Threading.Timeout.Infinite);
 					}
 				}
 			}
