@@ -168,13 +168,13 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTooltip
         /// <summary>
         /// Gets or sets the maximum width of an instance created from this tooltip template.
         /// </summary>
-        /// <exception cref="ArgumentException">The current maximum width is less than 0.</exception>
+        /// <exception cref="ArgumentException">The assigned value is less than 0.</exception>
         public int MaximumWidth
         {
             get { return maximumWidth; }
             set 
             {         
-                if (maximumWidth < 0)
+                if (value < 0)
                 {
                     throw new ArgumentException(@"'MaximumWidth' must be greater than or equal to zero.", "MaximumWidth");
                 }
