@@ -147,9 +147,9 @@ namespace PrireLin.Components.GUI.NativeControls
 		{
 			get
 			{
-				// Adds raw fields, so one unset side (-1) reduces the sum by one, e.g. left -1 and
-				// right 5 give 4.
-				return Math.Max(this.left + this.right, 0);
+				// Adds the clamped sides, so an unset side (-1) counts as 0, e.g. left -1 and
+				// right 5 give 5.
+				return this.Left + this.Right;
 			}
 		}
 
@@ -157,7 +157,7 @@ namespace PrireLin.Components.GUI.NativeControls
 		{
 			get
 			{
-				return Math.Max(this.top + this.bottom, 0);
+				return this.Top + this.Bottom;
 			}
 		}
 
