@@ -53,6 +53,8 @@ namespace PrireLin.Components.GUI.NativeControls.Classes
 
             // When non static, load "target" to the top of the evaluation stack.
             if (!method.IsStatic) il.Emit(OpCodes.Ldarg_0);
+            // Instance methods of value types expect a managed pointer to the struct.
+            if (!method.IsStatic && method.DeclaringType.IsValueType) il.Emit(OpCodes.Unbox, method.DeclaringType);
 
             // Need to convert the array parameters back to their pre-array types as that is what the delegate is expecting.
             for (int i = 0; i < paramsCount; i++)
@@ -72,7 +74,7 @@ namespace PrireLin.Components.GUI.NativeControls.Classes
 
             // Call the method passed in.
             // Use virtual call if not anonymously hosted method to handle case that method passed in is a virtual method declared in a base class
-            if (method.IsVirtual && !method.IsFinal)
+            if (method.IsVirtual && !method.IsFinal && !method.DeclaringType.IsValueType)
             {
                 //Callvirt automatically checks for a null this pointer, Call doesn't.
                 il.Emit(OpCodes.Callvirt, method);
