@@ -26,7 +26,6 @@ namespace PrireLin.Components.GUI.NativeControls.Classes
 
         public RangesValuesListUnsigned(RangesValuesListUnsigned template) : base(template)
         {
-            InitData();
         }
 
         /// <summary>
