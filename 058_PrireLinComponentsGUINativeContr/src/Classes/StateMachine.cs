@@ -70,6 +70,8 @@ namespace PrireLin.Components.GUI.NativeControls.Classes
 
 			setStateInProgress = true;
 			this.pendingState = null;
+			try
+			{
 
 			if (newState.StateMachine != this)
 			{
@@ -126,8 +128,11 @@ namespace PrireLin.Components.GUI.NativeControls.Classes
 			// Assigned only after all actions ran, so handlers still see the old state in
 			// CurrentState.
 			currentState = newState;
-
-			setStateInProgress = false;
+			}
+			finally
+			{
+				setStateInProgress = false;
+			}
 
 			// Applies the target a handler requested during this transition, as a fresh top-level
 			// call.
