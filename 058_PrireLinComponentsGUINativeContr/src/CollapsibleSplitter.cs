@@ -520,6 +520,7 @@ namespace PrireLin.Components.GUI.NativeControls
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
+			base.OnPaint(e);
 			// Nothing is drawn when either side is zero or negative, and gripRect then keeps
 			// whatever value the last paint gave it.
 			if(ClientRectangle.Width <= 0 || ClientRectangle.Height <= 0)
