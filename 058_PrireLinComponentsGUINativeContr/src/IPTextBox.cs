@@ -64,7 +64,7 @@ namespace PrireLin.Components.GUI.NativeControls
 		/// Field 3 is the rightmost field of the IP Address
 		/// Field 0 is the leftmost field of the IP Address
 		/// </summary>
-		private int[] ipFields = new int[4];
+		private int[] ipFields = new int[] { -1, -1, -1, -1 };
 
 		/// <summary>
 		/// Computed once from FontHeight and kept; -1 means not yet computed. Nothing shown resets
