@@ -136,15 +136,17 @@ namespace PrireLin.Components.GUI.NativeControls
 			{
 				if (!Enabled)
 				{
-					// When disabled, the normal image is always the one drawn, whatever the state;
+					// When disabled, the normal image is the one drawn, whatever the state, unless
+					// none is set, in which case the state's image is drawn;
 					// centring uses its size, so a wider image gets a negative offset and is
 					// clipped on both sides.
-					int xTempStart = (this.Width - imageNormal.Width)/2;
-					int yTempStart = (this.Height - imageNormal.Height)/2;
+					Image disabledImg = imageNormal != null ? imageNormal : img;
+					int xTempStart = (this.Width - disabledImg.Width)/2;
+					int yTempStart = (this.Height - disabledImg.Height)/2;
 
 					// Draw a disabled borderless image
 					ControlPaint.DrawImageDisabled(
-						e.Graphics, imageNormal,
+						e.Graphics, disabledImg,
 						xTempStart, yTempStart,
 						BackColor);
 				}
