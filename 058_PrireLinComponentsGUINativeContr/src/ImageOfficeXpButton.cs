@@ -118,6 +118,8 @@ namespace PrireLin.Components.GUI.NativeControls
 				if (value != image)
 				{
 					image = value;
+					if (this.AutoSize && this.Parent != null)
+						this.Parent.PerformLayout(this, "Image");
 					Refresh();
 				}
 			}
