@@ -214,6 +214,7 @@ namespace PrireLin.Components.GUI.NativeControls
       int length = destRectangle.Width - 1;
       if (angle == 90 || angle == 270)
         length = destRectangle.Height - 1;
+      length = Math.Max(1, length);
 
       // Set parameters outside the loop to reduce heavy access and calculations
 
@@ -314,6 +315,7 @@ namespace PrireLin.Components.GUI.NativeControls
       int length = destRectangle.Width - 1;
       if (angle == 90 || angle == 270)
         length = destRectangle.Height - 1;
+      length = Math.Max(1, length);
 
       // Set parameters outside the loop to reduce heavy access and calculations
       double deltaR = (double)(endColor.R - startColor.R) / (double)length;
