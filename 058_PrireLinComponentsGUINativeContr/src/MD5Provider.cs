@@ -28,8 +28,8 @@ namespace PrireLin.Components.GUI.NativeControls
 		{
 			ASCIIEncoding ascii = new ASCIIEncoding();
 
-			if(loopsPow2 == 0 || loopsPow2 > 99)
-				throw new ArgumentException("The loop parameter has to be between 1 and 99!", "loopsPow2");
+			if(loopsPow2 == 0 || loopsPow2 > 30)
+				throw new ArgumentException("The loop parameter has to be between 1 and 30!", "loopsPow2");
 			if(password == null || password.Length == 0)
 				throw new ArgumentException("The password parameter must not be empty!", "password");
 
