@@ -31,5 +31,26 @@ namespace NativeControls.Tests
                 Assert.False(entries.Single(e => e.MessageTemplate == hint).Visible);
             }
         }
+
+        [Fact]
+        public void RemovedTemplateDisposesItsEntry()
+        {
+            using (Form form = new Form())
+            {
+                MessageArea area = new MessageArea { Dock = DockStyle.Fill };
+                form.Controls.Add(area);
+                MessageTemplate warning = new MessageTemplate("Online Dialog disabled!", "Verify the communication to the device.");
+                area.Messages.Add(warning);
+                form.Show();
+                Application.DoEvents();
+                MessageAreaEntry entry = area.Controls.OfType<MessageAreaEntry>().Single();
+
+                area.Messages.Remove(warning);
+                Application.DoEvents();
+
+                Assert.Empty(area.Controls.OfType<MessageAreaEntry>());
+                Assert.True(entry.IsDisposed);
+            }
+        }
     }
 }

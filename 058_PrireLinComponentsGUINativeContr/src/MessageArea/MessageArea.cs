@@ -532,6 +532,7 @@ namespace PrireLin.Components.GUI.NativeControls.MessageArea
                             }
                             e2.Tag = null;
                             Controls.Remove(c);
+                            c.Dispose();
                             break;
                         }
                     }
