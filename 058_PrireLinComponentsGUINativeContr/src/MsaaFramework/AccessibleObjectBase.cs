@@ -55,6 +55,8 @@ namespace PrireLin.Components.GUI.NativeControls.MsaaFramework
 			get
 			{
 				// Defer to the parent for the actual value.
+				if (this.parent == null)
+					return null;
 				return this.parent.AccessibilityInstance;
 			}
 		}
@@ -95,6 +97,8 @@ namespace PrireLin.Components.GUI.NativeControls.MsaaFramework
 		/// </summary>
         private AccessibleObject NavigateFramework(AccessibleNavigation navdir)
         {
+			if (this.parent == null)
+				return null;
 			return this.parent.ChildNavigate(this, navdir);
         }
 	
