@@ -16,7 +16,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope.Analysis {
 		private bool parsingSuccessful = true;
 		private enum TParseStates { None, Positive, HysteresisPosToNeg, Negative, HysteresisNegToPos };
 		private bool analyzeNoise;
-		private List<AnalysisOutputData> noiseAnalysisResults;
+		private List<AnalysisOutputData> noiseAnalysisResults = new List<AnalysisOutputData>();
 		private ManualResetEvent analysisFinishedEvent = new ManualResetEvent(false);
 		private int analysisThreadCount;
 		private List<AnalysisOutputData> debugData;
