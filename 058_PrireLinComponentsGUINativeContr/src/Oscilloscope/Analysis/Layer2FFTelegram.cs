@@ -696,7 +696,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope.Analysis
 					}
 					else		// strip from CRC too.
 					{
-						this.data = new byte[data.Length - (currentEnd+1) - 2];
+						this.data = new byte[Math.Max(0, data.Length - (currentEnd+1) - 2)];
 					}
 
 					Array.Copy(data, currentEnd+1, this.data, 0, this.data.Length);
@@ -768,7 +768,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope.Analysis
 						if (currentEnd < l1Data.Length)
 						{
 							// Big-endian: the byte read first is the most significant.
-							returnVal = (l1Data[currentEnd-3] << 24) + (l1Data[currentEnd-2] << 16) +
+							returnVal = ((long)l1Data[currentEnd-3] << 24) + (l1Data[currentEnd-2] << 16) +
 										(l1Data[currentEnd-1] << 8) + l1Data[currentEnd];
 						}
 					}
