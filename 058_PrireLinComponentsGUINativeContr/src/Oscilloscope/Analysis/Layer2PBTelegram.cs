@@ -482,7 +482,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope.Analysis
                             {
                                 if (data.Length >= 5)
                                 {
-                                    mPDU = new byte[Math.Max(0, data.Length % 10 - 4)];
+                                    mPDU = new byte[Math.Min(data.Length - 4, 5)];
                                     Array.Copy(data, 4, mPDU, 0, mPDU.Length);
                                 }
                                 goto case PBFrameTypes.SD1;
