@@ -240,17 +240,21 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
         }
 
         /// <summary>
-        /// InnerList.AddRange bypasses CollectionBase's On*Complete hooks. Layers added this way
-        /// are not subscribed to VisibleChanged.
+        /// InnerList.AddRange bypasses CollectionBase's On*Complete hooks, so layers added this way
+        /// are subscribed to VisibleChanged here.
         /// </summary>
         internal virtual void AddRange(AnalysisData collection)
         {
             this.InnerList.AddRange(collection);
+            foreach (LayerAnalysisData ao in collection)
+                ao.VisibleChanged += new EventHandler(this.Layer_VisibleChanged);
         }
 
         internal virtual void AddRange(LayerAnalysisData[] collection)
         {
             this.InnerList.AddRange(collection);
+            foreach (LayerAnalysisData ao in collection)
+                ao.VisibleChanged += new EventHandler(this.Layer_VisibleChanged);
         }
 
         /// <summary>
