@@ -138,5 +138,24 @@ namespace NativeControls.Tests
 
             Assert.True((((Layer2FFTelegram)frame).Error & FFErrorTypes.CRCinvalid) != 0);
         }
+
+        [Fact]
+        public void SamplesBeyondTheAmplitudeSaturate()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "lecroy-" + Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(path, new[] {
+                "LECROYWP7000,C1--Trace", "Segments,1,SegmentSize,3", "Segment,TrigTime,TimeSinceSegment1",
+                "#1,13-Dec-2026 21:00:00,0", "Time,Ampl", "0.0,2.0", "1e-6,-2.0", "2e-6,0.0" });
+            try
+            {
+                // 2 V and -2 V lie beyond the 1.25 V amplitude: they read as the top and bottom value.
+                OscilloscopeData data = LeCroyWaveProConverter.ConvertCsv(path, FieldbusType.FoundationFieldbus, 1250);
+                Assert.Equal(new byte[] { 255, 0, 127 }, data.Data);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -140,9 +140,8 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope.Converters
                     //Convert the voltage into byte(0-255):
                     double stateOfCharg = Convert.ToDouble(cols[1], CultureInfo.InvariantCulture);
                     // Maps offset-corrected, scaled volts onto 0..255: with amplitude 1.25 V, 0 V
-                    // gives 255/2.5*1.25 = 127. Values outside ±amplitude do not saturate; the
-                    // unchecked cast wraps them.
-                    data[numEntries++] = (byte)((0xff / (2 * amplitudeV) * ((stateOfCharg - offset) * multiplier + amplitudeV)));
+                    // gives 255/2.5*1.25 = 127. Values outside ±amplitude saturate at 0 or 255.
+                    data[numEntries++] = (byte)Math.Max(0.0, Math.Min(255.0, (0xff / (2 * amplitudeV) * ((stateOfCharg - offset) * multiplier + amplitudeV))));
                     lastDataLine = line;
                 }
                 if (numEntries < segmentSize)
