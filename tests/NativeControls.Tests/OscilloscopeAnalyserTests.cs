@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using PrireLin.Components.GUI.NativeControls;
 using PrireLin.Components.GUI.NativeControls.Oscilloscope;
 using PrireLin.Components.GUI.NativeControls.Oscilloscope.Analysis;
 using PrireLin.Components.GUI.NativeControls.Oscilloscope.Converters;
@@ -118,6 +119,27 @@ namespace NativeControls.Tests
                 ListViewItem listed = Assert.Single(FindFrameList(osc).Items.Cast<ListViewItem>());
                 Assert.Equal(telegram, listed.SubItems[1].Text);
             }
+        }
+
+        [Fact]
+        public void AnalysingAgainKeepsTheAnalysisMenu()
+        {
+            using (Oscilloscope osc = new Oscilloscope())
+            {
+                osc.DataStore = new OscilloscopeDataStore(LoadExport(TokenTelegram(0)));
+                ContextMenu menu = FindAnalysisButton(osc).DropDownMenu;
+                osc.AnalyzeData();
+                string[] items = menu.MenuItems.Cast<MenuItem>().Select(item => item.Text).ToArray();
+
+                // The second analysis replaces the layer items; Show All and Hide All stay.
+                osc.AnalyzeData();
+                Assert.Equal(items, menu.MenuItems.Cast<MenuItem>().Select(item => item.Text).ToArray());
+            }
+        }
+
+        private static ImageOfficeXpDropDownButton FindAnalysisButton(Control parent)
+        {
+            return parent as ImageOfficeXpDropDownButton ?? parent.Controls.Cast<Control>().Select(FindAnalysisButton).FirstOrDefault(b => b != null);
         }
 
         private static ListView FindFrameList(Control parent)

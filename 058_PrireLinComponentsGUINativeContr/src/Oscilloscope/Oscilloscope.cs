@@ -651,7 +651,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
      osciLocalization.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OscilloscopeLocalizationChanged);
      toolManager.Initialize(osciTheme, osciLocalization, displayData, zoomManager, panelOsciGraph, contextLabels["CursorContextScope"]);
 
-     OscilloscopeLocalizationChanged(this, null);
+     OscilloscopeLocalizationChanged(this, new System.ComponentModel.PropertyChangedEventArgs(null));
     }
    }
   }
@@ -701,6 +701,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
      }
     }
     contextMenuAnalysis.MenuItems.Clear();
+    contextMenuAnalysis.MenuItems.AddRange(new MenuItem[] { menuseparator, menuitemShowAll, menuitemHideAll });
     listviewFrames.Items.Clear();
     textboxFrameFilter.Text = "";
     paintManager.AnalysisData = null;
