@@ -13,7 +13,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
 		/// </summary>
 		private const int WM_GETDLGCODE = 0x87;
 		private const int DLGC_WANTARROWS = 0x01;
-		private const int DLGC_WANTALLKEYS = 0x80;
+		private const int DLGC_WANTALLKEYS = 0x04;
 
 		public OscilloscopeMainPanel()
 		{
