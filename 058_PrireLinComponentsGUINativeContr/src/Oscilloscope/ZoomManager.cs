@@ -66,6 +66,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope {
 
 		// methods
 		public void ZoomToRange(double leftTime, double rightTime) {
+			zoomStep = -1;
 			displayData.SuspendEvents();
 			displayData.CurrentTime = (leftTime + rightTime) / 2.0;
 			// Spreads the requested range over all horizontal divisions, centred on its midpoint;
@@ -91,6 +92,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope {
 				return;
 			}
 
+			zoomStep = -1;
 			displayData.SuspendEvents();
 			// The extra 5% leaves a margin so the record does not touch the screen edges.
 			displayData.TimePerDivision = osciDataStore.DisplayData.TimeLength * 1.05 / displayData.HorizontalDivisions;
