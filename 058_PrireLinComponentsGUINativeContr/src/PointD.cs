@@ -36,9 +36,9 @@ namespace PrireLin.Components.GUI.NativeControls
 
   public static bool operator ==(PointD left, PointD right)
   {
-   // Compares the coordinates exactly with double equality, with no tolerance, so values that
-   // differ only by rounding are unequal.
-   return left.X == right.X && left.Y == right.Y;
+   // Compares the coordinates exactly with double.Equals, with no tolerance, so values that
+   // differ only by rounding are unequal. NaN equals NaN, so Empty equals itself.
+   return left.X.Equals(right.X) && left.Y.Equals(right.Y);
   }
 
   public static bool operator !=(PointD left, PointD right)
@@ -52,7 +52,7 @@ namespace PrireLin.Components.GUI.NativeControls
    if (!(obj is PointD))
     return false;
    PointD comp = (PointD)obj;
-   return comp.X == X && comp.Y == Y;
+   return comp.X.Equals(X) && comp.Y.Equals(Y);
   }
 
   public override int GetHashCode()
