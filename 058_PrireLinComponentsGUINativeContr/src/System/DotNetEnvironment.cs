@@ -208,7 +208,7 @@ namespace System
 			}
 			// Despite its name, this is true while layout is suspended, meaning the suspend count
 			// is above zero.
-			return (int)_layoutSuspendedCountGetter(ctrl) > 0;
+			return System.Convert.ToInt32(_layoutSuspendedCountGetter(ctrl)) > 0;
 		}
 
 		/// <summary>
