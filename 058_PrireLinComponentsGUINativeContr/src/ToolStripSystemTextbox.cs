@@ -93,7 +93,7 @@ namespace PrireLin.Components.GUI.NativeControls
                     {
                         // Spring boxes, this one included, give up only their margins. Their
                         // widths are what is being computed.
-                        if (item is IToolStripSpringTextBox)
+                        if (item is IToolStripSpringTextBox && !(item is ToolStripSystemTextbox && !((ToolStripSystemTextbox)item).Spring))
                         {
                             springComboCount++;
                             width -= item.Margin.Horizontal;
