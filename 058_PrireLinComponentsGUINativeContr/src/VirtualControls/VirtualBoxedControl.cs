@@ -57,9 +57,9 @@ namespace PrireLin.Components.GUI.NativeControls.VirtualControls {
 		/// </summary>
 		public override bool Visible {
 			get { return boxedControl.Visible; }
-			// The setter writes the base state, but the getter reads the boxed control, so a value
-			// set here need not read back the same.
-			set { base.Visible = value; }
+			// The setter writes the boxed control first, so the base state's change handlers and
+			// layout already read the new value; the getter reads the boxed control.
+			set { boxedControl.Visible = value; base.Visible = value; }
 		}
 
 
