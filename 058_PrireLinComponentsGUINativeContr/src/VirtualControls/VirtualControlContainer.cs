@@ -566,7 +566,7 @@ namespace PrireLin.Components.GUI.NativeControls.VirtualControls
 			{
 				// Brings hover up to date first so the press goes to the control actually under
 				// the pointer.
-				MouseMoveInternal(e);
+				MouseMoveInternal(new MouseEventArgs(MouseButtons.None, 0, e.X, e.Y, e.Delta));
 			}
 
 			if (hoveredControl != null)
