@@ -100,15 +100,19 @@ namespace PrireLin.Components.GUI.NativeControls.VirtualTreeview
         /// <param name="collection"></param>
         public virtual void AddRange(VirtualTreeNodeCollection collection)
         {
-            // AddRange writes to InnerList directly, so the CollectionBase hooks never run: no
-            // read-only check and no owner notification. This explicit owner check stands in for
-            // the first, and nothing replaces the second.
+            // Each node is added through List, so the CollectionBase hooks run and the owner is
+            // notified. This explicit owner check rejects the call before any node is added.
             if (this.owner == null)
             {
                 throw new InvalidOperationException("This collection can not be modified!");
             }
 
-            InnerList.AddRange(collection);
+            VirtualTreeNode[] nodes = new VirtualTreeNode[collection.Count];
+            collection.CopyTo(nodes, 0);
+            foreach (VirtualTreeNode node in nodes)
+            {
+                List.Add(node);
+            }
         }
 
 
@@ -123,7 +127,10 @@ namespace PrireLin.Components.GUI.NativeControls.VirtualTreeview
                 throw new InvalidOperationException("This collection can not be modified!");
             }
 
-            InnerList.AddRange(collection);
+            foreach (VirtualTreeNode node in collection)
+            {
+                List.Add(node);
+            }
         }
 
 
