@@ -21,9 +21,9 @@ namespace PrireLin.Components.GUI.NativeControls.XPExplorerBar {
 
         #region ICloneable
         public object Clone() {
-            // Copies the clamped getters, so cloning Empty yields all zeros, which is neither
-            // IsEmpty nor equal to Empty.
-            return new Border(Left, Top, Right, Bottom);
+            // Copies the stored side values, so cloning Empty yields a border that is
+            // IsEmpty and equal to Empty.
+            return MemberwiseClone();
         }
         #endregion
     }
