@@ -143,8 +143,8 @@ namespace PWDCWPF.Controls.States
         public bool ShowUi(PWID.Enumerations.QuaneVelEnumUserinterfaceType uitype, string uiinfo)
         {
             bool retval = true;
-            // Nothing happens when the same type and info are already shown; returns false only
-            // when the old window refused to close.
+            // Nothing happens when the same type and info are already shown; returns false when
+            // the old window refused to close or the swap failed.
             if (m_CurUiType != uitype || m_CurUiTypeInfo != uiinfo)
             {
                 // The flag stays set for the whole swap and is cleared after the catch, so an
@@ -210,6 +210,9 @@ namespace PWDCWPF.Controls.States
                 }
                 catch
                 {
+                    m_CurUiType = null;
+                    m_CurUiTypeInfo = null;
+                    retval = false;
                 }
                 StateMachine.MainUi.ControlInitializationActive = false;
             }
