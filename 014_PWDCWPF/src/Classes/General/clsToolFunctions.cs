@@ -314,12 +314,12 @@ public class clsToolFunctions
 		{
 			int num = (int)data;
 			int num2 = (int)((data - (float)num) * 100f);
-			result = num2.ToString().Trim();
-			// Keeps only the first digit of the hundredths value: 1.05 gives "1.5", not "1.0". The
-			// whole part is written on its own.
+			result = Math.Abs(num2).ToString("00").Trim();
+			// Keeps only the first digit of the hundredths value: 1.05 gives "1.0". The whole part
+			// is written on its own.
 			result = result.Substring(0, 1);
 			result = $".{result}";
-			result = $"{num}{result}";
+			result = $"{((num2 < 0 && num == 0) ? "-" : "")}{num}{result}";
 			return result;
 		}
 		catch
