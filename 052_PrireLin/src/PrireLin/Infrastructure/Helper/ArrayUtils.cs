@@ -43,9 +43,8 @@ namespace PrireLin.Infrastructure.Helper
         {
             if (source == null)
                 throw new ArgumentNullException("source");
-            // An index equal to Length throws even when length is 0, so an empty array can never
-            // be sliced.
-            if (index < 0 || index >= source.Length)
+            // Index 0 is accepted on an empty array, which gives an empty array.
+            if (index < 0 || (index >= source.Length && index > 0))
                 throw new ArgumentOutOfRangeException("index", "'index' needs to be >= 0 and smaller than array size");
             // A negative length means "to the end", e.g. Length 5 with index 2 gives 3 elements.
             if (length < 0)
