@@ -469,7 +469,7 @@ namespace PrireLin.Services.ProtocolSpecific.Obtanor {
       }
 
       protected new static bool TryParseInternal(byte[] blockData) {
-        if (DiagnosisBlockDeviceRelated.TryParseInternal(blockData))
+        if (blockData.Length >= MinimumBlockSize && DiagnosisBlockDeviceRelated.TryParseInternal(blockData))
           return TryParseLocal(blockData);
 
         return false;
