@@ -310,10 +310,10 @@ namespace PrireLin.Components.GUI.NativeControls
         {
             // The caller's inside/outside claim wins over the actual position. A point claimed
             // inside is clamped to the last pixel: ClientSize 100x20 with X 150 becomes 99.
-            // Negative coordinates are not raised to 0. A point claimed outside moves X to
+            // Negative coordinates are raised to 0. A point claimed outside moves X to
             // ClientSize.Width, one pixel past the right edge.
             if (mouseInClientRect && !ClientRectangle.Contains(e.Location))
-                e = new MouseEventArgs(e.Button, e.Clicks, Math.Min(ClientSize.Width - 1, e.X), Math.Min(ClientSize.Height - 1, e.Y), e.Delta);
+                e = new MouseEventArgs(e.Button, e.Clicks, Math.Max(0, Math.Min(ClientSize.Width - 1, e.X)), Math.Max(0, Math.Min(ClientSize.Height - 1, e.Y)), e.Delta);
             else if (!mouseInClientRect && ClientRectangle.Contains(e.Location))
                 e = new MouseEventArgs(e.Button, e.Clicks, ClientSize.Width, e.Y, e.Delta);
             OnMouseMove(e);
@@ -329,7 +329,7 @@ namespace PrireLin.Components.GUI.NativeControls
             // A press is always treated as inside, so its position is clamped to the last client
             // pixel.
             if (!ClientRectangle.Contains(e.Location))
-                e = new MouseEventArgs(e.Button, e.Clicks, Math.Min(ClientSize.Width - 1, e.X), Math.Min(ClientSize.Height - 1, e.Y), e.Delta);
+                e = new MouseEventArgs(e.Button, e.Clicks, Math.Max(0, Math.Min(ClientSize.Width - 1, e.X)), Math.Max(0, Math.Min(ClientSize.Height - 1, e.Y)), e.Delta);
             OnMouseDown(e);
         }
 
@@ -342,7 +342,7 @@ namespace PrireLin.Components.GUI.NativeControls
         public void RemoteMouseUp(MouseEventArgs e, bool mouseInClientRect)
         {
             if (mouseInClientRect && !ClientRectangle.Contains(e.Location))
-                e = new MouseEventArgs(e.Button, e.Clicks, Math.Min(ClientSize.Width - 1, e.X), Math.Min(ClientSize.Height - 1, e.Y), e.Delta);
+                e = new MouseEventArgs(e.Button, e.Clicks, Math.Max(0, Math.Min(ClientSize.Width - 1, e.X)), Math.Max(0, Math.Min(ClientSize.Height - 1, e.Y)), e.Delta);
             else if (!mouseInClientRect && ClientRectangle.Contains(e.Location))
                 e = new MouseEventArgs(e.Button, e.Clicks, ClientSize.Width, e.Y, e.Delta);
             OnMouseUp(e);
