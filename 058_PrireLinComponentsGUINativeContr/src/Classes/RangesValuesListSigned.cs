@@ -24,13 +24,11 @@ namespace PrireLin.Components.GUI.NativeControls.Classes
         }
 
         /// <summary>
-        /// The template's data is passed to the base constructor first; InitData then resets only
-        /// the text format settings to the defaults.
+        /// The base constructor copies the template's data and text format settings.
         /// </summary>
         public RangesValuesListSigned(RangesValuesListSigned template)
             : base(template)
         {
-            InitData();
         }
 
         private void InitData()
