@@ -29,7 +29,7 @@ namespace PrireLin.Components.GUI.NativeControls
             {
                 if (!item.IsOnOverflow)
                 {
-                    if (item is IToolStripSpringTextBox)
+                    if (item is IToolStripSpringTextBox && !(item is ToolStripSystemTextbox && !((ToolStripSystemTextbox)item).Spring))
                     {
                         SpringBoxCount++;
                         TotalAvailableWidth -= item.Margin.Horizontal;
