@@ -613,7 +613,7 @@ namespace PrireLin.Components.GUI.NativeControls.VirtualControls
 			// fake a mouse move event to correct the hover control.
 			if (virtualControlHovered != hoveredControl)
 			{
-				MouseMoveInternal(e);
+				MouseMoveInternal(new MouseEventArgs(MouseButtons.None, 0, e.X, e.Y, e.Delta));
 			}
 		}
 
