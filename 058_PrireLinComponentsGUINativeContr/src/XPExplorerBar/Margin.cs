@@ -19,9 +19,9 @@ namespace PrireLin.Components.GUI.NativeControls.XPExplorerBar {
 
         #region ICloneable
         public object Clone() {
-            // Copies the clamped getters, so a clone of Empty is neither IsEmpty nor equal to
-            // Empty.
-            return new Margin(Left, Top, Right, Bottom);
+            // Copies the stored side values, so cloning Empty yields a margin that is
+            // IsEmpty and equal to Empty.
+            return MemberwiseClone();
         }
         #endregion
     }

@@ -19,9 +19,9 @@ namespace PrireLin.Components.GUI.NativeControls.XPExplorerBar {
 
         #region ICloneable
         public object Clone() {
-            // Copies the clamped getters, so cloning Empty yields all zeros, which is neither
-            // IsEmpty nor equal to Empty.
-            return new Padding(Left, Top, Right, Bottom);
+            // Copies the stored side values, so cloning Empty yields a padding that is
+            // IsEmpty and equal to Empty.
+            return MemberwiseClone();
         }
         #endregion
     }
