@@ -426,6 +426,8 @@ namespace SOLRIREL.UpdateManager.Classes
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
+                    ex.Response.Close();
                 PWDebug.ShowData(0, "HTTP Response: " + m_Address + " EXCEPTION: " + ex.Message);
 
                 hlp.clsHttpHelper.WriteLog("## RESPONSE  FILEREAD: " + m_Address
