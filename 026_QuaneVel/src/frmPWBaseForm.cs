@@ -218,7 +218,14 @@ namespace QuaneVel
 
 				// The SetCaption notice goes out before the async result completes, so listeners
 				// see the outcome before EndSetCaption returns to the caller.
-				SetCaptionEvent?.Invoke(this, new QuaneVelEventActionBaseArgs(pweac.InvokeId, b_result, ae_result));
+				try
+				{
+					SetCaptionEvent?.Invoke(this, new QuaneVelEventActionBaseArgs(pweac.InvokeId, b_result, ae_result));
+				}
+				catch (Exception exh)
+				{
+					PWDebug.ShowException(exh);
+				}
 
 				// Completes with the captured exception when one occurred, so EndSetCaption
 				// rethrows it rather than returning false.
@@ -281,7 +288,14 @@ namespace QuaneVel
 
 				// Fires before completion, with the failure if ShowWindow threw, for the same
 				// ordering as SetCaption.
-				ShowEvent?.Invoke(this, new QuaneVelEventActionBaseArgs(pweac.InvokeId, b_result, ae_result));
+				try
+				{
+					ShowEvent?.Invoke(this, new QuaneVelEventActionBaseArgs(pweac.InvokeId, b_result, ae_result));
+				}
+				catch (Exception exh)
+				{
+					PWDebug.ShowException(exh);
+				}
 
 				if (ae_result == null)
 				{
@@ -364,7 +378,14 @@ namespace QuaneVel
 
 				// The Unload notice fires on every path, including vetoes and failures, so
 				// listeners can match each InvokeId to its outcome.
-				UnloadEvent?.Invoke(this, new QuaneVelEventActionBaseArgs(pweac.InvokeId, b_result, ae_result));
+				try
+				{
+					UnloadEvent?.Invoke(this, new QuaneVelEventActionBaseArgs(pweac.InvokeId, b_result, ae_result));
+				}
+				catch (Exception exh)
+				{
+					PWDebug.ShowException(exh);
+				}
 
 				// A clean close completes with true; a skipped close completes with false.
 				if (ae_result == null)
