@@ -23,6 +23,8 @@ namespace SOLRIREL
         /// </summary>
         private List<IQuaneVelProjectNode> m_DisconnectNodeList;
 
+        private Exception m_DownloadException;
+
         // Methods
         internal static void FactoryStart(string[] idlist, string invokeid, bool childflag, bool verbose, AsyncResult<bool> result, bool singlenodeflag)
         {
@@ -293,6 +295,7 @@ namespace SOLRIREL
                 }
                 if (exception2 == null)
                 {
+                    this.m_DownloadException = exception;
                     this.CurrentResult = ((IQuaneVelProjectNodeInt)currentNode).BeginDownload(new AsyncCallback(this.ProjectNode_Download), null);
                     if (this.CurrentResult == null)
                     {
@@ -375,7 +378,7 @@ namespace SOLRIREL
                         ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).OnDownloadNode(this.InvokeId, (IQuaneVelProjectNode)currentNode, exception == null, exception);
                         // A failed download does not stop the run, and the next node is started
                         // anyway.
-                        this.DownloadNextNode(exception);
+                        this.DownloadNextNode(exception ?? this.m_DownloadException);
                     }
                 }
                 PWDebug.TraceOut(null);
