@@ -252,19 +252,7 @@ namespace SOLRIREL.UpdateManager
         {
             if(disposing)
             {
-                lock(m_LockObject)
-                {
-                    if(m_UpdateThread != null)
-                    {
-                        if(m_UpdateThread.IsAlive)
-                        {
-                            m_UpdateThread.Abort();
-                        }
-                        m_UpdateThreadEvent.Close();
-                        m_UpdateThreadEvent = null;
-                        m_UpdateThread = null;
-                    }
-                }
+                StopUpdateThread();
                 lock(m_DownloaderList)
                 {
                     m_SOLRIREL = null;
@@ -1353,6 +1341,28 @@ namespace SOLRIREL.UpdateManager
             AsyncResultFactory.EndAction(asyncResult);
         }
 
+        private void StopUpdateThread()
+        {
+            lock(m_LockObject)
+            {
+                if(m_UpdateThread != null)
+                {
+                    if(m_UpdateThread.IsAlive)
+                    {
+                        // Abort raises ThreadAbortException inside UpdateThread_Executor,
+                        // even in the middle of DoRefresh. The event is closed and the
+                        // fields are cleared so that a later start creates a fresh thread
+                        // and event.
+                        m_UpdateThread.Abort();
+
+                    }
+                    m_UpdateThreadEvent.Close();
+                    m_UpdateThreadEvent = null;
+                    m_UpdateThread = null;
+                }
+            }
+        }
+
         private void ActionStopCyclicRefresh(object state)
         {
             try
@@ -1363,24 +1373,7 @@ namespace SOLRIREL.UpdateManager
                 Exception exception = null;
                 try
                 {
-                    lock(m_LockObject)
-                    {
-                        if(m_UpdateThread != null)
-                        {
-                            if(m_UpdateThread.IsAlive)
-                            {
-                                // Abort raises ThreadAbortException inside UpdateThread_Executor,
-                                // even in the middle of DoRefresh. The event is closed and the
-                                // fields are cleared so that a later start creates a fresh thread
-                                // and event.
-                                m_UpdateThread.Abort();
-
-                            }
-                            m_UpdateThreadEvent.Close();
-                            m_UpdateThreadEvent = null;
-                            m_UpdateThread = null;
-                        }
-                    }
+                    StopUpdateThread();
                 }
                 catch(Exception ex)
                 {
