@@ -235,6 +235,9 @@ namespace PrireLin.Components.GUI.ShellControls.ModalDialogFramework
 
 			// ReSharper disable once PossibleNullReferenceException
 			RemoveButtonHandler(this.dialogTemplate);
+			this.dialogTemplate.AcceptButtonChanged -= new EventHandler(dialogTemplate_AcceptButtonChanged);
+			this.dialogTemplate.CancelButtonChanged -= new EventHandler(dialogTemplate_CancelButtonChanged);
+			this.dialogTemplate.DialogResultChanged -= new EventHandler(dialogTemplate_DialogResultChanged);
 
 			// ReSharper disable once PossibleNullReferenceException
 			this.Controls.Remove(this.dialogTemplate);
