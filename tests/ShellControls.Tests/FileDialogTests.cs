@@ -69,6 +69,41 @@ namespace ShellControls.Tests
             }
         }
 
+        [Fact]
+        public void FileDialogInPlaceOpensAnExistingFileNamedWithoutItsExtension()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ShellControls.Tests." + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "a.txt"), "a");
+            try
+            {
+                using (Form form = new Form { Size = new System.Drawing.Size(800, 600) })
+                using (OpenFileDialog fileDialog = new OpenFileDialog { InitialDirectory = folder, Filter = "Text files|*.txt", Title = "Open" })
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    ModalDialogManager manager = new ModalDialogManager(form, false);
+                    CommonDialogClosedEventArgs closed = null;
+                    manager.ShowCommonDialog(fileDialog, (sender, e) => closed = e);
+                    Application.DoEvents();
+
+                    // "a" gets the filter's extension and names the existing a.txt.
+                    Find<TextBox>(form).Text = "a";
+                    FindButton(form, "OK").PerformClick();
+                    for (int i = 0; i < 10 && closed == null; i++)
+                        Application.DoEvents();
+
+                    Assert.NotNull(closed);
+                    Assert.Equal(DialogResult.OK, closed.DialogResult);
+                    Assert.Equal(Path.Combine(Path.GetFullPath(folder), "a.txt"), fileDialog.FileName);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         private static Button FindButton(Control parent, string text)
         {
             foreach (Control child in parent.Controls)

@@ -448,7 +448,7 @@ namespace PrireLin.Components.GUI.ShellControls.ModalDialogFramework {
 						labelError.Text = "Error: No directory entered! Please enter a valid directory!";
 					} else if (fileName == null || fileName.Length == 0 || Directory.Exists(file)) {
 						labelError.Text = "Error: No filename entered! Please enter a valid filename!";
-					} else if (fileDialog.CheckFileExists && !File.Exists(file)) {
+					} else if (fileDialog.CheckFileExists && !fileDialog.AddExtension && !File.Exists(file)) {
 						labelError.Text = "Error: Specified filename does not exist! Please enter a valid Filename!";
 					} else if (fileDialog.CheckPathExists && !Directory.Exists(dir)) {
 						labelError.Text = "Error: Specified directory does not exist! Please enter a valid directory!";
@@ -472,6 +472,10 @@ namespace PrireLin.Components.GUI.ShellControls.ModalDialogFramework {
 						file += extFilter;
 					}
 				}
+			}
+
+			if (labelError.Text.Length == 0 && fileDialog.CheckFileExists && !File.Exists(file)) {
+				labelError.Text = "Error: Specified filename does not exist! Please enter a valid Filename!";
 			}
 
 			// The existence check runs after the extension is added, so it tests the name that
