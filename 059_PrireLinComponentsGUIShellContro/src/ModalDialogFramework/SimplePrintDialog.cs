@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using PrireLin.Components.GUI.NativeControls;
 using System.Drawing.Printing;
+using System.Runtime.InteropServices;
 
 namespace PrireLin.Components.GUI.ShellControls.ModalDialogFramework {
 	[ToolboxItem(false)]
@@ -122,6 +123,7 @@ namespace PrireLin.Components.GUI.ShellControls.ModalDialogFramework {
 		            labelPageTo.Enabled = value.AllowSomePages;
 		            textboxPageFrom.Enabled = value.AllowSomePages;
 		            textboxPageTo.Enabled = value.AllowSomePages;
+		            textboxCopies.Value = Math.Max(textboxCopies.Minimum, Math.Min(textboxCopies.Maximum, value.PrinterSettings.Copies));
 		            radiobuttonOrientationLandscape.Checked = CurrentPageSettings.Landscape;
 		            radiobuttonOrientationPortrait.Checked = !radiobuttonOrientationLandscape.Checked;
 		        }
@@ -492,10 +494,21 @@ namespace PrireLin.Components.GUI.ShellControls.ModalDialogFramework {
     		}
     		// Orientation and paper go to the document's default page settings when a document is
     		// attached, and otherwise to the printer's defaults.
-    		CurrentPageSettings.Landscape = radiobuttonOrientationLandscape.Checked;
+    		PageSettings pageSettings = CurrentPageSettings;
+    		pageSettings.Landscape = radiobuttonOrientationLandscape.Checked;
     		// With no paper selected, the existing paper size is kept.
     		if (comboboxPaperSize.SelectedItem != null)
-    		    CurrentPageSettings.PaperSize = ((PaperSizeComboboxItem)comboboxPaperSize.SelectedItem).AssignedPaperSize;
+    		    pageSettings.PaperSize = ((PaperSizeComboboxItem)comboboxPaperSize.SelectedItem).AssignedPaperSize;
+    		// Mono keeps one DefaultPageSettings per PrinterSettings and has no DEVMODE to copy it to.
+    		if (PrintDialog.Document == null && Type.GetType("Mono.Runtime") == null) {
+    		    IntPtr hdevmode = PrintDialog.PrinterSettings.GetHdevmode();
+    		    try {
+    		        pageSettings.CopyToHdevmode(hdevmode);
+    		        PrintDialog.PrinterSettings.SetHdevmode(hdevmode);
+    		    } finally {
+    		        Marshal.FreeHGlobal(hdevmode);
+    		    }
+    		}
 			DialogResult = DialogResult.OK;
 		}
 		#endregion
