@@ -155,7 +155,7 @@ namespace PrireLin.Components.GUI.Xceed.Grid.CellAdapters {
 				// Attach and configure editor instance, if possible
 				if (isReadOnly) {
 					// Without an editor manager the cell can only be painted by the viewer, which
-					// then renders the button enabled but never receives clicks.
+					// then renders the button disabled.
 					AssignedCell.CellEditorManager = null;
 					AssignedCell.ReadOnly = true;
 				}
@@ -313,9 +313,8 @@ namespace PrireLin.Components.GUI.Xceed.Grid.CellAdapters {
 			protected override void SetControlAppearanceCore(XceedGrid.Cell cell) {
 				this.Control.ForeColor = cell.ForeColor;
 				this.Control.Font = cell.Font;
-				// Read-only cells without an editor draw enabled; cells with an editor draw
-				// disabled when they cannot be edited.
-				this.Control.Enabled = (cell.CellEditorManager == null || !cell.ReadOnly && cell.CanBeCurrent);
+				// Cells draw disabled when they are read-only or cannot be edited.
+				this.Control.Enabled = (!cell.ReadOnly && cell.CanBeCurrent);
 			}
 			
 			protected override void SetControlValueCore(XceedGrid.Cell cell) {
