@@ -162,9 +162,20 @@ namespace PrireLin.Components.GUI.Xceed
             this.IVTUpdateNode(newNode, new PropertyChangedEventArgs(null));
 
             xceedNode.ExpandedChanged += this.VirtualXceedTreeview_Node_ExpandedChanged;
-            // The virtual index is used as the native index, which assumes hidden siblings never
-            // sit before this node in parentNode.Nodes.
-            int index = parentNode.Nodes.IndexOf(newNode);
+            // The native index counts only the visible siblings before this node in
+            // parentNode.Nodes, since hidden siblings have no native node.
+            int index = 0;
+            foreach (VirtualTreeNode sibling in parentNode.Nodes)
+            {
+                if (sibling == newNode)
+                {
+                    break;
+                }
+                if (sibling.Visible)
+                {
+                    index++;
+                }
+            }
             // An invisible parent has no native node, so its children land at top level, shifted
             // past the breadcrumbs and separator.
             if (!parentNode.Visible)
