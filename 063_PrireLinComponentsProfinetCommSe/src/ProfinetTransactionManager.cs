@@ -287,7 +287,11 @@ namespace PrireLin.Components.ProfinetCommServer
                                 // Shutdown notifies the client of every connection still in the
                                 // map before the loop ends.
                                 foreach (KeyValuePair<ProfinetTransactionManagerConnectionHandle, ConnectionData> kvp in _handle2ConnectionDataMap)
+                                {
                                     _client.ConnectionAbortedNotification(kvp.Key, new ProfinetAbortResponseParameters());
+                                    kvp.Value.CloseConnection();
+                                }
+                                _handle2ConnectionDataMap.Clear();
                                 Sequence_CheckDummyParentCommunication(new SequenceContext(_sequenceDomain));
                                 shutdown = true;
                                 break;

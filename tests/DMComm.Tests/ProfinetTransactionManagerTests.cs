@@ -91,6 +91,18 @@ namespace DMComm.Tests
             Assert.Equal(received, _device.Received.Length);
         }
 
+        [Fact]
+        public void ShutdownReleasesTheOpenConnection()
+        {
+            ConnectionHandle handle = Open();
+            Assert.Equal(1, _device.OpenSessions);
+
+            ((IDisposable)_manager).Dispose();
+
+            Assert.Equal(handle, _client.AbortedHandle);
+            Assert.True(SpinWait.SpinUntil(() => _device.OpenSessions == 0, 2000), "the device session is still open");
+        }
+
         private sealed class RecordingClient : ITransactionManagementClient
         {
             public readonly AutoResetEvent Opened = new AutoResetEvent(false);
