@@ -22,10 +22,11 @@ namespace PrireLin.Frameworks.BaseModules
     public abstract class DeviceDataAccessPortBase : OnlineFunctionExecutionPortBase
     {
         /// <summary>
-        /// Holds one handle only. A second read started before the first finishes overwrites it, so
-        /// both completions are reported on the newer handle.
+        /// Holds the handle of the most recently started read. Each read started through
+        /// ReadDeviceParameter reports on its own handle kept in _functionHandles.
         /// </summary>
         private FunctionInstanceHandle _functionHandle;
+        private readonly Dictionary<SequenceContext, FunctionInstanceHandle> _functionHandles = new Dictionary<SequenceContext, FunctionInstanceHandle>();
         /// <summary>
         /// Added as a using subscriber to every requested data object while a read runs and removed
         /// afterwards. It ignores every notification.
@@ -157,8 +158,11 @@ namespace PrireLin.Frameworks.BaseModules
         protected internal object ReadDeviceParameter(FunctionInstanceHandle handle, FunctionParameters parameters)
         {
             _functionHandle = handle;
+            SequenceContext readContext = new SequenceContext(SequenceDomain);
+            lock (_functionHandles)
+                _functionHandles[readContext] = handle;
             // The read runs asynchronously in the sequence domain.
-            Sequence_StartReadDeviceParameter(new SequenceContext(SequenceDomain), parameters);
+            Sequence_StartReadDeviceParameter(readContext, parameters);
             // The result is reported later through FunctionExecutionFinishedNotification.
             return null;
         }
@@ -314,7 +318,14 @@ namespace PrireLin.Frameworks.BaseModules
             }
             // Reached once on every non-suspended exit, including cancel and failure, where the
             // result is null.
-            FunctionExecutionServer.FunctionExecutionFinishedNotification(_functionHandle, context.ExecutionResult.ResponseCode, functionResult);
+            FunctionInstanceHandle finishedHandle;
+            lock (_functionHandles)
+            {
+                if (!_functionHandles.TryGetValue(context, out finishedHandle))
+                    finishedHandle = _functionHandle;
+                _functionHandles.Remove(context);
+            }
+            FunctionExecutionServer.FunctionExecutionFinishedNotification(finishedHandle, context.ExecutionResult.ResponseCode, functionResult);
             context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
         [SequenceImplementationFound()]

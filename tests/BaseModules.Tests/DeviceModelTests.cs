@@ -254,5 +254,25 @@ namespace BaseModules.Tests
             Assert.Equal(5, read.ClientReference);
             Assert.Equal(23, ((BrinoLin.BasicDataTypes.I32Value)read.Value).Value);
         }
+
+        // Two reads started together while connected: each ends on its own function instance.
+        [Fact]
+        public void TwoReadsStartedTogetherEachFinish()
+        {
+            DeviceModelFixture model = new DeviceModelFixture();
+            model.Device[MainPort.Instance.Dataset.Setpoint.DeviceParameterName] = new BrinoLin.BasicDataTypes.I32Value(23);
+            int port = model.OpenPort("DataPort");
+            MainPort.Instance.Dataset.CommunicationInformation.CommunicationEnabled.Value = true;
+            model.Host.Run();
+            FunctionClient client = new FunctionClient();
+            IFunctionExecutionServer functions = model.GetService<IFunctionExecutionServer>(port, "DataPort", client);
+
+            var parameters = new PrireLin.Services.Application.UserInteraction.FunctionExecutionService.ReadDeviceDataFunctionParameters(new[] { new DataReference(new BrinoLin.BasicDataTypes.DataObjectReferenceValue("Setpoint"), 5) });
+            functions.InvokeFunctionRequest(model.NextRequestId(), new FunctionIdentifier("ReadDeviceParameter"), parameters);
+            functions.InvokeFunctionRequest(model.NextRequestId(), new FunctionIdentifier("ReadDeviceParameter"), parameters);
+            model.Host.Run();
+
+            Assert.Equal(new[] { "started True", "started True", "finished ok", "finished ok" }, client.Responses);
+        }
     }
 }
