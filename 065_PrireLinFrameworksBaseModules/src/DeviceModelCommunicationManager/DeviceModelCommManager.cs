@@ -424,9 +424,9 @@ namespace PrireLin.Frameworks.BaseModules.DeviceModelCommunicationManager
             _protectedCommunicationDesiredCounter--;
             // Every UnprotectConnection must pair with an earlier ProtectConnection.
             DbC.Assert(this,_protectedCommunicationDesiredCounter >=0,"ProtectedCommunicationDesiredCounter must not become negative");
-            // The counter is not checked for zero here, so any unprotect call in the protected
-            // state leaves protection even while other protect calls are still open.
-            if (PrireLin.Frameworks.BaseModules.DeviceModelCommunicationManager.DeviceModelCommunicationManagerStatemachine.StateID.Top_CommDesired_Online_Protected == CurrentState)
+            // Protection is left only when the last open protect call is released.
+            if (_protectedCommunicationDesiredCounter == 0 &&
+                PrireLin.Frameworks.BaseModules.DeviceModelCommunicationManager.DeviceModelCommunicationManagerStatemachine.StateID.Top_CommDesired_Online_Protected == CurrentState)
             {
                 BrinoLin.Infrastructure.Logging.Log.Info(this, "Unprotect connection");
                 SendAndExecute(PrireLin.Frameworks.BaseModules.DeviceModelCommunicationManager.DeviceModelCommunicationManagerStatemachine.EventID.UnprotectConnection);
