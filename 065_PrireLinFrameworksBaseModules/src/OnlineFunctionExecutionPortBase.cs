@@ -24,8 +24,8 @@ namespace PrireLin.Frameworks.BaseModules
         /// </summary>
         private FunctionExecutionServer _functionExecutionServer;
         /// <summary>
-        /// Set only by CancelFunctionExecution and never reset in this class. Once a cancel has
-        /// been requested during a wait, Cancel stays true for the rest of the port's life.
+        /// Set by CancelFunctionExecution and cleared when Sequence_WaitOnline starts a new wait.
+        /// Once a cancel has been requested during a wait, Cancel stays true until the next wait starts.
         /// </summary>
         private bool _cancel;
 
@@ -198,6 +198,7 @@ namespace PrireLin.Frameworks.BaseModules
             if (position == 0)
             {
                 if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
+                _cancel = false;
                 connectionState = MainPort.DeviceModelCommunicationManager.ConnectionState;
                 // If communication is disabled, the sequence fails at once instead of waiting for
                 // a connection that cannot come.

@@ -274,5 +274,27 @@ namespace BaseModules.Tests
 
             Assert.Equal(new[] { "started True", "started True", "finished ok", "finished ok" }, client.Responses);
         }
+
+        // A read cancelled while it waits for the connection ends as cancelled; the next read,
+        // once connected, reads the device.
+        [Fact]
+        public void ReadAfterACancelledReadReadsTheDevice()
+        {
+            DeviceModelFixture model = new DeviceModelFixture();
+            model.Device[MainPort.Instance.Dataset.Setpoint.DeviceParameterName] = new BrinoLin.BasicDataTypes.I32Value(23);
+            int port = model.OpenPort("DataPort");
+            FunctionClient client = new FunctionClient();
+            IFunctionExecutionServer functions = model.GetService<IFunctionExecutionServer>(port, "DataPort", client);
+            MainPort.Instance.Dataset.CommunicationInformation.CommunicationEnabled.Value = true;
+
+            var parameters = new PrireLin.Services.Application.UserInteraction.FunctionExecutionService.ReadDeviceDataFunctionParameters(new[] { new DataReference(new BrinoLin.BasicDataTypes.DataObjectReferenceValue("Setpoint"), 5) });
+            functions.InvokeFunctionRequest(model.NextRequestId(), new FunctionIdentifier("ReadDeviceParameter"), parameters);
+            functions.CancelRequest(model.NextRequestId(), client.Handle);
+            model.Host.Run();
+            functions.InvokeFunctionRequest(model.NextRequestId(), new FunctionIdentifier("ReadDeviceParameter"), parameters);
+            model.Host.Run();
+
+            Assert.Equal(new[] { "started True", "finished Canceled", "cancelled True", "started True", "finished ok" }, client.Responses);
+        }
     }
 }

@@ -294,10 +294,11 @@ namespace BaseModules.Tests
     {
         public readonly System.Collections.Generic.List<string> Responses = new System.Collections.Generic.List<string>();
         public BrinoLin.Services.Application.UserInteraction.FunctionExecutionService.FunctionResult Result;
+        public BrinoLin.Services.Application.UserInteraction.FunctionExecutionService.FunctionInstanceHandle Handle;
 
         public FunctionClient() { RemoteServiceCallProvider = new DirectCallProvider(); }
 
-        public void InvokeFunctionResponse(int requestId, BrinoLin.Infrastructure.Exceptions.CoDIAException result, BrinoLin.Services.Application.UserInteraction.FunctionExecutionService.FunctionInstanceHandle functionHandle) { Responses.Add("started " + result.IsSuccess()); }
+        public void InvokeFunctionResponse(int requestId, BrinoLin.Infrastructure.Exceptions.CoDIAException result, BrinoLin.Services.Application.UserInteraction.FunctionExecutionService.FunctionInstanceHandle functionHandle) { Handle = functionHandle; Responses.Add("started " + result.IsSuccess()); }
         public void CancelResponse(int requestId, BrinoLin.Infrastructure.Exceptions.CoDIAException result, BrinoLin.Services.Application.UserInteraction.FunctionExecutionService.FunctionInstanceHandle functionHandle) { Responses.Add("cancelled " + result.IsSuccess()); }
         public void FunctionFinishedNotification(BrinoLin.Infrastructure.Exceptions.CoDIAException error, BrinoLin.Services.Application.UserInteraction.FunctionExecutionService.FunctionInstanceHandle functionHandle, BrinoLin.Services.Application.UserInteraction.FunctionExecutionService.FunctionResult functionResult) { Result = functionResult; Responses.Add("finished " + (error.IsSuccess() ? "ok" : error.Message)); }
         public void ProgressNotification(BrinoLin.Services.Application.UserInteraction.FunctionExecutionService.FunctionInstanceHandle functionHandle, uint percent) { }
