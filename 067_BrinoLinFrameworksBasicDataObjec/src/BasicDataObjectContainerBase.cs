@@ -237,7 +237,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects
 			// whole class hierarchy are instantiated on the leaf container.
 			foreach (FieldInfo fieldInfo in newObjectType.GetFields())
 			{
-				if (fieldInfo.IsPublic)
+				if (fieldInfo.IsPublic && !fieldInfo.IsLiteral)
 				{
 					if (fieldInfo.FieldType.IsArray)
 					{
@@ -359,7 +359,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects
 			FieldInfo[] fieldInfos = type.GetFields();
 			foreach (FieldInfo fieldInfo in fieldInfos)
 			{
-				if (fieldInfo.IsPublic)
+				if (fieldInfo.IsPublic && !fieldInfo.IsLiteral)
 				{
 					if (fieldInfo.FieldType.IsArray)
 					{
