@@ -166,10 +166,16 @@ namespace BrinoLin.Frameworks.BasicDataObjects.DataAccessServiceProvider
 				// Set after BeginTransaction so that value changes made while loading neither
 				// clear the initial flag twice nor raise dirty notifications one per object.
 				_transactionInProgress = true;
-				PersistenceLoader loader = new PersistenceLoader(_tree);
-				loader.Load(doc.DocumentElement);
-				_transactionInProgress = false;
-				_tree.EndTransaction();
+				try
+				{
+					PersistenceLoader loader = new PersistenceLoader(_tree);
+					loader.Load(doc.DocumentElement);
+				}
+				finally
+				{
+					_transactionInProgress = false;
+					_tree.EndTransaction();
+				}
 				
 				// A load always leaves the tree out of its initial state, even when the buffer
 				// held only default values.
