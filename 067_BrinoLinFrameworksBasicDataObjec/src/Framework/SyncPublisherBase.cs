@@ -21,6 +21,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework
                 // callback swaps the field to a clone.
                 SyncSubscriberList updateSubs = _usingSubscribers; // Save this because list might become changed
                 SyncSubscriberList usingSubs = _usingSubscribers;
+                bool usingWasReadOnly = usingSubs.ReadOnly;
 
                 // Disable changes
                 _usingSubscribers.ReadOnly = true;
@@ -32,7 +33,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework
 
                 // After this, list can be modified again if no new publishers contributed
                 // to this drop for using subscribers
-                if (_usingSubscribers == usingSubs) {
+                if (_usingSubscribers == usingSubs && !usingWasReadOnly) {
                     // Unlocked only when no callback replaced the field; a clone made meanwhile is
                     // left writable and the old list stays read-only.
                     _usingSubscribers.ReadOnly = false;
@@ -46,6 +47,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework
                 if (_listeningSubscribers != null) {
                     SyncSubscriberList pollingSubs = _listeningSubscribers; // Save this because list might become changed
                     SyncSubscriberList listeningSubs = _listeningSubscribers;
+                    bool listeningWasReadOnly = listeningSubs.ReadOnly;
 
                     // Disable changes
                     _listeningSubscribers.ReadOnly = true;
@@ -57,7 +59,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework
 
                     // After this, list can be modified again if no new publishers contributed
                     // to this drop for polling subscribers
-                    if (_listeningSubscribers == listeningSubs) {
+                    if (_listeningSubscribers == listeningSubs && !listeningWasReadOnly) {
                         _listeningSubscribers.ReadOnly = false;
                     }
                 }
