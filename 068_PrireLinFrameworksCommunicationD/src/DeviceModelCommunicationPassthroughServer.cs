@@ -787,7 +787,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
 			// The handle is untracked only on success. The ConnectionAbortedEventHandler then
 			// ignores any later abort event for it.
 			if (context.ExecutionResult.IsSuccessful()) RemoveConnection(handle);
-			abortResponseParameters = _masterServer.ConvertAbortResponseParameters(parameters, abortResponse.ResponseCode, handle, abortResponse.Parameters);
+			abortResponseParameters = _masterServer.ConvertAbortResponseParameters(masterParameters, abortResponse.ResponseCode, handle, abortResponse.Parameters);
 			response = new CommunicationManagementClientData.AbortConnectionResponse(abortResponse.RequestIdentifier, abortResponse.ResponseCode, abortResponseParameters);
 			_client.AbortConnectionResponse(requestId, response.ResponseCode, response.Parameters);
 			// The event is raised after the client's reply, whether or not the abort succeeded.
