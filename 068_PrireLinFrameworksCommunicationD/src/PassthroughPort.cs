@@ -11,6 +11,7 @@ using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilde
 using BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBuilder.Attributes;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
 using PrireLin.Infrastructure.Helper;
+using System.Collections.Generic;
 
 #endregion
 
@@ -31,6 +32,10 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
         private DeviceModelCommunicationPassthroughServer _dmcServer = null;
         // Passthrough server
         private TransactionManagementPassthroughServer _tmServer = null;
+        // All passthrough servers created by this port
+        private readonly List<DeviceModelCommunicationPassthroughServer> _dmcServers = new List<DeviceModelCommunicationPassthroughServer>();
+        // All passthrough servers created by this port
+        private readonly List<TransactionManagementPassthroughServer> _tmServers = new List<TransactionManagementPassthroughServer>();
 		// SequenceIdentifier during shutdown waiting sequence.
 		private int _shutdownRequestIdentifier = -1;
 
@@ -75,15 +80,17 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
 
             if (serviceName == typeof(IDeviceModelCommunicationServer))
             {
-                // Each request replaces the previously held server. Shutdown waits only on the
-                // most recently created server of each kind.
+                // Each request replaces the previously held server. Every created server is also
+                // kept so that shutdown waits on all of them.
                 _dmcServer = new DeviceModelCommunicationPassthroughServer(SequenceDomain, client as IDeviceModelCommunicationClient);
+                _dmcServers.Add(_dmcServer);
                 (MainPort as DeviceModelCommStaticMainPortBase).AddPassthroughServer(_dmcServer);
                 return _dmcServer;
             }
             if (serviceName == typeof(ITransactionManagementServer))
             {
                 _tmServer = new TransactionManagementPassthroughServer(SequenceDomain, client as ITransactionManagementClient);
+                _tmServers.Add(_tmServer);
                 (MainPort as DeviceModelCommStaticMainPortBase).AddPassthroughServer(_tmServer);
                 return _tmServer;
             }
@@ -125,6 +132,13 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
 			if (_shutdownRequestIdentifier != -1) CoRoutine.ContinueSequence (_shutdownRequestIdentifier);
 		}
 
+		private bool AllServerConnectionsClosed ()
+		{
+			foreach (DeviceModelCommunicationPassthroughServer server in _dmcServers) if (!server.AllConnectionsClosed) return false;
+			foreach (TransactionManagementPassthroughServer server in _tmServers) if (!server.AllConnectionsClosed) return false;
+			return true;
+		}
+
 		[SequenceDefinition]
 		private void Sequence_WaitSequenceDomainEmptyAndAllConnectionsClosed (SequenceContext context,
 			int requestId)
@@ -138,7 +152,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
 
 			// After each wait, every condition is checked again, because sequences can start and
 			// connections can remain open while the other wait is in progress.
-			while ((_dmcServer != null && !_dmcServer.AllConnectionsClosed) || (_tmServer != null && !_tmServer.AllConnectionsClosed) || CoRoutine.SequenceDomains.GetSequencesCount (SequenceDomain) != 0)
+			while (!AllServerConnectionsClosed () || CoRoutine.SequenceDomains.GetSequencesCount (SequenceDomain) != 0)
 			{
 				if (CoRoutine.SequenceDomains.GetSequencesCount (SequenceDomain) != 0)
 				{
@@ -161,12 +175,12 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
 					if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak (context)) System.Diagnostics.Debugger.Break ();
 				}
 
-				if ((_dmcServer != null && !_dmcServer.AllConnectionsClosed) || (_tmServer != null && !_tmServer.AllConnectionsClosed))
+				if (!AllServerConnectionsClosed ())
 				{
 					// Subscribing only while waiting means a connection close resumes exactly this
 					// sequence through _shutdownRequestIdentifier.
-					if (_dmcServer != null) _dmcServer.ConnectionClosedEvent += ConnectionClosedEvent;
-					if (_tmServer != null) _tmServer.ConnectionClosedEvent += ConnectionClosedEvent;
+					foreach (DeviceModelCommunicationPassthroughServer server in _dmcServers) server.ConnectionClosedEvent += ConnectionClosedEvent;
+					foreach (TransactionManagementPassthroughServer server in _tmServers) server.ConnectionClosedEvent += ConnectionClosedEvent;
 
 					_shutdownRequestIdentifier = context.RequestIdentifier;
 					context.Yield ();
@@ -182,8 +196,8 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
 
 					// Unsubscribed after resuming so handlers do not pile up across loop passes,
 					// and the identifier is reset so later closes are ignored.
-					if (_dmcServer != null) _dmcServer.ConnectionClosedEvent -= ConnectionClosedEvent;
-					if (_tmServer != null) _tmServer.ConnectionClosedEvent -= ConnectionClosedEvent;
+					foreach (DeviceModelCommunicationPassthroughServer server in _dmcServers) server.ConnectionClosedEvent -= ConnectionClosedEvent;
+					foreach (TransactionManagementPassthroughServer server in _tmServers) server.ConnectionClosedEvent -= ConnectionClosedEvent;
 					_shutdownRequestIdentifier = -1;
 				}
 			}
