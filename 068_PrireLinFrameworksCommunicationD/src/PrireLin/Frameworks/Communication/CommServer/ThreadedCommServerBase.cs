@@ -433,6 +433,8 @@ namespace PrireLin.Frameworks.Communication.CommServer
                         // only happens if something other than Enqueue put a non-Request object in
                         // the queue.
                         Request r = Dequeue();
+                        try
+                        {
                         switch (r.RequestType)
                         {
                             case ERequestType.Open:
@@ -585,6 +587,15 @@ namespace PrireLin.Frameworks.Communication.CommServer
                             default:
                                 DbC.Fail(this, "Wrong request type");
                                 break;
+                        }
+                        }
+                        catch (ThreadAbortException)
+                        {
+                            throw;
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.Error(this, "Exception while processing request in CommThread", ex);
                         }
                     }                
             }
