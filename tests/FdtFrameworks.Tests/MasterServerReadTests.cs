@@ -42,14 +42,19 @@ namespace FdtFrameworks.Tests
 
         private readonly RecordingErrorUserInteraction _userInteraction = new RecordingErrorUserInteraction();
         private readonly ProtocolServer _protocol = new ProtocolServer();
-        private readonly TestMasterServer _master;
+        private TestMasterServer _master;
         private ConnectionHandle _handle;
 
         public MasterServerReadTests()
         {
+            Load(Config);
+        }
+
+        private void Load(string config)
+        {
             _master = new TestMasterServer(_userInteraction);
             string file = Path.Combine(Path.GetTempPath(), "MasterServerReadTests-" + Path.GetRandomFileName() + ".xml");
-            File.WriteAllText(file, Config);
+            File.WriteAllText(file, config);
             _master.LoadConfig(file);
             File.Delete(file);
             _master.SetTransactionServer(_protocol);
@@ -87,6 +92,21 @@ namespace FdtFrameworks.Tests
             var response = (DeviceModelCommunicationClientData.ReadDeviceParametersResponse)read.ExecutionResult.Result;
             Assert.True(response.ResponseCode.IsSuccess());
             Assert.Equal("Level", response.DeviceParameters[0].DeviceParameterName);
+            Assert.Equal((byte)42, ((U8Value)response.DeviceParameters[0].Data).Value);
+        }
+
+        [Fact]
+        public void ReadWriteTransactionWithoutCommandIsReadThroughItsReadHalf()
+        {
+            Load(Config.Replace("access='readonly'", "access='readwrite'").Replace("type='read'", "type='readwrite'"));
+            Open();
+            SequenceContext read = Read();
+
+            Assert.Equal("ReadLevel", ((TestRequest)_protocol.Transactions[0]).TransactionId);
+            _protocol.Client.ExecuteTransactionsResponse(_protocol.RequestIds[1], CoDIAException.Success, _handle, new TransactionResponseBase[] { new TestResponse(42) });
+
+            var response = (DeviceModelCommunicationClientData.ReadDeviceParametersResponse)read.ExecutionResult.Result;
+            Assert.True(response.ResponseCode.IsSuccess());
             Assert.Equal((byte)42, ((U8Value)response.DeviceParameters[0].Data).Value);
         }
 

@@ -72,17 +72,20 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 		#region Clone
 		public object Clone()
 		{
-			// Only an uninitialized transaction with _types still null may be cloned. Command and
-			// Parameters must be non-null.
+			// Only an uninitialized transaction with _types still null may be cloned. Parameters
+			// must be non-null.
 			DbC.Assert(this, _types == null, "Cannot clone a transaction that is already initialized");
 
 			Transaction result = new Transaction();
 			result.type = type;
 			result.id = id;
-			result.Command = new Property[Command.Length];
-			for (int i = 0; i < Command.Length; i++)
+			if (Command != null)
 			{
-				result.Command[i] = Command[i].Clone() as Property;
+				result.Command = new Property[Command.Length];
+				for (int i = 0; i < Command.Length; i++)
+				{
+					result.Command[i] = Command[i].Clone() as Property;
+				}
 			}
 			result.Parameters = new Parameter[Parameters.Length];
 			for (int i = 0; i < Parameters.Length; i++)
