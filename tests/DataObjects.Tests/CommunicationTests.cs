@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using BrinoLin.BasicDataTypes;
 using BrinoLin.Infrastructure.AsynchronousExecution;
@@ -7,6 +8,7 @@ using BrinoLin.Services.Application.Communication.CommunicationManagementService
 using BrinoLin.Services.Application.Communication.TransactionManagementService;
 using PrireLin.Services.Application.Communication.TransactionManagementService;
 using PrireLin.Frameworks.DataObjects;
+using PrireLin.Frameworks.DataObjects.Framework;
 using PrireLin.Frameworks.DataObjects.Communication;
 using PrireLin.Frameworks.DataObjects.Communication.Implementation;
 using PrireLin.Services.Application.Communication.DeviceModelCommunicationService;
@@ -73,6 +75,28 @@ namespace DataObjects.Tests
 
             Assert.Equal(device.Pressure.DeviceParameterName, asked.DeviceParameterName);
             Assert.Equal(87, device.Pressure.Value);
+        }
+
+        [Fact]
+        public void DeviceValueReadWithTheCallersContextIsAnswered()
+        {
+            DeviceTree device = new DeviceTree();
+            device.InitializeFull("Device", false);
+            DeviceModelServer server = new DeviceModelServer();
+            ConnectionHandle handle = new ConnectionHandle("Device", 1);
+            DataObjectCommunicationAdapter adapter = Connect(device, server, handle);
+            SequenceContext context = new SequenceContext("CommunicationTests");
+            Hashtable callersContext = new Hashtable { { "RefreshType", CommunicationContext.RefreshType.NonRefresh } };
+
+            adapter.Sequence_ReadMultipleDataObjectDeviceValuesRequest(context, 0, new IDataObjectBase[] { device.Pressure }, new IDictionary[] { callersContext });
+            DeviceParameterDescription asked = server.Requested[0];
+            adapter.GetDeviceModelCommunicationClient().ReadDeviceParametersResponse(server.RequestIds[0], CoDIAException.Success, handle, 0,
+                new[] { new DeviceParameterValue(asked.DeviceParameterName, asked.Context, asked.ClientId, new I32Value(87)) });
+
+            Assert.Same(callersContext, asked.Context);
+            ExplicitDataObjectCommunicationClientData.ReadMultipleDataObjectsResponse response =
+                (ExplicitDataObjectCommunicationClientData.ReadMultipleDataObjectsResponse)context.ExecutionResult.Result;
+            Assert.Equal(new I32Value(87), response.DataObjectValues[0].Value);
         }
 
         [Fact]

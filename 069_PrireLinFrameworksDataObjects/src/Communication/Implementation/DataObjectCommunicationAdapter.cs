@@ -1899,8 +1899,8 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                            "DeviceParameterName mismatch, received: " +
                            desc.DeviceParameterName + " instead of " + dataObject.DeviceParameterName);
                 // For explicit reads with caller-given contexts, this compares against the
-                // object's own context and not the context that was sent.
-                DbC.Assert(this, desc.Context.Equals(dataObject.Context), "Communication context mismatch!");
+                // context that was sent and not the object's own context.
+                DbC.Assert(this, desc.Context.Equals(deviceParametersReq[i].Context), "Communication context mismatch!");
                 DbC.Assert(this, (desc.ClientId == clientId),
                            "Client ID mismatch: " + desc.ClientId + " instead of " + clientId);
             }
