@@ -1675,8 +1675,8 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 					{
 						foreach (IDataObjectBase dataObject in dataObjects)
 						{
-							// compare fq names
-							if (dataObject.FullQualifiedName == devParameterValue.DeviceParameterName)
+							// compare device parameter names
+							if (dataObject.DeviceParameterName == devParameterValue.DeviceParameterName)
 							{
 								if (Equals(devParameterValue.Context["RefreshType"], CommunicationContext.RefreshType.Implicit))
 								{
