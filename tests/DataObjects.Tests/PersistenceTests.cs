@@ -47,5 +47,22 @@ namespace DataObjects.Tests
             Assert.Equal(42, loaded.Count.Value);
             Assert.Throws<AssertionException>(() => manager.SetPersistence(xml.ToArray(), version, 2, true));
         }
+
+        [Fact]
+        public void AnEditAfterARefusedLoadMakesTheDataDirty()
+        {
+            int version, format;
+            byte[] saved = Save(out version, out format);
+            TestDevice loaded = TestDevice.Create("Dev");
+            DataObjectPersistenceManager manager = new DataObjectPersistenceManager(loaded.Treenode, 3);
+            bool dirty = false;
+            manager.PersistenceDirtyChangeEvent += (isDirty, cause) => dirty = isDirty;
+
+            Assert.Throws<AssertionException>(() => manager.SetPersistence(saved, version, 2, true));
+            loaded.Count.Value = 5;
+
+            Assert.True(dirty);
+            Assert.False(manager.DatasetIsInInitialState);
+        }
     }
 }

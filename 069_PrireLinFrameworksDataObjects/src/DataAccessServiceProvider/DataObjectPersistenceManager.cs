@@ -309,6 +309,7 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
 
             // Exceptions from any step of the load are passed to DbC.Fail together with version
             // and format.
+            bool transactionBegun = false;
             try
             {
                 if (_persistenceLoad != null)
@@ -320,6 +321,7 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
                 // changes the load makes. Otherwise loading would clear _initial and mark the data
                 // dirty through events.
                 _tree.BeginTransaction();
+                transactionBegun = true;
                 _transactionInProgress = true;
 
                 // Version -1 marks the pre-CoDIA 4.0 format. The whole buffer goes to the
@@ -398,6 +400,7 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
                 // EndTransaction reach TreeEvent. The _initial and dirty values set below then
                 // override whatever those events did.
                 _transactionInProgress = false;
+                transactionBegun = false;
                 _tree.EndTransaction();
 
                 _initial = false;
@@ -412,6 +415,11 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
             }
             catch (Exception err)
             {
+                if (transactionBegun)
+                {
+                    _transactionInProgress = false;
+                    _tree.EndTransaction();
+                }
                 DbC.Fail(this,
                          "Error loading persistence. Version: " +
                          encodingVersion + " Format: " + encodingFormat + ". This usually happens when a DTM is downgraded (an older version is installed)", err);
