@@ -279,6 +279,8 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
                 // Treenode is read before _session is cleared and before _disposed is set, so its
                 // not-disposed check still passes here.
                 Treenode.TreeElementEvent -= _session_TreeElementEvent;
+                if(_master!=null)
+                    _master.TreeElementEvent -= _master_TreeElementEvent;
                 _sessionManager.Dispose();
 
                 // Disposing the servers after the session manager means they are torn down after
@@ -286,8 +288,8 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
                 foreach(var disposable in _servers)
                     disposable.Dispose();
 
-                // Clearing _master here does not unhook the master handler; only Disconnect
-                // removes it from the master tree.
+                // The master handler was removed from the master tree above, so _master can be
+                // cleared here.
                 _master         = null;
                 _session        = null;
                 _sessionManager = null;
