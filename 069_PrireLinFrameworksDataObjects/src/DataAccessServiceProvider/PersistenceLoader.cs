@@ -64,9 +64,9 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
 
             foreach (XmlNode xmlNode in persistenceNode.ChildNodes)
             {
-                // The cast gives null for comments or text nodes, and reading Name on null then
-                // throws.
+                // The cast gives null for comments or text nodes; those are skipped.
                 XmlElement currentNode = xmlNode as XmlElement;
+                if (currentNode == null) continue;
 
                 // Branch into subtree
                 if (currentNode.Name == ElementTypeSubTree)
