@@ -89,11 +89,9 @@ namespace PrireLin.Frameworks.DataObjects.DataObjects.ConstraintsAndDependencies
             List<object> objectList = new List<Object>();
             foreach (IAttribute att in this.Arguments)
             {
-                // Null arguments or values are skipped rather than passed as null, so format
-                // placeholders shift to the next present value; with a missing value a higher
-                // placeholder can be out of range and string.Format throws a FormatException.
-                if (att != null && att.VariantValue != null && att.VariantValue.BoxedValue != null)
-                    objectList.Add(att.VariantValue.BoxedValue);
+                // Null arguments or values are passed as null, so every format placeholder
+                // keeps the position of its own argument.
+                objectList.Add(att != null && att.VariantValue != null ? att.VariantValue.BoxedValue : null);
             }
 
 
