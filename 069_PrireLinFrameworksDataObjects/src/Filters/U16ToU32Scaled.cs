@@ -23,8 +23,8 @@ namespace PrireLin.Frameworks.DataObjects.Filters
         {
             var val = value as U16Value;
             DbC.Require(this, (val != null), "Forward: Input object type incorrect");
-            // With factor 10, 1234 becomes 12340; the product is computed in Int32 arithmetic.
-            return new U32Value(Convert.ToUInt32(val.Value * _scalingFactor));
+            // With factor 10, 1234 becomes 12340; the product is computed in Int64 arithmetic.
+            return new U32Value(Convert.ToUInt32((Int64)val.Value * _scalingFactor));
         }
 
         public override CoDIAValue Reverse(CoDIAValue value)
