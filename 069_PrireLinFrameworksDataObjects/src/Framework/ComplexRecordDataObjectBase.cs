@@ -59,11 +59,13 @@ namespace PrireLin.Frameworks.DataObjects.Framework
 
     protected internal sealed override void SetVariantValue(CoDIAValue value, EDataObjectFlags flagsToSet, EDataObjectFlags flagsToReset)
     {
-      // The flag catches a member write that calls back into this setter; it is not reset when an
+      // The flag catches a member write that calls back into this setter; it is reset even when an
       // exception is thrown.
       if (_writingVariantValue)
         DbC.Fail(typeof(RecordDataObjectBase), "Recursion in " + GetType() + ".set_VariantValue detected!");
       _writingVariantValue = true;
+      try
+      {
       LogTrace.Method.Enter(this, "VariantValue_set", value);
       EDataObjectFlags flagsBefore = ((IFlagsProvider)this).FlagsEnum;
       CoDIAValue old = VariantValue;
@@ -75,7 +77,11 @@ namespace PrireLin.Frameworks.DataObjects.Framework
         (Treenode.FindDataObject(entry.Key as string) as IDataObjectBase).VariantValue = entry.Value as CoDIAValue;
       // Observers are told about a change only when the whole record value differs.
       WriteChecksAndFireObservers(!old.Equals(value), flagsBefore, flagsToSet, flagsToReset);
-      _writingVariantValue = false;
+      }
+      finally
+      {
+        _writingVariantValue = false;
+      }
     }
 
     public sealed override CoDIAValue VariantValue
