@@ -560,7 +560,9 @@ namespace PrireLin.Frameworks.DataObjects.Framework
         for (ILinkedList dataobject = _dataObjectMembers._attributes; dataobject.Next != null; dataobject = dataobject.Next)
           if(dataobject.Next.Name == name)
           {
-            dataobject.Next = dataobject.Next.Next;
+            ILinkedList removed = dataobject.Next;
+            dataobject.Next = null;
+            dataobject.Next = removed.Next;
             return;
           }
       }        
