@@ -72,9 +72,11 @@ namespace PrireLin.Frameworks.DataObjects.Framework
             }
             if (reason.TransactionFinished)
             {
-                foreach (IDataObjectBase element in _publisherToPublishingReasonMap.Keys)
+                Hashtable pendingReasons = _publisherToPublishingReasonMap;
+                _publisherToPublishingReasonMap = new Hashtable();
+                foreach (IDataObjectBase element in pendingReasons.Keys)
                 {
-                    IPublishingReasons reasons = _publisherToPublishingReasonMap[element] as IPublishingReasons;
+                    IPublishingReasons reasons = pendingReasons[element] as IPublishingReasons;
                     SyncSubscriberList subscribers = _publishersToSubscribersMap[element] as SyncSubscriberList;
                     // Pending reasons stay for an element whose last subscriber was removed
                     // mid-transaction; it is skipped here.
@@ -92,9 +94,9 @@ namespace PrireLin.Frameworks.DataObjects.Framework
                             subscribers.ReleaseReadOnly();
                     }
                 }
-                // Cleared after all notifications, so each transaction reports only its own
-                // changes.
-                _publisherToPublishingReasonMap.Clear();
+                // The reasons of this transaction are cleared after all notifications; changes
+                // made during notification wait in the fresh map for the next one.
+                pendingReasons.Clear();
             }
         }
     }
