@@ -180,8 +180,8 @@ namespace PrireLin.Frameworks.DataObjects
             Parent = DataObjectBase.GetStaticTemplate;
             Name = "GenericListObjectStaticTemplate";
 
-            // The Default attribute is itself a list data object, which is why the Default getter
-            // below reads it as a GenericListDataObject and not as a value.
+            // The Default attribute is itself a list data object, and the Default getter below
+            // reads its value through the indexer as a GenericListValue.
             AddAttribute("Default", new GenericListDataObject<X>());
          }
 
@@ -230,9 +230,9 @@ namespace PrireLin.Frameworks.DataObjects
       {
          get
          {
-            // If the Default attribute is not a GenericListDataObject of this T, the "as" yields
+            // If the Default attribute value is not a GenericListValue of this T, the "as" yields
             // null and this line throws a NullReferenceException.
-            return (this["Default"] as GenericListDataObject<T>).Value;
+            return (this["Default"] as GenericListValue<T>).Value;
          }
          set
          {
@@ -324,7 +324,7 @@ namespace PrireLin.Frameworks.DataObjects
       {
          get
          {
-            return (this["Default"] as GenericPersistentListDataObject<T>).Value;
+            return (this["Default"] as PersistentGenericListValue<T>).Value;
          }
          set
          {
