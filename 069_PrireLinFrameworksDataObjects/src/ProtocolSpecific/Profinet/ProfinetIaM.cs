@@ -146,10 +146,10 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet
             #endregion Required Configuration
 
             /// <summary>
-            /// Block type 33 with block length 66.
+            /// Block type 33 with block length 56.
             /// </summary>
             public IaM1Record()
-                : base(33, 66)
+                : base(33, 56)
             {
             }
 
