@@ -165,7 +165,7 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
                 DbC.Fail(this, "'" + GetType().Name + "' requires " + argumentCount.ToString() + " argument(s)");
 
             for (int i = 0; i < Arguments.Length; i++)
-                if ((Arguments[i] == null) && (IsOptionalArgument(i + 1) == false))
+                if ((Arguments[i] == null) && (IsOptionalArgument(i) == false))
                     DbC.Fail(this, "'" + GetType().Name + "': Argument " + (i + 1).ToString() + " is 'null' but not declared as optional!");
 
             // A null first argument is not type-checked here; the null check above governs it.
