@@ -27,7 +27,7 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
             if ((compResMin >= 0) && (compResMax <= 0))
                 return true;
 
-            for (int i = 0; i < AdditionalParameters.Length; i++)
+            for (int i = 0; AdditionalParameters != null && i < AdditionalParameters.Length; i++)
             {
                 // Uses boxed Equals, so the parameter's boxed type must match. An int 5 does not
                 // equal a ushort 5.
