@@ -57,9 +57,9 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
         /// </summary>
         public void GetServiceResponse(int requestId, CoDIAException result, IAbstractServer serviceServer)
         {
-            // serviceServer is dereferenced through GetType here, so a null server throws at this
-            // point, before the result is ever examined.
-            IAbstractServer transparentProxy = (IAbstractServer)ModuleServiceProxy.GetTransparentProxy(
+            // serviceServer is dereferenced through GetType here, so a null server is passed on
+            // unwrapped together with the result.
+            IAbstractServer transparentProxy = serviceServer == null ? null : (IAbstractServer)ModuleServiceProxy.GetTransparentProxy(
                 serviceServer.GetType(), serviceServer as System.MarshalByRefObject, _SysFailClient);
             _DefaultApplicationClient.GetServiceResponse(requestId, result, transparentProxy);
         }
