@@ -83,10 +83,10 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             CoDIAThreadHelper.AssertInCoDIAThread();
 
             // Counts down the responses expected from Sequence_Contribute_Impl; only the last one
-            // resumes the sequence. An extra response would drive the count negative and trigger
-            // no resume.
+            // resumes the sequence, and only if it has yielded. An extra response would drive the
+            // count negative and trigger no resume.
             int remaining = Interlocked.Decrement(ref _PendingContributeResponses);
-            if (remaining == 0)
+            if (remaining == 0 && _ContributeRequesterYielded)
                 CoRoutine.ContinueSequence(RequestId);
         }
 
@@ -150,6 +150,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 {
                     // The counter is set before the delegate is invoked, because subscribers may
                     // respond synchronously during the call and decrement it.
+                    _ContributeRequesterYielded = false;
                     _PendingContributeResponses = Delegate.GetInvocationList().Length;
                     Delegate(context.RequestIdentifier);
                 }
@@ -160,6 +161,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                     context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
                     return;
                 }
+                _ContributeRequesterYielded = true;
                 context.Yield();
                 // On yielding, the delegate is put back into the parameters so that the proxy can
                 // pass it again when the sequence resumes.
@@ -257,6 +259,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
         /// client at a time.
         /// </summary>
         private int _PendingContributeResponses;
+        private bool _ContributeRequesterYielded;
         #endregion private_fields
     }
 }
