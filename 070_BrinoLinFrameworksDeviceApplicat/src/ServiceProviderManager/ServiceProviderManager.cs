@@ -62,9 +62,14 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
         /// <summary>
         /// This holds every service client handed to the application server in
         /// Sequence_GetServices. Sequence_ReleaseRequiredServices unregisters the lifetime sponsor
-        /// of each one and then clears the whole list.
+        /// of each one recorded for the released provided port instance and removes it from the list.
         /// </summary>
         private readonly ArrayList _ServiceClients;       // List with "IAbstractClient" objects
+
+        /// <summary>
+        /// Provided port id for each entry of _ServiceClients, at the same index.
+        /// </summary>
+        private readonly ArrayList _ServiceClientPortIds = new ArrayList();
 
         /// <summary>
         /// Maps a required port alias, scoped by the provided port instance that needs it, to the
@@ -1172,6 +1177,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                     // The client is recorded before the response is checked, so it is also
                     // unregistered on release when the request failed.
                     _ServiceClients.Add(serviceClient);
+                    _ServiceClientPortIds.Add(ThisPortProvidedPortId);
                     getServiceResponse = GetServiceResponse.FromResult(context.ExecutionResult);
                     DbC.Assert (this, getServiceResponse != null, "illegal response type to GetServiceRequest");
                     abstractServer = getServiceResponse.ServiceServer;
@@ -1361,14 +1367,17 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 // requests its services again.
                 _OpenRequiredPortStorage.RemovePortIdForPortAlias (reqService.PortAliasName, PortProvidedPortId);
             }
-            // This unregisters every client the manager holds, not only this port's clients, and
-            // then empties the list.
-            foreach (IAbstractClient client in _ServiceClients)
+            // This unregisters the clients recorded for this provided port instance and removes
+            // them from the list.
+            for (int k = _ServiceClients.Count - 1; k >= 0; --k)
             {
-                serviceClient = client;
+                if ((int)_ServiceClientPortIds[k] != PortProvidedPortId)
+                    continue;
+                serviceClient = (IAbstractClient)_ServiceClients[k];
                 RemoteObjectLifetimeSponsor.UnregisterSponsor(serviceClient as MarshalByRefObject);
+                _ServiceClients.RemoveAt(k);
+                _ServiceClientPortIds.RemoveAt(k);
             }
-            _ServiceClients.Clear();
             context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
@@ -1849,6 +1858,11 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                     context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
                     return;
                 }
+    			// An instance that is not active still holds its required services, unless the module
+    			// already released them or a deactivation is still running on it.
+    			reqServices = codiaPort.GetRequiredServices();
+    			if (!codiaPort.IsPortDeactivating (PortId) && reqServices.Length > 0 && _OpenRequiredPortStorage.PortOpenForPortAlias (reqServices[0].PortAliasName, PortId, out int _))
+    				resumePosition = 1;
     			if (portIsActivated)
     			{
                     // The deactivating flag is raised first, so
@@ -1869,8 +1883,8 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                     resumePosition = 1;
     			}
             }
-            // An instance that is initialized but not active skips deactivation. Because
-            // resumePosition stays 0, it also skips the service release and the flag clear.
+            // An instance that is initialized but not active skips deactivation and goes on to
+            // the service release only while it still holds its services.
             if (resumePosition == 1)
             {
                 if (AutomaticBreakpoints.ProcessAtomaticBreak(context))
