@@ -70,7 +70,7 @@ namespace PrireLin.Frameworks.FdtParametersAdapter.ChannelParameters
 				doc = new FdtXmlDocument(xmlDoc, "x-schema:FDTBasicChannelParameterSchema.xml");
 				node = doc.SelectSingleNode(@"default:FDT/default:FDTBasicChannel") as XmlElement;
 
-				DbC.Assert(this, node.GetAttribute("id", "x-schema:FdtFFDataTypesSchema.xml") == dtmChannel.Identifier, "Channel id does not match FDT channel");
+				DbC.Assert(this, node.GetAttribute("id", "x-schema:FDTDataTypesSchema.xml") == dtmChannel.Identifier, "Channel id does not match FDT channel");
 				_tagDataObject.Value = node.GetAttribute("tag", "x-schema:FDTDataTypesSchema.xml");
 				context.SetSequenceResult(CoDIAException.Success);
 			}
