@@ -75,20 +75,22 @@ namespace PrireLin.Frameworks.FdtParametersAdapter {
         #region IFdtServiceServer
 
         /// <summary>
-        /// Failures are only logged here, and the client always gets Success together with whatever
-        /// the document holds at that point. The tag stays empty if GetParameters threw before it
+        /// Failures are logged and reported to the client as a failure response code, together with
+        /// whatever the document holds at that point. The tag stays empty if GetParameters threw before it
         /// set the tag.
         /// </summary>
         void IFdtAdapterServer.GetParametersRequest(int requestId, XmlDocument doc, XmlElement dtmDeviceNode) {
             string tag = String.Empty;
+            CoDIAException responseCode = CoDIAException.Success;
             try {
                 _parametersAdapter.GetParameters(doc, dtmDeviceNode, out tag);
                 DtmParameters.AppendTag(dtmDeviceNode, tag);
             } catch( Exception x ) {
                 Log.Error(this, "Exception during GetParameters", x);
+                responseCode = new CoDIAException("Exception during GetParameters: " + ExceptionFormatter.FormatExceptionInformationSimple(x));
             }
             String parameters = XmlDocumentFormatter.Format(doc);
-            _client.GetParametersResponse(requestId, CoDIAException.Success, parameters, tag);
+            _client.GetParametersResponse(requestId, responseCode, parameters, tag);
         }
 
         void IFdtAdapterServer.SetParametersRequest(int requestId, string doc) {
