@@ -454,6 +454,8 @@ namespace PrireLin.Frameworks.FunctionManager
       PrireLinUploadDownloadHandle upDownloadHandle =
         _functionHandleToUpDownloadHandle[functionHandle] as PrireLinUploadDownloadHandle;
       // Search for the corresponding UpDownload(Handle)
+      if (upDownloadHandle == null)
+        return;
 
       // call UploadDownloadClient method
       if (upDownloadHandle.IsUpload)
