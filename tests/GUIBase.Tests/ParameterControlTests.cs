@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
 using PrireLin.Frameworks.GUIBase;
+using PrireLin.Frameworks.GUIBase.StandardControls;
 using Xunit;
 
 namespace GUIBase.Tests
@@ -30,6 +31,14 @@ namespace GUIBase.Tests
                 Assert.Equal("Valve 2", ((TestDeviceModel)host.Device).Tag.Value);
                 Assert.Equal(DataState.NotModified, host.Gui.TagBox.DataState);
             }
+        }
+
+        [Fact]
+        public void ControlPresetToModifiedInItsDesignerShowsModified()
+        {
+            // As a designer's InitializeComponent sets it, before the control is on a screen.
+            using (var box = new StringTextbox { DataStatePreset = DataStatePreset.ValidModified })
+                Assert.Equal(DataState.ValidModified, box.DataState);
         }
     }
 }

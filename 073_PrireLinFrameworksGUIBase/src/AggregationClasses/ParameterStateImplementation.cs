@@ -805,10 +805,10 @@ namespace PrireLin.Frameworks.GUIBase.AggregationClasses
             }
             #endregion
             if (newDataState != dataState) {
-                // ValidModified is expected only while the session is frozen. Note that dtmInfo is
-                // dereferenced here without a null check, and a DataStatePreset of ValidModified
-                // reaches this line even in phase 1.
-                if (newDataState == DataState.ValidModified && (dtmInfo.SessionState & SessionState.IsFrozen) == 0) {
+                // ValidModified is expected only while the session is frozen. The session is
+                // checked only when an information manager is present, because a DataStatePreset
+                // of ValidModified reaches this line even in phase 1.
+                if (newDataState == DataState.ValidModified && dtmInfo != null && (dtmInfo.SessionState & SessionState.IsFrozen) == 0) {
                     DbC.Fail (this, "A parameter can only get modified when the session is frozen! " + Environment.NewLine + "Owner: " + owner.ToString());
                 }
 
