@@ -333,6 +333,7 @@ namespace PrireLin.Frameworks.GUIBase.BaseControls
 										if (value != this.parameterStateVisibility)
 										{
 												this.parameterStateVisibility = value;
+												this.UpdateParameterStateIcon();
 												bool visible = (this.parameterStateVisibility == ControlVisibility.Visible);
 												if (this.iconParameterState.IsVisible() != visible)
 												{
