@@ -393,6 +393,11 @@ namespace PrireLin.Frameworks.GUIBase
                             ExecuteObserverAction(request.Observer, action.CurrentAction);
                         }
                     }
+                    else if (releasedObservers.Contains(request.Observer))
+                    {
+                        knownObservers.Remove(request.Observer); // memory management!!!
+                        releasedObservers.Remove(request.Observer);
+                    }
 
                     // OnDeactivateService leaves deactivation unfinished while subscriptions are
                     // pending. The reply that empties pendingObservers completes it here, whether
