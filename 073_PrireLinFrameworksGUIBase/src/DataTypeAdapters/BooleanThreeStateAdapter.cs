@@ -385,16 +385,20 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
                get { return this.userFalseString; }
                set
                {
-                  // StringValue is compared before and after the change. When it is unchanged, no
-                  // event fires, and the list is not refreshed either, even though its label for
-                  // this state changed.
+                  // StringValue is compared before and after the change, and ValueChanged fires
+                  // only when it changed. The list is refreshed whenever the label of this state
+                  // changed.
                   if (value != this.userFalseString)
                   {
                      string stringBefore = StringValue;
+                     string labelBefore = UltimateFalseString;
                      this.userFalseString = value;
                      if (parameterState.IsInitialized && StringValue != stringBefore)
                      {
                         OnValueChanged();
+                     }
+                     if (UltimateFalseString != labelBefore)
+                     {
                         OnListChanged();
                      }
                   }
@@ -410,10 +414,14 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
                   if (value != this.userIndeterminateString)
                   {
                      string stringBefore = StringValue;
+                     string labelBefore = UltimateIndeterminateString;
                      this.userIndeterminateString = value;
                      if (parameterState.IsInitialized && StringValue != stringBefore)
                      {
                         OnValueChanged();
+                     }
+                     if (UltimateIndeterminateString != labelBefore)
+                     {
                         OnListChanged();
                      }
                   }
@@ -429,10 +437,14 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
                   if (value != this.userTrueString)
                   {
                      string stringBefore = StringValue;
+                     string labelBefore = UltimateTrueString;
                      this.userTrueString = value;
                      if (parameterState.IsInitialized && StringValue != stringBefore)
                      {
                         OnValueChanged();
+                     }
+                     if (UltimateTrueString != labelBefore)
+                     {
                         OnListChanged();
                      }
                   }
@@ -536,12 +548,15 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
                         }
 
                         string stringBefore = StringValue;
+                        string labelBefore = UltimateTrueString;
                         // The device sends a resource key, and the displayed label is the string
                         // the resource manager looks up for that key.
                         deviceModelTrueString = resourceManager.GetString(stringValue.Value);
 
                         if (StringValue != stringBefore) {
                            OnValueChanged();
+                        }
+                        if (UltimateTrueString != labelBefore) {
                            OnListChanged();
                         }
                      }
@@ -555,10 +570,13 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
                         }
 
                         string stringBefore = StringValue;
+                        string labelBefore = UltimateIndeterminateString;
                         deviceModelIndeterminateString = resourceManager.GetString(stringValue.Value);
 
                         if (StringValue != stringBefore) {
                            OnValueChanged();
+                        }
+                        if (UltimateIndeterminateString != labelBefore) {
                            OnListChanged();
                         }
                      }
@@ -572,10 +590,13 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
                         }
 
                         string stringBefore = StringValue;
+                        string labelBefore = UltimateFalseString;
                         deviceModelFalseString = resourceManager.GetString(stringValue.Value);
 
                         if (StringValue != stringBefore) {
                            OnValueChanged();
+                        }
+                        if (UltimateFalseString != labelBefore) {
                            OnListChanged();
                         }
                      }
