@@ -1033,8 +1033,8 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
             // A value that is not data-type compliant must also be reported invalid.
             DbC.Assert(this, ((isDataTypeCompliant == true) || (isValid == false)), "If a value is not DataTypeCompliant it can NOT be Valid and vice versa!");
             parameterState.IsDataTypeCompliant = isDataTypeCompliant;
-            // Without validation enabled, IsValid is only forced to false for a value that is not
-            // compliant and is never set back to true here.
+            // Without validation enabled, IsValid follows only the data-type compliance of the
+            // value.
             if (parameterState.ValidationEnabled)
             {
                 parameterState.IsValid = isValid;
@@ -1046,6 +1046,12 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
                 if (!parameterState.IsDataTypeCompliant)
                 {
                     parameterState.IsValid = false;
+                    UpdateTooltips();
+                }
+                else if (!parameterState.IsValid)
+                {
+                    parameterState.IsValid = true;
+                    HideAllTooltips(false);
                     UpdateTooltips();
                 }
             }
