@@ -359,7 +359,7 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
         {
             double doubleValue = 0;
             isValid = false;
-            isDataTypeCompliant = false;
+            isDataTypeCompliant = currentStringValue == null;
             if (currentStringValue != null)
             {
                 if (Double.TryParse(currentStringValue,  NumberStyles.Float, CultureInfo.CurrentCulture, out doubleValue))
