@@ -533,7 +533,7 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
 			{
 				// The format string gets the number as argument 0, for example "{0:D4}" turns 7
 				// into "0007".
-				return string.Format(formatString, value);
+				return string.Format(formatString, Convert.ToInt64(value));
 			}
 
 			return value.ToString();
