@@ -2325,11 +2325,12 @@ namespace PrireLin.Frameworks.GUIBase
         private void ApplyRevertQuestionAnswer(object sender, DialogClosedEventArgs e)
         {
             // Only Yes commits. Every other result rolls back, including No and the OK of the
-            // invalid-data box. The close is requested right after, without waiting for the commit
-            // or rollback to finish.
+            // invalid-data box. After a commit the close is requested once it completes; after a
+            // rollback the close is requested right after, without waiting for it to finish.
             if (e.DialogResult == DialogResult.Yes)
             {
-                this.dataAccessManager.Commit();
+                this.dataAccessManager.Commit(this.PreCloseActionCompleted);
+                return;
             }
             else
             {
