@@ -315,6 +315,10 @@ namespace PrireLin.Frameworks.GUIBase
 		/// <summary>
 		/// 
 		/// </summary>
+		private bool dialogManagerLocalized;
+		/// <summary>
+		/// 
+		/// </summary>
 		private DialogClosedEventHandler messageBoxClosedDelegate;
 		/// <summary>
 		/// 
@@ -358,7 +362,7 @@ namespace PrireLin.Frameworks.GUIBase
 				// While a dialog is redirecting the actions, a new value is held back in the
 				// cache. The dialog manager stays the live default control, and the new value
 				// becomes active when the dialog closes.
-				if (this.cachedDefaultControl != null)
+				if (this.cachedDefaultControl != null || (this.dialogManager != null && this.defaultControl == this.dialogManager))
 				{
 					this.cachedDefaultControl = value;
 					return;
@@ -389,7 +393,7 @@ namespace PrireLin.Frameworks.GUIBase
 			{
 				// This works the same way as DefaultControl. While a dialog is shown, the new
 				// value waits in the cache until the dialog closes.
-				if (this.cachedCancelControl != null)
+				if (this.cachedCancelControl != null || (this.dialogManager != null && this.cancelControl == this.dialogManager))
 				{
 					this.cachedCancelControl = value;
 					return;
@@ -646,8 +650,8 @@ namespace PrireLin.Frameworks.GUIBase
     			// This data must be cached in order to restore data after the dialog has been closed
 	       		this.messageBoxClosedDelegate = dialogClosedDelegate;
 
-                // Created on first use. This requires the resource manager, because the button
-                // texts and images are read from it.
+                // Created on first use. The button texts and images are read from the resource
+                // manager once one is assigned.
                 InitializeDialogManager();
 
                 // From here until the dialog closes, the default and cancel keys act on the dialog
@@ -1135,6 +1139,10 @@ namespace PrireLin.Frameworks.GUIBase
 				// It receives the current modal flag. Later changes reach it through the
 				// ModalDialogsAllowed setter.
 				this.dialogManager = new ModalDialogManager(Parent, modalDialogsAllowed, this.tooltipManager);
+			}
+			// The localization is read once a resource manager is available.
+			if (!this.dialogManagerLocalized && this.resourceManager != null)
+			{
 				
 				SimpleMessageBoxLocalization simpleMessageBoxLocalization = new SimpleMessageBoxLocalization();
 
@@ -1163,6 +1171,7 @@ namespace PrireLin.Frameworks.GUIBase
 				// The texts and images collected above are handed over together as the manager's
 				// default localization.
 				this.dialogManager.DefaultMessageboxLocalization = simpleMessageBoxLocalization;
+				this.dialogManagerLocalized = true;
 			}
 		} // InitializeDialogManager()
 
@@ -1174,6 +1183,11 @@ namespace PrireLin.Frameworks.GUIBase
 		{
 			// The live controls are moved into the caches, and the dialog manager becomes both
 			// default and cancel control. The matching closed handler reverses this swap.
+			// A dialog that is already redirecting keeps the view's controls in the caches.
+			if (this.defaultControl == this.dialogManager)
+			{
+				return;
+			}
 			IDialogActionExecuter tempControl = this.defaultControl;
 			// This assignment bypasses the property setter, so NotifyDefault is not called for
 			// either control.
