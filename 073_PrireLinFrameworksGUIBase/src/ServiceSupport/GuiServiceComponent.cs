@@ -135,7 +135,7 @@ namespace PrireLin.Frameworks.GUIBase.ServiceSupport
 			if (Parent.InvokeRequired)
 			{
 				LogTrace.Method.Invoke(this, "ActivateService");
-				((BaseForm)Parent).CustomBeginInvoke(new ActivateServiceDelegate(this.ActivateService),null);
+				((BaseForm)Parent).CustomBeginInvoke(new ActivateServiceDelegate(this.ActivateService),new object[]{systemFailureClient});
 				// while exiting here, this method is finished correctly, but all further actions will be done within the other thread
 				return;
 			}
