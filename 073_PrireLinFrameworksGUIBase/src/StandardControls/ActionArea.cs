@@ -278,7 +278,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
       }
 
       // A default or cancel choice that no longer fits the new set is reset to None.
-      if (((int)buttonSet & (int)defaultButton) != 0 && buttons[defaultButton] != null)
+      if (((int)buttonSet & (int)defaultButton) != 0 && buttons.ContainsKey(defaultButton))
         buttons[defaultButton].NotifyDefault(isDefaultControl);
       else
         defaultButton = SessionAction.None;
@@ -430,11 +430,11 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
     /// </summary>
     public bool PerformAction(DialogAction action)
     {
-      if (action == DialogAction.Enter && defaultButton != SessionAction.None)
+      if (action == DialogAction.Enter && defaultButton != SessionAction.None && buttons.ContainsKey(defaultButton))
       {
         return ((IDialogActionExecuter)buttons[defaultButton]).PerformAction(action);
       }
-      else if (action == DialogAction.Cancel && cancelButton != SessionAction.None)
+      else if (action == DialogAction.Cancel && cancelButton != SessionAction.None && buttons.ContainsKey(cancelButton))
       {
         return ((IDialogActionExecuter)buttons[cancelButton]).PerformAction(action);
       }
