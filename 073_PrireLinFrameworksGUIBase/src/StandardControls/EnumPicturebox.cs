@@ -277,8 +277,8 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
             }
             if (objectIdentifier == MsaaPictureValueIdentifier)
             {
-                // Throws if no entry has been selected yet, since selectedEntry is then null.
-                return this.selectedEntry.Value.Value.ToString();
+                // Returns null if no entry has been selected yet, since selectedEntry is then null.
+                return this.selectedEntry != null ? this.selectedEntry.Value.Value.ToString() : null;
             }
             return base.GetPictureValueAccessibleObject(objectIdentifier);
         }
