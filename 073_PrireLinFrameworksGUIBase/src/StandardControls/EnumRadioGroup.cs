@@ -463,6 +463,8 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
 			// if not match add a new entry
 			if (!foundValue)
 			{
+				for (int i=0; i<this.radioGroupValue.Items.Count; i++)
+					this.radioGroupValue.Items[i].Checked=false;
 				// A selected value whose entry is not shown is inserted from enumEntries; a value
 				// absent from enumEntries as well leaves nothing checked.
 				for (int i=0; i<this.enumEntries.Count; i++)
