@@ -463,6 +463,12 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid.CellAdapters
                 // different lists.
                 wcbEditor.Items.Clear();
 
+                // The list is fetched lazily if no ListChanged has arrived yet.
+                if (cbca.listEntries == null)
+                {
+                    cbca.listEntries = (cbca.dataTypeAdapter as IListAdapter).List;
+                }
+
                 // Example: MaxDropDownItems 8 with 3 entries gives 3 rows; with 20 entries gives
                 // 8. The count includes non-selectable entries that are not added.
                 wcbEditor.MaxDropDownItems = Math.Min(cbca.MaxDropDownItems, cbca.listEntries.Count);
