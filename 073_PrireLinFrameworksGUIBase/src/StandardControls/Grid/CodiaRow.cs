@@ -72,7 +72,8 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid {
         // The cache is checked again on every read because columns can be added, removed or
         // reordered after the index was stored. If the stored slot no longer holds a LabelColumn,
         // the index is searched again.
-        if ((cachedLabelColumnIndex < 0) || !(grid.Columns[cachedLabelColumnIndex] is LabelColumn)) {
+        if ((cachedLabelColumnIndex < 0) || (cachedLabelColumnIndex >= grid.Columns.Count) ||
+            !(grid.Columns[cachedLabelColumnIndex] is LabelColumn)) {
           cachedLabelColumnIndex = -1;
           // The first LabelColumn wins, and -1 stays when none exists. Example: with columns
           // [Text, Label, Label], the index becomes 1.
@@ -96,8 +97,9 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid {
       get {
         if (LabelColumnIndex >= 0) {
           // This reads cachedLabelColumnIndex directly because the LabelColumnIndex getter above
-          // has just refreshed it. A null cell value makes ToString throw here.
-          return Cells[cachedLabelColumnIndex].Value.ToString();
+          // has just refreshed it. A null cell value yields a null label.
+          object labelValue = Cells[cachedLabelColumnIndex].Value;
+          return (labelValue == null) ? null : labelValue.ToString();
         } else {
           return null;
         }
