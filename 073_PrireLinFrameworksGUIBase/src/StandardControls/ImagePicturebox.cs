@@ -208,7 +208,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
                 {
                     // Reached only without a fixed image; localizedImageValue is null until the
                     // first value notification.
-                    return this.localizedImageValue.ToString();
+                    return this.localizedImageValue != null ? this.localizedImageValue.ToString() : null;
                 }
             }
             return base.GetPictureValueAccessibleObject(objectIdentifier);
