@@ -477,7 +477,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
         {
             if (!string.IsNullOrEmpty(formatString))
             {
-                return string.Format(formatString, value);
+                return string.Format(formatString, value is double ? (object)Convert.ToInt64((double)value) : value);
             }
 
             return value.ToString();
