@@ -167,6 +167,9 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
             progressbarValue.Value = 0;
             isMarquee = false;
             currentValue = null;
+            firstNonNullProgressValue = 0;
+            firstNonNullProgressValueTime = DateTime.MinValue;
+            estimatedRemainingTime = TimeSpan.MinValue;
         }
 
         protected override void AddObserver(Observer parameterObserver)
