@@ -83,8 +83,12 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
 		/// <param name="reason">Der Grund der Freigabe.</param>
 		public void Release( ReleaseReason reason )
 		{
-			// Only disables the button; the subscriptions on the information manager stay in
-			// place.
+			// Disables the button and detaches it from the information manager.
+			if ( this.informationManager != null )
+			{
+				this.informationManager.SessionStateChanged -= new SessionStateChangedEventHandler( this.SessionStateChanged );
+				this.informationManager.SummarizedDataStateChanged -= new DataStateChangedEventHandler( this.SummarizedDataStateChanged );
+			}
 			this.Enabled = false;
 		}
 		#endregion
