@@ -269,8 +269,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
                     this.validationRegex = ((RegexValue)updateEvent.Value).Value;
                     this.invalidContentErrorMsg = this.outOfRangeTextTemplate.Replace(
                             "#chars", this.validationRegex.ToString());
-                    // Only a regex change requests revalidation here; length changes update the
-                    // message but leave validationParamaterChanged false.
+                    // A regex or length change requests revalidation.
                     validationParamaterChanged = true;
                     break;
 
@@ -278,6 +277,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
                     if (updateEvent.Value is I32Value)
                     {
                         this.minimumLength = ((I32Value)updateEvent.Value).Value;
+                        validationParamaterChanged = true;
                         // Both placeholders are filled from current fields, so a bound that has
                         // not been received yet appears as -1 in the message.
                         this.invalidLengthErrorMsg = this.invalidLengthErrorMsgTemplate.Replace(
@@ -295,6 +295,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
                     if (updateEvent.Value is I32Value)
                     {
                         this.maximumLength = ((I32Value)updateEvent.Value).Value;
+                        validationParamaterChanged = true;
                         this.invalidLengthErrorMsg = this.invalidLengthErrorMsgTemplate.Replace(
                             "#minLength", this.minimumLength.ToString());
                         this.invalidLengthErrorMsg = this.invalidLengthErrorMsg.Replace(
