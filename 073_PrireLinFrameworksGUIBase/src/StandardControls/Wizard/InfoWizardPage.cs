@@ -148,12 +148,12 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Wizard
     }
 
     /// <summary>
-    /// Casts Parent, so this assumes the page is still a child of a Wizard when the event is
-    /// raised.
+    /// Follows the current parent Wizard's default; does nothing when the page is no longer a
+    /// child of a Wizard.
     /// </summary>
     private void Wizard_DefaultInfoAreaWidthChanged(object sender, EventArgs e)
     {
-      if(this.isInfoAreaWidthAmbient)
+      if(this.isInfoAreaWidthAmbient && this.Parent is Wizard)
       {
         this.seperatorInfoArea.Width = ((Wizard)this.Parent).DefaultInfoAreaWidth;
       }
