@@ -343,6 +343,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Wizard
             result.commandObject = this.commandObject;
             result.commandExecution = this.commandExecution;
             result.commandDataPath = this.commandDataPath;
+            result.commandRootPathProvider = this.commandRootPathProvider;
             result.commandArgument = this.commandArgument;
             result.switchTo = this.switchTo;
             result.specifiedPage = this.specifiedPage;
