@@ -1,3 +1,5 @@
+using System.Linq;
+using PrireLin.Frameworks.GUIBase.StandardControls.Wizard;
 using Xunit;
 
 namespace GUIBase.Tests
@@ -30,6 +32,19 @@ namespace GUIBase.Tests
                 GuiHost<TestGui>.Pump();
                 Assert.Equal(1, wizard.SelectedIndex);
                 Assert.True(wizard.Pages[1].Visible);
+            }
+        }
+
+        [Fact]
+        public void ClearedPagesLeaveTheWizard()
+        {
+            using (GuiHost<TestGui> host = TestGuiHost.Open("Pump 1"))
+            {
+                var wizard = host.Gui.Wizard;
+                wizard.Pages.Clear();
+                GuiHost<TestGui>.Pump();
+                Assert.Empty(wizard.Controls.OfType<WizardPage>());
+                Assert.Null(wizard.SelectedPage);
             }
         }
     }

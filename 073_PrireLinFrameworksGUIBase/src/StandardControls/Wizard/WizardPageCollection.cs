@@ -9,6 +9,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Wizard
 	public class WizardPageCollection : CollectionBase
 	{
 		private Wizard owner;
+		private WizardPage[] clearedPages;
 
 	internal WizardPageCollection(Wizard owner) 
 	  {
@@ -74,9 +75,29 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Wizard
 	  {
 		  base.OnRemoveComplete(index, value);
 
-		  // Also raised when a page is taken out through Clear, RemoveAt or Remove, each page one
-		  // at a time.
+		  // Raised when a page is taken out through RemoveAt or Remove; Clear tells the owner of
+		  // each page in OnClearComplete.
 		  owner.OnWizardPageRemoved(new WizardPageEventArgs(value as WizardPage));
+	  }
+
+	  protected override void OnClear()
+	  {
+		  base.OnClear();
+		  clearedPages = new WizardPage[InnerList.Count];
+		  InnerList.CopyTo(clearedPages, 0);
+	  }
+
+	  protected override void OnClearComplete()
+	  {
+		  base.OnClearComplete();
+		  WizardPage[] pages = clearedPages;
+		  clearedPages = null;
+		  if (pages == null)
+			  return;
+		  foreach (WizardPage page in pages)
+		  {
+			  owner.OnWizardPageRemoved(new WizardPageEventArgs(page));
+		  }
 	  }
 	}
 
