@@ -143,8 +143,8 @@ namespace PrireLin.Services.Extensions.Fdt.Communication.TransactionManagementSe
             else
                 rspData = new OnDisconnectResponseResponseData(result, disconnectResponse);
 
-			// The client is always told Success here; a check failure only shows inside rspData.
-			_client.OnDisconnectResponseResponse(requestId, CoDIAException.Success, rspData);
+			// The client is told the check result; a check failure also shows inside rspData.
+			_client.OnDisconnectResponseResponse(requestId, result, rspData);
         }
 
         void IFdtCommunicationTranslationServer.OnTransactionResponseRequest(int requestId, OnTransactionResponseRequestData parameters)
