@@ -79,9 +79,8 @@ namespace PrireLin.Services.Extensions.Fdt.Helper
 			ECommunicationError communicationError, string descriptor = null, byte[] errorCode = null)
 		{
 			XmlElement commError = doc.CreateElement("fdt", "CommunicationError", "x-schema:FDTDataTypesSchema.xml");
-			// Always appends to the document root and ignores parent. Passing a non-root parent
-			// still puts the error at the root.
-			doc.DocumentElement.AppendChild(commError);
+			// Appends the error element under the given parent.
+			parent.AppendChild(commError);
 
 			commError.SetAttribute("communicationError", communicationError.ToString());
 			// SetAttribute needs a non-null tag; callers pass "" when there is none.
