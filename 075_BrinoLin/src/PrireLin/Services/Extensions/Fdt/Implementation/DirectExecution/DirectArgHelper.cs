@@ -60,9 +60,12 @@ namespace PrireLin.Services.Extensions.Fdt.Implementation.DirectExecution
 
             public override int GetHashCode()
             {
-                // Uses the array reference hash of Parameters, so equal values can hash
-                // differently.
-                return TargetInterface.GetHashCode() ^ FunctionName.GetHashCode() ^ Parameters.GetHashCode();
+                // Combines the hashes of the serialized parameter strings, so equal values hash
+                // alike.
+                int hash = TargetInterface.GetHashCode() ^ FunctionName.GetHashCode();
+                foreach (var p in Parameters)
+                    hash = unchecked(hash * 31 + (p == null ? 0 : p.GetHashCode()));
+                return hash;
             }
 
             public void Unwrap(object client, SerializationBinder binder, out object[] parameters, out MethodInfo method)
