@@ -248,9 +248,13 @@ namespace PnioComm.Gui.Offline
         public void Reset()
         {
             IsConflicted = false;
-            // The clone drops all edits. m_IpAddress is not rebuilt here, so the IP text shown in
-            // the grid keeps its last value.
+            // The clone drops all edits. m_IpAddress is rebuilt from the restored address, so the
+            // IP text shown in the grid matches it.
             CurrentData = OriginalData.Clone() as ConfiguredDtm;
+            if (CurrentData.Ip.Equals(IPAddress.Any) || CurrentData.Ip.Equals(IPAddress.IPv6Any))
+                m_IpAddress = m_AutoIpAddressString;
+            else
+                m_IpAddress = CurrentData.Ip.ToString();
         }
 
         /// <summary>

@@ -129,5 +129,22 @@ namespace PnioComm.Tests
                 Assert.True(((DtmListAdapter)host.Field("dtmListAdapter")).IsValid);
             }
         }
+
+        /// <summary>
+        /// An address that is no IP address is refused: the entry shows its address again, and a later
+        /// valid edit of the entry is taken.
+        /// </summary>
+        [Fact]
+        public void InvalidIpAddressIsRefused()
+        {
+            using (GuiHost<OfflineGui> host = GuiHost<OfflineGui>.New(new SystemOfflineDeviceModel(), new SystemOfflineSession(), Fill))
+            {
+                Edit(Grid(host), 0, "IP address", "127.0.0.300");
+                Assert.Equal("127.0.0.21", Cell(Grid(host), 0, "IP address"));
+
+                Edit(Grid(host), 0, "Name of station", "device-c");
+                Assert.Equal("device-c", Cell(Grid(host), 0, "Name of station"));
+            }
+        }
     }
 }
