@@ -124,8 +124,8 @@ namespace PnioComm.Gui.Topology
             if (wizardpageDeviceScan.CommandResult != ECommandState.Completed)
             {
                 // If the scan did not complete, the merge and apply pages are skipped and the
-                // result page is shown instead. That page reports a failure only when the scan
-                // state is Failed.
+                // result page is shown instead. That page reports a failure whenever the scan
+                // state is not Completed.
                 e.NewIndex = wizardpageResult.Index;
 
                 // Returning leaves the default next page untouched when the scan completed.
@@ -253,7 +253,7 @@ namespace PnioComm.Gui.Topology
                 pictureboxResult.Image = (System.Drawing.Image)resourceManager.GetImage("Resources.PrireLin.CommonImages", "Wizard.Result.Error.64px.Shadow");
                 labelResultMessage.Text = resourceManager.GetString("TopologyGui.Strings", "WizardResult.ErrorCanceled", "83bbcc6b-e915-415a-bd5b-9ce8e2b39acd", "Wizard was canceled by user.", "na");
             }
-            else if (wizardpageDeviceScan.CommandResult == ECommandState.Failed ||
+            else if (wizardpageDeviceScan.CommandResult != ECommandState.Completed ||
                      wizardpageApplyTopology.CommandResult == ECommandState.Failed)
             {
                 // failed
@@ -268,8 +268,8 @@ namespace PnioComm.Gui.Topology
             {
                 // success
                 pictureboxResult.Image = (Image)resourceManager.GetImage("Resources.PrireLin.CommonImages", "Wizard.Result.Success.64px.Shadow", "58bbc3ae-a2ae-4d76-9d88-994766293d70");
-                // This branch is reached whenever neither command is Failed and the user did not
-                // cancel.
+                // This branch is reached whenever the scan completed, the apply command is not
+                // Failed and the user did not cancel.
                 labelResultMessage.Text = resourceManager.GetString("TopologyGui.Strings", "WizardResult.Success", "8c18b27c-8e66-4723-b0f1-28ec56a59e33", "New topology was set successfully.", "na");
             }
         }
@@ -483,9 +483,9 @@ namespace PnioComm.Gui.Topology
             IResourceManager resourceManager = resourceManagerProvider.ResourceManager;
             StringBuilder sb = new StringBuilder();
 
-            // If the scan failed, the heading names the scan. Otherwise the failure is put down to
+            // If the scan did not complete, the heading names the scan. Otherwise the failure is put down to
             // applying the topology.
-            if (wizardpageDeviceScan.CommandResult == ECommandState.Failed)
+            if (wizardpageDeviceScan.CommandResult != ECommandState.Completed)
             {
                 sb.Append(resourceManager.GetString("TopologyGui.Strings", "WizardResult.ErrorDeviceScan", "6a115aec-b518-474a-99d2-582c3a452350",
                        "Scanning for devices failed!", "n.a."));
