@@ -678,7 +678,7 @@ namespace PnpbDtm.DeviceModel.Structure
           // info parameters come from the DTM type, not from the device.
           if (context.ExecutionResult.IsSuccessful())
           {
-            ConfiguredDtm _block54newlyCreatedConfDtm = new ConfiguredDtm(_block51createdDtmRef.SystemTag, _block27enumerator.Current.Channel, _block27enumerator.Current.IdentNo, _block27enumerator.Current.Tag);
+            ConfiguredDtm _block54newlyCreatedConfDtm = new ConfiguredDtm(_block51createdDtmRef.SystemTag, _block27enumerator.Current.Channel, _block27enumerator.Current.Address, _block27enumerator.Current.Tag);
             _block54newlyCreatedConfDtm.SetDtmInfoParams(DtmParameters.ReadDeviceParamsFromFdtXml(_block29deviceDtmType.DtmInformationXmlDocument));
             newConfDtms.Add(_block54newlyCreatedConfDtm);
           }
@@ -781,10 +781,14 @@ namespace PnpbDtm.DeviceModel.Structure
 
       context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
       DtmInstance _block0DtmInstance = default(DtmInstance);
+      bool _block0updateFailed = false;
       bool suspended = false;
 
       if (context.ExecutionPosition != 0)
+      {
+        _block0updateFailed = (bool)context.PopObject();
         _block0DtmInstance = (DtmInstance)context.PopObject();
+      }
 
       if (context.ExecutionPosition > 4)
         throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
@@ -828,6 +832,7 @@ namespace PnpbDtm.DeviceModel.Structure
           if (!context.ExecutionResult.IsSuccessful())
           {
             HandleSequenceError(context, false, FailureType.UpdateChildDtm, dtmData.Tag, "Fdt.GetDtmParametersRequest for DTM with SystemTag '{0}'", dtmReference.SystemTag);
+            _block0updateFailed = true;
             // From this point on, every failure jumps to case 5 so that the allocated instance is
             // released.
             goto case 5;
@@ -838,6 +843,7 @@ namespace PnpbDtm.DeviceModel.Structure
           if (!_block2dtmParams.Valid)
           {
             HandleError(context, false, FailureType.UpdateChildDtm, dtmData.Tag, "Fdt.GetDtmParametersRequest returned invalid XML");
+            _block0updateFailed = true;
             Log.Warn(this, _block2dtmParamsXmlString, null);
             goto case 5;
           }
@@ -878,7 +884,10 @@ namespace PnpbDtm.DeviceModel.Structure
           // Parameters are set only when every required node was found. Partial updates are never
           // sent.
           if (!_block3paramsReceivedOk)
+          {
+            _block0updateFailed = true;
             goto case 5;
+          }
 
           _topologyManagementServer.SetDtmParametersRequest(context.RequestIdentifier, null, _block0DtmInstance, _block2dtmParams.OuterXml);
           context.Yield();
@@ -892,7 +901,10 @@ namespace PnpbDtm.DeviceModel.Structure
         {
           if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context)) Debugger.Break();
           if (!context.ExecutionResult.IsSuccessful())
+          {
             HandleSequenceError(context, false, FailureType.UpdateChildDtm, dtmData.Tag, "Fdt.SetDtmParametersRequest for DTM with SystemTag '{0}'", dtmReference.SystemTag);
+            _block0updateFailed = true;
+          }
         }
         goto case 5;
       #endregion
@@ -920,11 +932,15 @@ namespace PnpbDtm.DeviceModel.Structure
     if (suspended)
     {
       context.PushObject(_block0DtmInstance);
+      context.PushObject(_block0updateFailed);
       context.SequenceParameters[0] = dtmReference;
       context.SequenceParameters[1] = dtmChannel;
       context.SequenceParameters[2] = dtmData;
       return;
     }
+
+    if (_block0updateFailed)
+      context.SetSequenceResult(new CoDIAException());
 
     context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
     return;
