@@ -409,8 +409,8 @@ namespace PnpbDtm.FdtAdapter
             context.BreakAfterYield = true;
         ExecutionPosition_1:
             openPortResponsePNIO = context.GetResult<OpenPortResponse>();
-            // An early return from here on leaves any port that is already open unclosed, and
-            // SetSequenceResult is not called.
+            // A failure from here on closes any port that is already open and then fails the
+            // sequence; SetSequenceResult is not called.
             if(!openPortResponsePNIO.IsSuccessful())
             {
                 DbC.Fail(this, "Unable to open PNIO communication port", openPortResponsePNIO.ResponseCode);
@@ -428,8 +428,8 @@ namespace PnpbDtm.FdtAdapter
             if(!getServiceResponse.IsSuccessful()
                 || getServiceResponse.ServiceServer == null)
             {
-                DbC.Fail(this, "Unable to get PNIO IDeviceModelCommunicationServer", getServiceResponse.ResponseCode);
-                goto Finished;
+                Log.Warn(this, "Unable to get PNIO IDeviceModelCommunicationServer", getServiceResponse.ResponseCode);
+                goto ClosePorts;
             }
             pnioService = getServiceResponse.ServiceServer as IDeviceModelCommunicationServer;
 
@@ -442,8 +442,8 @@ namespace PnpbDtm.FdtAdapter
             openPortResponsePB = context.GetResult<OpenPortResponse>();
             if(!openPortResponsePB.IsSuccessful())
             {
-                DbC.Fail(this, "Unable to open PB communication port", openPortResponsePB.ResponseCode);
-                goto Finished;
+                Log.Warn(this, "Unable to open PB communication port", openPortResponsePB.ResponseCode);
+                goto ClosePorts;
             }
 
             _das.GetServiceRequest(context.RequestIdentifier, openPortResponsePB.PortId, _moduleName, _pbCommunicationServiceAlias,
@@ -458,8 +458,8 @@ namespace PnpbDtm.FdtAdapter
             if(!getServiceResponse.IsSuccessful()
                 || getServiceResponse.ServiceServer == null)
             {
-                DbC.Fail(this, "Unable to get PN ITransactionManagementServer", getServiceResponse.ResponseCode);
-                goto Finished;
+                Log.Warn(this, "Unable to get PN ITransactionManagementServer", getServiceResponse.ResponseCode);
+                goto ClosePorts;
             }
             pb = getServiceResponse.ServiceServer as ITransactionManagementServer;
 
@@ -525,6 +525,8 @@ namespace PnpbDtm.FdtAdapter
             context.BreakAfterYield = true;
         ExecutionPosition_8:
             DbC.WarnIfNotSuccess(this, context, "ClosePortRequest PNIO");
+            if (openPortResponsePB == null || !openPortResponsePB.IsSuccessful())
+                goto PortsClosed;
 
             _das.ClosePortRequest(context.RequestIdentifier, openPortResponsePB.PortId);
             context.Yield();
@@ -533,6 +535,9 @@ namespace PnpbDtm.FdtAdapter
             context.BreakAfterYield = true;
         ExecutionPosition_9:
             DbC.WarnIfNotSuccess(this, context, "ClosePortRequest PB");
+        PortsClosed:
+            if (pb == null)
+                DbC.Fail(this, "Unable to get the PNIO and PB communication services");
 
             context.SetSequenceResult(CoDIAException.Success);
         Finished:
