@@ -734,9 +734,12 @@ namespace Zenlavex.Components.DeviceModel
 						Debugger.Break();
 					}
 					DbC.AssertResponseType(this, context, typeof(ShowErrorMessageResponse));
+					FunctionExecutionServer.FunctionExecutionFinishedNotification(handle, new CoDIAException(Convert.ToString(parameters[0])), null);
+					context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+					return;
 				}
-				// Both the success and the failure paths end here. The finished notification
-				// carries the response code of the last dialog request, not the code of the write.
+				// The success path ends here. The finished notification carries the response
+				// code of the success dialog request.
 				FunctionExecutionServer.FunctionExecutionFinishedNotification(handle, context.ExecutionResult.Result.ResponseCode, null);
 				context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
 			}
