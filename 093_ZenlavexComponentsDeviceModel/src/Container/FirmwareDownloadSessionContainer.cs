@@ -285,10 +285,12 @@ namespace Zenlavex.Components.DeviceModel.Container
                     case DownloadStep.ReadyStatusRead:
                         if (BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context)) { System.Diagnostics.Debugger.Break(); }
                         ProgressContainer.Status.Value = FIRMWAREDL_STATUS.LabelValue;
-                        // Polls the status again until it reads DownloadActive. A failed read or a
-                        // cancel ends the polling and moves on to NextChunk, where a cancel makes
-                        // it release the connection.
-                        if (FIRMWAREDL_STATUS.Value != EFirmwareDownloadStatus.DownloadActive && context.ExecutionResult.IsSuccessful() && !_shutdown)
+                        // Polls the status again until it reads DownloadActive. A failed read ends
+                        // the polling and releases the connection. A cancel moves on to NextChunk,
+                        // where it makes it release the connection.
+                        if (!context.ExecutionResult.IsSuccessful())
+                            step = DownloadStep.ReleaseConnection;
+                        else if (FIRMWAREDL_STATUS.Value != EFirmwareDownloadStatus.DownloadActive && !_shutdown)
                             step = DownloadStep.RequestReadyStatus;
                         else
                             step = DownloadStep.NextChunk;
@@ -357,10 +359,15 @@ namespace Zenlavex.Components.DeviceModel.Container
                     case DownloadStep.EraseStatusRead:
                         if (BrinoLin.Infrastructure.AsynchronousExecution.CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context)) { System.Diagnostics.Debugger.Break(); }
                         ProgressContainer.Status.Value = FIRMWAREDL_STATUS.LabelValue;
-                        // Same polling as for ready. It ends when the status reads DownloadActive,
-                        // a read fails, or the download is cancelled. After that the bar switches
-                        // to determinate progress measured in bytes.
-                        if (FIRMWAREDL_STATUS.Value != EFirmwareDownloadStatus.DownloadActive && context.ExecutionResult.IsSuccessful() && !_shutdown)
+                        // Same polling as for ready. It ends when the status reads DownloadActive
+                        // or the download is cancelled; a failed read releases the connection.
+                        // After that the bar switches to determinate progress measured in bytes.
+                        if (!context.ExecutionResult.IsSuccessful())
+                        {
+                            step = DownloadStep.ReleaseConnection;
+                            break;
+                        }
+                        if (FIRMWAREDL_STATUS.Value != EFirmwareDownloadStatus.DownloadActive && !_shutdown)
                         {
                             step = DownloadStep.RequestEraseStatus;
                             break;
