@@ -33,7 +33,7 @@ namespace Zenlavex.Components.DeviceModel.Container
 				// Block ids start at 1: with 3 blocks, ids 1 to 3 are evaluated and id 4 gives
 				// None. Id 0 gives -1, which converts to a large unsigned value
 				// in the comparison with the uint count and so also gives None.
-				if (navigatedBlockId-1 >= blocksInTransducerCount)
+				if (unchecked((uint)(navigatedBlockId-1)) >= blocksInTransducerCount)
 				{
 					value = ENamurStatus.None;
 				}
