@@ -133,7 +133,9 @@ namespace Zenlavex.Components.FdtAdapter
                     {
                         // If the lock failed, nothing is written and no unlock is sent. The client
                         // is answered directly.
-                        goto case 4;
+                        _client.PrivateParametersChangedResponse(requestId, new CoDIAException("Dataset lock failed"));
+                        context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+                        return;
                     }
                     goto case 2;
                 }
