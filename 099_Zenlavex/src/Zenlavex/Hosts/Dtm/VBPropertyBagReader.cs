@@ -146,7 +146,7 @@ namespace Zenlavex.Hosts.Dtm
 			else if (type == Types.U64)
 			{
 				EnsureAvailable(buffer, valPos, 8);
-				decoded = BitConverter.ToUInt64(buffer, valPos);
+				decoded = BitConverter.ToDouble(buffer, valPos);
 				valBytelen = 8;
 			}
 			else if (type == Types.Boolean)
