@@ -67,7 +67,8 @@ namespace RalveZo.DeviceModel.DataObjects
           value[8 + (i * 4)] = (byte)((((I32Value)Channels[i].DIA_EXT_Cx_DISABLED.Diagnosis.DeviceValue).Value << 4) & 0xF0);
           value[8 + (i * 4)] |= (byte)(((I32Value)Channels[i].DIA_EXT_Cx_DISABLED.Status.DeviceValue).Value & 0x0F);
 
-          value[9 + (i * 4)] = (byte)0x54;
+          value[9 + (i * 4)] = (byte)((((I32Value)Channels[i].DIA_EXT_Cx_EXE_CAL.Diagnosis.DeviceValue).Value << 4) & 0xF0);
+          value[9 + (i * 4)] |= (byte)(((I32Value)Channels[i].DIA_EXT_Cx_EXE_CAL.Status.DeviceValue).Value & 0x0F);
 
           value[10 + (i * 4)] = (byte)((((I32Value)Channels[i].DIA_EXT_Cx_SENSOR_CONNECTION_ERROR.Diagnosis.DeviceValue).Value << 4) & 0xF0);
           value[10 + (i * 4)] |= (byte)(((I32Value)Channels[i].DIA_EXT_Cx_SENSOR_CONNECTION_ERROR.Status.DeviceValue).Value & 0x0F);
