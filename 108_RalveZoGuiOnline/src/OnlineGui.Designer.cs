@@ -301,6 +301,17 @@ namespace RalveZo.Gui.Online
             dlgChannelSyncProgress.DialogResult = System.Windows.Forms.DialogResult.OK;
             dlgChannelSyncProgress = null;
 
+            if(executionResult != ECommandState.ExecutedSuccessful)
+            {
+                interactionManager.ShowFdtMessageBox(
+                                                        new LocalizedString("RalveZo.Gui.Offline.Strings", "SynchronizeChannelData.Dialogs.Title", "36cadb61-8f08-46e3-be84-8124d6ac0ff8", "Synchronizing channels", "Title of dialog windows shown while the channel data is synchronized in background"),
+                                                        new LocalizedString("RalveZo.Gui.Offline.Strings", "SynchronizeChannelData.FailedDialog.Message", "9ea39067-301b-441b-9e8b-00e2ace0589b", "Synchronizing of channel data failed", "Text of dialog window shown after channel data synchronization has failed"),
+                                                        MessageBoxIcon.Error, MessageBoxButtons.OK, MessageBoxDefaultButton.Button1,
+                                                        null
+                                                    );
+                return;
+            }
+
             interactionManager.ShowFdtMessageBox(
                                                     new LocalizedString("RalveZo.Gui.Offline.Strings", "SynchronizeChannelData.Dialogs.Title", "36cadb61-8f08-46e3-be84-8124d6ac0ff8", "Synchronizing channels", "Title of dialog windows shown while the channel data is synchronized in background"),
                                                     new LocalizedString("RalveZo.Gui.Offline.Strings", "SynchronizeChannelData.FinishedDialog.Message", "13853ade-40eb-44c5-b39e-f4ed2055919a", "Synchronizing of channel data completed successfully", "Text of dialog window shown after channel data synchronization is completed"),
