@@ -253,6 +253,7 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
                         DbC.Fail(this, string.Format("Unexpected Datatype received in observer update. Expected '{0}' but got '{1}'", typeof(I32Value), updateEvent.Value.GetType()));
                     }
                     minimumLength = minLengthValueMsgTyp.Value;
+                    validationParamaterChanged = true;
                     // Both placeholders are filled on every update, so a limit that is not yet set
                     // shows as -1.
                     invalidLengthErrorMsg = invalidLengthErrorMsgTemplate.Replace("#minLength", minimumLength.ToString());
@@ -265,6 +266,7 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
                         DbC.Fail(this, string.Format("Unexpected Datatype received in observer update. Expected '{0}' but got '{1}'", typeof(I32Value), updateEvent.Value.GetType()));
                     }
                     maximumLength = maxLengthValueMsgTyp.Value;
+                    validationParamaterChanged = true;
                     invalidLengthErrorMsg = invalidLengthErrorMsgTemplate.Replace("#minLength", minimumLength.ToString());
                     invalidLengthErrorMsg = invalidLengthErrorMsg.Replace("#maxLength", maximumLength.ToString());
                     break;
