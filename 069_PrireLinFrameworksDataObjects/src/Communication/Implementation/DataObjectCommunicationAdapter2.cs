@@ -1404,9 +1404,8 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
                 DeviceParameterValue deviceParamResp = deviceParametersResp[i];
                 IDataObjectBase dataObject = dataObjects[i];
                 DbC.Assert(this, deviceParamResp.DeviceParameterName == dataObject.DeviceParameterName, "DeviceParameterName mismatch, received: " + deviceParamResp.DeviceParameterName + " instead of " + dataObject.DeviceParameterName);
-                // Compares with the object's own context, so a read with overriding contexts is
-                // expected to fail this check.
-                DbC.Assert(this, deviceParamResp.Context.Equals(dataObject.Context), "Communication context mismatch!");
+                // Compares with the context that was sent, which may override the object's own.
+                DbC.Assert(this, deviceParamResp.Context.Equals(deviceParametersReq[i].Context), "Communication context mismatch!");
                 DbC.Assert(this, deviceParamResp.ClientId == clientID, "Client ID mismatch: " + deviceParamResp.ClientId + " instead of " + clientID);
             }
 
