@@ -81,11 +81,13 @@ namespace PrireLin.Frameworks.DataObjects.Framework
 
         internal protected override sealed void SetVariantValue(CoDIAValue value, EDataObjectFlags flagsToSet, EDataObjectFlags flagsToReset)
         {
-            // Guards against re-entry through the member writes below. Because the flag is reset
-            // only at the end, an exception in between leaves it set.
+            // Guards against re-entry through the member writes below. The flag is reset even
+            // when an exception is thrown.
             if (_writingVariantValue)
                 DbC.Fail(typeof(RecordDataObjectBase), "Recursion in " + GetType() + ".set_VariantValue detected!");
             _writingVariantValue = true;
+            try
+            {
 
             LogTrace.Method.Enter(this,"VariantValue_set", value);
             // Flags and value are captured before the members change, so the observers get the
@@ -110,8 +112,11 @@ namespace PrireLin.Frameworks.DataObjects.Framework
             // Observers are told once for the whole record, after every member has been written,
             // not once per member.
             WriteChecksAndFireObservers(!oldValue.Equals(value), dofFlagsOldFlags, flagsToSet, flagsToReset);
-
-            _writingVariantValue = false;
+            }
+            finally
+            {
+                _writingVariantValue = false;
+            }
         }
 
         /// <summary>
