@@ -33,7 +33,7 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
             // A record reports applicability through RecordIsApplicable; any other target goes
             // through the writable state interface.
             if (((IDataObjectParent)dataObject).IsRecord)
-               (dataObject as IRecordDataObjectBase).RecordIsApplicable = true;
+               (dataObject as IRecordDataObjectBase).RecordIsApplicable = false;
             else
                (dataObject as IDataObjectStateWritable).IsNotApplicable = true;
          }
