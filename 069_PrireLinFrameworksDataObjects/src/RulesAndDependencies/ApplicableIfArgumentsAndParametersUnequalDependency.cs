@@ -31,7 +31,7 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
          if (!IsInitiallyApplicable)
          {
             if (((IDataObjectParent)dataObject).IsRecord)
-               (dataObject as IRecordDataObjectBase).RecordIsApplicable = true;
+               (dataObject as IRecordDataObjectBase).RecordIsApplicable = false;
             else
                (dataObject as IDataObjectStateWritable).IsNotApplicable = true;
          }
