@@ -97,14 +97,19 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
             }
 
             string oldStringValue = StringValue;
+            string oldLabel = UltimateTrueString;
 
-            // Storing the device model string only notifies when it is the visible one, i.e. no
-            // user string overrides it and the current value is true.
+            // Storing the device model string raises ValueChanged only when it is the visible one,
+            // i.e. no user string overrides it and the current value is true; the list is refreshed
+            // whenever the label changes.
             deviceModelTrueString = resourceManager.GetString(cv.Value);
 
             if (StringValue != oldStringValue)
             {
               OnValueChanged();
+            }
+            if (UltimateTrueString != oldLabel)
+            {
               OnListChanged();
             }
           }
@@ -122,12 +127,16 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
             }
 
             string oldStringValue = StringValue;
+            string oldLabel = UltimateFalseString;
 
             deviceModelFalseString = resourceManager.GetString(cv.Value);
 
             if (StringValue != oldStringValue)
             {
               OnValueChanged();
+            }
+            if (UltimateFalseString != oldLabel)
+            {
               OnListChanged();
             }
           }

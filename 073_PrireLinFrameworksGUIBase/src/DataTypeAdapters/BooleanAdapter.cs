@@ -540,8 +540,9 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
         if (value != userFalseString)
         {
           // The previous text is compared so notification is raised only when the visible string
-          // changes; the list labels are refreshed too.
+          // changes; the list is refreshed whenever the label of this state changes.
           string oldStringValue = StringValue;
+          string oldLabel = UltimateFalseString;
 
           userFalseString = value;
 
@@ -550,6 +551,9 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
             if (StringValue != oldStringValue)
             {
               OnValueChanged();
+            }
+            if (UltimateFalseString != oldLabel)
+            {
               OnListChanged();
             }
           }
@@ -571,6 +575,7 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
         if (value != userTrueString)
         {
           string oldStringValue = StringValue;
+          string oldLabel = UltimateTrueString;
 
           userTrueString = value;
 
@@ -579,6 +584,9 @@ namespace PrireLin.Frameworks.GUIBase.DataTypeAdapters
             if (StringValue != oldStringValue)
             {
               OnValueChanged();
+            }
+            if (UltimateTrueString != oldLabel)
+            {
               OnListChanged();
             }
           }
