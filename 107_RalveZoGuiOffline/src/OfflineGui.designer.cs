@@ -84,6 +84,19 @@ namespace RalveZo.Gui.Offline {
         {
             this.guiManager.UnlockUserInterface();
 
+            if (executionResult != ECommandState.ExecutedSuccessful)
+            {
+                this.interactionManager.ShowFdtMessageBox(
+                    new LocalizedString("RalveZo.Gui.Offline.Strings", "SynchronizeChannelData.Dialogs.Title", "5226b434-ef65-4854-98d2-ee38a5e18edc", "Synchronizing channels", "Title of dialog windows shown while the channel data is synchronized in background"),
+                    new LocalizedString("RalveZo.Gui.Offline.Strings", "SynchronizeChannelData.FailedDialog.Message", "5d2a3239-18f3-48cd-8dc5-90a792d904e4", "Synchronizing of channel data failed", "Text of dialog window shown after channel data synchronization has failed"),
+                    MessageBoxIcon.Error,
+                    MessageBoxButtons.OK,
+                    MessageBoxDefaultButton.Button1,
+                    (DialogClosedEventHandler)null
+                );
+                return;
+            }
+
             this.interactionManager.ShowFdtMessageBox(
                 new LocalizedString("RalveZo.Gui.Offline.Strings", "SynchronizeChannelData.Dialogs.Title", "5226b434-ef65-4854-98d2-ee38a5e18edc", "Synchronizing channels", "Title of dialog windows shown while the channel data is synchronized in background"),
                 new LocalizedString("RalveZo.Gui.Offline.Strings", "SynchronizeChannelData.FinishedDialog.Message", "1bd3b31a-628e-4fb7-9dd2-f7b8ef4a9f2d", "Synchronizing of channel data completed successfully", "Text of dialog window shown after channel data synchronization is completed"),
