@@ -417,10 +417,13 @@ namespace PnpbDtm.DeviceModel
 			{
 				if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
 				DbC.AssertResponseType(this, context, typeof(ShowErrorMessageResponse));
+				FunctionExecutionServer.FunctionExecutionFinishedNotification(handle, new CoDIAException(Convert.ToString(object_Array_1[0])), null);
+				context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
+				return;
 			}
-			// Reports the response code of the last completed step, so a failed online wait or a
-			// failed write reaches the caller as the function's result, while after a shown dialog
-			// it is the dialog's response code.
+			// Reports the response code of the last completed step, so a failed online wait reaches
+			// the caller as the function's result, while after the success dialog it is the
+			// dialog's response code.
 			FunctionExecutionServer.FunctionExecutionFinishedNotification(handle, context.ExecutionResult.Result.ResponseCode, null);
 			context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
 		}
