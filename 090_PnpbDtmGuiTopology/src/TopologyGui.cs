@@ -348,7 +348,7 @@ namespace PnpbDtm.Gui.Topology
 					"75d48eac-59cc-43cf-9687-825593f4b5a7", 
 					"Wizard was canceled by user.", "na");
 			}
-			else if (wizardpageDeviceScan.CommandResult == ECommandState.FAILED ||
+			else if (wizardpageDeviceScan.CommandResult != ECommandState.Success ||
 				wizardpageApplyTopology.CommandResult == ECommandState.FAILED )
 			{
 				pictureboxResult.Image =
@@ -652,7 +652,7 @@ namespace PnpbDtm.Gui.Topology
 
 			StringBuilder errorMessageBuilder = new StringBuilder();
 
-			if (wizardpageDeviceScan.CommandResult == ECommandState.FAILED)
+			if (wizardpageDeviceScan.CommandResult != ECommandState.Success)
 			{
 				errorMessageBuilder.Append(resourceManager.GetString(
 					"Gui.Topology.Strings", "WizardResult.ErrorDeviceScan",
