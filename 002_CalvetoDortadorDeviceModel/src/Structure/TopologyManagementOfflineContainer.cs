@@ -479,9 +479,7 @@ namespace Calveto.Dortador.DeviceModel.Structure
                     if (context.ExecutionResult.IsSuccessful())
                     {
                         // The new entry stores the SystemTag that the freshly created DTM was given.
-                        // The ident number goes into the third constructor argument, which holds the
-                        // address when a DTM is read back above.
-                        ConfiguredDtm newUpdatedConfiguredDtm = new ConfiguredDtm(newDtmReference.SystemTag, configuredDtm.Channel, configuredDtm.IdentNo, configuredDtm.Tag);
+                        ConfiguredDtm newUpdatedConfiguredDtm = new ConfiguredDtm(newDtmReference.SystemTag, configuredDtm.Channel, configuredDtm.Address, configuredDtm.Tag);
                         newUpdatedConfiguredDtm.SetDtmInfoParams(DtmParameters.ReadDeviceParamsFromFdtXml(dtmType.DtmInformationXmlDocument));
                         updatedConfiguredDtms.Add(newUpdatedConfiguredDtm);
                     }
@@ -692,9 +690,13 @@ namespace Calveto.Dortador.DeviceModel.Structure
             if (context.ExecutionPosition < 0) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException(); }
             context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
             DtmInstance dtmInstance = null;
+            bool updateFailed = false;
             bool suspended = false;
             if (context.ExecutionPosition != 0)
+            {
+                updateFailed = (bool)context.PopObject();
                 dtmInstance = (DtmInstance)context.PopObject();
+            }
             if (context.ExecutionPosition > 4) { throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException(); }
             switch (context.ExecutionPosition)
             {
@@ -722,12 +724,16 @@ namespace Calveto.Dortador.DeviceModel.Structure
                     {
                         HandleSequenceError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
                                             "Fdt.GetDtmParametersRequest for DTM with SystemTag '{0}'", new object[] { dtmReference.SystemTag });
+                        updateFailed = true;
                         goto case 11;
                     }
                     string parametersDocument = WriteDtmParameters(context, dtmData,
                         context.GetResult<TopologyManagementClientData.GetDtmParametersResponse>().FdtDtmParametersDocument);
                     if (parametersDocument == null)
+                    {
+                        updateFailed = true;
                         goto case 11;
+                    }
                     _topologyManagementServer.SetDtmParametersRequest(context.RequestIdentifier, null, dtmInstance, parametersDocument);
                     context.Yield();
                     if (context.WaitForResponse(3)) { suspended = true; break; }
@@ -738,6 +744,7 @@ namespace Calveto.Dortador.DeviceModel.Structure
                     {
                         HandleSequenceError(context, false, FailureType.UpdateChildDtm, dtmData.Tag,
                                             "Fdt.SetDtmParametersRequest for DTM with SystemTag '{0}'", new object[] { dtmReference.SystemTag });
+                        updateFailed = true;
                     }
                     goto case 11;
                 case 11:
@@ -759,8 +766,11 @@ namespace Calveto.Dortador.DeviceModel.Structure
             if (suspended)
             {
                 context.PushObject(dtmInstance);
+                context.PushObject(updateFailed);
                 return;
             }
+            if (updateFailed)
+                context.SetSequenceResult(new CoDIAException(), new object[0]);
             context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
         }
 
