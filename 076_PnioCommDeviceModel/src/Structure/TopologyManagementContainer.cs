@@ -1061,6 +1061,7 @@ namespace PnioComm.DeviceModel.Structure
 
 			// Declare local variables, will be saved during yield
 			DtmInstance dtmInstance = null;
+			bool updateFailed = false;
 
 			// Local variables only used between two yields
 			string dtmParametersXml;
@@ -1079,10 +1080,11 @@ namespace PnioComm.DeviceModel.Structure
 
 			// Local variables saved during yield
 			int step = context.ExecutionPosition;
-			// Resume path: dtmInstance is the only saved local; the parameters are restored from
-			// SequenceParameters by the proxy.
+			// Resume path: dtmInstance and updateFailed are the saved locals; the parameters are
+			// restored from SequenceParameters by the proxy.
 			if( step != StepStart )
 			{
+				updateFailed = ( bool )context.PopObject();
 				dtmInstance = ( DtmInstance )context.PopObject();
 			}
 			if( step > StepDtmReleased )
@@ -1147,6 +1149,7 @@ namespace PnioComm.DeviceModel.Structure
 					if( !context.ExecutionResult.IsSuccessful() )
 					{
 						HandleSequenceError( context, false, FailureType.UpdateChildDtm, dtmData.FdtTag, "Fdt.GetDtmParametersRequest for DTM with SystemTag '{0}'", dtmReference.SystemTag );
+						updateFailed = true;
 						// Every failure after allocation goes to StepReleaseDtm, so the allocated
 						// instance is released on every path.
 						step = StepReleaseDtm;
@@ -1158,6 +1161,7 @@ namespace PnioComm.DeviceModel.Structure
 					{
 						HandleError( context, false, FailureType.UpdateChildDtm, dtmData.FdtTag, "Fdt.GetDtmParametersRequest returned invalid XML" );
 						Log.Warn( this, dtmParametersXml );
+						updateFailed = true;
 						step = StepReleaseDtm;
 						break;
 					}
@@ -1226,6 +1230,7 @@ namespace PnioComm.DeviceModel.Structure
 					}
 					if( !parametersValid )
 					{
+						updateFailed = true;
 						step = StepReleaseDtm;
 						break;
 					}
@@ -1250,6 +1255,7 @@ namespace PnioComm.DeviceModel.Structure
 					if( !context.ExecutionResult.IsSuccessful() )
 					{
 						HandleSequenceError( context, false, FailureType.UpdateChildDtm, dtmData.FdtTag, "Fdt.SetDtmParametersRequest for DTM with SystemTag '{0}'", dtmReference.SystemTag );
+						updateFailed = true;
 					}
 					step = StepReleaseDtm;
 					break;
@@ -1280,11 +1286,14 @@ namespace PnioComm.DeviceModel.Structure
 					break;
 
 				case StepFinished:
+					if( updateFailed )
+						context.SetSequenceResult( new CoDIAException() );
 					context.ExecutionState = SequenceContext.SequenceExecutionState.FINISHED;
 					return;
 
 				default:
 					context.PushObject( dtmInstance );
+					context.PushObject( updateFailed );
 					((object[])context.SequenceParameters)[0] = dtmReference;
 					((object[])context.SequenceParameters)[1] = dtmData;
 					return;
