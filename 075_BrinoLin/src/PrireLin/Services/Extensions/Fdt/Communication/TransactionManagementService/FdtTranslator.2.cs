@@ -141,9 +141,8 @@ namespace PrireLin.Services.Extensions.Fdt.Communication.TransactionManagementSe
                     translationResult,
                     closeResponseParams);
 
-            // The call-level result is always Success here; any check failure travels only inside
-            // responseData.
-            _client.OnDisconnectResponseResponse(requestId, BrinoLinException.Success, responseData);
+            // The client is told the check result; a check failure also shows inside responseData.
+            _client.OnDisconnectResponseResponse(requestId, translationResult, responseData);
         }
 
         void IFdtCommunicationTranslationServer.OnTransactionResponseRequest(int requestId, OnTransactionResponseRequestData parameters)
