@@ -22,10 +22,9 @@ namespace PrireLin.Frameworks.BaseModules
     public abstract class DeviceDataAccessPortBase : OnlineFunctionExecutionPortBase
     {
         /// <summary>
-        /// Holds the handle of the most recently started read. Each read started through
-        /// ReadDeviceParameter reports on its own handle kept in _functionHandles.
+        /// The handle of each running read, by its sequence context, so that each read started
+        /// through ReadDeviceParameter reports on its own handle.
         /// </summary>
-        private FunctionInstanceHandle _functionHandle;
         private readonly Dictionary<SequenceContext, FunctionInstanceHandle> _functionHandles = new Dictionary<SequenceContext, FunctionInstanceHandle>();
         /// <summary>
         /// Added as a using subscriber to every requested data object while a read runs and removed
@@ -157,7 +156,6 @@ namespace PrireLin.Frameworks.BaseModules
         /// <returns>Always null; the result is reported when the read is finished.</returns>
         protected internal object ReadDeviceParameter(FunctionInstanceHandle handle, FunctionParameters parameters)
         {
-            _functionHandle = handle;
             SequenceContext readContext = new SequenceContext(SequenceDomain);
             lock (_functionHandles)
                 _functionHandles[readContext] = handle;
@@ -321,8 +319,7 @@ namespace PrireLin.Frameworks.BaseModules
             FunctionInstanceHandle finishedHandle;
             lock (_functionHandles)
             {
-                if (!_functionHandles.TryGetValue(context, out finishedHandle))
-                    finishedHandle = _functionHandle;
+                _functionHandles.TryGetValue(context, out finishedHandle);
                 _functionHandles.Remove(context);
             }
             FunctionExecutionServer.FunctionExecutionFinishedNotification(finishedHandle, context.ExecutionResult.ResponseCode, functionResult);
