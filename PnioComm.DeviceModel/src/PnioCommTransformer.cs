@@ -275,14 +275,14 @@ namespace PnioComm.DeviceModel
             XmlElement userDefinedBus = default(XmlElement);
             XmlElement ipNetwork = default(XmlElement);
             string ipString = default(string);
-            IPAddress ipAddress_1 = default(IPAddress);
+            IPAddress documentIpAddress = default(IPAddress);
             List<PfdcpResponseFrame> results = default(List<PfdcpResponseFrame>);
             PfdcpResponseFrame pfdcpResponseFrame = default(PfdcpResponseFrame);
             string tag = default(string);
             IPAddress ipAddress = default(IPAddress);
             string message = default(string);
             BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse result = default(BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse);
-            bool flag = default(bool);
+            bool pnioDataRequired = default(bool);
             List<PfdcpResponseFrame>.Enumerator enumerator = default(List<PfdcpResponseFrame>.Enumerator);
             PF.FT.Net.IPAddress ftIpAddress = default(PF.FT.Net.IPAddress);
             if ((context.ExecutionPosition < 0))
@@ -294,14 +294,14 @@ namespace PnioComm.DeviceModel
             {
                 ftIpAddress = ((PF.FT.Net.IPAddress)(context.PopObject()));
                 enumerator = ((List<PfdcpResponseFrame>.Enumerator)(context.PopObject()));
-                flag = ((bool)(context.PopObject()));
+                pnioDataRequired = ((bool)(context.PopObject()));
                 result = ((BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse)(context.PopObject()));
                 message = ((string)(context.PopObject()));
                 ipAddress = ((IPAddress)(context.PopObject()));
                 tag = ((string)(context.PopObject()));
                 pfdcpResponseFrame = ((PfdcpResponseFrame)(context.PopObject()));
                 results = ((List<PfdcpResponseFrame>)(context.PopObject()));
-                ipAddress_1 = ((IPAddress)(context.PopObject()));
+                documentIpAddress = ((IPAddress)(context.PopObject()));
                 ipString = ((string)(context.PopObject()));
                 ipNetwork = ((XmlElement)(context.PopObject()));
                 userDefinedBus = ((XmlElement)(context.PopObject()));
@@ -414,9 +414,9 @@ namespace PnioComm.DeviceModel
                             // ProfinetOpenRequestParameters is rebuilt with every other field
                             // carried over, so any new field added to that type must be copied
                             // here as well.
-                            if (IPAddress.TryParse(ipString, out ipAddress_1))
+                            if (IPAddress.TryParse(ipString, out documentIpAddress))
                             {
-                                profinetParams = new Profinet.ProfinetOpenRequestParameters(profinetParams.Channel, profinetParams.NameOfStation, profinetParams.ManufacturerId, profinetParams.DeviceTypeId, profinetParams.LocalIndex, profinetParams.SystemTag, ipAddress_1);
+                                profinetParams = new Profinet.ProfinetOpenRequestParameters(profinetParams.Channel, profinetParams.NameOfStation, profinetParams.ManufacturerId, profinetParams.DeviceTypeId, profinetParams.LocalIndex, profinetParams.SystemTag, documentIpAddress);
                             }
                             else
                             {
@@ -441,11 +441,11 @@ namespace PnioComm.DeviceModel
             if (((profinetParams.IpAddress == null) || IPAddress.None.Equals(profinetParams.IpAddress)) || IPAddress.Any.Equals(profinetParams.IpAddress) || IPAddress.IPv6Any.Equals(profinetParams.IpAddress))
             {
                 Log.Info(this, "No IP address for device " + profinetParams.NameOfStation + " - trying PFDCP scan");
-                flag = false;
+                pnioDataRequired = false;
                 // The scan blocks this sequence until PfdcpScan.Execute returns; the coroutine
-                // does not yield during it. flag is a field so it can be saved with the other
-                // locals when the sequence suspends.
-                results = PfdcpScan.Execute(null, null, flag);
+                // does not yield during it. pnioDataRequired is declared with the other locals so
+                // it can be saved when the sequence suspends.
+                results = PfdcpScan.Execute(null, null, pnioDataRequired);
                 enumerator = results.GetEnumerator();
                 try
                 {
@@ -539,14 +539,14 @@ namespace PnioComm.DeviceModel
             context.PushObject(userDefinedBus);
             context.PushObject(ipNetwork);
             context.PushObject(ipString);
-            context.PushObject(ipAddress_1);
+            context.PushObject(documentIpAddress);
             context.PushObject(results);
             context.PushObject(pfdcpResponseFrame);
             context.PushObject(tag);
             context.PushObject(ipAddress);
             context.PushObject(message);
             context.PushObject(result);
-            context.PushObject(flag);
+            context.PushObject(pnioDataRequired);
             context.PushObject(enumerator);
             context.PushObject(ftIpAddress);
             // The parameters are written back into SequenceParameters so the proxy can pass them
@@ -564,14 +564,14 @@ namespace PnioComm.DeviceModel
             context.PushObject(userDefinedBus);
             context.PushObject(ipNetwork);
             context.PushObject(ipString);
-            context.PushObject(ipAddress_1);
+            context.PushObject(documentIpAddress);
             context.PushObject(results);
             context.PushObject(pfdcpResponseFrame);
             context.PushObject(tag);
             context.PushObject(ipAddress);
             context.PushObject(message);
             context.PushObject(result);
-            context.PushObject(flag);
+            context.PushObject(pnioDataRequired);
             context.PushObject(enumerator);
             context.PushObject(ftIpAddress);
             context.SequenceParameters[0] = requestId;
@@ -587,14 +587,14 @@ namespace PnioComm.DeviceModel
             context.PushObject(userDefinedBus);
             context.PushObject(ipNetwork);
             context.PushObject(ipString);
-            context.PushObject(ipAddress_1);
+            context.PushObject(documentIpAddress);
             context.PushObject(results);
             context.PushObject(pfdcpResponseFrame);
             context.PushObject(tag);
             context.PushObject(ipAddress);
             context.PushObject(message);
             context.PushObject(result);
-            context.PushObject(flag);
+            context.PushObject(pnioDataRequired);
             context.PushObject(enumerator);
             context.PushObject(ftIpAddress);
             context.SequenceParameters[0] = requestId;
@@ -610,14 +610,14 @@ namespace PnioComm.DeviceModel
             context.PushObject(userDefinedBus);
             context.PushObject(ipNetwork);
             context.PushObject(ipString);
-            context.PushObject(ipAddress_1);
+            context.PushObject(documentIpAddress);
             context.PushObject(results);
             context.PushObject(pfdcpResponseFrame);
             context.PushObject(tag);
             context.PushObject(ipAddress);
             context.PushObject(message);
             context.PushObject(result);
-            context.PushObject(flag);
+            context.PushObject(pnioDataRequired);
             context.PushObject(enumerator);
             context.PushObject(ftIpAddress);
             context.SequenceParameters[0] = requestId;
