@@ -58,12 +58,12 @@ namespace PnioComm.FdtAdapter
 				return;
 			}
 
-			var cd = new ProfinetSupportV2.ConnectionData(deviceRole, interfacePortNumber, slotNumber,
+			var connectionData = new ProfinetSupportV2.ConnectionData(deviceRole, interfacePortNumber, slotNumber,
 				ip, subslotNumber, 1, 1);
 			// First read fetches PdInterfaceDataReal for tag and MAC; if it fails, tag stays empty
 			// and mac stays six zero bytes, and the scan carries on.
-			var prr = new ProfinetReadRequest(0, true, 0, 0, 0x8000, 0x8080, 1300);
-			var resp = ProfinetSupportV2.ImplicitRead(cd, prr);
+			var readRequest = new ProfinetReadRequest(0, true, 0, 0, 0x8000, 0x8080, 1300);
+			var resp = ProfinetSupportV2.ImplicitRead(connectionData, readRequest);
 			if (resp is ProfinetReadResponse)
 			{
 				if (!ProfinetSupportV2.ParsePdInterfaceDataReal(((ProfinetReadResponse)resp).Data, out tag, out mac))
@@ -73,8 +73,8 @@ namespace PnioComm.FdtAdapter
 				Log.Warn(this, "Unable to read PdInterfaceDataReal from " + ip + ", no tag / mac available: " + resp);
 			// Second read fetches I&M0; when it cannot be read or parsed, the device is still
 			// reported with the DCP data gathered so far.
-			prr = new ProfinetReadRequest(0, true, 0, 0, 0x0001, 0xAFB0, 500);
-			resp = ProfinetSupportV2.ImplicitRead(cd, prr);
+			readRequest = new ProfinetReadRequest(0, true, 0, 0, 0x0001, 0xAFB0, 500);
+			resp = ProfinetSupportV2.ImplicitRead(connectionData, readRequest);
 			if (resp is ProfinetReadResponse)
 			{
 				if (!ProfinetSupportV2.ParseIm0(((ProfinetReadResponse)resp).Data, out deviceRole,
@@ -98,11 +98,11 @@ namespace PnioComm.FdtAdapter
 
 			// Any control, whitespace or symbol character in the tag discards the whole tag rather
 			// than passing it on; an empty tag passes unchanged.
-			bool toFarFromControl = true;
+			bool tagIsPrintable = true;
 			foreach (var x in tag)
 				if (char.IsControl(x) || char.IsWhiteSpace(x) || char.IsSymbol(x))
-					toFarFromControl = false;
-			if (!toFarFromControl) {
+					tagIsPrintable = false;
+			if (!tagIsPrintable) {
 				Log.Warn(this, "Tag of " + ip + " contains non-prinable/invalid characters");
 				tag = string.Empty;
 			}
@@ -229,8 +229,8 @@ namespace PnioComm.FdtAdapter
 				Log.Debug(this, "Scan result: " + scan.ResultDocument);
 
 				// Test for validity of the topology document
-				var v = new FdtDocumentValidator(scan.ResultDocument, null);
-				if(!v.ValidationResult().IsSuccess())
+				var validator = new FdtDocumentValidator(scan.ResultDocument, null);
+				if(!validator.ValidationResult().IsSuccess())
 					Log.Warn(this, "Scan result failed to validate: " + scan.ResultDocument);
 
 				_topologyManagement.OnScanResponseRequest(context.RequestIdentifier, invokeId, scan.ResultDocument);
@@ -279,15 +279,15 @@ namespace PnioComm.FdtAdapter
 
 					// Bus address is expected as semicolon-separated fields with tag at 0, IP at 1
 					// and MAC at 4; fewer than five fields skips the device.
-					var nAs = device.BusAddress[0].Split(new char[] { ';' });
-					if (nAs.Length < 5)
+					var addressFields = device.BusAddress[0].Split(new char[] { ';' });
+					if (addressFields.Length < 5)
 					{
 						Log.Warn(this, "Unable to parse address info " + device.BusAddress[0]);
 						continue;
 					}
-					var tag = nAs[0];
-					var ip = nAs[1];
-					var mac = nAs[4];
+					var tag = addressFields[0];
+					var ip = addressFields[1];
+					var mac = addressFields[4];
 					_topologyManagement.AllocateDtmInstanceRequest(
 						context.RequestIdentifier,
 						nestedCallHandle,
@@ -346,21 +346,21 @@ namespace PnioComm.FdtAdapter
 					var el = DtmParameters.GetUserDefinedBusElement(doc);
 					if (el != null)
 					{
-						var m = el.SelectSingleNode("pnio:DeviceList/pnio:Network", doc.NamespaceManager) as XmlElement;
-						if (m != null)
+						var network = el.SelectSingleNode("pnio:DeviceList/pnio:Network", doc.NamespaceManager) as XmlElement;
+						if (network != null)
 						{
 							Log.Debug(this, "Profinet: Set IP to " + ip);
-							m.SetAttribute("ipAddress", ip);
+							network.SetAttribute("ipAddress", ip);
 							bool isStrict = false;
 							// An invalid station name is replaced by one generated from the IP, so
 							// the attribute is always set whenever the Network element exists.
 							if (ProfinetHelper.IsValidNameOfStation(tag, isStrict))
-								m.SetAttribute("nameOfStation", tag);
+								network.SetAttribute("nameOfStation", tag);
 							else
-								m.SetAttribute("nameOfStation", ProfinetHelper.GetGeneratedNameOfStation(ip));
+								network.SetAttribute("nameOfStation", ProfinetHelper.GetGeneratedNameOfStation(ip));
 							// The MAC is stored colon-separated, so "00-0E-8C-01-02-03" becomes
 							// "00:0E:8C:01:02:03".
-							m.SetAttribute("macAddress", mac.Replace('-', ':'));
+							network.SetAttribute("macAddress", mac.Replace('-', ':'));
 						}
 					}
 
