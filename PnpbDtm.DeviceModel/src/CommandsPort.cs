@@ -170,13 +170,13 @@ namespace PnpbDtm.DeviceModel
 		/// <param name="handle">The FunctionInstanceHandle</param>
 		private void Sequence_Restart_Impl_FD3EF39B(SequenceContext context, FunctionInstanceHandle handle)
 		{
-			ShowInputDialogResponse showInputDialogResponse_1 = default(ShowInputDialogResponse);
+			ShowInputDialogResponse confirmationResponse = default(ShowInputDialogResponse);
 			if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
 			context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
 			// On the first entry the position is 0 and nothing has been pushed yet, so popping
 			// then would fail; every later entry comes after a suspend that pushed exactly this
 			// value.
-			if (context.ExecutionPosition != 0) showInputDialogResponse_1 = (ShowInputDialogResponse)context.PopObject();
+			if (context.ExecutionPosition != 0) confirmationResponse = (ShowInputDialogResponse)context.PopObject();
 			int executionPosition = context.ExecutionPosition;
 			// Positions 1 and 2 are the only resume points this sequence sets through
 			// WaitForResponse, so any larger value means the sequence has already run past its
@@ -192,7 +192,7 @@ namespace PnpbDtm.DeviceModel
 				// instead of falling through.
 				if (context.WaitForResponse(1))
 				{
-					SuspendSequence(context, showInputDialogResponse_1, handle);
+					SuspendSequence(context, confirmationResponse, handle);
 					return;
 				}
 				context.BreakAfterYield = true;
@@ -202,10 +202,10 @@ namespace PnpbDtm.DeviceModel
 			{
 				if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
 				DbC.AssertResponseType(this, context, typeof(ShowInputDialogResponse));
-				showInputDialogResponse_1 = context.ExecutionResult.Result as ShowInputDialogResponse;
+				confirmationResponse = context.ExecutionResult.Result as ShowInputDialogResponse;
 				// Anything other than an explicit Yes, including a failed dialog request, counts
 				// as a cancel, so the device command is never written without confirmation.
-				if (!showInputDialogResponse_1.IsSuccessful() || showInputDialogResponse_1.MessageBoxButton != InputDialogButton.Yes)
+				if (!confirmationResponse.IsSuccessful() || confirmationResponse.MessageBoxButton != InputDialogButton.Yes)
 				{
 					// The function is finished here with an error, so the caller is notified even
 					// though the command sequence never starts; without this the function
@@ -221,7 +221,7 @@ namespace PnpbDtm.DeviceModel
 				context.Yield();
 				if (context.WaitForResponse(2))
 				{
-					SuspendSequence(context, showInputDialogResponse_1, handle);
+					SuspendSequence(context, confirmationResponse, handle);
 					return;
 				}
 				context.BreakAfterYield = true;
@@ -253,12 +253,12 @@ namespace PnpbDtm.DeviceModel
 		/// <param name="handle">The FunctionInstanceHandle</param>
 		private void Sequence_RestartWithDefaults_Impl_8A75B4D5(SequenceContext context, FunctionInstanceHandle handle)
 		{
-			ShowInputDialogResponse showInputDialogResponse_1 = default(ShowInputDialogResponse);
+			ShowInputDialogResponse confirmationResponse = default(ShowInputDialogResponse);
 			if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
 			context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
 			// Same resume rule as Restart: nothing is popped on the first entry, and exactly one
 			// pushed value is popped on every resume.
-			if (context.ExecutionPosition != 0) showInputDialogResponse_1 = (ShowInputDialogResponse)context.PopObject();
+			if (context.ExecutionPosition != 0) confirmationResponse = (ShowInputDialogResponse)context.PopObject();
 			int executionPosition = context.ExecutionPosition;
 			if (executionPosition > 2) throw new ExecutionFinishedException();
 			if (executionPosition == 0)
@@ -268,7 +268,7 @@ namespace PnpbDtm.DeviceModel
 				context.Yield();
 				if (context.WaitForResponse(1))
 				{
-					SuspendSequence(context, showInputDialogResponse_1, handle);
+					SuspendSequence(context, confirmationResponse, handle);
 					return;
 				}
 				context.BreakAfterYield = true;
@@ -278,10 +278,10 @@ namespace PnpbDtm.DeviceModel
 			{
 				if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
 				DbC.AssertResponseType(this, context, typeof(ShowInputDialogResponse));
-				showInputDialogResponse_1 = context.ExecutionResult.Result as ShowInputDialogResponse;
+				confirmationResponse = context.ExecutionResult.Result as ShowInputDialogResponse;
 				// Only an explicit Yes goes on to the factory reset; a failed dialog or No
 				// finishes the function as cancelled.
-				if (!showInputDialogResponse_1.IsSuccessful() || showInputDialogResponse_1.MessageBoxButton != InputDialogButton.Yes)
+				if (!confirmationResponse.IsSuccessful() || confirmationResponse.MessageBoxButton != InputDialogButton.Yes)
 				{
 					FunctionExecutionServer.FunctionExecutionFinishedNotification(handle, new CoDIAException("User cancelled"), null);
 					context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
@@ -293,7 +293,7 @@ namespace PnpbDtm.DeviceModel
 				context.Yield();
 				if (context.WaitForResponse(2))
 				{
-					SuspendSequence(context, showInputDialogResponse_1, handle);
+					SuspendSequence(context, confirmationResponse, handle);
 					return;
 				}
 				context.BreakAfterYield = true;
