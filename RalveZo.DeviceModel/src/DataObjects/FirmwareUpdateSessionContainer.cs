@@ -151,13 +151,13 @@ namespace RalveZo.DeviceModel.DataObjects
             context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
 
             // Restore local variables
-            FirmwareSession s = default(FirmwareSession);
+            FirmwareSession firmwareSession = default(FirmwareSession);
 
             if (context.ExecutionPosition != 0)
             {
                 // Locals saved with PushObject before suspending are restored here, so the session
                 // object survives the yield.
-                s = (FirmwareSession)context.PopObject();
+                firmwareSession = (FirmwareSession)context.PopObject();
             }
 
             if (context.ExecutionPosition > 1)
@@ -167,16 +167,16 @@ namespace RalveZo.DeviceModel.DataObjects
             {
                 // Statemachine initialization
                 if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
-                s = ((IDataObjectTreeNode)_datasetSessionManager.SessionManager.Session).Container as FirmwareSession;
+                firmwareSession = ((IDataObjectTreeNode)_datasetSessionManager.SessionManager.Session).Container as FirmwareSession;
                 // The DX_ACTIVE check is only valid for devices with command revision 1 or higher.
-                DbC.Assert(this, s.PhysicalBlock.CommandRevision.Value >= RalveZoConst.VirtualCommandRevision.VCR1, "DX_ACTIVE needs command revision 1 or higher");
+                DbC.Assert(this, firmwareSession.PhysicalBlock.CommandRevision.Value >= RalveZoConst.VirtualCommandRevision.VCR1, "DX_ACTIVE needs command revision 1 or higher");
 
-                _explicitCommServer.Sequence_ReadDataObjectRequest(context.NewChild(), s.PhysicalBlock.DX_ACTIVE);
+                _explicitCommServer.Sequence_ReadDataObjectRequest(context.NewChild(), firmwareSession.PhysicalBlock.DX_ACTIVE);
                 context.Yield();
                 if (context.WaitForResponse(1))
                 {
                     // Store local variables and wait for the response
-                    context.PushObject(s);
+                    context.PushObject(firmwareSession);
                     // The parameters are stored again so that the proxy can rebuild the call
                     // arguments on resume.
                     context.SequenceParameters[0] = sender;
@@ -196,7 +196,7 @@ namespace RalveZo.DeviceModel.DataObjects
                 ResultMessage.Value = new LocalizedStringValue("RalveZo.DeviceModel.Strings", "FirmwareDownload.Error.ReadDxActiveObject", "5ddf3896-28d0-40a3-9e3e-edac566c6372", "Failed to read DX_ACTIVE object from device!");
                 sender.ExecutionFinishedWithError();
             }
-            else if (s.PhysicalBlock.DX_ACTIVE.Value)
+            else if (firmwareSession.PhysicalBlock.DX_ACTIVE.Value)
             {
                 sender.ExecutionCanceled();
             }
@@ -374,13 +374,13 @@ namespace RalveZo.DeviceModel.DataObjects
 
             System.Collections.Generic.IEnumerator<RalveZoConst.FirmwareUpdateStatus> enumerator = default(System.Collections.Generic.IEnumerator<RalveZoConst.FirmwareUpdateStatus>);
 
-            byte num = default(byte);
+            byte unexpectedStatusValue = default(byte);
 
             // Restore order must be the exact reverse of the push order below; changing one
             // without the other breaks the casts.
             if (context.ExecutionPosition != 0)
             {
-                num = (byte)context.PopObject();
+                unexpectedStatusValue = (byte)context.PopObject();
                 enumerator = (System.Collections.Generic.IEnumerator<RalveZoConst.FirmwareUpdateStatus>)context.PopObject();
                 status = (RalveZoConst.FirmwareUpdateStatus)context.PopObject();
                 allowedStateValues = (System.Collections.Generic.List<byte>)context.PopObject();
@@ -446,7 +446,7 @@ namespace RalveZo.DeviceModel.DataObjects
                             context.PushObject(allowedStateValues);
                             context.PushObject(status);
                             context.PushObject(enumerator);
-                            context.PushObject(num);
+                            context.PushObject(unexpectedStatusValue);
                             context.SequenceParameters[0] = sender;
                             context.SequenceParameters[1] = expectedStatus;
                             context.SequenceParameters[2] = allowedStates;
@@ -474,8 +474,8 @@ namespace RalveZo.DeviceModel.DataObjects
                     }
                     else if (allowedStateValues != null && !allowedStateValues.Contains(FIRMWAREDL_STATUS.Value))
                     {
-                        num = FIRMWAREDL_STATUS.Value;
-                        Log.Debug(this, "Current device update status has unexpected value! " + num);
+                        unexpectedStatusValue = FIRMWAREDL_STATUS.Value;
+                        Log.Debug(this, "Current device update status has unexpected value! " + unexpectedStatusValue);
                         // invalidStatus is set only when ProcessStatus has already written a
                         // specific message, which stops the generic poll message from replacing
                         // it.
@@ -513,7 +513,7 @@ namespace RalveZo.DeviceModel.DataObjects
                     context.PushObject(allowedStateValues);
                     context.PushObject(status);
                     context.PushObject(enumerator);
-                    context.PushObject(num);
+                    context.PushObject(unexpectedStatusValue);
                     context.SequenceParameters[0] = sender;
                     context.SequenceParameters[1] = expectedStatus;
                     context.SequenceParameters[2] = allowedStates;
