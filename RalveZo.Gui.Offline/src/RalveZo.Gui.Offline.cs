@@ -27,26 +27,26 @@ namespace RalveZo.Gui.Offline
 			// 
 			this.diagEventSwitchConfiguratorChannelSensorConnError.Location = new System.Drawing.Point(16, 84);
 			
-			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.diagEventSwitchConfiguratorChannelSensorConnError, true);
+			this.guiManager.SetManagedByGuiFramework(this.diagEventSwitchConfiguratorChannelSensorConnError, true);
 			this.diagEventSwitchConfiguratorChannelSensorConnError.Name = "diagEventSwitchConfiguratorChannelSensorConnError";
 			this.diagEventSwitchConfiguratorChannelSensorConnError.Padding = new System.Windows.Forms.Padding(0, 0, 0, 8);
-			this.diagEventSwitchConfiguratorChannelSensorConnError.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.dataPathProviderTB;
+			this.diagEventSwitchConfiguratorChannelSensorConnError.RootPathProvider = this.dataPathProviderTB;
 			this.diagEventSwitchConfiguratorChannelSensorConnError.Size = new System.Drawing.Size(552, 74);
 			this.diagEventSwitchConfiguratorChannelSensorConnError.TabIndex = 2;
 			// 
 			// diagEventSwitchConfiguratorChannelDisabled
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.diagEventSwitchConfiguratorChannelDisabled, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.diagEventSwitchConfiguratorChannelDisabled, true);
 			this.diagEventSwitchConfiguratorChannelDisabled.AutoSize = true;
 			this.diagEventSwitchConfiguratorChannelDisabled.ConfigDataPath = "^[x].PhysicalBlock.DIAG_EVENT_SWITCH.Channels[x].DIA_EXT_Cx_DISABLED";
 			this.diagEventSwitchConfiguratorChannelDisabled.DataPathValid = true;
 			this.diagEventSwitchConfiguratorChannelDisabled.Dock = System.Windows.Forms.DockStyle.Top;
 			this.diagEventSwitchConfiguratorChannelDisabled.Location = new System.Drawing.Point(16, 10);
 			
-			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.diagEventSwitchConfiguratorChannelDisabled, true);
+			this.guiManager.SetManagedByGuiFramework(this.diagEventSwitchConfiguratorChannelDisabled, true);
 			this.diagEventSwitchConfiguratorChannelDisabled.Name = "diagEventSwitchConfiguratorChannelDisabled";
 			this.diagEventSwitchConfiguratorChannelDisabled.Padding = new System.Windows.Forms.Padding(0, 0, 0, 8);
-			this.diagEventSwitchConfiguratorChannelDisabled.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.dataPathProviderTB;
+			this.diagEventSwitchConfiguratorChannelDisabled.RootPathProvider = this.dataPathProviderTB;
 			this.diagEventSwitchConfiguratorChannelDisabled.Size = new System.Drawing.Size(552, 74);
 			this.diagEventSwitchConfiguratorChannelDisabled.TabIndex = 1;
 			// 
@@ -77,7 +77,7 @@ namespace RalveZo.Gui.Offline
 			// 
 			// sectionChannelAssignmentBinaryRepresentation
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.sectionChannelAssignmentBinaryRepresentation, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionChannelAssignmentBinaryRepresentation, true);
 			this.sectionChannelAssignmentBinaryRepresentation.AutoSize = true;
 			this.sectionChannelAssignmentBinaryRepresentation.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.VERTICAL;
 			this.sectionChannelAssignmentBinaryRepresentation.Controls.Add(this.labelChannelAssigmentSlaveBusParameterSet);
@@ -91,7 +91,7 @@ namespace RalveZo.Gui.Offline
 			// 
 			// labelChannelAssigmentSlaveBusParameterSet
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.labelChannelAssigmentSlaveBusParameterSet, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.labelChannelAssigmentSlaveBusParameterSet, true);
 			this.labelChannelAssigmentSlaveBusParameterSet.AutoSize = true;
 			this.labelChannelAssigmentSlaveBusParameterSet.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("SlaveBusParameterSet");
 			this.labelChannelAssigmentSlaveBusParameterSet.DataPathValid = true;
@@ -106,17 +106,17 @@ namespace RalveZo.Gui.Offline
 			this.labelChannelAssigmentSlaveBusParameterSet.LineAlignment = PrireLin.Components.GUI.NativeControls.VerticalAlignment.CENTERED;
 			this.labelChannelAssigmentSlaveBusParameterSet.Location = new System.Drawing.Point(16, 10);
 			
-			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.labelChannelAssigmentSlaveBusParameterSet, true);
+			this.guiManager.SetManagedByGuiFramework(this.labelChannelAssigmentSlaveBusParameterSet, true);
 			this.labelChannelAssigmentSlaveBusParameterSet.Name = "labelChannelAssigmentSlaveBusParameterSet";
 			this.labelChannelAssigmentSlaveBusParameterSet.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
 			this.labelChannelAssigmentSlaveBusParameterSet.ParameterStateVisibility = PrireLin.Frameworks.GUIBase.ControlVisibility.Visible;
-			this.labelChannelAssigmentSlaveBusParameterSet.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.panelChannelAssignment;
+			this.labelChannelAssigmentSlaveBusParameterSet.RootPathProvider = this.panelChannelAssignment;
 			this.labelChannelAssigmentSlaveBusParameterSet.Size = new System.Drawing.Size(552, 21);
 			this.labelChannelAssigmentSlaveBusParameterSet.TabIndex = 1;
 			// 
 			// sectionChannelAssignmentModules
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.sectionChannelAssignmentModules, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionChannelAssignmentModules, true);
 			this.sectionChannelAssignmentModules.AutoSize = true;
 			this.sectionChannelAssignmentModules.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.VERTICAL;
 			this.sectionChannelAssignmentModules.Controls.Add(this.comboboxChannelAssignmentChannel8);
@@ -137,7 +137,7 @@ namespace RalveZo.Gui.Offline
 			// 
 			// comboboxChannelAssignmentChannel8
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.comboboxChannelAssignmentChannel8, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelAssignmentChannel8, true);
 			this.comboboxChannelAssignmentChannel8.AutoSize = true;
 			this.comboboxChannelAssignmentChannel8.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
 			this.comboboxChannelAssignmentChannel8.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Slot[7].Module");
@@ -147,16 +147,16 @@ namespace RalveZo.Gui.Offline
 			this.comboboxChannelAssignmentChannel8.LabelSettings.Width = 180;
 			this.comboboxChannelAssignmentChannel8.Location = new System.Drawing.Point(16, 213);
 			
-			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.comboboxChannelAssignmentChannel8, true);
+			this.guiManager.SetManagedByGuiFramework(this.comboboxChannelAssignmentChannel8, true);
 			this.comboboxChannelAssignmentChannel8.Name = "comboboxChannelAssignmentChannel8";
 			this.comboboxChannelAssignmentChannel8.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
-			this.comboboxChannelAssignmentChannel8.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.panelChannelAssignment;
+			this.comboboxChannelAssignmentChannel8.RootPathProvider = this.panelChannelAssignment;
 			this.comboboxChannelAssignmentChannel8.Size = new System.Drawing.Size(552, 29);
 			this.comboboxChannelAssignmentChannel8.TabIndex = 8;
 			// 
 			// comboboxChannelAssignmentChannel7
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.comboboxChannelAssignmentChannel7, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelAssignmentChannel7, true);
 			this.comboboxChannelAssignmentChannel7.AutoSize = true;
 			this.comboboxChannelAssignmentChannel7.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
 			this.comboboxChannelAssignmentChannel7.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Slot[6].Module");
@@ -166,16 +166,16 @@ namespace RalveZo.Gui.Offline
 			this.comboboxChannelAssignmentChannel7.LabelSettings.Width = 180;
 			this.comboboxChannelAssignmentChannel7.Location = new System.Drawing.Point(16, 184);
 			
-			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.comboboxChannelAssignmentChannel7, true);
+			this.guiManager.SetManagedByGuiFramework(this.comboboxChannelAssignmentChannel7, true);
 			this.comboboxChannelAssignmentChannel7.Name = "comboboxChannelAssignmentChannel7";
 			this.comboboxChannelAssignmentChannel7.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
-			this.comboboxChannelAssignmentChannel7.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.panelChannelAssignment;
+			this.comboboxChannelAssignmentChannel7.RootPathProvider = this.panelChannelAssignment;
 			this.comboboxChannelAssignmentChannel7.Size = new System.Drawing.Size(552, 29);
 			this.comboboxChannelAssignmentChannel7.TabIndex = 7;
 			// 
 			// comboboxChannelAssignmentChannel6
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.comboboxChannelAssignmentChannel6, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelAssignmentChannel6, true);
 			this.comboboxChannelAssignmentChannel6.AutoSize = true;
 			this.comboboxChannelAssignmentChannel6.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
 			this.comboboxChannelAssignmentChannel6.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Slot[5].Module");
@@ -185,16 +185,16 @@ namespace RalveZo.Gui.Offline
 			this.comboboxChannelAssignmentChannel6.LabelSettings.Width = 180;
 			this.comboboxChannelAssignmentChannel6.Location = new System.Drawing.Point(16, 155);
 			
-			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.comboboxChannelAssignmentChannel6, true);
+			this.guiManager.SetManagedByGuiFramework(this.comboboxChannelAssignmentChannel6, true);
 			this.comboboxChannelAssignmentChannel6.Name = "comboboxChannelAssignmentChannel6";
 			this.comboboxChannelAssignmentChannel6.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
-			this.comboboxChannelAssignmentChannel6.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.panelChannelAssignment;
+			this.comboboxChannelAssignmentChannel6.RootPathProvider = this.panelChannelAssignment;
 			this.comboboxChannelAssignmentChannel6.Size = new System.Drawing.Size(552, 29);
 			this.comboboxChannelAssignmentChannel6.TabIndex = 6;
 			// 
 			// comboboxChannelAssignmentChannel5
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.comboboxChannelAssignmentChannel5, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelAssignmentChannel5, true);
 			this.comboboxChannelAssignmentChannel5.AutoSize = true;
 			this.comboboxChannelAssignmentChannel5.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
 			this.comboboxChannelAssignmentChannel5.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Slot[4].Module");
@@ -204,16 +204,16 @@ namespace RalveZo.Gui.Offline
 			this.comboboxChannelAssignmentChannel5.LabelSettings.Width = 180;
 			this.comboboxChannelAssignmentChannel5.Location = new System.Drawing.Point(16, 126);
 			
-			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.comboboxChannelAssignmentChannel5, true);
+			this.guiManager.SetManagedByGuiFramework(this.comboboxChannelAssignmentChannel5, true);
 			this.comboboxChannelAssignmentChannel5.Name = "comboboxChannelAssignmentChannel5";
 			this.comboboxChannelAssignmentChannel5.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
-			this.comboboxChannelAssignmentChannel5.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.panelChannelAssignment;
+			this.comboboxChannelAssignmentChannel5.RootPathProvider = this.panelChannelAssignment;
 			this.comboboxChannelAssignmentChannel5.Size = new System.Drawing.Size(552, 29);
 			this.comboboxChannelAssignmentChannel5.TabIndex = 5;
 			// 
 			// comboboxChannelAssignmentChannel4
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.comboboxChannelAssignmentChannel4, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelAssignmentChannel4, true);
 			this.comboboxChannelAssignmentChannel4.AutoSize = true;
 			this.comboboxChannelAssignmentChannel4.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
 			this.comboboxChannelAssignmentChannel4.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Slot[3].Module");
@@ -223,16 +223,16 @@ namespace RalveZo.Gui.Offline
 			this.comboboxChannelAssignmentChannel4.LabelSettings.Width = 180;
 			this.comboboxChannelAssignmentChannel4.Location = new System.Drawing.Point(16, 97);
 			
-			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.comboboxChannelAssignmentChannel4, true);
+			this.guiManager.SetManagedByGuiFramework(this.comboboxChannelAssignmentChannel4, true);
 			this.comboboxChannelAssignmentChannel4.Name = "comboboxChannelAssignmentChannel4";
 			this.comboboxChannelAssignmentChannel4.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
-			this.comboboxChannelAssignmentChannel4.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.panelChannelAssignment;
+			this.comboboxChannelAssignmentChannel4.RootPathProvider = this.panelChannelAssignment;
 			this.comboboxChannelAssignmentChannel4.Size = new System.Drawing.Size(552, 29);
 			this.comboboxChannelAssignmentChannel4.TabIndex = 4;
 			// 
 			// comboboxChannelAssignmentChannel3
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.comboboxChannelAssignmentChannel3, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelAssignmentChannel3, true);
 			this.comboboxChannelAssignmentChannel3.AutoSize = true;
 			this.comboboxChannelAssignmentChannel3.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
 			this.comboboxChannelAssignmentChannel3.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Slot[2].Module");
@@ -242,16 +242,16 @@ namespace RalveZo.Gui.Offline
 			this.comboboxChannelAssignmentChannel3.LabelSettings.Width = 180;
 			this.comboboxChannelAssignmentChannel3.Location = new System.Drawing.Point(16, 68);
 			
-			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.comboboxChannelAssignmentChannel3, true);
+			this.guiManager.SetManagedByGuiFramework(this.comboboxChannelAssignmentChannel3, true);
 			this.comboboxChannelAssignmentChannel3.Name = "comboboxChannelAssignmentChannel3";
 			this.comboboxChannelAssignmentChannel3.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
-			this.comboboxChannelAssignmentChannel3.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.panelChannelAssignment;
+			this.comboboxChannelAssignmentChannel3.RootPathProvider = this.panelChannelAssignment;
 			this.comboboxChannelAssignmentChannel3.Size = new System.Drawing.Size(552, 29);
 			this.comboboxChannelAssignmentChannel3.TabIndex = 3;
 			// 
 			// comboboxChannelAssignmentChannel2
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.comboboxChannelAssignmentChannel2, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelAssignmentChannel2, true);
 			this.comboboxChannelAssignmentChannel2.AutoSize = true;
 			this.comboboxChannelAssignmentChannel2.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
 			this.comboboxChannelAssignmentChannel2.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Slot[1].Module");
@@ -261,16 +261,16 @@ namespace RalveZo.Gui.Offline
 			this.comboboxChannelAssignmentChannel2.LabelSettings.Width = 180;
 			this.comboboxChannelAssignmentChannel2.Location = new System.Drawing.Point(16, 39);
 			
-			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.comboboxChannelAssignmentChannel2, true);
+			this.guiManager.SetManagedByGuiFramework(this.comboboxChannelAssignmentChannel2, true);
 			this.comboboxChannelAssignmentChannel2.Name = "comboboxChannelAssignmentChannel2";
 			this.comboboxChannelAssignmentChannel2.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
-			this.comboboxChannelAssignmentChannel2.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.panelChannelAssignment;
+			this.comboboxChannelAssignmentChannel2.RootPathProvider = this.panelChannelAssignment;
 			this.comboboxChannelAssignmentChannel2.Size = new System.Drawing.Size(552, 29);
 			this.comboboxChannelAssignmentChannel2.TabIndex = 2;
 			// 
 			// comboboxChannelAssignmentChannel1
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.comboboxChannelAssignmentChannel1, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelAssignmentChannel1, true);
 			this.comboboxChannelAssignmentChannel1.AutoSize = true;
 			this.comboboxChannelAssignmentChannel1.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
 			this.comboboxChannelAssignmentChannel1.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("Slot[0].Module");
@@ -280,16 +280,16 @@ namespace RalveZo.Gui.Offline
 			this.comboboxChannelAssignmentChannel1.LabelSettings.Width = 180;
 			this.comboboxChannelAssignmentChannel1.Location = new System.Drawing.Point(16, 10);
 			
-			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.comboboxChannelAssignmentChannel1, true);
+			this.guiManager.SetManagedByGuiFramework(this.comboboxChannelAssignmentChannel1, true);
 			this.comboboxChannelAssignmentChannel1.Name = "comboboxChannelAssignmentChannel1";
 			this.comboboxChannelAssignmentChannel1.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
-			this.comboboxChannelAssignmentChannel1.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.panelChannelAssignment;
+			this.comboboxChannelAssignmentChannel1.RootPathProvider = this.panelChannelAssignment;
 			this.comboboxChannelAssignmentChannel1.Size = new System.Drawing.Size(552, 29);
 			this.comboboxChannelAssignmentChannel1.TabIndex = 1;
 			// 
 			// sectionChannelAssignmentGeneral
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.sectionChannelAssignmentGeneral, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionChannelAssignmentGeneral, true);
 			this.sectionChannelAssignmentGeneral.AutoSize = true;
 			this.sectionChannelAssignmentGeneral.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.VERTICAL;
 			this.sectionChannelAssignmentGeneral.Controls.Add(this.comboboxChannelAssignmentCondensedStatus);
@@ -303,7 +303,7 @@ namespace RalveZo.Gui.Offline
 			// 
 			// comboboxChannelAssignmentCondensedStatus
 			// 
-			((PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltipBase)(this.codiaTooltip)).SetAdvancedTooltipProxyDetected(( System.ComponentModel.Component )this.comboboxChannelAssignmentCondensedStatus, true);
+			this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelAssignmentCondensedStatus, true);
 			this.comboboxChannelAssignmentCondensedStatus.AutoSize = true;
 			this.comboboxChannelAssignmentCondensedStatus.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
 			this.comboboxChannelAssignmentCondensedStatus.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("DiagnosisMode");
@@ -313,10 +313,10 @@ namespace RalveZo.Gui.Offline
 			this.comboboxChannelAssignmentCondensedStatus.LabelSettings.Width = 180;
 			this.comboboxChannelAssignmentCondensedStatus.Location = new System.Drawing.Point(16, 10);
 			
-			this.guiManager.SetManagedByGuiFramework(( PrireLin.Frameworks.GUIBase.IManageableControl )this.comboboxChannelAssignmentCondensedStatus, true);
+			this.guiManager.SetManagedByGuiFramework(this.comboboxChannelAssignmentCondensedStatus, true);
 			this.comboboxChannelAssignmentCondensedStatus.Name = "comboboxChannelAssignmentCondensedStatus";
 			this.comboboxChannelAssignmentCondensedStatus.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
-			this.comboboxChannelAssignmentCondensedStatus.RootPathProvider = ( PrireLin.Frameworks.GUIBase.IDataPathProvider )this.panelChannelAssignment;
+			this.comboboxChannelAssignmentCondensedStatus.RootPathProvider = this.panelChannelAssignment;
 			this.comboboxChannelAssignmentCondensedStatus.Size = new System.Drawing.Size(552, 29);
 			this.comboboxChannelAssignmentCondensedStatus.TabIndex = 1;
 			// 

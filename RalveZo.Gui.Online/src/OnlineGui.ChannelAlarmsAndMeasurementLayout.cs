@@ -19,7 +19,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelAlarmLo.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
             this.textboxChannelAlarmLo.UnitSettings.Visible = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.textboxChannelAlarmHi, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.textboxChannelAlarmHi, true);
             this.textboxChannelAlarmHi.AutoSize = true;
             this.textboxChannelAlarmHi.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("HI_LIM");
             this.textboxChannelAlarmHi.DataPathValid = true;
@@ -36,7 +36,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelAlarmHi.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
             this.textboxChannelAlarmHi.UnitSettings.Visible = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.textboxChannelAlarmHiHi, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.textboxChannelAlarmHiHi, true);
             this.textboxChannelAlarmHiHi.AutoSize = true;
             this.textboxChannelAlarmHiHi.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("HI_HI_LIM");
             this.textboxChannelAlarmHiHi.DataPathValid = true;
@@ -53,7 +53,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelAlarmHiHi.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
             this.textboxChannelAlarmHiHi.UnitSettings.Visible = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.textboxChannelFailsafeValue, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.textboxChannelFailsafeValue, true);
             this.textboxChannelFailsafeValue.AutoSize = true;
             this.textboxChannelFailsafeValue.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("FSAFE_VALUE");
             this.textboxChannelFailsafeValue.DataPathValid = true;
@@ -70,7 +70,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelFailsafeValue.TreatReadonlyAsDisabled = true;
             this.textboxChannelFailsafeValue.UnitSettings.Visible = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.comboboxChannelFailsafeType, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelFailsafeType, true);
             this.comboboxChannelFailsafeType.AutoSize = true;
             this.comboboxChannelFailsafeType.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
             this.comboboxChannelFailsafeType.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("FSAFE_TYPE");
@@ -85,7 +85,7 @@ namespace RalveZo.Gui.Online
             this.comboboxChannelFailsafeType.Size = new System.Drawing.Size(552, 29);
             this.comboboxChannelFailsafeType.TabIndex = 1;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.textboxChannelExtRjValue, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.textboxChannelExtRjValue, true);
             this.textboxChannelExtRjValue.AutoSize = true;
             this.textboxChannelExtRjValue.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("EXTERNAL_RJ_VALUE");
             this.textboxChannelExtRjValue.DataPathValid = true;
@@ -102,7 +102,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelExtRjValue.TreatReadonlyAsDisabled = true;
             this.textboxChannelExtRjValue.UnitSettings.Visible = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.comboboxChannelRjType, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelRjType, true);
             this.comboboxChannelRjType.AutoSize = true;
             this.comboboxChannelRjType.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
             this.comboboxChannelRjType.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("RJ_TYPE");
@@ -118,7 +118,7 @@ namespace RalveZo.Gui.Online
             this.comboboxChannelRjType.TabIndex = 1;
             this.comboboxChannelRjType.TreatReadonlyAsDisabled = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.comboboxChannelWireCheck1, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelWireCheck1, true);
             this.comboboxChannelWireCheck1.AutoSize = true;
             this.comboboxChannelWireCheck1.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
             this.comboboxChannelWireCheck1.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("SENSOR_WIRE_CHECK_1");
@@ -133,7 +133,7 @@ namespace RalveZo.Gui.Online
             this.comboboxChannelWireCheck1.Size = new System.Drawing.Size(552, 37);
             this.comboboxChannelWireCheck1.TabIndex = 3;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.textboxChannelCompWire1, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.textboxChannelCompWire1, true);
             this.textboxChannelCompWire1.AutoSize = true;
             this.textboxChannelCompWire1.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("COMP_WIRE1");
             this.textboxChannelCompWire1.DataPathValid = true;
@@ -150,7 +150,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelCompWire1.TreatReadonlyAsDisabled = true;
             this.textboxChannelCompWire1.UnitSettings.Visible = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.comboboxChannelSensorConn, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelSensorConn, true);
             this.comboboxChannelSensorConn.AutoSize = true;
             this.comboboxChannelSensorConn.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
             this.comboboxChannelSensorConn.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("SENSOR_CONNECTION");
@@ -166,7 +166,7 @@ namespace RalveZo.Gui.Online
             this.comboboxChannelSensorConn.TabIndex = 1;
             this.comboboxChannelSensorConn.TreatReadonlyAsDisabled = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.textboxChannelBias1, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.textboxChannelBias1, true);
             this.textboxChannelBias1.AutoSize = true;
             this.textboxChannelBias1.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("BIAS_1");
             this.textboxChannelBias1.DataPathValid = true;
@@ -182,7 +182,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelBias1.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
             this.textboxChannelBias1.UnitSettings.Visible = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.comboboxChannelPriValueUnit, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelPriValueUnit, true);
             this.comboboxChannelPriValueUnit.AutoSize = true;
             this.comboboxChannelPriValueUnit.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
             this.comboboxChannelPriValueUnit.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("PRIMARY_VALUE_UNIT");
@@ -197,7 +197,7 @@ namespace RalveZo.Gui.Online
             this.comboboxChannelPriValueUnit.Size = new System.Drawing.Size(552, 29);
             this.comboboxChannelPriValueUnit.TabIndex = 5;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.comboboxChannelLinType, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelLinType, true);
             this.comboboxChannelLinType.AutoSize = true;
             this.comboboxChannelLinType.ComboboxOptions.Size = new System.Drawing.Size(340, 21);
             this.comboboxChannelLinType.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("LIN_TYPE");
@@ -212,7 +212,7 @@ namespace RalveZo.Gui.Online
             this.comboboxChannelLinType.Size = new System.Drawing.Size(552, 29);
             this.comboboxChannelLinType.TabIndex = 4;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.labelChannelUpperSensorLimit, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.labelChannelUpperSensorLimit, true);
             this.labelChannelUpperSensorLimit.AutoSize = true;
             this.labelChannelUpperSensorLimit.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("UPPER_SENSOR_LIMIT");
             this.labelChannelUpperSensorLimit.DataPathValid = true;
@@ -229,7 +229,7 @@ namespace RalveZo.Gui.Online
             this.labelChannelUpperSensorLimit.TabIndex = 3;
             this.labelChannelUpperSensorLimit.UnitSettings.Visible = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.labelChannelLowerSensorLimit, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.labelChannelLowerSensorLimit, true);
             this.labelChannelLowerSensorLimit.AutoSize = true;
             this.labelChannelLowerSensorLimit.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("LOWER_SENSOR_LIMIT");
             this.labelChannelLowerSensorLimit.DataPathValid = true;
@@ -246,7 +246,7 @@ namespace RalveZo.Gui.Online
             this.labelChannelLowerSensorLimit.TabIndex = 2;
             this.labelChannelLowerSensorLimit.UnitSettings.Visible = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.labelChannelPrimaryValue, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.labelChannelPrimaryValue, true);
             this.labelChannelPrimaryValue.AutoSize = true;
             this.labelChannelPrimaryValue.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("PRIMARY_VALUE.Value");
             this.labelChannelPrimaryValue.DataPathValid = true;
@@ -263,7 +263,7 @@ namespace RalveZo.Gui.Online
             this.labelChannelPrimaryValue.TabIndex = 1;
             this.labelChannelPrimaryValue.UnitSettings.Visible = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.sectionDeviceConfiguration, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionDeviceConfiguration, true);
             this.sectionDeviceConfiguration.AutoSize = true;
             this.sectionDeviceConfiguration.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
             this.sectionDeviceConfiguration.Controls.Add(this.universalLabel1);
@@ -277,7 +277,7 @@ namespace RalveZo.Gui.Online
             this.sectionDeviceConfiguration.Size = new System.Drawing.Size(584, 108);
             this.sectionDeviceConfiguration.TabIndex = 2;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.universalLabel1, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.universalLabel1, true);
             this.universalLabel1.AutoSize = true;
             this.universalLabel1.DataPath = new PrireLin.Frameworks.GUIBase.DataPath("PhysicalBlock.BODY_TEMP.Value");
             this.universalLabel1.DataPathValid = true;
@@ -294,7 +294,7 @@ namespace RalveZo.Gui.Online
             this.universalLabel1.TabIndex = 3;
             this.universalLabel1.UnitSettings.Visible = true;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.sectionDeviceIdentInformation, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionDeviceIdentInformation, true);
             this.sectionDeviceIdentInformation.AutoSize = true;
             this.sectionDeviceIdentInformation.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
             this.sectionDeviceIdentInformation.Controls.Add(this.textboxDeviceInstalldate);
@@ -310,7 +310,7 @@ namespace RalveZo.Gui.Online
             this.sectionDeviceIdentInformation.Size = new System.Drawing.Size(584, 166);
             this.sectionDeviceIdentInformation.TabIndex = 1;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.sectionDeviceGeneral, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionDeviceGeneral, true);
             this.sectionDeviceGeneral.AutoSize = true;
             this.sectionDeviceGeneral.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
             this.sectionDeviceGeneral.Controls.Add(this.labelDeviceStRev);
@@ -328,7 +328,7 @@ namespace RalveZo.Gui.Online
             this.sectionDeviceGeneral.Size = new System.Drawing.Size(584, 198);
             this.sectionDeviceGeneral.TabIndex = 0;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.sectionDeviceDiagSettings, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionDeviceDiagSettings, true);
             this.sectionDeviceDiagSettings.AutoSize = true;
             this.sectionDeviceDiagSettings.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
             this.sectionDeviceDiagSettings.Controls.Add(this.diagEventSwitchConfiguratorDeviceBodyTempHigh);
@@ -344,7 +344,7 @@ namespace RalveZo.Gui.Online
             this.sectionDeviceDiagSettings.Size = new System.Drawing.Size(584, 359);
             this.sectionDeviceDiagSettings.TabIndex = 0;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.diagEventSwitchConfiguratorDeviceBodyTempHigh, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.diagEventSwitchConfiguratorDeviceBodyTempHigh, true);
             this.diagEventSwitchConfiguratorDeviceBodyTempHigh.AutoSize = true;
             this.diagEventSwitchConfiguratorDeviceBodyTempHigh.ConfigDataPath = "PhysicalBlock.DIAG_EVENT_SWITCH.DIA_EXT_BODY_TEMP_HI";
             this.diagEventSwitchConfiguratorDeviceBodyTempHigh.CurrentDiagDataPath = "PhysicalBlock.NE107_STATUS_ARRAY.Device.BodyTempToHigh";
@@ -358,7 +358,7 @@ namespace RalveZo.Gui.Online
             this.diagEventSwitchConfiguratorDeviceBodyTempHigh.Size = new System.Drawing.Size(552, 74);
             this.diagEventSwitchConfiguratorDeviceBodyTempHigh.TabIndex = 5;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.diagEventSwitchConfiguratorDeviceBodyTempLow, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.diagEventSwitchConfiguratorDeviceBodyTempLow, true);
             this.diagEventSwitchConfiguratorDeviceBodyTempLow.AutoSize = true;
             this.diagEventSwitchConfiguratorDeviceBodyTempLow.ConfigDataPath = "PhysicalBlock.DIAG_EVENT_SWITCH.DIA_EXT_BODY_TEMP_LO";
             this.diagEventSwitchConfiguratorDeviceBodyTempLow.CurrentDiagDataPath = "PhysicalBlock.NE107_STATUS_ARRAY.Device.BodyTempToLow";
@@ -372,7 +372,7 @@ namespace RalveZo.Gui.Online
             this.diagEventSwitchConfiguratorDeviceBodyTempLow.Size = new System.Drawing.Size(552, 74);
             this.diagEventSwitchConfiguratorDeviceBodyTempLow.TabIndex = 4;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.diagEventSwitchConfiguratorDeviceMemError, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.diagEventSwitchConfiguratorDeviceMemError, true);
             this.diagEventSwitchConfiguratorDeviceMemError.AutoSize = true;
             this.diagEventSwitchConfiguratorDeviceMemError.ConfigDataPath = "PhysicalBlock.DIAG_EVENT_SWITCH.DIA_EXT_MEM_ERR";
             this.diagEventSwitchConfiguratorDeviceMemError.CurrentDiagDataPath = "PhysicalBlock.NE107_STATUS_ARRAY.Device.MemoryError";
@@ -386,7 +386,7 @@ namespace RalveZo.Gui.Online
             this.diagEventSwitchConfiguratorDeviceMemError.Size = new System.Drawing.Size(552, 74);
             this.diagEventSwitchConfiguratorDeviceMemError.TabIndex = 3;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.diagEventSwitchConfiguratorDeviceHwError, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.diagEventSwitchConfiguratorDeviceHwError, true);
             this.diagEventSwitchConfiguratorDeviceHwError.AutoSize = true;
             this.diagEventSwitchConfiguratorDeviceHwError.ConfigDataPath = "PhysicalBlock.DIAG_EVENT_SWITCH.DIA_EXT_HW_ERROR";
             this.diagEventSwitchConfiguratorDeviceHwError.CurrentDiagDataPath = "PhysicalBlock.NE107_STATUS_ARRAY.Device.DeviceError";
@@ -400,7 +400,7 @@ namespace RalveZo.Gui.Online
             this.diagEventSwitchConfiguratorDeviceHwError.Size = new System.Drawing.Size(552, 74);
             this.diagEventSwitchConfiguratorDeviceHwError.TabIndex = 2;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.sectionChannelBatch, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionChannelBatch, true);
             this.sectionChannelBatch.AutoSize = true;
             this.sectionChannelBatch.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
             this.sectionChannelBatch.Controls.Add(this.textboxChannelBatchPhase);
@@ -415,7 +415,7 @@ namespace RalveZo.Gui.Online
             this.sectionChannelBatch.Size = new System.Drawing.Size(584, 138);
             this.sectionChannelBatch.TabIndex = 1;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.sectionChannelInformation, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionChannelInformation, true);
             this.sectionChannelInformation.AutoSize = true;
             this.sectionChannelInformation.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
             this.sectionChannelInformation.Controls.Add(this.labelChannelGeneralStRev);
@@ -430,7 +430,7 @@ namespace RalveZo.Gui.Online
             this.sectionChannelInformation.Size = new System.Drawing.Size(584, 134);
             this.sectionChannelInformation.TabIndex = 0;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.sectionChannelOut, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.sectionChannelOut, true);
             this.sectionChannelOut.AutoSize = true;
             this.sectionChannelOut.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
             this.sectionChannelOut.Controls.Add(this.textboxChannelOutUnitText);
@@ -447,7 +447,7 @@ namespace RalveZo.Gui.Online
             this.sectionChannelOut.Size = new System.Drawing.Size(584, 282);
             this.sectionChannelOut.TabIndex = 2;
 
-            this.codiaTooltip.SetAdvancedTooltipProxyDetected((System.ComponentModel.Component)this.containerChannelOut, true);
+            this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.containerChannelOut, true);
             this.containerChannelOut.AutoSize = true;
             this.containerChannelOut.Controls.Add(this.pictureboxChannelSimulationEnabled);
             this.containerChannelOut.Controls.Add(this.comboboxChannelOutLimits);
