@@ -16,7 +16,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelAlarmLo.Size = new System.Drawing.Size(552, 28);
             this.textboxChannelAlarmLo.StatusDataPath = new PrireLin.Frameworks.GUIBase.DataPath("LO_ALM.Alarm_State");
             this.textboxChannelAlarmLo.TabIndex = 3;
-            this.textboxChannelAlarmLo.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+            this.textboxChannelAlarmLo.TextboxOptions.Size = new System.Drawing.Size(282, 20);
             this.textboxChannelAlarmLo.UnitSettings.Visible = true;
 
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.textboxChannelAlarmHi, true);
@@ -33,7 +33,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelAlarmHi.Size = new System.Drawing.Size(552, 28);
             this.textboxChannelAlarmHi.StatusDataPath = new PrireLin.Frameworks.GUIBase.DataPath("HI_ALM.Alarm_State");
             this.textboxChannelAlarmHi.TabIndex = 2;
-            this.textboxChannelAlarmHi.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+            this.textboxChannelAlarmHi.TextboxOptions.Size = new System.Drawing.Size(282, 20);
             this.textboxChannelAlarmHi.UnitSettings.Visible = true;
 
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.textboxChannelAlarmHiHi, true);
@@ -42,7 +42,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelAlarmHiHi.DataPathValid = true;
             this.textboxChannelAlarmHiHi.Dock = System.Windows.Forms.DockStyle.Top;
             this.textboxChannelAlarmHiHi.LabelSettings.Width = 180;
-            this.textboxChannelAlarmHiHi.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+            this.textboxChannelAlarmHiHi.Location = new System.Drawing.Point(16, 10);
             this.guiManager.SetManagedByGuiFramework(this.textboxChannelAlarmHiHi, true);
             this.textboxChannelAlarmHiHi.Name = "textboxChannelAlarmHiHi";
             this.textboxChannelAlarmHiHi.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
@@ -50,7 +50,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelAlarmHiHi.Size = new System.Drawing.Size(552, 28);
             this.textboxChannelAlarmHiHi.StatusDataPath = new PrireLin.Frameworks.GUIBase.DataPath("HI_HI_ALM.Alarm_State");
             this.textboxChannelAlarmHiHi.TabIndex = 1;
-            this.textboxChannelAlarmHiHi.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+            this.textboxChannelAlarmHiHi.TextboxOptions.Size = new System.Drawing.Size(282, 20);
             this.textboxChannelAlarmHiHi.UnitSettings.Visible = true;
 
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.textboxChannelFailsafeValue, true);
@@ -66,7 +66,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelFailsafeValue.RootPathProvider = this.dataPathProviderAIFB;
             this.textboxChannelFailsafeValue.Size = new System.Drawing.Size(552, 28);
             this.textboxChannelFailsafeValue.TabIndex = 2;
-            this.textboxChannelFailsafeValue.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+            this.textboxChannelFailsafeValue.TextboxOptions.Size = new System.Drawing.Size(282, 20);
             this.textboxChannelFailsafeValue.TreatReadonlyAsDisabled = true;
             this.textboxChannelFailsafeValue.UnitSettings.Visible = true;
 
@@ -77,7 +77,7 @@ namespace RalveZo.Gui.Online
             this.comboboxChannelFailsafeType.DataPathValid = true;
             this.comboboxChannelFailsafeType.Dock = System.Windows.Forms.DockStyle.Top;
             this.comboboxChannelFailsafeType.LabelSettings.Width = 180;
-            this.comboboxChannelFailsafeType.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+            this.comboboxChannelFailsafeType.Location = new System.Drawing.Point(16, 10);
             this.guiManager.SetManagedByGuiFramework(this.comboboxChannelFailsafeType, true);
             this.comboboxChannelFailsafeType.Name = "comboboxChannelFailsafeType";
             this.comboboxChannelFailsafeType.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
@@ -98,7 +98,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelExtRjValue.RootPathProvider = this.dataPathProviderTB;
             this.textboxChannelExtRjValue.Size = new System.Drawing.Size(552, 28);
             this.textboxChannelExtRjValue.TabIndex = 2;
-            this.textboxChannelExtRjValue.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+            this.textboxChannelExtRjValue.TextboxOptions.Size = new System.Drawing.Size(282, 20);
             this.textboxChannelExtRjValue.TreatReadonlyAsDisabled = true;
             this.textboxChannelExtRjValue.UnitSettings.Visible = true;
 
@@ -109,7 +109,7 @@ namespace RalveZo.Gui.Online
             this.comboboxChannelRjType.DataPathValid = true;
             this.comboboxChannelRjType.Dock = System.Windows.Forms.DockStyle.Top;
             this.comboboxChannelRjType.LabelSettings.Width = 180;
-            this.comboboxChannelRjType.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+            this.comboboxChannelRjType.Location = new System.Drawing.Point(16, 10);
             this.guiManager.SetManagedByGuiFramework(this.comboboxChannelRjType, true);
             this.comboboxChannelRjType.Name = "comboboxChannelRjType";
             this.comboboxChannelRjType.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
@@ -146,7 +146,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelCompWire1.RootPathProvider = this.dataPathProviderTB;
             this.textboxChannelCompWire1.Size = new System.Drawing.Size(552, 28);
             this.textboxChannelCompWire1.TabIndex = 2;
-            this.textboxChannelCompWire1.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+            this.textboxChannelCompWire1.TextboxOptions.Size = new System.Drawing.Size(282, 20);
             this.textboxChannelCompWire1.TreatReadonlyAsDisabled = true;
             this.textboxChannelCompWire1.UnitSettings.Visible = true;
 
@@ -157,7 +157,7 @@ namespace RalveZo.Gui.Online
             this.comboboxChannelSensorConn.DataPathValid = true;
             this.comboboxChannelSensorConn.Dock = System.Windows.Forms.DockStyle.Top;
             this.comboboxChannelSensorConn.LabelSettings.Width = 180;
-            this.comboboxChannelSensorConn.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+            this.comboboxChannelSensorConn.Location = new System.Drawing.Point(16, 10);
             this.guiManager.SetManagedByGuiFramework(this.comboboxChannelSensorConn, true);
             this.comboboxChannelSensorConn.Name = "comboboxChannelSensorConn";
             this.comboboxChannelSensorConn.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
@@ -179,7 +179,7 @@ namespace RalveZo.Gui.Online
             this.textboxChannelBias1.RootPathProvider = this.dataPathProviderTB;
             this.textboxChannelBias1.Size = new System.Drawing.Size(552, 36);
             this.textboxChannelBias1.TabIndex = 6;
-            this.textboxChannelBias1.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+            this.textboxChannelBias1.TextboxOptions.Size = new System.Drawing.Size(282, 20);
             this.textboxChannelBias1.UnitSettings.Visible = true;
 
             this.codiaTooltip.SetAdvancedTooltipProxyDetected(this.comboboxChannelPriValueUnit, true);
@@ -254,12 +254,12 @@ namespace RalveZo.Gui.Online
             this.labelChannelPrimaryValue.Dock = System.Windows.Forms.DockStyle.Top;
             this.labelChannelPrimaryValue.LabelOptions.Size = new System.Drawing.Size(282, 13);
             this.labelChannelPrimaryValue.LabelSettings.Width = 180;
-            this.labelChannelPrimaryValue.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+            this.labelChannelPrimaryValue.Location = new System.Drawing.Point(16, 10);
             this.guiManager.SetManagedByGuiFramework(this.labelChannelPrimaryValue, true);
             this.labelChannelPrimaryValue.Name = "labelChannelPrimaryValue";
             this.labelChannelPrimaryValue.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 4);
             this.labelChannelPrimaryValue.RootPathProvider = this.dataPathProviderTB;
-            this.labelChannelPrimaryValue.Size = new System.Drawing.Size(552, SubscriptionIdChannelDiagOffset);
+            this.labelChannelPrimaryValue.Size = new System.Drawing.Size(552, 20);
             this.labelChannelPrimaryValue.TabIndex = 1;
             this.labelChannelPrimaryValue.UnitSettings.Visible = true;
 

@@ -23,7 +23,7 @@ namespace RalveZo.Gui.Online {
 			containerChannelOut.LabelSettings.FixedText = "Out";
 			containerChannelOut.LabelSettings.Width = 180;
 			containerChannelOut.LineAlignment = VerticalAlignment.Top;
-			containerChannelOut.Location = new Point(16, SubscriptionIdChannelTagOffset);
+			containerChannelOut.Location = new Point(16, 10);
 			containerChannelOut.Name = "containerChannelOut";
 			containerChannelOut.ObserveSubControlsDataState = true;
 			containerChannelOut.ResourceManagerProvider = resourceManagerProvider;
@@ -331,7 +331,7 @@ namespace RalveZo.Gui.Online {
 				"^[x].PhysicalBlock.NE107_STATUS_ARRAY.Channels[x].DIA_EXT_C1_DISABLED";
 			diagEventSwitchConfiguratorChannelDisabled.DataPathValid = true;
 			diagEventSwitchConfiguratorChannelDisabled.Dock = DockStyle.Top;
-			diagEventSwitchConfiguratorChannelDisabled.Location = new Point(16, SubscriptionIdChannelTagOffset);
+			diagEventSwitchConfiguratorChannelDisabled.Location = new Point(16, 10);
 			guiManager.SetManagedByGuiFramework(diagEventSwitchConfiguratorChannelDisabled, true);
 			diagEventSwitchConfiguratorChannelDisabled.Name = "diagEventSwitchConfiguratorChannelDisabled";
 			diagEventSwitchConfiguratorChannelDisabled.Padding = new Padding(0, 0, 0, 8);
@@ -442,7 +442,7 @@ namespace RalveZo.Gui.Online {
 			textboxCommProfileRev.RootPathProvider = panelServiceInterface;
 			textboxCommProfileRev.Size = new Size(584, 28);
 			textboxCommProfileRev.TabIndex = 13;
-			textboxCommProfileRev.TextboxOptions.Size = new Size(402, SubscriptionIdChannelDiagOffset);
+			textboxCommProfileRev.TextboxOptions.Size = new Size(402, 20);
 			codiaTooltip.SetAdvancedTooltipProxyDetected(textboxImStaticRevision, true);
 			textboxImStaticRevision.AutoSize = true;
 			textboxImStaticRevision.DataPath = new DataPath("PhysicalBlock.IM_STATIC_REVISION");
@@ -455,7 +455,7 @@ namespace RalveZo.Gui.Online {
 			textboxImStaticRevision.RootPathProvider = panelServiceInterface;
 			textboxImStaticRevision.Size = new Size(584, 28);
 			textboxImStaticRevision.TabIndex = 12;
-			textboxImStaticRevision.TextboxOptions.Size = new Size(402, SubscriptionIdChannelDiagOffset);
+			textboxImStaticRevision.TextboxOptions.Size = new Size(402, 20);
 			codiaTooltip.SetAdvancedTooltipProxyDetected(textboxSiBurnoutDetection, true);
 			textboxSiBurnoutDetection.AutoSize = true;
 			textboxSiBurnoutDetection.DataPath = new DataPath("PhysicalBlock.SI_BURNOUT_DETECTION");

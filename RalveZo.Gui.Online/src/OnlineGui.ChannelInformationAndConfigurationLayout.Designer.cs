@@ -107,7 +107,7 @@ namespace RalveZo.Gui.Online
       this.comboboxDeviceDiagnosticMode.DataPathValid = true;
       this.comboboxDeviceDiagnosticMode.Dock = System.Windows.Forms.DockStyle.Top;
       this.comboboxDeviceDiagnosticMode.LabelSettings.Width = 180;
-      this.comboboxDeviceDiagnosticMode.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+      this.comboboxDeviceDiagnosticMode.Location = new System.Drawing.Point(16, 10);
       this.guiManager.SetManagedByGuiFramework(this.comboboxDeviceDiagnosticMode, true);
       this.comboboxDeviceDiagnosticMode.Name = "comboboxDeviceDiagnosticMode";
       this.comboboxDeviceDiagnosticMode.Padding = new Boundary(0, 0, 0, 16);
@@ -130,7 +130,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelBatchPhase.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelBatchPhase.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelBatchPhase.TabIndex = 4;
-      this.textboxChannelBatchPhase.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelBatchPhase.TextboxOptions.Size = new System.Drawing.Size(340, 20);
       // 
       // textboxChannelBatchOperation
       // 
@@ -147,7 +147,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelBatchOperation.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelBatchOperation.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelBatchOperation.TabIndex = 3;
-      this.textboxChannelBatchOperation.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelBatchOperation.TextboxOptions.Size = new System.Drawing.Size(340, 20);
       // 
       // textboxChannelBatchRup
       // 
@@ -164,7 +164,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelBatchRup.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelBatchRup.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelBatchRup.TabIndex = 2;
-      this.textboxChannelBatchRup.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelBatchRup.TextboxOptions.Size = new System.Drawing.Size(340, 20);
       // 
       // textboxChannelBatchId
       // 
@@ -174,14 +174,14 @@ namespace RalveZo.Gui.Online
       this.textboxChannelBatchId.DataPathValid = true;
       this.textboxChannelBatchId.Dock = System.Windows.Forms.DockStyle.Top;
       this.textboxChannelBatchId.LabelSettings.Width = 180;
-      this.textboxChannelBatchId.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+      this.textboxChannelBatchId.Location = new System.Drawing.Point(16, 10);
       this.guiManager.SetManagedByGuiFramework(this.textboxChannelBatchId, true);
       this.textboxChannelBatchId.Name = "textboxChannelBatchId";
       this.textboxChannelBatchId.Padding = new Boundary(0, 0, 0, 8);
       this.textboxChannelBatchId.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelBatchId.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelBatchId.TabIndex = 1;
-      this.textboxChannelBatchId.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelBatchId.TextboxOptions.Size = new System.Drawing.Size(340, 20);
       // 
       // labelChannelGeneralStRev
       // 
@@ -216,7 +216,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelAlertKey.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelAlertKey.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelAlertKey.TabIndex = 3;
-      this.textboxChannelAlertKey.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelAlertKey.TextboxOptions.Size = new System.Drawing.Size(340, 20);
       // 
       // textboxChannelStrategy
       // 
@@ -233,7 +233,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelStrategy.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelStrategy.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelStrategy.TabIndex = 2;
-      this.textboxChannelStrategy.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelStrategy.TextboxOptions.Size = new System.Drawing.Size(340, 20);
       // 
       // textboxChannelTag
       // 
@@ -243,14 +243,14 @@ namespace RalveZo.Gui.Online
       this.textboxChannelTag.DataPathValid = true;
       this.textboxChannelTag.Dock = System.Windows.Forms.DockStyle.Top;
       this.textboxChannelTag.LabelSettings.Width = 180;
-      this.textboxChannelTag.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+      this.textboxChannelTag.Location = new System.Drawing.Point(16, 10);
       this.guiManager.SetManagedByGuiFramework(this.textboxChannelTag, true);
       this.textboxChannelTag.Name = "textboxChannelTag";
       this.textboxChannelTag.Padding = new Boundary(0, 0, 0, 8);
       this.textboxChannelTag.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelTag.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelTag.TabIndex = 1;
-      this.textboxChannelTag.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelTag.TextboxOptions.Size = new System.Drawing.Size(340, 20);
       // 
       // textboxChannelOutUnitText
       // 
@@ -267,7 +267,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelOutUnitText.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelOutUnitText.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelOutUnitText.TabIndex = 6;
-      this.textboxChannelOutUnitText.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelOutUnitText.TextboxOptions.Size = new System.Drawing.Size(340, 20);
       this.textboxChannelOutUnitText.TreatReadonlyAsDisabled = true;
       // 
       // comboboxChannelOutUnit
@@ -302,7 +302,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelOutDecPlaces.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelOutDecPlaces.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelOutDecPlaces.TabIndex = 4;
-      this.textboxChannelOutDecPlaces.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelOutDecPlaces.TextboxOptions.Size = new System.Drawing.Size(340, 20);
       // 
       // textboxChannelOutScale100
       // 
@@ -319,7 +319,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelOutScale100.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelOutScale100.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelOutScale100.TabIndex = 3;
-      this.textboxChannelOutScale100.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelOutScale100.TextboxOptions.Size = new System.Drawing.Size(282, 20);
       this.textboxChannelOutScale100.UnitSettings.Visible = true;
       // 
       // textboxChannelOutScale0
@@ -337,7 +337,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelOutScale0.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelOutScale0.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelOutScale0.TabIndex = 2;
-      this.textboxChannelOutScale0.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelOutScale0.TextboxOptions.Size = new System.Drawing.Size(282, 20);
       this.textboxChannelOutScale0.UnitSettings.Visible = true;
       // 
       // labelChannelStatus
@@ -374,7 +374,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelOutValue.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelOutValue.Size = new System.Drawing.Size(340, 24);
       this.textboxChannelOutValue.TabIndex = 2;
-      this.textboxChannelOutValue.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelOutValue.TextboxOptions.Size = new System.Drawing.Size(282, 20);
       this.textboxChannelOutValue.UnitSettings.Visible = true;
       // 
       // textboxChannelPvFTime
@@ -392,7 +392,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelPvFTime.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelPvFTime.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelPvFTime.TabIndex = 3;
-      this.textboxChannelPvFTime.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelPvFTime.TextboxOptions.Size = new System.Drawing.Size(282, 20);
       this.textboxChannelPvFTime.UnitSettings.Visible = true;
       // 
       // textboxChannelPvScale100
@@ -410,7 +410,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelPvScale100.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelPvScale100.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelPvScale100.TabIndex = 2;
-      this.textboxChannelPvScale100.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelPvScale100.TextboxOptions.Size = new System.Drawing.Size(282, 20);
       this.textboxChannelPvScale100.UnitSettings.Visible = true;
       // 
       // textboxChannelPvScale0
@@ -421,14 +421,14 @@ namespace RalveZo.Gui.Online
       this.textboxChannelPvScale0.DataPathValid = true;
       this.textboxChannelPvScale0.Dock = System.Windows.Forms.DockStyle.Top;
       this.textboxChannelPvScale0.LabelSettings.Width = 180;
-      this.textboxChannelPvScale0.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+      this.textboxChannelPvScale0.Location = new System.Drawing.Point(16, 10);
       this.guiManager.SetManagedByGuiFramework(this.textboxChannelPvScale0, true);
       this.textboxChannelPvScale0.Name = "textboxChannelPvScale0";
       this.textboxChannelPvScale0.Padding = new Boundary(0, 0, 0, 8);
       this.textboxChannelPvScale0.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelPvScale0.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelPvScale0.TabIndex = 1;
-      this.textboxChannelPvScale0.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelPvScale0.TextboxOptions.Size = new System.Drawing.Size(282, 20);
       this.textboxChannelPvScale0.UnitSettings.Visible = true;
       // 
       // labelChannelCurrentMode
@@ -458,7 +458,7 @@ namespace RalveZo.Gui.Online
       this.comboboxChannelTargetMode.DataPathValid = true;
       this.comboboxChannelTargetMode.Dock = System.Windows.Forms.DockStyle.Top;
       this.comboboxChannelTargetMode.LabelSettings.Width = 180;
-      this.comboboxChannelTargetMode.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+      this.comboboxChannelTargetMode.Location = new System.Drawing.Point(16, 10);
       this.guiManager.SetManagedByGuiFramework(this.comboboxChannelTargetMode, true);
       this.comboboxChannelTargetMode.Name = "comboboxChannelTargetMode";
       this.comboboxChannelTargetMode.Padding = new Boundary(0, 0, 0, 8);
@@ -481,7 +481,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelAlarmHysteresis.RootPathProvider = this.dataPathProviderAIFB;
       this.textboxChannelAlarmHysteresis.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelAlarmHysteresis.TabIndex = 5;
-      this.textboxChannelAlarmHysteresis.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelAlarmHysteresis.TextboxOptions.Size = new System.Drawing.Size(282, 20);
       this.textboxChannelAlarmHysteresis.UnitSettings.Visible = true;
       // 
       // textboxChannelAlarmLoLo
@@ -500,7 +500,7 @@ namespace RalveZo.Gui.Online
       this.textboxChannelAlarmLoLo.Size = new System.Drawing.Size(552, 28);
       this.textboxChannelAlarmLoLo.StatusDataPath = new PrireLin.Frameworks.GUIBase.DataPath("LO_LO_ALM.Alarm_State");
       this.textboxChannelAlarmLoLo.TabIndex = 4;
-      this.textboxChannelAlarmLoLo.TextboxOptions.Size = new System.Drawing.Size(282, SubscriptionIdChannelDiagOffset);
+      this.textboxChannelAlarmLoLo.TextboxOptions.Size = new System.Drawing.Size(282, 20);
       this.textboxChannelAlarmLoLo.UnitSettings.Visible = true;
       // 
       // textboxChannelAlarmLo

@@ -511,7 +511,7 @@ namespace RalveZo.Gui.Online
 			this.taskitemSiServiceInterface.Location = new System.Drawing.Point(13, 237);
 			this.taskitemSiServiceInterface.Name = "taskitemSiServiceInterface";
 			this.taskitemSiServiceInterface.Size = new System.Drawing.Size(133, 16);
-			this.taskitemSiServiceInterface.TabIndex = SubscriptionIdChannelTagOffset;
+			this.taskitemSiServiceInterface.TabIndex = 10;
 			this.taskitemSiServiceInterface.Text = "SI Parameters";
 			this.taskitemSiServiceInterface.Visible = false;
 			// 
@@ -533,14 +533,14 @@ namespace RalveZo.Gui.Online
 			this.textboxDeviceTag.DataPathValid = true;
 			this.textboxDeviceTag.Dock = System.Windows.Forms.DockStyle.Top;
 			this.textboxDeviceTag.LabelSettings.Width = 180;
-			this.textboxDeviceTag.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+			this.textboxDeviceTag.Location = new System.Drawing.Point(16, 10);
 			this.guiManager.SetManagedByGuiFramework(this.textboxDeviceTag, true);
 			this.textboxDeviceTag.Name = "textboxDeviceTag";
 			this.textboxDeviceTag.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
 			this.textboxDeviceTag.RootPathProvider = this.dataPathProviderDevice;
 			this.textboxDeviceTag.Size = new System.Drawing.Size(552, 28);
 			this.textboxDeviceTag.TabIndex = 1;
-			this.textboxDeviceTag.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+			this.textboxDeviceTag.TextboxOptions.Size = new System.Drawing.Size(340, 20);
 			// 
 			// comboboxDeviceBodyTemp
 			// 
@@ -568,7 +568,7 @@ namespace RalveZo.Gui.Online
 			this.comboboxDeviceAsicRejection.DataPathValid = true;
 			this.comboboxDeviceAsicRejection.Dock = System.Windows.Forms.DockStyle.Top;
 			this.comboboxDeviceAsicRejection.LabelSettings.Width = 180;
-			this.comboboxDeviceAsicRejection.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+			this.comboboxDeviceAsicRejection.Location = new System.Drawing.Point(16, 10);
 			this.guiManager.SetManagedByGuiFramework(this.comboboxDeviceAsicRejection, true);
 			this.comboboxDeviceAsicRejection.Name = "comboboxDeviceAsicRejection";
 			this.comboboxDeviceAsicRejection.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
@@ -591,7 +591,7 @@ namespace RalveZo.Gui.Online
 			this.textboxDeviceInstalldate.RootPathProvider = this.dataPathProviderDevice;
 			this.textboxDeviceInstalldate.Size = new System.Drawing.Size(552, 28);
 			this.textboxDeviceInstalldate.TabIndex = 5;
-			this.textboxDeviceInstalldate.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+			this.textboxDeviceInstalldate.TextboxOptions.Size = new System.Drawing.Size(340, 20);
 			// 
 			// textboxDeviceMessage
 			// 
@@ -608,7 +608,7 @@ namespace RalveZo.Gui.Online
 			this.textboxDeviceMessage.RootPathProvider = this.dataPathProviderDevice;
 			this.textboxDeviceMessage.Size = new System.Drawing.Size(552, 28);
 			this.textboxDeviceMessage.TabIndex = 4;
-			this.textboxDeviceMessage.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+			this.textboxDeviceMessage.TextboxOptions.Size = new System.Drawing.Size(340, 20);
 			// 
 			// textboxDeviceDescriptor
 			// 
@@ -625,7 +625,7 @@ namespace RalveZo.Gui.Online
 			this.textboxDeviceDescriptor.RootPathProvider = this.dataPathProviderDevice;
 			this.textboxDeviceDescriptor.Size = new System.Drawing.Size(552, 28);
 			this.textboxDeviceDescriptor.TabIndex = 3;
-			this.textboxDeviceDescriptor.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+			this.textboxDeviceDescriptor.TextboxOptions.Size = new System.Drawing.Size(340, 20);
 			// 
 			// textboxDeviceAlertKey
 			// 
@@ -642,7 +642,7 @@ namespace RalveZo.Gui.Online
 			this.textboxDeviceAlertKey.RootPathProvider = this.dataPathProviderDevice;
 			this.textboxDeviceAlertKey.Size = new System.Drawing.Size(552, 28);
 			this.textboxDeviceAlertKey.TabIndex = 2;
-			this.textboxDeviceAlertKey.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+			this.textboxDeviceAlertKey.TextboxOptions.Size = new System.Drawing.Size(340, 20);
 			// 
 			// textboxDeviceStrategy
 			// 
@@ -652,14 +652,14 @@ namespace RalveZo.Gui.Online
 			this.textboxDeviceStrategy.DataPathValid = true;
 			this.textboxDeviceStrategy.Dock = System.Windows.Forms.DockStyle.Top;
 			this.textboxDeviceStrategy.LabelSettings.Width = 180;
-			this.textboxDeviceStrategy.Location = new System.Drawing.Point(16, SubscriptionIdChannelTagOffset);
+			this.textboxDeviceStrategy.Location = new System.Drawing.Point(16, 10);
 			this.guiManager.SetManagedByGuiFramework(this.textboxDeviceStrategy, true);
 			this.textboxDeviceStrategy.Name = "textboxDeviceStrategy";
 			this.textboxDeviceStrategy.Padding = new PrireLin.Components.GUI.NativeControls.Boundary(0, 0, 0, 8);
 			this.textboxDeviceStrategy.RootPathProvider = this.dataPathProviderDevice;
 			this.textboxDeviceStrategy.Size = new System.Drawing.Size(552, 28);
 			this.textboxDeviceStrategy.TabIndex = 1;
-			this.textboxDeviceStrategy.TextboxOptions.Size = new System.Drawing.Size(340, SubscriptionIdChannelDiagOffset);
+			this.textboxDeviceStrategy.TextboxOptions.Size = new System.Drawing.Size(340, 20);
 			// 
 			// labelDeviceStRev
 			// 
