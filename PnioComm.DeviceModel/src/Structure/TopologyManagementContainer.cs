@@ -1678,7 +1678,7 @@ namespace PnioComm.DeviceModel.Structure
 			List< PF.FT.Net.IPAddress > scanIpList;
 			PfdcpClient pfdcpClient;
 			ReadOnlyCollection< NetworkInterface > networkInterfaces;
-			bool noNetworkDevice;
+			bool onLocalSubnet;
 			List< PfdcpResponseFrame > scanResult;
 			bool upToDate;
 			PF.FT.Net.IPAddress framesIP;
@@ -1770,19 +1770,19 @@ namespace PnioComm.DeviceModel.Structure
 							!dtm.Ip.Equals( IPAddress.IPv6Any ) )
 						{
 							// Check if device is reachable by a local network interface
-							noNetworkDevice = false;
+							onLocalSubnet = false;
 							foreach( NetworkInterface nic in networkInterfaces )
 							{
 								PF.FT.Net.IPAddress interfaceAddress = new PF.FT.Net.IPAddress( dtm.Ip );
 								if( interfaceAddress.IsLocatedInSameSubnet( nic.IPAddress, nic.SubnetMask ) )
 								{
-									noNetworkDevice = true;
+									onLocalSubnet = true;
 									break;
 								}
 							}
 
 							// Address is not located on any network interface
-							if( !noNetworkDevice )
+							if( !onLocalSubnet )
 								scanIpList.Add( new PF.FT.Net.IPAddress( dtm.Ip ) );
 						}
 					}
