@@ -83,9 +83,9 @@ namespace RalveZo.DeviceModel
                 PrintDiagLine(pv, offlineSession.PhysicalBlock.DIAG_EVENT_SWITCH.DIA_EXT_BODY_TEMP_HI);
             }
 
-            // The bound of 8 has to match the [DataObjectContainerArray(8)] sizes of
-            // AIFunctionBlock and TempTransducerBlock. A larger value would index past the arrays.
-            for (int i = 0; i < 8; i++)
+            // The bound has to match the [DataObjectContainerArray] sizes of AIFunctionBlock and
+            // TempTransducerBlock. A larger value would index past the arrays.
+            for (int i = 0; i < RalveZoConst.ChannelCount; i++)
             {
                 // ChannelNode
                 PrintTreenode channelNode = new PrintTreenode(resourceManager.GetString("RalveZo.DeviceModel.Strings", "OfflinePrint.ChannelNode.Caption", "a3e4be60-6de3-461d-9f9b-8de4b9d80d8a", "Channel {0}", ".", i + 1), false);

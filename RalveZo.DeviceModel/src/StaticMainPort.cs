@@ -510,7 +510,7 @@ namespace RalveZo.DeviceModel
         _channelTags = new Dictionary<StringDataObject, string>();
         // Fixed at eight blocks; a block whose tag node is absent in the file is neither recorded
         // nor subscribed.
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < RalveZoConst.AIFunctionBlockCount; i++)
         {
           System.Xml.XmlNode tagNode = doc.SelectSingleNode(
             String.Format(

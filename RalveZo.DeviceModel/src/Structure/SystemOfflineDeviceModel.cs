@@ -20,11 +20,11 @@ namespace RalveZo.DeviceModel.Structure
         public PhysicalBlockOffline PhysicalBlock;
 
         /// <summary>Array of AI function blocks.</summary>
-        [DataObjectContainerArray(8)]
+        [DataObjectContainerArray(RalveZoConst.AIFunctionBlockCount)]
         public AIFunctionBlockOffline[] AIFunctionBlock;
 
         /// <summary>Array of temperature transducer blocks.</summary>
-        [DataObjectContainerArray(8)]
+        [DataObjectContainerArray(RalveZoConst.TempTransducerBlockCount)]
         public TempTransducerBlockOffline[] TempTransducerBlock;
 
         /// <summary>Channel Assignment.</summary>

@@ -29,10 +29,10 @@ namespace RalveZo.DeviceModel.Structure
 
         public PhysicalBlockOffline PhysicalBlock;
 
-        [DataObjectContainerArray(8)]
+        [DataObjectContainerArray(RalveZoConst.AIFunctionBlockCount)]
         public AIFunctionBlockOfflineSession[] AIFunctionBlock;
 
-        [DataObjectContainerArray(8)]
+        [DataObjectContainerArray(RalveZoConst.TempTransducerBlockCount)]
         public TempTransducerBlockOffline[] TempTransducerBlock;
 
         public ChannelAssignment ChannelAssignment;

@@ -17,9 +17,9 @@ namespace RalveZo.DeviceModel.Structure
     {
         public FirmwareUpdateContainer FirmwareUpdate;
 		public PhysicalBlockOnlineDeviceModel PhysicalBlock;    
-		[DataObjectContainerArray(8)]
+		[DataObjectContainerArray(RalveZoConst.AIFunctionBlockCount)]
 		public AIFunctionBlockOnline[] AIFunctionBlock;    
-		[DataObjectContainerArray(8)]
+		[DataObjectContainerArray(RalveZoConst.TempTransducerBlockCount)]
 		public TempTransducerBlockOnline[] TempTransducerBlock;    
 
         /// <summary>

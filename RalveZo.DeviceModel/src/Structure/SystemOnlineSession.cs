@@ -44,7 +44,7 @@ namespace RalveZo.DeviceModel.Structure
         /// assigned by index in Decorate.
         /// </summary>
         [DataObjectContainerArray(
-                8)]
+                RalveZoConst.AIFunctionBlockCount)]
         public AIFunctionBlockOnlineSession[] AIFunctionBlock;
 
         #endregion
@@ -52,7 +52,7 @@ namespace RalveZo.DeviceModel.Structure
         #region TempTransducerBlock
 
         [DataObjectContainerArray(
-                8)]
+                RalveZoConst.TempTransducerBlockCount)]
         public TempTransducerBlockOnline[] TempTransducerBlock;
 
         #endregion
