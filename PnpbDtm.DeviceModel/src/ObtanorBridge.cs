@@ -399,7 +399,7 @@ namespace PnpbDtm.DeviceModel
             // cannot arise.
             _openConnections.Add(outerConnectionHandle, client);
             context.SetSequenceResult(new OpenConnectionResponse(0, CoDIAException.Success, outerConnectionHandle,
-              new ObtanorOpenResponseParameters(obtanorOpenRequestParameters, 240)));
+              new ObtanorOpenResponseParameters(obtanorOpenRequestParameters, PnpbConst.ObtanorMaxDataLength)));
             goto release;
           }
           // On failure the upstream connection is closed again if no other bridged connection uses
@@ -896,7 +896,7 @@ namespace PnpbDtm.DeviceModel
             // Record indices 8 and 7 are passed as they stand; reusing index 7 here is what makes
             // a plain write and this read share the same record.
             writerequest = new ProfinetWriteRequest(0, true, 0, obtanorBridgeHandle.FapSlot, 1, 8,
-            CreateReadConfigPayload(readRequest.Slot, readRequest.Index, obtanorBridgeHandle.Parameters.Address, 240));
+            CreateReadConfigPayload(readRequest.Slot, readRequest.Index, obtanorBridgeHandle.Parameters.Address, PnpbConst.ObtanorMaxDataLength));
             request = new TransactionRequestBase[] { writerequest };
             _parent.ExecuteTransactionsRequest(context.RequestIdentifier, _parentHandle, string.Empty, request);
             context.Yield();

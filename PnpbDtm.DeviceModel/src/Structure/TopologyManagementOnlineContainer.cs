@@ -414,7 +414,7 @@ namespace PnpbDtm.DeviceModel.Structure
             if ((_systemDiagnosisDataObject.Value & 256u) != 0)
             {
                 // Add DA module to list, if the device supports the functionality
-                ScanResultPa scanResultPa = new ScanResultPa(4, 999, 0);
+                ScanResultPa scanResultPa = new ScanResultPa(PnpbConst.Fdt.AdmChannelNo, PnpbConst.Fdt.AdmAutoAddress, 0);
                 scanResultPa.ManufacturerId = 93;
                 scanResultPa.Tag = "ADM";
                 scanResultPa.DeviceIdOrOrderId = "HD2-DM-A";
