@@ -1,68 +1,106 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace Fdt.Dtm.Obtanor
 {
     /// <summary>
-    /// Scan data for the PA profile.
+    /// Unlike the DP class, this contract uses the default name and namespace and no IsReference,
+    /// so the two subclasses serialize under different XML namespaces.
     /// </summary>
     [DataContract]
-    public sealed class ObtanorScanInfoPa: ObtanorBaseScanInfo
+    public sealed class ObtanorScanInfoPa : ObtanorBaseScanInfo
     {
         /// <summary>
-        /// Gets or sets the hardware revision.
+        /// PA Hardware revision
         /// </summary>
         [DataMember(IsRequired = true)]
-        public string PA_HardwareRevision { get; set; }
+        public string PA_HardwareRevision
+        {
+            get;
+            set;
+        }
 
         /// <summary>
-        /// Gets or sets the software revision.
+        /// PA Software revision
         /// </summary>
         [DataMember(IsRequired = true)]
-        public string PA_SoftwareRevision { get; set; }
+        public string PA_SoftwareRevision
+        {
+            get;
+            set;
+        }
 
         /// <summary>
-        /// Gets or sets the human readable device ID.
+        /// Device Id
         /// </summary>
         [DataMember(IsRequired = true)]
-        public string DeviceId { get; set; }
+        public string DeviceId
+        {
+            get;
+            set;
+        }
 
         /// <summary>
-        /// Gets or sets the profile.
+        /// Profile
         /// </summary>
         [DataMember(IsRequired = true)]
-        public ushort Profile { get; set; }
+        public ushort Profile
+        {
+            get;
+            set;
+        }
 
         /// <summary>
-        /// Gets or sets the profile version
+        /// Profile Revision
         /// </summary>
         [DataMember(IsRequired = true)]
-        public ushort ProfileRevision { get; set; }
+        public ushort ProfileRevision
+        {
+            get;
+            set;
+        }
 
         /// <summary>
-        /// Gets or sets the profile specific type.
+        /// Profile Specific Type
         /// </summary>
         [DataMember(IsRequired = true)]
-        public ushort ProfileSpecificType { get; set; }
+        public ushort ProfileSpecificType
+        {
+            get;
+            set;
+        }
 
         /// <summary>
-        /// Gets or sets the device revision.
+        /// Device revision
         /// </summary>
         [DataMember(IsRequired = true)]
-        public ushort DeviceRevision { get; set; }
+        public ushort DeviceRevision
+        {
+            get;
+            set;
+        }
 
         /// <summary>
-        /// Gets or sets the compatibility to the DeviceRevision defined in the GSD file
+        /// Device rev compatibility
         /// </summary>
         [DataMember(IsRequired = true)]
-        public ushort DeviceRevCompatibility { get; set; }
+        public ushort DeviceRevCompatibility
+        {
+            get;
+            set;
+        }
 
         /// <summary>
-        /// Parameterless constructor for serialization.
+        /// Parameterless constructor for deserialization; the string members stay null until they
+        /// are set.
         /// </summary>
         public ObtanorScanInfoPa()
         {
         }
 
+        /// <summary>
+        /// Constructor
+        /// </summary>
         public ObtanorScanInfoPa(
             string pa_HardwareRevision,
             string pa_SoftwareRevision,
@@ -73,34 +111,37 @@ namespace Fdt.Dtm.Obtanor
             ushort deviceRevision,
             ushort deviceRevCompatibility)
         {
-            this.PA_HardwareRevision = pa_HardwareRevision;
-            this.PA_SoftwareRevision = pa_SoftwareRevision;
-            this.DeviceId = deviceId;
-            this.Profile = profile;
-            this.ProfileRevision = profileRevision;
-            this.ProfileSpecificType = profileSpecificType;
-            this.DeviceRevision = deviceRevision;
-            this.DeviceRevCompatibility = deviceRevCompatibility;
+            // The PA revision strings are separate from the inherited HardwareRevision and
+            // SoftwareRevision, which this constructor leaves unset.
+            PA_HardwareRevision = pa_HardwareRevision;
+            PA_SoftwareRevision = pa_SoftwareRevision;
+            DeviceId = deviceId;
+            Profile = profile;
+            ProfileRevision = profileRevision;
+            ProfileSpecificType = profileSpecificType;
+            DeviceRevision = deviceRevision;
+            DeviceRevCompatibility = deviceRevCompatibility;
         }
 
         /// <summary>
-        /// Labels and order match ObtanorIdentInfoPa so scan and pattern lists line up for
-        /// comparison.
+        /// Eight entries in a fixed order: the three strings first, then the five numbers. The
+        /// labels must match the ObtanorInfo constants of the same name.
         /// </summary>
         internal override FdtList<DeviceScanValue> ProtocolSpecificProperties()
         {
-            FdtList<DeviceScanValue> specificProps = new FdtList<DeviceScanValue>();
-            // String values are passed through unchanged and may be null.
-            specificProps.Add(new DeviceScanValue("PA Hardware Revision", this.PA_HardwareRevision));
-            specificProps.Add(new DeviceScanValue("PA Software Revision", this.PA_SoftwareRevision));
-            specificProps.Add(new DeviceScanValue("Device Id", this.DeviceId));
-            // All ushort values are rendered in decimal.
-            specificProps.Add(new DeviceScanValue("Profile", this.Profile.ToString()));
-            specificProps.Add(new DeviceScanValue("Profile Revision", this.ProfileRevision.ToString()));
-            specificProps.Add(new DeviceScanValue("Profile Specific Type", this.ProfileSpecificType.ToString()));
-            specificProps.Add(new DeviceScanValue("Device Revision", this.DeviceRevision.ToString()));
-            specificProps.Add(new DeviceScanValue("Device Rev Compatibility", this.DeviceRevCompatibility.ToString()));
-            return specificProps;
+            var properties = new FdtList<DeviceScanValue>();
+
+            // String members go into the list unchanged, so a null revision is passed on as null.
+            properties.Add(new DeviceScanValue("PA Hardware Revision", PA_HardwareRevision));
+            properties.Add(new DeviceScanValue("PA Software Revision", PA_SoftwareRevision));
+            properties.Add(new DeviceScanValue("Device Id", DeviceId));
+            properties.Add(new DeviceScanValue("Profile", Profile.ToString()));
+            properties.Add(new DeviceScanValue("Profile Revision", ProfileRevision.ToString()));
+            properties.Add(new DeviceScanValue("Profile Specific Type", ProfileSpecificType.ToString()));
+            properties.Add(new DeviceScanValue("Device Revision", DeviceRevision.ToString()));
+            properties.Add(new DeviceScanValue("Device Rev Compatibility", DeviceRevCompatibility.ToString()));
+
+            return properties;
         }
     }
 }
