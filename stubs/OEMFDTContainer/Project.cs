@@ -1,7 +1,7 @@
 // Stand-in for the FDT container runtime (OEMFDTContainer): the frame project with its DTM instances
 // (list, topology, events) and their persistence in the frame's database (IDBAdapter2). A DTM instance
 // is created from its catalogue entry; calls into the DTM itself go through its own FDT interfaces,
-// which come with the DTM parts (issue 26): the proxy creates an FDT 1.2 DTM object by reflection from
+// which come with the DTM parts: the proxy creates an FDT 1.2 DTM object by reflection from
 // its registration (HKCR\CLSID\{clsid}\InprocServer32 Assembly/Class), there is no COM here.
 using System;
 using System.Collections;
