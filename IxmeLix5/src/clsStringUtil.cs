@@ -27,19 +27,19 @@ namespace IxmeLix5
         /// </summary>
         public static string RemoveBraces(string id)
         {
-            string str = id;
-            if (Operators.CompareString(str, "", false) != 0)
+            string result = id;
+            if (Operators.CompareString(result, "", false) != 0)
             {
-                if (Operators.CompareString(Strings.Left(str, 1), "{", false) == 0)
+                if (Operators.CompareString(Strings.Left(result, 1), "{", false) == 0)
                 {
-                    str = Strings.Mid(str, 2);
+                    result = Strings.Mid(result, 2);
                 }
-                if (Operators.CompareString(Strings.Right(str, 1), "}", false) == 0)
+                if (Operators.CompareString(Strings.Right(result, 1), "}", false) == 0)
                 {
-                    str = Strings.Left(str, checked(str.Length - 1));
+                    result = Strings.Left(result, checked(result.Length - 1));
                 }
             }
-            return str;
+            return result;
         }
 
         /// <summary>
@@ -48,16 +48,16 @@ namespace IxmeLix5
         /// </summary>
         public static string AddBraces(string id)
         {
-            string str = id;
-            if (Operators.CompareString(Strings.Left(str, 1), "{", false) != 0)
+            string result = id;
+            if (Operators.CompareString(Strings.Left(result, 1), "{", false) != 0)
             {
-                str = "{" + str;
+                result = "{" + result;
             }
-            if (Operators.CompareString(Strings.Right(str, 1), "}", false) != 0)
+            if (Operators.CompareString(Strings.Right(result, 1), "}", false) != 0)
             {
-                str = str + "}";
+                result = result + "}";
             }
-            return str;
+            return result;
         }
         #endregion
 
@@ -74,21 +74,21 @@ namespace IxmeLix5
         /// </summary>
         public static string NextString(ref string a, [Optional, DefaultParameterValue("")] string lsign, [Optional, DefaultParameterValue("")] ref string endsign, bool trimflag = false)
         {
-            string str;
+            string result;
             if (Operators.CompareString(lsign, "", false) == 0)
             {
                 lsign = ",";
             }
-            int num = Strings.InStr(a, lsign, CompareMethod.Binary);
-            if (num > 0)
+            int separatorPos = Strings.InStr(a, lsign, CompareMethod.Binary);
+            if (separatorPos > 0)
             {
-                str = Strings.Left(a, num - 1);
+                result = Strings.Left(a, separatorPos - 1);
                 // Count of characters after the separator; zero when the separator ends the
                 // string, e.g. "x," leaves a empty.
-                int num2 = checked((Strings.Len(a) - num) - Strings.Len(lsign)) + 1;
-                if (num2 > 0)
+                int restLength = checked((Strings.Len(a) - separatorPos) - Strings.Len(lsign)) + 1;
+                if (restLength > 0)
                 {
-                    a = Strings.Right(a, num2);
+                    a = Strings.Right(a, restLength);
                 }
                 else
                 {
@@ -100,15 +100,15 @@ namespace IxmeLix5
             }
             else
             {
-                str = a;
+                result = a;
                 a = "";
                 endsign = "";
             }
             if (trimflag)
             {
-                str = Strings.Trim(str);
+                result = Strings.Trim(result);
             }
-            return str;
+            return result;
         }
 
         /// <summary>
@@ -161,35 +161,35 @@ namespace IxmeLix5
         /// </summary>
         public static string FillString(string text, string fuelltext)
         {
-            string str;
+            string result;
             // Positions are held in short with checked conversion, so text longer than 32767
             // characters throws OverflowException.
-            short num = checked((short)Strings.InStr(text, "%s", CompareMethod.Binary));
-            if (num > 0)
+            short placeholderPos = checked((short)Strings.InStr(text, "%s", CompareMethod.Binary));
+            if (placeholderPos > 0)
             {
-                str = "";
+                result = "";
                 string left = fuelltext;
-                short num2 = 1;
-                while (num > 0)
+                short copyStart = 1;
+                while (placeholderPos > 0)
                 {
-                    str = str + Strings.Mid(text, num2, checked((short)unchecked(num - num2)));
-                    num2 = checked((short)(num + 2));
-                    short num3 = checked((short)Strings.InStr(left, "|", CompareMethod.Binary));
-                    if (num3 <= 0)
+                    result = result + Strings.Mid(text, copyStart, checked((short)unchecked(placeholderPos - copyStart)));
+                    copyStart = checked((short)(placeholderPos + 2));
+                    short partEnd = checked((short)Strings.InStr(left, "|", CompareMethod.Binary));
+                    if (partEnd <= 0)
                     {
-                        num3 = checked((short)(Strings.Len(left) + 1));
+                        partEnd = checked((short)(Strings.Len(left) + 1));
                     }
-                    str = str + Strings.Left(left, checked(num3 - 1));
-                    left = Strings.Mid(left, checked(num3 + 1));
-                    num = checked((short)Strings.InStr(num2, text, "%s", CompareMethod.Binary));
+                    result = result + Strings.Left(left, checked(partEnd - 1));
+                    left = Strings.Mid(left, checked(partEnd + 1));
+                    placeholderPos = checked((short)Strings.InStr(copyStart, text, "%s", CompareMethod.Binary));
                 }
-                str = str + Strings.Mid(text, num2);
+                result = result + Strings.Mid(text, copyStart);
             }
             else
             {
-                str = text;
+                result = text;
             }
-            return str;
+            return result;
         }
 
         
@@ -199,13 +199,13 @@ namespace IxmeLix5
         /// </summary>
         public static string FormatHexString(long number, string formatstr)
         {
-            short num = checked((short)Strings.Len(formatstr));
-            string str2 = Conversion.Hex(number);
-            if (Strings.Len(str2) < num)
+            short width = checked((short)Strings.Len(formatstr));
+            string hex = Conversion.Hex(number);
+            if (Strings.Len(hex) < width)
             {
-                str2 = Strings.Left(formatstr, checked(num - Strings.Len(str2))) + str2;
+                hex = Strings.Left(formatstr, checked(width - Strings.Len(hex))) + hex;
             }
-            return str2;
+            return hex;
         }
 
         public static string FormatString(string text)
@@ -241,25 +241,25 @@ namespace IxmeLix5
             text = Strings.Replace(text, "\"", "&quot;", 1, -1, CompareMethod.Binary);
             text = Strings.Replace(text, "<", "&lt;", 1, -1, CompareMethod.Binary);
             text = Strings.Replace(text, ">", "&gt;", 1, -1, CompareMethod.Binary);
-            int num = Strings.Len(text);
-            int num2 = 1;
+            int length = Strings.Len(text);
+            int pos = 1;
             // The length is taken again after each entity replacement grows text, and characters
             // inside inserted entities are never above 0x7f or below 0x20.
-            while (num2 <= num)
+            while (pos <= length)
             {
                 // Asc returns the ANSI code page value, so the numeric entity reflects that code
                 // rather than the Unicode code point.
-                code = Strings.Asc(Strings.Mid(text, num2, 1));
+                code = Strings.Asc(Strings.Mid(text, pos, 1));
                 if (code > 0x7f)
                 {
                     text = Strings.Replace(text, Conversions.ToString(Strings.Chr(code)), "&#" + Strings.Trim(Conversion.Str(code)) + ";", 1, -1, CompareMethod.Binary);
-                    num = Strings.Len(text);
+                    length = Strings.Len(text);
                 }
                 else if (code < 0x20)
                 {
                     text = Strings.Replace(text, Conversions.ToString(Strings.Chr(code)), " ", 1, -1, CompareMethod.Binary);
                 }
-                num2++;
+                pos++;
             }
             return text;
         }
