@@ -109,7 +109,7 @@ namespace IxmeLix5
         public static object GetRegValue(RegistryKey hKey, string mainsection, string subsection, string Key, object defval, ref bool available)
         {
             available = false;
-            object obj2 = RuntimeHelpers.GetObjectValue(defval);
+            object value = RuntimeHelpers.GetObjectValue(defval);
             try
             {
                 // An empty subsection means mainsection alone is the full path; otherwise the two
@@ -123,10 +123,10 @@ namespace IxmeLix5
                 {
                     // Passing null as the GetValue default is what lets the next test tell an
                     // absent value apart from a stored one.
-                    obj2 = RuntimeHelpers.GetObjectValue(openSubKey.GetValue(Key, null));
-                    if (obj2 == null)
+                    value = RuntimeHelpers.GetObjectValue(openSubKey.GetValue(Key, null));
+                    if (value == null)
                     {
-                        obj2 = RuntimeHelpers.GetObjectValue(defval);
+                        value = RuntimeHelpers.GetObjectValue(defval);
                     }
                     else
                     {
@@ -139,7 +139,7 @@ namespace IxmeLix5
                 ProjectData.SetProjectError(ex);
                 ProjectData.ClearProjectError();
             }
-            return obj2;
+            return value;
         }
         public static string GetRegValueString(RegistryKey hKey, string mainsection, string subsection, string Key, object defval)
         {
@@ -156,10 +156,10 @@ namespace IxmeLix5
         /// <returns></returns>
         public static bool SetRegValue(RegistryKey hKey, string mainsection, string subsection, string Key, object value)
         {
-            bool flag;
+            bool saved;
             try
             {
-                flag = false;
+                saved = false;
                 if (Operators.CompareString(subsection, "", false) != 0)
                 {
                     mainsection = mainsection + @"\" + subsection.ToString();
@@ -174,19 +174,19 @@ namespace IxmeLix5
                 // The registry value kind follows the runtime type of value, e.g. a string is
                 // stored as a string and an int as a DWORD.
                 key.SetValue(Key, RuntimeHelpers.GetObjectValue(value));
-                flag = true;
+                saved = true;
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);                
-                flag = false;
+                saved = false;
                 ProjectData.ClearProjectError();
             }
-            return flag;
+            return saved;
         }
         public static bool DeleteRegValue(RegistryKey hKey, string mainsection, string subsection, string Key)
         {
-            bool flag = false;
+            bool succeeded = false;
             try
             {
                 if (Operators.CompareString(subsection, "", false) != 0)
@@ -201,18 +201,18 @@ namespace IxmeLix5
                     key.DeleteValue(Key);
                 }
                 // Reached also when the key is absent, so a missing key counts as success.
-                flag = true;
+                succeeded = true;
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);               
                 ProjectData.ClearProjectError();
             }
-            return flag;
+            return succeeded;
         }
         public static bool DeleteRegKey(RegistryKey hKey, string mainsection, string subsection)
         {
-            bool flag = false;
+            bool succeeded = false;
             try
             {
                 if (Operators.CompareString(subsection, "", false) != 0)
@@ -222,14 +222,14 @@ namespace IxmeLix5
                 // The false argument makes a missing subkey a no-op; a subkey that still has
                 // children throws and yields false.
                 hKey.DeleteSubKey(mainsection, false);
-                flag = true;
+                succeeded = true;
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);                
                 ProjectData.ClearProjectError();
             }
-            return flag;
+            return succeeded;
         }
         /// <summary>
         /// Returns null when the key does not exist; unlike the other helpers, exceptions from
@@ -238,10 +238,10 @@ namespace IxmeLix5
         public static string[] GetRegSubKeyNames(RegistryKey hKey, string key)
         {
             string[] subKeyNames;
-            RegistryKey key2 = hKey.OpenSubKey(key, false);
-            if (!Information.IsNothing(key2))
+            RegistryKey subKey = hKey.OpenSubKey(key, false);
+            if (!Information.IsNothing(subKey))
             {
-                subKeyNames = key2.GetSubKeyNames();
+                subKeyNames = subKey.GetSubKeyNames();
             }
             else
             {
@@ -255,19 +255,19 @@ namespace IxmeLix5
         /// </summary>
         public static bool RegActionAllowed(RegistryKey hKey, string lpszSubKey, short action)
         {
-            bool flag = false;
+            bool allowed = false;
             try
             {
                 // Any action other than REG_WRITE_ALLOWED opens read-only.
                 hKey.OpenSubKey(lpszSubKey, action == REG_WRITE_ALLOWED);
-                flag = true;
+                allowed = true;
             }
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
                 ProjectData.ClearProjectError();
             }
-            return flag;
+            return allowed;
         }       
     }
 }
