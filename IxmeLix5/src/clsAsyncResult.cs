@@ -548,20 +548,20 @@ namespace IxmeLix5
 			{
 				checked
 				{
-					string text = "";
-					string text2 = "";
+					string xText = "";
+					string yText = "";
 					ListViewItem listViewItem = (ListViewItem)x;
 					// An item with fewer subitems than the sort column compares as an empty
 					// string, so it sorts first in ascending order.
 					if (listViewItem.SubItems.Count > this.col)
 					{
-						text = listViewItem.SubItems[this.col].Text;
+						xText = listViewItem.SubItems[this.col].Text;
 					}
 					listViewItem = null;
 					ListViewItem listViewItem2 = (ListViewItem)y;
 					if (listViewItem2.SubItems.Count > this.col)
 					{
-						text2 = listViewItem2.SubItems[this.col].Text;
+						yText = listViewItem2.SubItems[this.col].Text;
 					}
 					listViewItem2 = null;
 					int result;
@@ -570,11 +570,11 @@ namespace IxmeLix5
 					// culture-sensitive string comparison.
 					if (((ListViewItem)x).ListView.Sorting == SortOrder.Descending)
 					{
-						result = 0 - string.Compare(text, text2);
+						result = 0 - string.Compare(xText, yText);
 					}
 					else
 					{
-						result = string.Compare(text, text2);
+						result = string.Compare(xText, yText);
 					}
 					return result;
 				}

@@ -195,10 +195,10 @@ namespace IxmeLix5
         public static string GetExtension(string File)
         {
             string ext = "";
-            int num = Strings.Len(File);
-            while (num > 0)
+            int pos = Strings.Len(File);
+            while (pos > 0)
             {
-                string ch = Strings.Mid(File, num, 1);
+                string ch = Strings.Mid(File, pos, 1);
                 if (Strings.StrComp(ch, "\\") == 0 | Strings.StrComp(ch, "/") == 0)
                 {
                     ext = "";
@@ -209,7 +209,7 @@ namespace IxmeLix5
                     break;
                 }
                 ext = ch + ext;
-                num += -1;
+                pos += -1;
             }
             return ext;
         }

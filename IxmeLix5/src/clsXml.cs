@@ -80,13 +80,13 @@ namespace IxmeLix5
                     }
                     else
                     {
-                        string str2 = name;
+                        string originalName = name;
                         name = name.Replace("xmlns:", "");
 
 
                         // The name did not change, so the attribute is not a namespace declaration
                         // and is skipped.
-                        if (string.Compare(name, str2, false) == 0)
+                        if (string.Compare(name, originalName, false) == 0)
                         {
                             name = "";
                         }
@@ -238,7 +238,7 @@ namespace IxmeLix5
         /// </summary>
         public string GetInformation(string Item, XmlElement rootnode=null, string defval="")
         {
-            string str = "";
+            string value = "";
             string path = clsFile.GetPath(Item);
             // A trailing slash is removed so the remaining path is a valid XPath.
             if (!string.IsNullOrEmpty(path) && string.Compare(path.Substring(path.Length-1,1), "/", false) == 0)
@@ -276,18 +276,18 @@ namespace IxmeLix5
 
             if (element != null)
             {
-                str = GetInformationByElement(element, Attribute, defval);
+                value = GetInformationByElement(element, Attribute, defval);
             }
             else
             {
-                str = defval;
+                value = defval;
             }
-            return str;
+            return value;
         }
 
         public string GetInformationByElement(XmlElement element, string Item, string defval="")
         {
-            string str2 = defval;
+            string value = defval;
             if (element != null)
             {
                 XmlAttribute attribute = (XmlAttribute)element.Attributes.GetNamedItem(Item);
@@ -295,14 +295,14 @@ namespace IxmeLix5
                 {
                     try
                     {
-                        str2 = attribute.Value;
+                        value = attribute.Value;
                     }
                     catch (Exception)
                     {
                     }
                 }
             }
-            return str2;
+            return value;
         }
 
         public string GetElementValue(string Path, XmlElement rootnode=null, string defval="")
@@ -345,13 +345,13 @@ namespace IxmeLix5
             // e.g. not just this.Text = m_xml.GetAttributeValue(node, "text", -1);
             // -1 would be converted to "-1"
             int ivalue = defvalue;
-            string str = "";
-            str = GetAttributeValue(element, name, "");
-            if (string.Compare(str, "", false) != 0)
+            string attributeText = "";
+            attributeText = GetAttributeValue(element, name, "");
+            if (string.Compare(attributeText, "", false) != 0)
             {
                 try
                 {
-                    ivalue = Convert.ToInt32(str);
+                    ivalue = Convert.ToInt32(attributeText);
                 }
                 catch
                 {
