@@ -86,11 +86,11 @@ namespace PWFdt12BaseDtm.Classes.General
         /// <summary>
         /// Single entry point for both the Dispose and finalizer paths.
         /// </summary>
-        private bool DoDispose(bool flag)
+        private bool DoDispose(bool disposing)
         {
             bool bRet = false;
                             
-            bRet = Dispose(flag);
+            bRet = Dispose(disposing);
             
             return bRet;
         }

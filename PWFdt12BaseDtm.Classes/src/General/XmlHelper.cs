@@ -78,7 +78,7 @@ namespace PWFdt12BaseDtm.Classes.General
                 XmlAttribute atr;
                 
                 int i;
-                string pref, str;
+                string pref, originalName;
                 //first add default name spaces   
                 if ((this.m_NamespaceList != null))
                 {
@@ -105,11 +105,11 @@ namespace PWFdt12BaseDtm.Classes.General
 
                     else
                     {
-                        str = pref;
+                        originalName = pref;
                         // First, strip namespace prefix from name. 
                         pref = pref.Replace("xmlns:", "");
                         // In case if no modifications then this attribute is not a namespace.
-                        if (pref == str)
+                        if (pref == originalName)
                             // Set back to empty string, so that this attribute will can be filtered later.
                             pref = "";
                     }

@@ -25,7 +25,7 @@ namespace IxmeLix.WPF.Classes.ViewModel
 		{
 			// Must be captured before the null check below replaces the list, because it marks the
 			// first call, which skips the Dtm purge and always merges.
-			bool flag = (cataloguelist == null);
+			bool isFirstCall = (cataloguelist == null);
 
 			if (cataloguelist == null)
 			{
@@ -42,11 +42,11 @@ namespace IxmeLix.WPF.Classes.ViewModel
 				// Merges only on the first call or when the update manager's LastUpdate moved
 				// since the last merge; otherwise the update entries already in the list stay as
 				// they are.
-				if (flag || (m_UpdateManagerLastUpdate != updatemanager.LastUpdate))
+				if (isFirstCall || (m_UpdateManagerLastUpdate != updatemanager.LastUpdate))
 				{
 					// UpdateManager-Catalog aktualisiert
 
-					if (!flag)
+					if (!isFirstCall)
 					{
 						// Für den ersten Aufruf ist ein Prüfung der zugeordneten Catalogeitems nicht nötig
 						for (int i = cataloguelist.Count - 1; i >= 0; i--)
