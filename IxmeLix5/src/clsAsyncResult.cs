@@ -492,17 +492,17 @@ namespace IxmeLix5
 		public static int ToInt(object data)
 		{
 			int result;
-			int num = 0;
+			int value = 0;
 			try
 			{
-				num = Convert.ToInt32(RuntimeHelpers.GetObjectValue(data));
+				value = Convert.ToInt32(RuntimeHelpers.GetObjectValue(data));
 			}
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
 				ProjectData.ClearProjectError();
 			}
-			result = num;
+			result = value;
 			return result;
 		}
 

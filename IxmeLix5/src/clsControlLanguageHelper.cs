@@ -145,7 +145,7 @@ namespace IxmeLix5
             {
                 if (parent is CheckBox | parent is RadioButton | parent is GroupBox | parent is Label | parent is LinkLabel | parent is Button | parent is TabPage | parent is Form)
                 {
-                    string str = parent.Text;
+                    string defaultText = parent.Text;
                     if (m_Tooltip != null)
                     {
                         string ttip = m_Tooltip.GetToolTip(parent);
@@ -153,12 +153,12 @@ namespace IxmeLix5
                         {
                             // The tooltip is kept with the text as "text|tooltip" so SetControl
                             // can split them again.
-                            str = str + "|" + ttip;
+                            defaultText = defaultText + "|" + ttip;
                         }
                     }
                     // Add rejects a name already saved, so the first control found with a name
                     // keeps its default.
-                    m_Col.Add(str, parent.Name, null, null);
+                    m_Col.Add(defaultText, parent.Name, null, null);
                 }
                 else if (parent is ListView)
                 {

@@ -44,9 +44,9 @@ namespace IxmeLix5
             long id;
             try
             {
-                var obj = (clsDataItem)cmb.SelectedItem;
-                tag = obj.Tag;
-                id = obj.Id;
+                var dataItem = (clsDataItem)cmb.SelectedItem;
+                tag = dataItem.Tag;
+                id = dataItem.Id;
             }
             catch (Exception exp)
             {
