@@ -491,7 +491,6 @@ namespace IxmeLix5
 		/// </summary>
 		public static int ToInt(object data)
 		{
-			int result;
 			int value = 0;
 			try
 			{
@@ -502,8 +501,7 @@ namespace IxmeLix5
 				ProjectData.SetProjectError(ex);
 				ProjectData.ClearProjectError();
 			}
-			result = value;
-			return result;
+			return value;
 		}
 
 		/// <summary>

@@ -26,9 +26,7 @@ namespace IxmeLix5
         /// </summary>
         public static object GetCheckbox(CheckBox chk, [Optional, DefaultParameterValue(1)] object truepart, [Optional, DefaultParameterValue(0)] object falsepart)
         {
-            object result = Interaction.IIf(chk.Checked, truepart, falsepart);
-
-            return result;
+            return Interaction.IIf(chk.Checked, truepart, falsepart);
         }
 
         /// <summary>

@@ -69,8 +69,7 @@ namespace IxmeLix5
         #region IQuaneVelInfomation Implementierug
         public string get_Company()
         {
-            string result = "Example Vendor Association";
-            return result;
+            return "Example Vendor Association";
         }
 
         /// <summary>
@@ -78,8 +77,7 @@ namespace IxmeLix5
         /// </summary>
         public Icon get_CompanyIcon()
         {
-            Icon result = null;
-            return result;
+            return null;
         }
 
         /// <summary>
@@ -87,14 +85,12 @@ namespace IxmeLix5
         /// </summary>
         public string get_Description()
         {
-            string result = "";
-            return result;
+            return "";
         }
 
         public Icon get_Icon()
         {
-            Icon result = null;
-            return result;
+            return null;
         }
 
         /// <summary>
@@ -102,8 +98,7 @@ namespace IxmeLix5
         /// </summary>
         public string get_Name()
         {
-            string result = m_Name;
-            return result;
+            return m_Name;
         }
 
         // The interfaces declare properties; these hand them to the get_ methods above.

@@ -283,8 +283,7 @@ namespace IxmeLix5
                     pos = (short)Strings.InStr(last + 1, File, path[1], CompareMethod.Binary);
                 }
             }
-            string name = Strings.Left(File, last);
-            return name;
+            return Strings.Left(File, last);
         }
 
         public static void CopyDirectory(string src, string dst, FileSystemAccessRule role = null)

@@ -119,8 +119,7 @@ namespace IxmeLix5
         /// </summary>
         public virtual bool CancelAction()
         {
-            bool result = false;
-            return result;
+            return false;
         }
         #endregion
 

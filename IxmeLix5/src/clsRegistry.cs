@@ -32,8 +32,7 @@ namespace IxmeLix5
         /// </summary>
         public static bool DeleteSettingExt(string regpath, string Section, string Key)
         {
-            bool status = DeleteRegValue(Registry.CurrentUser, regpath, Section, Key);
-            return status;
+            return DeleteRegValue(Registry.CurrentUser, regpath, Section, Key);
         }
         /// <summary>
         /// Returns null, not an empty collection, when the subkey is missing or opening it throws,
@@ -79,8 +78,7 @@ namespace IxmeLix5
         {
             // A null default converts to an empty string here, so callers cannot tell a missing
             // value from an empty one.
-            string val = Conversions.ToString(GetRegValue(Registry.CurrentUser, regpath, Section, Key, defval));
-            return val;
+            return Conversions.ToString(GetRegValue(Registry.CurrentUser, regpath, Section, Key, defval));
         }
 
         /// <summary>
@@ -94,8 +92,7 @@ namespace IxmeLix5
         /// <returns>true of success</returns>
         public static bool SaveSettingExt(string regpath, string Section, string Key, string setting)
         {
-            bool status = SetRegValue(Registry.CurrentUser, regpath, Section, Key, setting);
-            return status;
+            return SetRegValue(Registry.CurrentUser, regpath, Section, Key, setting);
         }
         public static object GetRegValue(RegistryKey hKey, string mainsection, string subsection, string Key, object defval = null)
         {

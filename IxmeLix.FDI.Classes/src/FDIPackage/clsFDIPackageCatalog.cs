@@ -36,8 +36,7 @@ namespace IxmeLix.FDI.Classes.FDIPackage
         {
             XmlSerializer deserializer = new XmlSerializer(typeof(clsFDIPackageCatalog), CDEFAULTNAMESPACE);
             // The stream is not disposed here; the caller owns it.
-            var retvalue = (clsFDIPackageCatalog)deserializer.Deserialize(stream);
-            return retvalue;
+            return (clsFDIPackageCatalog)deserializer.Deserialize(stream);
         }
 
         /// <summary>

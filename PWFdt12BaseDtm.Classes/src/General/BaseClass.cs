@@ -88,11 +88,7 @@ namespace PWFdt12BaseDtm.Classes.General
         /// </summary>
         private bool DoDispose(bool disposing)
         {
-            bool bRet = false;
-                            
-            bRet = Dispose(disposing);
-            
-            return bRet;
+            return Dispose(disposing);
         }
         
     }
