@@ -470,17 +470,17 @@ namespace IxmeLix5
 				
 				if (m_PWLog != null)
 				{
-					QuaneVelEnumLogTyp typ1;
+					QuaneVelEnumLogTyp logTyp;
 					switch (typ)
 					{
 						case PROT_ERROR:
-							typ1 = QuaneVelEnumLogTyp.QUANEVEL_LOGTYP_ERROR;
+							logTyp = QuaneVelEnumLogTyp.QUANEVEL_LOGTYP_ERROR;
 							break;
 						case PROT_TRACE:
-							typ1 = QuaneVelEnumLogTyp.QUANEVEL_LOGTYP_FUNCTIONTRACING;
+							logTyp = QuaneVelEnumLogTyp.QUANEVEL_LOGTYP_FUNCTIONTRACING;
 							break;
 						default:
-							typ1 = QuaneVelEnumLogTyp.QUANEVEL_LOGTYP_INFORMATION;
+							logTyp = QuaneVelEnumLogTyp.QUANEVEL_LOGTYP_INFORMATION;
 							break;
 					}
 					try
@@ -491,7 +491,7 @@ namespace IxmeLix5
 						{
 							src = GetDescriptor((new StackFrame(1)).GetMethod());
 						}
-						m_PWLog.BeginAdd(clsGuid.GetGuid(false), src, dst, typ1, datastr, null, null);
+						m_PWLog.BeginAdd(clsGuid.GetGuid(false), src, dst, logTyp, datastr, null, null);
 					}
 					catch (Exception ex)
 					{

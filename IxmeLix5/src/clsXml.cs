@@ -174,7 +174,7 @@ namespace IxmeLix5
         /// </summary>
         public XmlElement GetFirstElement(string Path, XmlElement rootnode=null)
         {
-            XmlElement element2;
+            XmlElement element;
             try
             {
                 if (string.Compare(Path, "", false) == 0)
@@ -189,9 +189,9 @@ namespace IxmeLix5
             }
             catch (Exception)
             {
-                element2 = null;  
+                element = null;  
             }
-            return element2;
+            return element;
         }
 
         /// <summary>

@@ -40,14 +40,14 @@ namespace PWFdt12BaseDtm.Classes.Fdt12
             // CreateSubKey already opens the key; it is opened again with write access and the
             // first handle is not kept.
             key.CreateSubKey(item);
-            RegistryKey key2 = key.OpenSubKey(item, true);
+            RegistryKey itemKey = key.OpenSubKey(item, true);
 
             //语言无关值
-            key2.SetValue("", value);
+            itemKey.SetValue("", value);
 
             //英语
-            key2.SetValue("409", value);
-            key2.Close();
+            itemKey.SetValue("409", value);
+            itemKey.Close();
         }
 
         /// <summary>
@@ -64,18 +64,18 @@ namespace PWFdt12BaseDtm.Classes.Fdt12
             key.CreateSubKey("{036D1490-387B-11D4-86E1-00E0987270B9}");
             key.Close();
 
-            RegistryKey key2 = Registry.ClassesRoot.OpenSubKey(@"Component Categories", true);
+            RegistryKey categoriesKey = Registry.ClassesRoot.OpenSubKey(@"Component Categories", true);
 
-            CreateKey(key2, "{036D1490-387B-11D4-86E1-00E0987270B9}", "FDT DTM");
-            CreateKey(key2, "{036D1493-387B-11D4-86E1-00E0987270B9}", "FDT DTM Channel");
-            CreateKey(key2, "{036D1494-387B-11D4-86E1-00E0987270B9}", "FDT DTM Communication");
-            CreateKey(key2, "{036D1491-387B-11D4-86E1-00E0987270B9}", "FDT DTM Device");
-            CreateKey(key2, "{036D1496-387B-11D4-86E1-00E0987270B9}", "FDT DTM Included Presentation");
-            CreateKey(key2, "{036D1492-387B-11D4-86E1-00E0987270B9}", "FDT DTM Module");
-            CreateKey(key2, "{036D1495-387B-11D4-86E1-00E0987270B9}", "FDT DTM Presentation ActiveXControl");
-            CreateKey(key2, "{036D1498-387B-11D4-86E1-00E0987270B9}", "FDT FIELDBUS Hart");
-            CreateKey(key2, "{036D1497-387B-11D4-86E1-00E0987270B9}", "FDT FIELDBUS Obtanor DPV0");
-            CreateKey(key2, "{036D1499-387B-11D4-86E1-00E0987270B9}", "FDT FIELDBUS Obtanor DPV1");
+            CreateKey(categoriesKey, "{036D1490-387B-11D4-86E1-00E0987270B9}", "FDT DTM");
+            CreateKey(categoriesKey, "{036D1493-387B-11D4-86E1-00E0987270B9}", "FDT DTM Channel");
+            CreateKey(categoriesKey, "{036D1494-387B-11D4-86E1-00E0987270B9}", "FDT DTM Communication");
+            CreateKey(categoriesKey, "{036D1491-387B-11D4-86E1-00E0987270B9}", "FDT DTM Device");
+            CreateKey(categoriesKey, "{036D1496-387B-11D4-86E1-00E0987270B9}", "FDT DTM Included Presentation");
+            CreateKey(categoriesKey, "{036D1492-387B-11D4-86E1-00E0987270B9}", "FDT DTM Module");
+            CreateKey(categoriesKey, "{036D1495-387B-11D4-86E1-00E0987270B9}", "FDT DTM Presentation ActiveXControl");
+            CreateKey(categoriesKey, "{036D1498-387B-11D4-86E1-00E0987270B9}", "FDT FIELDBUS Hart");
+            CreateKey(categoriesKey, "{036D1497-387B-11D4-86E1-00E0987270B9}", "FDT FIELDBUS Obtanor DPV0");
+            CreateKey(categoriesKey, "{036D1499-387B-11D4-86E1-00E0987270B9}", "FDT FIELDBUS Obtanor DPV1");
         }
 
 		
@@ -578,10 +578,10 @@ namespace PWFdt12BaseDtm.Classes.Fdt12
                     }
                 case enumFdtState.GoingOffline:
                     {
-                        IDtmEvents events2 = FdtContainer as IDtmEvents;
-                        if (null != events2)
+                        IDtmEvents events = FdtContainer as IDtmEvents;
+                        if (null != events)
                         {
-                            events2.OnOnlineStateChanged(SystemTag, false);
+                            events.OnOnlineStateChanged(SystemTag, false);
                         }
                         break;
                     }

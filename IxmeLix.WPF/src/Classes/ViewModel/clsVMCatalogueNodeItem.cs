@@ -600,13 +600,13 @@ namespace IxmeLix.WPF.Classes.ViewModel
 				DateTime LocalDateTime = DateTime.MinValue;
 				DateTime UpdateDateTime = DateTime.MinValue;
 
-				if (DateTime.TryParseExact(this.CatalogueNode.DTMVersionDate, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime _tmpDate1))
+				if (DateTime.TryParseExact(this.CatalogueNode.DTMVersionDate, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedLocalDate))
 				{
-					LocalDateTime = _tmpDate1;
+					LocalDateTime = parsedLocalDate;
 				}
-				if (DateTime.TryParseExact(this.UpdateCatalogueNode.DTMVersionDate, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime _tmpDate2))
+				if (DateTime.TryParseExact(this.UpdateCatalogueNode.DTMVersionDate, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedUpdateDate))
 				{
-					UpdateDateTime = _tmpDate2;
+					UpdateDateTime = parsedUpdateDate;
 				}
 
 				// e.g. local "2020-01-01" and update "2021-05-01" counts as newer with no version
