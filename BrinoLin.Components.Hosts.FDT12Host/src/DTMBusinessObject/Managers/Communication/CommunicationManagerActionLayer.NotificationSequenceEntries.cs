@@ -6,7 +6,7 @@ using BrinoLin.Services.Extension.Fdt.Topology;
 namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communication
 {
 	/// <summary>
-	/// The entry points of the three sequences of CommunicationManagerActionLayer.6.cs, whose bodies
+	/// The entry points of the three sequences of CommunicationManagerActionLayer.Notifications.cs, whose bodies
 	/// are in the processed form (the _Impl methods) but were called directly: each entry point
 	/// hands its body and arguments to CoRoutine.ExecuteSequence, and the proxy passes the arguments
 	/// back from the context's SequenceParameters, where the bodies also keep them across a Yield.
