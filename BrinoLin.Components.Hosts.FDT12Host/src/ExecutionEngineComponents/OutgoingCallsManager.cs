@@ -267,7 +267,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 
 		private void ExecuteGuiThreadCall (OutgoingCall call)
 		{
-			if (_running)	// skip invocation if we are not running anymore due to CR1197
+			if (_running)	// skip invocation if we are not running anymore
 			{
 				// Only one asynchronous GUI notification runs at a time; a second is re-queued and
 				// picked up by the trigger after the first ends. The check with its re-queue and the

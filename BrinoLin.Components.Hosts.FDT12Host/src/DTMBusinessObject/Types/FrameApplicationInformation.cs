@@ -182,7 +182,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Types
                 case "Quanevel":
                     SupportsDtmSchemaPathUris = false;
                     SendProgressOnCloseGui = false;
-                    //Workaround for QuaneVel Bug0000665, URL: http://www.quanevel.com/bugtracking1/bug_view_page.php?bug_id=0000665
+                    //Workaround for QuaneVel
                     HasDifferentGUIThreads = false;
                     break;
 
