@@ -883,13 +883,13 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 				// If you'll try to put the mutex taking before sleep/wakeup, it will be possible for
 				// use() on different thread to take the mutex before WaitForParkedThread () and prepare
 				// data, but wakeup a wrong thread
-				bool flag = false;
+				bool mutexTaken = false;
 				// The flag records whether this pass took the lock, so only a lock taken here is
 				// released at the end of the pass.
 				if (!_mutex.HeldByCurrentThread)
 				{
 					_mutex.WaitOne();
-					flag = true;
+					mutexTaken = true;
 				}
 
 				if (!_disposed)
@@ -926,7 +926,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 					exitLoop = true;
 				}
 
-				if (flag)
+				if (mutexTaken)
 				{
 					_mutex.ReleaseMutex();
 				}
