@@ -400,7 +400,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleInformation
 			            context.PushObject(data);
 			            context.PushObject(version);
 			            context.PushObject(format);
-			            ((object[])(context.SequenceParameters))[0] = ModuleName;
+			            context.SequenceParameters[0] = ModuleName;
 			            return;
 			        }
 			        // Debug-Support

@@ -184,7 +184,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemac
 			    context.PushObject(ApplicationVersion);
 			    context.PushObject(EncodingVersion);
 			    context.PushObject(Result);
-			    ((object[])context.SequenceParameters)[0]=RequestId;
+			    context.SequenceParameters[0]=RequestId;
 			    return;
 			  }
 			  context.BreakAfterYield=true;
@@ -193,9 +193,9 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemac
 			// The response must carry exactly three values: encoded data, application version and
 			// encoding version, in that order.
 			context.ExecutionResult.Result.AssertResponseParameters(3);
-			EncodedData=(byte[])((object[])context.ExecutionResult.ResponseParameters)[0];
-			ApplicationVersion=(int)((object[])context.ExecutionResult.ResponseParameters)[1];
-			EncodingVersion=(int)((object[])context.ExecutionResult.ResponseParameters)[2];
+			EncodedData=(byte[])context.ExecutionResult.ResponseParameters[0];
+			ApplicationVersion=(int)context.ExecutionResult.ResponseParameters[1];
+			EncodingVersion=(int)context.ExecutionResult.ResponseParameters[2];
 			Result=context.ExecutionResult.UnhandledExceptions.CatchCoDIA();
 		    _appLifetimeClient.GetPersistentDataResponse(RequestId, Result, EncodedData, ApplicationVersion, EncodingVersion);
 
@@ -362,7 +362,7 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemac
 			  if (context.WaitForResponse(1)) {
 			    context.PushObject(e);
 			    context.PushObject(args);
-			    ((object[])context.SequenceParameters)[0]=requestId;
+			    context.SequenceParameters[0]=requestId;
 			    return;
 			  }
 			  context.BreakAfterYield=true;
