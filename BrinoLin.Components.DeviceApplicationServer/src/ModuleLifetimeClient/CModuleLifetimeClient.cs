@@ -197,8 +197,8 @@ namespace BrinoLin.Components.DeviceApplicationServer.ModuleLifetimeClient
 			DbC.Assert(this, ModuleInstantiationInfo.Item.Name != null, "only .net Assemblies supported currently");
 			if (ModuleInstantiationInfo.Item.Name != null)
 			{
-				string Assembly = (string)ModuleInstantiationInfo.Item.Name;
-				ModuleFactory(Assembly, ModuleId, out _moduleLifetimeServer, _remotingChannelUrl);
+				string assemblyName = ModuleInstantiationInfo.Item.Name;
+				ModuleFactory(assemblyName, ModuleId, out _moduleLifetimeServer, _remotingChannelUrl);
 				Log.Info(this, "Create Module: " + ModuleId);
 			}
 

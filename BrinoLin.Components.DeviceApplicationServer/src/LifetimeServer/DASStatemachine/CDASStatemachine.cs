@@ -92,10 +92,10 @@ namespace BrinoLin.Components.DeviceApplicationServer.LifetimeServer.DASStatemac
 		        bool validEvent = base.Execute();
 		        this.RecursionLevel--;
 		        if (!validEvent) {
-		            string text = "DAS-Statemachine: event in wrong state -- goto ErrorState. Last _sent_ (not _dispatched_) event: " + eventId + " in state " + this.CurrentStateID;
+		            string message = "DAS-Statemachine: event in wrong state -- goto ErrorState. Last _sent_ (not _dispatched_) event: " + eventId + " in state " + this.CurrentStateID;
 
-		            Log.Error(this, text, null);
-		            result = new ServerStateMachineException(text);
+		            Log.Error(this, message, null);
+		            result = new ServerStateMachineException(message);
 		            // After a rejected event, the machine is forced into error. This asserts when
 		            // the current state is not under expected.
 		            this.Send(EventId.SetErrorState, new object[0]);
