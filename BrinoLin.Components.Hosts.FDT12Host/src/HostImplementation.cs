@@ -512,7 +512,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host
 					context.PushObject(executionGateway);
 					context.PushObject(executionGatewayProxy);
 					context.PushObject(responseParameters);
-					((object[])context.SequenceParameters)[0] = moduleAliases;
+					context.SequenceParameters[0] = moduleAliases;
 					return;
 				}
 				// WaitForResponse returned false, so the response is already available. Execution
@@ -627,8 +627,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host
 					context.PushObject(controlClass);
 					context.PushObject(controlAssembly);
 					context.PushObject(responseParameters);
-					((object[])context.SequenceParameters)[0] = controlModuleHandle;
-					((object[])context.SequenceParameters)[1] = moduleName;
+					context.SequenceParameters[0] = controlModuleHandle;
+					context.SequenceParameters[1] = moduleName;
 					return;
 				}
 				context.BreakAfterYield = true;

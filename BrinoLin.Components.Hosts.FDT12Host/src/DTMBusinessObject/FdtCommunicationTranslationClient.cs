@@ -128,8 +128,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject
 				{
 					context.PushObject(callInformation);
 					context.PushObject(resultParameters);
-					((object[]) context.SequenceParameters)[0] = requestId;
-					((object[]) context.SequenceParameters)[1] = responsSignal;
+					context.SequenceParameters[0] = requestId;
+					context.SequenceParameters[1] = responsSignal;
 					return;
 				}
 				context.BreakAfterYield = true;

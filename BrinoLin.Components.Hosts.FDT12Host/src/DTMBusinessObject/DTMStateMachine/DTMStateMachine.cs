@@ -622,7 +622,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
         context.Yield();
         if (context.WaitForResponse(1))
         {
-          ((object[])context.SequenceParameters)[0] = state;
+          context.SequenceParameters[0] = state;
           return;
         }
 

@@ -651,7 +651,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module
 			if (context.WaitForResponse(1))
 			{
 				context.PushObject(managerIndex);
-				((object[])context.SequenceParameters)[0] = stateMachineDeactivationRequestId;
+				context.SequenceParameters[0] = stateMachineDeactivationRequestId;
 				return;
 			}
 			context.BreakAfterYield = true;
@@ -749,7 +749,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Module
 			context.Yield();
 			if (context.WaitForResponse(1))
 			{
-				((object[])context.SequenceParameters)[0] = releasePortRequestId;
+				context.SequenceParameters[0] = releasePortRequestId;
 				return;
 			}
 			context.BreakAfterYield = true;

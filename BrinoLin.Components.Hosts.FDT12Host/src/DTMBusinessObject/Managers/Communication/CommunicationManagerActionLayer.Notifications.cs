@@ -82,7 +82,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
 				{
 					context.PushObject(dtmReference);
 					context.PushObject(logParameters);
-					((object[]) context.SequenceParameters)[0] = onlineState;
+					context.SequenceParameters[0] = onlineState;
 					return;
 				}
 				context.BreakAfterYield = true;
@@ -126,7 +126,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
 				if (context.WaitForResponse(1))
 				{
 					context.PushObject(logParameters);
-					((object[]) context.SequenceParameters)[0] = dtmReference;
+					context.SequenceParameters[0] = dtmReference;
 					return;
 				}
 				context.BreakAfterYield = true;

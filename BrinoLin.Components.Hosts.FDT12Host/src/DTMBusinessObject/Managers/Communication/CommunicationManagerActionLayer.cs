@@ -278,8 +278,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
 			         context.PushObject(IDisposable);
 			         context.PushObject(param_connectAttributes);
 			         
-			         ((object[])context.SequenceParameters)[0] = callIdentifier;
-			         ((object[])context.SequenceParameters)[1] = callRuntimeInformation;
+			         context.SequenceParameters[0] = callIdentifier;
+			         context.SequenceParameters[1] = callRuntimeInformation;
 			         return;
 			      }
 			      context.BreakAfterYield = true;

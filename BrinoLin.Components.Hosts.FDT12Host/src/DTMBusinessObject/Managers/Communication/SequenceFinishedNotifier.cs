@@ -41,7 +41,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
 					context.Yield();
 					if (context.WaitForResponse(1))
 					{
-						((object[]) context.SequenceParameters)[0] = contextToWaitFor;
+						context.SequenceParameters[0] = contextToWaitFor;
 						return;
 					}
 					context.BreakAfterYield = true;

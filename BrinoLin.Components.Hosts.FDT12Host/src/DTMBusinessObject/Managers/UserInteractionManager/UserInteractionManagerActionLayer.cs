@@ -239,8 +239,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.UserInt
             context.PushObject(fdtResponse);
             context.PushObject(responseParameters);
             context.PushObject(fdtResponseParameters);
-            ((object[])context.SequenceParameters)[0] = clientRequestId;
-            ((object[])context.SequenceParameters)[1] = call;
+            context.SequenceParameters[0] = clientRequestId;
+            context.SequenceParameters[1] = call;
         }
 
         /// <summary>
@@ -420,8 +420,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.UserInt
             context.PushObject(fdtResponse);
             context.PushObject(responseParameters);
             context.PushObject(fdtResponseParameters);
-            ((object[])context.SequenceParameters)[0] = clientRequestId;
-            ((object[])context.SequenceParameters)[1] = call;
+            context.SequenceParameters[0] = clientRequestId;
+            context.SequenceParameters[1] = call;
         }
 
         private void RequestFdtUserDialogRequest(int clientRequestId, CallRuntimeInformation call, int parsOffs)

@@ -222,8 +222,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
 
         EndOfFunction:
             context.PushObject(state);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = call;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = call;
         }
 
         #endregion
@@ -340,8 +340,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
 
         EndOfFunction:
             context.PushObject(state);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = call;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = call;
         }
 
         #endregion
@@ -394,8 +394,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
 
         EndOfFunction:
             context.PushObject(state);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = call;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = call;
         }
 
         #endregion
@@ -467,8 +467,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
 
         EndOfFunction:
             context.PushObject(state);
-            ((object[])context.SequenceParameters)[0] = serviceConnector;
-            ((object[])context.SequenceParameters)[1] = functionInstance;
+            context.SequenceParameters[0] = serviceConnector;
+            context.SequenceParameters[1] = functionInstance;
         }
 
         #endregion

@@ -235,8 +235,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                         context.PushObject(dialogTitle);
                         context.PushObject(errorMessage);
                         context.PushObject(localVariables);
-                        ((object[])context.SequenceParameters)[0] = error;
-                        ((object[])context.SequenceParameters)[1] = showError;
+                        context.SequenceParameters[0] = error;
+                        context.SequenceParameters[1] = showError;
                         return;
                     }
                     context.BreakAfterYield = true;
@@ -318,8 +318,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                         context.PushObject(dialogTitle);
                         context.PushObject(errorMessage);
                         context.PushObject(localVariables);
-                        ((object[])context.SequenceParameters)[0] = error;
-                        ((object[])context.SequenceParameters)[1] = showError;
+                        context.SequenceParameters[0] = error;
+                        context.SequenceParameters[1] = showError;
                         return;
                     }
                     context.BreakAfterYield = true;
@@ -402,8 +402,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                         context.PushObject(dialogTitle);
                         context.PushObject(errorMessage);
                         context.PushObject(localVariables);
-                        ((object[])context.SequenceParameters)[0] = error;
-                        ((object[])context.SequenceParameters)[1] = showError;
+                        context.SequenceParameters[0] = error;
+                        context.SequenceParameters[1] = showError;
                         return;
                     }
                     context.BreakAfterYield = true;
@@ -565,8 +565,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 #region autogen
                 if (context.WaitForResponse(1))
                 {
-                    ((object[])context.SequenceParameters)[0] = callIdentifier;
-                    ((object[])context.SequenceParameters)[1] = call;
+                    context.SequenceParameters[0] = callIdentifier;
+                    context.SequenceParameters[1] = call;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -801,8 +801,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                         context.PushObject(responseDocument);
                         context.PushObject(response);
                         context.PushObject(localVariables);
-                        ((object[])context.SequenceParameters)[0] = callIdentifier;
-                        ((object[])context.SequenceParameters)[1] = call;
+                        context.SequenceParameters[0] = callIdentifier;
+                        context.SequenceParameters[1] = call;
                         return;
                     }
                     context.BreakAfterYield = true;
@@ -830,8 +830,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 context.PushObject(responseDocument);
                 context.PushObject(response);
                 context.PushObject(localVariables);
-                ((object[])context.SequenceParameters)[0] = callIdentifier;
-                ((object[])context.SequenceParameters)[1] = call;
+                context.SequenceParameters[0] = callIdentifier;
+                context.SequenceParameters[1] = call;
                 return;
             }
             context.BreakAfterYield = true;
@@ -1320,11 +1320,11 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                     context.PushObject(isSuccess);
                     context.PushObject(error);
                     context.PushObject(openPortResponse);
-                    ((object[])context.SequenceParameters)[0] = functionId;
-                    ((object[])context.SequenceParameters)[1] = control;
-                    ((object[])context.SequenceParameters)[2] = functionInstance;
-                    ((object[])context.SequenceParameters)[3] = parameters;
-                    ((object[])context.SequenceParameters)[4] = remotingChannelUri;
+                    context.SequenceParameters[0] = functionId;
+                    context.SequenceParameters[1] = control;
+                    context.SequenceParameters[2] = functionInstance;
+                    context.SequenceParameters[3] = parameters;
+                    context.SequenceParameters[4] = remotingChannelUri;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -1506,8 +1506,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                         context.PushObject(externalHandle);
                         context.PushObject(functionInstance);
                         context.PushObject(localVariables);
-                        ((object[])context.SequenceParameters)[0] = callIdentifier;
-                        ((object[])context.SequenceParameters)[1] = call;
+                        context.SequenceParameters[0] = callIdentifier;
+                        context.SequenceParameters[1] = call;
                         return;
                     }
                     context.BreakAfterYield = true;
@@ -1664,8 +1664,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                             context.PushObject(fdtDocumentValidator);
                             context.PushObject(productDate);
                             context.PushObject(localVariables);
-                            ((object[])context.SequenceParameters)[0] = callIdentifier;
-                            ((object[])context.SequenceParameters)[1] = call;
+                            context.SequenceParameters[0] = callIdentifier;
+                            context.SequenceParameters[1] = call;
                             return;
                         }
                         context.BreakAfterYield = true;
@@ -1723,8 +1723,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 context.PushObject(fdtDocumentValidator);
                 context.PushObject(productDate);
                 context.PushObject(localVariables);
-                ((object[])context.SequenceParameters)[0] = callIdentifier;
-                ((object[])context.SequenceParameters)[1] = call;
+                context.SequenceParameters[0] = callIdentifier;
+                context.SequenceParameters[1] = call;
                 return;
             }
             context.BreakAfterYield = true;
@@ -1833,8 +1833,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                     context.PushObject(serviceResponseData);
                     context.PushObject(handle);
                     context.PushObject(functionInstance);
-                    ((object[])context.SequenceParameters)[0] = callIdentifier;
-                    ((object[])context.SequenceParameters)[1] = call;
+                    context.SequenceParameters[0] = callIdentifier;
+                    context.SequenceParameters[1] = call;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -2014,8 +2014,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                     context.PushObject(finalSignal);
                     context.PushObject(finalSignalParams);
                     context.PushObject(localVariables);
-                    ((object[])context.SequenceParameters)[0] = callIdentifier;
-                    ((object[])context.SequenceParameters)[1] = call;
+                    context.SequenceParameters[0] = callIdentifier;
+                    context.SequenceParameters[1] = call;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -2043,8 +2043,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 context.PushObject(finalSignal);
                 context.PushObject(finalSignalParams);
                 context.PushObject(localVariables);
-                ((object[])context.SequenceParameters)[0] = callIdentifier;
-                ((object[])context.SequenceParameters)[1] = call;
+                context.SequenceParameters[0] = callIdentifier;
+                context.SequenceParameters[1] = call;
                 return;
             }
             context.BreakAfterYield = true;
@@ -2094,8 +2094,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 context.PushObject(finalSignal);
                 context.PushObject(finalSignalParams);
                 context.PushObject(localVariables);
-                ((object[])context.SequenceParameters)[0] = callIdentifier;
-                ((object[])context.SequenceParameters)[1] = call;
+                context.SequenceParameters[0] = callIdentifier;
+                context.SequenceParameters[1] = call;
                 return;
             }
             context.BreakAfterYield = true;
@@ -2134,8 +2134,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 context.PushObject(finalSignal);
                 context.PushObject(finalSignalParams);
                 context.PushObject(localVariables);
-                ((object[])context.SequenceParameters)[0] = callIdentifier;
-                ((object[])context.SequenceParameters)[1] = call;
+                context.SequenceParameters[0] = callIdentifier;
+                context.SequenceParameters[1] = call;
                 return;
             }
             context.BreakAfterYield = true;
@@ -2176,8 +2176,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 context.PushObject(finalSignal);
                 context.PushObject(finalSignalParams);
                 context.PushObject(localVariables);
-                ((object[])context.SequenceParameters)[0] = callIdentifier;
-                ((object[])context.SequenceParameters)[1] = call;
+                context.SequenceParameters[0] = callIdentifier;
+                context.SequenceParameters[1] = call;
                 return;
             }
             context.BreakAfterYield = true;
@@ -2326,9 +2326,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                     context.PushObject(guiClosedEventParam);
                     context.PushObject(guiFinalSignalParams);
                     context.PushObject(localVariables);
-                    ((object[])context.SequenceParameters)[0] = serviceConnector;
-                    ((object[])context.SequenceParameters)[1] = functionInstance;
-                    ((object[])context.SequenceParameters)[2] = isExternalClose;
+                    context.SequenceParameters[0] = serviceConnector;
+                    context.SequenceParameters[1] = functionInstance;
+                    context.SequenceParameters[2] = isExternalClose;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -2373,9 +2373,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 context.PushObject(guiClosedEventParam);
                 context.PushObject(guiFinalSignalParams);
                 context.PushObject(localVariables);
-                ((object[])context.SequenceParameters)[0] = serviceConnector;
-                ((object[])context.SequenceParameters)[1] = functionInstance;
-                ((object[])context.SequenceParameters)[2] = isExternalClose;
+                context.SequenceParameters[0] = serviceConnector;
+                context.SequenceParameters[1] = functionInstance;
+                context.SequenceParameters[2] = isExternalClose;
                 return;
             }
             context.BreakAfterYield = true;
@@ -2384,8 +2384,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
             if (AutomaticBreakpoints.ProcessAtomaticBreak(context)) System.Diagnostics.Debugger.Break();
             DbC.AssertResponseSuccess(this, context, "Error during FunctionFinishedNotification processing.");
 
-            DbC.Assert(this, ((object[])context.ExecutionResult.ResponseParameters).Length == 2, "Invalid amount of parameters.");
-            DbC.Assert(this, ((object[])context.ExecutionResult.ResponseParameters)[1] is CallRuntimeInformation,
+            DbC.Assert(this, context.ExecutionResult.ResponseParameters.Length == 2, "Invalid amount of parameters.");
+            DbC.Assert(this, context.ExecutionResult.ResponseParameters[1] is CallRuntimeInformation,
                 "Invalid parameter type.");
 
             operationParm = context.ExecutionResult.ResponseParameters;

@@ -656,8 +656,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
           context.PushObject(channels);
           context.PushObject(index);
           context.PushObject(responseParameters);
-          ((object[])context.SequenceParameters)[0] = callIdentifier;
-          ((object[])context.SequenceParameters)[1] = call;
+          context.SequenceParameters[0] = callIdentifier;
+          context.SequenceParameters[1] = call;
           return;
         }
 
@@ -812,8 +812,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.PushObject(setParametersResponse);
             context.PushObject(response);
             context.PushObject(responseParameters);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = call;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = call;
             return;
           }
 
@@ -950,8 +950,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
           context.PushObject(response);
           context.PushObject(successParameters);
           context.PushObject(defaultParameters);
-          ((object[])context.SequenceParameters)[0] = callIdentifier;
-          ((object[])context.SequenceParameters)[1] = call;
+          context.SequenceParameters[0] = callIdentifier;
+          context.SequenceParameters[1] = call;
           return;
         }
 
@@ -1126,8 +1126,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.PushObject(callResponse);
             context.PushObject(deviceDate);
             context.PushObject(responseParameters);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = call;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = call;
             return;
           }
 
@@ -1316,8 +1316,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
                 context.PushObject(response);
                 context.PushObject(callResponse);
                 context.PushObject(responseParameters);
-                ((object[])context.SequenceParameters)[0] = callIdentifier;
-                ((object[])context.SequenceParameters)[1] = call;
+                context.SequenceParameters[0] = callIdentifier;
+                context.SequenceParameters[1] = call;
                 return;
               }
 
@@ -1358,8 +1358,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.PushObject(response);
             context.PushObject(callResponse);
             context.PushObject(responseParameters);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = call;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = call;
             return;
           }
 
@@ -1478,8 +1478,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
           context.PushObject(itemListResponse);
           context.PushObject(validator);
           context.PushObject(responseParameters);
-          ((object[])context.SequenceParameters)[0] = callIdentifier;
-          ((object[])context.SequenceParameters)[1] = call;
+          context.SequenceParameters[0] = callIdentifier;
+          context.SequenceParameters[1] = call;
           return;
         }
 
@@ -1627,8 +1627,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.PushObject(readResponse);
             context.PushObject(responseValidator);
             context.PushObject(responseParameters);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = call;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = call;
             return;
           }
 
@@ -1794,8 +1794,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.PushObject(writeResponse);
             context.PushObject(responseValidator);
             context.PushObject(responseParameters);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = call;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = call;
             return;
           }
 
@@ -1910,7 +1910,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
         context.Yield();
         if (context.WaitForResponse(1))
         {
-          ((object[])context.SequenceParameters)[0] = managerConnector;
+          context.SequenceParameters[0] = managerConnector;
           return;
         }
 
@@ -2000,7 +2000,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
           if (context.WaitForResponse(1))
           {
             context.PushObject(frameNames);
-            ((object[])context.SequenceParameters)[0] = managerConnector;
+            context.SequenceParameters[0] = managerConnector;
             return;
           }
 
@@ -2037,7 +2037,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
           if (context.WaitForResponse(2))
           {
             context.PushObject(frameNames);
-            ((object[])context.SequenceParameters)[0] = managerConnector;
+            context.SequenceParameters[0] = managerConnector;
             return;
           }
 
@@ -2144,8 +2144,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
                 context.PushObject(callRuntimeInformation);
                 context.PushObject(frameNames);
                 context.PushObject(signalParameters);
-                ((object[])context.SequenceParameters)[0] = id;
-                ((object[])context.SequenceParameters)[1] = unlock;
+                context.SequenceParameters[0] = id;
+                context.SequenceParameters[1] = unlock;
                 return;
               }
 
@@ -2172,8 +2172,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.PushObject(callRuntimeInformation);
             context.PushObject(frameNames);
             context.PushObject(signalParameters);
-            ((object[])context.SequenceParameters)[0] = id;
-            ((object[])context.SequenceParameters)[1] = unlock;
+            context.SequenceParameters[0] = id;
+            context.SequenceParameters[1] = unlock;
             return;
           }
 
@@ -2208,8 +2208,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.PushObject(callRuntimeInformation);
             context.PushObject(frameNames);
             context.PushObject(signalParameters);
-            ((object[])context.SequenceParameters)[0] = id;
-            ((object[])context.SequenceParameters)[1] = unlock;
+            context.SequenceParameters[0] = id;
+            context.SequenceParameters[1] = unlock;
             return;
           }
 
@@ -2381,9 +2381,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.PushObject(uploadDownloadHandle);
             context.PushObject(startDownloadResponse);
             context.PushObject(startUploadResponse);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = call;
-            ((object[])context.SequenceParameters)[2] = isDownload;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = call;
+            context.SequenceParameters[2] = isDownload;
             return;
           }
 
@@ -2424,9 +2424,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.PushObject(uploadDownloadHandle);
             context.PushObject(startDownloadResponse);
             context.PushObject(startUploadResponse);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = call;
-            ((object[])context.SequenceParameters)[2] = isDownload;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = call;
+            context.SequenceParameters[2] = isDownload;
             return;
           }
 
@@ -2463,9 +2463,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.PushObject(uploadDownloadHandle);
             context.PushObject(startDownloadResponse);
             context.PushObject(startUploadResponse);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = call;
-            ((object[])context.SequenceParameters)[2] = isDownload;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = call;
+            context.SequenceParameters[2] = isDownload;
             return;
           }
 
@@ -2505,9 +2505,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.PushObject(uploadDownloadHandle);
             context.PushObject(startDownloadResponse);
             context.PushObject(startUploadResponse);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = call;
-            ((object[])context.SequenceParameters)[2] = isDownload;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = call;
+            context.SequenceParameters[2] = isDownload;
             return;
           }
 
@@ -2537,9 +2537,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
           context.PushObject(uploadDownloadHandle);
           context.PushObject(startDownloadResponse);
           context.PushObject(startUploadResponse);
-          ((object[])context.SequenceParameters)[0] = callIdentifier;
-          ((object[])context.SequenceParameters)[1] = call;
-          ((object[])context.SequenceParameters)[2] = isDownload;
+          context.SequenceParameters[0] = callIdentifier;
+          context.SequenceParameters[1] = call;
+          context.SequenceParameters[2] = isDownload;
           return;
         }
 
@@ -2658,8 +2658,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
             context.PushObject(uploadDownloadHandle);
             context.PushObject(sequenceContext);
             context.PushObject(cancelResponse);
-            ((object[])context.SequenceParameters)[0] = id;
-            ((object[])context.SequenceParameters)[1] = call;
+            context.SequenceParameters[0] = id;
+            context.SequenceParameters[1] = call;
             return;
           }
 
@@ -2759,7 +2759,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
         if (context.WaitForResponse(1))
         {
           context.PushObject(localizedStringValue);
-          ((object[])context.SequenceParameters)[0] = message;
+          context.SequenceParameters[0] = message;
           return;
         }
 
@@ -2844,8 +2844,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
           {
             context.PushObject(callResponse);
             context.PushObject(responseParameters);
-            ((object[])context.SequenceParameters)[0] = callIdentifier;
-            ((object[])context.SequenceParameters)[1] = callRuntimeInformation;
+            context.SequenceParameters[0] = callIdentifier;
+            context.SequenceParameters[1] = callRuntimeInformation;
             return;
           }
 
@@ -2864,8 +2864,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
         {
           context.PushObject(callResponse);
           context.PushObject(responseParameters);
-          ((object[])context.SequenceParameters)[0] = callIdentifier;
-          ((object[])context.SequenceParameters)[1] = callRuntimeInformation;
+          context.SequenceParameters[0] = callIdentifier;
+          context.SequenceParameters[1] = callRuntimeInformation;
           return;
         }
 
@@ -2888,8 +2888,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
         {
           context.PushObject(callResponse);
           context.PushObject(responseParameters);
-          ((object[])context.SequenceParameters)[0] = callIdentifier;
-          ((object[])context.SequenceParameters)[1] = callRuntimeInformation;
+          context.SequenceParameters[0] = callIdentifier;
+          context.SequenceParameters[1] = callRuntimeInformation;
           return;
         }
 

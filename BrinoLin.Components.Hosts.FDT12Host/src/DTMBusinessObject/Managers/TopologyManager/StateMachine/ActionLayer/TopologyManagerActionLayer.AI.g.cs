@@ -98,7 +98,7 @@ internal partial class TopologyManagerActionLayer
      externalCallInformation = call;
      externalResponseParameters = new object[1]
      {
-      (object) new GetParentDtmsResponse(callIdentifier, BrinoLinException.Success, (((object[]) context.ExecutionResult.ResponseParameters).Length == 0 ? (DtmReference) null : (DtmReference) context.ExecutionResult.ToObject()))
+      (object) new GetParentDtmsResponse(callIdentifier, BrinoLinException.Success, (context.ExecutionResult.ResponseParameters.Length == 0 ? (DtmReference) null : (DtmReference) context.ExecutionResult.ToObject()))
      };
      externalResponseInformation = externalCallInformation.CreateResponse(externalResponseParameters);
      externalConnection.Execute(callIdentifier, externalResponseInformation);

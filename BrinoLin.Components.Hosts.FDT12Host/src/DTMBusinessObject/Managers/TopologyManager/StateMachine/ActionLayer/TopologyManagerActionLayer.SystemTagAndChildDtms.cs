@@ -209,7 +209,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Topolog
                 Log.Info(this, "CreateChildDtm successfull", null);
                 // A client response is built and sent only when the result carries a value. An
                 // empty parameter array on success sends nothing back to the client.
-                if (((object[])context.ExecutionResult.ResponseParameters).Length > 0)
+                if (context.ExecutionResult.ResponseParameters.Length > 0)
                 {
                     DbC.Require(this, context.ExecutionResult.ToObject() is DtmReference, "Return value of CreateChild must be type of DtmReference");
                     returnCreateChild = context.ExecutionResult.ToObject() as DtmReference;

@@ -161,8 +161,8 @@ if (_HostRuntimeInformation.FrameApplicationInformation.ApplicationFrameName != 
 		context.PushObject(preserved_call);
 		// Pushed in the order call, then parameters, to match the pops near the top of the method.
 		context.PushObject(preserved_parameters);
-		((object[])context.SequenceParameters)[0] = callIdentifier;
-		((object[])context.SequenceParameters)[1] = call;
+		context.SequenceParameters[0] = callIdentifier;
+		context.SequenceParameters[1] = call;
 		// Leaves ExecutionState at RuntimeException while suspended. The state is only completed
 		// on the resumed run.
 		return;
@@ -403,8 +403,8 @@ if (context.WaitForResponse(1))
 	// The push order (channel, reference, handle, child context, flag) must mirror the pops near
 	// the top of the method.
 	context.PushObject(preserved_successfull2);
-	((object[])context.SequenceParameters)[0] = callIdentifier;
-	((object[])context.SequenceParameters)[1] = call;
+	context.SequenceParameters[0] = callIdentifier;
+	context.SequenceParameters[1] = call;
 	return;
 }
 //force always break after response from diagnostic CoRoutine
@@ -536,8 +536,8 @@ if (context.WaitForResponse(1))
 	context.PushObject(preserved_context1);
 	// The push order (reference, child context, flag) mirrors the pops near the top of the method.
 	context.PushObject(preserved_successfull3);
-	((object[])context.SequenceParameters)[0] = callIdentifier;
-	((object[])context.SequenceParameters)[1] = call;
+	context.SequenceParameters[0] = callIdentifier;
+	context.SequenceParameters[1] = call;
 	return;
 }
 //force always break after response from diagnostic CoRoutine
@@ -678,8 +678,8 @@ if (context.WaitForResponse(1))
 	context.PushObject(preserved_successfull2);
 	// The response is pushed last, so it is the first value popped on resume.
 	context.PushObject(preserved_response2);
-	((object[])context.SequenceParameters)[0] = callIdentifier;
-	((object[])context.SequenceParameters)[1] = call;
+	context.SequenceParameters[0] = callIdentifier;
+	context.SequenceParameters[1] = call;
 	return;
 }
 //force always break after response from diagnostic CoRoutine
