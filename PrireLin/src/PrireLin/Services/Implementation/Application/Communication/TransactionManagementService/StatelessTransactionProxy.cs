@@ -173,7 +173,7 @@ namespace PrireLin.Services.Implementation.Application.Communication.Transaction
 				result = (CoDIAException) context.PopObject();
 				response = (TransactionManagementClientData.ExecuteTransactionsResponse) context.PopObject();
 				convertedRequests = (TransactionRequestBase[]) context.PopObject();
-				rememberMe = (object) context.PopObject();
+				rememberMe = context.PopObject();
 			}
 
 			int position = context.ExecutionPosition;
@@ -374,7 +374,7 @@ namespace PrireLin.Services.Implementation.Application.Communication.Transaction
 				result1 = (CoDIAException) context.PopObject();
 				response1 = (CommunicationManagementClientData.OpenConnectionResponse) context.PopObject();
 				convertedRequest = (OpenRequestParameters) context.PopObject();
-				rememberMe = (object) context.PopObject();
+				rememberMe = context.PopObject();
 			}
 
 			if(context.ExecutionPosition != 1)
@@ -471,7 +471,7 @@ namespace PrireLin.Services.Implementation.Application.Communication.Transaction
 				result1 = (CoDIAException) context.PopObject();
 				response1 = (CommunicationManagementClientData.CloseConnectionResponse) context.PopObject();
 				convertedRequest = (CloseRequestParameters) context.PopObject();
-				rememberMe = (object) context.PopObject();
+				rememberMe = context.PopObject();
 			}
 
 			if(context.ExecutionPosition != 1)
