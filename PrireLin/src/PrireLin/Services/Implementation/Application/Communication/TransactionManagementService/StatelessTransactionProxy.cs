@@ -160,14 +160,14 @@ namespace PrireLin.Services.Implementation.Application.Communication.Transaction
 			CoDIAException result = null;
 			bool abortConnection = false;
 			TransactionResponseBase[] convertedResponses = null;
-			string s = null;
+			string failureMessage = null;
 
 			if(context.ExecutionPosition != 0)
 			{
 				// Resuming: the locals are popped in the reverse of the push order at the end of
-				// this method, so the last value pushed (s) comes off first. Adding a local means
+				// this method, so the last value pushed (failureMessage) comes off first. Adding a local means
 				// adding it to both lists in mirrored positions, or the casts here will fail.
-				s = (string) context.PopObject();
+				failureMessage = (string) context.PopObject();
 				convertedResponses = (TransactionResponseBase[]) context.PopObject();
 				abortConnection = (bool) context.PopObject();
 				result = (CoDIAException) context.PopObject();
@@ -242,34 +242,34 @@ namespace PrireLin.Services.Implementation.Application.Communication.Transaction
 					// set abortConnection must override both of them.
 					if(abortConnection)
 					{
-						s = "Detected failed transaction that does not have MailFail=true in context - closing connection. Handle: " +
+						failureMessage = "Detected failed transaction that does not have MailFail=true in context - closing connection. Handle: " +
 							response.Handle + "; Requests: ";
 
 						// The loop runs over the original, unconverted requests, so the log shows
 						// what the client actually sent.
 						foreach(TransactionRequestBase request in transactions)
 						{
-							s += request.ToString();
-							s += Environment.NewLine;
+							failureMessage += request.ToString();
+							failureMessage += Environment.NewLine;
 						}
 
-						s += "Converted transaction responses: ";
+						failureMessage += "Converted transaction responses: ";
 
 						foreach(TransactionResponseBase convertedTransactionResponse in convertedResponses)
 						{
-							s += convertedTransactionResponse.ToString();
-							s += Environment.NewLine;
+							failureMessage += convertedTransactionResponse.ToString();
+							failureMessage += Environment.NewLine;
 						}
 
-						s += "Unconverted transaction responses: ";
+						failureMessage += "Unconverted transaction responses: ";
 
 						foreach(TransactionResponseBase transactionResponse in response.TransactionResponses)
 						{
-							s += transactionResponse.ToString();
-							s += Environment.NewLine;
+							failureMessage += transactionResponse.ToString();
+							failureMessage += Environment.NewLine;
 						}
 
-						Log.Warn(this, s, result);
+						Log.Warn(this, failureMessage, result);
 
 						object[] pa2 = new object[] { response.Handle, convertedResponses};
 						LogTrace.Method.Call(this, "_oneAndOnlyClient.ConnectionAbortedNotification", pa2);
@@ -320,7 +320,7 @@ namespace PrireLin.Services.Implementation.Application.Communication.Transaction
 			context.PushObject(result);
 			context.PushObject(abortConnection);
 			context.PushObject(convertedResponses);
-			context.PushObject(s);
+			context.PushObject(failureMessage);
 			context.SequenceParameters [0] = requesterRequestId;
 			context.SequenceParameters [1] = handle;
 			context.SequenceParameters [2] = lockKey;
