@@ -29,9 +29,9 @@ namespace BrinoLin.BasicDataTypes {
 
 		public void Serialize(XmlElement e) {
 			// Each entry is written as its own "Entry" child element, in list order.
-			foreach (T obj in this.Value) {
+			foreach (T item in this.Value) {
 				XmlElement entry = e.OwnerDocument.CreateElement(SerializerEntryName);
-				obj.Serialize(entry);
+				item.Serialize(entry);
 				e.AppendChild(entry);
 			}
 		}
@@ -41,17 +41,17 @@ namespace BrinoLin.BasicDataTypes {
 			// named "Entry" fails the contract.
 			XmlNodeList nodes = e.ChildNodes;
 			int count = nodes.Count;
-			T[] array = new T[count];
+			T[] items = new T[count];
 			for (int idx = 0; idx < count; idx++) {
 				if (nodes[idx].Name != SerializerEntryName) {
 					DbC.Fail(this, "Cannot deserialize entry");
 				}
 				// A single shared T instance acts as a factory; its Deserialize must return a new
 				// object rather than change itself.
-				array[idx] = Deserialzer.Deserialize(nodes[idx] as XmlElement) as T;
+				items[idx] = Deserialzer.Deserialize(nodes[idx] as XmlElement) as T;
 			}
 
-			return new PersistentGenericListValue<T>(array);
+			return new PersistentGenericListValue<T>(items);
 		}
 
 		#endregion

@@ -79,10 +79,10 @@ namespace BrinoLin.Infrastructure.Exceptions
 		{
 			get
 			{
-				string text = Message;
+				string explanation = Message;
 				for (Exception inner = InnerException; inner != null; inner = inner.InnerException)
-					text += " -> " + inner.Message;
-				return text;
+					explanation += " -> " + inner.Message;
+				return explanation;
 			}
 		}
 	}

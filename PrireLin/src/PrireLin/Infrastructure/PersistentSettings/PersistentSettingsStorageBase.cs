@@ -134,14 +134,14 @@ namespace PrireLin.Infrastructure.PersistentSettings
 			{
 				StringDictionary storage = GetStorage(_persistencePath);
 
-				string str = storage[key];
-				if (str == null)
+				string storedText = storage[key];
+				if (storedText == null)
 					return defaultValue;
 
 				int value;
 				// Invariant culture matches SetInt32. Text that is not a number or does not fit in
 				// Int32 (for example "12a" or "99999999999") yields the default.
-				if (int.TryParse(str, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
+				if (int.TryParse(storedText, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
 					return value;
 
 				return defaultValue;
@@ -176,13 +176,13 @@ namespace PrireLin.Infrastructure.PersistentSettings
 			{
 				StringDictionary storage = GetStorage(_persistencePath);
 
-				string str = storage[key];
-				if (str == null)
+				string storedText = storage[key];
+				if (storedText == null)
 					return defaultValue;
 
 				bool value;
 				// Accepts "True"/"false" in any letter case. "1" or "yes" yields the default.
-				if (bool.TryParse(str, out value))
+				if (bool.TryParse(storedText, out value))
 					return value;
 
 				return defaultValue;
