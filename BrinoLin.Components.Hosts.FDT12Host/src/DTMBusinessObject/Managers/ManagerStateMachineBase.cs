@@ -112,8 +112,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers
 			// Stored arrays must hold both the call identifier and the call information, because
 			// the replay reads slot 1.
 			DbC.RequireParameterNotNull(this,args);
-			DbC.RequireParameterNotNull(this,args[1]);
-			DbC.RequireParameterNotNull(this,args[0]);
+			DbC.RequireParameterNotNull(this,args[CallRuntimeInformationPosition]);
+			DbC.RequireParameterNotNull(this,args[CallIdentifierPosition]);
 
 			Log.Debug(this, "EnqueueSignal: " + GetCallRuntimeInformation(args));
 			_enqueuedSignals.Enqueue(args);
