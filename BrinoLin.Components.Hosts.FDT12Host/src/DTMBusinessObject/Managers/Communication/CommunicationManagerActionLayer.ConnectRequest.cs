@@ -53,10 +53,10 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
             bool isDeviceResponseSuccesful = false;
             OnConnectResponseResponse onConnectResponseResponse2 = null;
             OpenResponseParameters openResponseParameters = null;
-            bool blnNew = false;
+            bool isFirstConnection = false;
             ConnectionHandle connectionHandle = null;
             CoDIAException exTP = null;
-            string err = null;
+            string errorMessage = null;
             CoDIAException rspCode = null;
             CoDIAException rspCode2 = null;
             CallRuntimeInformation callRuntimeInformation4_runtimeInformationResponse = null;
@@ -74,10 +74,10 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
                 callRuntimeInformation4_runtimeInformationResponse = (CallRuntimeInformation)context.PopObject();
                 rspCode2 = (CoDIAException)context.PopObject();
                 rspCode = (CoDIAException)context.PopObject();
-                err = (string)context.PopObject();
+                errorMessage = (string)context.PopObject();
                 exTP = (CoDIAException)context.PopObject();
                 connectionHandle = (ConnectionHandle)context.PopObject();
-                blnNew = (bool)context.PopObject();
+                isFirstConnection = (bool)context.PopObject();
                 openResponseParameters = (OpenResponseParameters)context.PopObject();
                 onConnectResponseResponse2 = (OnConnectResponseResponse)context.PopObject();
                 isDeviceResponseSuccesful = (bool)context.PopObject();
@@ -260,7 +260,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
                         // Taken before the add below, so it is true only when this connection
                         // becomes the first registered one; it decides whether the online-state
                         // change is signalled.
-                        blnNew = (_commRefRecordCollectionParent.Count == 0);
+                        isFirstConnection = (_commRefRecordCollectionParent.Count == 0);
                         connectionHandle = new ConnectionHandle(communicationReference, applicationProtocolDomanId);
 
                         // connection comm reference available?
@@ -279,7 +279,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
                             LogTrace.Communication.TerminateNormally(this, "OpenConnection", openConnectionResponse);
 
                             // Log start communication if this is first connection
-                            if (blnNew)
+                            if (isFirstConnection)
                             {
                                 // Started in its own sequence context, so the online-state
                                 // notification runs independently of this sequence.
@@ -290,8 +290,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
                         {
                             // Reject connection
 
-                            err = "Connection could not be opened. The given communicationReference (" + communicationReferenceOnConnResp + ") is already in use.";
-                            Log.Error(this, err);
+                            errorMessage = "Connection could not be opened. The given communicationReference (" + communicationReferenceOnConnResp + ") is already in use.";
+                            Log.Error(this, errorMessage);
 
                             rspCode = onConnectResponseResponse.ResponseCode;
                             // Same rule as above: a successful translation response defers to the
@@ -300,7 +300,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
                             if (rspCode == CoDIAException.Success)
                                 rspCode = ((FdtCommunicationTranslationDeviceResponseData)onConnectResponseResponse.Parameters).CommunicationException;
                             openConnectionResponse = new OpenConnectionResponse(callIdentifier, rspCode, null, openResponseParameters);
-                            LogTrace.Communication.TerminateAbnormal(this, "OpenConnection", err, openConnectionResponse);
+                            LogTrace.Communication.TerminateAbnormal(this, "OpenConnection", errorMessage, openConnectionResponse);
                         }
                     }
                     else
@@ -362,10 +362,10 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Communi
             context.PushObject(isDeviceResponseSuccesful);
             context.PushObject(onConnectResponseResponse2);
             context.PushObject(openResponseParameters);
-            context.PushObject(blnNew);
+            context.PushObject(isFirstConnection);
             context.PushObject(connectionHandle);
             context.PushObject(exTP);
-            context.PushObject(err);
+            context.PushObject(errorMessage);
             context.PushObject(rspCode);
             context.PushObject(rspCode2);
             context.PushObject(callRuntimeInformation4_runtimeInformationResponse);
