@@ -168,7 +168,7 @@ namespace PWDCWPF
         addin.UIKernel.PrepareUIKernelUnload -= this.UIKernel_PrepareUIKernelUnload;
 
         // das Killen der Main UI Instanz in OnControlUnload führte zu einem unkontrollierten Unhandled Exception in DevExpress.
-        // Sofern diese nicht aktiv ist, gibt es keine unbehandelten Exception im Standalone-Modus (siehe auch #16312)
+        // Sofern diese nicht aktiv ist, gibt es keine unbehandelten Exception im Standalone-Modus
         Process.GetCurrentProcess().Kill();
       }
 

@@ -341,7 +341,7 @@ namespace WELMELOR.Classes.Helpers
                                 if (m_ParentNode != null)
                                 {
                                     szParentNodeId = m_ParentNode.Id;
-                                    // Add event handler to supress modal windows coming up after adding the new node (Temporary solution: FDT-930)
+                                    // Add event handler to supress modal windows coming up after adding the new node (temporary solution)
                                     UIKernel.ShowModalWindowValidEvent += UIKernel_ShowWindowValidEvent;
                                     // The same handler serves both window events. All three
                                     // handlers must be removed on every path: by the Add callback,
@@ -608,7 +608,7 @@ namespace WELMELOR.Classes.Helpers
             Exception exception = null;
 
             // remove event handler
-            // Temporary solution (FDT-930)
+            // Temporary solution
             UIKernel.ShowModalWindowValidEvent -= UIKernel_ShowWindowValidEvent;
             UIKernel.ShowWindowValidEvent -= UIKernel_ShowWindowValidEvent;
             // Detached first, so that windows are shown again even if ending the add throws.
