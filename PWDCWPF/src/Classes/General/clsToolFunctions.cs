@@ -32,10 +32,10 @@ public class clsToolFunctions
 		{
 			result = Encoding.ASCII.GetString(data);
 			// Cuts at the first NUL, which suits zero-padded fixed buffers: "AB\0\0" becomes "AB".
-			int num = result.IndexOf("\0");
-			if (num >= 0)
+			int nulIndex = result.IndexOf("\0");
+			if (nulIndex >= 0)
 			{
-				result = result.Substring(0, num);
+				result = result.Substring(0, nulIndex);
 			}
 		}
 		return result;
@@ -107,8 +107,8 @@ public class clsToolFunctions
 	internal static double ToUltraDouble(string data)
 	{
 		double result = 0.0;
-		long num = 0L;
-		bool flag = false;
+		long fraction = 0L;
+		bool negative = false;
 		data = data.Trim();
 		if (data != "")
 		{
@@ -117,15 +117,15 @@ public class clsToolFunctions
 				if (data.Substring(0, 1) == "-")
 				{
 					data = data.Substring(1);
-					flag = true;
+					negative = true;
 				}
-				long num2 = ToLong(NextString(ref data, "."));
+				long wholePart = ToLong(NextString(ref data, "."));
 				if (data != "")
 				{
-					num = ((data.Length <= 1) ? ToLong($"{data}0") : ToLong(data.Substring(0, 2)));
+					fraction = ((data.Length <= 1) ? ToLong($"{data}0") : ToLong(data.Substring(0, 2)));
 				}
-				result = (double)num2 + (double)num / 100.0;
-				if (flag)
+				result = (double)wholePart + (double)fraction / 100.0;
+				if (negative)
 				{
 					result = 0.0 - result;
 				}
@@ -159,15 +159,15 @@ public class clsToolFunctions
 		int result = defvalue;
 		if (data is string)
 		{
-			string text = ((string)data).Trim();
-			bool flag = false;
-			if (text != "")
+			string trimmed = ((string)data).Trim();
+			bool isInteger = false;
+			if (trimmed != "")
 			{
 				// Allows one leading minus, then digits only. Values outside the int range fall
 				// back to defvalue.
-				flag = ((!text.StartsWith("-")) ? Regex.IsMatch(text, "^[0-9]+$") : Regex.IsMatch(text.Substring(1), "^[0-9]+$"));
+				isInteger = ((!trimmed.StartsWith("-")) ? Regex.IsMatch(trimmed, "^[0-9]+$") : Regex.IsMatch(trimmed.Substring(1), "^[0-9]+$"));
 			}
-			if (flag)
+			if (isInteger)
 			{
 				try
 				{
@@ -262,15 +262,15 @@ public class clsToolFunctions
 	public static float ToUltraFloat(string data)
 	{
 		float result = 0f;
-		int num = 0;
+		int fraction = 0;
 		try
 		{
-			int num2 = ToInt(NextString(ref data, "."));
+			int wholePart = ToInt(NextString(ref data, "."));
 			if (data != "")
 			{
-				num = ((data.Length <= 1) ? ToInt($"{data}0") : ToInt(data.Substring(0, 2)));
+				fraction = ((data.Length <= 1) ? ToInt($"{data}0") : ToInt(data.Substring(0, 2)));
 			}
-			result = (float)num2 + (float)num / 100f;
+			result = (float)wholePart + (float)fraction / 100f;
 			return result;
 		}
 		catch
@@ -283,21 +283,21 @@ public class clsToolFunctions
 	internal static string FloatToUltraString(float data)
 	{
 		string result = "";
-		int num = 0;
-		int num2 = 0;
+		int wholePart = 0;
+		int hundredths = 0;
 		try
 		{
-			num = (int)data;
+			wholePart = (int)data;
 			// The fraction goes through float, so 1.3f can yield 29 instead of 30. A zero fraction
 			// leaves out the point: 2.0 gives "2".
-			num2 = (int)((data - (float)num) * 100f);
-			result = Math.Abs(num2).ToString("00").Trim();
+			hundredths = (int)((data - (float)wholePart) * 100f);
+			result = Math.Abs(hundredths).ToString("00").Trim();
 			if (result.Length > 1)
 			{
 				result = result.Substring(0, 2);
 			}
 			result = ((ToInt(result) != 0) ? $".{result}" : "");
-			result = $"{((num2 < 0 && num == 0) ? "-" : "")}{num}{result}";
+			result = $"{((hundredths < 0 && wholePart == 0) ? "-" : "")}{wholePart}{result}";
 			return result;
 		}
 		catch
@@ -312,14 +312,14 @@ public class clsToolFunctions
 		string result = "";
 		try
 		{
-			int num = (int)data;
-			int num2 = (int)((data - (float)num) * 100f);
-			result = Math.Abs(num2).ToString("00").Trim();
+			int wholePart = (int)data;
+			int hundredths = (int)((data - (float)wholePart) * 100f);
+			result = Math.Abs(hundredths).ToString("00").Trim();
 			// Keeps only the first digit of the hundredths value: 1.05 gives "1.0". The whole part
 			// is written on its own.
 			result = result.Substring(0, 1);
 			result = $".{result}";
-			result = $"{((num2 < 0 && num == 0) ? "-" : "")}{num}{result}";
+			result = $"{((hundredths < 0 && wholePart == 0) ? "-" : "")}{wholePart}{result}";
 			return result;
 		}
 		catch
@@ -404,11 +404,11 @@ public class clsToolFunctions
 		string result;
 		if (reverse)
 		{
-			int num = txt.LastIndexOf(sign);
-			if (num >= 0)
+			int index = txt.LastIndexOf(sign);
+			if (index >= 0)
 			{
-				result = txt.Substring(num + sign.Length);
-				txt = txt.Substring(0, num);
+				result = txt.Substring(index + sign.Length);
+				txt = txt.Substring(0, index);
 			}
 			else
 			{
@@ -418,11 +418,11 @@ public class clsToolFunctions
 		}
 		else
 		{
-			int num = txt.IndexOf(sign);
-			if (num >= 0)
+			int index = txt.IndexOf(sign);
+			if (index >= 0)
 			{
-				result = txt.Substring(0, num);
-				txt = txt.Substring(num + sign.Length);
+				result = txt.Substring(0, index);
+				txt = txt.Substring(index + sign.Length);
 			}
 			else
 			{
@@ -506,12 +506,12 @@ public class clsToolFunctions
 	/// </summary>
 	public static byte GetBitRange(byte data, byte bitstartpos, byte bitendpos)
 	{
-		byte b = 0;
+		byte mask = 0;
 		for (int i = 0; i <= bitendpos - bitstartpos; i++)
 		{
-			b += (byte)(1 << i);
+			mask += (byte)(1 << i);
 		}
-		return (byte)((data >> (int)bitstartpos) & b);
+		return (byte)((data >> (int)bitstartpos) & mask);
 	}
 
 	internal static void DoBeep()
@@ -522,21 +522,21 @@ public class clsToolFunctions
 	public static bool ValidateControlText(System.Windows.Forms.Control ctrl, string validtext)
 	{
 		bool result = true;
-		string text = ctrl.Text;
-		string text2 = "";
-		for (int i = 0; i < text.Length; i++)
+		string currentText = ctrl.Text;
+		string keptText = "";
+		for (int i = 0; i < currentText.Length; i++)
 		{
 			// Drops characters not found in validtext and beeps once when any were removed.
-			if (validtext.IndexOf(text.Substring(i, 1)) < 0)
+			if (validtext.IndexOf(currentText.Substring(i, 1)) < 0)
 			{
 				result = false;
 				continue;
 			}
-			text2 += text.Substring(i, 1);
+			keptText += currentText.Substring(i, 1);
 		}
 		if (!result)
 		{
-			ctrl.Text = text2;
+			ctrl.Text = keptText;
 			DoBeep();
 		}
 		return result;
@@ -571,24 +571,24 @@ public class clsToolFunctions
 			Directory.CreateDirectory(Dst);
 		}
 		string[] fileSystemEntries = Directory.GetFileSystemEntries(Src);
-		foreach (string text in fileSystemEntries)
+		foreach (string entry in fileSystemEntries)
 		{
-			if (Directory.Exists(text))
+			if (Directory.Exists(entry))
 			{
-				CopyDirectory(text, Dst + Path.GetFileName(text));
+				CopyDirectory(entry, Dst + Path.GetFileName(entry));
 			}
 			else
 			{
-				File.Copy(text, Dst + Path.GetFileName(text), overwrite: true);
+				File.Copy(entry, Dst + Path.GetFileName(entry), overwrite: true);
 			}
 		}
 	}
 
 	public static void DeleteDirectory(string pFolderPath)
 	{
-		foreach (string pFolderPath2 in Directory.GetDirectories(pFolderPath))
+		foreach (string subFolderPath in Directory.GetDirectories(pFolderPath))
 		{
-			DeleteDirectory(pFolderPath2);
+			DeleteDirectory(subFolderPath);
 		}
 		foreach (string path in Directory.GetFiles(pFolderPath))
 		{
@@ -612,10 +612,10 @@ public class clsToolFunctions
 				StringBuilder stringBuilder = new StringBuilder(1024);
 				int capacity = stringBuilder.Capacity;
 				WNetGetConnection(path.Substring(0, 2), stringBuilder, ref capacity);
-				string text = stringBuilder.ToString();
-				if (text.Length > 0)
+				string remoteName = stringBuilder.ToString();
+				if (remoteName.Length > 0)
 				{
-					result = text + path.Substring(2);
+					result = remoteName + path.Substring(2);
 				}
 			}
 			catch
