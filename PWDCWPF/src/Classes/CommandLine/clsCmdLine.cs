@@ -21,8 +21,8 @@ public class clsCmdLine : clsPWBaseClass
 
 	public clsCmdLine(string cmdline)
 	{
-		string text = "";
-		string text2 = "";
+		string name = "";
+		string value = "";
 		// Skips the program path, which may be quoted. An empty cmdline throws here.
 		if (cmdline.Substring(0, 1) == "\"")
 		{
@@ -38,48 +38,48 @@ public class clsCmdLine : clsPWBaseClass
 		while (cmdline != "")
 		{
 			cmdline = cmdline.Trim();
-			text = clsToolFunctions.NextString(ref cmdline, " ");
+			name = clsToolFunctions.NextString(ref cmdline, " ");
 			// Tokens without a leading - or / are ignored.
-			if (text.Substring(0, 1) != "-" && text.Substring(0, 1) != "/")
+			if (name.Substring(0, 1) != "-" && name.Substring(0, 1) != "/")
 			{
 				continue;
 			}
-			text = text.Substring(1);
-			if (text == "")
+			name = name.Substring(1);
+			if (name == "")
 			{
 				continue;
 			}
-			if (text.Contains("="))
+			if (name.Contains("="))
 			{
-				text2 = text;
-				text = clsToolFunctions.NextString(ref text2, "=");
+				value = name;
+				name = clsToolFunctions.NextString(ref value, "=");
 			}
 			else
 			{
-				text2 = clsToolFunctions.NextString(ref cmdline, " ");
+				value = clsToolFunctions.NextString(ref cmdline, " ");
 				// If the next token is itself a switch, it is pushed back and this switch gets an
 				// empty value.
-				if (text2 != "" && (text2.Substring(0, 1) == "-" || text2.Substring(0, 1) == "/"))
+				if (value != "" && (value.Substring(0, 1) == "-" || value.Substring(0, 1) == "/"))
 				{
-					cmdline = text2 + " " + cmdline;
-					text2 = "";
+					cmdline = value + " " + cmdline;
+					value = "";
 				}
 			}
-			if (text2 != "" && text2.Substring(0, 1) == "\"")
+			if (value != "" && value.Substring(0, 1) == "\"")
 			{
 				// A quoted value that was split on spaces is rejoined up to the closing quote, and
 				// then the quotes are removed.
-				if (text2.Length > 1 && text2.Substring(text2.Length - 1, 1) != "\"")
+				if (value.Length > 1 && value.Substring(value.Length - 1, 1) != "\"")
 				{
-					text2 = text2 + " " + clsToolFunctions.NextString(ref cmdline, "\"") + "\"";
+					value = value + " " + clsToolFunctions.NextString(ref cmdline, "\"") + "\"";
 				}
-				text2 = text2.Substring(1);
-				if (text2.Length > 0)
+				value = value.Substring(1);
+				if (value.Length > 0)
 				{
-					text2 = text2.Substring(0, text2.Length - 1);
+					value = value.Substring(0, value.Length - 1);
 				}
 			}
-			AddEntry(new clsCmdLineEntry(text, text2));
+			AddEntry(new clsCmdLineEntry(name, value));
 		}
 	}
 

@@ -95,18 +95,18 @@ namespace PWDCWPF.Classes.States
 
         private void TemplateItem_SelectedChanged(object sender, EventArgs e)
         {
-            bool flag = false;
+            bool anySelected = false;
 
             // Scans every item, so deselecting the last one disables both buttons again.
             foreach (clsDataFileTemplateViewModel viewmodel in this.m_TemplateList)
             {
                 if (viewmodel.Selected)
                 {
-                    flag = true;
+                    anySelected = true;
                 }
             }
-            this.m_ActionDelete.EnabledFlag = flag;
-            this.m_ActionExport.EnabledFlag = flag;
+            this.m_ActionDelete.EnabledFlag = anySelected;
+            this.m_ActionExport.EnabledFlag = anySelected;
         }
 
         private void SelectAll_Click()

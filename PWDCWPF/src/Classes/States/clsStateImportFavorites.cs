@@ -73,39 +73,39 @@ namespace PWDCWPF.Classes.States
 					{
 						continue;
 					}
-					int num = 0;
-					bool flag;
-					string text;
+					int suffix = 0;
+					bool captionTaken;
+					string basePath;
 					// Finds a caption not yet used in MyScanList, comparing case-insensitively:
 					// "Pump" becomes "Pump (1)", then "Pump (2)" and so on. The caption is
 					// rewritten and saved only when a suffix was needed.
 					do
 					{
-						string b = template.Favorite.Caption + ((num > 0) ? (" (" + num + ")") : "");
-						flag = false;
+						string caption = template.Favorite.Caption + ((suffix > 0) ? (" (" + suffix + ")") : "");
+						captionTaken = false;
 						foreach (clsDataFileBase myScan in base.Model.MyScanList)
 						{
-							if (string.Compare(b, myScan.Caption, ignoreCase: true) == 0)
+							if (string.Compare(caption, myScan.Caption, ignoreCase: true) == 0)
 							{
-								flag = true;
+								captionTaken = true;
 								break;
 							}
 						}
-						if (!flag && num > 0)
+						if (!captionTaken && suffix > 0)
 						{
-							template.Favorite.Caption = b;
+							template.Favorite.Caption = caption;
 							template.Favorite.Save(null);
 						}
-						num++;
+						suffix++;
 					}
-					while (flag);
+					while (captionTaken);
 					// A new GUID as the base name keeps copies from colliding; the .pwdc and .tp5
 					// files of one template share this base.
-					text = System.IO.Path.Combine(base.Model.TemplatePath, Guid.NewGuid().ToString());
-					System.IO.File.Copy(template.Favorite.Filename, text + ".pwdc");
-					IxmeLix5.clsFile.AllowAllAccess(text + ".pwdc");
-					System.IO.File.Copy(template.Favorite.TemplateFile, text + ".tp5");
-					IxmeLix5.clsFile.AllowAllAccess(text + ".tp5");
+					basePath = System.IO.Path.Combine(base.Model.TemplatePath, Guid.NewGuid().ToString());
+					System.IO.File.Copy(template.Favorite.Filename, basePath + ".pwdc");
+					IxmeLix5.clsFile.AllowAllAccess(basePath + ".pwdc");
+					System.IO.File.Copy(template.Favorite.TemplateFile, basePath + ".tp5");
+					IxmeLix5.clsFile.AllowAllAccess(basePath + ".tp5");
 				}
 				// Reloads the list so the renamed captions are seen by the next selected item and
 				// by the Favorites view.
