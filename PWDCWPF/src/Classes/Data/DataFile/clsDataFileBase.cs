@@ -104,9 +104,9 @@ public abstract class clsDataFileBase : clsPWBaseClass
             {
                 // If the description element is absent, nothing is filled and the lists stay
                 // empty.
-                if (xmldoc.DocumentElement!.SelectSingleNode(CDESCRITIONPATH) is XmlElement element1)
+                if (xmldoc.DocumentElement!.SelectSingleNode(CDESCRITIONPATH) is XmlElement descriptionElement)
                 {
-                    FillScanDescription(element1);
+                    FillScanDescription(descriptionElement);
                 }
             }
         }
@@ -150,14 +150,14 @@ public abstract class clsDataFileBase : clsPWBaseClass
                 if (key == CSETTINSGELEMENT)
                 {
                     // settings elements
-                    foreach (XmlNode node1 in node.ChildNodes)
+                    foreach (XmlNode childNode in node.ChildNodes)
                     {
-                        string subkey = node1.LocalName;
+                        string subkey = childNode.LocalName;
                         // The first element with a given name wins and later duplicates are
                         // ignored. Text and comment nodes are skipped.
                         if (!m_SettingElementList.ContainsKey(subkey))
                         {
-                            if (node1 is XmlElement element)
+                            if (childNode is XmlElement element)
                             {
                                 clsDataItemBase? dataitembase = clsDataItemBase.FactoryGetDataItem(m_SupportedTypeList, subkey);
                                 // The factory returns null when the type list has neither this
@@ -175,14 +175,14 @@ public abstract class clsDataFileBase : clsPWBaseClass
                 else if (key == CPROJECTSETTINSGELEMENT)
                 {
                     // settings elements
-                    foreach (XmlNode node1 in node.ChildNodes)
+                    foreach (XmlNode childNode in node.ChildNodes)
                     {
                         // Same rules as the settings section: the first name wins, and only
                         // elements with a matching type are kept.
-                        string subkey = node1.LocalName;
+                        string subkey = childNode.LocalName;
                         if (!m_AdditionalElementList.ContainsKey(subkey))
                         {
-                            if (node1 is XmlElement element)
+                            if (childNode is XmlElement element)
                             {
                                 clsDataItemBase? dataitembase = clsDataItemBase.FactoryGetDataItem(m_SupportedTypeList, subkey);
                                 if (dataitembase != null)
