@@ -646,13 +646,13 @@ public partial class ctrlMonitor : IxmeLix5.ctrlPWBase
 	{
 		int ret;
 
-		string s1 = IxmeLix5.clsStringUtil.NextString(ref str, "[");
+		string textBeforeBracket = IxmeLix5.clsStringUtil.NextString(ref str, "[");
 		while (str.IndexOf("[") >= 0)
-			s1 = s1 + "[" + IxmeLix5.clsStringUtil.NextString(ref str, "[");
-		string s2 = IxmeLix5.clsStringUtil.NextString(ref str, "]");
-		str = s1;
-		if (Versioned.IsNumeric(s2))
-			ret = Conversions.ToInteger(s2);
+			textBeforeBracket = textBeforeBracket + "[" + IxmeLix5.clsStringUtil.NextString(ref str, "[");
+		string bracketContent = IxmeLix5.clsStringUtil.NextString(ref str, "]");
+		str = textBeforeBracket;
+		if (Versioned.IsNumeric(bracketContent))
+			ret = Conversions.ToInteger(bracketContent);
 		else
 			ret = 0;
 		return ret;
