@@ -46,8 +46,7 @@ namespace PWDCWPF.Classes.Functions
         protected override bool DoFunction()
         {
             // If ShowDtmUi returns false, the base restores the previous selection.
-            bool ret = StateMachine.MainUi.ShowDtmUi(m_MenuItem.UiTyp, m_MenuItem.UiTypInfo);
-            return ret;
+            return StateMachine.MainUi.ShowDtmUi(m_MenuItem.UiTyp, m_MenuItem.UiTypInfo);
         }
 
         public QuaneVelMenuItem MenuItem => m_MenuItem;
