@@ -150,15 +150,15 @@ public class clsPWAddin : clsPWBaseAddin, IAddinTopologyExtension
         IQuaneVelKernel quanevelKernel = UIKernel.QuaneVelKernel;
         IQuaneVelAction action = quanevelKernel.Action;
         IQuaneVelProject project = quanevelKernel.Project;
-        var text = "";
+        var useGenericDtmSetting = "";
         m_QuaneVel = quanevelKernel.UserInterface.SystemInformation;
         m_MainLanguage = new clsLanguage(m_QuaneVel, "PWTOPOLOGYSCANLNG", "PWTOPOLOGYSCANENG.CHM");
         m_Language = new Language(m_QuaneVel.Path, "PWTOPOLOGYSCANLNG", "ENG", "English", 1033, null);
         // Accepted values are "0", "1" and "2"; a missing or unknown value falls back to
         // UseIfAvailable. The UseGenericDTM setter writes the enum as an int, so the numbers must
         // stay in step with enumUseGenericDtm.
-        text = ((string)clsRegistry.GetRegValue(Registry.CurrentUser, m_QuaneVel.CurrentUserRegistryPath + "\\Settings", "{626AE439-775D-46E1-AC37-260AED5E0561}", "UseGenericDTM", "1")).Trim();
-        switch (text)
+        useGenericDtmSetting = ((string)clsRegistry.GetRegValue(Registry.CurrentUser, m_QuaneVel.CurrentUserRegistryPath + "\\Settings", "{626AE439-775D-46E1-AC37-260AED5E0561}", "UseGenericDTM", "1")).Trim();
+        switch (useGenericDtmSetting)
         {
             case "0":
                 m_UseGenericDTM = enumUseGenericDtm.DontUse;

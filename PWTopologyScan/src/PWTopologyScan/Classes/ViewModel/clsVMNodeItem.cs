@@ -802,11 +802,11 @@ namespace PWTopologyScan.Classes.ViewModel
                         // offered when there are any, otherwise the plain catalogue matches.
                         case enumNodeState.NotFound:
                             clsIssueDeviceMatch issue = null;
-                            foreach (clsIssueBase issue1 in TopologyNode.IssueList)
+                            foreach (clsIssueBase nodeIssue in TopologyNode.IssueList)
                             {
-                                if (issue1.IssueType == enumIssueType.NoDevice)
+                                if (nodeIssue.IssueType == enumIssueType.NoDevice)
                                 {
-                                    issue = issue1 as clsIssueDeviceMatch;
+                                    issue = nodeIssue as clsIssueDeviceMatch;
                                     break;
                                 }
                             }
@@ -843,11 +843,11 @@ namespace PWTopologyScan.Classes.ViewModel
                             break;
                         case enumNodeState.OtherFound:
                             clsIssueOtherDeviceFound oissue = null;
-                            foreach (clsIssueBase issue2 in TopologyNode.IssueList)
+                            foreach (clsIssueBase nodeIssue in TopologyNode.IssueList)
                             {
-                                if (issue2.IssueType == enumIssueType.OtherDeviceFound)
+                                if (nodeIssue.IssueType == enumIssueType.OtherDeviceFound)
                                 {
-                                    oissue = issue2 as clsIssueOtherDeviceFound;
+                                    oissue = nodeIssue as clsIssueOtherDeviceFound;
                                     break;
                                 }
                             }

@@ -680,11 +680,11 @@ namespace PWTopologyScan.Classes.ViewModel
 
     private void ResetSearch(bool startnewsearch = true)
     {
-      foreach (var item1 in m_ColumnFilterItemList)
+      foreach (var columnFilters in m_ColumnFilterItemList)
       {
-        foreach (var item2 in item1.Value)
+        foreach (var filterEntry in columnFilters.Value)
         {
-          item2.Value.UseAsFilter = false;
+          filterEntry.Value.UseAsFilter = false;
         }
       }
 
@@ -934,11 +934,11 @@ namespace PWTopologyScan.Classes.ViewModel
         // then restores grid order.
         dlg = (action) =>
         {
-          foreach (var item1 in m_ColumnFilterItemList)
+          foreach (var columnFilters in m_ColumnFilterItemList)
           {
-            foreach (var item2 in item1.Value)
+            foreach (var filterEntry in columnFilters.Value)
             {
-              item2.Value.UseAsFilter = false;
+              filterEntry.Value.UseAsFilter = false;
             }
           }
 
@@ -1684,9 +1684,9 @@ namespace PWTopologyScan.Classes.ViewModel
             {
               string search = "";
 
-              foreach (var item2 in item.Value)
+              foreach (var filterItem in item.Value)
               {
-                search += (search != "" ? ", " : "") + item2.Value;
+                search += (search != "" ? ", " : "") + filterItem.Value;
               }
 
               if (search != "")
