@@ -902,7 +902,7 @@ namespace WELMELOR.Classes
             {
                 PWDebug.TraceIn();
 
-                bool temp = false;
+                bool started = false;
 
                 ActionParameterResult2<IQuaneVelProjectNode, IQuaneVelCatalogueNode> parameter =
                     (ActionParameterResult2<IQuaneVelProjectNode, IQuaneVelCatalogueNode>)state;
@@ -927,8 +927,8 @@ namespace WELMELOR.Classes
 
                         // A false start means no completion will come from the exchange object, so
                         // it is disposed and the result is set below.
-                        temp = aed.StartAction();
-                        if (!temp)
+                        started = aed.StartAction();
+                        if (!started)
                         {
                             // remove and forget event
                             aed.Dispose();
@@ -953,7 +953,7 @@ namespace WELMELOR.Classes
                 {
                     asyncresult.SetAsCompleted(exc, false);
                 }
-                else if (!temp)
+                else if (!started)
                 {
                     asyncresult.SetAsCompleted((IQuaneVelProjectNode)null, false);
                 }
@@ -996,7 +996,7 @@ namespace WELMELOR.Classes
             {
                 PWDebug.TraceIn();
 
-                bool temp = false;
+                bool started = false;
 
                 ActionParameterResult1<System.Threading.CancellationToken> parameter =
                     (ActionParameterResult1<System.Threading.CancellationToken>)state;
@@ -1028,7 +1028,7 @@ namespace WELMELOR.Classes
                     agn.StartAction();
                     // Set only once the scan has started, so an exception in the icon handling or
                     // the start completes the result with that exception.
-                    temp = true;
+                    started = true;
                 }
                 catch (Exception ex)
                 {
@@ -1039,7 +1039,7 @@ namespace WELMELOR.Classes
                 {
                     asyncresult.SetAsCompleted(exc, false);
                 }
-                else if (!temp)
+                else if (!started)
                 {
                     asyncresult.SetAsCompleted((ReadOnlyCollection<IQuaneVelCatalogueNode>)null, false);
                 }
