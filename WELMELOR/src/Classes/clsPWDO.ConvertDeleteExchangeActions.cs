@@ -56,7 +56,7 @@ namespace WELMELOR.Classes
                         state;
 
                 Exception exc = null;
-                AsyncResult<bool> asyncresult = ((ActionParameter)parameter).AsyncResult as AsyncResult<bool>;
+                AsyncResult<bool> asyncresult = parameter.AsyncResult as AsyncResult<bool>;
                 bool result = false;
 
                 // try to enter the action lock mutex
@@ -607,7 +607,7 @@ namespace WELMELOR.Classes
                 ActionParameterResult2<IQuaneVelProjectNode, bool> parameter =
                     (ActionParameterResult2<IQuaneVelProjectNode, bool>)state;
                 Exception exc = null;
-                AsyncResult<bool> asyncresult = ((ActionParameter)parameter).AsyncResult as AsyncResult<bool>;
+                AsyncResult<bool> asyncresult = parameter.AsyncResult as AsyncResult<bool>;
                 bool result = false;
 
                 // try to enter the action lock mutex
@@ -735,7 +735,7 @@ namespace WELMELOR.Classes
                     (ActionParameterResult1<bool>)state;
 
                 Exception exc = null;
-                AsyncResult<bool> asyncresult = ((ActionParameter)parameter).AsyncResult as AsyncResult<bool>;
+                AsyncResult<bool> asyncresult = parameter.AsyncResult as AsyncResult<bool>;
                 bool result = false;
 
                 // try to enter the action lock mutex
@@ -907,7 +907,7 @@ namespace WELMELOR.Classes
                 ActionParameterResult2<IQuaneVelProjectNode, IQuaneVelCatalogueNode> parameter =
                     (ActionParameterResult2<IQuaneVelProjectNode, IQuaneVelCatalogueNode>)state;
 
-                AsyncResult<IQuaneVelProjectNode> asyncresult = ((ActionParameter)parameter).AsyncResult as 
+                AsyncResult<IQuaneVelProjectNode> asyncresult = parameter.AsyncResult as 
                     AsyncResult<IQuaneVelProjectNode>;
                 Exception exc = null;
 
@@ -1002,7 +1002,7 @@ namespace WELMELOR.Classes
                     (ActionParameterResult1<System.Threading.CancellationToken>)state;
 
                 AsyncResult<ReadOnlyCollection<IQuaneVelCatalogueNode>> asyncresult = 
-                    ((ActionParameter)parameter).AsyncResult as
+                    parameter.AsyncResult as
                         AsyncResult<ReadOnlyCollection<IQuaneVelCatalogueNode>>;
 
                 Exception exc = null;
