@@ -336,7 +336,7 @@ namespace PWDCWPF.Classes.States
         /// </summary>
         public bool IsDefaultFunction(IQuaneVelProjectNode node, PWDCWPF.Classes.Functions.clsFunction function)
         {
-            bool r = false;
+            bool isDefault = false;
 
             if (node is IQuaneVelControlInformation1 && function is Functions.clsFunctionNodeAction)
             {
@@ -351,14 +351,14 @@ namespace PWDCWPF.Classes.States
                         {
                             if (((Functions.clsFunctionNodeAction)(function)).MenuItem.UiTyp == result.UiTyp && ((Functions.clsFunctionNodeAction)(function)).MenuItem.UiTypInfo == result.UiTypInfo)
                             {
-                                r = true;
+                                isDefault = true;
                             }
                         }
                     }
                 }
             }
 
-            return r;
+            return isDefault;
         }
 
         /// <summary>

@@ -392,7 +392,7 @@ namespace PWTopologyScan.Controls
 
 		private void DoAddNode(clsTopologyNode node)
 		{
-			int p;
+			int nodePosition;
 
 
 			if (this.IsDisposed || this.Disposing)
@@ -402,8 +402,8 @@ namespace PWTopologyScan.Controls
 
 			// Needs a scan engine set through SetScanEngine. The row goes one past the engine's
 			// node position, e.g. position 0 gives row 1.
-			p = this.ScanEngine.GetNodePosition(node);
-			AddRowData(node, p + 1);
+			nodePosition = this.ScanEngine.GetNodePosition(node);
+			AddRowData(node, nodePosition + 1);
 		}
 
 		#endregion
