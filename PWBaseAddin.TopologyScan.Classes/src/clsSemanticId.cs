@@ -104,11 +104,11 @@ namespace PWBaseAddin.TopologyScan.Classes
 			// NOT.
 			get
 			{
-				string s = "";
+				string displayValue = "";
 
 				if (!m_RegExprFlag)
 				{
-					s = m_Value;
+					displayValue = m_Value;
 				}
 				else
 				{
@@ -116,26 +116,26 @@ namespace PWBaseAddin.TopologyScan.Classes
 					{
 						foreach (string OneValueMatch in m_ValueMatch)
 						{
-							if (s != "")
+							if (displayValue != "")
 							{
-								s = s + " AND ";
+								displayValue = displayValue + " AND ";
 							}
-							s = s + OneValueMatch;
+							displayValue = displayValue + OneValueMatch;
 						}
 					}
 					if (m_ValueNoMatch != "")
 					{
-						if (s != "")
+						if (displayValue != "")
 						{
-							s = s + " AND NOT(" + m_ValueNoMatch + ")";
+							displayValue = displayValue + " AND NOT(" + m_ValueNoMatch + ")";
 						}
 						else
 						{
-							s = m_ValueNoMatch;
+							displayValue = m_ValueNoMatch;
 						}
 					}
 				}
-				return s;
+				return displayValue;
 			}
 		}
 

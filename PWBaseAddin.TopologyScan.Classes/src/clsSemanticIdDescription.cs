@@ -131,17 +131,17 @@ namespace PWBaseAddin.TopologyScan.Classes
 			// Without a table entry, the FDT 2.0 name is returned with its spaces removed, e.g.
 			// "Device Flags" becomes "DeviceFlags". The table lookup still uses the unmodified
 			// name.
-			string r = fdt2SemanticId.Replace(" ", "");
+			string fdt12SemanticId = fdt2SemanticId.Replace(" ", "");
 
 			foreach (var desc in m_SemanticIdDescList)
 			{
 				if (desc.Fdt20SemanticId == fdt2SemanticId)
 				{
-					r = desc.Fdt12SemanticId;
+					fdt12SemanticId = desc.Fdt12SemanticId;
 					break;
 				}
 			}
-			return r;
+			return fdt12SemanticId;
 		}
 
 		public List<clsSemanticIdDescription> GetFDT2ImplicitSemanticIdList(bool? idvaluesflag = null)

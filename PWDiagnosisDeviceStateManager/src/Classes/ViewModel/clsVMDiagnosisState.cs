@@ -1219,16 +1219,16 @@ namespace PWDiagnosisDeviceStateManager.Classes.ViewModel
 
                     foreach (KeyValuePair<enumNodeColumn, List<clsColumnFilterItem>> pair in m_ColumnFilterItemMatchList)
                     {
-                        string tmp = "";
+                        string filterText = "";
                         foreach (clsColumnFilterItem item in pair.Value)
                         {
-                            tmp += (tmp != "" ? ", " : "") + item.Value;
+                            filterText += (filterText != "" ? ", " : "") + item.Value;
                         }
-                        if (tmp != "")
+                        if (filterText != "")
                         {
-                            tmp = GetString (ToolFunctions.ParseEnum<enumLangItem> ("Column" + pair.Key.ToString (), enumLangItem.ColumnAddress)) + "<" + tmp + ">";
+                            filterText = GetString (ToolFunctions.ParseEnum<enumLangItem> ("Column" + pair.Key.ToString (), enumLangItem.ColumnAddress)) + "<" + filterText + ">";
                         }
-                        m_AdditionalInfo += (m_AdditionalInfo != "" ? "; " : " ") + tmp;
+                        m_AdditionalInfo += (m_AdditionalInfo != "" ? "; " : " ") + filterText;
                     }
 
                     foreach (KeyValuePair<enumNodeColumn, string> pair in m_ColumnSearchTextList)
