@@ -129,7 +129,7 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
 
       public void SetAllNodesIsCurrentlyScannedPropertyToFalse( PWNode parent )
       {
-         PWNode currentNode = parent as PWNode;
+         PWNode currentNode = parent;
 
          if ( currentNode != null && currentNode.IsNodeDeviceDTM )
          {
@@ -158,7 +158,7 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
 
          try
          {
-            PWNode currentNode = currentNodeToCheck as PWNode;
+            PWNode currentNode = currentNodeToCheck;
 
             if ( currentNode != null && currentNode.ProjectNode == updatedProjectNode )
             {
@@ -212,7 +212,7 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
 
       private PWNode GetNodeForID( string id, PWNode t )
       {
-         PWNode node = t as PWNode;
+         PWNode node = t;
 
          if ( node != null && node.ID == id )
          {
@@ -304,7 +304,7 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
 
       public void ResetNodeStates( PWNode t )
       {
-         PWNode node = t as PWNode;
+         PWNode node = t;
 
          if ( node != null && node.Type == QuaneVelEnumProjectNodeTyp.DEVICE_DTM )
          {
@@ -356,7 +356,7 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
 
       private void RegisterNodeEvents( PWNode t )
       {
-         PWNode node = t as PWNode;
+         PWNode node = t;
          
          if ( node != null && node.Type == QuaneVelEnumProjectNodeTyp.DEVICE_DTM ) //only device DTMs can throw this event
          {
@@ -375,7 +375,7 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
 
       private void UnregisterNodeEvents( PWNode t )
       {
-         PWNode node = t as PWNode;
+         PWNode node = t;
 
          if ( node != null )
          {
@@ -514,7 +514,7 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
 
       private void GetCurrentlySelectedDeviceNodes( ref ArrayList currentlySelectedNodes, PWNode traversableNode )
       {
-         PWNode curNode = traversableNode as PWNode;
+         PWNode curNode = traversableNode;
 
          if ( curNode != null && curNode.IsNodeDeviceDTM == true && curNode.Selected == true )
          {
@@ -621,7 +621,7 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
 
       private void SelectNodeAndItsChilds( PWNode n )
       {
-         PWNode curNode = n as PWNode;
+         PWNode curNode = n;
 
          if ( curNode != null && curNode.IsNodeDeviceDTM == true )
          {
@@ -742,7 +742,7 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
 
       private void NodeEntries( ArrayList list, PWNode t )
       {
-         PWNode tree = t as PWNode;
+         PWNode tree = t;
 
          // A node whose ID no longer resolves in the project is left out of the saved XML. Its
          // children are still visited, so selected descendants that are alive are kept.
@@ -790,7 +790,7 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
          {
             foreach ( PWNode node in nodes )
             {
-               PWNode curNode = node as PWNode;
+               PWNode curNode = node;
 
                // Matching is by Id string here, while GetNodeToUpdate matches by object reference.
                if ( curNode != null && projectNodeToFind.Id == curNode.ID )
