@@ -153,11 +153,11 @@ namespace PWTopologyScan.Controls
 			// Indices 0 to 4 follow the CCOL_ID_ constants; any other index gives an empty name.
 			switch (index)
 			{
-				case 0: ret = CCOL_TAG; break;
-				case 1: ret = CCOL_STATE; break;
-				case 2: ret = CCOL_ADDRESS; break;
-				case 3: ret = CCOL_DEVICEDTM; break;
-				case 4: ret = CCOL_ISSUE; break;
+				case CCOL_ID_TAG: ret = CCOL_TAG; break;
+				case CCOL_ID_STATE: ret = CCOL_STATE; break;
+				case CCOL_ID_ADDRESS: ret = CCOL_ADDRESS; break;
+				case CCOL_ID_DEVICEDTM: ret = CCOL_DEVICEDTM; break;
+				case CCOL_ID_ISSUE: ret = CCOL_ISSUE; break;
 				default: ret = ""; break;
 			}
 
