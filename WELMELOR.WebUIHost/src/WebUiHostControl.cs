@@ -226,15 +226,15 @@ namespace WELMELOR.WebUIHost
             if (string.IsNullOrWhiteSpace(message))
                 return 5;
 
-            var l = message.Length;
+            var length = message.Length;
 
-            if (l <= 30)
+            if (length <= 30)
                 return 5;
 
-            if (l >= 200)
+            if (length >= 200)
                 return 30;
 
-            return Math.Min(Math.Max(5 + (int)((l - 30) / 10.0) + 1, 5), 30);
+            return Math.Min(Math.Max(5 + (int)((length - 30) / 10.0) + 1, 5), 30);
         }
 
         private void DisplayNormalMessage(string message)
