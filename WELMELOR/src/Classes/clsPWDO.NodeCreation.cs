@@ -535,14 +535,14 @@ namespace WELMELOR.Classes
                                 channelparentid = channelparent.DTMListItem.DTMID;
                             }
 
-                            bool addInTOPL = true;
+                            bool validateAdd = true;
                             ITopologyNode topologynode = null;
                             // Nodes below the clipboard root use the DTM behaviour flag to decide
                             // whether the topology should validate the add; the root and new
                             // devices always validate.
                             if ((clipnode != null) && !clipboardrootnode)
                             {
-                                addInTOPL = ((clsCatalogueNode)clipnode.CatalogueObject).DtmBehavior.ClipboardValidateAdd;
+                                validateAdd = ((clsCatalogueNode)clipnode.CatalogueObject).DtmBehavior.ClipboardValidateAdd;
                             }
                             // The project node is created before the topology entry, so on a
                             // topology failure it must be deleted again further down.
@@ -553,7 +553,7 @@ namespace WELMELOR.Classes
                             m_TopologyAddActive = true;
                             try
                             {
-                                topologynode = topology.AddDTM(dtmitem.DTMID, channelparentid, channelname, addInTOPL);
+                                topologynode = topology.AddDTM(dtmitem.DTMID, channelparentid, channelname, validateAdd);
                             }
                             catch (Exception ex)
                             {

@@ -469,14 +469,14 @@ namespace WELMELOR.Classes.Helpers
                                         IAsyncResult result = m_NewProjectNode.BeginGetObjectPointer(szGuid, null, null);
                                         // A null async result or a null pointer leaves the new
                                         // node unchanged.
-                                        object y = null;
+                                        object objectPointer = null;
 
                                         if (result != null)
-                                            y = m_NewProjectNode.EndGetObjectPointer(result);
+                                            objectPointer = m_NewProjectNode.EndGetObjectPointer(result);
 
-                                        if (y != null)
+                                        if (objectPointer != null)
                                         {
-                                            IDtmParameter dtmparam = y as IDtmParameter;
+                                            IDtmParameter dtmparam = objectPointer as IDtmParameter;
                                             if (dtmparam != null)
                                             {
                                                 // get old value
