@@ -13,7 +13,7 @@ namespace Caltevia.DeviceModel.DataObjects
     [Dependency(typeof (CalteviaModeModuleTypeDependency), EConstraintDependencyUsage.Both, new string[] {"^.CalteviaMode"})]
     [DynamicEnumerationEnum(typeof (ESlotModule), new int[] {257})]
     [NoConstraints]
-    [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, new string[] {"^.ProtectedByChannelAssignment", "^.^.CommunicationInformation.CommunicationEnabled"}, new object[] {(object) false, (object) false})]
+    [DAWritableIfArgumentsAndParametersEqual(EConstraintDependencyUsage.Both, new string[] {"^.ProtectedByChannelAssignment", "^.^.CommunicationInformation.CommunicationEnabled"}, new object[] {false, false})]
     public NonExtendableEnumerationDataObject Module;
 
     /// <summary>
@@ -23,16 +23,16 @@ namespace Caltevia.DeviceModel.DataObjects
     public override void Decorate(string name, bool forceInternal, DecorationFinishedHandler initializationFinished, bool isSession)
     {
       base.Decorate(name, forceInternal, initializationFinished, isSession);
-      uint n = (uint) (this.Context[(object) "Slot"] as U32Value).Value;
+      uint n = (this.Context["Slot"] as U32Value).Value;
       this.Module.Label = new LocalizedStringValue("Caltevia.DeviceModel.Strings", "ChannelAssignment.Module.Label", "97b10837-8e0f-4453-9e3c-31a797acff40", "Slot {0}", "Channel Assignment", new object[1]
       {
-        (object) (n + 1U)
+        n + 1U
       });
       // Slots 0..3 default to module 1028, and slots 4 and up keep the attribute default of 257.
       if (n >= 4U)
         return;
-      this.Module.DefaultValue = (CoDIAValue) new I32Value(1028);
-      this.Module.InitialVariantValue = (CoDIAValue) new I32Value(1028);
+      this.Module.DefaultValue = new I32Value(1028);
+      this.Module.InitialVariantValue = new I32Value(1028);
     }
   }
 }
