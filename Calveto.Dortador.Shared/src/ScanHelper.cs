@@ -137,8 +137,8 @@ namespace Calveto.Dortador.Shared
 				parameterContext = new PrireLin.DataTypes.ContextDictionary();
 				// MayFail is set because a device without cached ident data is expected, and that
 				// case is handled below.
-				parameterContext.Add("MayFail", (bool) true);
-				parameterContext.Add("Area", (String) "FAP");
+				parameterContext.Add("MayFail", true);
+				parameterContext.Add("Area", "FAP");
 				// The slot is the channel plus one, and the index is 0x2200 plus the bus address.
 				// For example, channel 0 and address 5 give slot 1 and index 0x2205.
 				parameterContext.Add("ProfinetSlot", (ushort) ((device.Channel+1)));

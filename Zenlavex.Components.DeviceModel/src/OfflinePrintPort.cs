@@ -53,7 +53,7 @@ namespace Zenlavex.Components.DeviceModel
       // Segment numbers are printed one-based, so index 0 shows as Segment 1.
       for (int index = 0; index < systemOfflineDeviceModel.Segment.Length; ++index)
       {
-        PrintTreenode segmentNode = new PrintTreenode(string.Format(this.ResourceManager.GetString("Sk3DeviceModel.Strings", "Print_SegmentNode", "796da596-de47-46b4-8d81-95c3953533c5", "Segment {0}", "Print node title"), (object) (index + 1)), false);
+        PrintTreenode segmentNode = new PrintTreenode(string.Format(this.ResourceManager.GetString("Sk3DeviceModel.Strings", "Print_SegmentNode", "796da596-de47-46b4-8d81-95c3953533c5", "Segment {0}", "Print node title"), index + 1), false);
         toplevelNode.Subnodes.Add(segmentNode);
         printVisitor = new OfflinePrintPort.PrintVisitor(segmentNode, this.ResourceManager);
         printVisitor.AddDataObjectToTreenode(systemOfflineDeviceModel.Segment[index].TAG);

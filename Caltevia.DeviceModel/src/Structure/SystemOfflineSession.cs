@@ -25,10 +25,10 @@ namespace Caltevia.DeviceModel.Structure
       // Maps each DI block to a binary-input channel, skipping every third channel: indices 0..7
       // give 2,3,5,6,8,9,11,12.
       for (int index = 0; index < this.DIFunctionBlock.Length; ++index)
-        this.DIFunctionBlock[index].SetContext("BiChannelIndex", (object) (index / 2 * 3 + 2 + index % 2));
+        this.DIFunctionBlock[index].SetContext("BiChannelIndex", index / 2 * 3 + 2 + index % 2);
       // DO blocks take the skipped channels: indices 0..3 give 1,4,7,10.
       for (int index = 0; index < this.DOFunctionBlock.Length; ++index)
-        this.DOFunctionBlock[index].SetContext("BiChannelIndex", (object) (index * 3 + 1));
+        this.DOFunctionBlock[index].SetContext("BiChannelIndex", index * 3 + 1);
     }
   }
 }
