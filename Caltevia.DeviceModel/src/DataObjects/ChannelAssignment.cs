@@ -86,18 +86,18 @@ namespace Caltevia.DeviceModel.DataObjects
       // slots below 4, and the rest take 257.
       if (this.CalteviaMode.Value == ECalteviaMode.VC)
       {
-        this.Slot[0].Module.Value = 1028;
-        this.Slot[1].Module.Value = 1028;
-        this.Slot[2].Module.Value = 1028;
-        this.Slot[3].Module.Value = 1028;
-        this.Slot[4].Module.Value = 257;
-        this.Slot[5].Module.Value = 257;
-        this.Slot[6].Module.Value = 257;
-        this.Slot[7].Module.Value = 257;
-        this.Slot[8].Module.Value = 257;
-        this.Slot[9].Module.Value = 257;
-        this.Slot[10].Module.Value = 257;
-        this.Slot[11].Module.Value = 257;
+        this.Slot[0].Module.Value = (int)ESlotModule.Do_SpRbCb;
+        this.Slot[1].Module.Value = (int)ESlotModule.Do_SpRbCb;
+        this.Slot[2].Module.Value = (int)ESlotModule.Do_SpRbCb;
+        this.Slot[3].Module.Value = (int)ESlotModule.Do_SpRbCb;
+        this.Slot[4].Module.Value = (int)ESlotModule.EmptyModule;
+        this.Slot[5].Module.Value = (int)ESlotModule.EmptyModule;
+        this.Slot[6].Module.Value = (int)ESlotModule.EmptyModule;
+        this.Slot[7].Module.Value = (int)ESlotModule.EmptyModule;
+        this.Slot[8].Module.Value = (int)ESlotModule.EmptyModule;
+        this.Slot[9].Module.Value = (int)ESlotModule.EmptyModule;
+        this.Slot[10].Module.Value = (int)ESlotModule.EmptyModule;
+        this.Slot[11].Module.Value = (int)ESlotModule.EmptyModule;
       }
       else
       {
@@ -108,13 +108,13 @@ namespace Caltevia.DeviceModel.DataObjects
           switch (session.VCTransducerBlock[0].SENSOR_BI_MODE.Value)
           {
             case EBiMode.Binary:
-              this.Slot[0].Module.Value = 769;
+              this.Slot[0].Module.Value = (int)ESlotModule.Di;
               break;
             case EBiMode.Counter:
-              this.Slot[0].Module.Value = 255;
+              this.Slot[0].Module.Value = (int)ESlotModule.Ci;
               break;
             case EBiMode.Frequency:
-              this.Slot[0].Module.Value = 513;
+              this.Slot[0].Module.Value = (int)ESlotModule.Ai_Short;
               break;
             default:
               DbC.Fail(this, "Unknown BI Mode");
@@ -122,19 +122,19 @@ namespace Caltevia.DeviceModel.DataObjects
           }
         }
         else
-          this.Slot[0].Module.Value = 257;
-        this.Slot[1].Module.Value = session.VCTransducerBlock[1].SENSOR_MODE.Value ? 769 : 257;
-        this.Slot[2].Module.Value = session.VCTransducerBlock[2].SENSOR_MODE.Value ? 769 : 257;
-        this.Slot[3].Module.Value = session.VCTransducerBlock[3].SENSOR_MODE.Value ? 769 : 257;
+          this.Slot[0].Module.Value = (int)ESlotModule.EmptyModule;
+        this.Slot[1].Module.Value = session.VCTransducerBlock[1].SENSOR_MODE.Value ? (int)ESlotModule.Di : (int)ESlotModule.EmptyModule;
+        this.Slot[2].Module.Value = session.VCTransducerBlock[2].SENSOR_MODE.Value ? (int)ESlotModule.Di : (int)ESlotModule.EmptyModule;
+        this.Slot[3].Module.Value = session.VCTransducerBlock[3].SENSOR_MODE.Value ? (int)ESlotModule.Di : (int)ESlotModule.EmptyModule;
         // Slots 4..11 pair up per transducer as A then B, e.g. slot 6 is transducer 1 sensor A.
-        this.Slot[4].Module.Value = session.VCTransducerBlock[0].SENSOR_A_MODE.Value ? 769 : 257;
-        this.Slot[5].Module.Value = session.VCTransducerBlock[0].SENSOR_B_MODE.Value ? 769 : 257;
-        this.Slot[6].Module.Value = session.VCTransducerBlock[1].SENSOR_A_MODE.Value ? 769 : 257;
-        this.Slot[7].Module.Value = session.VCTransducerBlock[1].SENSOR_B_MODE.Value ? 769 : 257;
-        this.Slot[8].Module.Value = session.VCTransducerBlock[2].SENSOR_A_MODE.Value ? 769 : 257;
-        this.Slot[9].Module.Value = session.VCTransducerBlock[2].SENSOR_B_MODE.Value ? 769 : 257;
-        this.Slot[10].Module.Value = session.VCTransducerBlock[3].SENSOR_A_MODE.Value ? 769 : 257;
-        this.Slot[11].Module.Value = session.VCTransducerBlock[3].SENSOR_B_MODE.Value ? 769 : 257;
+        this.Slot[4].Module.Value = session.VCTransducerBlock[0].SENSOR_A_MODE.Value ? (int)ESlotModule.Di : (int)ESlotModule.EmptyModule;
+        this.Slot[5].Module.Value = session.VCTransducerBlock[0].SENSOR_B_MODE.Value ? (int)ESlotModule.Di : (int)ESlotModule.EmptyModule;
+        this.Slot[6].Module.Value = session.VCTransducerBlock[1].SENSOR_A_MODE.Value ? (int)ESlotModule.Di : (int)ESlotModule.EmptyModule;
+        this.Slot[7].Module.Value = session.VCTransducerBlock[1].SENSOR_B_MODE.Value ? (int)ESlotModule.Di : (int)ESlotModule.EmptyModule;
+        this.Slot[8].Module.Value = session.VCTransducerBlock[2].SENSOR_A_MODE.Value ? (int)ESlotModule.Di : (int)ESlotModule.EmptyModule;
+        this.Slot[9].Module.Value = session.VCTransducerBlock[2].SENSOR_B_MODE.Value ? (int)ESlotModule.Di : (int)ESlotModule.EmptyModule;
+        this.Slot[10].Module.Value = session.VCTransducerBlock[3].SENSOR_A_MODE.Value ? (int)ESlotModule.Di : (int)ESlotModule.EmptyModule;
+        this.Slot[11].Module.Value = session.VCTransducerBlock[3].SENSOR_B_MODE.Value ? (int)ESlotModule.Di : (int)ESlotModule.EmptyModule;
       }
       e.Command.ExecutionFinishedWithSuccess(new string[0]);
     }

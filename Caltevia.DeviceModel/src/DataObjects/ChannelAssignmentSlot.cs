@@ -31,8 +31,8 @@ namespace Caltevia.DeviceModel.DataObjects
       // Slots 0..3 default to module 1028, and slots 4 and up keep the attribute default of 257.
       if (n >= 4U)
         return;
-      this.Module.DefaultValue = new I32Value(1028);
-      this.Module.InitialVariantValue = new I32Value(1028);
+      this.Module.DefaultValue = new I32Value((int)ESlotModule.Do_SpRbCb);
+      this.Module.InitialVariantValue = new I32Value((int)ESlotModule.Do_SpRbCb);
     }
   }
 }
