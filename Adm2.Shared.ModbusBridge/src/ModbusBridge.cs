@@ -134,7 +134,7 @@ namespace Adm2.Shared.ModbusBridge
 			DeviceModelCommunicationClientData.ReadDeviceParametersResponse readReq = null;
 			byte[] c2Buf = null;
 			int reqCnt = 0;
-			int b = 0;
+			int entryOffset = 0;
 			ModbusRequest modbusReq = null;
 			uint reference = 0;
 			ushort status = 0;
@@ -159,7 +159,7 @@ namespace Adm2.Shared.ModbusBridge
 				status = (ushort)context.PopObject();
 				reference = (uint)context.PopObject();
 				modbusReq = (ModbusRequest)context.PopObject();
-				b = (int)context.PopObject();
+				entryOffset = (int)context.PopObject();
 				reqCnt = (int)context.PopObject();
 				c2Buf = (byte[])context.PopObject();
 				readReq = (DeviceModelCommunicationClientData.ReadDeviceParametersResponse)context.PopObject();
@@ -292,36 +292,36 @@ namespace Adm2.Shared.ModbusBridge
 			
 			reqCnt = modbusRequests.Count;
 			try {
-				b = 0;
-				// The loop stops when fewer than 6 bytes remain at offset b, or when all requests
+				entryOffset = 0;
+				// The loop stops when fewer than 6 bytes remain at entryOffset, or when all requests
 				// of the block are answered.
-				while (c2Buf.Length > b + C2ReqPrefixLen && modbusRequests.Count > 0)
+				while (c2Buf.Length > entryOffset + C2ReqPrefixLen && modbusRequests.Count > 0)
 				{
 					modbusReq = modbusRequests[0] as ModbusRequest;
 					// The reference is rebuilt most significant byte first, mirroring the request
 					// prefix.
-					reference = BitShifter.MakeDWord(c2Buf[b + 1], c2Buf[b + 2], c2Buf[b + 3], c2Buf[b + 4]);
+					reference = BitShifter.MakeDWord(c2Buf[entryOffset + 1], c2Buf[entryOffset + 2], c2Buf[entryOffset + 3], c2Buf[entryOffset + 4]);
 					// Only the oldest outstanding request can match. An entry with any other
 					// reference is skipped as stale, and the request stays pending for the next
 					// read.
 					if (reference == modbusReq.Reference) {
 						modbusRequests.RemoveAt(0);
-						status = BitShifter.MakeWord(c2Buf[b + C2ResPrefixLen], c2Buf[b + C2ResPrefixLen + 1]);
+						status = BitShifter.MakeWord(c2Buf[entryOffset + C2ResPrefixLen], c2Buf[entryOffset + C2ResPrefixLen + 1]);
 						// A zero high byte in the status means the gateway got a normal Modbus
 						// answer. Any other value is treated as an exception.
 						if ((status & 0xff00) == 0) {
 							// The payload length is the entry length minus 8, plus one leading
 							// byte for the address. An entry length of 12 gives 4 payload bytes
 							// and a 5-byte resData.
-							resData = new byte[1 + (c2Buf[b] - C2ResPrefixLen - 2)];
+							resData = new byte[1 + (c2Buf[entryOffset] - C2ResPrefixLen - 2)];
 							resData[0] = modbusReq.ModbusAddress;	// pack new modbus address into response
-							Array.Copy(c2Buf, b + C2ResPrefixLen + 2, resData, 1, c2Buf[b] - C2ResPrefixLen - 2);	// cut off length, ref, status and fn-code
+							Array.Copy(c2Buf, entryOffset + C2ResPrefixLen + 2, resData, 1, c2Buf[entryOffset] - C2ResPrefixLen - 2);	// cut off length, ref, status and fn-code
 
 							res = _modbusRtu.ResponseNoCrc(resData, modbusReq);
 						} else {
 							meiType = 0;
 							if (modbusReq is MBReadEncapsulatedReq) meiType = (modbusReq as MBReadEncapsulatedReq).MeiType;
-							mbusExcp = c2Buf[b + MbResErrCodeIndex];
+							mbusExcp = c2Buf[entryOffset + MbResErrCodeIndex];
 							// The gateway's one-byte code is mapped into the 0x21000000 range. For
 							// example, 0x01 becomes 0x21000001.
 							mbusErrCde = mbusExcp | 0x21000000u;
@@ -342,7 +342,7 @@ namespace Adm2.Shared.ModbusBridge
 
 					// The offset advances by the entry's own length byte, also for skipped
 					// entries. A zero length byte would make the loop repeat the same entry.
-					b += c2Buf[b];
+					entryOffset += c2Buf[entryOffset];
 				}
 			} catch (Exception e) {
 				Log.Error(this, "Error while parsing gateway response telegram: " + readReq.DeviceParameters[0].Data, e);
@@ -410,7 +410,7 @@ namespace Adm2.Shared.ModbusBridge
 			context.PushObject(readReq);
 			context.PushObject(c2Buf);
 			context.PushObject(reqCnt);
-			context.PushObject(b);
+			context.PushObject(entryOffset);
 			context.PushObject(modbusReq);
 			context.PushObject(reference);
 			context.PushObject(status);
