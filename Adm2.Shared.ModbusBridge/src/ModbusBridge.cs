@@ -330,7 +330,7 @@ namespace Adm2.Shared.ModbusBridge
 							res = new MBExceptionRes(modbusReq.ModbusAddress, modbusReq.Reference, status, mbusErrCde, meiType, modbusReq.FunctionCode);
 							// This code makes the connection close after the responses are
 							// delivered.
-							if (mbusErrCde == 0x21000001u) lockConnection = true;
+							if (mbusErrCde == (uint)FdsExceptionCode.IllegalFunction) lockConnection = true;
 						}
 						if (Log.IsEnabledFor.Debug(this)) {
 							Log.Debug(this, res.ToString());
