@@ -307,21 +307,21 @@ namespace Calveto.Dortador.Gui.AddressManagement
 
         void logListAdapter_ValueChanged(object sender, EventArgs e)
         {
-            var text = new StringBuilder();
+            var logText = new StringBuilder();
 
             foreach (var msg in logListAdapter.Value)
             {
-                if (text.Length > 0)
+                if (logText.Length > 0)
                 {
-                    text.AppendLine();
+                    logText.AppendLine();
                 }
 
                 // Each log entry is a resource key resolved in the current UI language; entries
                 // are separated by line breaks, with none before the first entry.
-                text.Append(resourceManagerProvider.ResourceManager.GetString(msg.Value));
+                logText.Append(resourceManagerProvider.ResourceManager.GetString(msg.Value));
             }
 
-            textboxLog.SetTextAutoscroll(text.ToString());
+            textboxLog.SetTextAutoscroll(logText.ToString());
         }
 
         #endregion

@@ -152,10 +152,10 @@ namespace Caltevia.DeviceModel.DataObjects
       }
       else
       {
-        bool flag = this.DiagnosisMode.IsSessionModified || this.CalteviaMode.IsSessionModified;
+        bool anyModified = this.DiagnosisMode.IsSessionModified || this.CalteviaMode.IsSessionModified;
         for (int index = 0; index < this.Slot.Length; ++index)
-          flag |= this.Slot[index].Module.IsSessionModified;
-        this.SlaveBusParameterSet.IsSourceSynchronized = !flag;
+          anyModified |= this.Slot[index].Module.IsSessionModified;
+        this.SlaveBusParameterSet.IsSourceSynchronized = !anyModified;
       }
     }
   }

@@ -23,13 +23,13 @@ namespace Caltevia.DeviceModel.DataObjects
     public override void Decorate(string name, bool forceInternal, DecorationFinishedHandler initializationFinished, bool isSession)
     {
       base.Decorate(name, forceInternal, initializationFinished, isSession);
-      uint n = (this.Context["Slot"] as U32Value).Value;
+      uint slotIndex = (this.Context["Slot"] as U32Value).Value;
       this.Module.Label = new LocalizedStringValue("Caltevia.DeviceModel.Strings", "ChannelAssignment.Module.Label", "97b10837-8e0f-4453-9e3c-31a797acff40", "Slot {0}", "Channel Assignment", new object[1]
       {
-        n + 1U
+        slotIndex + 1U
       });
       // Slots 0..3 default to module 1028, and slots 4 and up keep the attribute default of 257.
-      if (n >= 4U)
+      if (slotIndex >= 4U)
         return;
       this.Module.DefaultValue = new I32Value((int)ESlotModule.Do_SpRbCb);
       this.Module.InitialVariantValue = new I32Value((int)ESlotModule.Do_SpRbCb);
