@@ -486,8 +486,8 @@ namespace Caltevia.DeviceModel.DataObjects
 		[SequenceImplementationFoundAttribute]
 		private void Sequence_StartSelfCalibration_Proxy_FA40F524(SequenceContext context)
 		{
-			var obj = context.SequenceParameters;
-			Sequence_StartSelfCalibration_Impl_FA40F524(context, (CommandDataObject)obj[0]);
+			var parameters = context.SequenceParameters;
+			Sequence_StartSelfCalibration_Impl_FA40F524(context, (CommandDataObject)parameters[0]);
 		}
 		private void Sequence_StartSelfCalibration(SequenceContext context, CommandDataObject command)
 		{
@@ -659,8 +659,8 @@ namespace Caltevia.DeviceModel.DataObjects
 		[SequenceImplementationFoundAttribute]
 		private void Sequence_WaitSelfCalibration_Proxy_C2B378EF(SequenceContext context)
 		{
-			var obj = context.SequenceParameters;
-			Sequence_WaitSelfCalibration_Impl_C2B378EF(context, (CommandDataObject)obj[0]);
+			var parameters = context.SequenceParameters;
+			Sequence_WaitSelfCalibration_Impl_C2B378EF(context, (CommandDataObject)parameters[0]);
 		}
 		/// <summary>
 		/// This can be called directly by ChangedIndication, without the start step, to pick up a
