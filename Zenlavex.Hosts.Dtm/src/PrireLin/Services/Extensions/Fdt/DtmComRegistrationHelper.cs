@@ -43,15 +43,15 @@ namespace PrireLin.Services.Extensions.Fdt
 
 			// CreateSubKey opens the key if it exists, so calling this again for the same type
 			// adds nothing twice.
-			RegistryKey s = Registry.ClassesRoot.CreateSubKey(path + ImplementedCategoriesKey);
-			s.CreateSubKey(@"{15E5ED7E-7D14-4E1C-9F83-C5C07730153F}").Close();
-			s.Close();
+			RegistryKey key = Registry.ClassesRoot.CreateSubKey(path + ImplementedCategoriesKey);
+			key.CreateSubKey(@"{15E5ED7E-7D14-4E1C-9F83-C5C07730153F}").Close();
+			key.Close();
 
-			s = Registry.ClassesRoot.OpenSubKey(path + InprocServer32Key, true);
+			key = Registry.ClassesRoot.OpenSubKey(path + InprocServer32Key, true);
 			// The registrar writes a threading model value under InprocServer32; it is removed
 			// here so the class has none. DeleteValue throws if the value or key is absent.
-			s.DeleteValue(ThreadingModelKey);
-			s.Close();
+			key.DeleteValue(ThreadingModelKey);
+			key.Close();
 		}
 
 		/// <summary>
@@ -64,9 +64,9 @@ namespace PrireLin.Services.Extensions.Fdt
 			// only adds the communication category on top.
 			RegisterDtm(t);
 			string path = String.Concat(@"CLSID\{", t.GUID, "}\\");
-			RegistryKey r = Registry.ClassesRoot.CreateSubKey(path + ImplementedCategoriesKey);
-			r.CreateSubKey(@"{036D1494-387B-11D4-86E1-00E0987270B9}").Close();
-			r.Close();
+			RegistryKey categoriesKey = Registry.ClassesRoot.CreateSubKey(path + ImplementedCategoriesKey);
+			categoriesKey.CreateSubKey(@"{036D1494-387B-11D4-86E1-00E0987270B9}").Close();
+			categoriesKey.Close();
 		}
 
 		/// <summary>
@@ -78,10 +78,10 @@ namespace PrireLin.Services.Extensions.Fdt
 			string path = String.Concat(@"CLSID\{", t.GUID, "}\\");
 			// Opening first avoids the exception DeleteSubKeyTree raises when the CLSID key does
 			// not exist, so unregistering twice is harmless.
-			RegistryKey s = Registry.ClassesRoot.OpenSubKey(path);
-			if (s != null)
+			RegistryKey clsidKey = Registry.ClassesRoot.OpenSubKey(path);
+			if (clsidKey != null)
 			{
-				s.Close();
+				clsidKey.Close();
 				Registry.ClassesRoot.DeleteSubKeyTree(path);
 			}
 		}
@@ -95,20 +95,20 @@ namespace PrireLin.Services.Extensions.Fdt
 		public static void RegisterGui(Type t)
 		{
 			string path = string.Concat(@"CLSID\{", t.GUID, "}\\");
-			RegistryKey r = Registry.ClassesRoot.CreateSubKey(path);
-			RegistryKey q = r.CreateSubKey(ImplementedCategoriesKey);
-			q.CreateSubKey(@"{036D1495-387B-11D4-86E1-00E0987270B9}").Close();
-			r.CreateSubKey(ControlKey).Close();
-			RegistryKey s = r.CreateSubKey(MiscStatusKey);
+			RegistryKey clsidKey = Registry.ClassesRoot.CreateSubKey(path);
+			RegistryKey categoriesKey = clsidKey.CreateSubKey(ImplementedCategoriesKey);
+			categoriesKey.CreateSubKey(@"{036D1495-387B-11D4-86E1-00E0987270B9}").Close();
+			clsidKey.CreateSubKey(ControlKey).Close();
+			RegistryKey key = clsidKey.CreateSubKey(MiscStatusKey);
 			// The MiscStatus default value is stored as a decimal string, not as a DWORD.
-			s.SetValue("", "131457");
-			s.Close();
-			r.Close();
+			key.SetValue("", "131457");
+			key.Close();
+			clsidKey.Close();
 
 			// Remove threading model key for this class
-			s = Registry.ClassesRoot.OpenSubKey(path + InprocServer32Key, true);
-			s.DeleteValue(ThreadingModelKey);
-			s.Close();
+			key = Registry.ClassesRoot.OpenSubKey(path + InprocServer32Key, true);
+			key.DeleteValue(ThreadingModelKey);
+			key.Close();
 		}
 
 		/// <summary>
@@ -124,13 +124,13 @@ namespace PrireLin.Services.Extensions.Fdt
 			RegisterGui(t);
 
 			string path = string.Concat(@"CLSID\{", t.GUID, "}\\");
-			string s = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+			string assemblyFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
-			RegistryKey r = Registry.ClassesRoot.OpenSubKey(path + InprocServer32Key, true);
+			RegistryKey inprocServerKey = Registry.ClassesRoot.OpenSubKey(path + InprocServer32Key, true);
 			// The in-process server becomes the wrapper control in the same folder as this
 			// assembly, replacing the default server value written by the registrar.
-			r.SetValue("", Path.Combine(s, "CPPWrapper.ocx"));
-			r.Close();
+			inprocServerKey.SetValue("", Path.Combine(assemblyFolder, "CPPWrapper.ocx"));
+			inprocServerKey.Close();
 		}
 
 		/// <summary>
@@ -140,10 +140,10 @@ namespace PrireLin.Services.Extensions.Fdt
 		public static void UnregisterGui(Type t)
 		{
 			string path = String.Concat(@"CLSID\{", t.GUID, "}\\");
-			RegistryKey s = Registry.ClassesRoot.OpenSubKey(path, true);
-			if (s != null)
+			RegistryKey clsidKey = Registry.ClassesRoot.OpenSubKey(path, true);
+			if (clsidKey != null)
 			{
-				s.Close();
+				clsidKey.Close();
 				Registry.ClassesRoot.DeleteSubKeyTree(path);
 			}
 		}
