@@ -30,19 +30,19 @@ namespace Zenlavex.Hosts.Dtm
 		/// <returns>The CoDIA persistence stream.</returns>
 		public static Hashtable Decode(Stream stream)
 		{
-			Hashtable d = new Hashtable();
+			Hashtable properties = new Hashtable();
 
-			byte[] b = new byte[4];
-			stream.Read(b, 0, 4);
-			int version = BitConverter.ToInt32(b, 0);
+			byte[] headerBytes = new byte[4];
+			stream.Read(headerBytes, 0, 4);
+			int version = BitConverter.ToInt32(headerBytes, 0);
 			Log.Debug(typeof(VBPropertyBagReader), "Version: " + version);
 
 			int propertyBagLength;
-			b = new byte[4];
-			stream.Read(b, 0, 4);
+			headerBytes = new byte[4];
+			stream.Read(headerBytes, 0, 4);
 			// The stored length includes its own four bytes, so it is subtracted; a stored value
 			// of 100 leaves 96 bytes of elements.
-			propertyBagLength = BitConverter.ToInt32(b, 0) - 4;
+			propertyBagLength = BitConverter.ToInt32(headerBytes, 0) - 4;
 			if (propertyBagLength < 0)
 				throw new InvalidDataException("Invalid property bag length: " + propertyBagLength);
 
@@ -59,9 +59,9 @@ namespace Zenlavex.Hosts.Dtm
 				if (pos == -1)
 					break;
 				// Hashtable.Add throws on a duplicate name, which aborts the whole decode.
-				d.Add(name, value);
+				properties.Add(name, value);
 			}
-			return d;
+			return properties;
 		}
 
 		/// <summary>
@@ -164,11 +164,11 @@ namespace Zenlavex.Hosts.Dtm
 			}
 			else
 			{
-				byte[] eh = new byte[255];
-				Array.Copy(buffer, valPos, eh, 0, Math.Min(eh.Length, buffer.Length - valPos));
-				string s = "Unknown property bag data type of element " + name + ": " + type + " Buffer: " + StringUtils.ArrayToStringBuilder(eh);
-				Log.Fatal(typeof(VBPropertyBagReader), s);
-				throw new ApplicationException(s);
+				byte[] elementBytes = new byte[255];
+				Array.Copy(buffer, valPos, elementBytes, 0, Math.Min(elementBytes.Length, buffer.Length - valPos));
+				string message = "Unknown property bag data type of element " + name + ": " + type + " Buffer: " + StringUtils.ArrayToStringBuilder(elementBytes);
+				Log.Fatal(typeof(VBPropertyBagReader), message);
+				throw new ApplicationException(message);
 			}
 
 			// A following zero byte is taken as two bytes of padding and skipped.
