@@ -82,9 +82,9 @@ namespace Calveto.Dortador.DeviceModel
 		{
             base.GetSessionInitData(requiredServices, initData);
 
-		    var c = requiredServices.GetService(TopologyManagementAlias, typeof (ITopologyManagementServer));
-            if (c != null)
-                initData.Add(TopologyManagementAlias, c);
+		    var topologyManagementServer = requiredServices.GetService(TopologyManagementAlias, typeof (ITopologyManagementServer));
+            if (topologyManagementServer != null)
+                initData.Add(TopologyManagementAlias, topologyManagementServer);
 		}
 	}
 }

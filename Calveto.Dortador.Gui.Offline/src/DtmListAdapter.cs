@@ -177,8 +177,8 @@ namespace Calveto.Dortador.Gui.Offline
             // adapter; returning false lets other handlers claim the update.
             if (updateEvent.ClientReference == -2147483647)
             {
-                var v = updateEvent.Value as GenericListValue<ConfiguredDtm>;
-                if (v == null)
+                var configuredDtms = updateEvent.Value as GenericListValue<ConfiguredDtm>;
+                if (configuredDtms == null)
                 {
                     DbC.Fail(
                         this,
@@ -190,7 +190,7 @@ namespace Calveto.Dortador.Gui.Offline
                 // adapter's list do not alter the list held by the update. Assigning through Value
                 // throws if the adapter is not initialized, and raises the value-changed
                 // notification.
-                Value = new List<ConfiguredDtm>(v.Value);
+                Value = new List<ConfiguredDtm>(configuredDtms.Value);
                 return true;
             }
             
