@@ -203,13 +203,11 @@ namespace Zenlavex.Components.FdtAdapter
 
             context.ContextInformation.SequenceFunction = sequenceFunction;
 
-						object[] parameters1 = new object[2];
-			parameters1[0] = requestId;
-			parameters1[1] = parameters;
+						object[] sequenceParameters = new object[2];
+			sequenceParameters[0] = requestId;
+			sequenceParameters[1] = parameters;
 
-			SequenceContext sequenceContext = context;
-
-            CoRoutine.ExecuteSequence(sequenceContext, parameters1);
+            CoRoutine.ExecuteSequence(context, sequenceParameters);
         }
 
         /// <summary>Request device status.</summary>
