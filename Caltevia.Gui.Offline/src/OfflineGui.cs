@@ -34,7 +34,7 @@ namespace Caltevia.Gui.Offline {
             observer = new PrireLin.Frameworks.GUIBase.Observer(this);
             // Subscription id 2 is CALTEVIA_MODE, handled in observer_Update. More subscriptions are
             // added later in InitializeTaskItems, before the observer is enabled.
-            observer.AddSubscription(2, new PrireLin.Frameworks.GUIBase.DataPath("PhysicalBlock.CALTEVIA_MODE"));
+            observer.AddSubscription((int)SubscriptionId.CalteviaMode, new PrireLin.Frameworks.GUIBase.DataPath("PhysicalBlock.CALTEVIA_MODE"));
             observer.Update += new PrireLin.Frameworks.GUIBase.ObserverUpdateEventHandler(observer_Update);
 
             // initialize all task item
@@ -198,7 +198,7 @@ namespace Caltevia.Gui.Offline {
                 expandoMenu.Items.Insert(expandoMenu.Items.Count - 1, taskitemBiCh);
 
                 // obtain names of configured bi channels
-                observer.AddSubscription(100 + i, new PrireLin.Frameworks.GUIBase.DataPath(string.Format("DIFB[{0}].TaggedChannelName", i)));
+                observer.AddSubscription((int)SubscriptionId.BIChannelTagOffset + i, new PrireLin.Frameworks.GUIBase.DataPath(string.Format("DIFB[{0}].TaggedChannelName", i)));
             }
 
             // dynamic vc channel task items
@@ -217,7 +217,7 @@ namespace Caltevia.Gui.Offline {
                 expandoMenu.Items.Insert(expandoMenu.Items.Count - 1, taskitemVcCh);
 
                 // obtain names of configured vc channels
-                observer.AddSubscription(200 + i, new PrireLin.Frameworks.GUIBase.DataPath(string.Format("DOFunctionBlock[{0}].TaggedChannelName", i)));
+                observer.AddSubscription((int)SubscriptionId.VCChannelTagOffset + i, new PrireLin.Frameworks.GUIBase.DataPath(string.Format("DOFunctionBlock[{0}].TaggedChannelName", i)));
             }
             expandoMenu.ResumeLayout();
 
@@ -320,14 +320,14 @@ namespace Caltevia.Gui.Offline {
 
         private void InitializeBasicSetupWizard() {
             basicSetupObserver = new PrireLin.Frameworks.GUIBase.Observer(this);
-            basicSetupObserver.AddSubscription(1, new PrireLin.Frameworks.GUIBase.DataPath("DeviceSetup.Channel4710DisabledHint"));
-            basicSetupObserver.AddSubscription(2, new PrireLin.Frameworks.GUIBase.DataPath("DeviceSetup.BI_Channel_1_4_7_10_MeasurementCycle"));
-            basicSetupObserver.AddSubscription(3, new PrireLin.Frameworks.GUIBase.DataPath("DeviceSetup.BI_Channel_2_3_5_6_8_9_11_12_MeasurementCycle"));
+            basicSetupObserver.AddSubscription((int)BasicSetupSubscriptionId.Channel_1_4_7_10_DisabledHint, new PrireLin.Frameworks.GUIBase.DataPath("DeviceSetup.Channel4710DisabledHint"));
+            basicSetupObserver.AddSubscription((int)BasicSetupSubscriptionId.MeasurementCycle_1_4_7_10, new PrireLin.Frameworks.GUIBase.DataPath("DeviceSetup.BI_Channel_1_4_7_10_MeasurementCycle"));
+            basicSetupObserver.AddSubscription((int)BasicSetupSubscriptionId.MeasurementCycle_2_3_5_6_8_9_11_12, new PrireLin.Frameworks.GUIBase.DataPath("DeviceSetup.BI_Channel_2_3_5_6_8_9_11_12_MeasurementCycle"));
             // The wizard subscribes ids 100 to 111 to DeviceSetup.BI_Channel1_Tag through
             // BI_Channel12_Tag. The tag number is one-based: for example i = 0 gives
             // "DeviceSetup.BI_Channel1_Tag".
             for (int i = 0; i < biChannelTags.Length; i++)
-                basicSetupObserver.AddSubscription(100 + i, new PrireLin.Frameworks.GUIBase.DataPath("DeviceSetup.BI_Channel" + (i + 1).ToString() + "_Tag"));
+                basicSetupObserver.AddSubscription((int)BasicSetupSubscriptionId.BIChannelTagOffset + i, new PrireLin.Frameworks.GUIBase.DataPath("DeviceSetup.BI_Channel" + (i + 1).ToString() + "_Tag"));
             basicSetupObserver.Update += new PrireLin.Frameworks.GUIBase.ObserverUpdateEventHandler(basicSetupObserver_Update);
 
             dataPathProviderBasicDeviceSetupWizard.FullDataPathChanged += new PrireLin.Frameworks.GUIBase.DataPathChangedEventHandler(dataPathProviderBasicDeviceSetupWizard_FullDataPathChanged);
