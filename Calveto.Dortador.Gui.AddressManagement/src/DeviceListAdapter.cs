@@ -108,7 +108,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
             // Existing subscriptions are cleared first so repeated calls keep exactly one
             // subscription for this data path.
             this.parameterObserver.Clear();
-            this.parameterObserver.AddSubscription(-2147483647, this.FullDataPath);
+            this.parameterObserver.AddSubscription((int)BaseSubscriptionID.Value, this.FullDataPath);
         }
         /// <summary>
         /// ObserverValueChanged
@@ -120,7 +120,7 @@ namespace Calveto.Dortador.Gui.AddressManagement
             // Only updates carrying the client reference registered in AddObserver are handled;
             // the constant must match there, and other references return false so the caller can
             // treat them as not ours.
-            if (updateEvent.ClientReference == -2147483647)
+            if (updateEvent.ClientReference == (int)BaseSubscriptionID.Value)
             {
                 GenericListValue<ObtanorDevice> coDIAValue = updateEvent.Value as GenericListValue<ObtanorDevice>;
                 if (coDIAValue == null)

@@ -158,7 +158,7 @@ namespace Calveto.Dortador.Gui.Offline
             // Clear first so repeated calls leave exactly one subscription on this adapter's path.
             // The parameter argument is not used; the inherited observer field is. The client
             // reference here must match the one checked in ObserverValueChanged.
-            this.parameterObserver.AddSubscription(-2147483647, FullDataPath);
+            this.parameterObserver.AddSubscription((int)BaseSubscriptionID.Value, FullDataPath);
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace Calveto.Dortador.Gui.Offline
 
             // Only updates carrying the client reference registered in AddObserver belong to this
             // adapter; returning false lets other handlers claim the update.
-            if (updateEvent.ClientReference == -2147483647)
+            if (updateEvent.ClientReference == (int)BaseSubscriptionID.Value)
             {
                 var configuredDtms = updateEvent.Value as GenericListValue<ConfiguredDtm>;
                 if (configuredDtms == null)
