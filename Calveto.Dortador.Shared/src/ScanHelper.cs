@@ -435,7 +435,7 @@ namespace Calveto.Dortador.Shared
 				if (context.ExecutionResult.IsSuccessful())
 				{
 					DbC.Assert(this, ((Array)context.ExecutionResult.ResponseParameters).Length == 1, "Expected exactly one object as successful result of Sequence_ScanFap!");
-					foundDevices = ((object)((Array)context.ExecutionResult.ResponseParameters).GetValue(0)) as List<ScanResultBase>;
+					foundDevices = ((Array)context.ExecutionResult.ResponseParameters).GetValue(0) as List<ScanResultBase>;
 
 					// With no devices found, the loop is skipped and no result is set; success is
 					// set only through scanFinished.
@@ -510,7 +510,7 @@ namespace Calveto.Dortador.Shared
 					if (context.ExecutionResult.IsSuccessful())
 					{
 						DbC.Assert(this, ((Array)context.ExecutionResult.ResponseParameters).Length == 1, "Expected exactly one object as successful result of Sequence_ReadCachedIamData!");
-						scanResult.Add(((object)((Array)context.ExecutionResult.ResponseParameters).GetValue(0)) as ScanResultBase);
+						scanResult.Add(((Array)context.ExecutionResult.ResponseParameters).GetValue(0) as ScanResultBase);
 					}
 					else if (context.ExecutionResult.ResponseCode is IndexNotSupportedException)
 					{
@@ -543,7 +543,7 @@ namespace Calveto.Dortador.Shared
 					if (context.ExecutionResult.IsSuccessful())
 					{
 						DbC.Assert(this, ((Array)context.ExecutionResult.ResponseParameters).Length == 1, "Expected exactly one object as successful result of Sequence_ScanDevice!");
-						scanResult.Add(((object)((Array)context.ExecutionResult.ResponseParameters).GetValue(0)) as ScanResultBase);
+						scanResult.Add(((Array)context.ExecutionResult.ResponseParameters).GetValue(0) as ScanResultBase);
 					}
 				}
 
