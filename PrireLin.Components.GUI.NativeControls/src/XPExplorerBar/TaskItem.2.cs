@@ -1,3 +1,0 @@
-namespace PrireLin.Components.GUI.NativeControls.XPExplorerBar
-{
-}
