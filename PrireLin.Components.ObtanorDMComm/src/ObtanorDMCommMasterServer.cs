@@ -33,7 +33,7 @@ namespace PrireLin.Components.ObtanorDMComm
         /// <summary>
         /// The Obtanor communication below opens a connection to a DPV1 station: api 0 and the
         /// device's Obtanor address, which the online device model publishes in its context under
-        /// "ObtanorAddress" (069's ObtanorAddressContainer).
+        /// "ObtanorAddress" (the ObtanorAddressContainer of PrireLin.Frameworks.DataObjects).
         /// </summary>
         public override OpenRequestParameters ConvertOpenRequestParameters(
             DeviceModelCommunicationOpenRequestParameters parameters)

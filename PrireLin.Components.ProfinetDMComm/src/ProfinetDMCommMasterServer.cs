@@ -37,7 +37,7 @@ namespace PrireLin.Components.ProfinetDMComm
 
         /// <summary>
         /// The Profinet communication below opens a connection to a station by its identity, which
-        /// the online device model publishes in its context (069's ProfinetAddressContainer).
+        /// the online device model publishes in its context (the ProfinetAddressContainer of PrireLin.Frameworks.DataObjects).
         /// </summary>
         /// <param name="parameters">Device Model Communication OpenRequestParameters</param>
         /// <returns>ProfinetOpenRequestParameters</returns>

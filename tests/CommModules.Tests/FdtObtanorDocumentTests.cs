@@ -9,7 +9,7 @@ using Xunit;
 namespace CommModules.Tests
 {
     /// <summary>
-    /// 055's document manager as the protocol-to-FDT proxy uses it: a DPV1 read becomes the FDT
+    /// The FdtObtanorAdapter's document manager as the protocol-to-FDT proxy uses it: a DPV1 read becomes the FDT
     /// transaction document sent to the communication DTM, and that DTM's response document (checked
     /// against the shipped FDT Obtanor schemas) becomes the DPV1 read response again.
     /// </summary>

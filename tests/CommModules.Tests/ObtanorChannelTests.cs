@@ -13,7 +13,7 @@ using Xunit;
 namespace CommModules.Tests
 {
     /// <summary>
-    /// 055's documents through the container's Obtanor DPV1 channel to the device stand-in: connect, a DPV1
+    /// The FdtObtanorAdapter's documents through the container's Obtanor DPV1 channel to the device stand-in: connect, a DPV1
     /// read and write that the device answers from the records it holds.
     /// </summary>
     public class ObtanorChannelTests

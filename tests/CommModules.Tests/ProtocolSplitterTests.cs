@@ -14,7 +14,7 @@ using Xunit;
 namespace CommModules.Tests
 {
     /// <summary>
-    /// 057's child translation port as a device application activates it: its "Namespace.&lt;ns&gt;"
+    /// The FdtProtocolSplitter's child translation port as a device application activates it: its "Namespace.&lt;ns&gt;"
     /// config keys name two protocols, activation fetches each protocol's translation server under
     /// "Translation.&lt;protocol&gt;", and the translation server it hands out routes each FDT
     /// document to the protocol whose namespace the document uses.

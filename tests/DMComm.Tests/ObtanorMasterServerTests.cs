@@ -14,7 +14,7 @@ using Xunit;
 namespace DMComm.Tests
 {
     /// <summary>
-    /// A device model reads a parameter through the Obtanor master server (as 062's main port makes
+    /// A device model reads a parameter through the Obtanor master server (as ObtanorDMComm's main port makes
     /// it): the read transaction becomes a DPV1 read of its slot and index, the answer's bytes become
     /// the value; a failed read is shown to the user with its decoded error code and handed to the
     /// reader.

@@ -14,7 +14,7 @@ using Xunit;
 namespace DMComm.Tests
 {
     /// <summary>
-    /// A device model reads a parameter through the Profinet master server (as 064's main port makes
+    /// A device model reads a parameter through the Profinet master server (as ProfinetDMComm's main port makes
     /// it): the read transaction becomes a record read of its api, slot, subslot and index, the answer's bytes become
     /// the value; a failed read is shown to the user with its error code and handed to the
     /// reader.

@@ -16,7 +16,7 @@ using Xunit;
 namespace DMComm.Tests
 {
     /// <summary>
-    /// 063's transaction manager opens a connection to a Profinet device (endpoint-mapper lookup,
+    /// The ProfinetCommServer's transaction manager opens a connection to a Profinet device (endpoint-mapper lookup,
     /// then connect), reads a record on its worker thread and keeps the idle connection alive with
     /// reads of its own; a device that stops answering is reported as an aborted connection. The
     /// device is the stand-in on a loopback address.
