@@ -233,38 +233,38 @@ namespace PrireLin.Components.ProfinetCommServer
                                     // For a handle that is no longer open, nothing is sent to the
                                     // device. Every request still gets its own error response, so
                                     // the response array matches the request array one to one.
-                                    TransactionResponseBase[] errorResponses1 = new TransactionResponseBase[requests.Length];
-                                    for (int i = 0; i < errorResponses1.Length; ++i)
-                                        errorResponses1[i] = new ProfinetErrorResponse(requests[i] as ProfinetRequest, 0x80, 0xc3, 0, null);
-                                    _client.ExecuteTransactionsResponse((int)r.Parameter[0], new CoDIAException("Connection aborted"), null, errorResponses1);
+                                    TransactionResponseBase[] errorResponses = new TransactionResponseBase[requests.Length];
+                                    for (int i = 0; i < errorResponses.Length; ++i)
+                                        errorResponses[i] = new ProfinetErrorResponse(requests[i] as ProfinetRequest, 0x80, 0xc3, 0, null);
+                                    _client.ExecuteTransactionsResponse((int)r.Parameter[0], new CoDIAException("Connection aborted"), null, errorResponses);
                                     break;
                                 }
                                 ConnectionData cd = _handle2ConnectionDataMap[th];
-                                TransactionResponseBase[] errorResponses = new TransactionResponseBase[requests.Length];
+                                TransactionResponseBase[] responses = new TransactionResponseBase[requests.Length];
                                 CoDIAException transactionException = CoDIAException.Success;
                                 bool abort = false;
                                 // After the first fatal failure, later requests in the batch are
                                 // not sent to the device but still get an error response. If
                                 // several fail, transactionException keeps the last error.
-                                for (int i = 0; i < errorResponses.Length; ++i)
+                                for (int i = 0; i < responses.Length; ++i)
                                 {
                                     ProfinetRequest rq = (ProfinetRequest)requests[i];
                                     if (abort)
                                     {
-                                        errorResponses[i] = new ProfinetErrorResponse(rq, 0x80, 0xc3, 0, null);
+                                        responses[i] = new ProfinetErrorResponse(rq, 0x80, 0xc3, 0, null);
                                     }
                                     else
                                     {
                                         Log.Debug(this, "Transaction request: " + rq);
-                                        errorResponses[i] = cd.ProfinetRequest(rq, out bool noResponse);
-                                        Log.Debug(this, "Transaction response: " + errorResponses[i]);
-                                        if (errorResponses[i] is ProfinetErrorResponse)
+                                        responses[i] = cd.ProfinetRequest(rq, out bool noResponse);
+                                        Log.Debug(this, "Transaction response: " + responses[i]);
+                                        if (responses[i] is ProfinetErrorResponse)
                                         {
                                             // A failed request is tolerated only when the device
                                             // answered and the request is marked MayFail. A
                                             // missing answer, or any failure of a required
                                             // request, ends the connection.
-                                            transactionException = new CommunicationErrorException(errorResponses[i].ToString());
+                                            transactionException = new CommunicationErrorException(responses[i].ToString());
                                             // Do we have to close the connection
                                             if (noResponse || !rq.MayFail)
                                                 abort = true;
@@ -274,7 +274,7 @@ namespace PrireLin.Components.ProfinetCommServer
                                 // The transaction response goes out before the abort notification,
                                 // so the client sees the failing results first and then learns the
                                 // connection is gone.
-                                _client.ExecuteTransactionsResponse((int)r.Parameter[0], transactionException, th, errorResponses);
+                                _client.ExecuteTransactionsResponse((int)r.Parameter[0], transactionException, th, responses);
                                 if (!abort)
                                     break;
                                 Log.Debug(this, "Abort connection " + th);
