@@ -94,8 +94,8 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTooltip
             }
             if (!string.IsNullOrEmpty(template.Text))
             {
-                Size text = TextRenderer.MeasureText(template.Text, Font, new Size(TextWidth, int.MaxValue), TextFormatFlags.WordBreak);
-                size = new Size(Math.Max(size.Width, text.Width), size.Height + (size.Height > 0 ? Spacing : 0) + text.Height);
+                Size textSize = TextRenderer.MeasureText(template.Text, Font, new Size(TextWidth, int.MaxValue), TextFormatFlags.WordBreak);
+                size = new Size(Math.Max(size.Width, textSize.Width), size.Height + (size.Height > 0 ? Spacing : 0) + textSize.Height);
             }
             return new Size(size.Width + 2 * Spacing + 2, size.Height + 2 * Spacing + 2);
         }
@@ -110,9 +110,9 @@ namespace PrireLin.Components.GUI.NativeControls.AdvancedTooltip
             {
                 using (Font bold = new Font(Font, FontStyle.Bold))
                 {
-                    Size caption = TextRenderer.MeasureText(template.Caption, bold, new Size(TextWidth, int.MaxValue), TextFormatFlags.WordBreak);
-                    TextRenderer.DrawText(e.Graphics, template.Caption, bold, new Rectangle(Spacing + 1, y, caption.Width, caption.Height), ForeColor, TextFormatFlags.WordBreak);
-                    y += caption.Height + Spacing;
+                    Size captionSize = TextRenderer.MeasureText(template.Caption, bold, new Size(TextWidth, int.MaxValue), TextFormatFlags.WordBreak);
+                    TextRenderer.DrawText(e.Graphics, template.Caption, bold, new Rectangle(Spacing + 1, y, captionSize.Width, captionSize.Height), ForeColor, TextFormatFlags.WordBreak);
+                    y += captionSize.Height + Spacing;
                 }
             }
             if (!string.IsNullOrEmpty(template.Text))
