@@ -32,7 +32,7 @@ namespace PrireLin.Components.GUI.NativeControls.BaseControls
 
         protected override void Select(bool directed, bool forward)
         {
-            bool b = false;
+            bool focusPassedOn = false;
             if (!inSelect)
             {
                 // Only a directed (Tab) entry with no selectable tab stop inside passes focus on;
@@ -42,13 +42,13 @@ namespace PrireLin.Components.GUI.NativeControls.BaseControls
                     // The flag stops re-entry: if moving to the next control calls back into
                     // Select here, that nested call falls through to base.Select.
                     inSelect = true;
-                    b = DotNetEnvironment.SelectNextControl(this, forward);
+                    focusPassedOn = DotNetEnvironment.SelectNextControl(this, forward);
                     inSelect = false;
                 }
             }
             
             // When focus could not be passed on, this control selects itself as usual.
-            if(!b)
+            if(!focusPassedOn)
             {
                 base.Select(directed, forward);
             }
