@@ -109,18 +109,18 @@ namespace PrireLin.Components.GUI.NativeControls.Classes
 			if ((newState != null) && (newState != lca))
 			{
 				// OnEntry all entered states
-				Stack<StateMachineState> tmp = new Stack<StateMachineState>();
+				Stack<StateMachineState> statesToEnter = new Stack<StateMachineState>();
 				// Collected bottom-up and popped so entry runs from the outermost state down to
 				// newState.
 				var runner = newState;
 				while (runner != lca)
 				{
-					tmp.Push(runner);
+					statesToEnter.Push(runner);
 					runner = runner.Parent;
 				}
-				while (tmp.Count > 0)
+				while (statesToEnter.Count > 0)
 				{
-					var enteredState = tmp.Pop();
+					var enteredState = statesToEnter.Pop();
 					DoLog("OnEntry > {0}", enteredState.Name);
 					enteredState.OnEntry(new StateMachineStateActionArgs(currentState, newState));
 				}
