@@ -363,12 +363,12 @@ namespace PrireLin.Components.GUI.NativeControls
 			{
 				// Snapshot array in index order. Later changes to the dictionary do not show in
 				// it.
-				object[] temp = new object[list.Count];
+				object[] keys = new object[list.Count];
 				for (int i = 0; i < list.Count; i++)
 				{
-					temp[i] = ((DictionaryEntry)list[i]).Key;
+					keys[i] = ((DictionaryEntry)list[i]).Key;
 				}
-				return temp;
+				return keys;
 			}
 		}
 
@@ -385,12 +385,12 @@ namespace PrireLin.Components.GUI.NativeControls
 		{
 			get
 			{
-				object[] temp = new object[list.Count];
+				object[] values = new object[list.Count];
 				for (int i = 0; i < list.Count; i++)
 				{
-					temp[i] = ((DictionaryEntry)list[i]).Value;
+					values[i] = ((DictionaryEntry)list[i]).Value;
 				}
-				return temp;
+				return values;
 			}
 		}
 		#endregion
