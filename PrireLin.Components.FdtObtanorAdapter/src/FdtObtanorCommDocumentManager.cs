@@ -337,7 +337,7 @@ namespace PrireLin.Components.FdtObtanorAdapter
 		/// <!-- Generated: Fdt.CreateXmlDocumentManagerConvertResponseParameters1 -->
 		public override OpenResponseParameters ConvertOpenResponseParameters(XmlDocument xmlDoc, out String commReference, OpenRequestParameters relatedRequest)
 		{
-			ObtanorOpenRequestParameters _relatedRequest = (ObtanorOpenRequestParameters) relatedRequest;
+			ObtanorOpenRequestParameters obtanorRelatedRequest = (ObtanorOpenRequestParameters) relatedRequest;
 			FdtObtanorXmlDocument fdtXmlDoc = xmlDoc as FdtObtanorXmlDocument;
 
 			XmlElement connectResponse = fdtXmlDoc.SelectSingleNode("/default:FDT/default:ConnectResponse") as XmlElement;
@@ -360,7 +360,7 @@ namespace PrireLin.Components.FdtObtanorAdapter
 				_commRefToAddress[commReference] = address;	// add to internal lookup
 				_commRefToApi[commReference] = api;
 
-				ObtanorOpenResponseParameters openResponseParameters = new ObtanorOpenResponseParameters(_relatedRequest, maxLenDataUnit);
+				ObtanorOpenResponseParameters openResponseParameters = new ObtanorOpenResponseParameters(obtanorRelatedRequest, maxLenDataUnit);
 				return openResponseParameters;
 			}
 
@@ -369,7 +369,7 @@ namespace PrireLin.Components.FdtObtanorAdapter
 			connectResponse = fdtXmlDoc.SelectSingleNode("/default:FDT/fdt:CommunicationError") as XmlElement;
 			// An error reply carries no reference, so nothing is added to the lookup for it.
 			commReference = "";		// no comm reference given
-			return new ObtanorOpenResponseParameters(_relatedRequest, 
+			return new ObtanorOpenResponseParameters(obtanorRelatedRequest, 
 				Communication.GetCommunicationError(connectResponse), 
 				Communication.GetCommunicationErrorDescriptor(connectResponse));
 		}
@@ -388,10 +388,10 @@ namespace PrireLin.Components.FdtObtanorAdapter
 
 			try
 			{
-				XmlElement ccloseRequest = fdtXmlDoc.SelectSingleNode("/default:FDT/default:DisconnectRequest") as XmlElement;
-				Byte api = Convert.ToByte(ccloseRequest.GetAttribute("api"));
-				Byte address = Convert.ToByte(ccloseRequest.GetAttribute("busAddress"));
-				commReference = ccloseRequest.GetAttribute("communicationReference");
+				XmlElement disconnectRequest = fdtXmlDoc.SelectSingleNode("/default:FDT/default:DisconnectRequest") as XmlElement;
+				Byte api = Convert.ToByte(disconnectRequest.GetAttribute("api"));
+				Byte address = Convert.ToByte(disconnectRequest.GetAttribute("busAddress"));
+				commReference = disconnectRequest.GetAttribute("communicationReference");
 
 				return new ObtanorCloseRequestParameters(api, address);
 			}
@@ -412,14 +412,14 @@ namespace PrireLin.Components.FdtObtanorAdapter
 		{
 			FdtObtanorXmlDocument fdtXmlDoc = xmlDoc as FdtObtanorXmlDocument;
 
-			XmlElement dcloseResponse = fdtXmlDoc.SelectSingleNode("/default:FDT/default:DisconnectResponse") as XmlElement;
+			XmlElement disconnectResponse = fdtXmlDoc.SelectSingleNode("/default:FDT/default:DisconnectResponse") as XmlElement;
 			// A missing DisconnectResponse is reported through the contract check; the api and
 			// address come from the reply, not from the related request.
-			DbC.Assert(this, (dcloseResponse != null), "Unable to convert FDT close response XML document", null);
+			DbC.Assert(this, (disconnectResponse != null), "Unable to convert FDT close response XML document", null);
 
 			return new ObtanorCloseResponseParameters(
-					Convert.ToByte(dcloseResponse.GetAttribute("api")),
-					Convert.ToByte(dcloseResponse.GetAttribute("busAddress")) );
+					Convert.ToByte(disconnectResponse.GetAttribute("api")),
+					Convert.ToByte(disconnectResponse.GetAttribute("busAddress")) );
 		}
 
 		/// <summary>
