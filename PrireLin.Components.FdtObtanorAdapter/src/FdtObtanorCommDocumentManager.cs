@@ -360,8 +360,7 @@ namespace PrireLin.Components.FdtObtanorAdapter
 				_commRefToAddress[commReference] = address;	// add to internal lookup
 				_commRefToApi[commReference] = api;
 
-				ObtanorOpenResponseParameters openResponseParameters = new ObtanorOpenResponseParameters(obtanorRelatedRequest, maxLenDataUnit);
-				return openResponseParameters;
+				return new ObtanorOpenResponseParameters(obtanorRelatedRequest, maxLenDataUnit);
 			}
 
 			// Without a ConnectResponse the document is taken to hold a CommunicationError; if
