@@ -240,7 +240,7 @@ namespace PrireLin.Components.GUI.NativeControls
 		{
 			if (!object.ReferenceEquals(left, null))
 			{
-				return left.Equals((object)right);
+				return left.Equals(right);
 			}
 			return object.ReferenceEquals(right, null);
 		}
@@ -249,7 +249,7 @@ namespace PrireLin.Components.GUI.NativeControls
 		{
 			if (!object.ReferenceEquals(left, null))
 			{
-				return !left.Equals((object)right);
+				return !left.Equals(right);
 			}
 			return !object.ReferenceEquals(right, null);
 		}

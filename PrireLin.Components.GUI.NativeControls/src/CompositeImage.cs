@@ -41,7 +41,7 @@ namespace PrireLin.Components.GUI.NativeControls
 				if(index < 0 || index >= List.Count)
 					throw new ArgumentOutOfRangeException("index", index, "Index is out of range!");
 
-				List[index] = (object)value;
+				List[index] = value;
 			}
 		}
 

@@ -319,7 +319,7 @@ namespace PrireLin.Components.GUI.NativeControls.MsaaFramework
 		{
 			Control invokeControl = InvokeControl;
 			if(invokeControl!=null && invokeControl.InvokeRequired)
-				invokeControl.Invoke(new AccessibleDelegates.Select(SelectCore), new object[] { (object)flags });
+				invokeControl.Invoke(new AccessibleDelegates.Select(SelectCore), new object[] { flags });
 			else
 				SelectCore(flags);
 		}
