@@ -89,7 +89,7 @@ namespace PrireLin.Components.FdtProtocolSplitter {
 					context.PushObject(protocolName);
 					context.PushObject(_allProtocolNames_Iterator);
 					context.PushObject(_alllProtocols_Iterator);
-					((object[])context.SequenceParameters)[0] = id;
+					context.SequenceParameters[0] = id;
 					return;
 				}
 				context.BreakAfterYield = true;
@@ -154,7 +154,7 @@ namespace PrireLin.Components.FdtProtocolSplitter {
 					context.Yield();
 					if (context.WaitForResponse(1)){
 						context.PushObject(WaitForCompletion);
-						((object[])context.SequenceParameters)[0] = id;
+						context.SequenceParameters[0] = id;
 						return;
 					}
 					context.BreakAfterYield = true;
@@ -167,7 +167,7 @@ namespace PrireLin.Components.FdtProtocolSplitter {
 				context.Yield();
 				if (context.WaitForResponse(2)){
 					context.PushObject(WaitForCompletion);
-					((object[])context.SequenceParameters)[0] = id;
+					context.SequenceParameters[0] = id;
 					return;
 				}
 				context.BreakAfterYield = true;

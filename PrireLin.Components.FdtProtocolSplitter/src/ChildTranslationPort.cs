@@ -97,7 +97,7 @@ namespace PrireLin.Components.FdtProtocolSplitter
                     context.PushObject(currentProtocol);
                     context.PushObject(protocolEnumerator);
                     context.PushObject(serverEnumerator);
-                    ((object[])context.SequenceParameters)[0] = id;
+                    context.SequenceParameters[0] = id;
                     return;
                 }
                 // Reached when the child already answered synchronously, so execution falls
@@ -194,7 +194,7 @@ namespace PrireLin.Components.FdtProtocolSplitter
                     if (context.WaitForResponse(1))
                     {
                         context.PushObject(waitSequenceDomainEmpty);
-                        ((object[])context.SequenceParameters)[0] = id;
+                        context.SequenceParameters[0] = id;
                         return;
                     }
                     context.BreakAfterYield = true;
@@ -214,7 +214,7 @@ namespace PrireLin.Components.FdtProtocolSplitter
                 if (context.WaitForResponse(2))
                 {
                     context.PushObject(waitSequenceDomainEmpty);
-                    ((object[])context.SequenceParameters)[0] = id;
+                    context.SequenceParameters[0] = id;
                     return;
                 }
                 context.BreakAfterYield = true;

@@ -137,9 +137,9 @@ namespace PrireLin.Components.ProfinetDMComm
                         context.PushObject(profinetParameters);
                         context.PushObject(messageDetails);
                         context.PushObject(messageArguments);
-                        ((object[])context.SequenceParameters)[0] = result;
-                        ((object[])context.SequenceParameters)[1] = parameters;
-                        ((object[])context.SequenceParameters)[2] = relatedRequestParameters;
+                        context.SequenceParameters[0] = result;
+                        context.SequenceParameters[1] = parameters;
+                        context.SequenceParameters[2] = relatedRequestParameters;
                         #endregion
                         return;
                     }
@@ -224,9 +224,9 @@ namespace PrireLin.Components.ProfinetDMComm
                                 context.PushObject(i);
                                 context.PushObject(profinetErrorResponse);
                                 context.PushObject(messageArguments);
-                                ((object[])context.SequenceParameters)[0] = result;
-                                ((object[])context.SequenceParameters)[1] = transactionResponses;
-                                ((object[])context.SequenceParameters)[2] = relatedTransactionRequests;
+                                context.SequenceParameters[0] = result;
+                                context.SequenceParameters[1] = transactionResponses;
+                                context.SequenceParameters[2] = relatedTransactionRequests;
                                 #endregion
                                 return;
                             }
@@ -304,9 +304,9 @@ namespace PrireLin.Components.ProfinetDMComm
                     {
                         #region "Save to local variables"
                         context.PushObject(messageArguments);
-                        ((object[])context.SequenceParameters)[0] = result;
-                        ((object[])context.SequenceParameters)[1] = transactionResponses;
-                        ((object[])context.SequenceParameters)[2] = relatedTransactionRequests;
+                        context.SequenceParameters[0] = result;
+                        context.SequenceParameters[1] = transactionResponses;
+                        context.SequenceParameters[2] = relatedTransactionRequests;
                         #endregion
                         return;
                     }
