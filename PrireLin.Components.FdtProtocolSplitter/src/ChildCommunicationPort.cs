@@ -119,18 +119,18 @@ namespace PrireLin.Components.FdtProtocolSplitter {
         //Proxy method
         [SequenceImplementationFound]
         private void Sequence_ActivatePort_Proxy(SequenceContext context) {
-            object[] _sq__Param_Array = context.SequenceParameters;
-            Sequence_ActivatePort_Impl(context, (int)_sq__Param_Array[0] /* id */ );
+            object[] parameters = context.SequenceParameters;
+            Sequence_ActivatePort_Impl(context, (int)parameters[0] /* id */ );
         }
 
         //Name gaining method
         private void Sequence_ActivatePort(SequenceContext context, int id) {
             // Binds the proxy to the context and starts it with the id as its only parameter; a
             // null context starts a fresh sequence.
-            SequenceFunction _sq__func = new SequenceFunction(this.Sequence_ActivatePort_Proxy);
+            SequenceFunction sequenceFunction = new SequenceFunction(this.Sequence_ActivatePort_Proxy);
             if (context == null) context = new SequenceContext();
             if (context.IsDisposed()) throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
-            context.ContextInformation.SequenceFunction = _sq__func;
+            context.ContextInformation.SequenceFunction = sequenceFunction;
             object[] _sq__args = new object[] { id };
             CoRoutine.ExecuteSequence(context, _sq__args);
         }
@@ -180,16 +180,16 @@ namespace PrireLin.Components.FdtProtocolSplitter {
         //Proxy method
         [SequenceImplementationFound]
         private void Sequence_DeactivatePort_Proxy(SequenceContext context) {
-            object[] _sq__Param_Array = context.SequenceParameters;
-            Sequence_DeactivatePort_Impl(context, (int)_sq__Param_Array[0] /* id */ );
+            object[] parameters = context.SequenceParameters;
+            Sequence_DeactivatePort_Impl(context, (int)parameters[0] /* id */ );
         }
 
         //Name gaining method
         private void Sequence_DeactivatePort(SequenceContext context, int id) {
-            SequenceFunction _sq__func = new SequenceFunction(this.Sequence_DeactivatePort_Proxy);
+            SequenceFunction sequenceFunction = new SequenceFunction(this.Sequence_DeactivatePort_Proxy);
             if (context == null) context = new SequenceContext();
             if (context.IsDisposed()) throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
-            context.ContextInformation.SequenceFunction = _sq__func;
+            context.ContextInformation.SequenceFunction = sequenceFunction;
             object[] _sq__args = new object[] { id };
             CoRoutine.ExecuteSequence(context, _sq__args);
         }
