@@ -131,8 +131,7 @@ namespace PrireLin.Components.FdtProtocolSplitter {
             if (context == null) context = new SequenceContext();
             if (context.IsDisposed()) throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = sequenceFunction;
-            object[] _sq__args = new object[] { id };
-            CoRoutine.ExecuteSequence(context, _sq__args);
+            CoRoutine.ExecuteSequence(context, new object[] { id });
         }
 
         /// <summary>
@@ -190,8 +189,7 @@ namespace PrireLin.Components.FdtProtocolSplitter {
             if (context == null) context = new SequenceContext();
             if (context.IsDisposed()) throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = sequenceFunction;
-            object[] _sq__args = new object[] { id };
-            CoRoutine.ExecuteSequence(context, _sq__args);
+            CoRoutine.ExecuteSequence(context, new object[] { id });
         }
 
         public override BrinoLin.Services.AbstractService.IAbstractServer GetService(Type serviceName, IAbstractClient client) {
