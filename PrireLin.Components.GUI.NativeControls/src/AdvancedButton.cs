@@ -193,22 +193,22 @@ namespace PrireLin.Components.GUI.NativeControls {
 		/// </summary>
 		public event EventHandler AccessibilityStoreCreated {
 			add {
-				EventHandler eventHandler1 = accessibilityStoreCreatedHandlers_;
-				EventHandler eventHandler2;
+				EventHandler currentHandlers = accessibilityStoreCreatedHandlers_;
+				EventHandler expectedHandlers;
 				do {
-					eventHandler2 = eventHandler1;
-					EventHandler eventHandler3 = (EventHandler) Delegate.Combine(eventHandler2, value);
-					eventHandler1 = System.Threading.Interlocked.CompareExchange(ref accessibilityStoreCreatedHandlers_, eventHandler3, eventHandler2);
-				} while (eventHandler1 != eventHandler2);
+					expectedHandlers = currentHandlers;
+					EventHandler newHandlers = (EventHandler) Delegate.Combine(expectedHandlers, value);
+					currentHandlers = System.Threading.Interlocked.CompareExchange(ref accessibilityStoreCreatedHandlers_, newHandlers, expectedHandlers);
+				} while (currentHandlers != expectedHandlers);
 			}
 			remove {
-				EventHandler eventHandler1 = accessibilityStoreCreatedHandlers_;
-				EventHandler eventHandler2;
+				EventHandler currentHandlers = accessibilityStoreCreatedHandlers_;
+				EventHandler expectedHandlers;
 				do {
-					eventHandler2 = eventHandler1;
-					EventHandler eventHandler3 = (EventHandler) Delegate.Remove(eventHandler2, value);
-					eventHandler1 = System.Threading.Interlocked.CompareExchange(ref accessibilityStoreCreatedHandlers_, eventHandler3, eventHandler2);
-				} while (eventHandler1 != eventHandler2);
+					expectedHandlers = currentHandlers;
+					EventHandler newHandlers = (EventHandler) Delegate.Remove(expectedHandlers, value);
+					currentHandlers = System.Threading.Interlocked.CompareExchange(ref accessibilityStoreCreatedHandlers_, newHandlers, expectedHandlers);
+				} while (currentHandlers != expectedHandlers);
 			}
 		}
 		[Browsable(false)]
