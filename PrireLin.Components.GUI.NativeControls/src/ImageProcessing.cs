@@ -366,18 +366,18 @@ namespace PrireLin.Components.GUI.NativeControls
       if (sourceBitmap == null) return null;
 
       // Create image without alpha channel whose dimensions are the same as the source image
-      Bitmap image2 = new Bitmap(sourceBitmap.Width, sourceBitmap.Height, PixelFormat.Format24bppRgb);
-      image2.SetResolution(sourceBitmap.HorizontalResolution, sourceBitmap.VerticalResolution);
+      Bitmap opaqueImage = new Bitmap(sourceBitmap.Width, sourceBitmap.Height, PixelFormat.Format24bppRgb);
+      opaqueImage.SetResolution(sourceBitmap.HorizontalResolution, sourceBitmap.VerticalResolution);
 
       // draw source image over the blend color
-      if (image2.Width > 0 && image2.Height > 0)
+      if (opaqueImage.Width > 0 && opaqueImage.Height > 0)
       {
-        Graphics compositionGraphics = Graphics.FromImage(image2);
-        compositionGraphics.FillRectangle(new SolidBrush(blendColor), 0, 0, image2.Width, image2.Height);
+        Graphics compositionGraphics = Graphics.FromImage(opaqueImage);
+        compositionGraphics.FillRectangle(new SolidBrush(blendColor), 0, 0, opaqueImage.Width, opaqueImage.Height);
         compositionGraphics.DrawImageUnscaled(sourceBitmap, 0, 0);
         compositionGraphics.Dispose();
       }
-      return image2;
+      return opaqueImage;
     }
 
     /// <summary>

@@ -644,11 +644,11 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
           paintManager.PaintOverview(image, (osciElements & OscilloscopeElement.TriggerMarker) == OscilloscopeElement.TriggerMarker);
           if ((osciElements & OscilloscopeElement.OverviewSelection) == OscilloscopeElement.OverviewSelection)
           {
-            Bitmap image2 = new Bitmap(rect.Width, rect.Height, PixelFormat.Format24bppRgb);
+            Bitmap selectionImage = new Bitmap(rect.Width, rect.Height, PixelFormat.Format24bppRgb);
             // The selection is composed onto a second bitmap, with the overview image as its
             // source.
-            paintManager.PaintOverviewSelection(image2, image);
-            graphics.DrawImageUnscaled(image2, layoutElements[LayoutElement.OverviewFrameContent].Bounds.Location);
+            paintManager.PaintOverviewSelection(selectionImage, image);
+            graphics.DrawImageUnscaled(selectionImage, layoutElements[LayoutElement.OverviewFrameContent].Bounds.Location);
           }
           else
           {
