@@ -525,12 +525,12 @@ namespace PrireLin.Components.GUI.NativeControls.MessageArea
                         // the enumerator is not used after the collection changes.
                         if (c.Tag == e.ChangedItem)
                         {
-                            MessageAreaEntry e2 = c as MessageAreaEntry;
+                            MessageAreaEntry removedEntry = c as MessageAreaEntry;
                             if (tooltipManager != null)
                             {
-                                tooltipManager.UnregisterTooltipClient(e2);
+                                tooltipManager.UnregisterTooltipClient(removedEntry);
                             }
-                            e2.Tag = null;
+                            removedEntry.Tag = null;
                             Controls.Remove(c);
                             c.Dispose();
                             break;
