@@ -197,17 +197,17 @@ namespace PrireLin.Components.GUI.Xceed.Grid
             // The changes are wrapped in BeginInit and EndInit so the grid takes all column
             // settings as one batch.
             grid.BeginInit();
-            foreach (ColumnData data2 in list)
+            foreach (ColumnData columnData in list)
             {
                 // Saved names that match no grid column are skipped, so layouts from an older
                 // column set still load.
-                Column column = grid.Columns[data2.Name];
+                Column column = grid.Columns[columnData.Name];
                 if (column != null)
                 {
-                    column.Visible = data2.Visible;
-                    column.Width = data2.Width;
-                    column.VisibleIndex = data2.VisibleIndex;
-                    column.SortDirection = data2.SortDirection;                    
+                    column.Visible = columnData.Visible;
+                    column.Width = columnData.Width;
+                    column.VisibleIndex = columnData.VisibleIndex;
+                    column.SortDirection = columnData.SortDirection;                    
                 }
             }            
             grid.EndInit();
