@@ -616,14 +616,14 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope {
          // The whole-number samples strictly inside the range are scanned first. The fractional
          // ends are then checked by interpolation, so a range like 2.3..2.7, which holds no whole
          // sample, still gives a result.
-         int startIndex1 = ( int ) Math.Ceiling( startIndex );
-         int endIndex1 = ( int ) Math.Floor( endIndex );
-         maxIndex = startIndex1;
+         int firstWholeIndex = ( int ) Math.Ceiling( startIndex );
+         int lastWholeIndex = ( int ) Math.Floor( endIndex );
+         maxIndex = firstWholeIndex;
 
-         // Starting at 0 means maxIndex keeps startIndex1 when every scanned sample is 0, and the
+         // Starting at 0 means maxIndex keeps firstWholeIndex when every scanned sample is 0, and the
          // interpolated ends win only if they are strictly greater.
          double maxValue = 0;
-         for( int i = startIndex1; i <= endIndex1; i++ ) {                                                              // searches integer range max
+         for( int i = firstWholeIndex; i <= lastWholeIndex; i++ ) {                                                              // searches integer range max
             if( data[ i ] > maxValue ) {
                maxValue = data[ i ];
                maxIndex = i;
@@ -746,14 +746,14 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope {
             throw new ArgumentException( "StartTime have to be Smaller than EndTime!", "startTime, endTime" );
          }
 
-         int startIndex1 = ( int ) Math.Ceiling( startIndex );
-         int endIndex1 = ( int ) Math.Floor( endIndex );
-         minIndex = startIndex1;
+         int firstWholeIndex = ( int ) Math.Ceiling( startIndex );
+         int lastWholeIndex = ( int ) Math.Floor( endIndex );
+         minIndex = firstWholeIndex;
 
-         // Starting at 255 mirrors the maximum search. The index stays at startIndex1 unless a
+         // Starting at 255 mirrors the maximum search. The index stays at firstWholeIndex unless a
          // sample is strictly lower.
          double minValue = 255;
-         for( int i = startIndex1; i <= endIndex1; i++ ) {                                                              // searches integer range min
+         for( int i = firstWholeIndex; i <= lastWholeIndex; i++ ) {                                                              // searches integer range min
             if( data[ i ] < minValue ) {
                minValue = data[ i ];
                minIndex = i;
