@@ -81,7 +81,7 @@ namespace PrireLin.Components.GUI.NativeControls
 
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == 0x007B)	//WM_CONTEXTMENU
+            if (m.Msg == Win32API.WM_CONTEXTMENU)
             {
                 // An LParam of -1 marks a context menu asked for from the keyboard, so the message
                 // carries no point to show it at.

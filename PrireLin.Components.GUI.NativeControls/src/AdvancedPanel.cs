@@ -164,7 +164,7 @@ namespace PrireLin.Components.GUI.NativeControls
 		{
 			// Handled here instead of in base.WndProc; WmWindowPosChanged does the default
 			// processing itself.
-			if(m.Msg==0x47) // WM_WINDOWPOSCHANGED
+			if(m.Msg==System.Win32API.WM_WINDOWPOSCHANGED)
 				WmWindowPosChanged(ref m);
 			else
 			{

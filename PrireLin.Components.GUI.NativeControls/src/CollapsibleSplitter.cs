@@ -444,7 +444,7 @@ namespace PrireLin.Components.GUI.NativeControls
 		/// </summary>
 		protected override void WndProc(ref System.Windows.Forms.Message m)
 		{
-			if (m.Msg == 0x47)
+			if (m.Msg == Win32API.WM_WINDOWPOSCHANGED)
 				WmWindowPosChanged(ref m);
 			else
 				base.WndProc(ref m);

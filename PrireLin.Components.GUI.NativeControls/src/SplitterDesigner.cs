@@ -66,9 +66,9 @@ namespace PrireLin.Components.GUI.NativeControls {
 		///  message queue has been altered.
 		/// </summary>
 		protected override void WndProc(ref Message m) {
-			// Message 71 is WM_WINDOWPOSCHANGED; the whole control is repainted so the dashed
+			// On WM_WINDOWPOSCHANGED the whole control is repainted so the dashed
 			// border is redrawn after a move or resize.
-			if (m.Msg == 71) {
+			if (m.Msg == Win32API.WM_WINDOWPOSCHANGED) {
 				Control.Invalidate();
 			}
 			base.WndProc(ref m);
