@@ -191,8 +191,8 @@ namespace PrireLin.Components.FdtProtocolSplitter
         /// </summary>
         private void Sequence_OpenConnectionRequest_Impl_B8FA3BC1(BrinoLin.Infrastructure.AsynchronousExecution.SequenceContext context, BrinoLin.Services.Application.Communication.CommunicationManagementService.ICommunicationManagementClient client, int clientReference, string connectionName, BrinoLin.Services.Application.Communication.CommunicationManagementService.OpenRequestParameters parameters)
         {
-            BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse response_0 = default (BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse);
-            object[] outputParameters_0 = default (object[]);
+            BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse openResponse = default (BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse);
+            object[] outputParameters = default (object[]);
 
             if (context.ExecutionPosition < 0)
                 throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionNotStartedException();
@@ -203,8 +203,8 @@ namespace PrireLin.Components.FdtProtocolSplitter
             // pushes.
             if (context.ExecutionPosition != 0)
             {
-                outputParameters_0 = (object[]) context.PopObject();
-                response_0 = (BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse) context.PopObject();
+                outputParameters = (object[]) context.PopObject();
+                openResponse = (BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse) context.PopObject();
             }
 
             if (context.ExecutionPosition != 1)
@@ -232,8 +232,8 @@ namespace PrireLin.Components.FdtProtocolSplitter
                 // call back in at position 1 with the same values.
                 if (context.WaitForResponse(1))
                 {
-                    context.PushObject(response_0);
-                    context.PushObject(outputParameters_0);
+                    context.PushObject(openResponse);
+                    context.PushObject(outputParameters);
                     context.SequenceParameters[0] = client;
                     context.SequenceParameters[1] = clientReference;
                     context.SequenceParameters[2] = connectionName;
@@ -258,8 +258,8 @@ namespace PrireLin.Components.FdtProtocolSplitter
             // open again.
             if (context.ExecutionResult.IsSuccessful())
             {
-                response_0 = context.ExecutionResult.Result as BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse;
-                _handle = response_0.Handle;
+                openResponse = context.ExecutionResult.Result as BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse;
+                _handle = openResponse.Handle;
                 // Counted only on success. Each successful open needs one close, or the master
                 // connection stays open.
                 _openCounter++;
