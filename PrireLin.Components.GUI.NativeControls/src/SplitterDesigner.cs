@@ -44,7 +44,7 @@ namespace PrireLin.Components.GUI.NativeControls {
 			}
 			finally {
 				if (pen != null) {
-					((IDisposable)pen).Dispose();
+					pen.Dispose();
 				}
 			}
 		}

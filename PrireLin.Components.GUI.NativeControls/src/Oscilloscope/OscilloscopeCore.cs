@@ -721,7 +721,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope
                 {
                   if (g != null)
                   {
-                    ((IDisposable)g).Dispose();
+                    g.Dispose();
                   }
                 }
               }
