@@ -745,7 +745,7 @@ namespace PrireLin.Components.GUI.Xceed.Grid
             // When forwarding is on, Enter key-down is still handled by the grid but is reported
             // as unhandled, so the form's own key processing (such as an accept button) also sees
             // it.
-            if (this.forwardReturnKey && msg.Msg == (int)0x100 && keyData == Keys.Return) // Keys: WM_KEYDOWN, Enter
+            if (this.forwardReturnKey && msg.Msg == 0x100 && keyData == Keys.Return) // Keys: WM_KEYDOWN, Enter
             {
                 base.ProcessCmdKey(ref msg, keyData);
                 return false;
@@ -758,7 +758,7 @@ namespace PrireLin.Components.GUI.Xceed.Grid
         {
             // With AutoHeight every row is already shown, so the wheel message skips the grid's
             // scrolling and goes to default processing, which can pass it on to the parent.
-            if (m.Msg == (int)0x20A /*WM_MOUSEWHEEL*/ && this.autoHeight)
+            if (m.Msg == 0x20A /*WM_MOUSEWHEEL*/ && this.autoHeight)
             {
                 this.DefWndProc(ref m);
                 return;
@@ -969,8 +969,8 @@ namespace PrireLin.Components.GUI.Xceed.Grid
                     {
                         if (row is ColumnManagerRow)
                         {
-                            ((ColumnManagerRow)(row as ColumnManagerRow)).Cells[e.Column.Index].MouseEnter += FixedHeaderRowCell_MouseEnter;
-                            ((ColumnManagerRow)(row as ColumnManagerRow)).Cells[e.Column.Index].MouseLeave += FixedHeaderRowCell_MouseLeave;
+                            (row as ColumnManagerRow).Cells[e.Column.Index].MouseEnter += FixedHeaderRowCell_MouseEnter;
+                            (row as ColumnManagerRow).Cells[e.Column.Index].MouseLeave += FixedHeaderRowCell_MouseLeave;
                         }
                     }
                 }

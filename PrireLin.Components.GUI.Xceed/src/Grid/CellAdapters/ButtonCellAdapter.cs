@@ -338,7 +338,7 @@ namespace PrireLin.Components.GUI.Xceed.Grid.CellAdapters {
 				// The shared viewer control needs a parent before it can paint, and is attached
 				// lazily to the grid's viewer container on first paint.
 				if (this.Control.Parent == null) {
-					this.Control.Parent = ((cell.GridControl as ExtendedGridControl).CellViewerContainer as Control);
+					this.Control.Parent = (cell.GridControl as ExtendedGridControl).CellViewerContainer;
 				}
 				base.PaintCellForeground(cell, e, ref handled);
 			}
