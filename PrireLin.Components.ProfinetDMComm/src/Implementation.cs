@@ -203,7 +203,7 @@ namespace PrireLin.Components.ProfinetDMComm
                     // dereferenced, so it must be a ProfinetRequest. Errors on requests with
                     // MayFail set are not shown, and they reset the remembered code like a normal
                     // response does.
-                    if (profinetErrorResponse != null && ((ProfinetRequest)(relatedTransactionRequests[i] as ProfinetRequest)).MayFail == false)
+                    if (profinetErrorResponse != null && (relatedTransactionRequests[i] as ProfinetRequest).MayFail == false)
                     {
                         // Only a change of error code produces a message. A repeat of the last
                         // code is skipped, and the loop goes on to the next response.
