@@ -432,7 +432,7 @@ namespace PrireLin.Components.GUI.ShellControls.ModalDialogFramework
 					tooltipManager.RegisterTooltipClient(imitatedCommonDialog);
 
 				SaveFocusedControl();
-				dialogContainerControl.ShowDialog(imitatedCommonDialog as CustomDialogTemplate, parent, new CustomDialogClosedEventHandler(ImitatedCommonDialogClosed));
+				dialogContainerControl.ShowDialog(imitatedCommonDialog, parent, new CustomDialogClosedEventHandler(ImitatedCommonDialogClosed));
 			}
 			else
 			{
