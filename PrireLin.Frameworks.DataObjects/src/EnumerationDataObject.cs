@@ -64,7 +64,7 @@ public class EnumerationDataObject: EnumerationDataObjectBase
       if (!EnumEntries.Contains(value as I32Value))
       {
         // The enumeration entry is unknown, yet add it to the list of known values so that
-        // the value is at least displayed (#33360)
+        // the value is at least displayed
         EnumerationListAttributeDataObject enumAttrib = GetInstanceAttributeDataObject("EnumerationList") as EnumerationListAttributeDataObject;
         // A new list value is built from the current entries plus one, and the new entry carries
         // the raw number. For example, 7 is shown as "Unknown (7)".
