@@ -235,10 +235,10 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             if (context.IsDisposed())
                 throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = seqFunc;
-            object[] array1 = new object[1];
-            array1[0] = RequestId;
+            object[] sequenceParameters = new object[1];
+            sequenceParameters[0] = RequestId;
             CoRoutine.ExecuteSequence(context
-            , array1
+            , sequenceParameters
             );
         }
 
@@ -318,10 +318,10 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             if (context.IsDisposed())
                 throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = seqFunc;
-            object[] array1 = new object[1];
-            array1[0] = RequestId;
+            object[] sequenceParameters = new object[1];
+            sequenceParameters[0] = RequestId;
             CoRoutine.ExecuteSequence(context
-            , array1
+            , sequenceParameters
             );
         }
 
@@ -411,10 +411,10 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             if (context.IsDisposed())
                 throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = seqFunc;
-            object[] array1 = new object[1];
-            array1[0] = RequestId;
+            object[] sequenceParameters = new object[1];
+            sequenceParameters[0] = RequestId;
             CoRoutine.ExecuteSequence(context
-            , array1
+            , sequenceParameters
             );
         }
 
@@ -508,10 +508,10 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             if (context.IsDisposed())
                 throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = seqFunc;
-            object[] array1 = new object[1];
-            array1[0] = RequestId;
+            object[] sequenceParameters = new object[1];
+            sequenceParameters[0] = RequestId;
             CoRoutine.ExecuteSequence(context
-            , array1
+            , sequenceParameters
             );
         }
 
@@ -607,13 +607,13 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             if (context.IsDisposed())
                 throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = seqFunc;
-            object[] array1 = new object[4];
-            array1[0] = RequestId;
-            array1[1] = RequesterModuleId;
-            array1[2] = PortName;
-            array1[3] = portInitData;
+            object[] sequenceParameters = new object[4];
+            sequenceParameters[0] = RequestId;
+            sequenceParameters[1] = RequesterModuleId;
+            sequenceParameters[2] = PortName;
+            sequenceParameters[3] = portInitData;
             CoRoutine.ExecuteSequence(context
-            , array1
+            , sequenceParameters
             );
         }
 
@@ -698,13 +698,13 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             if (context.IsDisposed())
                 throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = seqFunc;
-            object[] array1 = new object[4];
-            array1[0] = RequestId;
-            array1[1] = RequesterModuleId;
-            array1[2] = portName;
-            array1[3] = FunctionInit;
+            object[] sequenceParameters = new object[4];
+            sequenceParameters[0] = RequestId;
+            sequenceParameters[1] = RequesterModuleId;
+            sequenceParameters[2] = portName;
+            sequenceParameters[3] = FunctionInit;
             CoRoutine.ExecuteSequence(context
-            , array1
+            , sequenceParameters
             );
         }
 
@@ -773,11 +773,11 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             if (context.IsDisposed())
                 throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = seqFunc;
-            object[] array1 = new object[2];
-            array1[0] = RequestId;
-            array1[1] = PortId;
+            object[] sequenceParameters = new object[2];
+            sequenceParameters[0] = RequestId;
+            sequenceParameters[1] = PortId;
             CoRoutine.ExecuteSequence(context
-            , array1
+            , sequenceParameters
             );
         }
 
@@ -903,10 +903,10 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             if (context.IsDisposed())
                 throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = seqFunc;
-            object[] array1 = new object[1];
-            array1[0] = RequestId;
+            object[] sequenceParameters = new object[1];
+            sequenceParameters[0] = RequestId;
             CoRoutine.ExecuteSequence(context
-            , array1
+            , sequenceParameters
             );
         }
 
@@ -977,10 +977,10 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             if (context.IsDisposed())
                 throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = seqFunc;
-            object[] array1 = new object[1];
-            array1[0] = RequestId;
+            object[] sequenceParameters = new object[1];
+            sequenceParameters[0] = RequestId;
             CoRoutine.ExecuteSequence(context
-            , array1
+            , sequenceParameters
             );
         }
 
@@ -1174,10 +1174,10 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             if (context.IsDisposed())
                 throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again.");
             context.ContextInformation.SequenceFunction = seqFunc;
-            object[] array1 = new object[1];
-            array1[0] = Delegate;
+            object[] sequenceParameters = new object[1];
+            sequenceParameters[0] = Delegate;
             CoRoutine.ExecuteSequence(context
-            , array1
+            , sequenceParameters
             );
         }
 
