@@ -19,11 +19,11 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Data
 		public byte[] ToByteArray(CoDIAValue val)
 		{
 			CheckType(val is I8Value, val, typeof(I8Value));
-			I8Value val2 = (I8Value)val;
+			I8Value i8val = (I8Value)val;
 
 			byte[] vals = new byte[1];
 			// Reinterprets the signed byte, so -1 becomes 0xFF.
-			vals[0] = (byte)val2.Value;
+			vals[0] = (byte)i8val.Value;
 
 			return vals;
 		}
@@ -32,11 +32,11 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Data
 		{
 			CheckType(val is I8Value, val, typeof(I8Value));
 
-			I8Value val2 = (I8Value)val;
+			I8Value i8val = (I8Value)val;
 
 			ushort[] vals = new ushort[1];
 			// Casting sbyte to ushort sign-extends, so -1 becomes 0xFFFF, not 0x00FF.
-			vals[0] = (ushort)val2.Value;
+			vals[0] = (ushort)i8val.Value;
 
 			return vals;
 		}

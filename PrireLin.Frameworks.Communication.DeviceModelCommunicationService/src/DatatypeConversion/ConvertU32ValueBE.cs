@@ -28,21 +28,21 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Data
 		{
 			CheckType(val is U32Value, val, typeof(U32Value));
 
-			U32Value val2 = (U32Value)val;
+			U32Value u32val = (U32Value)val;
 
 			// Big-endian: the most significant byte comes first in the returned array.
-			return BitShifter.GetBytesBE(val2.Value);
+			return BitShifter.GetBytesBE(u32val.Value);
 		}
 
 		public ushort[] ToUshortArray(CoDIAValue val)
 		{
 			CheckType(val is U32Value, val, typeof(U32Value));
 
-			U32Value val2 = (U32Value)val;
+			U32Value u32val = (U32Value)val;
 			// Two 16-bit words, high word first, e.g. 0x12345678 gives {0x1234, 0x5678}.
 			ushort[] result = new ushort[2];
-			result[0] = BitShifter.HiWord(val2.Value);
-			result[1] = BitShifter.LoWord(val2.Value);
+			result[0] = BitShifter.HiWord(u32val.Value);
+			result[1] = BitShifter.LoWord(u32val.Value);
 
 			return result;
 		}
