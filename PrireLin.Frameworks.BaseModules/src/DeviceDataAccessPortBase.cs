@@ -177,10 +177,10 @@ namespace PrireLin.Frameworks.BaseModules
 			System.Collections.Generic.List<BrinoLin.Services.Application.DataAccess.DataAccessService.ReadResponseData> data = null;
 			BrinoLin.Services.Application.DataAccess.DataReference ddr2 = default(BrinoLin.Services.Application.DataAccess.DataReference);
 			PrireLin.Frameworks.DataObjects.Framework.IAttribute attribute2 = null;
-			BrinoLin.Services.Application.DataAccess.DataReference[] temp3_1_array = null;
-			int temp4 = new int();
-			BrinoLin.Services.Application.DataAccess.DataReference[] temp2_1_array = null;
-			int temp3 = new int();
+			BrinoLin.Services.Application.DataAccess.DataReference[] readReferences = null;
+			int readIndex = new int();
+			BrinoLin.Services.Application.DataAccess.DataReference[] resultReferences = null;
+			int resultIndex = new int();
             // Position 0 waits for online, 1 starts the read and 2 collects the values.
             if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
             context.ExecutionState = SequenceContext.SequenceExecutionState.Running;
@@ -188,11 +188,11 @@ namespace PrireLin.Frameworks.BaseModules
             {
                 // Pops in the exact reverse of the pushes in the suspended branch below; both
                 // lists must change together.
-                temp3 = (int)context.PopObject();
-				temp2_1_array = (BrinoLin.Services.Application.DataAccess.DataReference[])context.PopObject();
+                resultIndex = (int)context.PopObject();
+				resultReferences = (BrinoLin.Services.Application.DataAccess.DataReference[])context.PopObject();
 
-				temp4 = (int)context.PopObject();
-				temp3_1_array = (BrinoLin.Services.Application.DataAccess.DataReference[])context.PopObject();
+				readIndex = (int)context.PopObject();
+				readReferences = (BrinoLin.Services.Application.DataAccess.DataReference[])context.PopObject();
 
 				attribute2 = (PrireLin.Frameworks.DataObjects.Framework.IAttribute)context.PopObject();
 				ddr2 = (BrinoLin.Services.Application.DataAccess.DataReference)context.PopObject();
@@ -240,13 +240,13 @@ namespace PrireLin.Frameworks.BaseModules
 				else
 				{
 					dataObjects = new System.Collections.Generic.List<PrireLin.Frameworks.DataObjects.Framework.IDataObjectBase>();
-					temp3_1_array = functionParameters.Parameters;
+					readReferences = functionParameters.Parameters;
 					// Every requested reference must resolve to a data object and gets the dummy
 					// subscriber. Only real, non-virtual device parameters are read from the
 					// device.
-					for (temp4 = 0; temp4 < temp3_1_array.Length; temp4++)
+					for (readIndex = 0; readIndex < readReferences.Length; readIndex++)
 					{
-						ddr = temp3_1_array[temp4];
+						ddr = readReferences[readIndex];
 						attribute = ((IDataObjectNavigation)((PrireLin.Frameworks.DataObjects.DataObjectContainerBase)SessionDataObjectContainer).ToplevelTreenode).FindDataObject(ddr.DataObjectReference);
 						DbC.Assert(this, attribute!=null, "DataObject not found: "+ddr);
 						((ISyncPublisher)attribute).AddUsingSubscriber(_dummySubscriber);
@@ -277,13 +277,13 @@ namespace PrireLin.Frameworks.BaseModules
 				if (result.IsSuccessful())
 				{
 					data =new System.Collections.Generic.List<BrinoLin.Services.Application.DataAccess.DataAccessService.ReadResponseData>();
-					temp2_1_array = functionParameters.Parameters;
+					resultReferences = functionParameters.Parameters;
 					// Looks each reference up again and reports every requested entry, including
 					// ones not read from the device. Values come from the data object, in request
 					// order, tagged with the client's reference.
-					for (temp3 = 0; temp3 < temp2_1_array.Length; temp3++)
+					for (resultIndex = 0; resultIndex < resultReferences.Length; resultIndex++)
 					{
-						ddr2 = temp2_1_array[temp3];
+						ddr2 = resultReferences[resultIndex];
 						attribute2 = ((IDataObjectNavigation)((PrireLin.Frameworks.DataObjects.DataObjectContainerBase)SessionDataObjectContainer).ToplevelTreenode).FindDataObject(ddr2.DataObjectReference);
 						((ISyncPublisher)attribute2).RemoveUsingSubscriber(_dummySubscriber);
 						data.Add(new BrinoLin.Services.Application.DataAccess.DataAccessService.ReadResponseData(attribute2.Flags, ddr2.ClientReference, attribute2.VariantValue, attribute2.Tag));
@@ -307,10 +307,10 @@ namespace PrireLin.Frameworks.BaseModules
                 context.PushObject(data);
                 context.PushObject(ddr2);
                 context.PushObject(attribute2);
-                context.PushObject(temp3_1_array);
-                context.PushObject(temp4);
-                context.PushObject(temp2_1_array);
-                context.PushObject(temp3);
+                context.PushObject(readReferences);
+                context.PushObject(readIndex);
+                context.PushObject(resultReferences);
+                context.PushObject(resultIndex);
                 context.SequenceParameters[0] = parameters;
                 return;
             }
