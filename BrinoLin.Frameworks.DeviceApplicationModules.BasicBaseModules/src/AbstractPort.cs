@@ -911,8 +911,8 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules
             OpenPortResponse openPortResponse = default(OpenPortResponse);
             GetServiceResponse getServiceResponse = default(GetServiceResponse);
             ArrayList serviceServersArray = default(ArrayList);
-            DynamicRequiredServiceAttribute[] svArr0 = default(DynamicRequiredServiceAttribute[]);
-            int i0 = default(int);
+            DynamicRequiredServiceAttribute[] serviceAttributes = default(DynamicRequiredServiceAttribute[]);
+            int serviceIndex = default(int);
             object[] args = default(object[]);
             bool suspended = false;
 
@@ -928,8 +928,8 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules
             if (context.ExecutionPosition != 0)
             {
                 args = (object[]) context.PopObject();
-                i0 = (int) context.PopObject();
-                svArr0 = (DynamicRequiredServiceAttribute[]) context.PopObject();
+                serviceIndex = (int) context.PopObject();
+                serviceAttributes = (DynamicRequiredServiceAttribute[]) context.PopObject();
                 serviceServersArray = (ArrayList) context.PopObject();
                 getServiceResponse = (GetServiceResponse) context.PopObject();
                 openPortResponse = (OpenPortResponse) context.PopObject();
@@ -957,18 +957,18 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules
                 // number of services that can be added.
                 requiredServices = new RequiredServices(services.Length, null, null, null);
 
-                svArr0 = services;
-                i0 = 0;
+                serviceAttributes = services;
+                serviceIndex = 0;
             }
 
-            // The loop restarts from the saved i0 after a resume. Each pass handles one attribute.
+            // The loop restarts from the saved serviceIndex after a resume. Each pass handles one attribute.
             // An alias that was already opened skips OpenPort and only requests its next service,
             // so several attributes with the same alias share one port.
-            for (; i0 < svArr0.Length; i0++)
+            for (; serviceIndex < serviceAttributes.Length; serviceIndex++)
             {
                 if (position == 0)
                 {
-                    dyn = svArr0[i0];
+                    dyn = serviceAttributes[serviceIndex];
 
                     if (!_dynamicServicesPortIds.ContainsKey(dyn.PortAliasName))
                     {
@@ -1076,8 +1076,8 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules
                 context.PushObject(openPortResponse);
                 context.PushObject(getServiceResponse);
                 context.PushObject(serviceServersArray);
-                context.PushObject(svArr0);
-                context.PushObject(i0);
+                context.PushObject(serviceAttributes);
+                context.PushObject(serviceIndex);
                 context.PushObject(args);
                 // The services array is written back as parameter 0 because the proxy reads
                 // args[0] again when the sequence resumes.
