@@ -149,8 +149,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework
                 // object cannot produce one.
                 DbC.Require(this, Parent != null, "DataObjects MUST have parents");
 
-                DataObjectReferenceValue name = new DataObjectReferenceValue(Parent.FullQualifiedName, Tag);
-                return name;
+                return new DataObjectReferenceValue(Parent.FullQualifiedName, Tag);
             }
         }
 
@@ -159,8 +158,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework
             get {
                 DbC.Require(this, Parent != null, "DataObjects MUST have parents");
 
-                DataObjectReferenceValue name = new DataObjectReferenceValue(Parent.BaseName, Tag);
-                return name;
+                return new DataObjectReferenceValue(Parent.BaseName, Tag);
             }
         }
 

@@ -425,8 +425,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework {
 				if (name == "SubnodesList")
 					return _subnodesList;
 
-				IBasicObject dataObject = GetDataObject(name);
-				return dataObject;
+				return GetDataObject(name);
 			} else { // not last one
 				// get node name:
 				string name = fullQualifiedNameArray[index];
@@ -437,8 +436,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework {
 				foreach (IBasicDataObjectTreeNode subnode in Subnodes) {
 					if (subnode.Name == name) {
 						// then try to find the object
-						IBasicObject dataObject = subnode.FindDataObjectInternal(fullQualifiedNameArray, index);
-						return dataObject;
+						return subnode.FindDataObjectInternal(fullQualifiedNameArray, index);
 					}
 				}
 			}
