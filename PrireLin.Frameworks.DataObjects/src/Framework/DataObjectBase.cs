@@ -697,8 +697,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
     {
       DbC.Require(this, !IsAttribute, "Attributes do not have attributes");
 
-      LinkedListCollection collection = new LinkedListCollection(_dataObjectMembers._attributes);
-      return collection;
+      return new LinkedListCollection(_dataObjectMembers._attributes);
     }
 
     /// <summary>

@@ -382,8 +382,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
         public override object Deserialize(XmlElement e)
         {
             // Builds a new value from the parsed enum and leaves this instance unchanged.
-            DataObjectFlagsValue value = new DataObjectFlagsValue(DeserializeInternal(e));
-            return value;
+            return new DataObjectFlagsValue(DeserializeInternal(e));
         }
 
 

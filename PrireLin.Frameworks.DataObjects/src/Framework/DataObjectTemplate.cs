@@ -93,8 +93,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
 			}
 			else
 			{
-				IDataObjectManagement temp = GetInstanceDataObject(name);
-				return temp.CreateNewInstance();
+				return GetInstanceDataObject(name).CreateNewInstance();
 			}
 		}
 		
