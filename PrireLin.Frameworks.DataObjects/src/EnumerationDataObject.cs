@@ -61,7 +61,7 @@ public class EnumerationDataObject: EnumerationDataObjectBase
       var val = value as I32Value;
       // An unknown value is added to the list rather than rejected, so a device value the
       // enumeration does not define can still be stored and shown.
-      if (!EnumEntries.Contains(value as I32Value))
+      if (!EnumEntries.Contains(val))
       {
         // The enumeration entry is unknown, yet add it to the list of known values so that
         // the value is at least displayed
