@@ -508,9 +508,9 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 
 		#region --> AddReadParameters
 		#region GetReadTransactions
-		private TransactionEntry[] GetReadTransactions(DeviceParameterDescription[] deviceParameters, ReadParameterRequestDescription requestDesrciption)
+		private TransactionEntry[] GetReadTransactions(DeviceParameterDescription[] deviceParameters, ReadParameterRequestDescription requestDescription)
 		{
-			LogTrace.Method.Enter(this, "GetReadTransactions", deviceParameters, requestDesrciption);
+			LogTrace.Method.Enter(this, "GetReadTransactions", deviceParameters, requestDescription);
 			// An empty array is rejected before grouping.
 			DbC.Assert(this, deviceParameters.Length != 0, "No parameters given");
 
@@ -522,9 +522,9 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 			TransactionEntry[] transactions = new TransactionEntry[readTransaction.Length];
 			for (int i = 0; i < readTransaction.Length; i++)
 			{
-				ReadTransactionEntry readTransactionEntry = new ReadTransactionEntry(readTransaction[i], readParameters[i][0].Context, readParameters[i], requestDesrciption);
+				ReadTransactionEntry readTransactionEntry = new ReadTransactionEntry(readTransaction[i], readParameters[i][0].Context, readParameters[i], requestDescription);
 				// Counts each created transaction on the request description.
-				requestDesrciption.AddTransaction();
+				requestDescription.AddTransaction();
 				transactions[i] = readTransactionEntry;
 			}
 
@@ -533,11 +533,11 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 		}
 		#endregion
 
-		private void AddReadParameters(DeviceParameterDescription[] deviceParameters, ReadParameterRequestDescription requestDesrciption)
+		private void AddReadParameters(DeviceParameterDescription[] deviceParameters, ReadParameterRequestDescription requestDescription)
 		{
-			LogTrace.Method.Enter(this, "AddReadParameters", deviceParameters, requestDesrciption);
+			LogTrace.Method.Enter(this, "AddReadParameters", deviceParameters, requestDescription);
 
-			TransactionEntry[] transactions = GetReadTransactions(deviceParameters, requestDesrciption);
+			TransactionEntry[] transactions = GetReadTransactions(deviceParameters, requestDescription);
 			foreach (TransactionEntry transactionEntry in transactions)
 			{
 				ReadTransactionEntry readTransactionEntry = (ReadTransactionEntry)transactionEntry;

@@ -64,9 +64,9 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 		/// filled. For example, three values a, b and c, where one transaction writes both a and b,
 		/// produce two entries: {a,b} and {c}.
 		/// </summary>
-		private TransactionEntry[] GetWriteTransactions(DeviceParameterValue[] deviceParameters, WriteParameterRequestDescription requestDesrciption)
+		private TransactionEntry[] GetWriteTransactions(DeviceParameterValue[] deviceParameters, WriteParameterRequestDescription requestDescription)
 		{
-			LogTrace.Method.Enter(this, "GetWriteTransactions", deviceParameters, requestDesrciption);
+			LogTrace.Method.Enter(this, "GetWriteTransactions", deviceParameters, requestDescription);
 			DbC.Assert(this, deviceParameters.Length != 0, "No parameters given");
 			List<TransactionEntry> transactions = new List<TransactionEntry>();
 			// Create list of free parameters
@@ -109,11 +109,11 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 				
 				// newParms[0] supplies the context, which is the same for all slots because every
 				// slot was matched on fixParam's context.
-				WriteTransactionEntry the4writerena = new WriteTransactionEntry(wlTrans, newParms[0].Context, newParms, requestDesrciption);
+				WriteTransactionEntry writeTransactionEntry = new WriteTransactionEntry(wlTrans, newParms[0].Context, newParms, requestDescription);
 				// Counts each created transaction on the request description, presumably so the
 				// request can tell when all of its writes are done.
-				requestDesrciption.AddTransaction();
-				transactions.Add(the4writerena);
+				requestDescription.AddTransaction();
+				transactions.Add(writeTransactionEntry);
 			}
 
 			TransactionEntry[] result = transactions.ToArray();
@@ -122,10 +122,10 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 		}
 
 
-		private void AddWriteParameters(DeviceParameterValue[] deviceParameters, WriteParameterRequestDescription requestDesrciption)
+		private void AddWriteParameters(DeviceParameterValue[] deviceParameters, WriteParameterRequestDescription requestDescription)
 		{
-			LogTrace.Method.Enter(this, "AddWriteParameters", deviceParameters, requestDesrciption);
-			TransactionEntry[] entries = GetWriteTransactions(deviceParameters, requestDesrciption);
+			LogTrace.Method.Enter(this, "AddWriteParameters", deviceParameters, requestDescription);
+			TransactionEntry[] entries = GetWriteTransactions(deviceParameters, requestDescription);
 			foreach( TransactionEntry genericEntry in entries ) {
 				WriteTransactionEntry wrTransEntry = (WriteTransactionEntry)genericEntry;
 				AddTransaction(wrTransEntry);

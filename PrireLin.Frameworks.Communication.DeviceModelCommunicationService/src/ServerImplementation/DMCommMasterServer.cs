@@ -554,10 +554,10 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 
 	    public DeviceTransactionBase[] ConvertReadDeviceParametersRequest(
 			DeviceParameterDescription[] deviceParameters,
-			ReadParameterRequestDescription requestDesrciption)
+			ReadParameterRequestDescription requestDescription)
 		{
 			TransactionEntry[] transactions = GetReadTransactions(deviceParameters,
-				requestDesrciption);
+				requestDescription);
 
 			// Read and write conversions always use transaction id 0.
 			DeviceTransactionBase[] devTransactions = GetTransactionRequests(transactions, 0);
@@ -624,10 +624,10 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 
 		public DeviceTransactionBase[] ConvertWriteDeviceParametersRequest(
 			DeviceParameterValue[] deviceParameters,
-			WriteParameterRequestDescription requestDesrciption)
+			WriteParameterRequestDescription requestDescription)
 		{
 			TransactionEntry[]
-				transactions = GetWriteTransactions(deviceParameters, requestDesrciption);
+				transactions = GetWriteTransactions(deviceParameters, requestDescription);
 
 			DeviceTransactionBase[]
 				devTransactions = GetTransactionRequests(transactions, 0);
