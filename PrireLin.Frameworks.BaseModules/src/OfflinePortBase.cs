@@ -103,17 +103,17 @@ namespace PrireLin.Frameworks.BaseModules
          if (context.IsDisposed()) { throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again."); }
 
          context.ContextInformation.SequenceFunction = sequenceFunction;
-         Object[] parametersOfThisInvokation = new Object[] 
+         Object[] sequenceParameters = new Object[] 
       { 
       }; 
 
-      CoRoutine.ExecuteSequence(context, parametersOfThisInvokation);
+      CoRoutine.ExecuteSequence(context, sequenceParameters);
       }
 
       [SequenceImplementationFound]
       private void Sequence_ActivatePort_Proxy_F8B1A262(SequenceContext context)
       {
-         Object[] megaDummyObjectArrayNameOfThisMethodClearlyIndicatesWhatItIsUsedFor = context.SequenceParameters;
+         Object[] sequenceParameters = context.SequenceParameters;
          Sequence_ActivatePort_Impl_F8B1A262(context);
       }
 
@@ -213,17 +213,17 @@ namespace PrireLin.Frameworks.BaseModules
          if (context == null) { context = new SequenceContext(); }
          if (context.IsDisposed()) { throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again."); }
          context.ContextInformation.SequenceFunction = sequenceFunction;
-         Object[] parametersOfThisInvokation = new Object[] 
+         Object[] sequenceParameters = new Object[] 
       { 
       }; 
 
-      CoRoutine.ExecuteSequence(context, parametersOfThisInvokation);
+      CoRoutine.ExecuteSequence(context, sequenceParameters);
       }
 
       [SequenceImplementationFound]
       private void Sequence_ActivateOfflinePort_Proxy_4D93818E(SequenceContext context)
       {
-         Object[] megaDummyObjectArrayNameOfThisMethodClearlyIndicatesWhatItIsUsedFor = context.SequenceParameters;
+         Object[] sequenceParameters = context.SequenceParameters;
          Sequence_ActivateOfflinePort_Impl_4D93818E(context);
       }
 
@@ -262,17 +262,17 @@ namespace PrireLin.Frameworks.BaseModules
          if (context == null) { context = new SequenceContext(); }
          if (context.IsDisposed()) { throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again."); }
          context.ContextInformation.SequenceFunction = sequenceFunction;
-         Object[] parametersOfThisInvokation = new Object[] 
+         Object[] sequenceParameters = new Object[] 
       { 
       }; 
 
-      CoRoutine.ExecuteSequence(context, parametersOfThisInvokation);
+      CoRoutine.ExecuteSequence(context, sequenceParameters);
       }
 
       [SequenceImplementationFound]
       private void Sequence_DeactivatePort_Proxy_E8004818(SequenceContext context)
       {
-         Object[] megaDummyObjectArrayNameOfThisMethodClearlyIndicatesWhatItIsUsedFor = context.SequenceParameters;
+         Object[] sequenceParameters = context.SequenceParameters;
          Sequence_DeactivatePort_Impl_E8004818(context);
       }
 
@@ -380,17 +380,17 @@ namespace PrireLin.Frameworks.BaseModules
          if (context == null) { context = new SequenceContext(); }
          if (context.IsDisposed()) { throw new ObjectDisposedException("SequenceContext", "Sequence execution is already finished and SequenceContext object is disposed. Re-create the SequenceContext object or set it to null to start sequence again."); }
          context.ContextInformation.SequenceFunction = sequenceFunction;
-         Object[] parametersOfThisInvokation = new Object[] 
+         Object[] sequenceParameters = new Object[] 
       { 
       }; 
 
-      CoRoutine.ExecuteSequence(context, parametersOfThisInvokation);
+      CoRoutine.ExecuteSequence(context, sequenceParameters);
       }
 
       [SequenceImplementationFound]
       private void Sequence_DeactivateOfflinePort_Proxy_7F2D9932(SequenceContext context)
       {
-         Object[] megaDummyObjectArrayNameOfThisMethodClearlyIndicatesWhatItIsUsedFor = context.SequenceParameters;
+         Object[] sequenceParameters = context.SequenceParameters;
          Sequence_DeactivateOfflinePort_Impl_7F2D9932(context);
       }
 
