@@ -1230,14 +1230,14 @@ namespace PrireLin.Frameworks.BaseModules
             DataObjectCollectorVisitor visitor = default(DataObjectCollectorVisitor);
             System.Text.StringBuilder error = default(System.Text.StringBuilder);
             IDataObjectBase dataObject = default(IDataObjectBase);
-            System.Collections.Generic.IEnumerator<IDataObjectBase> erator = default(System.Collections.Generic.IEnumerator<IDataObjectBase>);
+            System.Collections.Generic.IEnumerator<IDataObjectBase> enumerator = default(System.Collections.Generic.IEnumerator<IDataObjectBase>);
             if (context.ExecutionPosition < 0) throw new ExecutionNotStartedException();
             context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
             // Locals that survive a yield are popped here in the reverse order of the pushes at
             // ResumeStateMachine. Adding a local means changing both lists in matching order.
             if (context.ExecutionPosition != 0)
             {
-                erator = (System.Collections.Generic.IEnumerator<IDataObjectBase>)(context.PopObject());
+                enumerator = (System.Collections.Generic.IEnumerator<IDataObjectBase>)(context.PopObject());
                 dataObject = (IDataObjectBase)(context.PopObject());
                 error = (System.Text.StringBuilder)(context.PopObject());
                 visitor = (DataObjectCollectorVisitor)(context.PopObject());
@@ -1267,18 +1267,18 @@ namespace PrireLin.Frameworks.BaseModules
                 visitor = new DataObjectCollectorVisitor(EDataObjectFlags.None, EDataObjectFlags.ConsistencyAll, null);
                 Dataset.ToplevelTreenode.VisitHierarchy(visitor);
                 error = new System.Text.StringBuilder();
-                erator = visitor.GetDataObjects().GetEnumerator();
+                enumerator = visitor.GetDataObjects().GetEnumerator();
                 try
                 {
-                    while (erator.MoveNext())
+                    while (enumerator.MoveNext())
                     {
-                        dataObject = erator.Current;
+                        dataObject = enumerator.Current;
                         error.Append(dataObject.BaseName); error.Append(", ");
                     }
                 }
                 finally
                 {
-                    if (erator != null) erator.Dispose();
+                    if (enumerator != null) enumerator.Dispose();
                 }
                 DbC.Fail(this, "The initial dataset state is invalid. Check your Constraints on the data objects: " + error);
             }
@@ -1340,7 +1340,7 @@ namespace PrireLin.Frameworks.BaseModules
             context.PushObject(visitor);
             context.PushObject(error);
             context.PushObject(dataObject);
-            context.PushObject(erator);
+            context.PushObject(enumerator);
             ((object[])(context.SequenceParameters))[0] = requestId;
         }
 
