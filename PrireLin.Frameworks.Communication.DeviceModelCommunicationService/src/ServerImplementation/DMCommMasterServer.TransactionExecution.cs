@@ -415,7 +415,7 @@ _endPriorityLow:
 
     private void Sequence_ExecuteTransactions_Impl_sequenceexecutetransactions(SequenceContext context, int parentSequenceRequestIdentifier, TransactionEntry[] transactions) {
       TransactionRequestResponsePacket transactionRequestPacket = null;
-      ExecuteTransactionsResponse responseContex = null;
+      ExecuteTransactionsResponse response = null;
       DeviceTransactionBase[] transactionArray = null;
       TransactionRequestBase[] transactionRequestArray = null;
 
@@ -425,7 +425,7 @@ _endPriorityLow:
       context.ExecutionState = SequenceContext.SequenceExecutionState.Executing;
 
       if (context.ExecutionPosition != 0) {
-        responseContex = (ExecuteTransactionsResponse)context.PopObject();
+        response = (ExecuteTransactionsResponse)context.PopObject();
         transactionRequestPacket = (TransactionRequestResponsePacket)context.PopObject();
         transactionRequestArray = (TransactionRequestBase[])context.PopObject();
         transactionArray = (DeviceTransactionBase[])context.PopObject();
@@ -467,13 +467,13 @@ _endPriorityLow:
 
       if(CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak(context)) Debugger.Break();
       DbC.AssertResponseType(this, context, typeof(ExecuteTransactionsResponse));
-      responseContex = (ExecuteTransactionsResponse)context.ExecutionResult.Result;
+      response = (ExecuteTransactionsResponse)context.ExecutionResult.Result;
 
-      transactionRequestPacket.ResponseReceived(responseContex.ResponseCode, responseContex.TransactionResponses);
+      transactionRequestPacket.ResponseReceived(response.ResponseCode, response.TransactionResponses);
 
       // The parent Work sequence is woken with ProcessResponseResult even on errors, so it never
       // waits for ever.
-      CoRoutine.ContinueSequence(parentSequenceRequestIdentifier, new ProcessResponseResult(parentSequenceRequestIdentifier, responseContex.ResponseCode));
+      CoRoutine.ContinueSequence(parentSequenceRequestIdentifier, new ProcessResponseResult(parentSequenceRequestIdentifier, response.ResponseCode));
 
       context.ExecutionState = SequenceContext.SequenceExecutionState.Finished;
       return;
@@ -482,7 +482,7 @@ SUSPEND:
       context.PushObject(transactionArray);
       context.PushObject(transactionRequestArray);
       context.PushObject(transactionRequestPacket);
-      context.PushObject(responseContex);
+      context.PushObject(response);
       // The parameters are written back so the proxy can hand them in again when the sequence
       // resumes.
       context.SequenceParameters[0] = parentSequenceRequestIdentifier;
