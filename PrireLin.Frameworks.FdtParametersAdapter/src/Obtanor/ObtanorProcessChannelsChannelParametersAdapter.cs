@@ -46,11 +46,11 @@ namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor
         // Slot numbers in identifiers are 1-based while DeviceSlots is 0-based, so slot 3 maps to
         // index 2.
         requestedSlotNumber--;
-        foreach (ProcessChannel pica in _fdtAdapterDataset.DeviceSlots[requestedSlotNumber].ProcessChannels)
+        foreach (ProcessChannel processChannel in _fdtAdapterDataset.DeviceSlots[requestedSlotNumber].ProcessChannels)
         {
-          if (pica.Identifier == dtmChannel.Identifier)
+          if (processChannel.Identifier == dtmChannel.Identifier)
           {
-            requestedProcessChannel = pica;
+            requestedProcessChannel = processChannel;
             break;
           }
         }
@@ -98,11 +98,11 @@ namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor
           if (requestedSlotNumber > 0 && requestedSlotNumber <= _fdtAdapterDataset.DeviceSlots.Length)
           {
             requestedSlotNumber--;
-            foreach (ProcessChannel pica in _fdtAdapterDataset.DeviceSlots[requestedSlotNumber].ProcessChannels)
+            foreach (ProcessChannel processChannel in _fdtAdapterDataset.DeviceSlots[requestedSlotNumber].ProcessChannels)
             {
-              if (pica.Identifier == dtmChannel.Identifier)
+              if (processChannel.Identifier == dtmChannel.Identifier)
               {
-                requestedProcessChannel = pica;
+                requestedProcessChannel = processChannel;
                 break;
               }
             }
@@ -128,44 +128,44 @@ namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor
 
             // A slot is protected if any of its channels is; when this channel became protected
             // the scan can be skipped.
-            bool challenMemberProtected = false;
+            bool slotProtected = false;
             if (requestedProcessChannel.ProtectedByChannelAssignment)
-              challenMemberProtected = true;
+              slotProtected = true;
             else
             {
-              foreach (ProcessChannel pica in _fdtAdapterDataset.DeviceSlots[requestedSlotNumber].ProcessChannels)
+              foreach (ProcessChannel processChannel in _fdtAdapterDataset.DeviceSlots[requestedSlotNumber].ProcessChannels)
               {
-                if (pica.ProtectedByChannelAssignment)
+                if (processChannel.ProtectedByChannelAssignment)
                 {
-                  challenMemberProtected = true;
+                  slotProtected = true;
                   break;
                 }
               }
 
             }
             // The device-level flag is only revisited when the slot flag changes.
-            if (challenMemberProtected != _fdtAdapterDataset.DeviceSlots[requestedSlotNumber].ProtectedByChannelAssignment.Value)
+            if (slotProtected != _fdtAdapterDataset.DeviceSlots[requestedSlotNumber].ProtectedByChannelAssignment.Value)
             {
-              _fdtAdapterDataset.DeviceSlots[requestedSlotNumber].ProtectedByChannelAssignment.Value = challenMemberProtected;
+              _fdtAdapterDataset.DeviceSlots[requestedSlotNumber].ProtectedByChannelAssignment.Value = slotProtected;
 
               // The device is protected if any slot is protected.
-              bool wholeConfigruationProtected = false;
-              if (challenMemberProtected)
-                wholeConfigruationProtected = true;
+              bool wholeConfigurationProtected = false;
+              if (slotProtected)
+                wholeConfigurationProtected = true;
               else
               {
                 foreach (ObtanorDeviceSlotBase deviceSlot in _fdtAdapterDataset.DeviceSlots)
                 {
                   if (deviceSlot.ProtectedByChannelAssignment.Value)
                   {
-                    wholeConfigruationProtected = true;
+                    wholeConfigurationProtected = true;
                     break;
                   }
                 }
 
               }
 
-              _fdtAdapterDataset.ProtectedByChannelAssignment.Value = wholeConfigruationProtected;
+              _fdtAdapterDataset.ProtectedByChannelAssignment.Value = wholeConfigurationProtected;
             }
           }
         }
