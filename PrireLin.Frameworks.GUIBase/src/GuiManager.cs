@@ -146,7 +146,7 @@ namespace PrireLin.Frameworks.GUIBase
 
         private readonly Observer userValueObserver = new Observer("GuiManager");
 
-        private bool userValuesIntialized = false;
+        private bool userValuesInitialized = false;
 
 
         private readonly List<IManagedComponent> managedComponents = new List<IManagedComponent>();
@@ -1616,7 +1616,7 @@ namespace PrireLin.Frameworks.GUIBase
                 this.basicParametersInitialized = true;
 
                 // Start healthy start up of NOF providers
-                if (this.userValuesIntialized || (this.userValueObserver.SubscriptionCount == 0))
+                if (this.userValuesInitialized || (this.userValueObserver.SubscriptionCount == 0))
                 {
                     this.ActivateManageableControls();
                 }
@@ -1685,11 +1685,11 @@ namespace PrireLin.Frameworks.GUIBase
             }
 
             // Note first received values
-            if (!this.userValuesIntialized)
+            if (!this.userValuesInitialized)
             {
                 // This is the other half of the start-up handshake. Whichever observer delivers
                 // its first values last is the one that starts the controls.
-                this.userValuesIntialized = true;
+                this.userValuesInitialized = true;
 
                 // Start healthy start up of NOF providers
                 if (this.basicParametersInitialized)

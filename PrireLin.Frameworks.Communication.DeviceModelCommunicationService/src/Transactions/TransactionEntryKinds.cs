@@ -120,16 +120,16 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Tran
                         // or parameters gets all its values in this one call.
                         if (entry.Client == connection.Client)
                         {
-                            DeviceParameterValue deviceParmeterValue;
+                            DeviceParameterValue deviceParameterValue;
                             if (CoDIAException.Success == ex)
                             {
-                                deviceParmeterValue = new DeviceParameterValue(entry.DeviceParameterName, this.TransactionContext, entry.ClientId, values[parameterIndex]);
+                                deviceParameterValue = new DeviceParameterValue(entry.DeviceParameterName, this.TransactionContext, entry.ClientId, values[parameterIndex]);
                             }
                             else
                             {
-                                deviceParmeterValue = new DeviceParameterValue(entry.DeviceParameterName, this.TransactionContext, entry.ClientId, null, ex);
+                                deviceParameterValue = new DeviceParameterValue(entry.DeviceParameterName, this.TransactionContext, entry.ClientId, null, ex);
                             }
-                            deviceParameterValues.Add(deviceParmeterValue);
+                            deviceParameterValues.Add(deviceParameterValue);
                         }
                     }
                 }
