@@ -1341,7 +1341,7 @@ namespace PrireLin.Frameworks.BaseModules
             context.PushObject(error);
             context.PushObject(dataObject);
             context.PushObject(enumerator);
-            ((object[])(context.SequenceParameters))[0] = requestId;
+            context.SequenceParameters[0] = requestId;
         }
 
 
@@ -1463,7 +1463,7 @@ namespace PrireLin.Frameworks.BaseModules
 
         ResumeStateMachine:
             context.PushObject(waiter);
-            ((object[])(context.SequenceParameters))[0] = requestId;
+            context.SequenceParameters[0] = requestId;
         }
 
 
@@ -1647,7 +1647,7 @@ namespace PrireLin.Frameworks.BaseModules
             context.PushObject(duplicateSessionInitData);
             context.PushObject(requiredServices);
             context.PushObject(serviceNames);
-            ((object[])(context.SequenceParameters))[0] = port;
+            context.SequenceParameters[0] = port;
         }
 
         /// <param name="context">Sequence context object</param>
@@ -1797,7 +1797,7 @@ namespace PrireLin.Frameworks.BaseModules
 
         ResumeStateMachine:
             context.PushObject(serviceNames);
-            ((object[])(context.SequenceParameters))[0] = port;
+            context.SequenceParameters[0] = port;
         }
 
 
@@ -1891,7 +1891,7 @@ namespace PrireLin.Frameworks.BaseModules
             return;
 
         ResumeStateMachine:
-            ((object[])(context.SequenceParameters))[0] = port;
+            context.SequenceParameters[0] = port;
         }
 
 
@@ -2031,7 +2031,7 @@ namespace PrireLin.Frameworks.BaseModules
 
         ResumeStateMachine:
             context.PushObject(waiter);
-            ((object[])(context.SequenceParameters))[0] = port;
+            context.SequenceParameters[0] = port;
         }
 
 
@@ -2148,7 +2148,7 @@ namespace PrireLin.Frameworks.BaseModules
             return;
 
         ResumeStateMachine:
-            ((object[])(context.SequenceParameters))[0] = port;
+            context.SequenceParameters[0] = port;
         }
 
         /// <param name="context">Sequence context object</param>
@@ -2241,7 +2241,7 @@ namespace PrireLin.Frameworks.BaseModules
             return;
 
         ResumeStateMachine:
-            ((object[])(context.SequenceParameters))[0] = port;
+            context.SequenceParameters[0] = port;
         }
 
 
@@ -2608,7 +2608,7 @@ namespace PrireLin.Frameworks.BaseModules
             return;
 
         ResumeStateMachine:
-            ((object[])(context.SequenceParameters))[0] = handle;
+            context.SequenceParameters[0] = handle;
         }
 
 
@@ -2768,8 +2768,8 @@ namespace PrireLin.Frameworks.BaseModules
 
         ResumeStateMachine:
             context.PushObject(mappings);
-            ((object[])(context.SequenceParameters))[0] = targetTree;
-            ((object[])(context.SequenceParameters))[1] = mirror;
+            context.SequenceParameters[0] = targetTree;
+            context.SequenceParameters[1] = mirror;
         }
 
 
@@ -2838,8 +2838,8 @@ namespace PrireLin.Frameworks.BaseModules
 
         ResumeStateMachine:
             context.PushObject(mappings);
-            ((object[])(context.SequenceParameters))[0] = targetTree;
-            ((object[])(context.SequenceParameters))[1] = mirror;
+            context.SequenceParameters[0] = targetTree;
+            context.SequenceParameters[1] = mirror;
         }
 
 
@@ -2907,8 +2907,8 @@ namespace PrireLin.Frameworks.BaseModules
 
         ResumeStateMachine:
             context.PushObject(mappings);
-            ((object[])(context.SequenceParameters))[0] = targetTree;
-            ((object[])(context.SequenceParameters))[1] = mirror;
+            context.SequenceParameters[0] = targetTree;
+            context.SequenceParameters[1] = mirror;
         }
 
 
@@ -2977,8 +2977,8 @@ namespace PrireLin.Frameworks.BaseModules
 
         ResumeStateMachine:
             context.PushObject(ondemand);
-            ((object[])(context.SequenceParameters))[0] = numOnlinePorts;
-            ((object[])(context.SequenceParameters))[1] = numOfflinePorts;
+            context.SequenceParameters[0] = numOnlinePorts;
+            context.SequenceParameters[1] = numOfflinePorts;
         }
 
 
@@ -3304,7 +3304,7 @@ namespace PrireLin.Frameworks.BaseModules
             context.PushObject(parentRequestId2);
             context.PushObject(response2);
             context.PushObject(parentRequestId3);
-            ((object[])(context.SequenceParameters))[0] = messageOnly;
+            context.SequenceParameters[0] = messageOnly;
         }
 
 
@@ -3385,7 +3385,7 @@ namespace PrireLin.Frameworks.BaseModules
             return;
 
         ResumeStateMachine:
-            ((object[])(context.SequenceParameters))[0] = functionIdentifier;
+            context.SequenceParameters[0] = functionIdentifier;
         }
 
 
@@ -3698,8 +3698,8 @@ namespace PrireLin.Frameworks.BaseModules
             context.PushObject(functionHandle);
             context.PushObject(result);
             context.PushObject(resultData);
-            ((object[])(context.SequenceParameters))[0] = functionName;
-            ((object[])(context.SequenceParameters))[1] = parameters;
+            context.SequenceParameters[0] = functionName;
+            context.SequenceParameters[1] = parameters;
         }
 
 

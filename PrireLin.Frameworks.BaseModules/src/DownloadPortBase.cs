@@ -516,7 +516,7 @@ namespace PrireLin.Frameworks.BaseModules
             return;
 
         PostCall0:
-            ((object[])context.SequenceParameters)[0] = args;
+            context.SequenceParameters[0] = args;
 
             return;
         }
@@ -660,7 +660,7 @@ namespace PrireLin.Frameworks.BaseModules
             return;
 
         PostCall0:
-            ((object[])context.SequenceParameters)[0] = args;
+            context.SequenceParameters[0] = args;
 
             return;
         }

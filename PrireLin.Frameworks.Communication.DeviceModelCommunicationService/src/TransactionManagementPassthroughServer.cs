@@ -151,7 +151,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
         {
             // This is the re-entry point used on resume. It depends on the index layout written
             // before suspending.
-            object[] parameters = (object[])context.SequenceParameters;
+            object[] parameters = context.SequenceParameters;
             Sequence_ExecuteTransactionsRequest_Impl_79EA5B5A (context, (int)parameters [0], (ConnectionHandle)parameters [1], (string)parameters [2], (TransactionRequestBase[])parameters [3]);
         }
 
@@ -245,7 +245,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
         {
             // The casts here rely on the order stored in
             // Sequence_LockConnectionRequest_Impl_0A6C8762 before it suspends.
-            object[] parameters = (object[])context.SequenceParameters;
+            object[] parameters = context.SequenceParameters;
             Sequence_LockConnectionRequest_Impl_0A6C8762 (context, (int)parameters [0], (ConnectionHandle)parameters [1]);
         }
 
@@ -329,7 +329,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
         [SequenceImplementationFound]
         private void Sequence_UnlockConnectionRequest_Proxy_09845CAB (SequenceContext context)
         {
-            object[] parameters = (object[])context.SequenceParameters;
+            object[] parameters = context.SequenceParameters;
             Sequence_UnlockConnectionRequest_Impl_09845CAB (context, (int)parameters [0], (ConnectionHandle)parameters [1], (string)parameters [2]);
         }
 
@@ -420,7 +420,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
         [SequenceImplementationFound]
         private void Sequence_OpenConnectionRequest_Proxy_D27CCD5D (SequenceContext context)
         {
-            object[] parameters = (object[])context.SequenceParameters;
+            object[] parameters = context.SequenceParameters;
             Sequence_OpenConnectionRequest_Impl_D27CCD5D (context, (int)parameters [0], (int)parameters [1], (string)parameters [2], (OpenRequestParameters)parameters [3]);
         }
 
@@ -510,7 +510,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
         [SequenceImplementationFound]
         private void Sequence_CloseConnectionRequest_Proxy_B52D0D7B (SequenceContext context)
         {
-            object[] parameters = (object[])context.SequenceParameters;
+            object[] parameters = context.SequenceParameters;
             Sequence_CloseConnectionRequest_Impl_B52D0D7B (context, (int)parameters [0], (ConnectionHandle)parameters [1], (CloseRequestParameters)parameters [2]);
         }
 
@@ -598,7 +598,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
         [SequenceImplementationFound]
         private void Sequence_AbortConnectionRequest_Proxy_CF86F0D0 (SequenceContext context)
         {
-            object[] parameters = (object[])context.SequenceParameters;
+            object[] parameters = context.SequenceParameters;
             Sequence_AbortConnectionRequest_Impl_CF86F0D0 (context, (int)parameters [0], (ConnectionHandle)parameters [1], (AbortRequestParameters)parameters [2]);
         }
 

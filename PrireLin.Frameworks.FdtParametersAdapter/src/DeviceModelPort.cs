@@ -667,7 +667,7 @@ namespace PrireLin.Frameworks.FdtParametersAdapter
 			context.PushObject(EnumerateIndex0);
 			context.PushObject(EnumerateExpr249Enumerator);
 			context.PushObject(EnumerateExpr369Enumerator);
-			((object[])(context.SequenceParameters))[0] = changedObjects;
+			context.SequenceParameters[0] = changedObjects;
 		}
 		
 		[BrinoLin.Infrastructure.AsynchronousExecution.Implementation.SequenceImplementationFound()]

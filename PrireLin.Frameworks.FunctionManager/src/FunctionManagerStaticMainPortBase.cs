@@ -231,7 +231,7 @@ namespace PrireLin.Frameworks.FunctionManager
 				{
 					context.PushObject(response);
 					context.PushObject(dataReferences);
-					((object[]) context.SequenceParameters)[0] = requestId;
+					context.SequenceParameters[0] = requestId;
 					return ;
 				}
 				context.BreakAfterYield = true;
@@ -315,7 +315,7 @@ namespace PrireLin.Frameworks.FunctionManager
 					context.Yield();
 					if(context.WaitForResponse(1))
 					{
-						((object[]) context.SequenceParameters)[0] = requestId;
+						context.SequenceParameters[0] = requestId;
 						return ;
 					}
 					context.BreakAfterYield = true;
@@ -341,7 +341,7 @@ namespace PrireLin.Frameworks.FunctionManager
 					context.Yield();
 					if(context.WaitForResponse(2))
 					{
-						((object[]) context.SequenceParameters)[0] = requestId;
+						context.SequenceParameters[0] = requestId;
 						return ;
 					}
 					context.BreakAfterYield = true;
@@ -366,7 +366,7 @@ namespace PrireLin.Frameworks.FunctionManager
 				context.Yield();
 				if(context.WaitForResponse(3))
 				{
-					((object[]) context.SequenceParameters)[0] = requestId;
+					context.SequenceParameters[0] = requestId;
 					return ;
 				}
 				context.BreakAfterYield = true;

@@ -199,7 +199,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 if (context.WaitForResponse(1))
                 {
                     context.PushObject(exception);
-                    ((object[])(context.SequenceParameters))[0] = RequestId;
+                    context.SequenceParameters[0] = RequestId;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -282,7 +282,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 if (context.WaitForResponse(1))
                 {
                     context.PushObject(exception);
-                    ((object[])(context.SequenceParameters))[0] = RequestId;
+                    context.SequenceParameters[0] = RequestId;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -362,7 +362,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                     if (context.WaitForResponse(1))
                     {
                         context.PushObject(exception);
-                        ((object[])(context.SequenceParameters))[0] = RequestId;
+                        context.SequenceParameters[0] = RequestId;
                         return;
                     }
                     context.BreakAfterYield = true;
@@ -377,7 +377,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 if (context.WaitForResponse(2))
                 {
                     context.PushObject(exception);
-                    ((object[])(context.SequenceParameters))[0] = RequestId;
+                    context.SequenceParameters[0] = RequestId;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -452,7 +452,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                     if (context.WaitForResponse(1))
                     {
                         context.PushObject(exception);
-                        ((object[])(context.SequenceParameters))[0] = RequestId;
+                        context.SequenceParameters[0] = RequestId;
                         return;
                     }
                     context.BreakAfterYield = true;
@@ -469,7 +469,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 if (context.WaitForResponse(2))
                 {
                     context.PushObject(exception);
-                    ((object[])(context.SequenceParameters))[0] = RequestId;
+                    context.SequenceParameters[0] = RequestId;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -561,10 +561,10 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 if (context.WaitForResponse(1))
                 {
                     context.PushObject(portInstanceId);
-                    ((object[])(context.SequenceParameters))[0] = RequestId;
-                    ((object[])(context.SequenceParameters))[1] = RequesterModuleId;
-                    ((object[])(context.SequenceParameters))[2] = PortName;
-                    ((object[])(context.SequenceParameters))[3] = portInitData;
+                    context.SequenceParameters[0] = RequestId;
+                    context.SequenceParameters[1] = RequesterModuleId;
+                    context.SequenceParameters[2] = PortName;
+                    context.SequenceParameters[3] = portInitData;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -656,10 +656,10 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 if (context.WaitForResponse(1))
                 {
                     context.PushObject(portInstanceId);
-                    ((object[])(context.SequenceParameters))[0] = RequestId;
-                    ((object[])(context.SequenceParameters))[1] = RequesterModuleId;
-                    ((object[])(context.SequenceParameters))[2] = portName;
-                    ((object[])(context.SequenceParameters))[3] = FunctionInit;
+                    context.SequenceParameters[0] = RequestId;
+                    context.SequenceParameters[1] = RequesterModuleId;
+                    context.SequenceParameters[2] = portName;
+                    context.SequenceParameters[3] = FunctionInit;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -737,8 +737,8 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 // to wait.
                 if (context.WaitForResponse(1))
                 {
-                    ((object[])(context.SequenceParameters))[0] = RequestId;
-                    ((object[])(context.SequenceParameters))[1] = PortId;
+                    context.SequenceParameters[0] = RequestId;
+                    context.SequenceParameters[1] = PortId;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -846,7 +846,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                     if (context.WaitForResponse(1))
                     {
                         context.PushObject(exception);
-                        ((object[])(context.SequenceParameters))[0] = RequestId;
+                        context.SequenceParameters[0] = RequestId;
                         return;
                     }
                     context.BreakAfterYield = true;
@@ -864,7 +864,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                     if (context.WaitForResponse(2))
                     {
                         context.PushObject(exception);
-                        ((object[])(context.SequenceParameters))[0] = RequestId;
+                        context.SequenceParameters[0] = RequestId;
                         return;
                     }
                     context.BreakAfterYield = true;
@@ -940,7 +940,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                 if (context.WaitForResponse(1))
                 {
                     context.PushObject(exception);
-                    ((object[])(context.SequenceParameters))[0] = RequestId;
+                    context.SequenceParameters[0] = RequestId;
                     return;
                 }
                 context.BreakAfterYield = true;
@@ -1141,7 +1141,7 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
                         context.Yield();
                         if (context.WaitForResponse(1))
                         {
-                            ((object[])(context.SequenceParameters))[0] = Delegate;
+                            context.SequenceParameters[0] = Delegate;
                             return;
                         }
                         context.BreakAfterYield = true;
