@@ -62,42 +62,42 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
         /// the order listed.
         /// </summary>
         public void GetPersistentDataRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.GetPersistentDataRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.GetPersistentDataRequest, RequestId); }
         public void SetDefaultDataRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.SetDefaultDataRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.SetDefaultDataRequest, RequestId); }
         public void SetPersistentDataRequest(int RequestId, byte[] Data, int DataEncodingVersion, int DataEncodingFormat)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.SetPersistentDataRequest, RequestId, Data, DataEncodingVersion, DataEncodingFormat); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.SetPersistentDataRequest, RequestId, Data, DataEncodingVersion, DataEncodingFormat); }
         #endregion
 
         #region IModuleInitializationServer
 
         public void InitializeModuleRequest(int RequestId, IModuleInitializationClient Client, BrinoLin.Services.Infrastructure.ApplicationService.IApplicationServer ApplicationServer,
             string ModuleName, string ApplicationId, string ApplicationInstanceId, IDictionary ModuleConfig, IResourceManager resourceManagerInstance)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.InitializeModuleRequest, RequestId, Client, ApplicationServer,
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.InitializeModuleRequest, RequestId, Client, ApplicationServer,
               ModuleName, ApplicationId, ApplicationInstanceId, ModuleConfig, resourceManagerInstance); }
 
         public void InitializeRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.InitializeRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.InitializeRequest, RequestId); }
 
         public void ActivateRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.ActivateRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.ActivateRequest, RequestId); }
 
         public void DeactivateRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.DeactivateRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.DeactivateRequest, RequestId); }
 
         public void StopRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.StopRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.StopRequest, RequestId); }
 
         public void ReleasePortsRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.ReleasePortsRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.ReleasePortsRequest, RequestId); }
 
         public void ReleaseRequest(int RequestId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.ReleaseRequest, RequestId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.ReleaseRequest, RequestId); }
         #endregion
 
         #region IServiceProviderServer
         public void ReleaseServiceRequest(int RequestId, Int32 PortId, string RequesterModuleId, string PortName, Type ServiceName)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.ReleaseServiceRequest, RequestId, PortId, RequesterModuleId, PortName, ServiceName); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.ReleaseServiceRequest, RequestId, PortId, RequesterModuleId, PortName, ServiceName); }
         /// <summary>
         /// A port opened without initialization data is handled as an ordinary port.
         /// </summary>
@@ -108,14 +108,14 @@ namespace BrinoLin.Frameworks.DeviceApplicationModules.DeviceApplicationModuleBu
             // The runtime type of the data picks the event. Only ControlPortInitializationData
             // opens the control port; anything else, including null, sends OpenPortRequest.
             if (portInitData is ControlPortInitializationData)
-                _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.OpenControlPortRequest, requestId, requesterModuleId, portName, portInitData);
+                _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.OpenControlPortRequest, requestId, requesterModuleId, portName, portInitData);
             else
-                _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.OpenPortRequest, requestId, requesterModuleId, portName, portInitData);
+                _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.OpenPortRequest, requestId, requesterModuleId, portName, portInitData);
         }
         public void ClosePortRequest(int RequestId, Int32 PortId)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.ClosePortRequest, RequestId, PortId); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.ClosePortRequest, RequestId, PortId); }
         public void GetServiceRequest(int RequestId, Int32 PortId, string RequesterModuleId, string PortName, Type ServiceName, IAbstractClient ServiceClient)
-        { _SubComponents.AppModuleStatemachine.SendAndExecute((int)CAppModuleStatemachine.EventId.GetServiceRequest, RequestId, PortId, RequesterModuleId, PortName, ServiceName, ServiceClient); }
+        { _SubComponents.AppModuleStatemachine.SendAndExecute(CAppModuleStatemachine.EventId.GetServiceRequest, RequestId, PortId, RequesterModuleId, PortName, ServiceName, ServiceClient); }
         #endregion
 
         #region IDisposable

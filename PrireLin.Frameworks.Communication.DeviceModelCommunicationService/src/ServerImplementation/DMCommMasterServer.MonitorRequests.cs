@@ -31,7 +31,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
             // method. Changing one without the other breaks the cast at run time.
             object[] inputParams = context.SequenceParameters;
             Sequence_MonitorDeviceParametersRequest_Impl(
-                (SequenceContext)context,
+                context,
                 (IDeviceParameterMonitoringClient)inputParams[0],
                 (ConnectionHandle)inputParams[1],
                 (DeviceParameterDescription[])inputParams[2]);
@@ -160,7 +160,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
         {
             object[] inputParams = context.SequenceParameters;
             Sequence_UnmonitorDeviceParametersRequest_Impl_57BFFF75(
-                (SequenceContext)context,
+                context,
                 (IDeviceParameterMonitoringClient)inputParams[0],
                 (ConnectionHandle)inputParams[1],
                 (DeviceParameterDescription[])inputParams[2]);
@@ -297,7 +297,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
         {
             object[] inputParams = context.SequenceParameters;
             Sequence_MonitoredDeviceParametersInvalidRequest_Impl_C036CEDE(
-                (SequenceContext)context,
+                context,
                 (IDeviceParameterMonitoringClient)inputParams[0],
                 (ConnectionHandle)inputParams[1],
                 (DeviceParameterDescription[])inputParams[2]);
@@ -445,7 +445,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
         {
             object[] inputParams = context.SequenceParameters;
             Sequence_MonitoredDeviceParametersContextChangedRequest_Impl_DB34CAF1(
-                (SequenceContext)context,
+                context,
                 (IDeviceParameterMonitoringClient)inputParams[0],
                 (ConnectionHandle)inputParams[1],
                 (DeviceParameterDescription[])inputParams[2],
