@@ -247,13 +247,13 @@ namespace PrireLin.Frameworks.BaseModules
 					for (readIndex = 0; readIndex < readReferences.Length; readIndex++)
 					{
 						ddr = readReferences[readIndex];
-						attribute = ((IDataObjectNavigation)((PrireLin.Frameworks.DataObjects.DataObjectContainerBase)SessionDataObjectContainer).ToplevelTreenode).FindDataObject(ddr.DataObjectReference);
+						attribute = SessionDataObjectContainer.ToplevelTreenode.FindDataObject(ddr.DataObjectReference);
 						DbC.Assert(this, attribute!=null, "DataObject not found: "+ddr);
-						((ISyncPublisher)attribute).AddUsingSubscriber(_dummySubscriber);
+						attribute.AddUsingSubscriber(_dummySubscriber);
 						if (attribute.IsDeviceParameter && !attribute.IsVirtualDeviceParameter)
 							dataObjects.Add((PrireLin.Frameworks.DataObjects.Framework.IDataObjectBase)attribute);
 					}
-					((PrireLin.Frameworks.DataObjects.DataObjectContainerBase)SessionDataObjectContainer).ToplevelTreenode.TransactionFinished();
+					SessionDataObjectContainer.ToplevelTreenode.TransactionFinished();
 
 					// Only the filtered objects are read. If all requested references are virtual
 					// or not device parameters, the array is empty.
@@ -284,11 +284,11 @@ namespace PrireLin.Frameworks.BaseModules
 					for (resultIndex = 0; resultIndex < resultReferences.Length; resultIndex++)
 					{
 						ddr2 = resultReferences[resultIndex];
-						attribute2 = ((IDataObjectNavigation)((PrireLin.Frameworks.DataObjects.DataObjectContainerBase)SessionDataObjectContainer).ToplevelTreenode).FindDataObject(ddr2.DataObjectReference);
-						((ISyncPublisher)attribute2).RemoveUsingSubscriber(_dummySubscriber);
+						attribute2 = SessionDataObjectContainer.ToplevelTreenode.FindDataObject(ddr2.DataObjectReference);
+						attribute2.RemoveUsingSubscriber(_dummySubscriber);
 						data.Add(new BrinoLin.Services.Application.DataAccess.DataAccessService.ReadResponseData(attribute2.Flags, ddr2.ClientReference, attribute2.VariantValue, attribute2.Tag));
 					}
-					((PrireLin.Frameworks.DataObjects.DataObjectContainerBase)SessionDataObjectContainer).ToplevelTreenode.TransactionFinished();
+					SessionDataObjectContainer.ToplevelTreenode.TransactionFinished();
 					functionResult = new ReadDeviceDataFunctionResult(data.ToArray());
 				}
 				else
