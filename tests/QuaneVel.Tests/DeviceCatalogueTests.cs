@@ -43,9 +43,9 @@ namespace QuaneVel.Tests
             });
         }
 
-        // The next start builds the catalogue from the stored one (item 1 of issue 39: it ended
-        // with "Value cannot be null"), also when the update of a DTM registered since is refused
-        // (item 1 of issue 55: the same), and the start after offers that update again.
+        // The next start builds the catalogue from the stored one (it once ended with "Value
+        // cannot be null"), also when the update of a DTM registered since is refused (the
+        // same), and the start after offers that update again.
         [Fact]
         public void NextStart_UsesTheStoredCatalogue_AndANewlyRegisteredDtmIsAdded()
         {
