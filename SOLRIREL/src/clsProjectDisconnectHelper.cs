@@ -20,10 +20,9 @@ namespace SOLRIREL
                 // with that exception instead of throwing.
                 FactoryStart(new clsProjectDisconnectHelper(idlist, invokeid, verbose, result, singlenodeflag));
             }
-            catch (Exception exception2)
+            catch (Exception ex)
             {
-                Exception exception1 = exception2;
-                result.SetAsCompleted(exception1, false);
+                result.SetAsCompleted(ex, false);
             }
         }
 
@@ -33,14 +32,12 @@ namespace SOLRIREL
 
         protected override bool ActionCallbackStopValid()
         {
-            bool flag = false;
             // Returns true only when the user answers Yes, and the default button is No.
             if (modMessage.ShowMessage(0xd7, QuaneVelEnumMessageTypes.YesNo | QuaneVelEnumMessageTypes.Question | QuaneVelEnumMessageTypes.DefaultButton2, 0L, "") != QuaneVelEnumMessageReturn.Yes)
             {
-                return flag;
+                return false;
             }
-            flag = true;
-            return flag;
+            return true;
         }
 
         protected override bool ActionCallbackStart()
@@ -48,8 +45,7 @@ namespace SOLRIREL
             // Returns true at once, and the work continues asynchronously through
             // ProjectNode_Disconnect.
             this.DisconnectNextNode(false, null);
-            bool flag = true;
-            return flag;
+            return true;
         }
 
         /// <summary>
@@ -67,12 +63,12 @@ namespace SOLRIREL
             {
                 return;
             }
-            bool flag = true;
+            bool finishHere = true;
             IQuaneVelProjectNode currentNode = null;
-            int num = 0;
+            int poppedCount = 0;
             if (retry)
             {
-                // A retry reuses the node that just failed and pops nothing, so num stays 0 and
+                // A retry reuses the node that just failed and pops nothing, so poppedCount stays 0 and
                 // progress is not advanced twice for the same node.
                 currentNode = this.CurrentNode;
             }
@@ -88,10 +84,10 @@ namespace SOLRIREL
                         // the reverse of NodeList order.
                         IQuaneVelProjectNode item = this.NodeList[this.NodeList.Count - 1];
                         this.NodeList.RemoveAt(this.NodeList.Count - 1);
-                        // num counts every node popped in this pass, including the chosen one.
-                        // Example: two skipped nodes followed by one online node give num = 3, so
-                        // progress advances by 3.
-                        num++;
+                        // poppedCount counts every node popped in this pass, including the chosen
+                        // one. Example: two skipped nodes followed by one online node give
+                        // poppedCount = 3, so progress advances by 3.
+                        poppedCount++;
                         // Only nodes that support the online use case and are Online or
                         // OnlineDifferent are disconnected. Every other node popped on the way is
                         // reported as done without any device call.
@@ -112,7 +108,7 @@ namespace SOLRIREL
             }
             if (currentNode != null)
             {
-                base.IncrementProgress(num, currentNode.Caption);
+                base.IncrementProgress(poppedCount, currentNode.Caption);
                 Exception ex = null;
                 object lockObject = this.LockObject;
                 lock (lockObject)
@@ -127,9 +123,9 @@ namespace SOLRIREL
                     }
                     else
                     {
-                        // Only a started disconnect clears flag. The run then continues in
+                        // Only a started disconnect clears finishHere. The run then continues in
                         // ProjectNode_Disconnect instead of finishing here.
-                        flag = false;
+                        finishHere = false;
                     }
                 }
                 if (ex != null)
@@ -141,7 +137,7 @@ namespace SOLRIREL
             // This is reached when the list is exhausted or BeginDisconnect gave no result. An
             // exception carried in from the previous node reaches OnFinished only here, and it is
             // dropped once another node starts.
-            if (flag)
+            if (finishHere)
             {
                 clsProjectHelperBase.OnFinished(this, exception);
             }
@@ -179,10 +175,9 @@ namespace SOLRIREL
                         exception = this.StartAction(modGlobalVariables.MainLanguage.GetString(Conversions.ToString(Versioned.TypeName(this)), "Disconnect", "Verbindung trennen"));
                     }
                 }
-                catch (Exception exception3)
+                catch (Exception ex)
                 {
-                    Exception exception2 = exception3;
-                    exception = exception2;
+                    exception = ex;
                 }
                 // The base StartAction reports failure by returning an exception, so both a
                 // returned and a thrown exception end the run here.
@@ -220,10 +215,9 @@ namespace SOLRIREL
                         {
                             currentNode.EndDisconnect(result);
                         }
-                        catch (Exception exception3)
+                        catch (Exception ex)
                         {
-                            Exception exception2 = exception3;
-                            exception = exception2;
+                            exception = ex;
                         }
                         // A user cancel is passed on without asking. Any other failure asks
                         // whether to retry, with No as the default button.

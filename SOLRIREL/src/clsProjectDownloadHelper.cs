@@ -34,10 +34,9 @@ namespace SOLRIREL
             {
                 FactoryStart(new clsProjectDownloadHelper(idlist, invokeid, childflag, verbose, result, singlenodeflag));
             }
-            catch (Exception exception2)
+            catch (Exception ex)
             {
-                Exception exception1 = exception2;
-                result.SetAsCompleted(exception1, false);
+                result.SetAsCompleted(ex, false);
             }
         }
 
@@ -51,18 +50,15 @@ namespace SOLRIREL
 
         protected override bool ActionCallbackStopValid()
         {
-            bool flag = false;
             if (modMessage.ShowMessage(0xce, QuaneVelEnumMessageTypes.YesNo | QuaneVelEnumMessageTypes.Question | QuaneVelEnumMessageTypes.DefaultButton2, 0L, "") != QuaneVelEnumMessageReturn.Yes)
             {
-                return flag;
+                return false;
             }
-            flag = true;
-            return flag;
+            return true;
         }
 
         protected override bool ActionCallbackStart()
         {
-            bool flag = true;
             Exception exception = null;
             // In single-node mode the user is offered a connection for an offline node. Answering
             // No ends the run with a user cancel.
@@ -86,10 +82,9 @@ namespace SOLRIREL
                                     exception = new QuaneVelExceptionUserCancel();
                                 }
                             }
-                            catch (Exception exception3)
+                            catch (Exception ex)
                             {
-                                Exception exception2 = exception3;
-                                exception = exception2;
+                                exception = ex;
                             }
                         }
                     }
@@ -107,7 +102,7 @@ namespace SOLRIREL
             {
                 clsProjectHelperBase.OnFinished(this, exception);
             }
-            return flag;
+            return true;
         }
 
         protected override void OnCancelNode(IQuaneVelProjectNode node)
@@ -129,10 +124,9 @@ namespace SOLRIREL
                 {
                     exception = this.StartAction(modGlobalVariables.MainLanguage.GetString(Conversions.ToString(Versioned.TypeName(this)), "Download", "Download"));
                 }
-                catch (Exception exception3)
+                catch (Exception ex)
                 {
-                    Exception exception2 = exception3;
-                    exception = exception2;
+                    exception = ex;
                 }
                 if (exception != null)
                 {
@@ -147,9 +141,9 @@ namespace SOLRIREL
             {
                 return;
             }
-            bool flag = true;
+            bool finishHere = true;
             IQuaneVelProjectNode currentNode = null;
-            List<IQuaneVelProjectNode> list = new List<IQuaneVelProjectNode>();
+            List<IQuaneVelProjectNode> skippedNodes = new List<IQuaneVelProjectNode>();
             object nodeList = this.NodeList;
             lock (nodeList)
             {
@@ -165,10 +159,10 @@ namespace SOLRIREL
                         currentNode = item;
                         break;
                     }
-                    list.Add(item);
+                    skippedNodes.Add(item);
                 }
             }
-            foreach (IQuaneVelProjectNode node2 in list)
+            foreach (IQuaneVelProjectNode node2 in skippedNodes)
             {
                 ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).OnDownloadNode(this.InvokeId, node2, true, null);
             }
@@ -181,44 +175,44 @@ namespace SOLRIREL
                 }
                 // Progress counts the skipped nodes plus this one. For example, two skipped nodes
                 // give an increment of 3.
-                base.IncrementProgress(list.Count + 1, currentNode.Caption);
+                base.IncrementProgress(skippedNodes.Count + 1, currentNode.Caption);
                 Exception exception2 = null;
-                List<IQuaneVelProjectNode> list2 = new List<IQuaneVelProjectNode>();
-                List<IQuaneVelProjectNode> list3 = new List<IQuaneVelProjectNode>();
-                IQuaneVelProjectNode node3 = currentNode;
-                // Walks up the first parent only. Insert(0) leaves list3 ordered from the topmost
+                List<IQuaneVelProjectNode> staleNodes = new List<IQuaneVelProjectNode>();
+                List<IQuaneVelProjectNode> dtmChain = new List<IQuaneVelProjectNode>();
+                IQuaneVelProjectNode chainNode = currentNode;
+                // Walks up the first parent only. Insert(0) leaves dtmChain ordered from the topmost
                 // DTM down to the node itself, which is included when it is a DTM. Example: with
                 // DTM A above DTM B above DTM C, downloading C gives [A, B, C].
                 while (true)
                 {
-                    if (node3.NodeTyp == QuaneVelEnumProjectNodeTyp.Dtm)
+                    if (chainNode.NodeTyp == QuaneVelEnumProjectNodeTyp.Dtm)
                     {
-                        list3.Insert(0, node3);
+                        dtmChain.Insert(0, chainNode);
                     }
-                    if ((node3.Parents == null) || (node3.Parents.Count <= 0))
+                    if ((chainNode.Parents == null) || (chainNode.Parents.Count <= 0))
                     {
                         break;
                     }
-                    node3 = node3.Parents[0];
+                    chainNode = chainNode.Parents[0];
                 }
                 Monitor.Enter(this.m_DisconnectNodeList);
                 try
                 {
                     if (this.m_DisconnectNodeList.Count > 0)
                     {
-                        if (list3.Count > 0)
+                        if (dtmChain.Count > 0)
                         {
                             // Walks backwards so that removals do not shift entries not yet
-                            // visited. Nodes outside the current chain go to list2 in reverse
+                            // visited. Nodes outside the current chain go to staleNodes in reverse
                             // connect order, so the deepest come first. Chain nodes stay connected
                             // for this download.
                             int index = this.m_DisconnectNodeList.Count - 1;
                             while (index >= 0)
                             {
                                 IQuaneVelProjectNode item = this.m_DisconnectNodeList[index];
-                                if (!list3.Contains(item))
+                                if (!dtmChain.Contains(item))
                                 {
-                                    list2.Add(item);
+                                    staleNodes.Add(item);
                                     this.m_DisconnectNodeList.Remove(item);
                                 }
                                 index += -1;
@@ -228,12 +222,12 @@ namespace SOLRIREL
                         {
                             // When the chain has no DTM at all, every node this helper connected
                             // is taken offline.
-                            int num4 = this.m_DisconnectNodeList.Count - 1;
-                            while (num4 >= 0)
+                            int index = this.m_DisconnectNodeList.Count - 1;
+                            while (index >= 0)
                             {
-                                IQuaneVelProjectNode item = this.m_DisconnectNodeList[num4];
-                                list2.Add(item);
-                                num4 += -1;
+                                IQuaneVelProjectNode item = this.m_DisconnectNodeList[index];
+                                staleNodes.Add(item);
+                                index += -1;
                             }
                             this.m_DisconnectNodeList.Clear();
                         }
@@ -245,8 +239,8 @@ namespace SOLRIREL
                 }
                 // Stale nodes are disconnected before the new chain is connected, outside the
                 // m_DisconnectNodeList lock.
-                this.DisconnectListOfNodes(list2);
-                foreach (IQuaneVelProjectNode current in list3)
+                this.DisconnectListOfNodes(staleNodes);
+                foreach (IQuaneVelProjectNode current in dtmChain)
                 {
                     // Only offline nodes are connected. The loop runs top-down, so each parent is
                     // online before its child.
@@ -264,10 +258,9 @@ namespace SOLRIREL
                                     exception2 = new QuaneVelExceptionUserCancel();
                                 }
                             }
-                            catch (Exception exception4)
+                            catch (Exception ex)
                             {
-                                Exception exception3 = exception4;
-                                exception2 = exception3;
+                                exception2 = ex;
                             }
                         }
                         else
@@ -299,8 +292,7 @@ namespace SOLRIREL
                     this.CurrentResult = ((IQuaneVelProjectNodeInt)currentNode).BeginDownload(new AsyncCallback(this.ProjectNode_Download), null);
                     if (this.CurrentResult == null)
                     {
-                        object obj4 = this.LockObject;
-                        lock (obj4)
+                        lock (this.LockObject)
                         {
                             this.CurrentNode = null;
                         }
@@ -308,10 +300,10 @@ namespace SOLRIREL
                     }
                     else
                     {
-                        flag = false;
+                        finishHere = false;
                     }
                 }
-                // A connect or start failure leaves flag set, so the run finishes with this
+                // A connect or start failure leaves finishHere set, so the run finishes with this
                 // exception instead of moving on to the next node.
                 if (exception2 != null)
                 {
@@ -321,7 +313,7 @@ namespace SOLRIREL
             }
             // An exception carried in from the previous node reaches OnFinished only when no
             // further download is started here.
-            if (flag)
+            if (finishHere)
             {
                 clsProjectHelperBase.OnFinished(this, exception);
             }
@@ -370,10 +362,9 @@ namespace SOLRIREL
                                 exception = new QuaneVelExceptionUserCancel();
                             }
                         }
-                        catch (Exception exception3)
+                        catch (Exception ex)
                         {
-                            Exception exception2 = exception3;
-                            exception = exception2;
+                            exception = ex;
                         }
                         ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).OnDownloadNode(this.InvokeId, (IQuaneVelProjectNode)currentNode, exception == null, exception);
                         // A failed download does not stop the run, and the next node is started

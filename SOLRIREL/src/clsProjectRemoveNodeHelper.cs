@@ -29,8 +29,7 @@ namespace SOLRIREL
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
-				((AsyncResultNoResult)result).SetAsCompleted(ex2, false);
+				((AsyncResultNoResult)result).SetAsCompleted(ex, false);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -57,8 +56,7 @@ namespace SOLRIREL
 				case QuaneVelEnumMessageReturn.enumCancel:
 					if (CurrentNode != null)
 					{
-						clsProject obj = (clsProject)modGlobalVariables.SOLRIREL.Project;
-						obj.NodeDestroyed(CurrentNode);
+						((clsProject)modGlobalVariables.SOLRIREL.Project).NodeDestroyed(CurrentNode);
 						NodeDestroyed(false, false);
 					}
 					break;
@@ -100,9 +98,9 @@ namespace SOLRIREL
 		{
 			if (!IsDisposed)
 			{
-				bool flag = true;
+				bool finishHere = true;
 				Exception ex = null;
-				IQuaneVelProjectNode iQuaneVelProjectNode = null;
+				IQuaneVelProjectNode nextNode = null;
 				lock (NodeList)
 				{
 					if (NodeList.Count > 0)
@@ -110,28 +108,28 @@ namespace SOLRIREL
 						// Nodes are taken from the end of the list, so the last collected node is
 						// removed first; with Children mode this lets later entries go before
 						// earlier ones.
-						iQuaneVelProjectNode = NodeList[NodeList.Count - 1];
+						nextNode = NodeList[NodeList.Count - 1];
 						NodeList.RemoveAt(NodeList.Count - 1);
 					}
 				}
 				// A node already gone from the project, for instance removed along with an earlier
 				// node, is skipped by recursing to the next entry; the recursion then owns
-				// finishing, so flag must not also fire here.
-				if (iQuaneVelProjectNode != null && modGlobalVariables.SOLRIREL.Project.GetProjectNode(iQuaneVelProjectNode.Id) == null)
+				// finishing, so finishHere must not also fire here.
+				if (nextNode != null && modGlobalVariables.SOLRIREL.Project.GetProjectNode(nextNode.Id) == null)
 				{
-					iQuaneVelProjectNode = null;
-					flag = false;
+					nextNode = null;
+					finishHere = false;
 					RemoveNextNode();
 				}
-				if (iQuaneVelProjectNode != null)
+				if (nextNode != null)
 				{
-					if (((clsProject)modGlobalVariables.SOLRIREL.Project).RemoveProjectNodeValid(InvokeId, iQuaneVelProjectNode))
+					if (((clsProject)modGlobalVariables.SOLRIREL.Project).RemoveProjectNodeValid(InvokeId, nextNode))
 					{
-						IncrementProgress(1, iQuaneVelProjectNode.Caption);
+						IncrementProgress(1, nextNode.Caption);
 						lock (LockObject)
 						{
-							CurrentNode = iQuaneVelProjectNode;
-							m_CurrentDeviceObject = (PWID.Intern.Interfaces.IQuaneVelDeviceInt)(object)CurrentNode.CatalogueObject.DeviceObject;
+							CurrentNode = nextNode;
+							m_CurrentDeviceObject = (PWID.Intern.Interfaces.IQuaneVelDeviceInt)CurrentNode.CatalogueObject.DeviceObject;
 							// A null async result means no callback will arrive, so the current
 							// node is cleared and the run is finished here with an error instead
 							// of waiting.
@@ -145,7 +143,7 @@ namespace SOLRIREL
 							{
 								// The run continues in Device_DeleteNode, which calls
 								// NodeDestroyed and from there RemoveNextNode.
-								flag = false;
+								finishHere = false;
 							}
 						}
 					}
@@ -154,7 +152,7 @@ namespace SOLRIREL
 						ex = new QuaneVelException("RemoveProjectNodeValid event failed");
 					}
 				}
-				if (flag)
+				if (finishHere)
 				{
 					OnFinished(this, ex);
 				}
@@ -176,8 +174,7 @@ namespace SOLRIREL
 			catch (Exception ex2)
 			{
 				ProjectData.SetProjectError(ex2);
-				Exception ex3 = ex2;
-				ex = ex3;
+				ex = ex2;
 				ProjectData.ClearProjectError();
 			}
 			if (ex != null)
@@ -232,8 +229,7 @@ namespace SOLRIREL
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
-				PWDebug.ShowException(ex2);
+				PWDebug.ShowException(ex);
 				ProjectData.ClearProjectError();
 			}
 		}

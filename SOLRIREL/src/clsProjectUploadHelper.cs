@@ -28,8 +28,7 @@ namespace SOLRIREL
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
-				((AsyncResultNoResult)result).SetAsCompleted(ex2, false);
+				((AsyncResultNoResult)result).SetAsCompleted(ex, false);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -78,8 +77,7 @@ namespace SOLRIREL
 							catch (Exception ex2)
 							{
 								ProjectData.SetProjectError(ex2);
-								Exception ex3 = ex2;
-								ex = ex3;
+								ex = ex2;
 								ProjectData.ClearProjectError();
 							}
 						}
@@ -109,19 +107,19 @@ namespace SOLRIREL
 
 		protected override void OnFinished(Exception exception)
 		{
-			List<IQuaneVelProjectNode> list = new List<IQuaneVelProjectNode>();
+			List<IQuaneVelProjectNode> nodesToDisconnect = new List<IQuaneVelProjectNode>();
 			lock (m_DisconnectNodeList)
 			{
 				// Nodes are disconnected in reverse connection order, so children close before the
 				// parents they were connected through.
-				for (int num = m_DisconnectNodeList.Count - 1; num >= 0; num += -1)
+				for (int index = m_DisconnectNodeList.Count - 1; index >= 0; index += -1)
 				{
-					IQuaneVelProjectNode item = m_DisconnectNodeList[num];
-					list.Add(item);
+					IQuaneVelProjectNode item = m_DisconnectNodeList[index];
+					nodesToDisconnect.Add(item);
 				}
 				m_DisconnectNodeList.Clear();
 			}
-			DisconnectListOfNodes(list);
+			DisconnectListOfNodes(nodesToDisconnect);
 			base.OnFinished(exception);
 		}
 
@@ -140,8 +138,7 @@ namespace SOLRIREL
 			catch (Exception ex2)
 			{
 				ProjectData.SetProjectError(ex2);
-				Exception ex3 = ex2;
-				ex = ex3;
+				ex = ex2;
 				ProjectData.ClearProjectError();
 			}
 			if (ex != null)
@@ -156,9 +153,9 @@ namespace SOLRIREL
 			{
 				return;
 			}
-			bool flag = true;
-			IQuaneVelProjectNode iQuaneVelProjectNode = null;
-			List<IQuaneVelProjectNode> list = new List<IQuaneVelProjectNode>();
+			bool finishHere = true;
+			IQuaneVelProjectNode nextNode = null;
+			List<IQuaneVelProjectNode> skippedNodes = new List<IQuaneVelProjectNode>();
 			lock (NodeList)
 			{
 				while (NodeList.Count > 0)
@@ -166,45 +163,45 @@ namespace SOLRIREL
 					// Nodes are taken from the front; those that do not support upload are
 					// reported as done without upload and counted in the progress step together
 					// with the next uploadable node.
-					IQuaneVelProjectNode iQuaneVelProjectNode2 = NodeList[0];
+					IQuaneVelProjectNode candidate = NodeList[0];
 					NodeList.RemoveAt(0);
-					if (iQuaneVelProjectNode2.CatalogueObject.UseCaseSupported(QuaneVelEnumDeviceUseCase.enumUpload))
+					if (candidate.CatalogueObject.UseCaseSupported(QuaneVelEnumDeviceUseCase.enumUpload))
 					{
-						iQuaneVelProjectNode = iQuaneVelProjectNode2;
+						nextNode = candidate;
 						break;
 					}
-					list.Add(iQuaneVelProjectNode2);
+					skippedNodes.Add(candidate);
 				}
 			}
-			foreach (IQuaneVelProjectNode item in list)
+			foreach (IQuaneVelProjectNode item in skippedNodes)
 			{
 				((clsProject)modGlobalVariables.SOLRIREL.Project).OnUploadNode(InvokeId, item, true, null);
 			}
-			if (iQuaneVelProjectNode != null)
+			if (nextNode != null)
 			{
 				lock (LockObject)
 				{
-					CurrentNode = iQuaneVelProjectNode;
+					CurrentNode = nextNode;
 				}
-				IncrementProgress(list.Count + 1, iQuaneVelProjectNode.Caption);
+				IncrementProgress(skippedNodes.Count + 1, nextNode.Caption);
 				Exception ex = null;
-				List<IQuaneVelProjectNode> list2 = new List<IQuaneVelProjectNode>();
-				List<IQuaneVelProjectNode> list3 = new List<IQuaneVelProjectNode>();
-				IQuaneVelProjectNode iQuaneVelProjectNode3 = iQuaneVelProjectNode;
+				List<IQuaneVelProjectNode> staleNodes = new List<IQuaneVelProjectNode>();
+				List<IQuaneVelProjectNode> parentChain = new List<IQuaneVelProjectNode>();
+				IQuaneVelProjectNode chainNode = nextNode;
 				// Walks the first-parent chain to the root; each ancestor that needs instantiation
-				// is inserted at the front, so list3 runs from the top-most parent down to the
+				// is inserted at the front, so parentChain runs from the top-most parent down to the
 				// node.
 				while (true)
 				{
-					if (iQuaneVelProjectNode3.NodeTyp == QuaneVelEnumProjectNodeTyp.enumChildHasToBeInstanziated)
+					if (chainNode.NodeTyp == QuaneVelEnumProjectNodeTyp.enumChildHasToBeInstanziated)
 					{
-						list3.Insert(0, iQuaneVelProjectNode3);
+						parentChain.Insert(0, chainNode);
 					}
-					if (iQuaneVelProjectNode3.Parents == null || iQuaneVelProjectNode3.Parents.Count <= 0)
+					if (chainNode.Parents == null || chainNode.Parents.Count <= 0)
 					{
 						break;
 					}
-					iQuaneVelProjectNode3 = iQuaneVelProjectNode3.Parents[0];
+					chainNode = chainNode.Parents[0];
 				}
 				lock (m_DisconnectNodeList)
 				{
@@ -213,40 +210,40 @@ namespace SOLRIREL
 					// held is released.
 					if (m_DisconnectNodeList.Count > 0)
 					{
-						if (list3.Count > 0)
+						if (parentChain.Count > 0)
 						{
-							for (int num = m_DisconnectNodeList.Count - 1; num >= 0; num += -1)
+							for (int index = m_DisconnectNodeList.Count - 1; index >= 0; index += -1)
 							{
-								IQuaneVelProjectNode iQuaneVelProjectNode4 = m_DisconnectNodeList[num];
-								if (!list3.Contains(iQuaneVelProjectNode4))
+								IQuaneVelProjectNode heldNode = m_DisconnectNodeList[index];
+								if (!parentChain.Contains(heldNode))
 								{
-									list2.Add(iQuaneVelProjectNode4);
-									m_DisconnectNodeList.Remove(iQuaneVelProjectNode4);
+									staleNodes.Add(heldNode);
+									m_DisconnectNodeList.Remove(heldNode);
 								}
 							}
 						}
 						else
 						{
-							for (int num2 = m_DisconnectNodeList.Count - 1; num2 >= 0; num2 += -1)
+							for (int index = m_DisconnectNodeList.Count - 1; index >= 0; index += -1)
 							{
-								IQuaneVelProjectNode item2 = m_DisconnectNodeList[num2];
-								list2.Add(item2);
+								IQuaneVelProjectNode item2 = m_DisconnectNodeList[index];
+								staleNodes.Add(item2);
 							}
 							m_DisconnectNodeList.Clear();
 						}
 					}
 				}
-				DisconnectListOfNodes(list2);
-				foreach (IQuaneVelProjectNode item3 in list3)
+				DisconnectListOfNodes(staleNodes);
+				foreach (IQuaneVelProjectNode parentNode in parentChain)
 				{
 					// Parents already connecting or disconnecting are skipped and not recorded, so
 					// this helper never disconnects a connection it did not open.
-					if (item3.OnlineState != QuaneVelEnumNodeOnlineState.enumDisconnecting && item3.OnlineState != QuaneVelEnumNodeOnlineState.enumConnecting)
+					if (parentNode.OnlineState != QuaneVelEnumNodeOnlineState.enumDisconnecting && parentNode.OnlineState != QuaneVelEnumNodeOnlineState.enumConnecting)
 					{
-						IAsyncResult iAsyncResult = modGlobalVariables.SOLRIREL.Project.BeginConnectNode(clsGuid.GetGuid(), item3.Id, false, true, null, null);
+						IAsyncResult iAsyncResult = modGlobalVariables.SOLRIREL.Project.BeginConnectNode(clsGuid.GetGuid(), parentNode.Id, false, true, null, null);
 						if (iAsyncResult == null)
 						{
-							ex = new QuaneVelException("BeginConnect returned null for project node <" + item3.Caption + ">");
+							ex = new QuaneVelException("BeginConnect returned null for project node <" + parentNode.Caption + ">");
 						}
 						else
 						{
@@ -254,15 +251,14 @@ namespace SOLRIREL
 							{
 								if (!modGlobalVariables.SOLRIREL.Project.EndConnectNode(iAsyncResult))
 								{
-									PWDebug.ShowData(this, 1, "EndConnect returned false for project node <" + item3.Caption + ">");
+									PWDebug.ShowData(this, 1, "EndConnect returned false for project node <" + parentNode.Caption + ">");
 									ex = new QuaneVelExceptionUserCancel();
 								}
 							}
 							catch (Exception ex2)
 							{
 								ProjectData.SetProjectError(ex2);
-								Exception ex3 = ex2;
-								ex = ex3;
+								ex = ex2;
 								ProjectData.ClearProjectError();
 							}
 						}
@@ -276,14 +272,14 @@ namespace SOLRIREL
 						{
 							// Recorded only after a successful connect, so OnFinished disconnects
 							// exactly what was opened here.
-							m_DisconnectNodeList.Add(item3);
+							m_DisconnectNodeList.Add(parentNode);
 						}
 					}
 				}
 				if (ex == null)
 				{
 					m_UploadException = exception;
-					CurrentResult = ((IQuaneVelProjectNodeInt)iQuaneVelProjectNode).BeginUpload(ProjectNode_Upload, null);
+					CurrentResult = ((IQuaneVelProjectNodeInt)nextNode).BeginUpload(ProjectNode_Upload, null);
 					// Without an async result no callback arrives, so the run ends here with an
 					// error.
 					if (CurrentResult == null)
@@ -298,7 +294,7 @@ namespace SOLRIREL
 					{
 						// The run continues in ProjectNode_Upload, which calls back into
 						// UploadNextNode.
-						flag = false;
+						finishHere = false;
 					}
 				}
 				if (ex != null)
@@ -309,7 +305,7 @@ namespace SOLRIREL
 					exception = ex;
 				}
 			}
-			if (flag)
+			if (finishHere)
 			{
 				OnFinished(this, exception);
 			}
@@ -354,8 +350,7 @@ namespace SOLRIREL
 						catch (Exception ex2)
 						{
 							ProjectData.SetProjectError(ex2);
-							Exception ex3 = ex2;
-							ex = ex3;
+							ex = ex2;
 							ProjectData.ClearProjectError();
 						}
 						((clsProject)modGlobalVariables.SOLRIREL.Project).OnUploadNode(InvokeId, (IQuaneVelProjectNode)(object)iQuaneVelProjectNodeInt, ex == null, ex);
@@ -369,8 +364,7 @@ namespace SOLRIREL
 			catch (Exception ex4)
 			{
 				ProjectData.SetProjectError(ex4);
-				Exception ex5 = ex4;
-				PWDebug.ShowException(ex5);
+				PWDebug.ShowException(ex4);
 				ProjectData.ClearProjectError();
 			}
 		}
