@@ -53,7 +53,7 @@ namespace SOLRIREL
         /// </summary>
         protected override void OnCancelNode(IQuaneVelProjectNode node)
         {
-            ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).OnDisconnectNode(this.InvokeId, node, false, null);
+            ((clsProject)modGlobalVariables.SOLRIREL.Project).OnDisconnectNode(this.InvokeId, node, false, null);
             this.AddError("Disconnect canceled", node, false);
         }
 
@@ -103,7 +103,7 @@ namespace SOLRIREL
                 // OnDisconnectNode never runs while that lock is held.
                 foreach (IQuaneVelProjectNode node2 in list)
                 {
-                    ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).OnDisconnectNode(this.InvokeId, node2, true, null);
+                    ((clsProject)modGlobalVariables.SOLRIREL.Project).OnDisconnectNode(this.InvokeId, node2, true, null);
                 }
             }
             if (currentNode != null)
@@ -163,7 +163,7 @@ namespace SOLRIREL
                             // Every node must pass DisconnectNodeValid before anything is
                             // disconnected. The first refusal cancels the whole run with
                             // QuaneVelExceptionValidCancel.
-                            if (!((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).DisconnectNodeValid(this.InvokeId, current))
+                            if (!((clsProject)modGlobalVariables.SOLRIREL.Project).DisconnectNodeValid(this.InvokeId, current))
                             {
                                 exception = new QuaneVelExceptionValidCancel();
                                 break;
@@ -246,7 +246,7 @@ namespace SOLRIREL
                         // OnDisconnectNode call only with its final outcome.
                         if (!retry)
                         {
-                            ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).OnDisconnectNode(this.InvokeId, (IQuaneVelProjectNode)currentNode, exception == null, exception);
+                            ((clsProject)modGlobalVariables.SOLRIREL.Project).OnDisconnectNode(this.InvokeId, (IQuaneVelProjectNode)currentNode, exception == null, exception);
                         }
                         else
                         {

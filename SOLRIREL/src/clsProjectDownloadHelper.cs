@@ -71,12 +71,12 @@ namespace SOLRIREL
                     {
                         // A connection made here is never added to m_DisconnectNodeList, so the
                         // pruning in DownloadNextNode does not take this node offline.
-                        IAsyncResult result = ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.BeginConnectNode(clsGuid.GetGuid(false), node.Id, false, true, null, null);
+                        IAsyncResult result = modGlobalVariables.SOLRIREL.Project.BeginConnectNode(clsGuid.GetGuid(false), node.Id, false, true, null, null);
                         if (result != null)
                         {
                             try
                             {
-                                if (!((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.EndConnectNode(result))
+                                if (!modGlobalVariables.SOLRIREL.Project.EndConnectNode(result))
                                 {
                                     PWDebug.ShowData(this, 1, "EndConnect returned false for project node <" + node.Caption + ">");
                                     exception = new QuaneVelExceptionUserCancel();
@@ -107,7 +107,7 @@ namespace SOLRIREL
 
         protected override void OnCancelNode(IQuaneVelProjectNode node)
         {
-            ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).OnDownloadNode(this.InvokeId, node, false, null);
+            ((clsProject)modGlobalVariables.SOLRIREL.Project).OnDownloadNode(this.InvokeId, node, false, null);
             this.AddError("Download canceled", node, false);
         }
 
@@ -164,7 +164,7 @@ namespace SOLRIREL
             }
             foreach (IQuaneVelProjectNode node2 in skippedNodes)
             {
-                ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).OnDownloadNode(this.InvokeId, node2, true, null);
+                ((clsProject)modGlobalVariables.SOLRIREL.Project).OnDownloadNode(this.InvokeId, node2, true, null);
             }
             if (currentNode != null)
             {
@@ -247,12 +247,12 @@ namespace SOLRIREL
                     if (!(current.OnlineState == QuaneVelEnumNodeOnlineState.Online) & !(current.OnlineState == QuaneVelEnumNodeOnlineState.OnlineDifferent))
                     {
                         IAsyncResult result;
-                        result = ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.BeginConnectNode(clsGuid.GetGuid(false), current.Id, false, true, null, null);
+                        result = modGlobalVariables.SOLRIREL.Project.BeginConnectNode(clsGuid.GetGuid(false), current.Id, false, true, null, null);
                         if (result != null)
                         {
                             try
                             {
-                                if (!((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.EndConnectNode(result))
+                                if (!modGlobalVariables.SOLRIREL.Project.EndConnectNode(result))
                                 {
                                     PWDebug.ShowData(this, 1, "EndConnect returned false for project node <" + current.Caption + ">");
                                     exception2 = new QuaneVelExceptionUserCancel();
@@ -366,7 +366,7 @@ namespace SOLRIREL
                         {
                             exception = ex;
                         }
-                        ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).OnDownloadNode(this.InvokeId, (IQuaneVelProjectNode)currentNode, exception == null, exception);
+                        ((clsProject)modGlobalVariables.SOLRIREL.Project).OnDownloadNode(this.InvokeId, (IQuaneVelProjectNode)currentNode, exception == null, exception);
                         // A failed download does not stop the run, and the next node is started
                         // anyway.
                         this.DownloadNextNode(exception ?? this.m_DownloadException);

@@ -238,14 +238,14 @@ namespace SOLRIREL{
                             {
                                 // The name is set and the change flags cleared, so the fresh
                                 // project and plant start as unchanged.
-                                clsProject l_project = (clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project;
+                                clsProject l_project = (clsProject)modGlobalVariables.SOLRIREL.Project;
                                 l_project.ProjectName = par.ProjName;
                                 l_project.SetChangeFlag(false);
                             }
 
-                            ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).BeginSetSelectedProjectNode(IxmeLix5.clsGuid.GetGuid(), null, null, null);
-                            ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).BeginSetSelectedPlantNode(IxmeLix5.clsGuid.GetGuid(), null, null, null);
-                            var l_plant = (clsPlant)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Plant;
+                            modGlobalVariables.SOLRIREL.BeginSetSelectedProjectNode(IxmeLix5.clsGuid.GetGuid(), null, null, null);
+                            modGlobalVariables.SOLRIREL.BeginSetSelectedPlantNode(IxmeLix5.clsGuid.GetGuid(), null, null, null);
+                            var l_plant = (clsPlant)modGlobalVariables.SOLRIREL.Plant;
                             l_plant.SetChangeFlag(false);
 
                             // A failure in EndResetData is only logged, and the new project still
@@ -267,7 +267,7 @@ namespace SOLRIREL{
                     else
                     {
                         // free project obj
-                        clsProject l_project = (clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project;
+                        clsProject l_project = (clsProject)modGlobalVariables.SOLRIREL.Project;
                         if (!par.Success)
                         {
                             // löschen in der BTW tritt ein Fehler auf Dann muss der Projektname gelöscht werden
@@ -466,9 +466,9 @@ namespace SOLRIREL{
                 }
 
                 // Disconnect plant
-                if (success && ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Plant.Collection.Count > 0)
+                if (success && modGlobalVariables.SOLRIREL.Plant.Collection.Count > 0)
                 {
-                    success = (((clsPlant)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Plant).RemoveAllNodes());
+                    success = (((clsPlant)modGlobalVariables.SOLRIREL.Plant).RemoveAllNodes());
                 }
 
 
@@ -519,7 +519,7 @@ namespace SOLRIREL{
                     {
                         if ((actionsDone))
                         {
-                            ((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project).StartProjectLoad();
+                            ((clsProject)modGlobalVariables.SOLRIREL.Project).StartProjectLoad();
                             IAsyncResult ar;
                             m_LoadActionReference = tAsr;
                             if (doAsyncActions)

@@ -583,7 +583,7 @@ namespace SOLRIREL
 					{
 						try
 						{
-							Result = ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project!.EndDisconnectNode(asr);
+							Result = modGlobalVariables.SOLRIREL.Project!.EndDisconnectNode(asr);
 						}
 						catch (Exception exc)
 						{
@@ -599,7 +599,7 @@ namespace SOLRIREL
 					((clsProject)((IQuaneVelKernel)modGlobalVariables.SOLRIREL)!.Project).TriggerChange();
 					// The non-short-circuit | reads both flags; a change in either the project or
 					// the plant asks the user.
-					if (((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project!.Changed | ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Plant!.Changed)
+					if (modGlobalVariables.SOLRIREL.Project!.Changed | modGlobalVariables.SOLRIREL.Plant!.Changed)
 					{
 						if (mode == QuaneVelEnumSaveMode.AskUser)
 						{
