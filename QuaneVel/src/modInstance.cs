@@ -109,9 +109,9 @@ namespace QuaneVel
                 var processesByName = Process.GetProcessesByName(current.ProcessName);
                 foreach (Process process in processesByName)
                 {
-                    string text = Assembly.GetExecutingAssembly().Location.Replace("/", "\\\\");
-                    text = clsFile.StripPath(text);
-                    if (process.Id != current.Id && Operators.CompareString(text, clsFile.StripPath(current.MainModule.FileName), false) == 0)
+                    string fileName = Assembly.GetExecutingAssembly().Location.Replace("/", "\\\\");
+                    fileName = clsFile.StripPath(fileName);
+                    if (process.Id != current.Id && Operators.CompareString(fileName, clsFile.StripPath(current.MainModule.FileName), false) == 0)
                     {
                         result = process;
                         break;
@@ -144,36 +144,35 @@ namespace QuaneVel
             else
             {
 
-                uint num = 0U;
-                uint num2 = 0U;
+                uint foregroundThreadId = 0U;
+                uint targetThreadId = 0U;
                 int processId = 0;
                 // A thread id comes back as an int. The checked cast throws if it is negative.
-                num = checked((uint)GetWindowThreadProcessId(GetForegroundWindow(), ref processId));
+                foregroundThreadId = checked((uint)GetWindowThreadProcessId(GetForegroundWindow(), ref processId));
                 processId = 0;
-                num2 = checked((uint)GetWindowThreadProcessId(hWnd, ref processId));
+                targetThreadId = checked((uint)GetWindowThreadProcessId(hWnd, ref processId));
                 // Joining the input of the foreground thread to the target thread lets
                 // SetForegroundWindow cross processes. The threads are detached again right after
                 // the call.
-                if (num != num2)
+                if (foregroundThreadId != targetThreadId)
                 {
-                    AttachThreadInput(num, num2, true);
+                    AttachThreadInput(foregroundThreadId, targetThreadId, true);
                     result = SetForegroundWindow(hWnd) != 0;
-                    AttachThreadInput(num, num2, false);
+                    AttachThreadInput(foregroundThreadId, targetThreadId, false);
                 }
                 else
                 {
                     result = SetForegroundWindow(hWnd) != 0;
                 }
 
-                // 9 is Restore and 5 is Show in WindowShowStyle. A minimized window is restored,
-                // any other is just shown.
+                // A minimized window is restored, any other is just shown.
                 if (IsIconic(hWnd) != 0)
                 {
-                    ShowWindow(hWnd, 9);
+                    ShowWindow(hWnd, (int)WindowShowStyle.Restore);
                 }
                 else
                 {
-                    ShowWindow(hWnd, 5);
+                    ShowWindow(hWnd, (int)WindowShowStyle.Show);
                 }
             }
 
@@ -196,7 +195,7 @@ namespace QuaneVel
             {
                 if (IsIconic(hwnd) != 0)
                 {
-                    ShowWindow(hwnd, 9);
+                    ShowWindow(hwnd, (int)WindowShowStyle.Restore);
                 }
 
                 SetForegroundWindow(hwnd);
@@ -230,9 +229,9 @@ namespace QuaneVel
                 copyDataStruct.lpData = LocalAlloc(64, copyDataStruct.cbData);
                 Marshal.Copy(args.ToCharArray(), 0, copyDataStruct.lpData, args.Length);
                 copyDataStruct.dwData = new IntPtr(1);
-                // 74 equals WM_COPYDATA (0x4A). The block must stay allocated until SendMessage
-                // returns, which is why freeing happens in finally.
-                SendMessage(hwnd, 74, IntPtr.Zero, ref copyDataStruct);
+                // The block must stay allocated until SendMessage returns, which is why freeing
+                // happens in finally.
+                SendMessage(hwnd, WM_COPYDATA, IntPtr.Zero, ref copyDataStruct);
                 result = true;
             }
             catch (Exception ex)
