@@ -50,11 +50,11 @@ namespace QuaneVel
 			{
 				// Opening for output truncates any earlier log; if that fails the filename is
 				// cleared and logging stays off.
-				int num = FileSystem.FreeFile();
-				FileSystem.FileOpen(num, filename, OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
+				int fileNumber = FileSystem.FreeFile();
+				FileSystem.FileOpen(fileNumber, filename, OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
 				FileSystem.FileClose(new int[]
 				{
-					num
+					fileNumber
 				});
 			}
 			catch (Exception ex)
@@ -73,9 +73,9 @@ namespace QuaneVel
 					modVersion.QuaneVelVersion quaneVelVersion = default(modVersion.QuaneVelVersion);
 					modVersion.LoadVersion(ref quaneVelVersion, "");
 					// Only the first line of the patch text goes into the header.
-					string text = Assembly.GetExecutingAssembly().GetName().Name + quaneVelVersion.version + " " + quaneVelVersion.typ + " " + clsStringUtil.NextString(ref quaneVelVersion.patch, "\r\n") + " Version 6.3.0.29";
+					string header = Assembly.GetExecutingAssembly().GetName().Name + quaneVelVersion.version + " " + quaneVelVersion.typ + " " + clsStringUtil.NextString(ref quaneVelVersion.patch, "\r\n") + " Version 6.3.0.29";
 					// A failure writing the header is swallowed so logging still starts.
-					PrintLog(ref text);
+					PrintLog(ref header);
 				}
 				catch (Exception ex2)
 				{

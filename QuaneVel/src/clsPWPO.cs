@@ -225,8 +225,8 @@ namespace QuaneVel
         /// </summary>
         internal void AddinListAdd(clsAddinWrapper addinwrapper)
         {
-            Dictionary<string, clsAddinWrapper> obj = m_AddinList;
-            Monitor.Enter(obj);
+            Dictionary<string, clsAddinWrapper> addinListLock = m_AddinList;
+            Monitor.Enter(addinListLock);
             try
             {
                 if (m_AddinList.ContainsKey(addinwrapper.AddinDesc.Id))
@@ -236,13 +236,13 @@ namespace QuaneVel
 
                 m_AddinList.Add(addinwrapper.AddinDesc.Id, addinwrapper);
             }
-            finally { Monitor.Exit(obj); }
+            finally { Monitor.Exit(addinListLock); }
         }
 
         internal void AddinListRemove(string id)
         {
-            Dictionary<string, clsAddinWrapper> obj = m_AddinList;
-            Monitor.Enter(obj);
+            Dictionary<string, clsAddinWrapper> addinListLock = m_AddinList;
+            Monitor.Enter(addinListLock);
             try
             {
                 if (m_AddinList.ContainsKey(id))
@@ -250,7 +250,7 @@ namespace QuaneVel
                     m_AddinList.Remove(id);
                 }
             }
-            finally { Monitor.Exit(obj); }
+            finally { Monitor.Exit(addinListLock); }
         }
 
         /// <summary>
@@ -282,8 +282,8 @@ namespace QuaneVel
         public clsAddinWrapper GetAddinWrapper(string id)
         {
             clsAddinWrapper result = null;
-            Dictionary<string, clsAddinWrapper> obj = m_AddinList;
-            Monitor.Enter(obj);
+            Dictionary<string, clsAddinWrapper> addinListLock = m_AddinList;
+            Monitor.Enter(addinListLock);
             try
             {
                 if (m_AddinList.ContainsKey(id))
@@ -291,7 +291,7 @@ namespace QuaneVel
                     result = m_AddinList[id];
                 }
             }
-            finally { Monitor.Exit(obj); }
+            finally { Monitor.Exit(addinListLock); }
 
             return result;
         }
@@ -317,8 +317,8 @@ namespace QuaneVel
         /// </summary>
         internal void AddWindow(string invokeid, IQuaneVelWindow wnd)
         {
-            List<IQuaneVelWindow> obj = m_WindowCol;
-            Monitor.Enter(obj);
+            List<IQuaneVelWindow> windowColLock = m_WindowCol;
+            Monitor.Enter(windowColLock);
             try
             {
                 if (!m_WindowCol.Contains(wnd))
@@ -330,7 +330,7 @@ namespace QuaneVel
                     invokeid = "";
                 }
             }
-            finally { Monitor.Exit(obj); }
+            finally { Monitor.Exit(windowColLock); }
 
             if (!string.IsNullOrEmpty(invokeid))
             {
@@ -345,8 +345,8 @@ namespace QuaneVel
         public bool RemoveWindow(IQuaneVelWindow wnd)
         {
             bool result = false;
-            List<IQuaneVelWindow> obj = m_WindowCol;
-            Monitor.Enter(obj);
+            List<IQuaneVelWindow> windowColLock = m_WindowCol;
+            Monitor.Enter(windowColLock);
             try
             {
                 if (m_WindowCol.Contains(wnd))
@@ -355,7 +355,7 @@ namespace QuaneVel
                     result = true;
                 }
             }
-            finally { Monitor.Exit(obj); }
+            finally { Monitor.Exit(windowColLock); }
 
             if (result)
             {
@@ -475,13 +475,13 @@ namespace QuaneVel
             get
             {
                 List<clsAddinWrapper> result = null;
-                Dictionary<string, clsAddinWrapper> obj = m_AddinList;
-                Monitor.Enter(obj);
+                Dictionary<string, clsAddinWrapper> addinListLock = m_AddinList;
+                Monitor.Enter(addinListLock);
                 try
                 {
                     result = new List<clsAddinWrapper>(m_AddinList.Values);
                 }
-                finally { Monitor.Exit(obj); }
+                finally { Monitor.Exit(addinListLock); }
 
                 return result;
             }
@@ -612,23 +612,23 @@ namespace QuaneVel
                 bool pstrxml = false;
                 ActionParameterResult1<string> p = (ActionParameterResult1<string>)state;
                 AsyncResult<bool> ar = (AsyncResult<bool>)p.AsyncResult;
-                bool flag;
+                bool cancelled;
                 QuaneVelEventProgramParameterValidArgs e;
                 EventHandler<QuaneVelEventProgramParameterValidArgs> parameterValidEventEvent;
                 Exception exc;
                 try
                 {
-                    flag = false;
+                    cancelled = false;
                     e = new QuaneVelEventProgramParameterValidArgs(p.InvokeId, p.Result1);
                     parameterValidEventEvent = SetParameterValidEventEvent;
                     parameterValidEventEvent?.Invoke(this, e);
                     if (e.Cancel)
                     {
-                        flag = true;
+                        cancelled = true;
                         exc2 = new QuaneVelExceptionValidCancel();
                     }
 
-                    if (!flag)
+                    if (!cancelled)
                     {
                         pstrxml = modOptionsBase.SetXmlProgramParameter(p.Result1);
                         if (pstrxml)
@@ -790,8 +790,8 @@ namespace QuaneVel
             get
             {
                 List<IQuaneVelAddinKernel> result = new List<IQuaneVelAddinKernel>();
-                Dictionary<string, clsAddinWrapper> obj = m_AddinList;
-                Monitor.Enter(obj);
+                Dictionary<string, clsAddinWrapper> addinListLock = m_AddinList;
+                Monitor.Enter(addinListLock);
                 try
                 {
                     foreach (KeyValuePair<string, clsAddinWrapper> item in m_AddinList)
@@ -799,7 +799,7 @@ namespace QuaneVel
                         result.Add(item.Value.Addin);
                     }
                 }
-                finally { Monitor.Exit(obj); }
+                finally { Monitor.Exit(addinListLock); }
 
                 return result.AsReadOnly();
             }
@@ -808,8 +808,8 @@ namespace QuaneVel
         public IQuaneVelAddinKernel GetAddin(string id)
         {
             IQuaneVelAddinKernel result = null;
-            Dictionary<string, clsAddinWrapper> obj = m_AddinList;
-            Monitor.Enter(obj);
+            Dictionary<string, clsAddinWrapper> addinListLock = m_AddinList;
+            Monitor.Enter(addinListLock);
             try
             {
                 if (m_AddinList.ContainsKey(id))
@@ -817,7 +817,7 @@ namespace QuaneVel
                     result = m_AddinList[id].Addin;
                 }
             }
-            finally { Monitor.Exit(obj); }
+            finally { Monitor.Exit(addinListLock); }
 
             return result;
         }
@@ -2361,14 +2361,14 @@ namespace QuaneVel
                 List<IQuaneVelWindow> result = null;
                 if (m_WindowCol != null)
                 {
-                    List<IQuaneVelWindow> obj = m_WindowCol;
-                    Monitor.Enter(obj);
+                    List<IQuaneVelWindow> windowColLock = m_WindowCol;
+                    Monitor.Enter(windowColLock);
                     try
                     {
                         result = new List<IQuaneVelWindow>(m_WindowCol);
                         return result.AsReadOnly();
                     }
-                    finally { Monitor.Exit(obj); }
+                    finally { Monitor.Exit(windowColLock); }
                 }
 
                 result = new List<IQuaneVelWindow>();
@@ -2579,10 +2579,10 @@ namespace QuaneVel
                         {
                             return ((IQuaneVelUIKernelAction)this).BeginDoProjectNodeAction(Conversions.ToString(args[0]), (IQuaneVelProjectNode)args[1], (QuaneVelEnumUserinterfaceType)Conversions.ToInteger(args[2]), Conversions.ToString(args[3]), true, callback, state);
                         };
-                        object obj = RuntimeHelpers.GetObjectValue(m_FrameConnector.ShowProgressDialog(null, beginfunc, new Func<IAsyncResult, string>(((IQuaneVelUIKernelAction)this).EndDoProjectNodeAction), null, result, new object[] { invokeid, projectnode, uityp, typinfo }));
-                        if (obj != null)
+                        object dialogResult = RuntimeHelpers.GetObjectValue(m_FrameConnector.ShowProgressDialog(null, beginfunc, new Func<IAsyncResult, string>(((IQuaneVelUIKernelAction)this).EndDoProjectNodeAction), null, result, new object[] { invokeid, projectnode, uityp, typinfo }));
+                        if (dialogResult != null)
                         {
-                            result = obj.ToString();
+                            result = dialogResult.ToString();
                         }
                     }
                 }

@@ -15,23 +15,23 @@ namespace QuaneVel
         /// </summary>
         public static string GetXmlProgramParameter()
         {
-            string text = "";
-            text += "<?xml version=\"1.0\"?>\r\n";
-            text += "<QuaneVel xmlns=\"x-schema:QuaneVelProgramParameterSchema.xml\">\r\n";
-            text += "<Parameters>\r\n";
+            string xml = "";
+            xml += "<?xml version=\"1.0\"?>\r\n";
+            xml += "<QuaneVel xmlns=\"x-schema:QuaneVelProgramParameterSchema.xml\">\r\n";
+            xml += "<Parameters>\r\n";
             foreach (var keyValuePair in ProgramParameterList)
             {
-                text = text + keyValuePair.Value.GetXmlFragment() + "\r\n";
+                xml = xml + keyValuePair.Value.GetXmlFragment() + "\r\n";
             }
 
             foreach (var item in ProgramParameterToolbarList)
             {
-                text = text + item.Value.GetXmlFragment() + "\r\n";
+                xml = xml + item.Value.GetXmlFragment() + "\r\n";
             }
 
-            text += "</Parameters>\r\n";
-            text += "</QuaneVel>\r\n";
-            return text;
+            xml += "</Parameters>\r\n";
+            xml += "</QuaneVel>\r\n";
+            return xml;
         }
 
         public static void LoadProgOptions()
@@ -84,7 +84,7 @@ namespace QuaneVel
             try
             {
                 PWDebug.TraceIn();
-                bool flag = false;
+                bool languageFound = false;
                 clsXml xml = new clsXml();
                 xml.XmlStream = xmlstr;
                 foreach (KeyValuePair<string, clsProgramParameter> parameter in ProgramParameterList)
@@ -105,7 +105,7 @@ namespace QuaneVel
                         // only if the XML contained the language element.
                         if (parameter.Value is clsProgramParameterLanguage)
                         {
-                            flag = true;
+                            languageFound = true;
                         }
                     }
                 }
@@ -117,18 +117,18 @@ namespace QuaneVel
                     var xmlElement = xml.GetFirstElement("x:QuaneVel/x:Parameters/x:ShowToolbar", null);
                     while (xmlElement != null)
                     {
-                        string information2 = xml.GetInformation("name", xmlElement, "");
-                        if (Operators.CompareString(information2, "", false) != 0)
+                        string toolbarName = xml.GetInformation("name", xmlElement, "");
+                        if (Operators.CompareString(toolbarName, "", false) != 0)
                         {
-                            if (ProgramParameterToolbarList.ContainsKey(information2))
+                            if (ProgramParameterToolbarList.ContainsKey(toolbarName))
                             {
-                                string information3 = xml.GetInformation("showToolbar", xmlElement, null);
-                                if (information3 != null)
+                                string showToolbar = xml.GetInformation("showToolbar", xmlElement, null);
+                                if (showToolbar != null)
                                 {
-                                    clsProgramParameter clsProgramParameter = ProgramParameterToolbarList[information2];
-                                    if (Operators.CompareString(information3, "", false) != 0)
+                                    clsProgramParameter clsProgramParameter = ProgramParameterToolbarList[toolbarName];
+                                    if (Operators.CompareString(showToolbar, "", false) != 0)
                                     {
-                                        clsProgramParameter.ValueFromString = information3;
+                                        clsProgramParameter.ValueFromString = showToolbar;
                                     }
                                     else
                                     {
@@ -141,9 +141,9 @@ namespace QuaneVel
                     }
                 }
 
-                if (flag)
+                if (languageFound)
                 {
-                    ((clsProgramParameterLanguage)(object)ProgramParameterLanguage).UpdateLanguage();
+                    ((clsProgramParameterLanguage)ProgramParameterLanguage).UpdateLanguage();
                 }
 
                 result = true;
