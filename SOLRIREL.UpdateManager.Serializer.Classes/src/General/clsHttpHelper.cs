@@ -116,7 +116,7 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
       Dictionary<string, object> headers = null,
       string authorization = null)
     {
-      clsHttpRequestResult httpRequestResult1 = (clsHttpRequestResult) null;
+      clsHttpRequestResult requestResult = null;
       PWDebug.ShowData(0, "HTTP Request: " + url.ToString() + " METHOD: " + method);
       clsPerformanceTime performanceTime = new clsPerformanceTime();
       performanceTime.SetStart();
@@ -128,13 +128,13 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
         {
           foreach (KeyValuePair<string, object> header in headers)
           {
-            string str = Convert.ToString(header.Value);
+            string headerValue = Convert.ToString(header.Value);
             // HttpWebRequest rejects setting User-Agent through Headers, so it goes through the
             // property instead.
             if (header.Key != null && string.Equals(header.Key, "User-Agent", StringComparison.OrdinalIgnoreCase))
-              httpWebRequest.UserAgent = str;
+              httpWebRequest.UserAgent = headerValue;
             else
-              httpWebRequest.Headers[header.Key] = str;
+              httpWebRequest.Headers[header.Key] = headerValue;
           }
         }
         if (credentials != null)
@@ -158,10 +158,10 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
         {
           // The format puts day before month, e.g. 2024-31-01 for 31 January, and the same pattern
           // is used in every log line.
-          string text = "## START     : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz") + "\n## URL       : " + url.AbsoluteUri + " Method: " + method;
+          string logEntry = "## START     : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz") + "\n## URL       : " + url.AbsoluteUri + " Method: " + method;
           if (content != null)
-            text += "## REQUEST : \n" + content;
-          clsHttpHelper.WriteLog(text);
+            logEntry += "## REQUEST : \n" + content;
+          clsHttpHelper.WriteLog(logEntry);
         }
         // GET and HEAD may not carry a body, so only other methods open the request stream.
         if (httpWebRequest.Method == "GET" || httpWebRequest.Method == "HEAD")
@@ -174,27 +174,27 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
               {
                 using (StreamReader streamReader = new StreamReader(responseStream))
                 {
-                  string end = streamReader.ReadToEnd();
+                  string responseBody = streamReader.ReadToEnd();
                   PWDebug.ShowData(0, "HTTP Response: " + url.ToString() + " Elapsed: " + performanceTime.TimeElapstMS.ToString("0") + "ms");
                   if (clsHttpHelper.m_LogWriter != null)
                   {
-                    string text = "";
+                    string responsePart = "";
                     if (httpWebRequest.Method == "HEAD")
                     {
-                      text += "## HEAD  :\n";
+                      responsePart += "## HEAD  :\n";
                       if (response.Headers != null)
-                        text += response.Headers.ToString();
+                        responsePart += response.Headers.ToString();
                       else
-                        text += "NULL";
+                        responsePart += "NULL";
                     }
                     else
-                      text = text + "## RESPONSE  :\n" + end;
-                    string str = text + "\n## END       : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz");
-                    clsHttpHelper.WriteLog(str);
+                      responsePart = responsePart + "## RESPONSE  :\n" + responseBody;
+                    string logEntry = responsePart + "\n## END       : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz");
+                    clsHttpHelper.WriteLog(logEntry);
                   }
                   // Non-success statuses such as 404 make GetResponse throw, so this only holds a
                   // success code; the error body is not kept.
-                  httpRequestResult1 = new clsHttpRequestResult(response.StatusCode, end, response.Headers);
+                  requestResult = new clsHttpRequestResult(response.StatusCode, responseBody, response.Headers);
                 }
               }
             }
@@ -207,10 +207,10 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
             PWDebug.ShowData(0, "HTTP Response: " + url.ToString() + " Elapsed: " + performanceTime.TimeElapstMS.ToString("0") + "ms EXCEPTION: " + ex.Message);
             if (clsHttpHelper.m_LogWriter != null)
             {
-              string str = "## RESPONSE  :\n## Exception: " + ex.Message + "\n## END       : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz");
-              clsHttpHelper.WriteLog(str);
+              string logEntry = "## RESPONSE  :\n## Exception: " + ex.Message + "\n## END       : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz");
+              clsHttpHelper.WriteLog(logEntry);
             }
-            httpRequestResult1 = new clsHttpRequestResult(ex);
+            requestResult = new clsHttpRequestResult(ex);
           }
         }
         else
@@ -236,13 +236,13 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
                 {
                   using (StreamReader streamReader = new StreamReader(responseStream))
                   {
-                    string end = streamReader.ReadToEnd();
+                    string responseBody = streamReader.ReadToEnd();
                     if (clsHttpHelper.m_LogWriter != null)
                     {
-                      string str = "## RESPONSE  :\n" + end + "\n## END       : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz");
-                      clsHttpHelper.WriteLog(str);
+                      string logEntry = "## RESPONSE  :\n" + responseBody + "\n## END       : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz");
+                      clsHttpHelper.WriteLog(logEntry);
                     }
-                    httpRequestResult1 = new clsHttpRequestResult(response.StatusCode, end, response.Headers);
+                    requestResult = new clsHttpRequestResult(response.StatusCode, responseBody, response.Headers);
                   }
                 }
               }
@@ -255,10 +255,10 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
               PWDebug.ShowData(0, "HTTP Response: " + url.ToString() + " Elapsed: " + performanceTime.TimeElapstMS.ToString("0") + "ms EXCEPTION: " + ex.Message);
               if (clsHttpHelper.m_LogWriter != null)
               {
-                string text = "## RESPONSE  :\n## Exception: " + ex.Message + "\n## END       : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz");
-                clsHttpHelper.WriteLog(text);
+                string logEntry = "## RESPONSE  :\n## Exception: " + ex.Message + "\n## END       : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz");
+                clsHttpHelper.WriteLog(logEntry);
               }
-              httpRequestResult1 = new clsHttpRequestResult(ex);
+              requestResult = new clsHttpRequestResult(ex);
             }
           }
         }
@@ -269,13 +269,13 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
         // open the request stream, so START is logged here again.
         if (clsHttpHelper.m_LogWriter != null)
         {
-          string text = "## START     : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz") + "\n## URL       : " + url.AbsoluteUri + " Method: " + method + "\n## RESPONSE  :\n## Exception: " + ex.Message + "\n## END       : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz");
-          clsHttpHelper.WriteLog(text);
+          string logEntry = "## START     : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz") + "\n## URL       : " + url.AbsoluteUri + " Method: " + method + "\n## RESPONSE  :\n## Exception: " + ex.Message + "\n## END       : " + DateTime.Now.ToString("yyyy-dd-MM HH:mm:ss.ffffzzz");
+          clsHttpHelper.WriteLog(logEntry);
         }
         PWDebug.ShowData(0, "HTTP Response: " + url.ToString() + " Elapsed: " + performanceTime.TimeElapstMS.ToString("0") + "ms EXCEPTION: " + ex.Message);
-        httpRequestResult1 = new clsHttpRequestResult(ex);
+        requestResult = new clsHttpRequestResult(ex);
       }
-      return httpRequestResult1;
+      return requestResult;
     }
   }
 }

@@ -40,7 +40,7 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile
         /// <param name="validatexml">Flag to enable xml validation</param>
         public static T FactoryLoadFromFile<T>(XmlDocument xmldoc, bool validatexml = true) where T : clsDataFileBase
         {
-            T obj = default(T);
+            T dataFile = default(T);
             // A throwaway instance is created only to read the virtual DefaultNamespace, which
             // static code cannot call.
             T genobject = (T)Activator.CreateInstance(typeof(T));
@@ -70,7 +70,7 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile
                 // The namespace must match the file's xmlns or deserialization does not recognise
                 // the root element.
                 XmlSerializer xmlser = new XmlSerializer(typeof(T), defaultNamespace);
-                obj = xmlser.Deserialize(stringreader) as T;
+                dataFile = xmlser.Deserialize(stringreader) as T;
             }
 
             // Deserialisation of known types
@@ -95,12 +95,12 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile
                         // Child elements are then loaded a second time through LoadData, which
                         // handles the registered supported and raw types the XmlSerializer does
                         // not.
-                        obj.LoadData(child, defaultNamespace);
+                        dataFile.LoadData(child, defaultNamespace);
                     }
                     break;
                 }
             }
-            return obj;
+            return dataFile;
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile
         /// </summary>
         public static T FactoryLoadFromFile<T>(string filename, clsCertificate certificate = null, bool validatexml = true) where T : clsDataFileBase
         {
-            T obj = default(T);
+            T dataFile = default(T);
             PWDebug.ShowData(enumDebugType.DETAIL, "BEGIN READ FILE <" + filename + ">");
             if (validatexml)
             {
@@ -135,8 +135,8 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile
                 xmldoc.Load(filename);
                 // Validation already ran on the file itself, so it is turned off for the in-memory
                 // load.
-                obj = FactoryLoadFromFile<T>(xmldoc, false);
-                obj.Filename = filename;
+                dataFile = FactoryLoadFromFile<T>(xmldoc, false);
+                dataFile.Filename = filename;
 
                 if (certificate != null)
                 {
@@ -159,7 +159,7 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile
             {
                 PWDebug.ShowData(enumDebugType.DETAIL, "DONE READ FILE <" + filename + ">");
             }
-            return obj;
+            return dataFile;
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile
         /// </summary>
         public static T FactoryLoadFromServer<T>(string address, clsCertificate certificate = null, bool validatexml = true) where T : clsDataFileBase
         {
-            T obj = default(T);
+            T dataFile = default(T);
             Exception execption = null;
             PWDebug.ShowData(enumDebugType.DETAIL, "BEGIN LOAD SERVERDESC <" + address + ">");
             clsLog.DoLog("START Read serverdesc (" + address + ")", null);
@@ -209,15 +209,15 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile
                     // Parse errors are wrapped so the message shows they come from the XML loader.
                     throw new QuaneVelException("XML loader error: " + ex.Message, ex);
                 }
-                obj = FactoryLoadFromFile<T>(xmldoc, validatexml);
+                dataFile = FactoryLoadFromFile<T>(xmldoc, validatexml);
                 // Only the last URL segment is kept, so a later save without a full path goes into
                 // the local cache folder.
-                obj.Filename = Path.GetFileName(address);
+                dataFile.Filename = Path.GetFileName(address);
                 // Only files with FileVersion "1" are accepted; this runs after deserialization so
                 // the found version can be reported.
-                if (obj.FileVersion != CFILEVERSION)
+                if (dataFile.FileVersion != CFILEVERSION)
                 {
-                    throw new Exception("File <" + address + "> could not be loaded. Error: Invalid FileVersion (Expected: " + CFILEVERSION + " Found: " + obj.FileVersion + ")");
+                    throw new Exception("File <" + address + "> could not be loaded. Error: Invalid FileVersion (Expected: " + CFILEVERSION + " Found: " + dataFile.FileVersion + ")");
                 }
                 if (certificate != null)
                 {
@@ -240,7 +240,7 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.Data.DataFile
                 PWDebug.ShowData(enumDebugType.DETAIL, "DONE LOAD SERVERDESC <" + address + ">");
                 clsLog.DoLog("END Read serverdesc ", execption);
             }
-            return obj;
+            return dataFile;
         }
 
         /// <summary>
