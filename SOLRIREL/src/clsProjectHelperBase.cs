@@ -172,10 +172,10 @@ namespace SOLRIREL
         /// </summary>
         protected void AddError(string message, IQuaneVelProjectNode node, bool errorhandlerflag)
         {
-            string text = node != null ? node.Caption + ": " + message : message;
+            string entry = node != null ? node.Caption + ": " + message : message;
             lock (m_ErrorList)
             {
-                m_ErrorList.Add(text);
+                m_ErrorList.Add(entry);
             }
             if (errorhandlerflag && modGlobalVariables.SOLRIRELError != null)
             {

@@ -133,9 +133,8 @@ namespace SOLRIREL
 					catch (Exception ex3)
 					{
 						ProjectData.SetProjectError(ex3);
-						Exception ex4 = ex3;
 						succ = false;
-						ex = ex4;
+						ex = ex3;
 						ProjectData.ClearProjectError();
 					}
 				}
@@ -175,8 +174,7 @@ namespace SOLRIREL
 			catch (Exception ex6)
 			{
 				ProjectData.SetProjectError(ex6);
-				Exception ex7 = ex6;
-				IxmeLix5.PWDebug.ShowException(ex7);
+				IxmeLix5.PWDebug.ShowException(ex6);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -310,8 +308,7 @@ namespace SOLRIREL
 					catch (Exception ex2)
 					{
 						ProjectData.SetProjectError(ex2);
-						Exception ex3 = ex2;
-						ex = ex3;
+						ex = ex2;
 						ProjectData.ClearProjectError();
 					}
 				}
@@ -328,8 +325,7 @@ namespace SOLRIREL
 			catch (Exception ex4)
 			{
 				ProjectData.SetProjectError(ex4);
-				Exception ex5 = ex4;
-				IxmeLix5.PWDebug.ShowException(ex5);
+				IxmeLix5.PWDebug.ShowException(ex4);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -367,11 +363,10 @@ namespace SOLRIREL
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				// A user cancel is not reported, but it still counts as an error for the chain.
-				if (!(ex2 is PWID.Exceptions.QuaneVelExceptionUserCancel))
+				if (!(ex is PWID.Exceptions.QuaneVelExceptionUserCancel))
 				{
-					IxmeLix5.PWDebug.ShowException(ex2);
+					IxmeLix5.PWDebug.ShowException(ex);
 				}
 				err = true;
 				ProjectData.ClearProjectError();

@@ -758,9 +758,8 @@ namespace SOLRIREL
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception x = ex;
-				PWDebug.ShowException(x);
-				((AsyncResultNoResult)m_ScanDevCatResult!).SetAsCompleted(x, false);
+				PWDebug.ShowException(ex);
+				((AsyncResultNoResult)m_ScanDevCatResult!).SetAsCompleted(ex, false);
 				m_ScanDevCatResult = null;
 				ProjectData.ClearProjectError();
 			}

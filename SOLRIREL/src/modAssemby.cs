@@ -66,7 +66,7 @@ namespace SOLRIREL
                 modMessage.ShowMessage(4, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + objpath + "|" + ex.Message);
                 return null;
             }
-            object obj = null;
+            object instance = null;
             if (objname == "")
             {
                 foreach (Type type in assembly.GetTypes())
@@ -75,18 +75,18 @@ namespace SOLRIREL
                     {
                         if (type.GetInterface(objecttype) != null)
                         {
-                            obj = assembly.CreateInstance(type.FullName);
+                            instance = assembly.CreateInstance(type.FullName);
                         }
                     }
                     catch (Exception)
                     {
                     }
-                    if (obj != null)
+                    if (instance != null)
                     {
                         break;
                     }
                 }
-                if (obj == null)
+                if (instance == null)
                 {
                     modMessage.ShowMessage(4, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + assembly.FullName + "|NO object available in DLL");
                 }
@@ -99,8 +99,8 @@ namespace SOLRIREL
                     {
                         clsname = assembly.GetName().Name;
                     }
-                    obj = assembly.CreateInstance(clsname + "." + objname);
-                    if (obj == null)
+                    instance = assembly.CreateInstance(clsname + "." + objname);
+                    if (instance == null)
                     {
                         modMessage.ShowMessage(4, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + objpath + "|Object <" + clsname + "." + objname + "> not in DLL");
                     }
@@ -116,25 +116,25 @@ namespace SOLRIREL
                     return null;
                 }
             }
-            if (obj is IQuaneVelFactory)
+            if (instance is IQuaneVelFactory)
             {
-                obj = ((IQuaneVelFactory)obj).FactoryLoadObject();
+                instance = ((IQuaneVelFactory)instance).FactoryLoadObject();
             }
-            if (obj != null)
+            if (instance != null)
             {
                 // The interface must be the one of the PWID (or PWID.Intern) this kernel is built on.
-                Type interf = obj.GetType().GetInterface(objecttype);
+                Type interf = instance.GetType().GetInterface(objecttype);
                 if (interf == null)
                 {
-                    obj = null;
+                    instance = null;
                 }
                 else if (typeof(IQuaneVelDescriptor).Assembly.FullName != interf.Assembly.FullName && typeof(PWID.Intern.Interfaces.IQuaneVelKernelInt).Assembly.FullName != interf.Assembly.FullName)
                 {
                     modMessage.ShowMessage(6, QuaneVelEnumMessageTypes.OK, 0L, msgstr);
-                    obj = null;
+                    instance = null;
                 }
             }
-            return obj;
+            return instance;
         }
     }
 }
