@@ -66,7 +66,7 @@ namespace PWDB
 				{
 					if (Operators.CompareString(descriptor.Id, "{D9E8F758-745C-4729-B2A4-27BB838FA48D}", false) == 0)
 					{
-						pwdoint = (IQuaneVelDeviceInt)(object)descriptor;
+						pwdoint = (IQuaneVelDeviceInt)descriptor;
 						result = true;
 						break;
 					}

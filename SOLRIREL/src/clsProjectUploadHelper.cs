@@ -321,29 +321,29 @@ namespace SOLRIREL
 				if (!IsDisposed)
 				{
 					Exception ex = null;
-					IQuaneVelProjectNodeInt iQuaneVelProjectNodeInt = null;
+					IQuaneVelProjectNodeInt currentNode = null;
 					lock (LockObject)
 					{
 						// CurrentNode is claimed and cleared under the lock so only one callback
 						// handles a given upload; a cancelled node leaves nothing to handle.
 						if (CurrentNode != null)
 						{
-							iQuaneVelProjectNodeInt = (IQuaneVelProjectNodeInt)(object)CurrentNode;
+							currentNode = (IQuaneVelProjectNodeInt)CurrentNode;
 							CurrentNode = null;
 							CurrentResult = null;
 						}
 					}
-					if (iQuaneVelProjectNodeInt != null)
+					if (currentNode != null)
 					{
 						try
 						{
-							if (!iQuaneVelProjectNodeInt.EndUpload(result))
+							if (!currentNode.EndUpload(result))
 							{
-								PWDebug.ShowData(this, 1, "EndUpload returned false for project node <" + ((IQuaneVelProjectNode)(object)iQuaneVelProjectNodeInt).Caption + ">");
+								PWDebug.ShowData(this, 1, "EndUpload returned false for project node <" + ((IQuaneVelProjectNode)currentNode).Caption + ">");
 								// A false EndUpload is recorded on the node and passed on as a
 								// user cancel, so the next node still runs but the final result
 								// carries it.
-								AddError("EndUpload returned false", (IQuaneVelProjectNode)(object)iQuaneVelProjectNodeInt, true);
+								AddError("EndUpload returned false", (IQuaneVelProjectNode)currentNode, true);
 								ex = new QuaneVelExceptionUserCancel();
 							}
 						}
@@ -353,7 +353,7 @@ namespace SOLRIREL
 							ex = ex2;
 							ProjectData.ClearProjectError();
 						}
-						((clsProject)modGlobalVariables.SOLRIREL.Project).OnUploadNode(InvokeId, (IQuaneVelProjectNode)(object)iQuaneVelProjectNodeInt, ex == null, ex);
+						((clsProject)modGlobalVariables.SOLRIREL.Project).OnUploadNode(InvokeId, (IQuaneVelProjectNode)currentNode, ex == null, ex);
 						// The upload outcome is reported to the project before the next node
 						// starts.
 						UploadNextNode(ex ?? m_UploadException);
