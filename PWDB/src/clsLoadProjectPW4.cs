@@ -111,11 +111,11 @@ namespace PWDB
 				}
 				if (result)
 				{
-					// Only format version "3" is accepted. Any other value gives user message 700.
+					// Only format version "3" is accepted. Any other value gives MSG_INVALID_PROJECTFILE.
 					result = Operators.CompareString(xml.GetInformation("QuaneVelProject/QuaneVel/Version", null, ""), "3", false) == 0;
 					if (!result)
 					{
-						exception = new QuaneVelExceptionUserMessage(modMessage.GetMessage(700, ""));
+						exception = new QuaneVelExceptionUserMessage(modMessage.GetMessage(modMessage.MSG_INVALID_PROJECTFILE, ""));
 					}
 				}
 				if (result)
@@ -132,7 +132,7 @@ namespace PWDB
 				}
 				if (result)
 				{
-					List<clsPW4NodeDesc> list = new List<clsPW4NodeDesc>();
+					List<clsPW4NodeDesc> nodeDescs = new List<clsPW4NodeDesc>();
 					List<string> rootNodeIds = new List<string>();
 					IAsyncResult asyncResult = null;
 					for (XmlElement nodeElement = xml.GetFirstChildElement(nodesElement); nodeElement != null; nodeElement = xml.GetNextElement(nodeElement))
@@ -205,7 +205,7 @@ namespace PWDB
 									}
 								}
 							}
-							list.Add(new clsPW4NodeDesc(nodeElement, nodeId, parentNodeId, nodeCaption));
+							nodeDescs.Add(new clsPW4NodeDesc(nodeElement, nodeId, parentNodeId, nodeCaption));
 							if (Operators.CompareString(parentNodeId, "", false) == 0)
 							{
 								rootNodeIds.Add(nodeId);
@@ -215,11 +215,11 @@ namespace PWDB
 					// Links each channel entry to the first entry whose id equals its parent
 					// channel id. The channel takes that parent's caption as its name. Ids only
 					// match if the normalisation above made them comparable.
-					foreach (clsPW4NodeDesc channelNode in list)
+					foreach (clsPW4NodeDesc channelNode in nodeDescs)
 					{
 						if (Operators.CompareString(channelNode.ParentChannelNodeId, "", false) != 0)
 						{
-							foreach (clsPW4NodeDesc parentNode in list)
+							foreach (clsPW4NodeDesc parentNode in nodeDescs)
 							{
 								if (Operators.CompareString(parentNode.NodeId, channelNode.ParentChannelNodeId, false) == 0)
 								{
@@ -233,18 +233,18 @@ namespace PWDB
 					// Flattens one level. Children of a device's channels become direct children
 					// of the device, and their ParentNodeId is rewritten to the device. This
 					// relies on the channel links built in the previous loop.
-					foreach (clsPW4NodeDesc deviceNode in list)
+					foreach (clsPW4NodeDesc deviceNode in nodeDescs)
 					{
 						foreach (string channelId in deviceNode.ChildrenChannelList)
 						{
-							foreach (clsPW4NodeDesc channelNode in list)
+							foreach (clsPW4NodeDesc channelNode in nodeDescs)
 							{
 								if (Operators.CompareString(channelNode.NodeId, channelId, false) == 0)
 								{
 									foreach (string childId in channelNode.ChildrenChannelList)
 									{
 										deviceNode.ChildrenList.Add(childId);
-										foreach (clsPW4NodeDesc childNode in list)
+										foreach (clsPW4NodeDesc childNode in nodeDescs)
 										{
 											if (Operators.CompareString(childNode.NodeId, childId, false) == 0)
 											{
@@ -258,7 +258,7 @@ namespace PWDB
 					}
 					// The return value is not checked. A node that fails here is removed and left
 					// out of persistentcol, so it is never loaded below.
-					foreach (clsPW4NodeDesc node in list)
+					foreach (clsPW4NodeDesc node in nodeDescs)
 					{
 						PrepareDataNode(pwdoint, xml, node, persistentcol);
 					}
@@ -416,19 +416,19 @@ namespace PWDB
 				}
 				if (!success)
 				{
-					string text = "";
+					string failKey = "";
 					if (item != null)
 					{
-						text = (item.Value as string);
+						failKey = (item.Value as string);
 					}
-					if (string.IsNullOrEmpty(text))
+					if (string.IsNullOrEmpty(failKey))
 					{
-						text = item.Name;
+						failKey = item.Name;
 					}
 					// The failure is recorded under the item's string value when it has one,
 					// otherwise under its name. It is then found under ParentId only if the two
 					// agree.
-					failcol.Add(true, text);
+					failcol.Add(true, failKey);
 				}
 				else
 				{

@@ -913,11 +913,11 @@ namespace PWDB
                                 name = name + ".PW6";
                             }
                             // For roles up to Snoop, an existing target file stops the save after
-                            // message 704 is shown; success is set to false whatever the user
+                            // MSG_FILE_EXISTS is shown; success is set to false whatever the user
                             // answers.
                             if ((int)modGlobalVariables.SOLRIREL.UserRole <= (int)QuaneVelEnumRoleSecurity.Snoop && clsFile.FileExist(name))
                             {
-                                short code = 704;
+                                short code = modMessage.MSG_FILE_EXISTS;
                                 QuaneVelEnumMessageTypes messageTyp = QuaneVelEnumMessageTypes.Yesno_Question_Yes;
                                 long returnCode = 0L;
                                 string info = "";
@@ -1011,7 +1011,7 @@ namespace PWDB
                     // template saves for roles up to Snoop.
                     if (success && (int)modGlobalVariables.SOLRIREL.UserRole <= (int)QuaneVelEnumRoleSecurity.Snoop && clsFile.FileExist(name))
                     {
-                        short code = 704;
+                        short code = modMessage.MSG_FILE_EXISTS;
                         QuaneVelEnumMessageTypes messageTyp = QuaneVelEnumMessageTypes.Yesno_Question_Yes;
                         long returnCode = 0L;
                         string info = "";

@@ -77,10 +77,9 @@ namespace PWDB.Classes
 					this.m_PWDB.OnBeforeSaveEvent();
 					result = this.CreateProjectDatabase(wnd);
 				}
-				catch (System.Exception exception1) {
-					ProjectData.SetProjectError(exception1);
-					System.Exception ex = exception1;
-					short msgID = (short)706;
+				catch (System.Exception ex) {
+					ProjectData.SetProjectError(ex);
+					short msgID = modMessage.MSG_SAVE_FAILED;
 					PWID.Enumerations.QuaneVelEnumMessageTypes msgType = PWID.Enumerations.QuaneVelEnumMessageTypes.QuaneVelMsgGeneralException;
 					long source = 0L;
 					string info = ex.Message;
@@ -105,9 +104,8 @@ namespace PWDB.Classes
 				}
 				IxmeLix5.PWDebug.TraceOut();
 			}
-			catch (System.Exception exception3) {
-				ProjectData.SetProjectError(exception3);
-				System.Exception ex = exception3;
+			catch (System.Exception ex) {
+				ProjectData.SetProjectError(ex);
 				IxmeLix5.PWDebug.ShowException(ex);
 				ProjectData.ClearProjectError();
 			}
@@ -255,8 +253,7 @@ namespace PWDB.Classes
 			}
 			catch (System.Exception ex) {
 				ProjectData.SetProjectError(ex);
-				System.Exception e = ex;
-				exception = e;
+				exception = ex;
 				changed = false;
 				ProjectData.ClearProjectError();
 			}
@@ -333,9 +330,8 @@ namespace PWDB.Classes
 				}
 				IxmeLix5.PWDebug.TraceOut();
 			}
-			catch (System.Exception exception) {
-				ProjectData.SetProjectError(exception);
-				System.Exception ex = exception;
+			catch (System.Exception ex) {
+				ProjectData.SetProjectError(ex);
 				IxmeLix5.PWDebug.ShowException(ex);
 				ProjectData.ClearProjectError();
 			}
