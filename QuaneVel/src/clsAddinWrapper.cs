@@ -64,7 +64,7 @@ namespace QuaneVel
                             s = "PWADDIN\\" + addindesc.RegSection;
                         }
 
-                        modMessage.ShowMessage(7, PWID.Enumerations.QuaneVelEnumMessageTypes.ERROR_OCCURED, 0, s);
+                        modMessage.ShowMessage(modMessage.MSG_ADDIN_DISABLE, PWID.Enumerations.QuaneVelEnumMessageTypes.ERROR_OCCURED, 0, s);
                         IxmeLix5.clsRegistry.SetRegValue(Registry.LocalMachine, addindesc.RegBasePath, addindesc.RegSection, "State", 0);
                     }
                 }
@@ -536,7 +536,7 @@ namespace QuaneVel
                         }
                         else if (! forceunload)
                         { 
-                            modMessage.ShowMessage(8, PWID.Enumerations.QuaneVelEnumMessageTypes.ERROR_OCCURED, 0, "");
+                            modMessage.ShowMessage(modMessage.MSG_UNLOAD_ADDIN_NOT_POSSIBLE, PWID.Enumerations.QuaneVelEnumMessageTypes.ERROR_OCCURED, 0, "");
                         }
                     }
                     else

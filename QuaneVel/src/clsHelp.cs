@@ -66,7 +66,7 @@ namespace QuaneVel
 		}
 
 		/// <summary>
-		/// Shows message 30 when the local help file is missing; the caller only gets false.
+		/// Shows MSG_NOHELP_INSTALLED when the local help file is missing; the caller only gets false.
 		/// </summary>
 		public static bool CheckHelp()
 		{
@@ -74,7 +74,7 @@ namespace QuaneVel
 			var localHelpFilePath = Path.Combine(modGlobalVariables.QuaneVelSystemInformation.Path, CLOCALHELPFILE, modGlobalVariables.MainLanguage.Helpfile.Replace("/", "\\")) + ".html";
 			if (!File.Exists(localHelpFilePath))
 			{
-				modMessage.ShowMessage(30, PWID.Enumerations.QuaneVelEnumMessageTypes.Error);
+				modMessage.ShowMessage(modMessage.MSG_NOHELP_INSTALLED, PWID.Enumerations.QuaneVelEnumMessageTypes.Error);
 				result = false;
 			}
 			return result;

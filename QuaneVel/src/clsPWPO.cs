@@ -2508,7 +2508,7 @@ namespace QuaneVel
                             // information message with the node caption.
                             if (p.Result4 && Operators.CompareString(pkgid, "", false).Equals(0))
                             {
-                                modMessage.ShowMessage(5, QuaneVelEnumMessageTypes.Information, 0L, p.Result1.Caption);
+                                modMessage.ShowMessage(modMessage.MSG_NO_PARAMETER, QuaneVelEnumMessageTypes.Information, 0L, p.Result1.Caption);
                             }
                         }
                     }

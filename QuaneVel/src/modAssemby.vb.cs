@@ -83,7 +83,7 @@ namespace QuaneVel
 
             if (Operators.CompareString(objpath, "", false) == 0 & (srcobj == null) && !clsFile.FileExist(objpath))
             {
-                modMessage.ShowMessage((short)3, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + objpath);
+                modMessage.ShowMessage(modMessage.ERR_OBJ_NOT_FOUND, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + objpath);
             }
             else
             {
@@ -103,7 +103,7 @@ namespace QuaneVel
                     catch (Exception ex)
                     {
                         // A load failure shows message 4 and returns null without trying any type.
-                        modMessage.ShowMessage((short)4, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + objpath + "|" + ex.Message);
+                        modMessage.ShowMessage(modMessage.ERR_OBJ_LOAD, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + objpath + "|" + ex.Message);
                         return functionReturnValue;
                     }
                 }
@@ -140,7 +140,7 @@ namespace QuaneVel
                     }
                     if (Objekt == null)
                     {
-                        modMessage.ShowMessage((short)4, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + MyAssembly.FullName + "|NO SOLRIREL object available in DLL");
+                        modMessage.ShowMessage(modMessage.ERR_OBJ_LOAD, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + MyAssembly.FullName + "|NO SOLRIREL object available in DLL");
                     }
                 }
                 else
@@ -159,7 +159,7 @@ namespace QuaneVel
                         Objekt = MyAssembly.CreateInstance(clsname + "." + objname);
                         if (Objekt == null)
                         {
-                            modMessage.ShowMessage((short)4, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + objpath + "|Object <" + MyAssembly.GetName().Name + "." + objname + "> not in DLL");
+                            modMessage.ShowMessage(modMessage.ERR_OBJ_LOAD, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + objpath + "|Object <" + MyAssembly.GetName().Name + "." + objname + "> not in DLL");
                         }
                     }
                     catch (Exception ex)
@@ -169,7 +169,7 @@ namespace QuaneVel
                         {
                             detail = detail + " (" + ex.InnerException.Message + ")";
                         }
-                        modMessage.ShowMessage((short)4, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + clsname + "." + objname + "|" + detail);
+                        modMessage.ShowMessage(modMessage.ERR_OBJ_LOAD, QuaneVelEnumMessageTypes.OK, 0L, msgstr + "|" + clsname + "." + objname + "|" + detail);
                         return functionReturnValue;
                     }
                 }
@@ -195,7 +195,7 @@ namespace QuaneVel
                     }
                     else if (!(((object)modGlobalVariables.PWPO).GetType().GetInterface("IQuaneVelDescriptor").Assembly.FullName == interf.Assembly.FullName))
                     {
-                        modMessage.ShowMessage((short)6, QuaneVelEnumMessageTypes.OK, 0L, msgstr);
+                        modMessage.ShowMessage(modMessage.ERR_OBJ_DOES_NOT_SUPPORT_PWID, QuaneVelEnumMessageTypes.OK, 0L, msgstr);
                         Objekt = null;
                     }
                 }
