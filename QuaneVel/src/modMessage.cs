@@ -87,20 +87,20 @@ namespace QuaneVel
         /// </summary>
         public static void PrintLangFile()
         {
-            short num = 1;
+            short id = 1;
             do
             {
-                string message = GetMessage(ref num);
+                string message = GetMessage(ref id);
                 if (Operators.CompareString(message, "", false) != 0)
                 {
-                    MainLanguage.GetString("Errors", Strings.LTrim(Conversion.Str(num)), message);
+                    MainLanguage.GetString("Errors", Strings.LTrim(Conversion.Str(id)), message);
                 }
 
                 // The loop ends at 2001, well inside the range of short, so the checked increment
                 // cannot overflow.
-                num = checked((short)(unchecked(num) + 1));
+                id = checked((short)(unchecked(id) + 1));
             }
-            while (num <= 2000);
+            while (id <= 2000);
         }
 
         /// <summary>
