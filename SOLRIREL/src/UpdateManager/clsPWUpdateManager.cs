@@ -363,59 +363,59 @@ namespace SOLRIREL.UpdateManager
                     List<string> removeids = new List<string>();
                     // Only server entries present in both descriptions (same Id) are compared. The
                     // cached files of an old entry with no matching new entry are left on disk.
-                    foreach(clsDataItemServer item in serveritems)
+                    foreach(clsDataItemServer newServer in serveritems)
                     {
-                        foreach(clsDataItemServer item2 in serveritemsold)
+                        foreach(clsDataItemServer oldServer in serveritemsold)
                         {
-                            if(item.Id == item2.Id)
+                            if(newServer.Id == oldServer.Id)
                             {
                                 // If the new entry reports a load error, its download list cannot
                                 // be relied on. Every cached file of the old entry is removed, and
                                 // the remaining checks are skipped.
-                                if(item.GetItem<clsDataItemLocalState>(true).LastError != "")
+                                if(newServer.GetItem<clsDataItemLocalState>(true).LastError != "")
                                 {
-                                    foreach(clsDataItemDownloadItem dowitem in item2.GetItems<clsDataItemDownloadItem>())
+                                    foreach(clsDataItemDownloadItem dowitem in oldServer.GetItems<clsDataItemDownloadItem>())
                                     {
                                         removeids.Add(dowitem.LocalFileId);
                                     }
                                     continue;
                                 }
-                                var downloaditems1 = item.GetItems<clsDataItemDownloadItem>();
-                                foreach(clsDataItemDownloadItem dowitem2 in item2.GetItems<clsDataItemDownloadItem>())
+                                var newDownloads = newServer.GetItems<clsDataItemDownloadItem>();
+                                foreach(clsDataItemDownloadItem oldDownload in oldServer.GetItems<clsDataItemDownloadItem>())
                                 {
                                     bool foundit = false;
-                                    foreach(clsDataItemDownloadItem dowitem1 in downloaditems1)
+                                    foreach(clsDataItemDownloadItem newDownload in newDownloads)
                                     {
-                                        if(dowitem1.Id == dowitem2.Id)
+                                        if(newDownload.Id == oldDownload.Id)
                                         {
                                             // An old download keeps its cached file only when both
                                             // sides carry a parsable timestamp and the new one is
                                             // not later than the old one. Any missing value falls
                                             // through with foundit false, so the file is deleted.
-                                            if(string.IsNullOrEmpty(dowitem1.LastUpdateString) || string.IsNullOrEmpty(dowitem2.LastUpdateString))
+                                            if(string.IsNullOrEmpty(newDownload.LastUpdateString) || string.IsNullOrEmpty(oldDownload.LastUpdateString))
                                             {
                                                 break;
                                             }
-                                            DateTime? file1date = dowitem1.LastUpdate;
-                                            DateTime? file2date = dowitem2.LastUpdate;
+                                            DateTime? newDate = newDownload.LastUpdate;
+                                            DateTime? oldDate = oldDownload.LastUpdate;
 
                                             // For example, if the old entry is stamped at noon and
                                             // the new one at 13:00, the server has a newer file.
                                             // The old cached file is stale and goes to removeids.
                                             // If both carry the same stamp, the new entry inherits
                                             // the old LocalFileId and reuses the downloaded file.
-                                            if(!file1date.HasValue || !file2date.HasValue || file1date.GetValueOrDefault() > file2date.GetValueOrDefault())
+                                            if(!newDate.HasValue || !oldDate.HasValue || newDate.GetValueOrDefault() > oldDate.GetValueOrDefault())
                                             {
                                                 break;
                                             }
-                                            dowitem1.LocalFileId = dowitem2.LocalFileId;
+                                            newDownload.LocalFileId = oldDownload.LocalFileId;
                                             foundit = true;
                                             break;
                                         }
                                     }
                                     if(!foundit)
                                     {
-                                        removeids.Add(dowitem2.LocalFileId);
+                                        removeids.Add(oldDownload.LocalFileId);
                                     }
                                 }
                             }
@@ -479,11 +479,11 @@ namespace SOLRIREL.UpdateManager
                                 // node's Id. The Id stays stable across refreshes, and only new
                                 // nodes get a fresh GUID. If several old nodes match, the first
                                 // one wins.
-                                foreach(IQuaneVelCatalogueNode item2 in oldcatalogeitems)
+                                foreach(IQuaneVelCatalogueNode oldNode in oldcatalogeitems)
                                 {
-                                    if(cataloguenode.DTMId == item2.DTMId && cataloguenode.Name == item2.Name)
+                                    if(cataloguenode.DTMId == oldNode.DTMId && cataloguenode.Name == oldNode.Name)
                                     {
-                                        lastid = item2.Id;
+                                        lastid = oldNode.Id;
                                         break;
                                     }
                                 }
