@@ -35,23 +35,23 @@ namespace QuaneVel
 			{
 				// The expected shape is "WxH+L+T;A", so the default gives 200 by 200 at 200,200
 				// with auto-hide off.
-				string str = Conversions.ToString(clsRegistry.GetRegValue(Registry.LocalMachine, mainsection, subsection, "Position", "200x200+200+200;0"));
-				// Each NextString call takes the text before the separator and shortens str, so
+				string position = Conversions.ToString(clsRegistry.GetRegValue(Registry.LocalMachine, mainsection, subsection, "Position", "200x200+200+200;0"));
+				// Each NextString call takes the text before the separator and shortens position, so
 				// the order of separators must follow the stored format.
-				string tmpStr = clsStringUtil.NextString(ref str, "x");
+				string tmpStr = clsStringUtil.NextString(ref position, "x");
 				// Val reads a leading number and yields 0 on text, so a malformed part becomes 0
 				// rather than an error.
 				Width = checked((int)Math.Round(Conversion.Val(tmpStr)));
-				tmpStr = clsStringUtil.NextString(ref str, "+");
+				tmpStr = clsStringUtil.NextString(ref position, "+");
 				Height = checked((int)Math.Round(Conversion.Val(tmpStr)));
-				tmpStr = clsStringUtil.NextString(ref str, "+");
+				tmpStr = clsStringUtil.NextString(ref position, "+");
 				Left = checked((int)Math.Round(Conversion.Val(tmpStr)));
-				tmpStr = clsStringUtil.NextString(ref str, ";");
+				tmpStr = clsStringUtil.NextString(ref position, ";");
 				Top = checked((int)Math.Round(Conversion.Val(tmpStr)));
-				tmpStr = clsStringUtil.NextString(ref str, ";");
+				tmpStr = clsStringUtil.NextString(ref position, ";");
 				// What is left after the last split is the auto-hide flag, and only "1" turns it
 				// on.
-				IsAutoHidden = Operators.CompareString(str, "1", false) == 0;
+				IsAutoHidden = Operators.CompareString(position, "1", false) == 0;
 			}
 			// The resizable flag is read even when the control is not dockable.
 			reg = Conversions.ToInteger(clsRegistry.GetRegValue(Registry.LocalMachine, mainsection, subsection, "Resizable", 0));

@@ -14,8 +14,8 @@ namespace QuaneVel
             {
                 return;
             }
-            string text = e.Log.Typ.ToString() + " " + (e.Log.Source == null ? "" : e.Log.Source.Id) + ": " + e.Log.Description;
-            PrintLog(ref text);
+            string logLine = e.Log.Typ.ToString() + " " + (e.Log.Source == null ? "" : e.Log.Source.Id) + ": " + e.Log.Description;
+            PrintLog(ref logLine);
         }
     }
 }

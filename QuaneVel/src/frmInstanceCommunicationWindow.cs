@@ -54,8 +54,8 @@ namespace QuaneVel
 				base.WndProc(ref m);
 				return;
 			}
-			object obj = Marshal.PtrToStructure(m.LParam, typeof(modInstance.CopyDataStruct));
-			modInstance.CopyDataStruct copyDataStruct = (modInstance.CopyDataStruct)((obj != null) ? obj : default(modInstance.CopyDataStruct));
+			object copyData = Marshal.PtrToStructure(m.LParam, typeof(modInstance.CopyDataStruct));
+			modInstance.CopyDataStruct copyDataStruct = (modInstance.CopyDataStruct)((copyData != null) ? copyData : default(modInstance.CopyDataStruct));
 			// The payload is read as a UTF-16 string, so the sender has to send Unicode text.
 			string parameter = Marshal.PtrToStringUni(copyDataStruct.lpData);
 			IQuaneVelGUIThreadInvoker pwpo = modGlobalVariables.PWPO;

@@ -87,17 +87,17 @@ namespace QuaneVel
 			{
 				// Unhooks the tick handler from the old timer before hooking the new one, so
 				// replacing the timer never leaves two subscriptions.
-				EventHandler obj = new EventHandler(this.timLoad_Tick);
+				EventHandler tickHandler = new EventHandler(this.timLoad_Tick);
 				System.Windows.Forms.Timer timLoad = this._timLoad;
 				if (timLoad != null)
 				{
-					timLoad.Tick -= obj;
+					timLoad.Tick -= tickHandler;
 				}
 				this._timLoad = value;
 				timLoad = this._timLoad;
 				if (timLoad != null)
 				{
-					timLoad.Tick += obj;
+					timLoad.Tick += tickHandler;
 				}
 			}
 		}
