@@ -352,13 +352,13 @@ public class clsToolFunctions
 
 	internal static byte[] BigEndianUintToByteArray(uint uidata)
 	{
-		byte[] array = new byte[4];
+		byte[] bigEndian = new byte[4];
 		byte[] bytes = BitConverter.GetBytes(uidata);
-		array[0] = bytes[3];
-		array[1] = bytes[2];
-		array[2] = bytes[1];
-		array[3] = bytes[0];
-		return array;
+		bigEndian[0] = bytes[3];
+		bigEndian[1] = bytes[2];
+		bigEndian[2] = bytes[1];
+		bigEndian[3] = bytes[0];
+		return bigEndian;
 	}
 
 	internal static int BigEndianBytesToInt(byte[] barray, int startindex)
@@ -380,13 +380,13 @@ public class clsToolFunctions
 
 	internal static byte[] BigEndianIntToByteArray(int idata)
 	{
-		byte[] array = new byte[4];
+		byte[] bigEndian = new byte[4];
 		byte[] bytes = BitConverter.GetBytes(idata);
-		array[0] = bytes[3];
-		array[1] = bytes[2];
-		array[2] = bytes[1];
-		array[3] = bytes[0];
-		return array;
+		bigEndian[0] = bytes[3];
+		bigEndian[1] = bytes[2];
+		bigEndian[2] = bytes[1];
+		bigEndian[3] = bytes[0];
+		return bigEndian;
 	}
 
 	public static string NextString(ref string txt, string sign)

@@ -113,11 +113,11 @@ namespace PWDCWPF.Classes.Language
 		/// </summary>
 		public override void SetText(string name, IxmeLix.Language.Classes.Language language)
 		{
-			int num = 0;
+			int columnIndex = 0;
 			foreach (System.Windows.Controls.DataGridColumn column in ((System.Windows.Controls.DataGrid)base.Item).Columns)
 			{
-				column.Header = language.GetString(name, $"{base.Name}{num}", m_DefaultText[num]);
-				num++;
+				column.Header = language.GetString(name, $"{base.Name}{columnIndex}", m_DefaultText[columnIndex]);
+				columnIndex++;
 			}
 		}
 	}

@@ -63,11 +63,11 @@ namespace PWDCWPF.Classes.States
                     // its place, one level deep.
                     if (item.NodeType == enumTopologyNodeType.ChannelWithUnknownDevice)
                     {
-                        foreach (clsTopologyNode item2 in engine.NodeList)
+                        foreach (clsTopologyNode child in engine.NodeList)
                         {
-                            if (item2.Parent == item)
+                            if (child.Parent == item)
                             {
-                                result.Add(new clsTopologyNodeItem(this.Model, item2));
+                                result.Add(new clsTopologyNodeItem(this.Model, child));
                             }
 
                         }
