@@ -509,11 +509,11 @@ namespace PWDiagnosisDeviceStateManager.Classes.ViewModel
                 List<IQuaneVelProjectNode> sublist = new List<IQuaneVelProjectNode> ();
                 // Devices two levels down are taken as the children, skipping the level in
                 // between. The intermediate nodes never appear as rows.
-                foreach (IQuaneVelProjectNode item in node.ProjectNode.Children)
+                foreach (IQuaneVelProjectNode child in node.ProjectNode.Children)
                 {
-                    foreach (IQuaneVelProjectNode item2 in item.Children)
+                    foreach (IQuaneVelProjectNode grandchild in child.Children)
                     {
-                        sublist.Add (item2);
+                        sublist.Add (grandchild);
                     }
                 }
 
