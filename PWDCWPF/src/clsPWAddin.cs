@@ -62,11 +62,11 @@ namespace PWDCWPF
 			bool rc = base.InitializeObject();
 			
 			// Initialisierung abgeschlossen
-      ((PWID.Interfaces.IQuaneVelUIKernel)this.UIKernel).InitialiseFinishedEvent += this.UIKernel_InitialiseFinishedEvent; ;
+      this.UIKernel.InitialiseFinishedEvent += this.UIKernel_InitialiseFinishedEvent; ;
 
       // Built with German as the fallback language; until this runs, GetText falls back to the
       // supplied default text.
-      this.m_Language = new Language(((PWID.Interfaces.IQuaneVelUIKernel)this.UIKernel).SystemInformation.Path, "PWDCWPFLNG", "GER", "Deutsch", System.Globalization.CultureInfo.GetCultureInfo("de-DE").LCID, null);
+      this.m_Language = new Language(this.UIKernel.SystemInformation.Path, "PWDCWPFLNG", "GER", "Deutsch", System.Globalization.CultureInfo.GetCultureInfo("de-DE").LCID, null);
 
 			return rc;
 		}
@@ -78,7 +78,7 @@ namespace PWDCWPF
     private void UIKernel_InitialiseFinishedEvent(Object sender, QuaneVelEventBaseArgs e)
     {
       // InitialiseFinishedEvent kann nur einmal registriert werden
-      ((PWID.Interfaces.IQuaneVelUIKernel)this.UIKernel).InitialiseFinishedEvent -= this.UIKernel_InitialiseFinishedEvent;
+      this.UIKernel.InitialiseFinishedEvent -= this.UIKernel_InitialiseFinishedEvent;
 
       // Kommandozeilenparameter auswerten
       clsCmdLine cmdline = new clsCmdLine();

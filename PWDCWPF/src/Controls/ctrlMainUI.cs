@@ -535,7 +535,7 @@ namespace PWDCWPF.Controls
                     // Die gewünschten Änderungen werden im UI-Thread solange nach hinten verlegt,
                     // bis sie nach der aktuellen Abarbeitung des Events alle Events in Warteschlange ausgeführt werden
                     System.Action<clsMainUIListItem> act = m_ViewModel.SetSelectedListItem;
-                    ((PWID.Interfaces.IQuaneVelUIKernel)m_StateMachine.Addin.UIKernel).GUIThreadInvoker.BeginInvoke(act, new object[] { item });
+                    m_StateMachine.Addin.UIKernel.GUIThreadInvoker.BeginInvoke(act, new object[] { item });
                 }
             }
         }
@@ -610,10 +610,10 @@ namespace PWDCWPF.Controls
                 param_set += "</Parameters>" + Environment.NewLine;
                 param_set += "</QuaneVel>" + Environment.NewLine;
                 // Use empty guid to save representation in global settings section
-                var paramResult = ((PWID.Interfaces.IQuaneVelUIKernel)m_StateMachine.Addin.UIKernel).ProgramParameter.BeginSetParameter(Guid.Empty.ToString(), param_set, null, null);
+                var paramResult = m_StateMachine.Addin.UIKernel.ProgramParameter.BeginSetParameter(Guid.Empty.ToString(), param_set, null, null);
                 if (paramResult != null)
                 {
-                    ((PWID.Interfaces.IQuaneVelUIKernel)m_StateMachine.Addin.UIKernel).ProgramParameter.EndSetParameter(paramResult);
+                    m_StateMachine.Addin.UIKernel.ProgramParameter.EndSetParameter(paramResult);
                 }
             }
         }

@@ -46,12 +46,12 @@ namespace PWDCWPF.Classes.States
 		{
 			// Kept in its own variable so that NewClipboardNode can be read after the action list
 			// has run.
-			clsActionCopyToClipboard copyAction = new clsActionCopyToClipboard((clsPWBaseAddin)StateMachine.Addin, StateMachine.Model.SelectedDeviceProjectNode);
+			clsActionCopyToClipboard copyAction = new clsActionCopyToClipboard(StateMachine.Addin, StateMachine.Model.SelectedDeviceProjectNode);
 			List<clsBaseAction> list = new List<clsBaseAction>();
 			// The order matters: upload, then disconnect, then copy, so the copy holds the data
 			// that was just read from the device.
-			list.Add(new clsActionUploadNode((clsPWBaseAddin)Addin, StateMachine.Model.SelectedDeviceProjectNode, false));
-			list.Add(new clsActionDisconnectNode((clsPWBaseAddin)Addin, StateMachine.Model.CommunicationProjectNode));
+			list.Add(new clsActionUploadNode(Addin, StateMachine.Model.SelectedDeviceProjectNode, false));
+			list.Add(new clsActionDisconnectNode(Addin, StateMachine.Model.CommunicationProjectNode));
 			list.Add(copyAction);
 			try
 			{
@@ -95,7 +95,7 @@ namespace PWDCWPF.Classes.States
 				// The actions are disposed whatever the outcome, including after an error.
 				foreach (clsBaseAction item in list)
 				{
-					((clsPWBaseClass)item).Dispose();
+					item.Dispose();
 				}
 			}
 		}

@@ -36,7 +36,7 @@ namespace PWDCWPF.Classes.ValueConverter
             {
                 for (int i = 0; i < _cases.Count; i++)
                 {
-                    SwitchConverterCase Case = (SwitchConverterCase)_cases[i];
+                    SwitchConverterCase Case = _cases[i];
                     // A last case with an empty When acts as the default and is taken without
                     // comparing. With cases A, B and "", an unmatched value gets the third Then.
                     // An empty When anywhere else is compared like any other case.

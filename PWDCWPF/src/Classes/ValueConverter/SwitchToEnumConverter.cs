@@ -42,7 +42,7 @@ namespace PWDCWPF.Classes.ValueConverter
             {
                 for (int i = 0; i < _cases.Count; i++)
                 {
-                    SwitchConverterCase Case = (SwitchConverterCase)_cases[i];
+                    SwitchConverterCase Case = _cases[i];
 
                     // Cases are tried in list order and the first match wins. Comparing
                     // upper-cased strings makes "on" match "ON". value == Case holds only when the
