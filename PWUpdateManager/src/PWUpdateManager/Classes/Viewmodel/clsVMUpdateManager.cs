@@ -310,14 +310,14 @@ namespace PWUpdateManager.Classes.Viewmodel
 
             // This can be null. Every later use of m_UpdateManager is guarded, except
             // RefreshDataGrid, which is only called after this has been checked.
-            m_UpdateManager = (IQuaneVelUpdateManager2)((IQuaneVelUIKernel)m_Addin.UIKernel).QuaneVelKernel.UpdateManager;
+            m_UpdateManager = (IQuaneVelUpdateManager2)m_Addin.UIKernel.QuaneVelKernel.UpdateManager;
 
             CommandReload = new clsCommand(new Action<object>((obj) => { CommandReload_Action(obj); }));
             CommandColumnPopup = new clsCommand(new Action<object>((obj) => { CommandColumnPopup_Action(obj); }));
 
             // If the value is missing, it falls back to "NO". The comparison below ignores case,
             // so "yes" also enables the error list.
-            object regvalue = clsRegistry.GetRegValue(Registry.LocalMachine, ((IQuaneVelUIKernel)m_Addin.UIKernel).SystemInformation.LocalMachineRegistryPath + "PWADDIN", "{844C0D35-2232-4661-8AC1-6B03A5965A12}", "ShowUpdateErrorList", "NO");
+            object regvalue = clsRegistry.GetRegValue(Registry.LocalMachine, m_Addin.UIKernel.SystemInformation.LocalMachineRegistryPath + "PWADDIN", "{844C0D35-2232-4661-8AC1-6B03A5965A12}", "ShowUpdateErrorList", "NO");
             string svalue = regvalue.ToString().ToUpper();
             m_UpdateErrorListAvailable = svalue == "YES";
 
@@ -693,9 +693,9 @@ namespace PWUpdateManager.Classes.Viewmodel
         {
             // The manager may raise this on another thread, so the handler re-queues itself on the
             // GUI thread before touching bound collections.
-            if (((IQuaneVelUIKernel)m_Addin.UIKernel).GUIThreadInvoker.InvokeRequired)
+            if (m_Addin.UIKernel.GUIThreadInvoker.InvokeRequired)
             {
-                ((IQuaneVelUIKernel)m_Addin.UIKernel).GUIThreadInvoker.BeginInvoke(new Action<object, PWID.EventArgs.QuaneVelEventBaseArgs>(UpdateManager_UpdateInfoChanged), new object[] { sender, e });
+                m_Addin.UIKernel.GUIThreadInvoker.BeginInvoke(new Action<object, PWID.EventArgs.QuaneVelEventBaseArgs>(UpdateManager_UpdateInfoChanged), new object[] { sender, e });
             }
             else
             {
@@ -825,7 +825,7 @@ namespace PWUpdateManager.Classes.Viewmodel
                     m_AdditionalInfo = GetString(enumItemText.SearchSummary, list.Count.ToString(), itemlist.Count.ToString(), m_AdditionalInfo);
                 }
 
-                ((IQuaneVelUIKernel)m_Addin.UIKernel).GUIThreadInvoker.BeginInvoke(new Action<List<clsUpdateItem>>(RefreshList), new object[] { list });
+                m_Addin.UIKernel.GUIThreadInvoker.BeginInvoke(new Action<List<clsUpdateItem>>(RefreshList), new object[] { list });
                 OnPropertyChanged("AdditionalInfo");
             }
 
@@ -834,7 +834,7 @@ namespace PWUpdateManager.Classes.Viewmodel
 
             Progress = 0;
 
-            ((IQuaneVelUIKernel)m_Addin.UIKernel).GUIThreadInvoker.BeginInvoke(new Action(UpdateFilterSettings));
+            m_Addin.UIKernel.GUIThreadInvoker.BeginInvoke(new Action(UpdateFilterSettings));
         }
 
         /// <summary>
