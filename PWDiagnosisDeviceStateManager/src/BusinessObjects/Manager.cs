@@ -563,12 +563,12 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
             // The persistent data is written through the root project node when one exists. The
             // write is finished synchronously here with EndSetPersistentData, and any exception
             // from it is swallowed, so a failed save goes unreported.
-            IAsyncResult asyncResult = ( m_RootNode.ProjectNode as IQuaneVelNodePersistentData ).BeginSetPersistentData( clsGuid.GetGuid(), m_Addin, this.GeneratePersistentData(), null, null );
+            IAsyncResult asyncResult = m_RootNode.ProjectNode.BeginSetPersistentData( clsGuid.GetGuid(), m_Addin, this.GeneratePersistentData(), null, null );
             if ( asyncResult != null )
             {
                try
                {
-                  ( m_RootNode.ProjectNode as IQuaneVelNodePersistentData ).EndSetPersistentData( asyncResult );
+                  m_RootNode.ProjectNode.EndSetPersistentData( asyncResult );
                }
                catch {}
             }
@@ -596,12 +596,12 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
             // The read is likewise finished synchronously. On exception persistentDataAsXml stays
             // empty, and LoadPersistentData then returns false exactly as if nothing had been
             // stored.
-            IAsyncResult asyncResult = ( m_RootNode.ProjectNode as IQuaneVelNodePersistentData ).BeginGetPersistentData( clsGuid.GetGuid(), m_Addin, null, null );
+            IAsyncResult asyncResult = m_RootNode.ProjectNode.BeginGetPersistentData( clsGuid.GetGuid(), m_Addin, null, null );
             if ( asyncResult != null )
             {
                try
                {
-                  persistentDataAsXml = ( m_RootNode.ProjectNode as IQuaneVelNodePersistentData ).EndGetPersistentData( asyncResult );
+                  persistentDataAsXml = m_RootNode.ProjectNode.EndGetPersistentData( asyncResult );
                }
                catch {}
             }

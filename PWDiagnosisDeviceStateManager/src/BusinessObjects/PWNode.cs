@@ -552,10 +552,10 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
         public string GetPersistentData()
         {
             string data = "";
-            var result = ((IQuaneVelNodePersistentData)this.ProjectNode).BeginGetPersistentData(IxmeLix5.clsGuid.GetGuid(false), this, null, null);
+            var result = this.ProjectNode.BeginGetPersistentData(IxmeLix5.clsGuid.GetGuid(false), this, null, null);
             if (result != null)
             {
-                data = ((IQuaneVelNodePersistentData)this.ProjectNode).EndGetPersistentData(result);
+                data = this.ProjectNode.EndGetPersistentData(result);
             }
             return (data);
         }
@@ -566,7 +566,7 @@ namespace PWDiagnosisDeviceStateManager.BusinessObjects
         /// </summary>
         public void SetPersistentData(string xmldata)
         {
-            var result = ((IQuaneVelNodePersistentData)this.ProjectNode).BeginSetPersistentData(IxmeLix5.clsGuid.GetGuid(false), this, xmldata, null, null);
+            var result = this.ProjectNode.BeginSetPersistentData(IxmeLix5.clsGuid.GetGuid(false), this, xmldata, null, null);
         }
 
         #endregion
