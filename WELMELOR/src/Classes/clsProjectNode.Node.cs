@@ -1114,7 +1114,7 @@ namespace WELMELOR.Classes
                         int id = byid ? functionid : proxy?.GetFunctions().Find(f => f.ApplicationId != "" && clsFdtHelpers.GetUserInterfaceType(f.ApplicationId) == standard)?.FunctionId ?? -1;
                         // A DTM's user interface is made on the frame's GUI thread (its GUI class takes the thread it is
                         // created on for it).
-                        return (id < 0 || proxy == null ? null : ((IQuaneVelUIKernel)m_PWDOInt.PWPOUiKernel).GUIThreadInvoker.Invoke(new Func<string>(() => proxy.InvokeFunction(id))) as string) ?? "";
+                        return (id < 0 || proxy == null ? null : m_PWDOInt.PWPOUiKernel.GUIThreadInvoker.Invoke(new Func<string>(() => proxy.InvokeFunction(id))) as string) ?? "";
                     }
                 });
             }

@@ -285,7 +285,7 @@ namespace WELMELOR.Classes
                 {
                     // The stored window id is checked against the UI kernel; if the window is
                     // gone, the id is cleared so a new window can be opened.
-                    wnd = ((IQuaneVelUIKernel)m_PWDOInt.PWPOUiKernel).GetWindow(m_ProgressWndId);
+                    wnd = m_PWDOInt.PWPOUiKernel.GetWindow(m_ProgressWndId);
                     if (wnd == null)
                     {
                         m_ProgressWndId = "";
@@ -296,11 +296,11 @@ namespace WELMELOR.Classes
                 {
                     // A null async result leaves no window, and the progress update below is
                     // skipped.
-                    var ar = ((IQuaneVelUIKernel)m_PWDOInt.PWPOUiKernel).BeginShowNonModalProgressWindow(clsGuid.GetGuid(), this, m_Caption, null, null);
+                    var ar = m_PWDOInt.PWPOUiKernel.BeginShowNonModalProgressWindow(clsGuid.GetGuid(), this, m_Caption, null, null);
                     if (ar != null)
                     {
-                        m_ProgressWndId = ((IQuaneVelUIKernel)m_PWDOInt.PWPOUiKernel).EndShowNonModalProgressWindow(ar);
-                        wnd = ((IQuaneVelUIKernel)m_PWDOInt.PWPOUiKernel).GetWindow(m_ProgressWndId);
+                        m_ProgressWndId = m_PWDOInt.PWPOUiKernel.EndShowNonModalProgressWindow(ar);
+                        wnd = m_PWDOInt.PWPOUiKernel.GetWindow(m_ProgressWndId);
                         if (wnd == null)
                         {
                             m_ProgressWndId = "";
@@ -409,7 +409,7 @@ namespace WELMELOR.Classes
         /// </summary>
         internal void DtmProxy_Events_DTMPrint(object sender, string dtmId, string functionId)
         {
-            ((IQuaneVelUIKernel)m_PWDOInt.PWPOUiKernel).GUIThreadInvoker.BeginInvoke(
+            m_PWDOInt.PWPOUiKernel.GUIThreadInvoker.BeginInvoke(
                 (Action<string>)DoPrint,
                     new object[] { functionId});
         }
@@ -429,7 +429,7 @@ namespace WELMELOR.Classes
             // opened instead, with the same parameter string.
             if (!((IQuaneVelUIKernelInt)PWDO.PWPOUiKernel).SetExternalControl(this, printcrtl))
             {
-                ((IQuaneVelUIKernel)m_PWDOInt.PWPOUiKernel).BeginShowWindow(
+                m_PWDOInt.PWPOUiKernel.BeginShowWindow(
                     clsGuid.GetGuid(),
                     this,
                     QuaneVelEnumUserinterfaceType.PWUI_MdiChild_PrintSupport,
