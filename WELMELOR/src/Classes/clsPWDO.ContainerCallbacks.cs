@@ -250,7 +250,7 @@ namespace WELMELOR.Classes
                 // The key joins the DTM id and the function id with an underscore. For dtmId "D1"
                 // and function id "F2" it is "D1_F2". Entries in m_UICloseFailCallbackList must be
                 // stored under the same format to be found.
-                string key = dtmId + "_" + ((Fdt.Dtm.Functions.ExecutableFunction)uiFunction).FunctionId.ToString();
+                string key = dtmId + "_" + uiFunction.FunctionId.ToString();
                 if (m_UICloseFailCallbackList.ContainsKey(key))
                 {
                     d = m_UICloseFailCallbackList[key];
@@ -326,7 +326,7 @@ namespace WELMELOR.Classes
 
                         if (window == null)
                         {
-                            IAsyncResult openWindowResult = m_PWPOUiKernel.BeginShowWindow(clsGuid.GetGuid(false), projectNode, uiTyp, uiTypInfo, (PWID.Interfaces.IQuaneVelControl)uiControl, null, null);
+                            IAsyncResult openWindowResult = m_PWPOUiKernel.BeginShowWindow(clsGuid.GetGuid(false), projectNode, uiTyp, uiTypInfo, uiControl, null, null);
                             if (openWindowResult != null)
                             {
                                 try
@@ -447,7 +447,7 @@ namespace WELMELOR.Classes
                             // control is returned undisposed.
                             if (!((IQuaneVelUIKernelInt)m_PWPOUiKernel).SetExternalControl(projectNode, uiControl))
                             {
-                                IAsyncResult openWindowResult = m_PWPOUiKernel.BeginShowWindow(clsGuid.GetGuid(false), projectNode, uiTyp, uiTypInfo, (PWID.Interfaces.IQuaneVelControl)uiControl, null, null);
+                                IAsyncResult openWindowResult = m_PWPOUiKernel.BeginShowWindow(clsGuid.GetGuid(false), projectNode, uiTyp, uiTypInfo, uiControl, null, null);
                                 if (openWindowResult != null)
                                 {
                                     try
