@@ -163,17 +163,17 @@ namespace WELMELOR.Classes
                                         // add dtminstance data
                                         // add format id
                                         datain.AddItem("FORMATID",
-                                            "00000000-0000-0000-0000-000000000000" as object);
+                                            "00000000-0000-0000-0000-000000000000");
 
                                         // add configurationdata
                                         pwdatareader.GetValue(CPROJNODE_PW4_DTM_DATASTREAM, out pw4_dtm_datastream);
 
                                         datain.AddItem(
                                             "DATA_51CEA9DB-B5F5-4BE0-9B38-87E728EF7D88",
-                                            pw4_dtm_datastream as object);
+                                            pw4_dtm_datastream);
                                         datain.AddItem(
                                             "DESCRIPTOR_51CEA9DB-B5F5-4BE0-9B38-87E728EF7D88",
-                                            String.Empty as object);
+                                            String.Empty);
 
                                         // structure engineeringdata
                                         DtmEngineeringData pdto = new DtmEngineeringData();
@@ -209,14 +209,14 @@ namespace WELMELOR.Classes
                                             // add dtm entry
                                             // engineering data
                                             dtxinstitem.AddItem("ENGINEERINGDATA",
-                                                pdto.Serialize() as object);
+                                                pdto.Serialize());
                                         }
                                         else
                                         {
                                             // add dtm entry
                                             // engineering data
                                             dtxinstitem.AddItem("ENGINEERINGDATA",
-                                                String.Empty as object);
+                                                String.Empty);
                                         }
 
                                         // add topology entry
@@ -267,7 +267,7 @@ namespace WELMELOR.Classes
                                         // add topologytable entry
                                         // engineeringdata
                                         datain.AddItem("ENGINEERINGDATA",
-                                            tpdto.Serialize() as object);
+                                            tpdto.Serialize());
                                     }
 
                                     #region Fill User Data
@@ -352,12 +352,12 @@ namespace WELMELOR.Classes
                                                 // Only devices get ProgId, root path, name and
                                                 // vendor entries. Channels carry just the value and
                                                 // the data.
-                                                dataitem.AddItem("ProgId", classname as object);
+                                                dataitem.AddItem("ProgId", classname);
                                                 // don't use root path!
-                                                dataitem.AddItem("DtmRootPath", "" as object);
-                                                dataitem.AddItem(CPROJNODE_PW4_NAME, name as object);
+                                                dataitem.AddItem("DtmRootPath", "");
+                                                dataitem.AddItem(CPROJNODE_PW4_NAME, name);
                                                 pwdatareader.GetValue(CPROJNODE_PW4_VENDOR, out data, "");
-                                                dataitem.AddItem(CPROJNODE_PW4_VENDOR, data as object);
+                                                dataitem.AddItem(CPROJNODE_PW4_VENDOR, data);
                                             }
 
                                             // The writer is closed before the stream is read, so
@@ -365,7 +365,7 @@ namespace WELMELOR.Classes
                                             // converted to a string.
                                             pwdatawriter.Close();
                                             dataitem.AddItem(CPROJNODE_PW4_DATA,
-                                                Encoding.UTF8.GetString(outputms.ToArray()) as object);
+                                                Encoding.UTF8.GetString(outputms.ToArray()));
                                         }
                                     }
 
@@ -384,7 +384,7 @@ namespace WELMELOR.Classes
                                 pedto.RootNodes.Add(cdtmid);
                             }
 
-                            m_PersistentDataItem.AddItem("ENGINEERINGDATA", pedto.Serialize() as object);
+                            m_PersistentDataItem.AddItem("ENGINEERINGDATA", pedto.Serialize());
                         }
 
 
