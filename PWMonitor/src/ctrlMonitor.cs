@@ -124,7 +124,7 @@ public partial class ctrlMonitor : IxmeLix5.ctrlPWBase
 		GetMonitorSettings();
 		m_MsgClassNameList = new Dictionary<modGlobalConsts.MESSAGE_CLASS, string>();
 		foreach (modGlobalConsts.MESSAGE_CLASS MsgClass in Enum.GetValues(typeof(modGlobalConsts.MESSAGE_CLASS)))
-			m_MsgClassNameList[MsgClass] = ((Enum)MsgClass).GetDescription();
+			m_MsgClassNameList[MsgClass] = MsgClass.GetDescription();
 		m_MsgClassColorList = new Dictionary<modGlobalConsts.MESSAGE_CLASS, Color>();
 		m_MsgClassColorList.Add(modGlobalConsts.MESSAGE_CLASS.MSG_DEBUG, Color.Green);
 		m_MsgClassColorList.Add(modGlobalConsts.MESSAGE_CLASS.MSG_ERROR, Color.Red);
@@ -195,7 +195,7 @@ public partial class ctrlMonitor : IxmeLix5.ctrlPWBase
 		// The grid is bound to the shown list only, so changes to that collection appear directly
 		// in the grid.
 		this.gridData.DataSource = this.m_LogList;
-		((Control)this.gridData).DoubleClick += gridData_DoubleClick;
+		this.gridData.DoubleClick += gridData_DoubleClick;
 		this.gridData.RowStyle += gridData_RowStyle;
 		this.gridData.MouseDown += gridData_MouseDown;
 
@@ -225,7 +225,7 @@ public partial class ctrlMonitor : IxmeLix5.ctrlPWBase
 		m_Language.Update();
 
 		foreach (modGlobalConsts.MESSAGE_CLASS MsgClass in Enum.GetValues(typeof(modGlobalConsts.MESSAGE_CLASS)))
-			m_MsgClassNameList[MsgClass] = m_Source.MainLanguage.GetString(CompName, MsgClass.ToString(), ((Enum)MsgClass).GetDescription());
+			m_MsgClassNameList[MsgClass] = m_Source.MainLanguage.GetString(CompName, MsgClass.ToString(), MsgClass.GetDescription());
 		foreach (KeyValuePair<string, string> kvp in m_GridColDefaultNameList)
 		{
 			ColumnName = m_Source.MainLanguage.GetString(CompName, "gridData" + kvp.Key, kvp.Value);
@@ -787,7 +787,7 @@ public partial class ctrlMonitor : IxmeLix5.ctrlPWBase
 				m_Language = new IxmeLix5.clsControlLanguageHelper(m_Source.MainLanguage, this, null);
 
 				// The add-in is given this window's id. OnUnload sets it back to an empty string.
-				m_Source.MonitorWndId = ((IQuaneVelDescriptor)this.Wnd).Id;
+				m_Source.MonitorWndId = this.Wnd.Id;
 
 				// Column widths and visibility are loaded before the language is applied.
 				this.LoadSettings();
