@@ -101,7 +101,7 @@ namespace PWBaseAddin.TopologyScan.Classes
             foreach (clsDeviceAssignment item in m_List)
             {
                 XmlElement elem = doc.CreateElement("Assignment");
-                elem.SetAttribute("Dtm", ((IQuaneVelDescriptor)item.CatalogueNode).Id);
+                elem.SetAttribute("Dtm", item.CatalogueNode.Id);
                 if (item.IdList.ProtocolList.Count > 0)
                 {
                     elem.SetAttribute("ProtocolId", item.IdList.ProtocolList[0].Id);
@@ -147,7 +147,7 @@ namespace PWBaseAddin.TopologyScan.Classes
             {
                 foreach (IQuaneVelCatalogueNode item in m_Catalogue)
                 {
-                    if (string.Equals(((IQuaneVelDescriptor)item).Id, id, StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(item.Id, id, StringComparison.OrdinalIgnoreCase))
                     {
                         return item;
                     }
