@@ -446,7 +446,7 @@ namespace PWTopologyScan
                 {
                     IQuaneVelUIKernel uiKernel = typ.UIKernel;
 
-                    IQuaneVelAction act = (((IQuaneVelUIKernel)typ.UIKernel).QuaneVelKernel as IQuaneVelAction);
+                    IQuaneVelAction act = (typ.UIKernel.QuaneVelKernel as IQuaneVelAction);
                     if (act != null)
                     {
                         // Sent without waiting; the returned request is not tracked here.
