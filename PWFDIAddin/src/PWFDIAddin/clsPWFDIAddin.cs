@@ -252,7 +252,7 @@ namespace PWFDIAddin
             // A new GUID is used for every call, so each message becomes a separate entry in the
             // host error list.
             this.UIKernel.QuaneVelKernel.ErrorHandler.BeginAdd(IxmeLix5.clsGuid.GetGuid(),
-                                                               this as PWID.Interfaces.IQuaneVelDescriptor,
+                                                               this,
                                                                errorMessage,
                                                                null,
                                                                null);
