@@ -103,7 +103,7 @@ namespace PWFdt12DpcDtm.Classes
 								{
 									if ((bc.CommunicationType & enumDtmCommunicationType.SLAVE) == enumDtmCommunicationType.SLAVE)
 									{
-										((PWDtmXmlBase)bc).AddXml(xw);
+										bc.AddXml(xw);
 									}
 								}
 								xw.WriteEndElement();
