@@ -100,9 +100,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
 				AsyncResult asyncResult = callRuntimeInformation.DestinationMethodParameters[0] as AsyncResult;
 				// ResponseParameters is expected to hold at least two items: the instance handle
 				// at index 0 and an optional result at index 1.
-				BrinoLin.Infrastructure.DesignByContract.DbC.Assert(this, ((object[])asyncResult.ResponseParameters)[0] is FunctionInstanceHandle, "Parameter should be of the FunctionInstanceHandle type.");
-				BrinoLin.Infrastructure.DesignByContract.DbC.Assert(this, ((object[])asyncResult.ResponseParameters)[1] == null || ((object[])asyncResult.ResponseParameters)[1] is FunctionResult, "Parameter should be of the FunctionResult type or null.");
-				_ServiceClient.FunctionFinishedNotification(asyncResult.ResponseCode, ((object[])asyncResult.ResponseParameters)[0] as FunctionInstanceHandle, ((object[])asyncResult.ResponseParameters)[1] as FunctionResult);
+				BrinoLin.Infrastructure.DesignByContract.DbC.Assert(this, asyncResult.ResponseParameters[0] is FunctionInstanceHandle, "Parameter should be of the FunctionInstanceHandle type.");
+				BrinoLin.Infrastructure.DesignByContract.DbC.Assert(this, asyncResult.ResponseParameters[1] == null || asyncResult.ResponseParameters[1] is FunctionResult, "Parameter should be of the FunctionResult type or null.");
+				_ServiceClient.FunctionFinishedNotification(asyncResult.ResponseCode, asyncResult.ResponseParameters[0] as FunctionInstanceHandle, asyncResult.ResponseParameters[1] as FunctionResult);
 				serviceResponseExecuted = true;
 			}
 

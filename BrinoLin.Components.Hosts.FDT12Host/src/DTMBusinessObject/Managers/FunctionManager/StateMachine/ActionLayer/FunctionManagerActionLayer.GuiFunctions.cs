@@ -67,7 +67,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
 
         private static bool IsNestedOrControlRequest(ExecutionResult executionResult)
         {
-            object[] parameters = executionResult.ResponseParameters as object[];
+            object[] parameters = executionResult.ResponseParameters;
             return parameters != null && parameters.Length == 2 && parameters[0] is int && parameters[1] is CallRuntimeInformation;
         }
 

@@ -502,8 +502,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 DbC.Require(this, call.DestinationMethodParameters.Length == 1, "Wrong amount of parameters.");
                 DbC.Require(this, call.DestinationMethodParameters[0] is AsyncResult, "Wrong parameter type.");
                 AsyncResult executionResult = call.DestinationMethodParameters[0] as AsyncResult;
-                DbC.Require(this, ((object[])executionResult.ResponseParameters)[0] is FunctionInstanceHandle, "Wrong parameter type.");
-                FunctionInstanceHandle handle = ((object[])executionResult.ResponseParameters)[0] as FunctionInstanceHandle;
+                DbC.Require(this, executionResult.ResponseParameters[0] is FunctionInstanceHandle, "Wrong parameter type.");
+                FunctionInstanceHandle handle = executionResult.ResponseParameters[0] as FunctionInstanceHandle;
                 FunctionInstance functionInstance = getFunctionByExternalHandle(handle);
                 DbC.Require(this, functionInstance != null, "Function instance cannot be null.");
                 int sequenceIdentifier = functionInstance.FunctionFinishedSequenceIdentifier;
@@ -1058,8 +1058,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 DbC.Require(this, call.DestinationMethodParameters.Length == 1, "Wrong amount of parameters.");
                 DbC.Require(this, call.DestinationMethodParameters[0] is AsyncResult, "Wrong parameter type.");
                 AsyncResult serviceResponseData = call.DestinationMethodParameters[0] as AsyncResult;
-                DbC.Require(this, ((object[])serviceResponseData.ResponseParameters)[0] is FunctionInstanceHandle, "Wrong parameter type.");
-                FunctionInstanceHandle handle = ((object[])serviceResponseData.ResponseParameters)[0] as FunctionInstanceHandle;
+                DbC.Require(this, serviceResponseData.ResponseParameters[0] is FunctionInstanceHandle, "Wrong parameter type.");
+                FunctionInstanceHandle handle = serviceResponseData.ResponseParameters[0] as FunctionInstanceHandle;
                 FunctionInstance functionInstance = getFunctionByExternalHandle(handle);
                 DbC.Require(this, functionInstance != null, "FunctionInstance not found.");
                 if (functionInstance.IsClosing)
@@ -1093,8 +1093,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 DbC.Require(this, call.DestinationMethodParameters.Length == 1, "Wrong amount of parameters.");
                 DbC.Require(this, call.DestinationMethodParameters[0] is AsyncResult, "Wrong parameter type.");
                 AsyncResult executionResult = call.DestinationMethodParameters[0] as AsyncResult;
-                FunctionInstanceHandle handle = (FunctionInstanceHandle)((object[])executionResult.ResponseParameters)[0];
-                DbC.Require(this, ((object[])executionResult.ResponseParameters)[0] is FunctionInstanceHandle, "Wrong parameter type.");
+                FunctionInstanceHandle handle = (FunctionInstanceHandle)executionResult.ResponseParameters[0];
+                DbC.Require(this, executionResult.ResponseParameters[0] is FunctionInstanceHandle, "Wrong parameter type.");
                 // This returns null when the handle is unknown; in that case the guard answers
                 // false and does not fail.
                 FunctionInstance functionInstance = getFunctionByExternalHandle(handle);
@@ -1116,8 +1116,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
                 DbC.Require(this, call.DestinationMethodParameters.Length == 1, "Wrong amount of parameters.");
                 DbC.Require(this, call.DestinationMethodParameters[0] is AsyncResult, "Wrong parameter type.");
                 AsyncResult executionResult = call.DestinationMethodParameters[0] as AsyncResult;
-                FunctionInstanceHandle handle = (FunctionInstanceHandle)((object[])executionResult.ResponseParameters)[0];
-                DbC.Require(this, ((object[])executionResult.ResponseParameters)[0] is FunctionInstanceHandle, "Wrong parameter type.");
+                FunctionInstanceHandle handle = (FunctionInstanceHandle)executionResult.ResponseParameters[0];
+                DbC.Require(this, executionResult.ResponseParameters[0] is FunctionInstanceHandle, "Wrong parameter type.");
                 FunctionInstance functionInstance = getFunctionByExternalHandle(handle);
                 if (functionInstance != null && functionInstance.InternalHandle.InvokeId.StartsWith(GetDocumentationInvokeId))
                     isRunningPrintFunction = true;
@@ -1230,11 +1230,11 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
         private void parseNestedInvokeGUIFunctionRequest(string invokeId, ExecutionResult executionResult, out ISignalConnector serviceConnector, out int nestedCallIdentifier, out CallRuntimeInformation nestedCall, out FdtFunctionInstanceHandle handleInternal, out FunctionIdentifier functionId, out FunctionParameters nestedFunctionParameters)
         {
             DbC.Assert(this, executionResult.IsSuccessful(), "The result should be succeeded.");
-            DbC.Assert(this, ((object[])executionResult.Result.ResponseParameters).Length == 2, "Wrong amount of response parameters.");
-            DbC.Assert(this, ((object[])executionResult.Result.ResponseParameters)[0] is int, "Wrong type of response parameter.");
-            DbC.Assert(this, ((object[])executionResult.Result.ResponseParameters)[1] is CallRuntimeInformation, "Wrong type of response parameter.");
-            nestedCallIdentifier = (int)((object[])executionResult.Result.ResponseParameters)[0];
-            nestedCall = ((object[])executionResult.Result.ResponseParameters)[1] as CallRuntimeInformation;
+            DbC.Assert(this, executionResult.Result.ResponseParameters.Length == 2, "Wrong amount of response parameters.");
+            DbC.Assert(this, executionResult.Result.ResponseParameters[0] is int, "Wrong type of response parameter.");
+            DbC.Assert(this, executionResult.Result.ResponseParameters[1] is CallRuntimeInformation, "Wrong type of response parameter.");
+            nestedCallIdentifier = (int)executionResult.Result.ResponseParameters[0];
+            nestedCall = executionResult.Result.ResponseParameters[1] as CallRuntimeInformation;
 
             DbC.Assert(this, nestedCall.DTMStateMachineSignal == BrinoLinSignals.FunctionExecutionPort.FunctionExecutionService.InvokeFunction.Request, "Wrong signal found.");
             DbC.Assert(this, (nestedCall.DestinationMethodParameters.Length >= 2), "Wrong amount of signal parameters.");
@@ -1257,11 +1257,11 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Functio
         private void parseOpenControlRequest(string invokeId, ExecutionResult executionResult, out Control control, out int openControlCallIdentifier, out CallRuntimeInformation openControlCall, out string remotingChannelUrl)
         {
             DbC.Assert(this, executionResult.IsSuccessful(), "The result should be succeeded.");
-            DbC.Assert(this, ((object[])executionResult.Result.ResponseParameters).Length == 2, "Wrong amount of response parameters.");
-            DbC.Assert(this, ((object[])executionResult.Result.ResponseParameters)[0] is int, "Wrong type of response parameter.");
-            DbC.Assert(this, ((object[])executionResult.Result.ResponseParameters)[1] is CallRuntimeInformation, "Wrong type of response parameter.");
-            openControlCallIdentifier = (int)((object[])executionResult.Result.ResponseParameters)[0];
-            openControlCall = ((object[])executionResult.Result.ResponseParameters)[1] as CallRuntimeInformation;
+            DbC.Assert(this, executionResult.Result.ResponseParameters.Length == 2, "Wrong amount of response parameters.");
+            DbC.Assert(this, executionResult.Result.ResponseParameters[0] is int, "Wrong type of response parameter.");
+            DbC.Assert(this, executionResult.Result.ResponseParameters[1] is CallRuntimeInformation, "Wrong type of response parameter.");
+            openControlCallIdentifier = (int)executionResult.Result.ResponseParameters[0];
+            openControlCall = executionResult.Result.ResponseParameters[1] as CallRuntimeInformation;
 
             DbC.Assert(this, openControlCall.DTMStateMachineSignal == InternalSignals.Controls.Open.Request, "Wrong signal found.");
             DbC.Assert(this, openControlCall.DestinationMethodParameters.Length == 4, "Wrong amount of signal parameters.");
