@@ -185,7 +185,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.BaseFilter
 			// filter.
 			if (_FirstFilter != _LastFilter)
 			{
-				IHostFilterConfiguration lastConfig = _LastFilter as IHostFilterConfiguration;
+				IHostFilterConfiguration lastConfig = _LastFilter;
 				lastConfig.Initialize(next.GetEntryPoint(), next.GetProvidedServer(), _NextProvidedAsyncClient);
 				_NextProvidedAsyncClient = lastConfig.GetRequiredClient();
 			}

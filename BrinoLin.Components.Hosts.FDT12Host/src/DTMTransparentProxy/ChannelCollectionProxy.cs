@@ -33,7 +33,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMTransparentProxy
         internal ChannelCollectionProxy(RuntimeInformation runtimeInformation, DTMTransparentProxyBase dtmProxy, ChannelProxy[] channels, int channelsRevision = -1)
         {
             _runtimeInformation = runtimeInformation;
-            _thisDtm     = dtmProxy as DTMTransparentProxyBase;
+            _thisDtm     = dtmProxy;
             _channels    = channels;
             // The revision defaults to -1 when the caller passes none.
             this.Revision = channelsRevision;
