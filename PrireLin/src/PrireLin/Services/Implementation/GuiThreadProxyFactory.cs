@@ -239,7 +239,7 @@ namespace PrireLin.Services.Implementation
 				IMethodCallMessage callMsg = Message as IMethodCallMessage;
 				if (callMsg != null) 
 				{
-					((IDictionary)Message.Properties)["__Uri"] = _uri;
+					Message.Properties["__Uri"] = _uri;
 					_factory.Call(_marshalByRefObject, callMsg, _nameOfProxiedObject);
 					returnMessage = new ReturnMessage(null, null, 0, callMsg.LogicalCallContext, callMsg);
 				}
