@@ -141,7 +141,7 @@ namespace PrireLin.Services.Extensions.Fdt.Implementation.DirectExecution
 				ExecutionSuccessful = false;
 				// The function name must be "service:function"; any other part count skips all
 				// servers and reports not supported.
-				ParameterServiceAndFunction = functionName.Split(new char[]{(char)(Char.Parse(FunctionParameterDelimiter))});
+				ParameterServiceAndFunction = functionName.Split(new char[]{Char.Parse(FunctionParameterDelimiter)});
 				ServerIndex = 0;
 			}
 
