@@ -391,7 +391,7 @@ namespace PrireLin.Components.GUI.NativeControls.Oscilloscope {
                     if (data == osciDataStore.DisplayData) {
                         graphColor = osciTheme.OsciGraphColor;
                     }
-                    else if (osciDataStore.ShadowData.IndexOf((OscilloscopeData)data) == 0) {
+                    else if (osciDataStore.ShadowData.IndexOf(data) == 0) {
                         graphColor = Color.Aquamarine;
                     }
                     else {

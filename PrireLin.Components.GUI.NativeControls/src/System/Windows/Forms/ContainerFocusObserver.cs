@@ -68,7 +68,7 @@ namespace System.Windows.Forms
 
 				foreach (Control child in e.Control.Controls)
 				{
-					ControlAdded(this, new ControlEventArgs((Control)child));
+					ControlAdded(this, new ControlEventArgs(child));
 				}
 			}
 		}
