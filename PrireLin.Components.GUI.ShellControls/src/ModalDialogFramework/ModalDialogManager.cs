@@ -569,7 +569,7 @@ namespace PrireLin.Components.GUI.ShellControls.ModalDialogFramework
 				DialogClosedEventHandler temp = dialogClosedDelegate;
 				dialogClosedDelegate = null;
 
-				temp(this, (DialogClosedEventArgs)e);
+				temp(this, e);
 			}
 		}
 
