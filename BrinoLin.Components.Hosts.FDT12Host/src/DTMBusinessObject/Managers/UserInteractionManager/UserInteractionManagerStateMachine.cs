@@ -45,7 +45,7 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.UserInt
             else
             if ((signal == FDTSignals.IDtmEvents.OnErrorMessage.Response) ||
                 (signal == FDTSignals.IDtmEvents.OnProgress.Response))
-                CoRoutine.ContinueSequence(callIdentifier, callRuntimeInformation.Exception, (object[])callRuntimeInformation.DestinationMethodParameters);
+                CoRoutine.ContinueSequence(callIdentifier, callRuntimeInformation.Exception, callRuntimeInformation.DestinationMethodParameters);
             else
             if ((signal == CoDIASignals.ProgressInformationPort.ProgressInformationService.CreateProgress.Request) ||
                 (signal == InternalSignals.UserInteraction.CreateProgress.Request))
