@@ -58,7 +58,7 @@ _DTMBusinessObjectFactory = requiredServices.GetModuleData() as DTMBusinessObjec
       // and overwrites the stored connection ID, so only the latest connection is released on
       // dispose.
       _DataSynchronizationService = (_DTMBusinessObjectFactory.ParameterManager.GetProvidedServer("DataSynchronizationPort", typeof (IDataSynchronizationServer)) as IDataSynchronizationServer);
-       DbC.RequireMemberNotNull((object)this, (object)_DataSynchronizationService);
+       DbC.RequireMemberNotNull(this, _DataSynchronizationService);
        // Registers the requesting client with the server and yields the connection ID that Dispose
        // hands back to the parameter manager.
        _DTMBusinessObjectFactory.ParameterManager.InitializeProvidedServer("DataSynchronizationPort", typeof (IDataSynchronizationServer), _DataSynchronizationService, client as IDataSynchronizationClient, out _DataSynchronizationConnectionID);
