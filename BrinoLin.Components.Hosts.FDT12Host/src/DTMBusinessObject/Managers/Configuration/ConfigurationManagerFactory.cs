@@ -108,8 +108,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Configu
 			moduleDataset.DeviceApplicationInformation.Version.Value = deviceTypeInformation.DeviceVersion;
 			// Product name and vendor are wrapped as unlocalized strings, so they are shown as
 			// given in every language.
-			moduleDataset.ProductInformation.ProductName.Value = new BrinoLin.BasicDataTypes.LocalizedStringValue((BrinoLin.Infrastructure.Localization.LocalizedString)new BrinoLin.Infrastructure.Localization.UnlocalizedString(HostRuntimeInformation.ProductName));
-			moduleDataset.ProductInformation.ProductManufacturer.Value = new BrinoLin.BasicDataTypes.LocalizedStringValue((BrinoLin.Infrastructure.Localization.LocalizedString)new BrinoLin.Infrastructure.Localization.UnlocalizedString(HostRuntimeInformation.ProductVendor));
+			moduleDataset.ProductInformation.ProductName.Value = new BrinoLin.BasicDataTypes.LocalizedStringValue(new BrinoLin.Infrastructure.Localization.UnlocalizedString(HostRuntimeInformation.ProductName));
+			moduleDataset.ProductInformation.ProductManufacturer.Value = new BrinoLin.BasicDataTypes.LocalizedStringValue(new BrinoLin.Infrastructure.Localization.UnlocalizedString(HostRuntimeInformation.ProductVendor));
 			moduleDataset.ProductInformation.ProductDate.Value = HostRuntimeInformation.ProductDate;
 			moduleDataset.ProductInformation.ProductVersion.Value = HostRuntimeInformation.ProductVersion;
 			moduleDataset.ProductInformation.ProductManufacturerIconPath.Value = deviceTypeInformation.DtmManufacturerIconPath;
