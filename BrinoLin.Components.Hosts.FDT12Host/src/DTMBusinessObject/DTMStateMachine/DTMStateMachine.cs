@@ -101,10 +101,10 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine
 
               // The online machine always receives every signal as well, whether or not this
               // machine accepted it.
-              var codiaException_1 = _dtmStateMachineOnline.SendAndExecute(tempEvent.EventID, tempEvent.GetArgs());
+              var onlineResult = _dtmStateMachineOnline.SendAndExecute(tempEvent.EventID, tempEvent.GetArgs());
               // The OR means a signal counts as handled if either machine accepted it. Only when
               // both reject it does the fallback below run.
-              success |= codiaException_1 == CoDIAException.Success;
+              success |= onlineResult == CoDIAException.Success;
 
               if (!success)
               {
