@@ -53,9 +53,9 @@ namespace BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.Managers.Paramet
 					QueueItem queueItem = _queue.Dequeue();
 					// Only the master receives the mapped signal, while the additional machines
 					// receive the original call.
-					CallRuntimeInformation call2 = mapSignal(queueItem.Call);
+					CallRuntimeInformation mappedCall = mapSignal(queueItem.Call);
 					Log.Info(_managerStateMachine, "Execute signal: " + queueItem.Call.DTMStateMachineSignal + " (" + queueItem.Call.CallIdentifier + ")");
-					bool executed = _managerStateMachine.SendAndExecute((int) call2.DTMStateMachineSignal, queueItem.Id, call2);
+					bool executed = _managerStateMachine.SendAndExecute((int) mappedCall.DTMStateMachineSignal, queueItem.Id, mappedCall);
 
 					Log.Info(_managerStateMachine, "Finished executing signal: " + queueItem.Call.DTMStateMachineSignal + " (" + queueItem.Call.CallIdentifier + ")");
 					// SetStateMachine must have set _States first, because this loop does not
