@@ -348,8 +348,8 @@ namespace PrireLin.Infrastructure.Exceptions
                     if (atIndex > 0)
                         tmp = tmp.Remove(0, atIndex + " at ".Length);
                     string[] methodParts = tmp.Split('(');
-                    string method1 = methodParts[0];
-                    exceptionInformation.Append(method1);
+                    string methodName = methodParts[0];
+                    exceptionInformation.Append(methodName);
                     exceptionInformation.Append("()");
                     // The file part starts at the last directory separator, so only the file name
                     // and line, e.g. "\f.cs:line 5", are kept; frames without a path get no
