@@ -104,12 +104,12 @@ namespace BrinoLin.Infrastructure.FileSystemUtils {
             if (isKnown && !subDirsRead) {
                 string[] dirs = Directory.GetDirectories(pathDir);
                 foreach (string dirName in dirs) {
-                    string dirName2 = dirName.ToLower();
-                    eDirState subDirState = GetDirState(dirName2);
+                    string lowerDirName = dirName.ToLower();
+                    eDirState subDirState = GetDirState(lowerDirName);
                     // Each subdirectory must be new here because its parent's listing is read only
                     // once.
                     DbC.Assert(this, subDirState == eDirState.isUnknown, "attempt to overwrite alread read directory information");
-                    _allExistingDirs[dirName2] = eDirState.isKnown;
+                    _allExistingDirs[lowerDirName] = eDirState.isKnown;
                 }
                 _allExistingDirs[pathDir] = GetDirState(pathDir) | eDirState.areSubDirsRead;
             }
