@@ -24,8 +24,8 @@ namespace Caltevia.DeviceModel.DataObjects
 
         public override void Calculate(object sender)
         {
-            bool modeCounter = (Argument1.Value && (((I32DataObject)Argument2).Value == (int)EBiMode.Counter ||
-                                                    ((I32DataObject)Argument2).Value == (int)EBiMode.Frequency));
+            bool modeCounter = (Argument1.Value && (Argument2.Value == (int)EBiMode.Counter ||
+                                                    Argument2.Value == (int)EBiMode.Frequency));
 
             TargetObject.IsNotApplicable = !modeCounter;
 

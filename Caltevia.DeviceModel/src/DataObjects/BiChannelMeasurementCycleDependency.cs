@@ -25,7 +25,7 @@ namespace Caltevia.DeviceModel.DataObjects
             // Parameter Dependency is based on two list and one fix parameter
             DbC.Assert(this, Arguments.Length%2 == 0, "Invalid number of arguments");
             // Needs exactly one additional parameter per argument pair.
-            DbC.Assert(this, Arguments.Length/2 == ((object[])AdditionalParameters).Length, "Invalid number of arguments");
+            DbC.Assert(this, Arguments.Length/2 == AdditionalParameters.Length, "Invalid number of arguments");
 
             for (int idx = 0; idx < Arguments.Length; idx += 2)
             {
@@ -48,7 +48,7 @@ namespace Caltevia.DeviceModel.DataObjects
 
                     // Each enabled pair adds "name;index;"; e.g. A with 3 and C with 5 give
                     // "A;3;C;5".
-                    result += ((object[])(AdditionalParameters))[i] + ";";
+                    result += AdditionalParameters[i] + ";";
                     result += onTimeIndex + ";";
                 } 
             }

@@ -37,7 +37,7 @@ namespace Caltevia.DeviceModel.DataObjects
                 }
                 else
                 {
-                    if ((int)Argument1.Value == (int)EBiMode.Frequency)
+                    if (Argument1.Value == (int)EBiMode.Frequency)
                     {
 
                         // Namur mode appends the lowest frequency to each visible label: 1000 /
@@ -63,7 +63,7 @@ namespace Caltevia.DeviceModel.DataObjects
                         }
                         return;
                     }
-                    else if ((int)Argument1.Value == (int)EBiMode.Counter)
+                    else if (Argument1.Value == (int)EBiMode.Counter)
                     {
                         TargetObject.EnumEntries =
                             new EnumerationListValue(EnumListGenerator.CreateEnumerationList(typeof(ESensorOnTime)));

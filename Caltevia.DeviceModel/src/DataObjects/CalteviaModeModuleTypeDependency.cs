@@ -35,7 +35,7 @@ namespace Caltevia.DeviceModel.DataObjects {
 			uint slot = (TargetObject.Context["Slot"] as U32Value).Value;
 
 			// query CALTEVIA mode
-			if ( (int)Argument1.Value == (int)ECalteviaMode.VC ) {
+			if ( Argument1.Value == (int)ECalteviaMode.VC ) {
 
 				// Determine list of module types depending on slot number
 				if ( slot <= 3 ) {

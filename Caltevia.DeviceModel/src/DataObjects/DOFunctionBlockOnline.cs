@@ -519,13 +519,13 @@ namespace Caltevia.DeviceModel.DataObjects
                 // with target 16 is manual, but actual 16 with target 24 is not. A bit test is
                 // used on the actual mode, while the target needs an exact match.
                 bool manualBlockModeIsSelected =
-                    (((((I32DataObject)Argument1).Value & 16) != 0) &&
-                     (((I32DataObject)Argument2).Value == 16));
+                    (((Argument1.Value & 16) != 0) &&
+                     (Argument2.Value == 16));
                 // Argument3 and Argument4 follow the order of the path strings in the attribute:
                 // CALTEVIA_MODE and then SENSOR_BI_MODE. Changing that order in an attribute swaps the
                 // meaning of the two.
-                ECalteviaMode calteviaMode = (ECalteviaMode)((I32DataObject)Argument3).Value;
-                EBiMode biMode = (EBiMode)((I32DataObject)Argument4).Value;
+                ECalteviaMode calteviaMode = (ECalteviaMode)Argument3.Value;
+                EBiMode biMode = (EBiMode)Argument4.Value;
 
                 // Applicability needs both parts to pass. The first part is the block-mode
                 // condition, which is skipped when ManualBlockModeRequired is null. The second

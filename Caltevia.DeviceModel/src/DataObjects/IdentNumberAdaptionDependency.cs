@@ -27,7 +27,7 @@ namespace Caltevia.DeviceModel.DataObjects
         public override void Calculate(object sender)
         {
             // Mode 0 offers Automatic, raw value 1, FD0_VC and raw value 0.
-            if (((I32DataObject)Argument1).Value == 0)
+            if (Argument1.Value == 0)
             {
                 TargetObject.EnumEntries =
                     new EnumerationListValue(
@@ -42,7 +42,7 @@ namespace Caltevia.DeviceModel.DataObjects
                     TargetObject.Value = (int)EIdentNumber.Automatic;
                 }
             }
-            else if (((I32DataObject)Argument1).Value == 1)
+            else if (Argument1.Value == 1)
             {
                 // Mode 1 swaps FD0_VC and 0 for FD0_BI and Profile_BI;
                 // Automatic and 1 stay available.
