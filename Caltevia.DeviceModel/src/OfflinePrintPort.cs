@@ -75,7 +75,7 @@ namespace Caltevia.DeviceModel
                 sessionData.PhysicalBlock.COND_STATUS_DIAG);
 
             //Diagnostics subnode
-            if (((I32DataObject)sessionData.PhysicalBlock.COND_STATUS_DIAG).Value == 1)
+            if (sessionData.PhysicalBlock.COND_STATUS_DIAG.Value == 1)
             {
                 // Device-level diagnostic mapping, covering the hardware and memory error
                 // switches.
@@ -88,7 +88,7 @@ namespace Caltevia.DeviceModel
             #region VC channels
             // A CALTEVIA_MODE of 0 prints four valve-control channels. Any other value prints the 12
             // binary-input channels instead. The two layouts are never printed together.
-            if (((I32DataObject)sessionData.PhysicalBlock.CALTEVIA_MODE).Value == 0)
+            if (sessionData.PhysicalBlock.CALTEVIA_MODE.Value == 0)
             {
                 // Valve-control mode indexes DOFunctionBlock, VCTransducerBlock and the diagnostic
                 // Channels with the same i, from 0 to 3.
@@ -165,7 +165,7 @@ namespace Caltevia.DeviceModel
                         sessionData.VCTransducerBlock[i].VALVE_MONITORING.BitfieldBits[1], 
                         sessionData.VCTransducerBlock[i].TRAVEL_COUNT_LIM);
                     //VC channel diagnostics
-                    if (((I32DataObject)sessionData.PhysicalBlock.COND_STATUS_DIAG).Value == 1)
+                    if (sessionData.PhysicalBlock.COND_STATUS_DIAG.Value == 1)
                     {
                         // Per-channel valve diagnostics use the same index i as the function and
                         // transducer blocks.
@@ -280,7 +280,7 @@ namespace Caltevia.DeviceModel
                     // guarded by the same COND_STATUS_DIAG == 1 test, so a null visitor is never
                     // used. Any new use of it needs that same guard.
                     PrintVisitor diagnosticsPV = null;
-                    if (((I32DataObject)sessionData.PhysicalBlock.COND_STATUS_DIAG).Value == 1)
+                    if (sessionData.PhysicalBlock.COND_STATUS_DIAG.Value == 1)
                         diagnosticsPV = AddSubNode(channelNode, resourceManager.GetString("Caltevia.DeviceModel.Strings",
                             "OfflinePrint.BiChannelNode.DiagnosticsNode.Caption", "ca8a2b79-7de9-4f3a-b50a-ea3c19357843", "Diagnostic Mapping", "."));
 
@@ -294,7 +294,7 @@ namespace Caltevia.DeviceModel
                         printVisitor.AddDataObjectToTreenode(sessionData.VCTransducerBlock[k].SENSOR_ID);
                         printVisitor.AddDataObjectToTreenode(sessionData.VCTransducerBlock[k].SENSOR_SER_NUM);
                         printVisitor.AddDataObjectToTreenode(sessionData.VCTransducerBlock[k].SENSOR_MAN);
-                        if (((I32DataObject)sessionData.PhysicalBlock.COND_STATUS_DIAG).Value == 1)
+                        if (sessionData.PhysicalBlock.COND_STATUS_DIAG.Value == 1)
                             PrintDiagLine(diagnosticsPV, sessionData.PhysicalBlock.DIAG_EVENT_SWITCH.Channels[k].DIA_EXT_Cx_SENSOR_EL_ERROR);
                     }
                     else if (l == 1)
@@ -311,7 +311,7 @@ namespace Caltevia.DeviceModel
                         // The A and B electrical-error lines take their caption from the common
                         // sensor error's container label rather than their own. This keeps the
                         // caption the same across the three channels of a group.
-                        if (((I32DataObject)sessionData.PhysicalBlock.COND_STATUS_DIAG).Value == 1)
+                        if (sessionData.PhysicalBlock.COND_STATUS_DIAG.Value == 1)
                             PrintDiagLine(diagnosticsPV, sessionData.PhysicalBlock.DIAG_EVENT_SWITCH.Channels[k].DIA_EXT_Cx_SENSOR_A_EL_ERROR, 
                                 sessionData.PhysicalBlock.DIAG_EVENT_SWITCH.Channels[k].DIA_EXT_Cx_SENSOR_EL_ERROR.ContainerLabel.Value);
                     }
@@ -323,7 +323,7 @@ namespace Caltevia.DeviceModel
                         printVisitor.AddDataObjectToTreenode(sessionData.VCTransducerBlock[k].SENSOR_B_ID);
                         printVisitor.AddDataObjectToTreenode(sessionData.VCTransducerBlock[k].SENSOR_B_SER_NUM);
                         printVisitor.AddDataObjectToTreenode(sessionData.VCTransducerBlock[k].SENSOR_B_MAN);
-                        if (((I32DataObject)sessionData.PhysicalBlock.COND_STATUS_DIAG).Value == 1)
+                        if (sessionData.PhysicalBlock.COND_STATUS_DIAG.Value == 1)
                             PrintDiagLine(diagnosticsPV, sessionData.PhysicalBlock.DIAG_EVENT_SWITCH.Channels[k].DIA_EXT_Cx_SENSOR_B_EL_ERROR,
                                 sessionData.PhysicalBlock.DIAG_EVENT_SWITCH.Channels[k].DIA_EXT_Cx_SENSOR_EL_ERROR.ContainerLabel.Value);
                     }
