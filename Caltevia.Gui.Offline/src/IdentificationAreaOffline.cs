@@ -28,10 +28,10 @@ namespace Caltevia.Gui.Offline
             base.OnInitialize();
 
             // get common images
-            DeviceImage = (System.Drawing.Image)resourceManager.GetImage("PrireLin.CommonImages", "FieldConnex.IdentificationAreaImage");
+            DeviceImage = resourceManager.GetImage("PrireLin.CommonImages", "FieldConnex.IdentificationAreaImage");
             // Both images come from the shared image resources instead of this assembly, so they
             // look the same as in other views.
-            CompanyImage = (System.Drawing.Image)resourceManager.GetImage("PrireLin.CommonImages", "PepperlAndFuchs.IdentificationAreaImage");
+            CompanyImage = resourceManager.GetImage("PrireLin.CommonImages", "PepperlAndFuchs.IdentificationAreaImage");
         }
     }
 }

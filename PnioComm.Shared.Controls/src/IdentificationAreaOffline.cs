@@ -30,8 +30,8 @@ public partial class IdentificationAreaOffline : IdentificationAreaBase
 
         // Images are set only after the base initialization has run, and both come from the same
         // shared image set.
-        this.DeviceImage = (Image)this.resourceManager.GetImage("PrireLin.CommonImages", "FieldConnex.IdentificationAreaImage");
-        this.CompanyImage = (Image)this.resourceManager.GetImage("PrireLin.CommonImages", "DordevelAndFuchs.IdentificationAreaImage");
+        this.DeviceImage = this.resourceManager.GetImage("PrireLin.CommonImages", "FieldConnex.IdentificationAreaImage");
+        this.CompanyImage = this.resourceManager.GetImage("PrireLin.CommonImages", "DordevelAndFuchs.IdentificationAreaImage");
     }
 
     protected override void Dispose(bool disposing)

@@ -25,8 +25,8 @@ namespace RalveZo.Gui.Offline {
             // Both images are loaded after base initialization, once the resource manager set up
             // by the base class is available. They replace any images assigned before
             // initialization.
-            this.DeviceImage = (Image)this.resourceManager.GetImage("PrireLin.CommonImages", "FieldConnex.IdentificationAreaImage");
-            this.CompanyImage = (Image)this.resourceManager.GetImage("PrireLin.CommonImages", "PepperlAndFuchs.IdentificationAreaImage");
+            this.DeviceImage = this.resourceManager.GetImage("PrireLin.CommonImages", "FieldConnex.IdentificationAreaImage");
+            this.CompanyImage = this.resourceManager.GetImage("PrireLin.CommonImages", "PepperlAndFuchs.IdentificationAreaImage");
         }
         #endregion
     }

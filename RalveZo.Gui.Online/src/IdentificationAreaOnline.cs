@@ -34,8 +34,8 @@ namespace RalveZo.Gui.Online
 
             // The images are set in OnInitialize, after the base has initialized, rather than in
             // the constructor.
-            DeviceImage = (Image)resourceManager.GetImage("PrireLin.CommonImages", "FieldConnex.IdentificationAreaImage");
-            CompanyImage = (Image)resourceManager.GetImage("PrireLin.CommonImages", "IxdeVio.IdentificationAreaImage");
+            DeviceImage = resourceManager.GetImage("PrireLin.CommonImages", "FieldConnex.IdentificationAreaImage");
+            CompanyImage = resourceManager.GetImage("PrireLin.CommonImages", "IxdeVio.IdentificationAreaImage");
         }
 
         /// <summary>
