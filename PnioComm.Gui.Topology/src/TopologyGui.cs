@@ -64,10 +64,10 @@ namespace PnioComm.Gui.Topology
             // new, 2 is missing, and 3 is new without a DTM. BuildMergeView passes exactly these
             // indices to its root nodes, and each device node reuses its root's ImageIndex.
             // Reordering these lines swaps the icons in the tree unless those indices change too.
-            this.imageListMergeTree.Images.Add((Image)resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceEqual", "41d30aa2-9870-45ac-a026-7edc43457df0"));
-            this.imageListMergeTree.Images.Add((Image)resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceAdded", "6a68efeb-7aac-4977-ba31-f1537de2876e"));
-            this.imageListMergeTree.Images.Add((Image)resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceRemoved", "cb66d755-7b47-4598-a245-10732191a249"));
-            this.imageListMergeTree.Images.Add((Image)resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceAddedNoDtm", "e0ea2776-c119-4d57-acb2-bd22c9924909"));
+            this.imageListMergeTree.Images.Add(resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceEqual", "41d30aa2-9870-45ac-a026-7edc43457df0"));
+            this.imageListMergeTree.Images.Add(resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceAdded", "6a68efeb-7aac-4977-ba31-f1537de2876e"));
+            this.imageListMergeTree.Images.Add(resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceRemoved", "cb66d755-7b47-4598-a245-10732191a249"));
+            this.imageListMergeTree.Images.Add(resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceAddedNoDtm", "e0ea2776-c119-4d57-acb2-bd22c9924909"));
 
             // initialize all wizard step titles
             wizardpageIntro.StepTitle = resourceManager.GetString("TopologyGui.Strings", "wizard.StepTitles", "5c4bf8ce-5e42-467e-9811-98423a72febc", "Topology Scan Wizard", "Step title of all wizard pages");
@@ -92,10 +92,10 @@ namespace PnioComm.Gui.Topology
             buttonUnselectAllMissingDevices.Text = resourceManager.GetString("TopologyGui.Strings", "wizardpageMergeView.buttonUnselectAllMissingDevices.Text", "32b7017a-1ef5-4758-9f8c-e6b1fc3af5ff", "Unselect all missing devices.", "na");
 
             // init merge view page hints
-            messageareaMergeHints.Messages.Add(new MessageTemplate(null, resourceManager.GetString("TopologyGui.Strings", "wizardpageMergeView.Legend.DeviceRemoved.Text", "6903ce6b-0dbe-4cc3-b173-bc7598a3557e", "Missing devices are part of the FDT project but not found on the network.", "na"), MessageLayout.IconLeftMessageFull, (Image)resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceRemoved", "c8b9491b-e7a1-49d4-88fc-f6b8ac18f7b3")));
-            messageareaMergeHints.Messages.Add(new MessageTemplate(null, resourceManager.GetString("TopologyGui.Strings", "wizardpageMergeView.Legend.DeviceAdded.Text", "60c36fba-20de-4f5b-946e-886928b8990d", "New devices are found on the network, are not part of the FDT project and DTMs are available in the device catalogue.", "na"), MessageLayout.IconLeftMessageFull, (Image)resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceAdded", "784c9f92-4b0c-47fa-83c4-7719e148d5da")));
-            messageareaMergeHints.Messages.Add(new MessageTemplate(null, resourceManager.GetString("TopologyGui.Strings", "wizardpageMergeView.Legend.DeviceAddedNoDtm.Text", "2b4f06fc-b107-4dac-a950-a110993e5ed9", "Uncatalogued devices are found on the network, are not part of the FDT project and no DTMs are available in the device catalogue.", "na"), MessageLayout.IconLeftMessageFull, (Image)resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceAddedNoDtm", "41972067-f0d2-413f-a470-cc3f39d353f3")));
-            messageareaMergeHints.Messages.Add(new MessageTemplate(null, resourceManager.GetString("TopologyGui.Strings", "wizardpageMergeView.Legend.DeviceEqual.Text", "6bc9c63f-8f8b-4a3a-8391-e45a01d95282", "Configured Devices are found on the network and are part of the FDT project.", "na"), MessageLayout.IconLeftMessageFull, (Image)resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceEqual", "32ac0ce1-598d-48fa-8de4-2e3f5821afbf")));
+            messageareaMergeHints.Messages.Add(new MessageTemplate(null, resourceManager.GetString("TopologyGui.Strings", "wizardpageMergeView.Legend.DeviceRemoved.Text", "6903ce6b-0dbe-4cc3-b173-bc7598a3557e", "Missing devices are part of the FDT project but not found on the network.", "na"), MessageLayout.IconLeftMessageFull, resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceRemoved", "c8b9491b-e7a1-49d4-88fc-f6b8ac18f7b3")));
+            messageareaMergeHints.Messages.Add(new MessageTemplate(null, resourceManager.GetString("TopologyGui.Strings", "wizardpageMergeView.Legend.DeviceAdded.Text", "60c36fba-20de-4f5b-946e-886928b8990d", "New devices are found on the network, are not part of the FDT project and DTMs are available in the device catalogue.", "na"), MessageLayout.IconLeftMessageFull, resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceAdded", "784c9f92-4b0c-47fa-83c4-7719e148d5da")));
+            messageareaMergeHints.Messages.Add(new MessageTemplate(null, resourceManager.GetString("TopologyGui.Strings", "wizardpageMergeView.Legend.DeviceAddedNoDtm.Text", "2b4f06fc-b107-4dac-a950-a110993e5ed9", "Uncatalogued devices are found on the network, are not part of the FDT project and no DTMs are available in the device catalogue.", "na"), MessageLayout.IconLeftMessageFull, resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceAddedNoDtm", "41972067-f0d2-413f-a470-cc3f39d353f3")));
+            messageareaMergeHints.Messages.Add(new MessageTemplate(null, resourceManager.GetString("TopologyGui.Strings", "wizardpageMergeView.Legend.DeviceEqual.Text", "6bc9c63f-8f8b-4a3a-8391-e45a01d95282", "Configured Devices are found on the network and are part of the FDT project.", "na"), MessageLayout.IconLeftMessageFull, resourceManager.GetImage("TopologyGui.Images", "MergeTree.DeviceEqual", "32ac0ce1-598d-48fa-8de4-2e3f5821afbf")));
         }
 
 
@@ -250,14 +250,14 @@ namespace PnioComm.Gui.Topology
             if (canceled)
             {
                 // cancel => error is shown
-                pictureboxResult.Image = (System.Drawing.Image)resourceManager.GetImage("Resources.PrireLin.CommonImages", "Wizard.Result.Error.64px.Shadow");
+                pictureboxResult.Image = resourceManager.GetImage("Resources.PrireLin.CommonImages", "Wizard.Result.Error.64px.Shadow");
                 labelResultMessage.Text = resourceManager.GetString("TopologyGui.Strings", "WizardResult.ErrorCanceled", "83bbcc6b-e915-415a-bd5b-9ce8e2b39acd", "Wizard was canceled by user.", "na");
             }
             else if (wizardpageDeviceScan.CommandResult != ECommandState.Completed ||
                      wizardpageApplyTopology.CommandResult == ECommandState.Failed)
             {
                 // failed
-                pictureboxResult.Image = (Image)resourceManager.GetImage("Resources.PrireLin.CommonImages", "Wizard.Result.Error.64px.Shadow");
+                pictureboxResult.Image = resourceManager.GetImage("Resources.PrireLin.CommonImages", "Wizard.Result.Error.64px.Shadow");
                 // The text is cleared before the asynchronous read, so a message from an earlier
                 // run is not shown while the failure messages load.
                 labelResultMessage.Text = "";
@@ -267,7 +267,7 @@ namespace PnioComm.Gui.Topology
             else
             {
                 // success
-                pictureboxResult.Image = (Image)resourceManager.GetImage("Resources.PrireLin.CommonImages", "Wizard.Result.Success.64px.Shadow", "58bbc3ae-a2ae-4d76-9d88-994766293d70");
+                pictureboxResult.Image = resourceManager.GetImage("Resources.PrireLin.CommonImages", "Wizard.Result.Success.64px.Shadow", "58bbc3ae-a2ae-4d76-9d88-994766293d70");
                 // This branch is reached whenever the scan completed, the apply command is not
                 // Failed and the user did not cancel.
                 labelResultMessage.Text = resourceManager.GetString("TopologyGui.Strings", "WizardResult.Success", "8c18b27c-8e66-4723-b0f1-28ec56a59e33", "New topology was set successfully.", "na");

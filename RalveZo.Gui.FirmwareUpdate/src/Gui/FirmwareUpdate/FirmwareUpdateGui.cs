@@ -81,7 +81,7 @@ namespace RalveZo.Gui.FirmwareUpdate
       this.sectionFileSelection.HeaderCaption.Text = rm.GetString("RalveZo.Gui.Online.Strings", "FirmwareUpdate.SectionFileSelection.Caption", "75f0e85d-08cf-4cc5-a2e5-8e4c5782a4a2", "Firmware file", ".");
 
       // Set warning image and text in case of active dx (on page "CheckDxState")
-      this.pictureboxDxWarning.Image = (Image)rm.GetImage("Resources.PrireLin.CommonImages", "Messagebox.Exclamation");
+      this.pictureboxDxWarning.Image = rm.GetImage("Resources.PrireLin.CommonImages", "Messagebox.Exclamation");
       // {0} is filled with Environment.NewLine, so each "{0}{0}" gives an empty line between
       // paragraphs.
       this.labelDxWarning.Text = rm.GetString("RalveZo.Gui.Online.Strings", "FirmwareUpdate.LabelDxWarning.Text", "ef14a2d3-3e81-40e2-93a9-5893ac3813c7", @"Cyclic data exchange in progress!{0}{0}During firmware update the device will interrupt all measurements. Therefore all values returned in cyclic data exchange will get status 'BAD'.{0}{0}Are you sure you want to update the device firmware now?", "Update warning when device is currently in DX", Environment.NewLine);
@@ -186,7 +186,7 @@ namespace RalveZo.Gui.FirmwareUpdate
       // as a failure.
       if (this.wizardpageDownload.CommandResult == ECommandState.Succeeded) // success!
       {
-        pictureboxResultImage.Image = (Image)rm.GetImage("Resources.PrireLin.CommonImages", "Wizard.NewStyle.Result.Success.80x60.png");
+        pictureboxResultImage.Image = rm.GetImage("Resources.PrireLin.CommonImages", "Wizard.NewStyle.Result.Success.80x60.png");
         this.labelUpdateResult.Text = rm.GetString("RalveZo.Gui.Online.Strings", "FirmwareUpdate.Success.GenericTitle", "b009de1c-3b13-4d3e-9b9d-a78c9239b462", "Firmware update successful.", "Message shown when firmware update was successful");
         this.labelUpdateResult.Visible = true;
         this.labelUpdateResultDetail.VisiblePreset = BooleanSetting.Off;
@@ -242,7 +242,7 @@ namespace RalveZo.Gui.FirmwareUpdate
       IResourceManager rm = resourceManagerProvider.ResourceManager;
 
       // set image and text
-      this.pictureboxResultImage.Image = (Image)rm.GetImage("Resources.PrireLin.CommonImages", "Wizard.NewStyle.Result.Error.80x60.png");
+      this.pictureboxResultImage.Image = rm.GetImage("Resources.PrireLin.CommonImages", "Wizard.NewStyle.Result.Error.80x60.png");
       // A cancel hides the headline rather than showing "failed". A cancel is not reported as a
       // failed update.
       if (canceled)
