@@ -67,7 +67,7 @@ namespace RalveZo.DeviceModel.DataObjects
         /// </summary>
         void ResetToFactoryDefaults_ExecuteCommandEvent(object sender, CommandExecutionEventArgs e)
         {
-            ((I32DataObject)FACTORY_RESET).Value = 1;  
+            FACTORY_RESET.Value = 1;  
             e.Command.ExecutionFinishedWithSuccess();                        
         }
 		
@@ -76,7 +76,7 @@ namespace RalveZo.DeviceModel.DataObjects
         /// </summary>
         void RestartDevice_ExecuteCommandEvent(object sender, CommandExecutionEventArgs e)
         {
-            ((I32DataObject)FACTORY_RESET).Value = 2506;   
+            FACTORY_RESET.Value = 2506;   
             e.Command.ExecutionFinishedWithSuccess();            
         }
 		

@@ -30,13 +30,13 @@ namespace PrireLin.Frameworks.DataObjects
 		public override void Calculate(object sender)
 		{
             // Either of the first two arguments equal to 8 makes the target read-only.
-            Boolean writable = (((I32DataObject)this.Argument1).Value != 8) && (!(((I32DataObject)this.Argument2).Value == 8));
+            Boolean writable = (this.Argument1.Value != 8) && (!(this.Argument2.Value == 8));
 
             // With three arguments, the third must also equal 1995; any other value blocks writing
             // even when the first two allow it.
             if (this.Arguments.Length == 3)
             {
-                writable = writable && (((I32DataObject)this.Argument3).Value == 1995);
+                writable = writable && (this.Argument3.Value == 1995);
             }
 			// If the target object is a record, it is meant to set the record wide DAWritable
 			if (this.TargetObject is IRecordDataObjectBase)
