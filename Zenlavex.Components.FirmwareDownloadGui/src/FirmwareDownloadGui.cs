@@ -695,9 +695,9 @@ namespace Zenlavex.Components.FirmwareDownloadGui
 			this.labelCancelledRestartHint.Text = this.resourceManagerProvider.ResourceManager.GetString("Sk3FwDlGui.Strings", "DownloadCancelledRestartHint", "c6d3fc0c-40e4-4ef8-9e3c-b5c2d4186f5b", "Please wait until device has completed post-cancel actions.", "Text shown after user canceled download and while progress bar is shown in order to wait until device is ready again");
 			this.commandButtonReboot.ButtonOptions.FixedText = this.resourceManagerProvider.ResourceManager.GetString("Sk3FwDlGui.Strings", "RebootButton", "8936c3cd-b328-4489-93eb-dce48c429b34", "Click here to reboot device", "Text on button to reboot device");
 
-			this.pictureBoxFinishedSuccess.Image = (System.Drawing.Image)this.resourceManagerProvider.ResourceManager.GetImage( "PrireLin.CommonImages", "Wizard.Result.Success.64px.Shadow", "db7ecffc-c5ae-4ce1-a15e-6e3abd4f4885" );
-			this.pictureBoxFinishedError.Image = (System.Drawing.Image)this.resourceManagerProvider.ResourceManager.GetImage( "PrireLin.CommonImages", "Wizard.Result.Error.64px.Shadow", "7976db33-0bc9-4365-a3b7-e01b15b0f74d" );
-			this.pictureBoxCancelled.Image = (System.Drawing.Image)this.resourceManagerProvider.ResourceManager.GetImage("PrireLin.CommonImages", "Wizard.Result.Error.64px.Shadow", "83027787-b924-47b4-a13f-0ed2069de787");
+			this.pictureBoxFinishedSuccess.Image = this.resourceManagerProvider.ResourceManager.GetImage( "PrireLin.CommonImages", "Wizard.Result.Success.64px.Shadow", "db7ecffc-c5ae-4ce1-a15e-6e3abd4f4885" );
+			this.pictureBoxFinishedError.Image = this.resourceManagerProvider.ResourceManager.GetImage( "PrireLin.CommonImages", "Wizard.Result.Error.64px.Shadow", "7976db33-0bc9-4365-a3b7-e01b15b0f74d" );
+			this.pictureBoxCancelled.Image = this.resourceManagerProvider.ResourceManager.GetImage("PrireLin.CommonImages", "Wizard.Result.Error.64px.Shadow", "83027787-b924-47b4-a13f-0ed2069de787");
 		}
 
 		#endregion
