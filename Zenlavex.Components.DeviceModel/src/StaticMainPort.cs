@@ -103,7 +103,7 @@ namespace Zenlavex.Components.DeviceModel
 			memstream.Close();
 
 			this.Dataset.Treenode.Decorating = true;
-			OldPersistenceLoader.Load( this.Dataset, (System.Collections.Hashtable)persData );
+			OldPersistenceLoader.Load( this.Dataset, persData );
 			this.Dataset.Treenode.Decorating = false;
 		}
 
