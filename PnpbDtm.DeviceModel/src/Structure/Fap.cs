@@ -484,8 +484,8 @@ namespace PnpbDtm.DeviceModel.Structure
       if (context.ExecutionResult.IsSuccessful())
       {
         // A successful Sequence_ScanDevice must answer with exactly one ScanResultBase.
-        DbC.Assert(this, ((object[])(context.ExecutionResult.ResponseParameters)).Length == 1, "Expected exactly one object as successful result of Sequence_ScanDevice!");
-        PAScanningSupport.ScanResultBase scanResultBase = ((object[])(context.ExecutionResult.ResponseParameters))[0] as PAScanningSupport.ScanResultBase;
+        DbC.Assert(this, context.ExecutionResult.ResponseParameters.Length == 1, "Expected exactly one object as successful result of Sequence_ScanDevice!");
+        PAScanningSupport.ScanResultBase scanResultBase = context.ExecutionResult.ResponseParameters[0] as PAScanningSupport.ScanResultBase;
         //Tag was requested, so should be valid (or empty if not supported by some vendors) and not null
         if (scanResultBase.Tag != null)
         {

@@ -188,7 +188,7 @@ namespace PnpbDtm.DeviceModel.Structure {
          _sequenceDomain = initData["SequenceDomain"] as string;
          _staticMainPort = initData["MainPort"] as StaticMainPort;
          DbC.RequireMemberNotNull(this, _sequenceDomain, _staticMainPort);
-         _dmCommServer = (IDeviceModelCommunicationServer)_staticMainPort.GetMergingDeviceModelParentCommunication(new DeviceModelCommunicationClient());
+         _dmCommServer = _staticMainPort.GetMergingDeviceModelParentCommunication(new DeviceModelCommunicationClient());
          DbC.RequireMemberNotNull(this, _dmCommServer);
       }
 
