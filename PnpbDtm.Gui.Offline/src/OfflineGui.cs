@@ -173,7 +173,7 @@ namespace PnpbDtm.Gui.Offline
 				if ((dtmData.CurrentData.State == ConfiguredDtm.DtmState.Modified) && (dtmData.OriginalData.State == ConfiguredDtm.DtmState.New))
 				{
 					e.DtmList.Add(
-						(ConfiguredDtm)ConfiguredDtm.Clone(
+						ConfiguredDtm.Clone(
 							dtmData.CurrentData, 
 							new ConfiguredDtm.DtmState?(ConfiguredDtm.DtmState.New)));
 				}

@@ -401,7 +401,7 @@ namespace PnpbDtm.Gui.Online
                             // source of the address reported in SelectedDeviceChanged.
                             liveListRow.Cells[this.columnAddress.Index].Value = detectedDevice.Address;
 
-                            ((ExtendedDataCell)liveListRow[this.columnTag]).CellAdapter =
+                            liveListRow[this.columnTag].CellAdapter =
                                 new TextCellAdapter(
                                     new LocalizedStringAdapter(),
                                     false);
