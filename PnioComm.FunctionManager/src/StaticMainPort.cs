@@ -100,7 +100,7 @@ namespace PnioComm.FunctionManager
             // The print function is derived from the offline GUI descriptor, so it must be built
             // after _offlineGuiFunction is assigned. The alias must stay equal to the
             // "OfflinePrint" dynamic service declared on StaticMainPort.
-            _offlinePrintFunction = PrireLinFunctionDescriptor.CreatePrintFunctionDescriptor((PrireLinFunctionDescriptor)_offlineGuiFunction,
+            _offlinePrintFunction = PrireLinFunctionDescriptor.CreatePrintFunctionDescriptor(_offlineGuiFunction,
                 OfflinePrintPortAlias,
                 1003);
 
