@@ -37,13 +37,13 @@ namespace BrinoLin.Frameworks.BasicDataObjects
     {
       // Reads the raw bool through GenericNumericTypeBase<bool>. The read throws if the current
       // value is not a BooleanValue.
-      get { return ((GenericNumericTypeBase<bool>)(VariantValue as BooleanValue)).Value; }
+      get { return (VariantValue as BooleanValue).Value; }
       set { VariantValue = new BooleanValue( value ); }
     }
 
     public bool Default
     {
-      get { return ((GenericNumericTypeBase<bool>)(DefaultValue as BooleanValue)).Value; }
+      get { return (DefaultValue as BooleanValue).Value; }
       set { DefaultValue = new BooleanValue( value ); }
     }
 

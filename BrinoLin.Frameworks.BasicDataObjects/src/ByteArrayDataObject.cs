@@ -29,7 +29,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects
     {
       get   
       {
-        return ((GenericArrayTypeBase<byte>)(VariantValue as ByteArrayValue)).Value;
+        return (VariantValue as ByteArrayValue).Value;
       }
       set   
       {
@@ -54,12 +54,12 @@ namespace BrinoLin.Frameworks.BasicDataObjects
     public ByteArrayValue GetRange( int minIndex, int maxIndex )
     {
       return new ByteArrayValue(
-        ((GenericPrimitiveArrayTypeBase<byte>)(VariantValue as ByteArrayValue)).GetRange( minIndex, maxIndex ), false );
+        (VariantValue as ByteArrayValue).GetRange( minIndex, maxIndex ), false );
     }
 
     public byte[] Default
     {
-      get { return ((GenericArrayTypeBase<byte>)(DefaultValue as ByteArrayValue)).Value; }
+      get { return (DefaultValue as ByteArrayValue).Value; }
       set { DefaultValue = new ByteArrayValue( value, false ); }
     }
   }

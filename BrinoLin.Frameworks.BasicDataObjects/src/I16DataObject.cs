@@ -37,13 +37,13 @@ namespace BrinoLin.Frameworks.BasicDataObjects
     {
       // Reads the raw short through GenericNumericTypeBase<short>. The read throws if the current
       // value is not an I16Value.
-      get { return ((GenericNumericTypeBase<short>)(VariantValue as I16Value)).Value; }
+      get { return (VariantValue as I16Value).Value; }
       set { VariantValue = new I16Value( value ); }
     }
 
     public short Default
     {
-      get { return ((GenericNumericTypeBase<short>)(DefaultValue as I16Value)).Value; }
+      get { return (DefaultValue as I16Value).Value; }
       set { DefaultValue = new I16Value( value ); }
     }
 

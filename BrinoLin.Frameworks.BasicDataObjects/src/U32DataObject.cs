@@ -37,7 +37,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects
 		{
 			// The cast to uint narrows whatever U32Value.Value yields; a stored value of another
 			// type makes the as-cast null and this getter throws.
-			get { return ((uint) (((VariantValue as U32Value))).Value); }
+			get { return (VariantValue as U32Value).Value; }
 			set { VariantValue = new U32Value(value); }
 		}
 		/// <summary>
@@ -45,7 +45,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects
 		/// </summary>
 		public uint Default
 		{
-			get { return ((uint) (((DefaultValue as U32Value))).Value); }
+			get { return (DefaultValue as U32Value).Value; }
 			set { DefaultValue = new U32Value(value); }
 		}
 	}

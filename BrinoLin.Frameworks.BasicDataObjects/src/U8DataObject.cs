@@ -37,7 +37,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects
 		{
 			// The cast to byte narrows whatever U8Value.Value yields; a stored value of another
 			// type makes the as-cast null and this getter throws.
-			get { return ((byte) (((VariantValue as U8Value))).Value); }
+			get { return (VariantValue as U8Value).Value; }
 			set { VariantValue = new U8Value(value); }
 		}
 		/// <summary>
@@ -45,7 +45,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects
 		/// </summary>
 		public byte Default
 		{
-			get { return ((byte) (((DefaultValue as U8Value))).Value); }
+			get { return (DefaultValue as U8Value).Value; }
 			set { DefaultValue = new U8Value(value); }
 		}
 	}
