@@ -196,7 +196,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects
 			treenode.Name = name;
 
 			// instantiate and decorate prototypes
-			Type dataObjectContainerType = (dataObjectContainer as object).GetType();
+			Type dataObjectContainerType = dataObjectContainer.GetType();
 
 			// The Decorating flag is set only around member creation; an exception inside
 			// DecorateDataObjects leaves it set.

@@ -91,7 +91,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.DataAccessServiceProvider {
 			DataAccessService.ReadResponseData[] readResponse = new DataAccessService.ReadResponseData[DataObjects.Length];
 			BrinoLinException status = BrinoLinException.Success;
 			for ( int index = 0; index < DataObjects.Length; ++index ){
-				DataReference current = (DataReference)DataObjects[index];
+				DataReference current = DataObjects[index];
 				BrinoLinException tmpStatus = ReadDataObject(current.ClientReference,current.DataObjectReference,out readResponse[index]);
 				if ( tmpStatus != BrinoLinException.Success ){
 					status = tmpStatus;

@@ -78,7 +78,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework
             // This dereferences the list without a null check, so it requires that a listening
             // subscriber was added earlier.
             if (_listeningSubscribers.ReadOnly) {
-                _listeningSubscribers = (SyncSubscriberList)_listeningSubscribers.Clone();
+                _listeningSubscribers = _listeningSubscribers.Clone();
             }
 
             _listeningSubscribers.Remove(subscriber);
@@ -96,7 +96,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework
             // During a fire the list is read-only, so the add goes into a fresh clone and takes
             // effect from the next fire on.
             if (_listeningSubscribers.ReadOnly) {
-                _listeningSubscribers = (SyncSubscriberList)_listeningSubscribers.Clone();
+                _listeningSubscribers = _listeningSubscribers.Clone();
             }
 
             _listeningSubscribers.Add(subscriber);
@@ -125,7 +125,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework
             // Same copy-on-write step as for listening subscribers: an add made during a fire only
             // reaches later fires.
             if (_usingSubscribers.ReadOnly) {
-                _usingSubscribers = (SyncSubscriberList)_usingSubscribers.Clone();
+                _usingSubscribers = _usingSubscribers.Clone();
             }
 
             _usingSubscribers.Add(subscriber);
@@ -137,7 +137,7 @@ namespace BrinoLin.Frameworks.BasicDataObjects.Framework
 
             // Like the listening remove, this requires the list to exist.
             if (_usingSubscribers.ReadOnly) {
-                _usingSubscribers = (SyncSubscriberList)_usingSubscribers.Clone();
+                _usingSubscribers = _usingSubscribers.Clone();
             }
 
             _usingSubscribers.Remove(subscriber);
