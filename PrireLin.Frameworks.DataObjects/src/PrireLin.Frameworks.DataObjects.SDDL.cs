@@ -55,7 +55,7 @@ namespace PrireLin.Frameworks.DataObjects
          get
          {
             // This read fails if the stored value is not a CapabilitiesValue.
-            return ((GenericNumericTypeBase<UInt64>)(VariantValue as CapabilitiesValue)).Value;
+            return (VariantValue as CapabilitiesValue).Value;
          }
          set
          {
@@ -67,7 +67,7 @@ namespace PrireLin.Frameworks.DataObjects
       {
          get
          {
-            return ((GenericNumericTypeBase<UInt64>)(this["Default"] as CapabilitiesValue)).Value;
+            return (this["Default"] as CapabilitiesValue).Value;
          }
          set
          {

@@ -75,7 +75,7 @@ namespace PrireLin.Frameworks.DataObjects
          {
             // This cast throws if the stored value is not an I16Value, because the "as" yields
             // null and the cast then dereferences it.
-            return ((GenericNumericTypeBase<Int16>)(VariantValue as I16Value)).Value;
+            return (VariantValue as I16Value).Value;
          }
          set
          {
@@ -87,7 +87,7 @@ namespace PrireLin.Frameworks.DataObjects
       {
          get
          {
-            return ((GenericNumericTypeBase<Int16>)(this["Min"] as I16Value)).Value;
+            return (this["Min"] as I16Value).Value;
          }
          set
          {
@@ -101,7 +101,7 @@ namespace PrireLin.Frameworks.DataObjects
       {
          get
          {
-            return ((GenericNumericTypeBase<Int16>)(this["Max"] as I16Value)).Value;
+            return (this["Max"] as I16Value).Value;
          }
          set
          {
@@ -113,7 +113,7 @@ namespace PrireLin.Frameworks.DataObjects
       {
          get
          {
-            return ((GenericNumericTypeBase<Int16>)(this["AbsMin"] as I16Value)).Value;
+            return (this["AbsMin"] as I16Value).Value;
          }
          set
          {
@@ -125,7 +125,7 @@ namespace PrireLin.Frameworks.DataObjects
       {
          get
          {
-            return ((GenericNumericTypeBase<Int16>)(this["AbsMax"] as I16Value)).Value;
+            return (this["AbsMax"] as I16Value).Value;
          }
          set
          {
@@ -137,7 +137,7 @@ namespace PrireLin.Frameworks.DataObjects
       {
          get
          {
-            return ((GenericNumericTypeBase<Int16>)(this["Default"] as I16Value)).Value;
+            return (this["Default"] as I16Value).Value;
          }
          set
          {

@@ -113,7 +113,7 @@ namespace PrireLin.Frameworks.DataObjects
 		public bool IsMarquee
 		{
 			// Reads the template attribute IsMarquee, which defaults to false.
-			get { return (bool) ((BooleanValue) this["IsMarquee"]).Value; }
+			get { return ((BooleanValue) this["IsMarquee"]).Value; }
 			set {
 				this.GetAttributeDataObject("IsMarquee").VariantValue = new BooleanValue(value);
 			}

@@ -189,7 +189,7 @@ namespace PrireLin.Frameworks.DataObjects.DefaultTrees
       {
         // Wraps the argument's value in a new LocalizedStringValue; throws if the argument's value
         // is not a LocalizedStringValue.
-        base.TargetObject.Label = new LocalizedStringValue((base.Argument1.Value as LocalizedStringValue).Value);
+        base.TargetObject.Label = new LocalizedStringValue(base.Argument1.Value.Value);
       }
     }
   }

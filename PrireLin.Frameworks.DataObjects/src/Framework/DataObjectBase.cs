@@ -492,7 +492,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
 	  get
     {
       DbC.Require(this, IsDeviceParameter, "Data object is not a device parameter");
-      string parameterName = ((StringValue)(this[DeviceParameterAttributeName] as StringValue)).Value; 
+      string parameterName = (this[DeviceParameterAttributeName] as StringValue).Value; 
       IDeviceAccessFilter filter = DeviceAccessFilter;
       // The stored parameter name can be rewritten by the device access filter using the combined
       // context, so the returned name may differ from the attribute value.
@@ -515,7 +515,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
     /// <value>The write priority.</value>
     public int WritePriority
     {
-      get { return ((I32Value)(this[WritePriorityAttributeName] as I32Value)).Value; }
+      get { return (this[WritePriorityAttributeName] as I32Value).Value; }
     }
     #endregion
 		
@@ -1870,7 +1870,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
           IDataObjectBase instanceAttribute;
           // Each prototype attribute is cloned and added to the new object, so attributes are not
           // shared between prototype and instance.
-          instanceAttribute = (IDataObjectBase)attribute.CreateNewInstance();
+          instanceAttribute = attribute.CreateNewInstance();
           attributeManager.AddAttribute(instanceAttribute);
         }
       }

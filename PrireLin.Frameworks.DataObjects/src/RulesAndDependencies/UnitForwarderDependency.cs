@@ -56,7 +56,7 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
                 // If no entry matches the current value, the unit is left unchanged. If several
                 // entries match, the last one wins.
                 foreach (EnumerationListEntry e in d.EnumEntries.Value)
-                    if (e.Value.Value == (int) d.Value)
+                    if (e.Value.Value == d.Value)
                         TargetObject.Unit = e.Label;
             }
         }

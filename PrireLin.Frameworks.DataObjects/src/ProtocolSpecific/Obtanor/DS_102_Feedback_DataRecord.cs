@@ -38,8 +38,8 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
                 byte[] bytes = new byte[2]; 
                 bytes[0] = ((U8Value)base.RecordDeviceValue).Value;
                 bytes[1] = ObtanorTypes.ByteFromQualityLimits(
-                    (int)((I32Value)Quality.DeviceValue).Value,
-                    (int)((I32Value)Limits.DeviceValue).Value);
+                    ((I32Value)Quality.DeviceValue).Value,
+                    ((I32Value)Limits.DeviceValue).Value);
                 return new ByteArrayValue(bytes, false); 
             }
             set

@@ -83,19 +83,19 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Profinet
             /// </summary>
             protected override void GetPayload(EndianBinaryWriter w)
             {
-                w.Write((ushort) ManufacturerId.Value);
+                w.Write(ManufacturerId.Value);
                 // Writes the raw bytes kept from the last device read, so the width stays 20 only
                 // if DeviceValue still holds those bytes.
                 w.Write((OrderId.DeviceValue as ByteArrayValue).Value);
                 w.Write((Serial.DeviceValue as ByteArrayValue).Value);
-                w.Write((ushort) HardwareRevision.Value);
+                w.Write(HardwareRevision.Value);
                 // The four revision bytes are written from the cached fields, not from
                 // SoftwareRevision, so editing that string never changes what is sent.
                 w.Write(_prefix);
                 w.Write(_functionalEnhancement);
                 w.Write(_bugfix);
                 w.Write(_internalChange);
-                w.Write((ushort) RevisionCounter.Value);
+                w.Write(RevisionCounter.Value);
             }
 
             protected override void SetPayload(EndianBinaryReader r)
