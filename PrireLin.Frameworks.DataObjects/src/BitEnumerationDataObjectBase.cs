@@ -31,7 +31,7 @@ namespace PrireLin.Frameworks.DataObjects
         {
             get
             {
-                return (DataObjectTemplate)Singleton.Instance();
+                return Singleton.Instance();
             }
 
         }

@@ -527,7 +527,7 @@ namespace PrireLin.Frameworks.DataObjects
 
         private static IDataObjectContainer CreatePrototype(Type type)
         {
-            LogTrace.Method.Enter((Type)typeof(DataObjectContainerBase), "CreatePrototype", (object)type);
+            LogTrace.Method.Enter(typeof(DataObjectContainerBase), "CreatePrototype", type);
             // Every container type needs a public parameterless constructor, because the prototype
             // is created through Activator.
             IDataObjectContainer prototype = Activator.CreateInstance(type) as IDataObjectContainer;

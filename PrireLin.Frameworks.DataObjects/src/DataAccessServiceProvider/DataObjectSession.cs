@@ -438,7 +438,7 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
         {
           if( masterNode != null )
           {
-            masterd = masterNode.GetDataObject( sessiond.Name, masterDataObjectStartingHint ) as IDataObjectBase;
+            masterd = masterNode.GetDataObject( sessiond.Name, masterDataObjectStartingHint );
             masterDataObjectStartingHint = masterd;
           }
         }

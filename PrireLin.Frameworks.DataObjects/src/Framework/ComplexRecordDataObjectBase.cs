@@ -120,7 +120,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
     {
       RecordValue values = value as RecordValue;
       foreach (DictionaryEntry entry in values.Value)
-        ((Treenode.FindDataObject(entry.Key as string) as IDataObjectBase) as IDataObjectBase).SetVariantValueAndFlags(entry.Value as CoDIAValue, flagsToSet, flagsToReset);
+        (Treenode.FindDataObject(entry.Key as string) as IDataObjectBase).SetVariantValueAndFlags(entry.Value as CoDIAValue, flagsToSet, flagsToReset);
     }
 
     public sealed override CoDIAValue DefaultValue
@@ -137,7 +137,7 @@ namespace PrireLin.Frameworks.DataObjects.Framework
       {
         RecordValue values = value as RecordValue;
         foreach (DictionaryEntry entry in values.Value)
-          (Treenode.FindDataObject(entry.Key as string) as IDataObjectBase as IDataObjectBase).DefaultValue = entry.Value as CoDIAValue;
+          (Treenode.FindDataObject(entry.Key as string) as IDataObjectBase).DefaultValue = entry.Value as CoDIAValue;
         // Members are updated first and then the record's own default.
         base.DefaultValue = value;
       }

@@ -56,11 +56,11 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
                     // not shared.
                     if (value1.CompareTo(minValue) < 0)
                     {
-                        DataObject.VariantValue = (CoDIAValue)minAttribute.CopyVariantValue;
+                        DataObject.VariantValue = minAttribute.CopyVariantValue;
                     }
                     else if (value1.CompareTo(maxValue) > 0)
                     {
-                        DataObject.VariantValue = (CoDIAValue)maxAttribute.CopyVariantValue;
+                        DataObject.VariantValue = maxAttribute.CopyVariantValue;
                     }
                 }
             }
