@@ -172,25 +172,25 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
 					// The device model image is looked up through the resource manager from the
 					// localized image reference. It is replaced each time the subscription reports
 					// a new value, so the shown image follows the device description.
-					deviceModelTrueImage = resourceManager.GetImage(((GenericValueBase<LocalizedImage>)(container.Value as LocalizedImageValue)).Value);
+					deviceModelTrueImage = resourceManager.GetImage((container.Value as LocalizedImageValue).Value);
 					UpdateImage();
 					break;
 				case (int)SubscriptionID.BooleanFalseImage:
 					DbC.Require(this, container.Value is LocalizedImageValue, "Invalid datatype for BooleanCheckbox FalseImage! Expected 'LocalizedImageValue'.");
-					deviceModelFalseImage = resourceManager.GetImage(((GenericValueBase<LocalizedImage>)(container.Value as LocalizedImageValue)).Value);
+					deviceModelFalseImage = resourceManager.GetImage((container.Value as LocalizedImageValue).Value);
 					UpdateImage();
 					break;
 				case ValueSubscriptionReference:
 					DbC.Require(this, container.Value is BooleanValue, "Invalid datatype for BooleanCheckbox! Expected 'BooleanValue'.");
 					// The new value is stored before UpdateImage runs, because UpdateImage picks
 					// the image from currentValue.
-					currentValue = ((GenericNumericTypeBase<bool>)(container.Value as BooleanValue)).Value;
+					currentValue = (container.Value as BooleanValue).Value;
 					UpdateImage();
 					break;
 				case LabelSubscriptionReference:
 					// This case is the only one not guarded by DbC.Require. A value of another
 					// type fails at the cast instead of at a contract check.
-					SetLabel(resourceManager.GetString(((GenericValueBase<LocalizedString>)(LocalizedStringValue)container.Value).Value), false, null);
+					SetLabel(resourceManager.GetString(((LocalizedStringValue)container.Value).Value), false, null);
 					break;
 			}
 		}

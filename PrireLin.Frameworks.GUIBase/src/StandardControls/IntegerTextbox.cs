@@ -347,7 +347,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
                     (this,
                         updateEvent.Value is LocalizedStringValue,
                         "Unexpected Datatype received in observer update.");
-                    this.invalidRangeString = this.resourceManager.GetString(((LocalizedStringValue)(updateEvent.Value as LocalizedStringValue)).Value);
+                    this.invalidRangeString = this.resourceManager.GetString((updateEvent.Value as LocalizedStringValue).Value);
                     updateTextbox = true;
                     break;
 

@@ -246,7 +246,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
 
                 case (int)SubscriptionID.InvalidRangeTooltip:
                     DbC.Assert(this, updateEvent.Value is LocalizedStringValue, "Unexpected Datatype received in observer update.");
-                    invalidRangeString = resourceManager.GetString(((LocalizedStringValue)(updateEvent.Value as LocalizedStringValue)).Value);
+                    invalidRangeString = resourceManager.GetString((updateEvent.Value as LocalizedStringValue).Value);
                     parameterChanged = true;
                     break;
             }

@@ -389,9 +389,9 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
             {
                 case DataObjectType.String:
                     if (this.currentValue is LocalizedStringValue)
-                        txt.Append(this.resourceManager.GetString(((LocalizedStringValue)this.currentValue as LocalizedStringValue).Value));
+                        txt.Append(this.resourceManager.GetString(((LocalizedStringValue)this.currentValue).Value));
                     else if (this.currentValue is StringValue)
-                        txt.Append(((GenericValueBase<string>)(this.currentValue as StringValue)).Value);
+                        txt.Append((this.currentValue as StringValue).Value);
                     else
                         DbC.Fail(this, "DeviceModelValue does not match the adjusted DataType in control!");
 
@@ -423,12 +423,12 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
 
                     // Falls back to the plain Boolean text when no display string for that state
                     // was received or it is empty.
-                    if (((BooleanValue)this.currentValue as BooleanValue).Value && !string.IsNullOrEmpty(this.booleanTrueString))
+                    if (((BooleanValue)this.currentValue).Value && !string.IsNullOrEmpty(this.booleanTrueString))
                         txt.Append(this.booleanTrueString);
-                    else if (!((BooleanValue)this.currentValue as BooleanValue).Value && !string.IsNullOrEmpty(this.booleanFalseString))
+                    else if (!((BooleanValue)this.currentValue).Value && !string.IsNullOrEmpty(this.booleanFalseString))
                         txt.Append(this.booleanFalseString);
                     else
-                        txt.Append(((BooleanValue)this.currentValue as BooleanValue).Value.ToString());
+                        txt.Append(((BooleanValue)this.currentValue).Value.ToString());
 
                     break;
                 case DataObjectType.BooleanThreeState:
@@ -436,14 +436,14 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
 
                     // Each state uses its configured string when one is set, otherwise the enum
                     // member name.
-                    if (((GenericEnumValue<EBooleanThreeState>)this.currentValue as GenericEnumValue<EBooleanThreeState>).Value == EBooleanThreeState.True && !string.IsNullOrEmpty(this.booleanTrueString))
+                    if (((GenericEnumValue<EBooleanThreeState>)this.currentValue).Value == EBooleanThreeState.True && !string.IsNullOrEmpty(this.booleanTrueString))
                         txt.Append(this.booleanTrueString);
-                    else if (((GenericEnumValue<EBooleanThreeState>)this.currentValue as GenericEnumValue<EBooleanThreeState>).Value == EBooleanThreeState.False && !string.IsNullOrEmpty(this.booleanFalseString))
+                    else if (((GenericEnumValue<EBooleanThreeState>)this.currentValue).Value == EBooleanThreeState.False && !string.IsNullOrEmpty(this.booleanFalseString))
                         txt.Append(this.booleanFalseString);
-                    else if (((GenericEnumValue<EBooleanThreeState>)this.currentValue as GenericEnumValue<EBooleanThreeState>).Value == EBooleanThreeState.Intermediate && !string.IsNullOrEmpty(this.booleanIntermediateString))
+                    else if (((GenericEnumValue<EBooleanThreeState>)this.currentValue).Value == EBooleanThreeState.Intermediate && !string.IsNullOrEmpty(this.booleanIntermediateString))
                         txt.Append(this.booleanIntermediateString);
                     else
-                        txt.Append(((GenericEnumValue<EBooleanThreeState>)this.currentValue as GenericEnumValue<EBooleanThreeState>).Value.ToString());
+                        txt.Append(((GenericEnumValue<EBooleanThreeState>)this.currentValue).Value.ToString());
 
                     break;
 
@@ -506,8 +506,8 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
 
                     // DateTime.MinValue stands for "no date" and is shown with the configured
                     // display string instead of a formatted date.
-                    if(((DateTimeValue)(this.currentValue as DateTimeValue)).Value != DateTime.MinValue)
-                        txt.Append(((DateTimeValue)(this.currentValue as DateTimeValue)).Value.ToString(this.dateTimeFormatString));
+                    if((this.currentValue as DateTimeValue).Value != DateTime.MinValue)
+                        txt.Append((this.currentValue as DateTimeValue).Value.ToString(this.dateTimeFormatString));
                     else
                         txt.Append(this.dateTimeMinValueString);
 
@@ -515,7 +515,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls
 
                 case DataObjectType.ByteArray:
                     DbC.Assert(this, this.currentValue is ByteArrayValue, "DeviceModelValue does not match the adjusted DataType in control!");
-                    byte[] bytes = ((ByteArrayValue)(this.currentValue as ByteArrayValue)).Value;
+                    byte[] bytes = (this.currentValue as ByteArrayValue).Value;
 
                     if (bytes != null && bytes.Length > 0)
                     {
