@@ -54,7 +54,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager //f+
 			DbC.RequireParameterNotNull(this, handle, result);
 			// Resumes the sequence that issued the request with this requestId, passing the reply
 			// packed as client data for the sequence to unpack.
-			CoRoutine.ContinueSequence(requestId, (BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService.TransactionManagementClientData.ExecuteTransactionsResponse)(new BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService.TransactionManagementClientData.ExecuteTransactionsResponse(requestId, result, handle, transactionResponses)));
+			CoRoutine.ContinueSequence(requestId, new BrinoLin.Services.Implementation.Clients.Application.Communication.TransactionManagementService.TransactionManagementClientData.ExecuteTransactionsResponse(requestId, result, handle, transactionResponses));
 			// Every handler ends with StimulusFinished after dispatching, so the stimulus is
 			// closed only once the reply or event has been handed on.
 			StimulusFinished();
@@ -81,14 +81,14 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager //f+
 		{
 			// Only the result is checked; parameters may be null and are passed on as they are.
 			DbC.RequireParameterNotNull(this, result);
-			CoRoutine.ContinueSequence(requestId, (BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.AbortConnectionResponse)(new BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.AbortConnectionResponse(requestId, result, parameters)));
+			CoRoutine.ContinueSequence(requestId, new BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.AbortConnectionResponse(requestId, result, parameters));
 			StimulusFinished();
 		}
 		
 		void BrinoLin.Services.Application.Communication.CommunicationManagementService.ICommunicationManagementClient.CloseConnectionResponse(System.Int32 requestId, BrinoLin.Infrastructure.Exceptions.CoDIAException result, BrinoLin.Services.Application.Communication.CommunicationManagementService.CloseResponseParameters parameters)
 		{
 			DbC.RequireParameterNotNull(this, result);
-			CoRoutine.ContinueSequence(requestId, (BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.CloseConnectionResponse)(new BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.CloseConnectionResponse(requestId, result, parameters)));
+			CoRoutine.ContinueSequence(requestId, new BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.CloseConnectionResponse(requestId, result, parameters));
 			StimulusFinished();
 		}
 		
@@ -110,7 +110,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager //f+
 		void BrinoLin.Services.Application.Communication.CommunicationManagementService.ICommunicationManagementClient.OpenConnectionResponse(System.Int32 requestId, BrinoLin.Infrastructure.Exceptions.CoDIAException result, BrinoLin.Services.Application.Communication.ConnectionHandle handle, BrinoLin.Services.Application.Communication.CommunicationManagementService.OpenResponseParameters parameters)
 		{
 			DbC.RequireParameterNotNull(this, result);
-			CoRoutine.ContinueSequence(requestId, (BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse)(new BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse(requestId, result, handle, parameters)));
+			CoRoutine.ContinueSequence(requestId, new BrinoLin.Services.Implementation.Clients.Application.Communication.CommunicationManagementService.CommunicationManagementClientData.OpenConnectionResponse(requestId, result, handle, parameters));
 			StimulusFinished();
 		}
 		
@@ -118,7 +118,7 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager //f+
 		{
 			// The state is an enum value and needs no null check; only the result is required.
 			DbC.RequireParameterNotNull(this, result);
-			CoRoutine.ContinueSequence(requestId, (PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.GetConnectionStateResponse)(new PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.GetConnectionStateResponse(requestId, result, state)));
+			CoRoutine.ContinueSequence(requestId, new PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.GetConnectionStateResponse(requestId, result, state));
 			StimulusFinished();
 		}
 		
@@ -157,14 +157,14 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager //f+
 			// The parameter array is not checked and is handed over as received, including null or
 			// empty.
 			DbC.RequireParameterNotNull(this, handle, result);
-			CoRoutine.ContinueSequence(requestId, (PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.ReadDeviceParametersResponse)(new PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.ReadDeviceParametersResponse(requestId, result, handle, clientRef, deviceParameters)));
+			CoRoutine.ContinueSequence(requestId, new PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.ReadDeviceParametersResponse(requestId, result, handle, clientRef, deviceParameters));
 			StimulusFinished();
 		}
 		
 		public void WriteDeviceParametersResponse(System.Int32 requestId, BrinoLin.Infrastructure.Exceptions.CoDIAException result, BrinoLin.Services.Application.Communication.ConnectionHandle handle, System.Int32 clientRef, PrireLin.Services.Application.Communication.DeviceModelCommunicationService.DeviceParameterValue[] deviceParameters)
 		{
 			DbC.RequireParameterNotNull(this, handle, result);
-			CoRoutine.ContinueSequence(requestId, (PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.WriteDeviceParametersResponse)(new PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.WriteDeviceParametersResponse(requestId, result, handle, clientRef, deviceParameters)));
+			CoRoutine.ContinueSequence(requestId, new PrireLin.Services.Implementation.Application.Communication.DeviceModelCommunicationService.DeviceModelCommunicationClientData.WriteDeviceParametersResponse(requestId, result, handle, clientRef, deviceParameters));
 			StimulusFinished();
 		}
 		
