@@ -330,7 +330,7 @@ SUSPEND:
           if (lowPrioCloseMarker != null)
             lowPrioCloseMarker.TakeTransactionsLowPrio(_transactionsLowPrio);
           
-          transaction = (TransactionEntry)_transactionsLowPrio.PopNextExecutable();
+          transaction = _transactionsLowPrio.PopNextExecutable();
           DbC.Assert(this, (transaction == null) ||
                            (transaction is MonitorTransactionEntry) ||
                            (transaction is CloseMarkerTransactionEntry),

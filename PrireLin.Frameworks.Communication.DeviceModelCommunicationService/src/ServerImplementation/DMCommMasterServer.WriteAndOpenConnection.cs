@@ -161,8 +161,8 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Serv
 			// low-priority entry takes it over. If none is available, or the connection is closed,
 			// the count of enqueued low-priority transactions is decremented and must never go
 			// below zero.
-			if(((DeviceTransactionBase)devTrans).CommRequest.Priority == CommunicationContext.Priority.Low_Priority
-				&& ((DeviceTransactionBase)devTrans).CommRequest.ReadType == TransactionEntry.TransactionReadType.Single) {
+			if(devTrans.CommRequest.Priority == CommunicationContext.Priority.Low_Priority
+				&& devTrans.CommRequest.ReadType == TransactionEntry.TransactionReadType.Single) {
 				TransactionEntry lowPrioEntry = null;
 				if(this._transactionsLowPrio.Count > 0 && this._connectionOpen) {
 					lowPrioEntry = this._transactionsLowPrio.Pop();

@@ -174,7 +174,7 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Tran
         {
             // A snapshot is not taken, so changing the list during enumeration throws
             // InvalidOperationException.
-            return (IEnumerator)_transactions.GetEnumerator();
+            return _transactions.GetEnumerator();
         }
 
         /// <summary>
