@@ -356,12 +356,12 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
         {
             get
             {
-                byte[] array = new byte[3];
-                array[0] = ObtanorTypes.ByteFromQualityLimits(((BrinoLin.BasicDataTypes.I32Value)Quality.DeviceValue).Value, ((BrinoLin.BasicDataTypes.I32Value)Limits.DeviceValue).Value);
-                array[1] = ((BrinoLin.BasicDataTypes.U8Value)Value.DeviceValue).Value;
-                array[2] = ((BrinoLin.BasicDataTypes.BooleanValue)Enabled.DeviceValue).Value ? (byte)1 : (byte)0;
+                byte[] outData = new byte[3];
+                outData[0] = ObtanorTypes.ByteFromQualityLimits(((BrinoLin.BasicDataTypes.I32Value)Quality.DeviceValue).Value, ((BrinoLin.BasicDataTypes.I32Value)Limits.DeviceValue).Value);
+                outData[1] = ((BrinoLin.BasicDataTypes.U8Value)Value.DeviceValue).Value;
+                outData[2] = ((BrinoLin.BasicDataTypes.BooleanValue)Enabled.DeviceValue).Value ? (byte)1 : (byte)0;
 
-                return new BrinoLin.BasicDataTypes.ByteArrayValue(array, false);
+                return new BrinoLin.BasicDataTypes.ByteArrayValue(outData, false);
             }
             set
             {
@@ -439,12 +439,12 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
         {
             get
             {
-                byte[] array = new byte[2];
+                byte[] outData = new byte[2];
 
-                array[0] = ((BrinoLin.BasicDataTypes.U8Value)Value.DeviceValue).Value;
-                array[1] = ObtanorTypes.ByteFromQualityLimits(((BrinoLin.BasicDataTypes.I32Value)Quality.DeviceValue).Value, ((BrinoLin.BasicDataTypes.I32Value)Limits.DeviceValue).Value);
+                outData[0] = ((BrinoLin.BasicDataTypes.U8Value)Value.DeviceValue).Value;
+                outData[1] = ObtanorTypes.ByteFromQualityLimits(((BrinoLin.BasicDataTypes.I32Value)Quality.DeviceValue).Value, ((BrinoLin.BasicDataTypes.I32Value)Limits.DeviceValue).Value);
 
-                return new BrinoLin.BasicDataTypes.ByteArrayValue(array, false);
+                return new BrinoLin.BasicDataTypes.ByteArrayValue(outData, false);
             }
             set
             {

@@ -44,18 +44,18 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
 			set
 			{
 				// The incoming value is expected to be a ByteArrayValue; any other type leaves
-				// array null.
-				byte[] array = (value as ByteArrayValue).Value;
+				// inData null.
+				byte[] inData = (value as ByteArrayValue).Value;
 
 				// check length
-				if (array.Length != 5)
-					DbC.Fail(this, "DS-101 shall have a size of 5 bytes: " + StringUtils.ArrayToStringBuilder(array));
+				if (inData.Length != 5)
+					DbC.Fail(this, "DS-101 shall have a size of 5 bytes: " + StringUtils.ArrayToStringBuilder(inData));
 
 				// Quality and limits are both read from the same byte 4, so they are decoded
 				// separately from one packed value.
-				Value.DeviceValue = new FloatValue(BitShifter.FloatFromBEArray(array, 0));
-				Quality.DeviceValue = new I32Value((int) ObtanorTypes.ByteToValueQuality(array[4]));
-				Limits.DeviceValue = new I32Value((int) ObtanorTypes.ByteToValueLimits(array[4]));
+				Value.DeviceValue = new FloatValue(BitShifter.FloatFromBEArray(inData, 0));
+				Quality.DeviceValue = new I32Value((int) ObtanorTypes.ByteToValueQuality(inData[4]));
+				Limits.DeviceValue = new I32Value((int) ObtanorTypes.ByteToValueLimits(inData[4]));
 			}
 		}
 

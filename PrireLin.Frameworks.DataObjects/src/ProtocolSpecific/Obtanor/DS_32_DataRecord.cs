@@ -91,29 +91,29 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
 			{
 				// The setter mirrors the getter's offsets exactly, so any change to the layout
 				// must be made in both places.
-				byte[] array = (value as ByteArrayValue).Value;
+				byte[] inData = (value as ByteArrayValue).Value;
 
 				// check length
-				if (array.Length != 20)
-					DbC.Fail(this, "DS-32 shall have a size of 20 bytes: " + StringUtils.ArrayToStringBuilder(array));
+				if (inData.Length != 20)
+					DbC.Fail(this, "DS-32 shall have a size of 20 bytes: " + StringUtils.ArrayToStringBuilder(inData));
 
-				Reserved.DeviceValue = new U8Value(array[0]);
-				Block_object.DeviceValue = new U8Value(array[1]);
-				Parent_Class.DeviceValue = new U8Value(array[2]);
-				Class.DeviceValue = new U8Value(array[3]);
+				Reserved.DeviceValue = new U8Value(inData[0]);
+				Block_object.DeviceValue = new U8Value(inData[1]);
+				Parent_Class.DeviceValue = new U8Value(inData[2]);
+				Class.DeviceValue = new U8Value(inData[3]);
 				// Each word is read big-endian, so the bytes 0x01 0x02 at offset 4 give 0x0102 =
 				// 258.
-				Dev_Rev.DeviceValue = new U16Value(BitShifter.WordFromBEArray(array,4));
-				Dev_Rev_Comp.DeviceValue = new U16Value(BitShifter.WordFromBEArray(array, 6));
-				DD_Revision.DeviceValue = new U16Value(BitShifter.WordFromBEArray(array, 8));
-				Profile_Class.DeviceValue = new U8Value(array[10]);
-				Profile_Flags.DeviceValue = new U8Value(array[11]);
-				Profile_Revision_Major.DeviceValue = new U8Value(array[12]);
-				Profile_Revision_Minor.DeviceValue = new U8Value(array[13]);
-				Execution_Time.DeviceValue = new U8Value(array[14]);
-				Number_of_Parameters.DeviceValue = new U16Value(BitShifter.WordFromBEArray(array, 15));
-				Address_of_View_1.DeviceValue = new U16Value(BitShifter.WordFromBEArray(array, 17));
-				Number_of_Views.DeviceValue = new U8Value(array[19]);
+				Dev_Rev.DeviceValue = new U16Value(BitShifter.WordFromBEArray(inData,4));
+				Dev_Rev_Comp.DeviceValue = new U16Value(BitShifter.WordFromBEArray(inData, 6));
+				DD_Revision.DeviceValue = new U16Value(BitShifter.WordFromBEArray(inData, 8));
+				Profile_Class.DeviceValue = new U8Value(inData[10]);
+				Profile_Flags.DeviceValue = new U8Value(inData[11]);
+				Profile_Revision_Major.DeviceValue = new U8Value(inData[12]);
+				Profile_Revision_Minor.DeviceValue = new U8Value(inData[13]);
+				Execution_Time.DeviceValue = new U8Value(inData[14]);
+				Number_of_Parameters.DeviceValue = new U16Value(BitShifter.WordFromBEArray(inData, 15));
+				Address_of_View_1.DeviceValue = new U16Value(BitShifter.WordFromBEArray(inData, 17));
+				Number_of_Views.DeviceValue = new U8Value(inData[19]);
 			}
 		}
 
