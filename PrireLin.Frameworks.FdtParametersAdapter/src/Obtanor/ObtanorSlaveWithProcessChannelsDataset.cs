@@ -115,7 +115,7 @@ namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor
 
 		private void UpdateProcessChannelList()
 		{
-			List<string> list = new List<string>();
+			List<string> channelIdentifiers = new List<string>();
 
 			// Input and output offsets accumulate separately across slots. Example: if slot 1 has
 			// 5 output bytes, slot 2's outputs begin at offset 5.
@@ -137,7 +137,7 @@ namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor
 						deviceSlot.AssignedFunctionBlock.OutputData.Fields[j],
 						dynamicOutputDataIndex);
 					deviceSlot.ProcessChannels.Add(channel);
-					list.Add(channel.Identifier);
+					channelIdentifiers.Add(channel.Identifier);
 				}
 				// The offset advances by the data length in bytes, not by the number of fields,
 				// and every field of a slot gets the slot's start offset.
@@ -152,13 +152,13 @@ namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor
 						deviceSlot.AssignedFunctionBlock.InputData.Fields[j],
 						dynamicInputDataIndex);
 					deviceSlot.ProcessChannels.Add(channel);
-					list.Add(channel.Identifier);
+					channelIdentifiers.Add(channel.Identifier);
 				}
 				dynamicInputDataIndex = dynamicInputDataIndex + deviceSlot.AssignedFunctionBlock.InputData.Length;
 			}
 
 			// The published list holds each slot's outputs first, then its inputs, in slot order.
-			this.DynamicProcessChannels.Value = list.ToArray();
+			this.DynamicProcessChannels.Value = channelIdentifiers.ToArray();
 
 			// run transaction handling
 			ToplevelTreenode.TransactionFinished();
@@ -173,11 +173,11 @@ namespace PrireLin.Frameworks.FdtParametersAdapter.Obtanor
 			{
 				// The configuration bytes of all slots are joined in slot order; the order must
 				// match the module numbering used in GetParameters.
-				List<byte> list = new List<byte>();
+				List<byte> configurationBytes = new List<byte>();
 				for (int i = 0; i < DeviceSlots.Length; i++)
-					list.AddRange(DeviceSlots[i].AssignedFunctionBlock.ConfigurationData);
+					configurationBytes.AddRange(DeviceSlots[i].AssignedFunctionBlock.ConfigurationData);
 
-				return list.ToArray();
+				return configurationBytes.ToArray();
 			}
 		}
 	}
