@@ -262,16 +262,16 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService.Tran
             {
                 if (this.Transaction.Parameters[i].name == deviceParameterName)
                 {
-                    List<int> list = new List<int>();
+                    List<int> clientIds = new List<int>();
                     for (int j = 0; j < _parameterClients[i].Count; j++)
                     {
                         RequestDescription desc = _parameterClients[i][j];
                         if (desc.Client == client)
                         {
-                            list.Add(desc.ClientId);
+                            clientIds.Add(desc.ClientId);
                         }
                     }
-                    return list.ToArray();
+                    return clientIds.ToArray();
                 }
             }
             DbC.Fail(this, "parameter not found: \"" + deviceParameterName + "\"!");
