@@ -260,16 +260,16 @@ namespace PrireLin.Frameworks.DataObjects.Communication.Implementation
 
             _treeNode.TreeElementEvent -= TreeElementEventNotification;
 
-            List<IDataObjectBase> list = new List<IDataObjectBase>(_monitoredParameters.Count);
+            List<IDataObjectBase> monitoredObjects = new List<IDataObjectBase>(_monitoredParameters.Count);
             IDataObjectBase dataObject;
             foreach (DictionaryEntry entry in _monitoredParameters)
             {
                 dataObject = entry.Value as IDataObjectBase;
-                list.Add(dataObject);
+                monitoredObjects.Add(dataObject);
             }
-            foreach (IDataObjectBase dataObject2 in list)
+            foreach (IDataObjectBase monitoredObject in monitoredObjects)
             {
-                Unmonitor(dataObject2);
+                Unmonitor(monitoredObject);
             }
 
             CheckMonitoredParametersCacheNotEmpty("Unmonitoring parameters did not work; _monitoredParameters",
