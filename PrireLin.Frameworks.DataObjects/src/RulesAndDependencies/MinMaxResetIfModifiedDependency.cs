@@ -49,16 +49,16 @@ namespace PrireLin.Frameworks.DataObjects.RulesAndDependencies
 
                     NumericType minValue = minAttribute.VariantValue as NumericType;
                     NumericType maxValue = maxAttribute.VariantValue as NumericType;
-                    NumericType value1 = DataObject.VariantValue as NumericType;
+                    NumericType currentValue = DataObject.VariantValue as NumericType;
 
                     // Out-of-range values are clamped to the nearest limit, e.g. 12 with Min 0 and
                     // Max 10 becomes 10; a copy is assigned so the limit attribute's own value is
                     // not shared.
-                    if (value1.CompareTo(minValue) < 0)
+                    if (currentValue.CompareTo(minValue) < 0)
                     {
                         DataObject.VariantValue = minAttribute.CopyVariantValue;
                     }
-                    else if (value1.CompareTo(maxValue) > 0)
+                    else if (currentValue.CompareTo(maxValue) > 0)
                     {
                         DataObject.VariantValue = maxAttribute.CopyVariantValue;
                     }
