@@ -491,7 +491,7 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
 
             // Only value changes on persisted attributes make the data dirty. The sender is
             // expected to implement both IDataObjectBase and IDataObjectStateWritable.
-            if (reason.ValueChanged && ((sender as IDataObjectBase) as IDataObjectStateWritable).IncludeInPersistence)
+            if (reason.ValueChanged && (sender as IDataObjectBase).IncludeInPersistence)
             {
                 SetDirty(true, sender);
             }
