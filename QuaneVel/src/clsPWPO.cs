@@ -147,8 +147,7 @@ namespace QuaneVel
                 catch (Exception exc)
                 {
                     ProjectData.SetProjectError(exc);
-                    Exception e = exc;
-                    PWDebug.ShowException(e);
+                    PWDebug.ShowException(exc);
                     ProjectData.ClearProjectError();
                 }
             }
@@ -191,10 +190,9 @@ namespace QuaneVel
                     catch (Exception exc)
                     {
                         ProjectData.SetProjectError(exc);
-                        Exception ex = exc;
                         // Rethrown so the finally block still disposes the form, and the outer
                         // handler logs it.
-                        throw ex;
+                        throw exc;
                     }
                     finally
                     {
@@ -208,10 +206,9 @@ namespace QuaneVel
 
                 PWDebug.TraceOut();
             }
-            catch (Exception exc2)
+            catch (Exception e)
             {
-                ProjectData.SetProjectError(exc2);
-                Exception e = exc2;
+                ProjectData.SetProjectError(e);
                 PWDebug.ShowException(e);
                 ProjectData.ClearProjectError();
             }
@@ -274,7 +271,6 @@ namespace QuaneVel
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception e = exc;
                 ProjectData.ClearProjectError();
             }
         }
@@ -529,8 +525,7 @@ namespace QuaneVel
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception e = exc;
-                PWDebug.ShowException(e);
+                PWDebug.ShowException(exc);
                 ProjectData.ClearProjectError();
             }
 
@@ -661,8 +656,7 @@ namespace QuaneVel
             catch (Exception exc4)
             {
                 ProjectData.SetProjectError(exc4);
-                Exception e2 = exc4;
-                PWDebug.ShowException(e2);
+                PWDebug.ShowException(exc4);
                 ProjectData.ClearProjectError();
             }
         }
@@ -756,8 +750,7 @@ namespace QuaneVel
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception e2 = exc;
-                PWDebug.ShowException(e2);
+                PWDebug.ShowException(exc);
                 ProjectData.ClearProjectError();
             }
 
@@ -872,10 +865,9 @@ namespace QuaneVel
                 {
                     result = m_FrameConnector.GetWindowControl(p.Result1, p.Result2, p.Result3, p.Result4);
                 }
-                catch (Exception exc3)
+                catch (Exception exc)
                 {
-                    ProjectData.SetProjectError(exc3);
-                    Exception exc = exc3;
+                    ProjectData.SetProjectError(exc);
                     exc2 = exc;
                     PWDebug.ShowData(this, 1, "ActionGetWindowControl Exception: " + exc.Message);
                     ProjectData.ClearProjectError();
@@ -892,10 +884,9 @@ namespace QuaneVel
 
                 PWDebug.TraceOut();
             }
-            catch (Exception exc4)
+            catch (Exception e)
             {
-                ProjectData.SetProjectError(exc4);
-                Exception e = exc4;
+                ProjectData.SetProjectError(e);
                 PWDebug.ShowException(e);
                 ProjectData.ClearProjectError();
             }
@@ -951,10 +942,9 @@ namespace QuaneVel
 
                 PWDebug.TraceOut();
             }
-            catch (Exception exc2)
+            catch (Exception e)
             {
-                ProjectData.SetProjectError(exc2);
-                Exception e = exc2;
+                ProjectData.SetProjectError(e);
                 PWDebug.ShowException(e);
                 ProjectData.ClearProjectError();
             }
@@ -979,10 +969,9 @@ namespace QuaneVel
 
                 PWDebug.TraceOut();
             }
-            catch (Exception exc2)
+            catch (Exception e)
             {
-                ProjectData.SetProjectError(exc2);
-                Exception e = exc2;
+                ProjectData.SetProjectError(e);
                 PWDebug.ShowException(e);
                 ProjectData.ClearProjectError();
             }
@@ -1021,8 +1010,7 @@ namespace QuaneVel
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception e2 = exc;
-                PWDebug.ShowException(e2);
+                PWDebug.ShowException(exc);
                 ProjectData.ClearProjectError();
             }
 
@@ -1281,10 +1269,9 @@ namespace QuaneVel
                         }
                     }
                 }
-                catch (Exception exc3)
+                catch (Exception exc)
                 {
-                    ProjectData.SetProjectError(exc3);
-                    Exception exc = exc3;
+                    ProjectData.SetProjectError(exc);
                     exc2 = exc;
                     ProjectData.ClearProjectError();
                 }
@@ -1303,8 +1290,7 @@ namespace QuaneVel
             catch (Exception exc4)
             {
                 ProjectData.SetProjectError(exc4);
-                Exception e2 = exc4;
-                PWDebug.ShowException(e2);
+                PWDebug.ShowException(exc4);
                 ProjectData.ClearProjectError();
             }
         }
@@ -1328,9 +1314,8 @@ namespace QuaneVel
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception ex = exc;
-                Debug.Assert(false, "Exception: " + ex.Message);
-                throw ex;
+                Debug.Assert(false, "Exception: " + exc.Message);
+                throw exc;
             }
 
             return result;
@@ -1453,10 +1438,9 @@ namespace QuaneVel
 
                 PWDebug.TraceOut();
             }
-            catch (Exception exc6)
+            catch (Exception e)
             {
-                ProjectData.SetProjectError(exc6);
-                Exception e = exc6;
+                ProjectData.SetProjectError(e);
                 PWDebug.ShowException(e);
                 ProjectData.ClearProjectError();
             }
@@ -1566,10 +1550,9 @@ namespace QuaneVel
                         }
                     }
                 }
-                catch (Exception exc3)
+                catch (Exception exc)
                 {
-                    ProjectData.SetProjectError(exc3);
-                    Exception exc = exc3;
+                    ProjectData.SetProjectError(exc);
                     exc2 = exc;
                     ProjectData.ClearProjectError();
                 }
@@ -1585,10 +1568,9 @@ namespace QuaneVel
 
                 PWDebug.TraceOut();
             }
-            catch (Exception exc4)
+            catch (Exception e)
             {
-                ProjectData.SetProjectError(exc4);
-                Exception e = exc4;
+                ProjectData.SetProjectError(e);
                 PWDebug.ShowException(e);
                 ProjectData.ClearProjectError();
             }
@@ -1623,10 +1605,9 @@ namespace QuaneVel
 
                 PWDebug.TraceOut();
             }
-            catch (Exception exc2)
+            catch (Exception e)
             {
-                ProjectData.SetProjectError(exc2);
-                Exception e = exc2;
+                ProjectData.SetProjectError(e);
                 PWDebug.ShowException(e);
                 ProjectData.ClearProjectError();
             }
@@ -1651,10 +1632,9 @@ namespace QuaneVel
 
                 PWDebug.TraceOut();
             }
-            catch (Exception exc2)
+            catch (Exception e)
             {
-                ProjectData.SetProjectError(exc2);
-                Exception e = exc2;
+                ProjectData.SetProjectError(e);
                 PWDebug.ShowException(e);
                 ProjectData.ClearProjectError();
             }
@@ -1834,10 +1814,9 @@ namespace QuaneVel
 
                 PWDebug.TraceOut();
             }
-            catch (Exception exc4)
+            catch (Exception e)
             {
-                ProjectData.SetProjectError(exc4);
-                Exception e = exc4;
+                ProjectData.SetProjectError(e);
                 PWDebug.ShowException(e);
                 ProjectData.ClearProjectError();
             }
@@ -1895,10 +1874,9 @@ namespace QuaneVel
                         showWindowEventEvent?.Invoke(this, new QuaneVelEventActionShowWindowArgs(p.InvokeId, true, null, p.Result1, p.Result2, p.Result3, winid));
                     }
                 }
-                catch (Exception exc3)
+                catch (Exception exc)
                 {
-                    ProjectData.SetProjectError(exc3);
-                    Exception exc = exc3;
+                    ProjectData.SetProjectError(exc);
                     exc2 = exc;
                     ProjectData.ClearProjectError();
                 }
@@ -1910,10 +1888,9 @@ namespace QuaneVel
 
                 PWDebug.TraceOut();
             }
-            catch (Exception exc4)
+            catch (Exception e)
             {
-                ProjectData.SetProjectError(exc4);
-                Exception e = exc4;
+                ProjectData.SetProjectError(e);
                 PWDebug.ShowException(e);
                 ProjectData.ClearProjectError();
             }
@@ -1960,10 +1937,9 @@ namespace QuaneVel
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception e2 = exc;
-                PWDebug.ShowException(e2);
+                PWDebug.ShowException(exc);
                 // ar is still null when the cast of state failed, so the completion is skipped.
-                ar?.SetAsCompleted(e2, false);
+                ar?.SetAsCompleted(exc, false);
 
                 ProjectData.ClearProjectError();
             }
@@ -2540,8 +2516,7 @@ namespace QuaneVel
             catch (Exception exc4)
             {
                 ProjectData.SetProjectError(exc4);
-                Exception e2 = exc4;
-                PWDebug.ShowException(e2);
+                PWDebug.ShowException(exc4);
                 ProjectData.ClearProjectError();
             }
         }
@@ -2592,8 +2567,7 @@ namespace QuaneVel
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception e = exc;
-                PWDebug.ShowException(e);
+                PWDebug.ShowException(exc);
                 ProjectData.ClearProjectError();
             }
 
@@ -2674,10 +2648,9 @@ namespace QuaneVel
                         result = DoExchangeProjectNode(state.InvokeId, ar2, state.Result1, state.Result2);
                     }
                 }
-                catch (Exception exc3)
+                catch (Exception exc)
                 {
-                    ProjectData.SetProjectError(exc3);
-                    Exception exc = exc3;
+                    ProjectData.SetProjectError(exc);
                     exc2 = exc;
                     ProjectData.ClearProjectError();
                 }
@@ -2703,8 +2676,7 @@ namespace QuaneVel
             catch (Exception exc4)
             {
                 ProjectData.SetProjectError(exc4);
-                Exception e2 = exc4;
-                PWDebug.ShowException(e2);
+                PWDebug.ShowException(exc4);
                 ProjectData.ClearProjectError();
             }
         }
@@ -2750,8 +2722,7 @@ namespace QuaneVel
             catch (Exception exc3)
             {
                 ProjectData.SetProjectError(exc3);
-                Exception e2 = exc3;
-                PWDebug.ShowException(e2);
+                PWDebug.ShowException(exc3);
                 ProjectData.ClearProjectError();
             }
         }
@@ -2803,10 +2774,9 @@ namespace QuaneVel
                         }
                     }
                 }
-                catch (Exception exc3)
+                catch (Exception exc)
                 {
-                    ProjectData.SetProjectError(exc3);
-                    Exception exc = exc3;
+                    ProjectData.SetProjectError(exc);
                     exc2 = exc;
                     ok = false;
                     ProjectData.ClearProjectError();
@@ -2834,8 +2804,7 @@ namespace QuaneVel
             catch (Exception exc4)
             {
                 ProjectData.SetProjectError(exc4);
-                Exception e2 = exc4;
-                PWDebug.ShowException(e2);
+                PWDebug.ShowException(exc4);
                 ProjectData.ClearProjectError();
             }
         }
@@ -2916,8 +2885,7 @@ namespace QuaneVel
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception e = exc;
-                PWDebug.ShowException(e);
+                PWDebug.ShowException(exc);
                 ProjectData.ClearProjectError();
             }
 
@@ -2948,8 +2916,7 @@ namespace QuaneVel
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception e2 = exc;
-                PWDebug.ShowException(e2);
+                PWDebug.ShowException(exc);
                 ProjectData.ClearProjectError();
             }
         }
@@ -2975,8 +2942,7 @@ namespace QuaneVel
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception e = exc;
-                PWDebug.ShowException(e);
+                PWDebug.ShowException(exc);
                 ProjectData.ClearProjectError();
             }
 
@@ -3002,8 +2968,7 @@ namespace QuaneVel
             catch (Exception exc)
             {
                 ProjectData.SetProjectError(exc);
-                Exception e = exc;
-                PWDebug.ShowException(e);
+                PWDebug.ShowException(exc);
                 ProjectData.ClearProjectError();
             }
 
