@@ -84,7 +84,6 @@ namespace QuaneVel
 			catch (Exception e)
 			{
 				ProjectData.SetProjectError(e);
-				Exception ex = e;
 				PWDebug.ShowError(modGlobalVariables.PWPO, "EPA: " + id + ": mandatory value UITYPE invalid!");
 				m_Valid = false;
 				ProjectData.ClearProjectError();

@@ -126,8 +126,7 @@ namespace QuaneVel
 				catch (Exception ex)
 				{
 					ProjectData.SetProjectError(ex);
-					Exception e = ex;
-					PWDebug.ShowException(e);
+					PWDebug.ShowException(ex);
 					ProjectData.ClearProjectError();
 				}
 			}

@@ -526,8 +526,7 @@ namespace QuaneVel
                     // The ProjectData calls keep the Visual Basic Err object in step; the
                     // exception itself is passed on through ar.
                     ProjectData.SetProjectError(exe);
-                    Exception e = exe;
-                    ex = e;
+                    ex = exe;
                     ProjectData.ClearProjectError();
                 }
                 if ((ex == null))

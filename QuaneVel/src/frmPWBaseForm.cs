@@ -211,8 +211,7 @@ namespace QuaneVel
 				catch (Exception ex)
 				{
 					ProjectData.SetProjectError(ex);
-					var ex2 = ex;
-					ae_result = ex2;
+					ae_result = ex;
 					ProjectData.ClearProjectError();
 				}
 
@@ -243,8 +242,7 @@ namespace QuaneVel
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				var ex2 = ex;
-				PWDebug.ShowException(ex2);
+				PWDebug.ShowException(ex);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -281,8 +279,7 @@ namespace QuaneVel
 				catch (Exception ex)
 				{
 					ProjectData.SetProjectError(ex);
-					var ex2 = ex;
-					ae_result = ex2;
+					ae_result = ex;
 					ProjectData.ClearProjectError();
 				}
 
@@ -311,8 +308,7 @@ namespace QuaneVel
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				var ex2 = ex;
-				PWDebug.ShowException(ex2);
+				PWDebug.ShowException(ex);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -370,8 +366,7 @@ namespace QuaneVel
 					catch (Exception ex)
 					{
 						ProjectData.SetProjectError(ex);
-						var ex2 = ex;
-						ae_result = ex2;
+						ae_result = ex;
 						ProjectData.ClearProjectError();
 					}
 				}
@@ -402,8 +397,7 @@ namespace QuaneVel
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				var ex2 = ex;
-				PWDebug.ShowException(ex2);
+				PWDebug.ShowException(ex);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -533,8 +527,7 @@ namespace QuaneVel
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				var ex2 = ex;
-				PWDebug.ShowException(ex2);
+				PWDebug.ShowException(ex);
 				ProjectData.ClearProjectError();
 			}
 		}

@@ -121,8 +121,7 @@ namespace QuaneVel
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                var ex2 = ex;
-                PWDebug.ShowMessage(ex2.ToString());
+                PWDebug.ShowMessage(ex.ToString());
                 ProjectData.ClearProjectError();
             }
 

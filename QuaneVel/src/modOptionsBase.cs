@@ -152,8 +152,7 @@ namespace QuaneVel
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
-                PWDebug.ShowException(ex2);
+                PWDebug.ShowException(ex);
                 ProjectData.ClearProjectError();
                 result = false;
             }
