@@ -174,17 +174,16 @@ namespace IxmeLix5
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				if (actionParameterObserveItem != null)
 				{
-					actionParameterObserveItem.Exception = ex2;
+					actionParameterObserveItem.Exception = ex;
 					actionParameterObserveItem.ActionState = enumActionState.Exception;
 					AsyncResultFactory.SetChangeCount();
 				}
 				// The runtime aborting the thread as the program ends is no fault of the action.
-				if (!(ex2 is ThreadAbortException))
+				if (!(ex is ThreadAbortException))
 				{
-					PWDebug.ShowException(ex2);
+					PWDebug.ShowException(ex);
 				}
 				ProjectData.ClearProjectError();
 			}
@@ -223,7 +222,6 @@ namespace IxmeLix5
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				// If queuing fails, the item is taken off the list again so no entry stays
 				// Pending. The exception is then rethrown to the caller.
 				lock (m_LockObject)
@@ -234,7 +232,7 @@ namespace IxmeLix5
 						AsyncResultFactory.SetChangeCount();
 					}
 				}
-				throw ex2;
+				throw ex;
 			}
 			return AsyncResult;
 		}

@@ -71,8 +71,7 @@ namespace IxmeLix5
             }
             catch (Exception exp)
             {
-                Exception ex = exp;
-                PWDebug.ShowException(ex);
+                PWDebug.ShowException(exp);
             }
         }
 
@@ -88,7 +87,6 @@ namespace IxmeLix5
             }
             catch (IOException exp)
             {
-                IOException ex = exp;
                 result = true;
             }
             finally

@@ -38,7 +38,6 @@ namespace IxmeLix5
             }
             catch (Exception exp)
             {
-                Exception ex = exp;
                 result = false;
             }
             return result;
@@ -74,7 +73,6 @@ namespace IxmeLix5
             }
             catch (Exception exp)
             {
-                Exception ex = exp;
             }
         }
 

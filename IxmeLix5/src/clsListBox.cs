@@ -50,7 +50,6 @@ namespace IxmeLix5
             }
             catch (Exception exp)
             {
-                Exception ex = exp;
                 id = -1L;
             }
             return id;
