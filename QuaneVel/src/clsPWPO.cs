@@ -610,7 +610,6 @@ namespace QuaneVel
                 bool cancelled;
                 QuaneVelEventProgramParameterValidArgs e;
                 EventHandler<QuaneVelEventProgramParameterValidArgs> parameterValidEventEvent;
-                Exception exc;
                 try
                 {
                     cancelled = false;
@@ -632,10 +631,9 @@ namespace QuaneVel
                         }
                     }
                 }
-                catch (Exception exc3)
+                catch (Exception exc)
                 {
-                    ProjectData.SetProjectError(exc3);
-                    exc = exc3;
+                    ProjectData.SetProjectError(exc);
                     exc2 = exc;
                     ProjectData.ClearProjectError();
                 }
@@ -1343,7 +1341,6 @@ namespace QuaneVel
                 IQuaneVelWindow wnd = null;
                 QuaneVelEventShowWindowValidArgs eValidate;
                 EventHandler<QuaneVelEventShowWindowValidArgs> showModalWindowValidEventEvent;
-                Exception exc;
                 try
                 {
                     eValidate = new QuaneVelEventShowWindowValidArgs(p.InvokeId, src, uityp, typinfo);
@@ -1410,10 +1407,9 @@ namespace QuaneVel
                         }
                     }
                 }
-                catch (Exception exc5)
+                catch (Exception exc)
                 {
-                    ProjectData.SetProjectError(exc5);
-                    exc = exc5;
+                    ProjectData.SetProjectError(exc);
                     exc2 = exc;
                     ProjectData.ClearProjectError();
                 }
@@ -1754,7 +1750,6 @@ namespace QuaneVel
                 EventHandler<QuaneVelEventShowProgressWindowValidArgs> showProgressWindowValidEventEvent;
                 QuaneVelEventSetExternalProgressWindowArgs eExtShow;
                 EventHandler<QuaneVelEventSetExternalProgressWindowArgs> setExternalProgressWindowEvent;
-                Exception exc;
                 try
                 {
                     result = true;
@@ -1792,10 +1787,9 @@ namespace QuaneVel
                         }
                     }
                 }
-                catch (Exception exc3)
+                catch (Exception exc)
                 {
-                    ProjectData.SetProjectError(exc3);
-                    exc = exc3;
+                    ProjectData.SetProjectError(exc);
                     exc2 = exc;
                     result = false;
                     ProjectData.ClearProjectError();
@@ -2440,7 +2434,6 @@ namespace QuaneVel
                 bool issingleui;
                 IAsyncResult asyncResult2;
                 IAsyncResult asyncResult;
-                Exception exc;
                 try
                 {
                     if (!(p.Result1 is null))
@@ -2489,10 +2482,9 @@ namespace QuaneVel
                         }
                     }
                 }
-                catch (Exception exc3)
+                catch (Exception exc)
                 {
-                    ProjectData.SetProjectError(exc3);
-                    exc = exc3;
+                    ProjectData.SetProjectError(exc);
                     exc2 = exc;
                     ProjectData.ClearProjectError();
                 }
@@ -2696,15 +2688,13 @@ namespace QuaneVel
                 IQuaneVelProjectNode newprjnod = null;
                 AsyncResult<IQuaneVelProjectNode> ar2 = (AsyncResult<IQuaneVelProjectNode>)state.AsyncResult;
                 QuaneVelEventActionProjectNodeArgs e;
-                Exception exc;
                 try
                 {
                     instanceid = ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.EndExchangeProjectNode(ar);
                 }
-                catch (Exception exc2)
+                catch (Exception exc)
                 {
-                    ProjectData.SetProjectError(exc2);
-                    exc = exc2;
+                    ProjectData.SetProjectError(exc);
                     ProjectData.ClearProjectError();
                 }
 
