@@ -75,8 +75,7 @@ namespace SOLRIREL
             else
             {
                 List<IQuaneVelProjectNode> list = new List<IQuaneVelProjectNode>();
-                object nodeList = this.NodeList;
-                lock (nodeList)
+                lock (this.NodeList)
                 {
                     while (this.NodeList.Count > 0)
                     {
@@ -110,8 +109,7 @@ namespace SOLRIREL
             {
                 base.IncrementProgress(poppedCount, currentNode.Caption);
                 Exception ex = null;
-                object lockObject = this.LockObject;
-                lock (lockObject)
+                lock (this.LockObject)
                 {
                     this.CurrentNode = currentNode;
                     // CurrentNode and CurrentResult are set under LockObject, the same lock the

@@ -144,8 +144,7 @@ namespace SOLRIREL
             bool finishHere = true;
             IQuaneVelProjectNode currentNode = null;
             List<IQuaneVelProjectNode> skippedNodes = new List<IQuaneVelProjectNode>();
-            object nodeList = this.NodeList;
-            lock (nodeList)
+            lock (this.NodeList)
             {
                 while (this.NodeList.Count > 0)
                 {
@@ -168,8 +167,7 @@ namespace SOLRIREL
             }
             if (currentNode != null)
             {
-                object lockObject = this.LockObject;
-                lock (lockObject)
+                lock (this.LockObject)
                 {
                     this.CurrentNode = currentNode;
                 }
@@ -337,8 +335,7 @@ namespace SOLRIREL
                 {
                     Exception exception = null;
                     IQuaneVelProjectNodeInt currentNode = null;
-                    object lockObject = this.LockObject;
-                    lock (lockObject)
+                    lock (this.LockObject)
                     {
                         // CurrentNode and CurrentResult are cleared together under LockObject, so
                         // a second callback finds nothing to claim.
