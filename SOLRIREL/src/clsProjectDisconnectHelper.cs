@@ -74,7 +74,7 @@ namespace SOLRIREL
             }
             else
             {
-                List<IQuaneVelProjectNode> list = new List<IQuaneVelProjectNode>();
+                List<IQuaneVelProjectNode> skippedNodes = new List<IQuaneVelProjectNode>();
                 lock (this.NodeList)
                 {
                     while (this.NodeList.Count > 0)
@@ -95,14 +95,14 @@ namespace SOLRIREL
                             currentNode = item;
                             break;
                         }
-                        list.Add(item);
+                        skippedNodes.Add(item);
                     }
                 }
                 // Skipped nodes are reported after the NodeList lock is released, so
                 // OnDisconnectNode never runs while that lock is held.
-                foreach (IQuaneVelProjectNode node2 in list)
+                foreach (IQuaneVelProjectNode skippedNode in skippedNodes)
                 {
-                    ((clsProject)modGlobalVariables.SOLRIREL.Project).OnDisconnectNode(this.InvokeId, node2, true, null);
+                    ((clsProject)modGlobalVariables.SOLRIREL.Project).OnDisconnectNode(this.InvokeId, skippedNode, true, null);
                 }
             }
             if (currentNode != null)

@@ -161,9 +161,9 @@ namespace SOLRIREL
                     skippedNodes.Add(item);
                 }
             }
-            foreach (IQuaneVelProjectNode node2 in skippedNodes)
+            foreach (IQuaneVelProjectNode skippedNode in skippedNodes)
             {
-                ((clsProject)modGlobalVariables.SOLRIREL.Project).OnDownloadNode(this.InvokeId, node2, true, null);
+                ((clsProject)modGlobalVariables.SOLRIREL.Project).OnDownloadNode(this.InvokeId, skippedNode, true, null);
             }
             if (currentNode != null)
             {
@@ -174,7 +174,7 @@ namespace SOLRIREL
                 // Progress counts the skipped nodes plus this one. For example, two skipped nodes
                 // give an increment of 3.
                 base.IncrementProgress(skippedNodes.Count + 1, currentNode.Caption);
-                Exception exception2 = null;
+                Exception nodeException = null;
                 List<IQuaneVelProjectNode> staleNodes = new List<IQuaneVelProjectNode>();
                 List<IQuaneVelProjectNode> dtmChain = new List<IQuaneVelProjectNode>();
                 IQuaneVelProjectNode chainNode = currentNode;
@@ -253,21 +253,21 @@ namespace SOLRIREL
                                 if (!modGlobalVariables.SOLRIREL.Project.EndConnectNode(result))
                                 {
                                     PWDebug.ShowData(this, 1, "EndConnect returned false for project node <" + current.Caption + ">");
-                                    exception2 = new QuaneVelExceptionUserCancel();
+                                    nodeException = new QuaneVelExceptionUserCancel();
                                 }
                             }
                             catch (Exception ex)
                             {
-                                exception2 = ex;
+                                nodeException = ex;
                             }
                         }
                         else
                         {
-                            exception2 = new QuaneVelException("BeginConnect returned null for project node <" + current.Caption + ">");
+                            nodeException = new QuaneVelException("BeginConnect returned null for project node <" + current.Caption + ">");
                         }
                         // The first failed connection stops the loop. Nodes connected before it
                         // stay in m_DisconnectNodeList.
-                        if (exception2 != null)
+                        if (nodeException != null)
                         {
                             break;
                         }
@@ -284,7 +284,7 @@ namespace SOLRIREL
                         }
                     }
                 }
-                if (exception2 == null)
+                if (nodeException == null)
                 {
                     this.m_DownloadException = exception;
                     this.CurrentResult = ((IQuaneVelProjectNodeInt)currentNode).BeginDownload(new AsyncCallback(this.ProjectNode_Download), null);
@@ -294,7 +294,7 @@ namespace SOLRIREL
                         {
                             this.CurrentNode = null;
                         }
-                        exception2 = new QuaneVelException("Unexpected error BeginDownload does not return a result");
+                        nodeException = new QuaneVelException("Unexpected error BeginDownload does not return a result");
                     }
                     else
                     {
@@ -303,10 +303,10 @@ namespace SOLRIREL
                 }
                 // A connect or start failure leaves finishHere set, so the run finishes with this
                 // exception instead of moving on to the next node.
-                if (exception2 != null)
+                if (nodeException != null)
                 {
-                    this.AddError("Exception: " + exception2.Message, null, false);
-                    exception = exception2;
+                    this.AddError("Exception: " + nodeException.Message, null, false);
+                    exception = nodeException;
                 }
             }
             // An exception carried in from the previous node reaches OnFinished only when no

@@ -226,8 +226,8 @@ namespace SOLRIREL
 						{
 							for (int index = m_DisconnectNodeList.Count - 1; index >= 0; index += -1)
 							{
-								IQuaneVelProjectNode item2 = m_DisconnectNodeList[index];
-								staleNodes.Add(item2);
+								IQuaneVelProjectNode heldNode = m_DisconnectNodeList[index];
+								staleNodes.Add(heldNode);
 							}
 							m_DisconnectNodeList.Clear();
 						}
