@@ -259,7 +259,7 @@ namespace IxmeLix5
             get
             {
                 // Converts the internal 1-based index back to the 0-based form used by callers.
-                return (int)(m_LangIndex - 1);
+                return m_LangIndex - 1;
             }
         }
 
@@ -317,7 +317,7 @@ namespace IxmeLix5
                     // The comparison is made against the 1-based value, so calling again with the
                     // same index sets no change and triggers no Update.
                     change = (index + 1) != m_LangIndex;
-                    m_LangIndex = (int)(index + 1);
+                    m_LangIndex = index + 1;
                 }
                 if ((updateflag & change))
                     Update();

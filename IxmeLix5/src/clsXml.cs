@@ -199,7 +199,7 @@ namespace IxmeLix5
         /// </summary>
         public XmlNodeList FindElements(string Item, string data)
         {
-            return (XmlNodeList)DocumentElement.GetElementsByTagName(Item);
+            return DocumentElement.GetElementsByTagName(Item);
         }
 
         /// <summary>
