@@ -35,7 +35,7 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
 
     public static void StopLog()
     {
-      clsLog.m_LogFileName = (string) null;
+      clsLog.m_LogFileName = null;
     }
 
     public static void DoLog(string text, Exception exception = null)

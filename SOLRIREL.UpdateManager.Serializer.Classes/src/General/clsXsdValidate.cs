@@ -32,12 +32,12 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
         // and root element name.
         T target = Activator.CreateInstance<T>();
         string nsvalue;
-        string xsdfile1 = (string) null;
+        string xsdfile1 = null;
         List<string> strList = clsXsdValidate.CheckXsd<T>(target, onlynamespace, out xsdfile1, out nsvalue);
         // Problems with the schema setup are returned without reading the data file.
         if (strList != null && strList.Count > 0)
         {
-          items.AddRange((IEnumerable<string>) strList);
+          items.AddRange(strList);
         }
         else
         {
@@ -49,11 +49,11 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
           else
           {
             clsXsdValidate clsXsdValidate = new clsXsdValidate(xsdfile1, nsvalue, rootelementname);
-            using (Stream rd = (Stream) System.IO.File.OpenRead(filename))
+            using (Stream rd = System.IO.File.OpenRead(filename))
             {
               List<string> collection = clsXsdValidate.Validate(rd);
               if (collection.Count > 0)
-                items.AddRange((IEnumerable<string>) collection);
+                items.AddRange(collection);
             }
           }
         }
@@ -75,11 +75,11 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
       {
         T target = Activator.CreateInstance<T>();
         string nsvalue;
-        string xsdfile1 = (string) null;
+        string xsdfile1 = null;
         List<string> strList = clsXsdValidate.CheckXsd<T>(target, onlynamespace, out xsdfile1, out nsvalue);
         if (strList != null && strList.Count > 0)
         {
-          items.AddRange((IEnumerable<string>) strList);
+          items.AddRange(strList);
         }
         else
         {
@@ -87,11 +87,11 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
           clsXsdValidate clsXsdValidate = new clsXsdValidate(xsdfile1, nsvalue, rootelementname);
           // Encoding.Default is the ANSI code page, so characters outside it are lost before
           // validation unless the XML declares a matching encoding.
-          using (Stream rd = (Stream) new MemoryStream(Encoding.Default.GetBytes(xmlstring)))
+          using (Stream rd = new MemoryStream(Encoding.Default.GetBytes(xmlstring)))
           {
             List<string> collection = clsXsdValidate.Validate(rd);
             if (collection.Count > 0)
-              items.AddRange((IEnumerable<string>) collection);
+              items.AddRange(collection);
           }
         }
       }
@@ -110,7 +110,7 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.General
     private static List<string> CheckXsd<T>(T dataitem, bool onlynamespace, out string xsdfile, out string nsvalue) where T : clsDataFileBase
     {
       List<string> strList = new List<string>();
-      xsdfile = (string) null;
+      xsdfile = null;
       nsvalue = dataitem.DefaultNamespace;
       if (!onlynamespace && !string.IsNullOrEmpty(dataitem.XsdFile))
       {

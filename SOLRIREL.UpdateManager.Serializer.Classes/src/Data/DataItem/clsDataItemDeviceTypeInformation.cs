@@ -95,7 +95,7 @@ namespace SOLRIREL.UpdateManager.Serializer.Classes.Data.DataItem
             switch (DeviceTypeInformationType)
             {
                 case enumDeviceTypeInformationType.FDT12_XML:
-                    retval = (string)Data;
+                    retval = Data;
                     break;
                 case enumDeviceTypeInformationType.FDT2_COLLECTION:
                     List<Type> typelist = new List<Type>();
