@@ -557,7 +557,7 @@ namespace SOLRIREL
                 ActionParameterResult1<bool> actionparameter= (ActionParameterResult1<bool>)state;
                 AsyncResult<bool> asyncresult	        = (AsyncResult<bool>)actionparameter.AsyncResult;
                 Exception exception                     = null;
-                bool nodesdisconnect                    = (bool)actionparameter.Result1;
+                bool nodesdisconnect                    = actionparameter.Result1;
 
                 try
                 {

@@ -285,7 +285,7 @@ namespace SOLRIREL
         {
             get
             {
-                return (this as PWID.Interfaces.IQuaneVelAction);
+                return this;
             }
         }
         #endregion Property Action

@@ -178,7 +178,7 @@ namespace SOLRIREL{
 		        if ((ex != null))
 		        {
 			        // function had errors
-			        lAsyncResult.SetAsCompleted(((Exception)ex), false);
+			        lAsyncResult.SetAsCompleted(ex, false);
 		        }
 		        else
 		        {
@@ -259,7 +259,7 @@ namespace SOLRIREL{
                                 }
                                 catch (Exception ex)
                                 {
-                                    PWDebug.ShowData((IQuaneVelDescriptor)modGlobalVariables.SOLRIREL, 1, "Error calling PWDBInt.EndResetData Error: " + ex.Message);
+                                    PWDebug.ShowData(modGlobalVariables.SOLRIREL, 1, "Error calling PWDBInt.EndResetData Error: " + ex.Message);
                                 }
                             }
                         }
@@ -596,7 +596,7 @@ namespace SOLRIREL{
             if ((ex != null))
             {
                 // function had errors
-                lAsyncResult.SetAsCompleted(((Exception)ex), false);
+                lAsyncResult.SetAsCompleted(ex, false);
             }
             else
             {
@@ -690,7 +690,7 @@ namespace SOLRIREL{
                     }
                     // Completed here only on error, because on success ActionProjectInternal has
                     // already completed it.
-                    lAsyncResult.SetAsCompleted(((Exception)ex), false);
+                    lAsyncResult.SetAsCompleted(ex, false);
                 }
 
                 PWDebug.TraceOut();
@@ -838,7 +838,7 @@ namespace SOLRIREL{
                     }
 				    // function had errors
 				    if ((ex != null)) {
-					    AR.SetAsCompleted(((Exception)ex), false);
+					    AR.SetAsCompleted(ex, false);
 				    } else if ((success == false)) {
 					    // function was terminated from user
 					    AR.SetAsCompleted(false, false);

@@ -191,7 +191,7 @@ namespace SOLRIREL
 
                     modGlobalVariables.PWPOUiKernel = (PWID.Interfaces.IQuaneVelUIKernel2)ActionParameterUIKernel.Result1;
                     modGlobalVariables.PWPOGuiInvoke = (PWID.Interfaces.IQuaneVelGUIThreadInvoker)ActionParameterUIKernel.Result1;
-                    IxmeLix5.SharedVariables.Initialize((PWID.Interfaces.IQuaneVelKernel)modGlobalVariables.SOLRIREL);
+                    IxmeLix5.SharedVariables.Initialize(modGlobalVariables.SOLRIREL);
                     
 		            modGlobalVariables.QuaneVelSystemInformation = modGlobalVariables.PWPOUiKernel.SystemInformation;
 		            m_LoadPW4ProjectFiles = (IxmeLix5.clsRegistry.GetRegValue(Microsoft.Win32.Registry.LocalMachine, modGlobalVariables.QuaneVelSystemInformation.LocalMachineRegistryPath, "SOLRIREL", "LoadPW4ProjectFiles", "NO").ToString().ToUpper() == "YES");
@@ -224,7 +224,7 @@ namespace SOLRIREL
 		            modGlobalVariables.PWDBInt = (PWID.Intern.Interfaces.IQuaneVelDatabaseInt)modGlobalVariables.PWDB;
 		            if (Ret == true)
 		            {
-		                object result1 = modGlobalVariables.PWDBInt.BeginInitialise((PWID.Interfaces.IQuaneVelKernel)modGlobalVariables.SOLRIREL, null, null);
+		                object result1 = modGlobalVariables.PWDBInt.BeginInitialise(modGlobalVariables.SOLRIREL, null, null);
 		                if (result1 == null)
 		                {
 		                    Ret = false;

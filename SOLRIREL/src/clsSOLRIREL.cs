@@ -439,7 +439,7 @@ namespace SOLRIREL
 					// dropped from the catalogue.
 					for (int i = 0; i <= m_DOCol!.Count - 1; i += 1)
 					{
-						if (string.CompareOrdinal(((IQuaneVelDescriptor)m_DOCol[i]).Id, deviceId) == 0)
+						if (string.CompareOrdinal(m_DOCol[i].Id, deviceId) == 0)
 						{
 							device = (IQuaneVelDeviceInt)m_DOCol[i];
 							break;

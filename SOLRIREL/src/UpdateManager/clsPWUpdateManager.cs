@@ -1226,7 +1226,7 @@ namespace SOLRIREL.UpdateManager
         {
             get
             {
-                return this as IQuaneVelCatalogue;
+                return this;
             }
         }
         #endregion
