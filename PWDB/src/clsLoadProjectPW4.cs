@@ -399,7 +399,7 @@ namespace PWDB
 			}
 			if (success)
 			{
-				IQuaneVelProjectNode node = ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.GetProjectNode(item.ParentId);
+				IQuaneVelProjectNode node = modGlobalVariables.SOLRIREL.Project.GetProjectNode(item.ParentId);
 				success = false;
 				IAsyncResult asyncResult = pwdoint.BeginCreateNodeFromBlob(node, item, null, null);
 				if (asyncResult != null)

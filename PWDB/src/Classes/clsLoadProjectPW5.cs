@@ -135,7 +135,7 @@ namespace PWDB.Classes
                         if (!fRet)
                             break;
 
-                        pd = (Classes.Data.clsPersistentDataItem)projectnodes[0];
+                        pd = projectnodes[0];
                         // A node is removed from the list before it loads, so a recursive parent
                         // search in the same list cannot find and create it a second time.
                         projectnodes.RemoveAt(0);
@@ -208,7 +208,7 @@ namespace PWDB.Classes
 
             if (parentPd != null && parentPd.ObjectType == PWID.Enumerations.QuaneVelEnumObjectTyp.enNode)
             {
-                parentNode = ((PWID.Interfaces.IQuaneVelKernel)modGlobalVariables.SOLRIREL).Plant.GetPlantNode(parentPd.Name);
+                parentNode = modGlobalVariables.SOLRIREL.Plant.GetPlantNode(parentPd.Name);
                 if (parentNode == null)
                 {
                     // If the parent is a plant node that does not exist yet, it is taken from the
@@ -230,7 +230,7 @@ namespace PWDB.Classes
                         }
                     }
                     if (fRet)
-                        parentNode = ((PWID.Interfaces.IQuaneVelKernel)modGlobalVariables.SOLRIREL).Plant.GetPlantNode(id);
+                        parentNode = modGlobalVariables.SOLRIREL.Plant.GetPlantNode(id);
                 }
                 else
                     fRet = true;
@@ -242,7 +242,7 @@ namespace PWDB.Classes
             {
                 // End is called right after Begin, so this waits for creation to finish. A null
                 // result from either call counts as failure.
-                System.IAsyncResult result = modGlobalVariables.SOLRIRELInt.BeginCreatePlantNodeFromBlob(parentNode, (PWID.Interfaces.IQuaneVelPersistentDataItem)dbnode, null, null);
+                System.IAsyncResult result = modGlobalVariables.SOLRIRELInt.BeginCreatePlantNodeFromBlob(parentNode, dbnode, null, null);
                 if (result != null)
                 {
                     try
@@ -274,7 +274,7 @@ namespace PWDB.Classes
 
             if (parentPd != null && parentPd.ObjectType == PWID.Enumerations.QuaneVelEnumObjectTyp.enProject)
             {
-                parentNode = ((PWID.Interfaces.IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.GetProjectNode(parentPd.Name);
+                parentNode = modGlobalVariables.SOLRIREL.Project.GetProjectNode(parentPd.Name);
                 if (parentNode == null)
                 {
                     string id = parentPd.Name;
@@ -292,7 +292,7 @@ namespace PWDB.Classes
                         }
                     }
                     if (fRet)
-                        parentNode = ((PWID.Interfaces.IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.GetProjectNode(id);
+                        parentNode = modGlobalVariables.SOLRIREL.Project.GetProjectNode(id);
                 }
                 else
                     fRet = true;
@@ -316,7 +316,7 @@ namespace PWDB.Classes
                 }
                 if (pwdo != null)
                 {
-                    System.IAsyncResult result = pwdo.BeginCreateNodeFromBlob(parentNode, (PWID.Interfaces.IQuaneVelPersistentDataItem)dbnode, null, null);
+                    System.IAsyncResult result = pwdo.BeginCreateNodeFromBlob(parentNode, dbnode, null, null);
                     if (result != null)
                     {
                         try
