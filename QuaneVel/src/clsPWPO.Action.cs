@@ -16,23 +16,23 @@ namespace QuaneVel
         string IQuaneVelUIKernelAction.ClipboardAddProjectNode(string invokeid, IQuaneVelProjectNode projectnode)
         {
             return RunNodeAction(invokeid, new Func<string, IQuaneVelProjectNode, string>(((IQuaneVelUIKernelAction)this).ClipboardAddProjectNode), new object[] { invokeid, projectnode },
-                (args, callback, state) => ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Clipboard.BeginAddProjectNode(Conversions.ToString(args[0]), (IQuaneVelProjectNode)args[1], callback, state),
-                x => ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Clipboard.EndAddProjectNode(x));
+                (args, callback, state) => modGlobalVariables.SOLRIREL.Clipboard.BeginAddProjectNode(Conversions.ToString(args[0]), (IQuaneVelProjectNode)args[1], callback, state),
+                x => modGlobalVariables.SOLRIREL.Clipboard.EndAddProjectNode(x));
         }
 
         string IQuaneVelUIKernelAction.ProjectAddCatalogueNode(string invokeid, IQuaneVelProjectNode parent, IQuaneVelCatalogueNode cataloguenode)
         {
             // A null parent adds the node at the project's root.
             return RunNodeAction(invokeid, new Func<string, IQuaneVelProjectNode, IQuaneVelCatalogueNode, string>(((IQuaneVelUIKernelAction)this).ProjectAddCatalogueNode), new object[] { invokeid, parent, cataloguenode },
-                (args, callback, state) => ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.BeginAddProjectNodeFromCatalogue(Conversions.ToString(args[0]), args[1] == null ? "" : ((IQuaneVelDescriptor)args[1]).Id, ((IQuaneVelDescriptor)args[2]).Id, callback, state),
-                x => ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.EndAddProjectNodeFromCatalogue(x));
+                (args, callback, state) => modGlobalVariables.SOLRIREL.Project.BeginAddProjectNodeFromCatalogue(Conversions.ToString(args[0]), args[1] == null ? "" : ((IQuaneVelDescriptor)args[1]).Id, ((IQuaneVelDescriptor)args[2]).Id, callback, state),
+                x => modGlobalVariables.SOLRIREL.Project.EndAddProjectNodeFromCatalogue(x));
         }
 
         string IQuaneVelUIKernelAction.ProjectAddClipboardNode(string invokeid, IQuaneVelProjectNode parent, IQuaneVelClipboardNode clipboardnode)
         {
             return RunNodeAction(invokeid, new Func<string, IQuaneVelProjectNode, IQuaneVelClipboardNode, string>(((IQuaneVelUIKernelAction)this).ProjectAddClipboardNode), new object[] { invokeid, parent, clipboardnode },
-                (args, callback, state) => ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.BeginAddProjectNodeFromClipboard(Conversions.ToString(args[0]), args[1] == null ? "" : ((IQuaneVelDescriptor)args[1]).Id, ((IQuaneVelDescriptor)args[2]).Id, callback, state),
-                x => ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.EndAddProjectNodeFromClipboard(x));
+                (args, callback, state) => modGlobalVariables.SOLRIREL.Project.BeginAddProjectNodeFromClipboard(Conversions.ToString(args[0]), args[1] == null ? "" : ((IQuaneVelDescriptor)args[1]).Id, ((IQuaneVelDescriptor)args[2]).Id, callback, state),
+                x => modGlobalVariables.SOLRIREL.Project.EndAddProjectNodeFromClipboard(x));
         }
 
         private string RunNodeAction(string invokeid, Delegate self, object[] args, Func<object[], AsyncCallback, object, IAsyncResult> beginfunc, Func<IAsyncResult, string> endfunc)

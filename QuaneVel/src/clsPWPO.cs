@@ -137,9 +137,9 @@ namespace QuaneVel
                     modGlobalVariables.MainLanguage.Remove(this);
                     // The handler was attached in Initialize. It is detached only when the kernel
                     // and its project still exist.
-                    if ((modGlobalVariables.SOLRIREL != null) && (((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project != null))
+                    if ((modGlobalVariables.SOLRIREL != null) && (modGlobalVariables.SOLRIREL.Project != null))
                     {
-                        ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.RemoveProjectNodeEvent -= Project_RemoveProjectNode;
+                        modGlobalVariables.SOLRIREL.Project.RemoveProjectNodeEvent -= Project_RemoveProjectNode;
                     }
 
                     result = true;
@@ -364,7 +364,7 @@ namespace QuaneVel
 
         internal void Initialize()
         {
-            ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.RemoveProjectNodeEvent += Project_RemoveProjectNode;
+            modGlobalVariables.SOLRIREL.Project.RemoveProjectNodeEvent += Project_RemoveProjectNode;
         }
 
         /// <summary>
@@ -828,7 +828,7 @@ namespace QuaneVel
                 while (enumerator.MoveNext())
                 {
                     IQuaneVelWindow item = enumerator.Current;
-                    if (Operators.CompareString(((IQuaneVelDescriptor)item).Id, id, false).Equals(0))
+                    if (Operators.CompareString(item.Id, id, false).Equals(0))
                     {
                         result = item;
                         break;
@@ -1403,7 +1403,7 @@ namespace QuaneVel
                         if (exc2 is null)
                         {
                             AddWindow(p.InvokeId, wnd);
-                            winid = ((IQuaneVelDescriptor)wnd).Id;
+                            winid = wnd.Id;
                         }
                     }
                 }
@@ -1540,7 +1540,7 @@ namespace QuaneVel
                             IQuaneVelWindow newwnd = new clsNonModalProgressWindow(p.Result1, p.Result2);
                             AddWindow(p.InvokeId, newwnd);
                             newwnd.BeginShow(p.InvokeId, null, null);
-                            res = ((IQuaneVelDescriptor)newwnd).Id;
+                            res = newwnd.Id;
                             EventHandler<QuaneVelEventWindowArgs> windowLoadEventEvent = WindowLoadEventEvent;
                             windowLoadEventEvent?.Invoke(this, new QuaneVelEventWindowArgs(p.InvokeId, newwnd));
                         }
@@ -1781,7 +1781,7 @@ namespace QuaneVel
                         }
                         else
                         {
-                            winid = ((IQuaneVelDescriptor)wnd).Id;
+                            winid = wnd.Id;
                             AddWindow(p.InvokeId, wnd);
                             result = ShowDialog(wnd);
                         }
@@ -1858,7 +1858,7 @@ namespace QuaneVel
                             if (wnd != null)
                             {
                                 AddWindow(p.InvokeId, wnd);
-                                winid = ((IQuaneVelDescriptor)wnd).Id;
+                                winid = wnd.Id;
                             }
                         }
 
@@ -2605,7 +2605,7 @@ namespace QuaneVel
             IQuaneVelCatalogueNode catnode = m_FrameConnector.ShowSelectCatalogueNodeDialog(parentprjnod);
             if (catnode != null)
             {
-                res = ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.BeginExchangeProjectNode(invokeid, ((IQuaneVelDescriptor)prjnode).Id, ((IQuaneVelDescriptor)catnode).Id, Project_ExchangeProjectNodeCallback, new ActionParameterResult2<IQuaneVelProjectNode, IQuaneVelCatalogueNode>(result, invokeid, prjnode, catnode)) != null;
+                res = modGlobalVariables.SOLRIREL.Project.BeginExchangeProjectNode(invokeid, prjnode.Id, catnode.Id, Project_ExchangeProjectNodeCallback, new ActionParameterResult2<IQuaneVelProjectNode, IQuaneVelCatalogueNode>(result, invokeid, prjnode, catnode)) != null;
             }
 
             return res;
@@ -2634,7 +2634,7 @@ namespace QuaneVel
                 exc2 = null;
                 try
                 {
-                    result = ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).EndSetSelectedProjectNode(ar);
+                    result = modGlobalVariables.SOLRIREL.EndSetSelectedProjectNode(ar);
                     if (result)
                     {
                         result = DoExchangeProjectNode(state.InvokeId, ar2, state.Result1, state.Result2);
@@ -2690,7 +2690,7 @@ namespace QuaneVel
                 QuaneVelEventActionProjectNodeArgs e;
                 try
                 {
-                    instanceid = ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.EndExchangeProjectNode(ar);
+                    instanceid = modGlobalVariables.SOLRIREL.Project.EndExchangeProjectNode(ar);
                 }
                 catch (Exception exc)
                 {
@@ -2700,7 +2700,7 @@ namespace QuaneVel
 
                 if (!Operators.CompareString(instanceid, "", false).Equals(0))
                 {
-                    newprjnod = ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Project.GetProjectNode(instanceid);
+                    newprjnod = modGlobalVariables.SOLRIREL.Project.GetProjectNode(instanceid);
                 }
 
                 e = new QuaneVelEventActionProjectNodeArgs(state.InvokeId, newprjnod != null, null, newprjnod);
@@ -2750,9 +2750,9 @@ namespace QuaneVel
 
                         // When the parent is not yet selected, selecting it is async, and the
                         // exchange continues in SOLRIREL_SetSelectedProjectNodeCallback.
-                        if (((IQuaneVelKernel)modGlobalVariables.SOLRIREL).SelectedProjectNode != parent)
+                        if (modGlobalVariables.SOLRIREL.SelectedProjectNode != parent)
                         {
-                            if (((IQuaneVelKernel)modGlobalVariables.SOLRIREL).BeginSetSelectedProjectNode(p.InvokeId, parent, SOLRIREL_SetSelectedProjectNodeCallback, new ActionParameterResult2<IQuaneVelProjectNode, IQuaneVelProjectNode>(ar, p.InvokeId, prjnod, parent)) == null)
+                            if (modGlobalVariables.SOLRIREL.BeginSetSelectedProjectNode(p.InvokeId, parent, SOLRIREL_SetSelectedProjectNodeCallback, new ActionParameterResult2<IQuaneVelProjectNode, IQuaneVelProjectNode>(ar, p.InvokeId, prjnod, parent)) == null)
                             {
                                 ok = false;
                             }
@@ -2895,7 +2895,7 @@ namespace QuaneVel
                 for (int i = windowCollection.Count - 1; i >= 0; i--)
                 {
                     IQuaneVelWindow wnd = windowCollection[i];
-                    if (wnd.Source != null && Operators.CompareString(wnd.Source.Id, ((IQuaneVelDescriptor)e.ProjectNode).Id, false).Equals(0))
+                    if (wnd.Source != null && Operators.CompareString(wnd.Source.Id, e.ProjectNode.Id, false).Equals(0))
                     {
                         AsyncActionHelper.UnloadWindow(wnd);
                     }

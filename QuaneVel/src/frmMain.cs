@@ -694,7 +694,7 @@ namespace QuaneVel
                 list.Columns.Add("Device", 200);
                 list.Columns.Add("Vendor", 150);
                 list.Columns.Add("Version", 100);
-                foreach (IQuaneVelCatalogueNode node in ((IQuaneVelKernel)modGlobalVariables.SOLRIREL).Catalogue.Collection)
+                foreach (IQuaneVelCatalogueNode node in modGlobalVariables.SOLRIREL.Catalogue.Collection)
                 {
                     if (node.Visible)
                     {

@@ -193,7 +193,7 @@ namespace QuaneVel
                     {
                         Objekt = null;
                     }
-                    else if (!(((object)modGlobalVariables.PWPO).GetType().GetInterface("IQuaneVelDescriptor").Assembly.FullName == interf.Assembly.FullName))
+                    else if (!(modGlobalVariables.PWPO.GetType().GetInterface("IQuaneVelDescriptor").Assembly.FullName == interf.Assembly.FullName))
                     {
                         modMessage.ShowMessage(modMessage.ERR_OBJ_DOES_NOT_SUPPORT_PWID, QuaneVelEnumMessageTypes.OK, 0L, msgstr);
                         Objekt = null;
