@@ -603,7 +603,7 @@ namespace QuaneVel
             try
             {
                 PWDebug.TraceIn();
-                Exception exc2 = null;
+                Exception error = null;
                 bool pstrxml = false;
                 ActionParameterResult1<string> p = (ActionParameterResult1<string>)state;
                 AsyncResult<bool> ar = (AsyncResult<bool>)p.AsyncResult;
@@ -619,7 +619,7 @@ namespace QuaneVel
                     if (e.Cancel)
                     {
                         cancelled = true;
-                        exc2 = new QuaneVelExceptionValidCancel();
+                        error = new QuaneVelExceptionValidCancel();
                     }
 
                     if (!cancelled)
@@ -634,19 +634,19 @@ namespace QuaneVel
                 catch (Exception exc)
                 {
                     ProjectData.SetProjectError(exc);
-                    exc2 = exc;
+                    error = exc;
                     ProjectData.ClearProjectError();
                 }
 
                 EventHandler<QuaneVelEventActionProgramParameterArgs> setParameterEventEvent = SetParameterEventEvent;
-                setParameterEventEvent?.Invoke(this, new QuaneVelEventActionProgramParameterArgs(p.InvokeId, pstrxml, exc2, p.Result1));
-                if (exc2 is null)
+                setParameterEventEvent?.Invoke(this, new QuaneVelEventActionProgramParameterArgs(p.InvokeId, pstrxml, error, p.Result1));
+                if (error is null)
                 {
                     ar.SetAsCompleted(pstrxml, false);
                 }
                 else
                 {
-                    ar.SetAsCompleted(exc2, false);
+                    ar.SetAsCompleted(error, false);
                 }
 
                 PWDebug.TraceOut();
@@ -858,7 +858,7 @@ namespace QuaneVel
                 IQuaneVelWindow result = null;
                 ActionParameterResult4<IQuaneVelDescriptor, QuaneVelEnumUserinterfaceType, string, IQuaneVelControl> p = (ActionParameterResult4<IQuaneVelDescriptor, QuaneVelEnumUserinterfaceType, string, IQuaneVelControl>)state;
                 AsyncResult<IQuaneVelWindow> ar = (AsyncResult<IQuaneVelWindow>)p.AsyncResult;
-                Exception exc2 = null;
+                Exception error = null;
                 try
                 {
                     result = m_FrameConnector.GetWindowControl(p.Result1, p.Result2, p.Result3, p.Result4);
@@ -866,18 +866,18 @@ namespace QuaneVel
                 catch (Exception exc)
                 {
                     ProjectData.SetProjectError(exc);
-                    exc2 = exc;
+                    error = exc;
                     PWDebug.ShowData(this, 1, "ActionGetWindowControl Exception: " + exc.Message);
                     ProjectData.ClearProjectError();
                 }
 
-                if (exc2 is null)
+                if (error is null)
                 {
                     ar.SetAsCompleted(result, false);
                 }
                 else
                 {
-                    ar.SetAsCompleted(exc2, false);
+                    ar.SetAsCompleted(error, false);
                 }
 
                 PWDebug.TraceOut();
@@ -1028,13 +1028,13 @@ namespace QuaneVel
                 QuaneVelEnumMessageReturn result = QuaneVelEnumMessageReturn.Abort;
                 ActionParameterResult4<IQuaneVelDescriptor, string, string, QuaneVelEnumMessageTypes> p = (ActionParameterResult4<IQuaneVelDescriptor, string, string, QuaneVelEnumMessageTypes>)state;
                 AsyncResult<QuaneVelEnumMessageReturn> ar = (AsyncResult<QuaneVelEnumMessageReturn>)p.AsyncResult;
-                Exception exc2 = null;
+                Exception error = null;
                 try
                 {
                     QuaneVelEnumMessageTypes mode = p.Result4;
                     QuaneVelEnumMessageReturn def = QuaneVelEnumMessageReturn.Okay;
                     MessageBoxButtons style = MessageBoxButtons.OK;
-                    MessageBoxOptions style2 = 0;
+                    MessageBoxOptions options = 0;
                     MessageBoxIcon icon = MessageBoxIcon.None;
                     MessageBoxDefaultButton defbutton = MessageBoxDefaultButton.Button1;
                     // SetForeground maps to DefaultDesktopOnly and SystemModal to
@@ -1042,25 +1042,25 @@ namespace QuaneVel
                     if ((mode & QuaneVelEnumMessageTypes.RtlReading) == QuaneVelEnumMessageTypes.RtlReading)
                     {
                         mode &= ~QuaneVelEnumMessageTypes.RtlReading;
-                        style2 |= MessageBoxOptions.RtlReading;
+                        options |= MessageBoxOptions.RtlReading;
                     }
 
                     if ((mode & QuaneVelEnumMessageTypes.RightAlign) == QuaneVelEnumMessageTypes.RightAlign)
                     {
                         mode &= ~QuaneVelEnumMessageTypes.RightAlign;
-                        style2 |= MessageBoxOptions.RightAlign;
+                        options |= MessageBoxOptions.RightAlign;
                     }
 
                     if ((mode & QuaneVelEnumMessageTypes.SetForeground) == QuaneVelEnumMessageTypes.SetForeground)
                     {
                         mode &= ~QuaneVelEnumMessageTypes.SetForeground;
-                        style2 |= MessageBoxOptions.DefaultDesktopOnly;
+                        options |= MessageBoxOptions.DefaultDesktopOnly;
                     }
 
                     if ((mode & QuaneVelEnumMessageTypes.SystemModal) == QuaneVelEnumMessageTypes.SystemModal)
                     {
                         mode &= ~QuaneVelEnumMessageTypes.SystemModal;
-                        style2 |= MessageBoxOptions.ServiceNotification;
+                        options |= MessageBoxOptions.ServiceNotification;
                     }
 
                     // DefButton3 is checked before DefButton2, so if both match, Button2 is the
@@ -1237,9 +1237,9 @@ namespace QuaneVel
                             // RetryCancel and AbortRetryIgnore use the WinForms box with title,
                             // icon, default button and options.
                             DialogResult dialogResult;
-                            IWin32Window parent2 = null;
-                            parent2 = modGlobalVariables.MainForm;
-                            dialogResult = ((parent2 == null) ? MessageBox.Show(modGlobalVariables.MainForm, message, p.Result3, style, icon, defbutton, style2) : GuiShowMessageBox(parent2, message, p.Result3, style, icon, defbutton, style2));
+                            IWin32Window parent = null;
+                            parent = modGlobalVariables.MainForm;
+                            dialogResult = ((parent == null) ? MessageBox.Show(modGlobalVariables.MainForm, message, p.Result3, style, icon, defbutton, options) : GuiShowMessageBox(parent, message, p.Result3, style, icon, defbutton, options));
                             switch (dialogResult)
                             {
                                 case DialogResult.Abort:
@@ -1270,13 +1270,13 @@ namespace QuaneVel
                 catch (Exception exc)
                 {
                     ProjectData.SetProjectError(exc);
-                    exc2 = exc;
+                    error = exc;
                     ProjectData.ClearProjectError();
                 }
 
-                if (!(exc2 is null))
+                if (!(error is null))
                 {
-                    ar.SetAsCompleted(exc2, false);
+                    ar.SetAsCompleted(error, false);
                 }
                 else
                 {
@@ -1331,7 +1331,7 @@ namespace QuaneVel
                 PWDebug.TraceIn();
                 ActionParameterResult6<IQuaneVelDescriptor, QuaneVelEnumUserinterfaceType, string, EventHandler<QuaneVelEventWindowArgs>, IQuaneVelControl, bool> p = (ActionParameterResult6<IQuaneVelDescriptor, QuaneVelEnumUserinterfaceType, string, EventHandler<QuaneVelEventWindowArgs>, IQuaneVelControl, bool>)state;
                 AsyncResult<string> ar = (AsyncResult<string>)p.AsyncResult;
-                Exception exc2 = null;
+                Exception error = null;
                 IQuaneVelDescriptor src = p.Result1;
                 QuaneVelEnumUserinterfaceType uityp = p.Result2;
                 string typinfo = p.Result3;
@@ -1348,14 +1348,14 @@ namespace QuaneVel
                     showModalWindowValidEventEvent?.Invoke(this, eValidate);
                     if (eValidate.Cancel)
                     {
-                        exc2 = new QuaneVelExceptionValidCancel();
+                        error = new QuaneVelExceptionValidCancel();
                     }
 
                     IQuaneVelControl constrl;
                     string providerid;
                     string modulname;
                     string classname;
-                    if (exc2 is null)
+                    if (error is null)
                     {
                         constrl = cntrl;
                         // With no control passed in, the provider is resolved from the use case.
@@ -1400,7 +1400,7 @@ namespace QuaneVel
                             wnd = m_FrameConnector.GetWindow(src, uityp, typinfo, windowloadedcallback, cntrl);
                         }
 
-                        if (exc2 is null)
+                        if (error is null)
                         {
                             AddWindow(p.InvokeId, wnd);
                             winid = wnd.Id;
@@ -1410,22 +1410,22 @@ namespace QuaneVel
                 catch (Exception exc)
                 {
                     ProjectData.SetProjectError(exc);
-                    exc2 = exc;
+                    error = exc;
                     ProjectData.ClearProjectError();
                 }
 
                 EventHandler<QuaneVelEventActionShowWindowArgs> showModalWindowEventEvent = ShowModalWindowEventEvent;
-                showModalWindowEventEvent?.Invoke(this, new QuaneVelEventActionShowWindowArgs(p.InvokeId, !Operators.CompareString(winid, "", false).Equals(0), exc2, src, uityp, typinfo, winid));
+                showModalWindowEventEvent?.Invoke(this, new QuaneVelEventActionShowWindowArgs(p.InvokeId, !Operators.CompareString(winid, "", false).Equals(0), error, src, uityp, typinfo, winid));
                 // With defershowdialog true the window is only created and registered, and showing
                 // it is left to the caller.
-                if (exc2 is null && !p.Result6)
+                if (error is null && !p.Result6)
                 {
                     ShowDialog(wnd);
                 }
 
-                if (!(exc2 is null))
+                if (!(error is null))
                 {
-                    ar.SetAsCompleted(exc2, false);
+                    ar.SetAsCompleted(error, false);
                 }
                 else
                 {
@@ -1524,7 +1524,7 @@ namespace QuaneVel
                 PWDebug.TraceIn();
                 ActionParameterResult2<IQuaneVelDescriptor, string> p = (ActionParameterResult2<IQuaneVelDescriptor, string>)state;
                 AsyncResult<string> ar = (AsyncResult<string>)p.AsyncResult;
-                Exception exc2 = null;
+                Exception error = null;
                 string res = "";
                 try
                 {
@@ -1549,13 +1549,13 @@ namespace QuaneVel
                 catch (Exception exc)
                 {
                     ProjectData.SetProjectError(exc);
-                    exc2 = exc;
+                    error = exc;
                     ProjectData.ClearProjectError();
                 }
 
-                if (!(exc2 is null))
+                if (!(error is null))
                 {
-                    ar.SetAsCompleted(exc2, false);
+                    ar.SetAsCompleted(error, false);
                 }
                 else
                 {
@@ -1743,7 +1743,7 @@ namespace QuaneVel
                 bool result = false;
                 ActionParameterResult3<IQuaneVelDescriptor, string, EventHandler<QuaneVelEventWindowArgs>> p = (ActionParameterResult3<IQuaneVelDescriptor, string, EventHandler<QuaneVelEventWindowArgs>>)state;
                 AsyncResult<string> ar = (AsyncResult<string>)p.AsyncResult;
-                Exception exc2 = null;
+                Exception error = null;
                 string winid = "";
                 IQuaneVelWindow wnd = null;
                 QuaneVelEventShowProgressWindowValidArgs eValidate;
@@ -1758,7 +1758,7 @@ namespace QuaneVel
                     showProgressWindowValidEventEvent?.Invoke(this, eValidate);
                     if (eValidate.Cancel)
                     {
-                        exc2 = new QuaneVelExceptionValidCancel();
+                        error = new QuaneVelExceptionValidCancel();
                         result = false;
                     }
 
@@ -1790,16 +1790,16 @@ namespace QuaneVel
                 catch (Exception exc)
                 {
                     ProjectData.SetProjectError(exc);
-                    exc2 = exc;
+                    error = exc;
                     result = false;
                     ProjectData.ClearProjectError();
                 }
 
                 EventHandler<QuaneVelEventActionShowProgressWindowArgs> showProgressWindowEventEvent = ShowProgressWindowEventEvent;
-                showProgressWindowEventEvent?.Invoke(this, new QuaneVelEventActionShowProgressWindowArgs(p.InvokeId, result, exc2, p.Result1, p.Result2, winid));
-                if (!(exc2 is null))
+                showProgressWindowEventEvent?.Invoke(this, new QuaneVelEventActionShowProgressWindowArgs(p.InvokeId, result, error, p.Result1, p.Result2, winid));
+                if (!(error is null))
                 {
-                    ar.SetAsCompleted(exc2, false);
+                    ar.SetAsCompleted(error, false);
                 }
                 else
                 {
@@ -1837,7 +1837,7 @@ namespace QuaneVel
                 PWDebug.TraceIn();
                 ActionParameterResult4<IQuaneVelDescriptor, QuaneVelEnumUserinterfaceType, string, IQuaneVelControl> p = (ActionParameterResult4<IQuaneVelDescriptor, QuaneVelEnumUserinterfaceType, string, IQuaneVelControl>)state;
                 AsyncResult<string> ar = (AsyncResult<string>)p.AsyncResult;
-                Exception exc2 = null;
+                Exception error = null;
                 try
                 {
                     QuaneVelEventShowWindowValidArgs eValidate = new QuaneVelEventShowWindowValidArgs(p.InvokeId, p.Result1, p.Result2, p.Result3);
@@ -1845,10 +1845,10 @@ namespace QuaneVel
                     showWindowValidEventEvent?.Invoke(this, eValidate);
                     if (eValidate.Cancel)
                     {
-                        exc2 = new QuaneVelExceptionValidCancel();
+                        error = new QuaneVelExceptionValidCancel();
                     }
 
-                    if (exc2 is null)
+                    if (error is null)
                     {
                         IQuaneVelWindow wnd = null;
                         string winid = "";
@@ -1871,13 +1871,13 @@ namespace QuaneVel
                 catch (Exception exc)
                 {
                     ProjectData.SetProjectError(exc);
-                    exc2 = exc;
+                    error = exc;
                     ProjectData.ClearProjectError();
                 }
 
-                if (!(exc2 is null))
+                if (!(error is null))
                 {
-                    ar.SetAsCompleted(exc2, false);
+                    ar.SetAsCompleted(error, false);
                 }
 
                 PWDebug.TraceOut();
@@ -2419,7 +2419,7 @@ namespace QuaneVel
         {
             ActionParameterResult4<IQuaneVelProjectNode, QuaneVelEnumUserinterfaceType, string, bool> p;
             AsyncResult<string> ar;
-            Exception exc2;
+            Exception error;
             string pkgid;
             QuaneVelEventActionBaseArgs e;
             string providerid;
@@ -2429,7 +2429,7 @@ namespace QuaneVel
                 PWDebug.TraceIn();
                 p = (ActionParameterResult4<IQuaneVelProjectNode, QuaneVelEnumUserinterfaceType, string, bool>)state;
                 ar = (AsyncResult<string>)p.AsyncResult;
-                exc2 = null;
+                error = null;
                 pkgid = "";
                 bool issingleui;
                 IAsyncResult asyncResult2;
@@ -2460,12 +2460,12 @@ namespace QuaneVel
                                 pkgid = ((IQuaneVelUIKernel)this).EndShowWindow(asyncResult2);
                                 if (string.IsNullOrEmpty(pkgid))
                                 {
-                                    exc2 = new QuaneVelException("IQuaneVelUIKernel->EndShowWindow returned empty string");
+                                    error = new QuaneVelException("IQuaneVelUIKernel->EndShowWindow returned empty string");
                                 }
                             }
                             else
                             {
-                                exc2 = new QuaneVelException("IQuaneVelUIKernel->BeginShowWindow returned null");
+                                error = new QuaneVelException("IQuaneVelUIKernel->BeginShowWindow returned null");
                             }
                         }
                         else
@@ -2485,18 +2485,18 @@ namespace QuaneVel
                 catch (Exception exc)
                 {
                     ProjectData.SetProjectError(exc);
-                    exc2 = exc;
+                    error = exc;
                     ProjectData.ClearProjectError();
                 }
 
                 // Success means a non-empty id. DoProjectNodeActionEvent is raised before
                 // completion, whatever the outcome.
-                e = new QuaneVelEventActionBaseArgs(p.InvokeId, !Operators.CompareString(pkgid, "", false).Equals(0), exc2);
+                e = new QuaneVelEventActionBaseArgs(p.InvokeId, !Operators.CompareString(pkgid, "", false).Equals(0), error);
                 EventHandler<QuaneVelEventActionBaseArgs> doProjectNodeActionEventEvent = DoProjectNodeActionEventEvent;
                 doProjectNodeActionEventEvent?.Invoke(this, e);
-                if (!(exc2 is null))
+                if (!(error is null))
                 {
-                    ar.SetAsCompleted(exc2, false);
+                    ar.SetAsCompleted(error, false);
                 }
                 else
                 {
@@ -2624,14 +2624,14 @@ namespace QuaneVel
 
             ActionParameterResult2<IQuaneVelProjectNode, IQuaneVelProjectNode> state;
             AsyncResult<IQuaneVelProjectNode> ar2;
-            Exception exc2;
+            Exception error;
             bool result = false;
             try
             {
                 PWDebug.TraceIn();
                 state = (ActionParameterResult2<IQuaneVelProjectNode, IQuaneVelProjectNode>)ar.AsyncState;
                 ar2 = (AsyncResult<IQuaneVelProjectNode>)state.AsyncResult;
-                exc2 = null;
+                error = null;
                 try
                 {
                     result = modGlobalVariables.SOLRIREL.EndSetSelectedProjectNode(ar);
@@ -2643,19 +2643,19 @@ namespace QuaneVel
                 catch (Exception exc)
                 {
                     ProjectData.SetProjectError(exc);
-                    exc2 = exc;
+                    error = exc;
                     ProjectData.ClearProjectError();
                 }
 
                 // Completes here only on failure. On success the exchange callback completes ar2.
-                if (!result | !(exc2 is null))
+                if (!result | !(error is null))
                 {
-                    QuaneVelEventActionProjectNodeArgs e = new QuaneVelEventActionProjectNodeArgs(state.InvokeId, result, exc2, null);
+                    QuaneVelEventActionProjectNodeArgs e = new QuaneVelEventActionProjectNodeArgs(state.InvokeId, result, error, null);
                     EventHandler<QuaneVelEventActionProjectNodeArgs> exchangeProjectNodeEventEvent = ExchangeProjectNodeEventEvent;
                     exchangeProjectNodeEventEvent?.Invoke(this, e);
-                    if (!(exc2 is null))
+                    if (!(error is null))
                     {
-                        ar2.SetAsCompleted(exc2, false);
+                        ar2.SetAsCompleted(error, false);
                     }
                     else
                     {
@@ -2729,7 +2729,7 @@ namespace QuaneVel
                 PWDebug.TraceIn();
                 ActionParameterResult1<IQuaneVelProjectNode> p = (ActionParameterResult1<IQuaneVelProjectNode>)state;
                 AsyncResult<IQuaneVelProjectNode> ar = (AsyncResult<IQuaneVelProjectNode>)p.AsyncResult;
-                Exception exc2 = null;
+                Exception error = null;
                 bool ok = false;
                 try
                 {
@@ -2767,21 +2767,21 @@ namespace QuaneVel
                 catch (Exception exc)
                 {
                     ProjectData.SetProjectError(exc);
-                    exc2 = exc;
+                    error = exc;
                     ok = false;
                     ProjectData.ClearProjectError();
                 }
 
                 // Completes only when the action did not get under way. Otherwise the callbacks
                 // complete it.
-                if (!ok | !(exc2 is null))
+                if (!ok | !(error is null))
                 {
-                    QuaneVelEventActionProjectNodeArgs e = new QuaneVelEventActionProjectNodeArgs(p.InvokeId, ok, exc2, null);
+                    QuaneVelEventActionProjectNodeArgs e = new QuaneVelEventActionProjectNodeArgs(p.InvokeId, ok, error, null);
                     EventHandler<QuaneVelEventActionProjectNodeArgs> exchangeProjectNodeEventEvent = ExchangeProjectNodeEventEvent;
                     exchangeProjectNodeEventEvent?.Invoke(this, e);
-                    if (!(exc2 is null))
+                    if (!(error is null))
                     {
-                        ar.SetAsCompleted(exc2, false);
+                        ar.SetAsCompleted(error, false);
                     }
                     else
                     {
