@@ -118,7 +118,7 @@ namespace SOLRIREL
 
 				try
 				{
-					System.IAsyncResult asyncResult2 = null;
+					System.IAsyncResult saveResult = null;
 					lid = DoTransactionStart();
 					if (safecopy == true)
 					{
@@ -149,20 +149,20 @@ namespace SOLRIREL
 					// Copying the delegate to a local stops an unsubscribe between the null check
 					// and the call from causing a NullReferenceException. Listeners see the final
 					// target name, including the "~$" prefix for safety copies.
-					var e2 = BeforeSaveProjectEventEvent;
-					if (e2 != null)
-						e2(this, new PWID.EventArgs.QuaneVelEventBeforeActionProjectSaveArgs(param.InvokeId, sname, safecopy));
+					var handler = BeforeSaveProjectEventEvent;
+					if (handler != null)
+						handler(this, new PWID.EventArgs.QuaneVelEventBeforeActionProjectSaveArgs(param.InvokeId, sname, safecopy));
 
-					asyncResult2 = modGlobalVariables.PWDBInt.BeginSaveData(sname, null, null);
+					saveResult = modGlobalVariables.PWDBInt.BeginSaveData(sname, null, null);
 					// A null handle from the database layer counts as a failed save rather than an
 					// exception.
-					if (asyncResult2 == null)
+					if (saveResult == null)
 					{
 						saveerg = false;
 					}
 					else
 					{
-						saveerg = modGlobalVariables.PWDBInt.EndSaveData(asyncResult2);
+						saveerg = modGlobalVariables.PWDBInt.EndSaveData(saveResult);
 					}
 
 					if (saveerg == true)
@@ -260,24 +260,24 @@ namespace SOLRIREL
 
 				try
 				{
-					System.IAsyncResult asyncResult2 = null;
+					System.IAsyncResult saveResult = null;
 
 					lid = DoTransactionStart();
 
 					// Templates reuse the project save events, and their safety-copy flag is
 					// always false.
-					var e2 = BeforeSaveProjectEventEvent;
-					if (e2 != null)
-						e2(this, new PWID.EventArgs.QuaneVelEventBeforeActionProjectSaveArgs(param.InvokeId, param.Result1, false));
+					var handler = BeforeSaveProjectEventEvent;
+					if (handler != null)
+						handler(this, new PWID.EventArgs.QuaneVelEventBeforeActionProjectSaveArgs(param.InvokeId, param.Result1, false));
 
-					asyncResult2 = modGlobalVariables.PWDBInt.BeginSaveTemplate(param.Result1, null, null);
-					if (asyncResult2 == null)
+					saveResult = modGlobalVariables.PWDBInt.BeginSaveTemplate(param.Result1, null, null);
+					if (saveResult == null)
 					{
 						saveerg = false;
 					}
 					else
 					{
-						saveerg = modGlobalVariables.PWDBInt.EndSaveTemplate(asyncResult2);
+						saveerg = modGlobalVariables.PWDBInt.EndSaveTemplate(saveResult);
 					}
 				}
 				catch (Exception rException2)
