@@ -546,20 +546,20 @@ namespace IxmeLix5
 				{
 					string xText = "";
 					string yText = "";
-					ListViewItem listViewItem = (ListViewItem)x;
+					ListViewItem xItem = (ListViewItem)x;
 					// An item with fewer subitems than the sort column compares as an empty
 					// string, so it sorts first in ascending order.
-					if (listViewItem.SubItems.Count > this.col)
+					if (xItem.SubItems.Count > this.col)
 					{
-						xText = listViewItem.SubItems[this.col].Text;
+						xText = xItem.SubItems[this.col].Text;
 					}
-					listViewItem = null;
-					ListViewItem listViewItem2 = (ListViewItem)y;
-					if (listViewItem2.SubItems.Count > this.col)
+					xItem = null;
+					ListViewItem yItem = (ListViewItem)y;
+					if (yItem.SubItems.Count > this.col)
 					{
-						yText = listViewItem2.SubItems[this.col].Text;
+						yText = yItem.SubItems[this.col].Text;
 					}
-					listViewItem2 = null;
+					yItem = null;
 					int result;
 					// Direction is read from the owning ListView at compare time, so changing
 					// Sorting needs a new Sort() to take effect. Descending simply negates the
