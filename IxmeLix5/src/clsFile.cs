@@ -85,7 +85,7 @@ namespace IxmeLix5
                 // and that is what marks the file locked.
                 stream = File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.None);
             }
-            catch (IOException exp)
+            catch (IOException)
             {
                 result = true;
             }

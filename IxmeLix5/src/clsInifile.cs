@@ -36,7 +36,7 @@ namespace IxmeLix5
                 WritePrivateProfileString(ref section, ref key, ref setting, ref INIFILE);
                 result = true;
             }
-            catch (Exception exp)
+            catch (Exception)
             {
                 result = false;
             }
@@ -71,7 +71,7 @@ namespace IxmeLix5
                     entry = loString;
                 }
             }
-            catch (Exception exp)
+            catch (Exception)
             {
             }
         }

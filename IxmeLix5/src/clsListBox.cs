@@ -48,7 +48,7 @@ namespace IxmeLix5
                 tag = dataItem.Tag;
                 id = dataItem.Id;
             }
-            catch (Exception exp)
+            catch (Exception)
             {
                 id = -1L;
             }
