@@ -5,6 +5,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using BrinoLin.Frameworks.BasicDataObjects.Framework;
 using BrinoLin.Frameworks.DeviceApplicationModules.BasicBaseModules;
 using BrinoLin.Infrastructure.DesignByContract;
+using PrireLin.Frameworks.DataObjects.DataAccessServiceProvider;
 
 namespace PrireLin.Frameworks.FdtParametersAdapter
 {
@@ -54,6 +55,7 @@ namespace PrireLin.Frameworks.FdtParametersAdapter
 			MemoryStream memoryStream = new MemoryStream(e.Persistence);
 
 			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Binder = new DataObjectPersistenceManager.PreCoDIAPersistenceBinder();
 			Hashtable hash = formatter.Deserialize(memoryStream) as Hashtable;
 
 			memoryStream.Close();

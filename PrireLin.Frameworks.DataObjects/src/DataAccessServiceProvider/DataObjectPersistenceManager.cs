@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Xml;
 
 using ComponentAce.Compression.Libs.zlib;
@@ -110,6 +112,21 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
         /// <param name="encodingVersion">encodingVersion</param>
         /// <param name="encodingFormat">encodingFormat</param>
         public delegate void PreCoDIAPersistenceLoader(byte[] persistence, int encodingVersion, int encodingFormat);
+
+        /// <summary>
+        /// The binder for a BinaryFormatter that reads the buffer a PreCoDIAPersistenceLoader is given: that
+        /// buffer holds a Hashtable of strings and plain values, which need no binding, so every other type is
+        /// refused.
+        /// </summary>
+        public sealed class PreCoDIAPersistenceBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == typeof(Hashtable).FullName)
+                    return typeof(Hashtable);
+                throw new SerializationException("Type " + typeName + " is not part of an old persistence.");
+            }
+        }
 
         /// <summary>
         /// An explicit definition of a delegate. Implement this delegate, if you want to change the persistence object
