@@ -99,7 +99,7 @@ namespace Zenlavex.Components.DeviceModel
 		private void LoadPreCoDIAPersistence( byte[] data, int encodingVersion, int encodingFormat )
 		{
 			System.IO.MemoryStream memstream = new System.IO.MemoryStream( data );
-			System.Collections.Hashtable persData = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize( memstream ) as System.Collections.Hashtable;
+			System.Collections.Hashtable persData = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new PrireLin.Frameworks.DataObjects.DataAccessServiceProvider.DataObjectPersistenceManager.PreCoDIAPersistenceBinder() }.Deserialize( memstream ) as System.Collections.Hashtable;
 			memstream.Close();
 
 			this.Dataset.Treenode.Decorating = true;
