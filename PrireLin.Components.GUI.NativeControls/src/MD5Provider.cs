@@ -36,7 +36,7 @@ namespace PrireLin.Components.GUI.NativeControls
 			if(salt == null || salt.Length == 0)
 				salt			 = ascii.GetBytes(MD5Provider.DefaultSalt);
 
-			byte[] bytePassword	 = ascii.GetBytes(password);
+			byte[] bytePassword	 = Encoding.UTF8.GetBytes(password);
 			byte[] md5Result;
 			using(MD5CryptoServiceProvider provider = new MD5CryptoServiceProvider())
 			{
