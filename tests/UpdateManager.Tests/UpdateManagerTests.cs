@@ -246,6 +246,33 @@ namespace UpdateManager.Tests
         }
 
         [Fact]
+        public void Download_PausesWhileTheServerStalls()
+        {
+            IQuaneVelUpdatePackage tool = Package("ToolPackage");
+            long length = new FileInfo(Path.Combine(m_Env.ServedFolder, "packages", "ToolPackage.zip")).Length;
+            // the server's chunks (64 KiB) on disk
+            Func<long> chunks = () => (long)Math.Round(tool.DownloadProgress * length / 100) / 65536;
+            m_Env.Server.ChunkDelay = 100;
+            Download(tool);
+            WaitFor(() => chunks() > 0, "the first chunk");
+            // the chunk the server sends next is its last for 30 s
+            m_Env.Server.ChunkDelay = 30000;
+            long stall = chunks() + 1;
+            WaitFor(() => chunks() >= stall, "the chunk before the stall");
+
+            Stopwatch watch = Stopwatch.StartNew();
+            Assert.True(Manager.EndPauseDownload(Manager.BeginPauseDownload(tool, null, null)));
+            Assert.InRange(watch.Elapsed, TimeSpan.Zero, TimeSpan.FromSeconds(10));
+            Assert.Equal(QuaneVelEnumUpdateInfoDownloadState.PauseLoading, tool.DownloadState);
+
+            m_Env.Server.ChunkDelay = 0;
+            Assert.True(Manager.EndStartResumeDownload(Manager.BeginStartResumeDownload(tool, null, null)));
+            WaitFor(() => tool.DownloadState == QuaneVelEnumUpdateInfoDownloadState.Loaded, "the download");
+            Assert.Equal("", tool.Error);
+            Assert.NotNull(CachedFile(tool));
+        }
+
+        [Fact]
         public void Download_RefusesAPackageWhoseHashDoesNotMatch()
         {
             IQuaneVelUpdatePackage dtm = Package("DtmPackage");

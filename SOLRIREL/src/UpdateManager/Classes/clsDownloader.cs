@@ -359,10 +359,9 @@ namespace SOLRIREL.UpdateManager.Classes
                             int count = 0;
                             do
                             {
-                                // Reading under the lock keeps StopDownload from aborting the
-                                // request partway through a read.
-                                lock (m_LockObject)
-                                    count = st.Read(buffer, 0, buffer.Length);
+                                // Read outside the lock, so StopDownload's abort also ends a
+                                // read that waits on a slow or stalled server.
+                                count = st.Read(buffer, 0, buffer.Length);
 
                                 if (count > 0)
                                 {
