@@ -447,7 +447,7 @@ namespace Caltevia.Gui.Simulate
             //
             // guiManager
             //
-            this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OfflineApplication;
+            this.guiManager.ApplicationType_ = PrireLin.Frameworks.GUIBase.ApplicationType.OnlineApplication;
             //
             // interactionManager
             //

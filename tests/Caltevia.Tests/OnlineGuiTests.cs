@@ -58,6 +58,26 @@ namespace Caltevia.Tests
             }
         }
 
+        /// <summary>
+        /// The simulation screen shows and writes the device's values as the online screens do: on the online session of
+        /// a disconnected device it shows their "no connection" message.
+        /// </summary>
+        [Fact]
+        public void SimulationScreenShowsALostConnection()
+        {
+            using (var host = GuiHost<Caltevia.Gui.Simulate.SimulateGui>.New(new SystemOnlineDeviceModel(), new SystemOnlineSession(), session =>
+            {
+                session.PhysicalBlock.CALTEVIA_MODE.Value = (int)ECalteviaMode.VC;
+                session.CommunicationInformation.ConnectionState.Value = PrireLin.DataTypes.EConnectionState.Disconnected;
+            }))
+            {
+                GuiHost<Caltevia.Gui.Simulate.SimulateGui>.Pump();
+
+                var messages = ((PrireLin.Frameworks.GUIBase.InteractionManager)host.Field("interactionManager")).Messages;
+                Assert.Contains(messages.Cast<PrireLin.Components.GUI.NativeControls.MessageArea.MessageTemplate>(), m => m.Caption == "Online Dialog disabled!");
+            }
+        }
+
         /// <summary>The simulation screen on the online session offers the four valve channels in valve-coupler mode.</summary>
         [Fact]
         public void SimulationScreenOffersTheChannelsOfTheDeviceMode()
