@@ -521,11 +521,11 @@ namespace BrinoLin.Components.Hosts.FDT12Host
                                                         FDTSignals.IDtmParameter.Outgoing.GetParameters,
                                                         FDTSignals.IDtmParameter.Outgoing.SetParameters,
                                                         InternalSignals.DirectExecution.Outgoing.ExecuteDirect});
-            // The default answer is null, so an unserved call makes the response cast yield null
-            // and the following access throws.
+            // The default answer reports that direct calls are not supported; it is returned when
+            // the call is not served.
             object result = ExecutionEngine.Execute(CallRuntimeInformation.CreateNestedSynchronousIncoming(ExecutionModes.IncomingUsedParkedThreadManager, 
                                                                                                             InternalSignals.DirectExecution.Incoming.ExecuteDirect.Request, 
-                                                                                                            null, 
+                                                                                                            new IDirectExecutionDataContainer.Incoming.ExecuteDirect.Response(new BrinoLin.Services.Extension.Fdt.Topology.TopologyManagementService.DirectCallNotSupportedException(), string.Empty), 
                                                                                                             nested, 
                                                                                                             request));
             IDirectExecutionDataContainer.Incoming.ExecuteDirect.Response response = (IDirectExecutionDataContainer.Incoming.ExecuteDirect.Response)result;

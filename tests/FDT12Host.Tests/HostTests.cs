@@ -1,6 +1,8 @@
 using System.Xml;
 using Jigfdt.COMInterop;
 using Jigfdt.Fdt100;
+using BrinoLin.Components.Hosts.FDT12Host.DTMBusinessObject.DTMStateMachine.Signals.SignalParameter.InternalSignals;
+using BrinoLin.Services.Extension.Fdt.Topology.TopologyManagementService;
 using Xunit;
 
 namespace FDT12Host.Tests
@@ -49,6 +51,21 @@ namespace FDT12Host.Tests
 
             Assert.Contains(frame.Events, e => e.StartsWith("Error ") && e.Contains("first error"));
             Assert.Contains(frame.Events, e => e.StartsWith("Error ") && e.Contains("second error"));
+        }
+
+        /// <summary>
+        /// Once the device application has failed (here it cannot read the parameters it is given),
+        /// a direct call is no longer served and is answered as not supported.
+        /// </summary>
+        [Fact]
+        public void DirectCallAfterTheDeviceApplicationFailedIsAnsweredAsNotSupported()
+        {
+            TestDtm dtm = StartNew(new TestFrame());
+            Assert.False(((IDtmParameter)dtm).SetParameters("FDT", "<FDT><DtmDevice>"));
+
+            object[] result = dtm.ExecuteDirect("Caller", "Function", new string[0]);
+
+            Assert.Equal(IDirectExecutionDataContainer.ResultToId(new DirectCallNotSupportedException()), result[1]);
         }
     
         /// <summary>
