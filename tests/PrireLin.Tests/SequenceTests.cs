@@ -68,6 +68,14 @@ namespace PrireLin.Tests
         }
 
         [Fact]
+        public void ContextDisposedBeforeItRanLeavesItsDomainAlone()
+        {
+            new SequenceContext("SequenceTests.NeverRun").Dispose();
+
+            Assert.True(CoRoutine.SequenceDomains.IsEmptyDomain("SequenceTests.NeverRun"));
+        }
+
+        [Fact]
         public void BrokenContractInsideASequenceEndsItWithTheContractException()
         {
             Requester requester = new Requester { FailBeforeRequest = true };

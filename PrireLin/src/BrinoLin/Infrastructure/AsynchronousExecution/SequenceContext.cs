@@ -448,15 +448,15 @@ namespace BrinoLin.Infrastructure.AsynchronousExecution
                         _ContextInformation.DiagnosticThread = null;
                     }
 
+                    // The state is captured before it is overwritten. Unregistration needs to know
+                    // whether the context ever left Created.
+                    SequenceExecutionState state = ExecutionState;
+
                     // FinalizeExecution is called before the state becomes Disposed. Its
                     // ExecutionState setter only accepts Finished, so the order of these two steps
                     // cannot be swapped.
                     if (disposing)
                         FinalizeExecution();
-
-                    // The state is captured before it is overwritten. Unregistration needs to know
-                    // whether the context ever left Created.
-                    SequenceExecutionState state = ExecutionState;
 
                     _SequenceExecutionState = SequenceExecutionState.Disposed;
 
