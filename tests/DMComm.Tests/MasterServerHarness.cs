@@ -69,7 +69,7 @@ namespace DMComm.Tests
     public abstract class MasterServerTestBase
     {
         private readonly string _domain;
-        private readonly DMCommMasterServer _master;
+        internal readonly DMCommMasterServer _master;
         internal readonly ProtocolServer _protocol = new ProtocolServer();
         internal readonly RecordingMessagingServer _messaging = new RecordingMessagingServer();
         internal readonly ConnectionHandle _handle;

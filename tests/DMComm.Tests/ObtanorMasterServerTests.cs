@@ -55,6 +55,23 @@ namespace DMComm.Tests
             Assert.Empty(_messaging.Messages);
         }
 
+        /// <summary>
+        /// Another device model lets go of its server (its wrapper over the master, as the main port hands
+        /// it out) while a read is under way: the master stays with the others and the read ends.
+        /// </summary>
+        [Fact]
+        public void ReleasedCommServerLeavesTheSharedMasterWorking()
+        {
+            SequenceContext read = Read();
+            var request = (ObtanorReadRequest)_protocol.Transactions[0];
+
+            new DeviceModelCommunicationMultiClientServerWrapper(Domain, _master, new DeviceModelCommunicationClient()).Dispose();
+
+            _protocol.Client.ExecuteTransactionsResponse(_protocol.RequestIds[1], CoDIAException.Success, _handle,
+                new TransactionResponseBase[] { new ObtanorReadResponse(request, new byte[] { 0x12, 0x34 }) });
+            Assert.True(((DeviceModelCommunicationClientData.ReadDeviceParametersResponse)read.ExecutionResult.Result).ResponseCode.IsSuccess());
+        }
+
         [Fact]
         public void FailedReadIsShownOnceWithItsErrorCodeAndReachesTheReader()
         {

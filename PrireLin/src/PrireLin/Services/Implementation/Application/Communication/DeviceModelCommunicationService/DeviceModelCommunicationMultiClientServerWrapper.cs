@@ -71,15 +71,11 @@ namespace PrireLin.Services.Implementation.Application.Communication.DeviceModel
       {
          if (disposing)
          {
-            // The wrapper owns the original client and the master, and disposes both. A master
-            // shared with other wrappers is disposed here too.
+            // The wrapper owns the original client and disposes it. The master is shared with
+            // the other wrappers and stays with its owner; the wrapper only lets go of it.
             if (_originalClient != null && _originalClient is System.IDisposable)
             {
                (_originalClient as System.IDisposable).Dispose();
-            }
-            if (_master != null && _master is System.IDisposable)
-            {
-               (_master as System.IDisposable).Dispose();
             }
             _originalClient = null;
             _master = null;
