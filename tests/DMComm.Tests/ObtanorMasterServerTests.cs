@@ -56,16 +56,18 @@ namespace DMComm.Tests
         }
 
         /// <summary>
-        /// Another device model lets go of its server (its wrapper over the master, as the main port hands
-        /// it out) while a read is under way: the master stays with the others and the read ends.
+        /// Other device models let go of their servers (their wrappers over the master, as the main port
+        /// hands them out, for communication and for monitoring) while a read is under way: the master
+        /// stays with the others and the read ends.
         /// </summary>
         [Fact]
-        public void ReleasedCommServerLeavesTheSharedMasterWorking()
+        public void ReleasedServersLeaveTheSharedMasterWorking()
         {
             SequenceContext read = Read();
             var request = (ObtanorReadRequest)_protocol.Transactions[0];
 
             new DeviceModelCommunicationMultiClientServerWrapper(Domain, _master, new DeviceModelCommunicationClient()).Dispose();
+            new DeviceParameterMonitoringMultiClientServerWrapper(Domain, _master, new DeviceParameterMonitoringClient()).Dispose();
 
             _protocol.Client.ExecuteTransactionsResponse(_protocol.RequestIds[1], CoDIAException.Success, _handle,
                 new TransactionResponseBase[] { new ObtanorReadResponse(request, new byte[] { 0x12, 0x34 }) });

@@ -51,9 +51,9 @@ namespace PrireLin.Services.Implementation.Application.Communication.DeviceModel
 		}
 
 		/// <summary>
-		/// The wrapper owns the original client, the master and the co-routine client: each one
-		/// that is disposable is disposed here, so none of them may be shared with code that
-		/// outlives this wrapper.
+		/// The wrapper owns the original client and the co-routine client: each one that is
+		/// disposable is disposed here, so neither may be shared with code that outlives this
+		/// wrapper. The master is shared with the other wrappers and stays with its owner.
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
@@ -61,8 +61,6 @@ namespace PrireLin.Services.Implementation.Application.Communication.DeviceModel
 			{
 				if (_originalClient != null && _originalClient is IDisposable)
 					(_originalClient as IDisposable).Dispose();
-				if (_master != null && _master is IDisposable)
-					(_master as IDisposable).Dispose();
 				// Fields are cleared after disposal, so any later request fails the master
 				// assertion instead of calling a disposed object.
 				_originalClient = null;
