@@ -285,16 +285,23 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 						_asyncNotificationRunning = true;
 				}
 
-				call.AsynchronousCallback (call);
-
-				if (call.CallContainer.CallMode == CallModes.Asynchronous)
+				try
 				{
-					lock (_asyncNotificationLock)
+					call.AsynchronousCallback (call);
+				}
+				finally
+				{
+					// Also after a callback that throws, or later notifications would be re-queued
+					// for good.
+					if (call.CallContainer.CallMode == CallModes.Asynchronous)
 					{
-						_asyncNotificationRunning = false;
+						lock (_asyncNotificationLock)
+						{
+							_asyncNotificationRunning = false;
+						}
+						// Re-triggers so calls re-queued while the notification ran get executed.
+						this.TriggerGuiThread ();
 					}
-					// Re-triggers so calls re-queued while the notification ran get executed.
-					this.TriggerGuiThread ();
 				}
 			}
 		}
