@@ -40,6 +40,9 @@ namespace FDT12Host.TestDevice
 
         public override IAbstractClient GetServiceClient(string portAliasName, Type requestedService) { return _client; }
 
+        /// <summary>The synchronizing adapter the host hands the module for its CoDIA thread.</summary>
+        public System.ComponentModel.ISynchronizeInvoke ModuleThread { get { return _moduleThread; } }
+
         /// <summary>
         /// Opens a connection with the connect document and runs one transaction with the request
         /// document, on the module's thread; the XML of the transaction's answer, or the error.

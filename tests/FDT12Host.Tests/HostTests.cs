@@ -67,6 +67,19 @@ namespace FDT12Host.Tests
 
             Assert.Equal(IDirectExecutionDataContainer.ResultToId(new DirectCallNotSupportedException()), result[1]);
         }
+
+        /// <summary>
+        /// A module's synchronous invoke on its CoDIA thread runs the method and hands back its result.
+        /// </summary>
+        [Fact]
+        public void ModuleThreadInvokeReturnsTheMethodsResult()
+        {
+            StartNew(new TestFrame());
+
+            object result = FDT12Host.TestDevice.DeviceMainPort.Current.ModuleThread.Invoke(new System.Func<int>(() => 6 * 7), new object[0]);
+
+            Assert.Equal(42, result);
+        }
     
         /// <summary>
         /// The frame hands the DTM its parent channel's communication; the device opens a connection

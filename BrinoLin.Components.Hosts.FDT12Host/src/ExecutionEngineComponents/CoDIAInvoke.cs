@@ -7,6 +7,7 @@ using BrinoLin.Infrastructure.Logging;
 
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Interfaces;
 using BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents.Types;
+using BrinoLin.Components.Hosts.FDT12Host.GuiThreadAccess;
 
 namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 {
@@ -98,9 +99,17 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
 
 		public object Invoke (Delegate method, object[] args)
 		{
-			// EndInvoke always throws, so Invoke queues the call and then throws
-			// NotSupportedException.
-			return this.EndInvoke (this.BeginInvoke (method, args));
+			// On the GUI thread the method runs at once; any other thread queues it and waits until
+			// it has run, then gets its result, or its exception wrapped as DynamicInvoke does.
+			if (!InvokeRequired)
+				return method.DynamicInvoke (args);
+
+			AsyncDelegateContainer call = new AsyncDelegateContainer (method, args);
+			this.BeginInvoke (new Action (call.Invoke), new object[0]);
+			call.AsyncWaitHandle.WaitOne ();
+			if (call.Exception != null)
+				throw new System.Reflection.TargetInvocationException (call.Exception);
+			return call.Result;
 		}
 
 		public bool InvokeRequired
