@@ -101,8 +101,11 @@ namespace BrinoLin.Components.Hosts.FDT12Host.GuiThreadAccess
 			// wait forever.
 			Win32Api.WaitForSingleObject(asyncContiner.AsyncWaitHandle.SafeWaitHandle.DangerousGetHandle(), -1);
 
-			// The delegate's return value is not passed back, so callers always get null.
-			return null;
+			// The delegate's return value is passed back; an exception it threw is thrown here,
+			// wrapped as DynamicInvoke does on the GUI thread.
+			if (asyncContiner.Exception != null)
+				throw new System.Reflection.TargetInvocationException(asyncContiner.Exception);
+			return asyncContiner.Result;
 		}
 
 		/// <summary>
