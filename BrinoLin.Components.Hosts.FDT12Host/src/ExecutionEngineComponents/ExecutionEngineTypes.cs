@@ -260,7 +260,8 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
         }
 
         /// <summary>
-        /// After Close, WakeUp only records the reason and SleepUntilWakeup returns at once.
+        /// Closes only the event; the mutex stays, so after Close WakeUp only records the reason,
+        /// SleepUntilWakeup returns at once and a second Close does nothing.
         /// </summary>
         public void Close()
         {
@@ -271,7 +272,6 @@ namespace BrinoLin.Components.Hosts.FDT12Host.ExecutionEngineComponents
                 _syncEvent = null;
             }
             _mutex.ReleaseMutex();
-            _mutex.Dispose();
         }
     }
 }
