@@ -435,10 +435,12 @@ namespace SOLRIREL.UpdateManager.Classes
                 lock (m_LockObject)
                 {
                     // RequestCanceled comes from Abort in StopDownload, so the partial file is
-                    // kept and the state becomes paused; any other web error resets to NotLoaded.
+                    // kept and a running download becomes paused (a discard has already reset the
+                    // item to NotLoaded); any other web error resets to NotLoaded.
                     if (ex.Status == WebExceptionStatus.RequestCanceled)
                     {
-                        m_LocalInstallItem.SetState(QuaneVelEnumUpdateInfoDownloadState.PauseLoading, true);
+                        if (m_LocalInstallItem.State == QuaneVelEnumUpdateInfoDownloadState.Loading)
+                            m_LocalInstallItem.SetState(QuaneVelEnumUpdateInfoDownloadState.PauseLoading, true);
                     }
                     else
                     {
