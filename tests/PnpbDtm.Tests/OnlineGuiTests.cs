@@ -66,6 +66,18 @@ namespace PnpbDtm.Tests
             Assert.Equal(ECustomDeviceDiag.ProfinetConfigError, items[2].CustomDeviceDiag);
         }
 
+        /// <summary>A network settings record without its XML (an empty read) leaves the gateway's settings as they were.</summary>
+        [Fact]
+        public void AnEmptyNetworkSettingsRecordKeepsTheSettings()
+        {
+            SystemOnlineDeviceModel device = Device(LiveListRecord(0u));
+            string ip = device.Dap.NetworkSettings.IpAddress.Value;
+
+            device.Dap.NetworkSettings.DeviceValue = new ByteArrayValue(new byte[0]);
+
+            Assert.Equal(ip, device.Dap.NetworkSettings.IpAddress.Value);
+        }
+
         [Fact]
         public void OnlineScreenShowsEachSegmentWithItsLiveList()
         {

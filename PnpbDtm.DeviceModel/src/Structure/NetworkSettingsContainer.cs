@@ -102,7 +102,13 @@ namespace PnpbDtm.DeviceModel.Structure
             // With no resolver, external entities and DTDs referenced by the device XML are not
             // fetched.
             networkSettingsDocument.XmlResolver = null;
-            networkSettingsDocument.LoadXml(casted.Value);
+            try {
+               networkSettingsDocument.LoadXml(casted.Value);
+            } catch (XmlException) {
+               // An empty or malformed device value leaves the members unchanged, as a missing
+               // element does.
+               return;
+            }
             XmlNode networkInfoElement = networkSettingsDocument.SelectSingleNode(NetworkInfoElement);
 
             // Missing elements leave the matching data objects unchanged rather than clearing
