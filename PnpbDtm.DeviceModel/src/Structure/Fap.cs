@@ -134,7 +134,7 @@ namespace PnpbDtm.DeviceModel.Structure
     public SlaveDetails[] Slaves;
 
     /// <summary>
-    /// Guards against starting a second background scan while one runs. It is set only after a scan
+    /// Guards against starting a second background scan while one runs. It is set just before a scan
     /// is started and cleared only when Sequence_ReadSlaveData reaches its end.
     /// </summary>
     bool _readingSlaveData;
@@ -319,11 +319,12 @@ namespace PnpbDtm.DeviceModel.Structure
               //background read of slave data
               if (!_readingSlaveData) //only start a new job, if there isn't one currently running
               {
+                // Set before the call, so a scan that ends within it clears the flag. A scan
+                // started for the first changed slot also picks up every other unscanned slot as it
+                // circles the array.
+                _readingSlaveData = true;
                 //ok, now we have a valid non-sync slot that is supposed to have detailed info.
                 Sequence_ReadSlaveData(new SequenceContext(_sequenceDomain), slaveFapIndex);
-                // Set after the call. A scan started for the first changed slot also picks up
-                // every other unscanned slot as it circles the array.
-                _readingSlaveData = true;
               }
             }
           }
