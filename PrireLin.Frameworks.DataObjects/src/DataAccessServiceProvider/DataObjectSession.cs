@@ -237,9 +237,11 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
             {
               LogTrace.Trace( this, "Propagating session value change (session management bypass): " + sessionDataObject.Tag );
 
-              // Bypassing objects write straight through to the master. The indexer throws if the
-              // object has no master, so only objects with a map entry can take this path.
-              _session2MasterMap[sessionDataObject].VariantValue = sessionDataObject.VariantValue;
+              // Bypassing objects write straight through to the master; an object without a
+              // master keeps its value in the session.
+              IDataObjectBase masterd;
+              if( _session2MasterMap.TryGetValue( sessionDataObject, out masterd ) )
+                masterd.VariantValue = sessionDataObject.VariantValue;
             }
           }
           else
