@@ -40,9 +40,9 @@ namespace PrireLin.Frameworks.DataObjects
 				// .Value access throws.
 				var bValue = (((DeviceFilter.Forward(value)) as BooleanValue).Value);
 
-				// Changing device value from true to false aborts the command, from false to true has no effect to the command object
+				// Changing device value from true to false aborts the command (back to Ready, as a success may not move to Canceled), from false to true has no effect to the command object
 				if (!bValue && State == ECommandState.ExecutionFinishedWithSuccess)
-					ExecutionFinishedWithSuccess();
+					VariantValue = new CommandValue(ECommandState.Ready);
 			}
 		}
 		void BooleanDeviceCommandDataObject_ExecuteCommandEvent(object sender, CommandExecutionEventArgs e)
