@@ -19,6 +19,11 @@ namespace DataObjects.Tests
             public DeviceModelCommandDataObject Locate;
         }
 
+        public class RecordDevice : DataObjectContainerBase
+        {
+            public RecordTests.PairRecord Pair;
+        }
+
         private static DataObjectSession Open(DataObjectContainerBase device, DataObjectContainerBase session)
         {
             DataObjectSession dataSession = new DataObjectSession(DataObjectSession.SessionType.Offline, session.ToplevelTreenode);
@@ -37,6 +42,19 @@ namespace DataObjects.Tests
             session.Locate.StartCommand();
 
             Assert.Equal(ECommandState.Active, session.Locate.State);
+        }
+
+        [Fact]
+        public void ClosedSessionLeavesNoObserverOnTheDeviceModelsRecord()
+        {
+            RecordDevice device = new RecordDevice();
+            device.InitializeFull("Records", false);
+            RecordDevice session = new RecordDevice();
+            session.InitializeFull("RecordsSession", true);
+            int before = device.Pair.NumberOfListeningSubscribers;
+            Open(device, session).Dispose();
+
+            Assert.Equal(before, device.Pair.NumberOfListeningSubscribers);
         }
     }
 }

@@ -510,11 +510,9 @@ namespace PrireLin.Frameworks.DataObjects.DataAccessServiceProvider
       if( _frozen )
         Unfreeze();
 
+      // Every master was given the observer in ConnectDataObjects, records too.
       foreach( IDataObjectBase masterd in _master2SessionMap.Keys )
-      {
-        if( !masterd.IsRecord )  // ignore records, where flags are just unused
-          masterd.RemoveListeningSubscriber( _masterObserver );
-      }
+        masterd.RemoveListeningSubscriber( _masterObserver );
 
       foreach( IDataObjectBase sessiond in _session2MasterMap.Keys )
       {
