@@ -106,9 +106,9 @@ namespace PrireLin.Frameworks.DataObjects.ProtocolSpecific.Obtanor
     public PrireLin.Frameworks.DataObjects.NonExtendableEnumerationDataObject CYCLE_TEST_CMD;
     /// <summary>
     /// Unlike the times above there is no scaling filter or maximum, so the full 16-bit range is
-    /// accepted unchanged. The unit attribute says hours, while the help text speaks of seconds.
+    /// accepted unchanged, in seconds as the device holds it.
     /// </summary>
-    [DynamicUnit(UnitEnum.h)]
+    [DynamicUnit(UnitEnum.s)]
     [NoConstraints]
     [DeviceParameterWritable]
     [DAWritable]
