@@ -390,11 +390,11 @@ namespace QuaneVel
                 PWDebug.TraceIn();
                 if (InvokeRequired)
                 {
-                    BeginInvoke(new DelegateSetIcon(SetIcon), Icon);
+                    BeginInvoke(new DelegateSetIcon(SetIcon), ((IQuaneVelProjectNode)Source).Icon);
                 }
                 else
                 {
-                    SetIcon(Icon);
+                    SetIcon(((IQuaneVelProjectNode)Source).Icon);
                 }
                 PWDebug.TraceOut();
             }
