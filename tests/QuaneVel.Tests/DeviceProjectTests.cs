@@ -95,6 +95,23 @@ namespace QuaneVel.Tests
             });
         }
 
+        // Removing the channel of a device at the project's top takes the channel only, as below a
+        // channel: the device is no protocol converter.
+        [Fact]
+        public void RemovedChannel_OfATopDevice_KeepsTheDevice()
+        {
+            DtmOnlineTests.Run(new string[0], null, null, null, (mainWindow, pniocomm) =>
+            {
+                IQuaneVelProject project = modGlobalVariables.SOLRIREL.Project;
+                string channel = Devices.Channel(pniocomm).Id;
+                bool done = false;
+                project.BeginRemoveProjectNode("1", channel, ar => done = true);
+                ProjectTests.WaitFor(() => done);
+                Assert.Null(project.GetProjectNode(channel));
+                Assert.NotNull(project.GetProjectNode(pniocomm.Id));
+            });
+        }
+
         [Fact]
         public void ChangedParameter_Save_End_Reopen_BringsDeviceAndValueBack_AndLeavingKeepsTheFile()
         {

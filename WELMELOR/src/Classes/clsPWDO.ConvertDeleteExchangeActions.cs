@@ -622,8 +622,8 @@ namespace WELMELOR.Classes
                         bool deletepermanent = parameter.Result2;
 
                         IQuaneVelProjectNode2 potentialParentGateway = null;
-                        // Looks two levels up. A grandparent is kept only if it is a DTM protocol
-                        // converter. With a single parent level, that parent is kept as it is.
+                        // Looks two levels up, or one where the parent has no parent of its own.
+                        // The node found is kept only if it is a DTM protocol converter.
                         if (null != node.Parents && node.Parents.Count > 0)
                         {
                             potentialParentGateway = node.Parents[0] as IQuaneVelProjectNode2;
@@ -634,10 +634,10 @@ namespace WELMELOR.Classes
                                 // if the parent is a driver with new semantics check if it is an PC within
                                 potentialParentGateway = potentialParentGateway.Parents[0] as
                                     IQuaneVelProjectNode2;
-                                if (potentialParentGateway != null && !potentialParentGateway.IsDtmProtocolConverter)
-                                {
-                                    potentialParentGateway = null;
-                                }
+                            }
+                            if (potentialParentGateway != null && !potentialParentGateway.IsDtmProtocolConverter)
+                            {
+                                potentialParentGateway = null;
                             }
                         }
 
