@@ -63,5 +63,27 @@ namespace ShellControls.Tests
                 Assert.Equal(new[] { source[0], source[2] }, grid.GetTaggedRowsEnumerator<Station>().ToArray());
             }
         }
+
+        [Fact]
+        public void TaggedRowsAreWalkedAgainAfterReset()
+        {
+            Station[] source = { new Station("Pump", 3), new Station("Valve", 7) };
+            using (ExtendedGridControl grid = new ExtendedGridControl())
+            {
+                grid.Columns.Add(new ExtendedColumn("Name", typeof(string)));
+                foreach (Station station in source)
+                {
+                    DataRow row = grid.DataRows.AddNew();
+                    row.Tag = station;
+                    row.EndEdit();
+                }
+
+                // One cursor: a foreach walks it to the end, Reset takes it back to the start.
+                TaggedRowsEnumerator<Station> tags = grid.GetTaggedRowsEnumerator<Station>();
+                Assert.Equal(source, tags.ToArray());
+                tags.Reset();
+                Assert.Equal(source, tags.ToArray());
+            }
+        }
     }
 }

@@ -134,7 +134,8 @@ namespace PrireLin.Components.GUI.Xceed.Grid
 
 		public void Dispose()
 		{
-			this.rowsEnumerator = null;
+			// The shared enumerator is kept: foreach disposes this cursor, and Reset or a later
+			// foreach still uses it.
 		}
 		#endregion
 	}
