@@ -69,6 +69,12 @@ namespace GUIBase.Tests
     {
         public static GuiHost<TestGui> Open(string tag, PrireLin.DataTypes.EUserCapabilities userCapabilities = PrireLin.DataTypes.EUserCapabilities.Full)
         {
+            return Open<TestGui>(tag, userCapabilities);
+        }
+
+        /// <summary>The same for another screen.</summary>
+        public static GuiHost<TGui> Open<TGui>(string tag, PrireLin.DataTypes.EUserCapabilities userCapabilities = PrireLin.DataTypes.EUserCapabilities.Full) where TGui : BaseForm, new()
+        {
             TestDeviceModel device = new TestDeviceModel();
             device.InitializeFull("Dev", false);
             device.Tag.Value = tag;
@@ -78,7 +84,7 @@ namespace GUIBase.Tests
             // As the device application registers the resource files its module configuration names.
             CodiaResourceManager.RegisterDeviceType(GuiHost<TestGui>.DeviceType, "Instance1");
             CodiaResourceManager.RegisterResourceFile(GuiHost<TestGui>.DeviceType, typeof(BaseForm).Assembly.FullName, "PrireLin.Frameworks.GUIBase.GUIBase.Icons.resources");
-            return new GuiHost<TestGui>(device, session);
+            return new GuiHost<TGui>(device, session);
         }
     }
 }

@@ -184,13 +184,13 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid
 				}
 				foreach (DataPath dataPath in this.additionalDataPaths)
 				{
+					// Null entries take no index, so the indices stay below the subscription
+					// count that sizes the validity array.
 					if (dataPath != null)
 					{
 						this.dataObserver.AddSubscription(i, rootDataPath.Append(dataPath));
+						i++;
 					}
-					// Incremented for null entries as well, so each additional path keeps the
-					// index of its array position and the validity array keeps a slot for it.
-					i++;
 				}
 			}
 			this.UpdateObserverState();
