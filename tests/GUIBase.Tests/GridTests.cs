@@ -47,5 +47,22 @@ namespace GUIBase.Tests
                 Assert.True(row.Visible);
             }
         }
+
+        [Fact]
+        public void CellOfARemovedRowNoLongerFollowsItsColumn()
+        {
+            using (GuiHost<GridGui> host = TestGuiHost.Open<GridGui>("Pump 1"))
+            {
+                CodiaRow row = host.Gui.Grid.AddNewRow();
+                row.EndEdit();
+                CodiaCell cell = row[host.Gui.TagColumn];
+                row.Remove();
+
+                bool followed = false;
+                cell.FullDataPathChanged += delegate { followed = true; };
+                host.Gui.TagColumn.DataPath = new DataPath("Name");
+                Assert.False(followed);
+            }
+        }
     }
 }

@@ -39,7 +39,7 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid
             dataPathProviderImpl.CalculateFullDataPath += new DataPathCalculationEventHandler(DataPathProvider_CalculateFullDataPath);
 
             // Recalculates the cell path whenever the column's full path changes, so the cell
-            // follows column re-binding.
+            // follows column re-binding until its row leaves the grid (ReleaseParentColumn).
             if (ParentColumn is IDataPathProvider)
             {
                 ((IDataPathProvider) ParentColumn).FullDataPathChanged += new DataPathChangedEventHandler(dataPathProviderImpl.TriggerDataPathCalculation);
@@ -47,6 +47,19 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid
 
             // StateProvider-Private-Stuff
             dataStateProviderImpl = new DataStateProvider(this);
+        }
+
+
+        /// <summary>
+        /// Called by the row when it leaves the grid: the column, which outlives the row, no longer
+        /// holds this cell and recalculates its path.
+        /// </summary>
+        internal void ReleaseParentColumn()
+        {
+            if (dataPathProviderImpl != null && ParentColumn is IDataPathProvider)
+            {
+                ((IDataPathProvider) ParentColumn).FullDataPathChanged -= new DataPathChangedEventHandler(dataPathProviderImpl.TriggerDataPathCalculation);
+            }
         }
 
 

@@ -187,6 +187,13 @@ namespace PrireLin.Frameworks.GUIBase.StandardControls.Grid {
       RootPathProvider = null;
       StateSummarizer = null;
 
+      // the cells let go of their columns, which outlive the row
+      foreach (Cell child in this.Cells) {
+        if (child is CodiaCell) {
+          (child as CodiaCell).ReleaseParentColumn();
+        }
+      }
+
       // unregister myself
       if (controlManager != null) {
         controlManager.UnregisterManageableControl(this);
