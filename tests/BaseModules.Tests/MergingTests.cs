@@ -15,13 +15,13 @@ namespace BaseModules.Tests
         public TestRequest(uint reference) : base(reference, false) { }
     }
 
-    /// <summary>A child DTM's communication client on the device model's merged communication.</summary>
-    public sealed class ChildClient : IDeviceModelCommunicationClient
+    /// <summary>A child DTM's client of the device model's transaction service alone.</summary>
+    public class TransactionChildClient : ITransactionManagementClient
     {
         public readonly List<string> Responses = new List<string>();
         public ConnectionHandle Handle;
 
-        private void add(string name, CoDIAException result) { Responses.Add(name + (result.IsSuccess() ? " ok" : " failed: " + result.GetType().Name)); }
+        protected void add(string name, CoDIAException result) { Responses.Add(name + (result.IsSuccess() ? " ok" : " failed: " + result.GetType().Name)); }
 
         public void OpenConnectionResponse(int requestId, CoDIAException result, ConnectionHandle handle, OpenResponseParameters parameters) { Handle = handle; add("open", result); }
         public void CloseConnectionResponse(int requestId, CoDIAException result, CloseResponseParameters parameters) { add("close", result); }
@@ -31,6 +31,11 @@ namespace BaseModules.Tests
         public void LockConnectionResponse(int requestId, CoDIAException result, ConnectionHandle handle, string lockReference) { add("lock", result); }
         public void UnlockConnectionResponse(int requestId, CoDIAException result, ConnectionHandle handle) { add("unlock", result); }
         public void LockStateChangedNotification(ConnectionHandle handle, bool newLockState) { }
+    }
+
+    /// <summary>A child DTM's communication client on the device model's merged communication.</summary>
+    public sealed class ChildClient : TransactionChildClient, IDeviceModelCommunicationClient
+    {
         public void ReadMultipleProgressNotification(ConnectionHandle handle, int clientRef, int totalTransactions, int finishedTransactions) { }
         public void WriteMultipleProgressNotification(ConnectionHandle handle, int clientRef, int totalTransactions, int finishedTransactions) { }
         public void ReadDeviceParametersResponse(int requestId, CoDIAException result, ConnectionHandle handle, int clientRef, DeviceParameterValue[] deviceParameters) { add("read", result); }
@@ -68,6 +73,21 @@ namespace BaseModules.Tests
             Assert.Single(model.Communication.Open);
             Assert.Equal(new[] { "open ok", "transactions ok", "close ok", "transactions failed: InvalidConnectionHandleException" }, first.Responses);
             Assert.Equal(new[] { "open ok", "transactions ok" }, second.Responses);
+        }
+
+        // A child DTM that uses the device model's transaction service alone sends transactions
+        // while the device model is not connected: they are refused with an invalid handle.
+        [Fact]
+        public void TransactionsOfATransactionClientWhileClosedAreRefused()
+        {
+            DeviceModelFixture model = new DeviceModelFixture();
+            TransactionChildClient child = new TransactionChildClient();
+            ITransactionManagementServer server = MainPort.Instance.GetMergingTransactionParentCommunication(child);
+
+            server.ExecuteTransactionsRequest(1, new ConnectionHandle("Child", 1), null, new TransactionRequestBase[] { new TestRequest(1) });
+            model.Host.Run();
+
+            Assert.Equal(new[] { "transactions failed: InvalidConnectionHandleException" }, child.Responses);
         }
     }
 }

@@ -1114,11 +1114,11 @@ namespace PrireLin.Frameworks.BaseModules.CommunicationManager
       int position = Resume(context, 1);
 
       int requestIdentifier;
-      IDeviceModelCommunicationClient client;
+      BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient client;
       ConnectionHandle handle;
       {
         requestIdentifier = (int)args[0];
-        client = (IDeviceModelCommunicationClient)args[1];
+        client = (BrinoLin.Services.Application.Communication.TransactionManagementService.ITransactionManagementClient)args[1];
         handle = (ConnectionHandle)args[2];
       }
       if (position == 1) goto YieldPoint1;
