@@ -147,9 +147,6 @@ namespace PrireLin.Frameworks.Communication.DeviceModelCommunicationService
 
 			if (CoRoutine.Diagnostic.AutomaticBreakpoints.ProcessAtomaticBreak (context)) System.Diagnostics.Debugger.Break ();
 
-			// Deactivation before any service was requested violates this requirement.
-			DbC.Require (this, _dmcServer != null || _tmServer != null, "Got no server");
-
 			// After each wait, every condition is checked again, because sequences can start and
 			// connections can remain open while the other wait is in progress.
 			while (!AllServerConnectionsClosed () || CoRoutine.SequenceDomains.GetSequencesCount (SequenceDomain) != 0)
