@@ -125,11 +125,10 @@ namespace RalveZo.DeviceModel
             {
                 case 0: goto ExecPos0;
                 case 1: goto ExecPos1;
-                case 2: case 3: case 6: goto ExecPosLocked;
+                case 2: case 3: case 6: case 8: goto ExecPosLocked;
                 case 4: goto ExecPos4;
                 case 5: goto ExecPos5;
                 case 7: goto ExecPos7;
-                case 8: goto ExecPos8;
             }
             throw new BrinoLin.Infrastructure.AsynchronousExecution.Implementation.ExecutionFinishedException();
 
@@ -289,8 +288,7 @@ namespace RalveZo.DeviceModel
             if (context.WaitForResponse(7)) return;
             context.BreakAfterYield = true;
         ExecPos7:
-            // After this failure the hook returns without setting a sequence error or
-            // ErrorHandled, so only the message is shown here.
+            // After this failure's message the download stops as after the lock messages.
             if (!context.ExecutionResult.IsSuccessful())
             {
                 base.MainPort.MessagingServer.ShowErrorMessageRequest(context.RequestIdentifier,
@@ -305,8 +303,8 @@ namespace RalveZo.DeviceModel
                 context.Yield();
                 if (context.WaitForResponse(8)) return;
                 context.BreakAfterYield = true;
+                goto ExecPosLocked;
             }
-        ExecPos8:
             goto Finished;
 
         ExecPosLocked:
