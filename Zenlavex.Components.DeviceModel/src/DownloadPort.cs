@@ -111,7 +111,7 @@ namespace Zenlavex.Components.DeviceModel
             bool dataExchangeActive = false;
             IDataObjectBase[] cyclicParameters = null;
             // Not stored across waits, so it is only meaningful within a single call. It is set at
-            // position 3 or 4, and the code that uses it runs in that same call.
+            // position 3, and the code that uses it runs in that same call.
             bool checkObserverEnable = false;
             // Should never happen, but check for strangeness just to be safe
             if (context.ExecutionPosition < 0)
@@ -266,11 +266,9 @@ namespace Zenlavex.Components.DeviceModel
 
                 // Abort sequence execution
                 context.SetSequenceResult(new CoDIAException("Cyclic parameters locked and values have been changed"));
-                checkObserverEnable = true;
             }
 
-            // This is only reached with position 3 or 4, so a new wait here moves on to position
-            // 5.
+            // This is only reached with position 3, so a new wait here moves on to position 5.
             if (checkObserverEnable)
             {
                 // Check whether we have to write the diagnosis module enable parameter
