@@ -323,6 +323,9 @@ namespace Zenlavex.Components.DeviceModel
                 {
                     System.Diagnostics.Debugger.Break();
                 }
+
+                // Abort sequence execution
+                context.SetSequenceResult(new CoDIAException("Cyclic parameters locked and diagnosis module enable setting changed"));
             }
 
             // Finish this sequence

@@ -46,5 +46,15 @@ namespace Zenlavex.Tests
         {
             DownloadInDataExchange(new byte[] { 5 }, false);
         }
+
+        /// <summary>
+        /// The cyclic parameters are unchanged but the device refuses the diagnosis module enable setting: the download
+        /// stops after the DTM's message that it is not possible, and the changed tag does not reach the station.
+        /// </summary>
+        [Fact]
+        public void DownloadStopsWhenTheLockedDeviceRefusesTheObserverSetting()
+        {
+            DownloadInDataExchange(null, true);
+        }
     }
 }
