@@ -101,7 +101,7 @@ namespace SOLRIREL
             // The four values are packed into an ActionParameterResult4 together with a typed
             // AsyncResult. ActionLogAdd casts the state back to exactly these generic types, so
             // the two must stay in step.
-            return IxmeLix5.AsyncResultFactory.StartAction(new IxmeLix5.ActionParameterResult4<PWID.Interfaces.IQuaneVelDescriptor, PWID.Interfaces.IQuaneVelDescriptor, PWID.Enumerations.QuaneVelEnumLogTyp, string>(new IxmeLix5.AsyncResult<PWID.Classes.QuaneVelLogDescriptor>(callback, state), "", src, dest, typ, desc), ActionLogAdd);
+            return IxmeLix5.AsyncResultFactory.StartAction(new IxmeLix5.ActionParameterResult4<PWID.Interfaces.IQuaneVelDescriptor, PWID.Interfaces.IQuaneVelDescriptor, PWID.Enumerations.QuaneVelEnumLogTyp, string>(new IxmeLix5.AsyncResult<PWID.Classes.QuaneVelLogDescriptor>(callback, state), invokeid, src, dest, typ, desc), ActionLogAdd);
         }
 
         /// <summary>
@@ -487,7 +487,7 @@ namespace SOLRIREL
 
         public System.IAsyncResult BeginSetSelectedClipboardNode(string invokeid, PWID.Interfaces.IQuaneVelClipboardNode node, System.AsyncCallback callback, object state)
         {
-            return IxmeLix5.AsyncResultFactory.StartAction(new IxmeLix5.ActionParameterResult1<PWID.Interfaces.IQuaneVelClipboardNode>(new IxmeLix5.AsyncResult<bool>(callback, state), "", node), ActionSetSelectedClipboardNode);
+            return IxmeLix5.AsyncResultFactory.StartAction(new IxmeLix5.ActionParameterResult1<PWID.Interfaces.IQuaneVelClipboardNode>(new IxmeLix5.AsyncResult<bool>(callback, state), invokeid, node), ActionSetSelectedClipboardNode);
         }
 
         public bool EndSetSelectedClipboardNode(System.IAsyncResult asyncResult)

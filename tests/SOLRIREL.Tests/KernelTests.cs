@@ -265,6 +265,29 @@ namespace SOLRIREL.Tests
             Assert.Equal(new[] { "device slow" }, logged);
             Assert.Equal(new[] { "device slow" }, log.Collection.Select(e => e.Description));
         }
+
+        [Fact]
+        public void LogAddAndClipboardSelection_GiveTheirListenersTheCallersInvokeId()
+        {
+            List<string> logIds = new List<string>();
+            List<string> clipboardIds = new List<string>();
+            EventHandler<QuaneVelEventActionLogDescriptorArgs> added = (s, e) => logIds.Add(e.InvokeId);
+            EventHandler<QuaneVelEventActionClipboardNodeArgs> selected = (s, e) => clipboardIds.Add(e.InvokeId);
+            m_Kernel.Log.AddEvent += added;
+            m_Kernel.SetSelectedClipboardNodeEvent += selected;
+            try
+            {
+                m_Kernel.Log.EndAdd(m_Kernel.Log.BeginAdd("log-7", m_Device.Object, null, QuaneVelEnumLogTyp.ID_LOG_WARNING, "device slow", null, null));
+                Assert.True(m_Kernel.EndSetSelectedClipboardNode(m_Kernel.BeginSetSelectedClipboardNode("clip-8", null, null, null)));
+            }
+            finally
+            {
+                m_Kernel.Log.AddEvent -= added;
+                m_Kernel.SetSelectedClipboardNodeEvent -= selected;
+            }
+            Assert.Contains("log-7", logIds);
+            Assert.Equal(new[] { "clip-8" }, clipboardIds);
+        }
     }
 }
 
