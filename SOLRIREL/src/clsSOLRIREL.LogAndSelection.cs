@@ -30,11 +30,12 @@ namespace SOLRIREL
         /// </summary>
         private void ActionLogAdd(object state)
         {
+            IxmeLix5.AsyncResult<PWID.Classes.QuaneVelLogDescriptor> l_AsyncResult = null;
             try
             {
                 bool r_Result = false;
                 IxmeLix5.ActionParameterResult4<PWID.Interfaces.IQuaneVelDescriptor, PWID.Interfaces.IQuaneVelDescriptor, PWID.Enumerations.QuaneVelEnumLogTyp, string> param = (IxmeLix5.ActionParameterResult4<PWID.Interfaces.IQuaneVelDescriptor, PWID.Interfaces.IQuaneVelDescriptor, PWID.Enumerations.QuaneVelEnumLogTyp, string>)state;
-                IxmeLix5.AsyncResult<PWID.Classes.QuaneVelLogDescriptor> l_AsyncResult = (IxmeLix5.AsyncResult<PWID.Classes.QuaneVelLogDescriptor>)param.AsyncResult;
+                l_AsyncResult = (IxmeLix5.AsyncResult<PWID.Classes.QuaneVelLogDescriptor>)param.AsyncResult;
 
                 System.Exception r_Error = null;
                 PWID.Classes.QuaneVelLogDescriptor l_LogDesc = null;
@@ -93,6 +94,12 @@ namespace SOLRIREL
             catch (System.Exception Ex)
             {
                 IxmeLix5.PWDebug.ShowException(Ex);
+                // A throwing AddEvent or LogEvent handler completes the add with its exception, so
+                // EndAdd does not wait for ever.
+                if ((l_AsyncResult != null) && !l_AsyncResult.IsCompleted)
+                {
+                    l_AsyncResult.SetAsCompleted(Ex, false);
+                }
             }
         }
 

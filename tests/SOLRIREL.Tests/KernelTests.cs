@@ -288,6 +288,30 @@ namespace SOLRIREL.Tests
             Assert.Contains("log-7", logIds);
             Assert.Equal(new[] { "clip-8" }, clipboardIds);
         }
+
+        [Fact]
+        public void LogAdd_EndsWithTheListenersException_WhenALogListenerThrows()
+        {
+            IQuaneVelLog log = m_Kernel.Log;
+            EventHandler<QuaneVelEventActionLogDescriptorArgs> failing = (s, e) =>
+            {
+                if (e.InvokeId == "failing")
+                {
+                    throw new InvalidOperationException("listener failed");
+                }
+            };
+            log.AddEvent += failing;
+            try
+            {
+                IAsyncResult result = log.BeginAdd("failing", m_Device.Object, null, QuaneVelEnumLogTyp.ID_LOG_WARNING, "device slow", null, null);
+                Assert.True(result.AsyncWaitHandle.WaitOne(TimeSpan.FromMinutes(1)), "the add never ended");
+                Assert.Equal("listener failed", Assert.Throws<InvalidOperationException>(() => log.EndAdd(result)).Message);
+            }
+            finally
+            {
+                log.AddEvent -= failing;
+            }
+        }
     }
 }
 
