@@ -100,8 +100,7 @@ namespace PrireLin.Frameworks.Communication.CommServer
             _dummyParent = dummyParent;
             _sequenceDomain = sequenceDomain;
             // The thread starts inside the base constructor, before the derived constructor has
-            // run. CommThreadStarted can therefore run on a subclass that is not fully
-            // constructed.
+            // run, so CommThread waits for the first request before it calls CommThreadStarted.
             _commThread = new Thread(CommThread);
             // As a background thread it does not keep the process alive if Dispose is never
             // called.
@@ -424,6 +423,9 @@ namespace PrireLin.Frameworks.Communication.CommServer
             try
             {                   
                     Log.Debug(this, "Comm Thread started");
+                    // Only a constructed server gets a request; the request stays queued for the loop.
+                    _semaphore.WaitConsumeOne();
+                    _semaphore.ProduceOne();
                     CommThreadStarted();
 
                     bool shutdown = false;
@@ -672,7 +674,7 @@ namespace PrireLin.Frameworks.Communication.CommServer
         protected abstract void ConnectionAbort();
 
         /// <summary>
-        /// This method is called (within the communication thread) when the thread starts. This way you
+        /// This method is called (within the communication thread) before the first request is handled. This way you
         /// can perform thread-specific initializations.
         /// </summary>
         protected abstract void CommThreadStarted();
